@@ -1,0 +1,27 @@
+namespace FleetboardSoap.BasicService
+{
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3062.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.fleetboard.com/data")]
+    public enum GetServerPropertiesRequestProperty
+    {
+        /// <remarks/>
+        TIME,
+
+        /// <remarks/>
+        VERSION,
+
+        /// <remarks/>
+        QUERYLIMITS,
+
+        /// <remarks/>
+        FIELDLIMITS,
+
+        /// <remarks/>
+        MAPPING,
+
+        /// <remarks/>
+        UPDATESERVICE,
+    }
+}

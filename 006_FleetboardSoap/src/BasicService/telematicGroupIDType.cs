@@ -1,0 +1,18 @@
+namespace FleetboardSoap.BasicService
+{
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.3062.0")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.fleetboard.com/data")]
+    public enum telematicGroupIDType
+    {
+        /// <remarks/>
+        MB,
+
+        /// <remarks/>
+        AM,
+
+        /// <remarks/>
+        DISPOSITION,
+    }
+}

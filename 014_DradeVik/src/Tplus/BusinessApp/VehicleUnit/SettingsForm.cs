@@ -1,0 +1,1234 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using DradeVik;
+using DradeVik.L10n;
+using DradeVik.DebugLogging;
+using DradeVik.IO;
+using DradeVik.Data;
+using DradeVik.Crypto;
+using DradeVik.DataProcessing;
+using DradeVik.Resources;
+using DradeVik.Windows;
+using DradeVik.Windows.Forms;
+using DradeVik.Xml;
+using DradeVik.PropertyTree;
+
+using Tplus;
+using Tplus.Data.Typed;
+using Tplus.Entities;
+using Tplus.CollectionFrames;
+using Tplus.Frames;
+using Tplus.Reader;
+using Tplus.RmtMemFrames;
+using Tplus.Server;
+using Tplus.Server.DSS;
+using Tplus.Support;
+using Tplus.Translation;
+using Tplus.DataMapping;
+using Tplus.DataReduction;
+using Tplus.DataVerification;
+using Tplus.Interfaces;
+using Tplus.Patterns;
+using Tplus.Signature;
+
+using Tplus.BusinessApp.Utils;
+using Tplus.BusinessApp.VehicleUnit.Frames;
+
+using Tplus.BusinessApp.Fleet.PerPerson;
+using Tplus.BusinessApp.Fleet.Reading;
+using Tplus.BusinessApp.Fleet.PerVehicle;
+using Tplus.BusinessApp.Fleet.PerDriver;
+using Tplus.BusinessApp.Fleet.PerVu;
+using Tplus.BusinessApp.Fleet.List;
+using Tplus.BusinessApp.Fleet.Import;
+using Tplus.BusinessApp.Fleet.Retry;
+
+
+namespace Tplus.BusinessApp.VehicleUnit
+{
+	/// <summary>
+	/// Zusammenfassung für SettingsForm.
+	/// </summary>
+	public partial class SettingsForm : System.Windows.Forms.Form
+	{
+		#region init components definition
+
+		//###################### begin of designable code ######################
+
+		#region control variables
+		private DradeVik.Windows.Forms.BasicPanel border_view3;
+		/// <summary>
+		/// Anchored left and right, so it stretches with the page. A TextChanged handler is wired.
+		/// </summary>
+		private System.Windows.Forms.TextBox textBox_title_view3;
+		private System.Windows.Forms.CheckBox checkBox_showVehicleDetail_view3;
+		/// <summary>
+		/// Hidden from the start; only code can make it visible.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkBox_showVUSpeed_view3;
+		private System.Windows.Forms.CheckBox checkBox_showVehicleCollection_view3;
+		private System.Windows.Forms.CheckBox checkBox_showNameAndCardId_view3;
+		private System.Windows.Forms.CheckBox checkBox_showCaseId_view3;
+		private System.Windows.Forms.CheckBox checkBox_showTitle_view3;
+		private System.Windows.Forms.Label label_title_view3;
+		private DradeVik.Windows.Forms.BasicPanel border_layout_view3;
+		/// <summary>
+		/// Holds the twelve daily graphic options. It starts expanded, and an AutoCollapseDelay of
+		/// -1 is passed to the panel.
+		/// </summary>
+		private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view3;
+		/// <summary>
+		/// Shares text resource 1585 with checkBox_weekOutOfScope_view3. This one sits in the daily
+		/// graphic panel and the other on the layout page.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkBox_OutOfScope_view3;
+		private System.Windows.Forms.CheckBox checkBox_dontShowEmptyDays_view3;
+		private System.Windows.Forms.CheckBox checkBox_vehicleWithKilometers_view3;
+		private System.Windows.Forms.CheckBox checkBox_correctDrivePeriod_view3;
+		private System.Windows.Forms.CheckBox checkBox_pausesAsWorkTime_view3;
+		private System.Windows.Forms.CheckBox checkBox_showInfringementGraphs_view3;
+		private System.Windows.Forms.CheckBox checkBox_restingTime_view3;
+		private System.Windows.Forms.CheckBox checkBox_steerAndWorkTimePerDay_view3;
+		private System.Windows.Forms.CheckBox checkBox_workingTimePerDay_view3;
+		private System.Windows.Forms.CheckBox checkBox_driveTimePerDay_view3;
+		private System.Windows.Forms.CheckBox checkBox_driveTimePerPeriod_view3;
+		private System.Windows.Forms.CheckBox checkBox_drivePeriod_view3;
+		private System.Windows.Forms.CheckBox checkBox_weekOutOfScope_view3;
+		private System.Windows.Forms.CheckBox checkBox_CorrectionEvents_view3;
+		private System.Windows.Forms.CheckBox checkBox_weekTotal_view3;
+		/// <summary>
+		/// Despite the name, its text is the table view option. Its CheckedChanged handler is
+		/// wired.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkBox_dailySums_view3;
+		/// <summary>
+		/// Hidden, but its CheckedChanged handler is still wired, so setting Checked from code
+		/// still raises the event.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkBox_DrivePeriodSum_view3;
+		private System.Windows.Forms.CheckBox checkBox_allDetailedEvents_view3;
+		private System.Windows.Forms.CheckBox checkBox_infringements_view3;
+		/// <summary>
+		/// Sized 16x16 with no text, it sits just left of the daily graphic panel's header, which
+		/// acts as its label.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view3;
+		/// <summary>
+		/// Items 0 to 10 stand for that many days, so only there does SelectedIndex equal the day
+		/// count. Indices 11 to 15 are week and month spans. DropDownList style limits the choice
+		/// to these entries.
+		/// </summary>
+		private System.Windows.Forms.ComboBox comboBox_dayCount_view3;
+		private System.Windows.Forms.Label label_dayCount_view3;
+		/// <summary>
+		/// Column toggles drawn as push buttons, each with its column number in its text. The left
+		/// column runs 0 to 19 and the right one 20 to 37.
+		/// </summary>
+		private DradeVik.Windows.Forms.BasicPanel border_rows_view3;
+		private System.Windows.Forms.CheckBox checkButton_Remarks_view3;
+		private System.Windows.Forms.CheckBox checkButton_balanceHoliday_view3;
+		private System.Windows.Forms.CheckBox checkButton_vehicleEndKilometersvh_view3;
+		private System.Windows.Forms.CheckBox checkButton_vehicleBeginKilometersvh_view3;
+		private System.Windows.Forms.CheckBox checkButton_vehicleDrivenKilometersvh_view3;
+		private System.Windows.Forms.CheckBox checkButton_presenceTimevh_view3;
+		private System.Windows.Forms.CheckBox checkButton_pausesvh_view3;
+		private System.Windows.Forms.CheckBox checkButton_steerWorkStandTimevh_view3;
+		private System.Windows.Forms.CheckBox checkButton_standByTimevh_view3;
+		private System.Windows.Forms.CheckBox checkButton_workTimevh_view3;
+		private System.Windows.Forms.CheckBox checkButton_driveTimevh_view3;
+		private System.Windows.Forms.CheckBox checkButton_endvh_view3;
+		private System.Windows.Forms.CheckBox checkButton_beginvh_view3;
+		/// <summary>
+		/// Heads the right-hand column buttons 26 to 37, placed below it.
+		/// </summary>
+		private System.Windows.Forms.Label label9;
+		private System.Windows.Forms.CheckBox checkButton_vehicleKilometersAtMidnight_view3;
+		/// <summary>
+		/// Column 26 is the only column besides the date that starts checked, and unlike the date
+		/// it can be turned off.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkButton_vehicle_view3;
+		private System.Windows.Forms.CheckBox checkButton_overTimeLaw_view3;
+		private System.Windows.Forms.CheckBox checkButton_optionalTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_vehicleEndKilometers_view3;
+		private System.Windows.Forms.CheckBox checkButton_vehicleBeginKilometers_view3;
+		private System.Windows.Forms.CheckBox checkButton_vehicleDrivenKilometers_view3;
+		private System.Windows.Forms.CheckBox checkButton_overTimeSaldo_view3;
+		private System.Windows.Forms.CheckBox checkButton_overTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_shouldTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_relevantSoldTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_absTimeType_view3;
+		private System.Windows.Forms.CheckBox checkButton_abscenceTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_optTimeType_view3;
+		private System.Windows.Forms.CheckBox checkButton_driveInterruptTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_presenceTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_pauses_view3;
+		private System.Windows.Forms.CheckBox checkButton_totalWorkTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_standByTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_workTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_driveTime_view3;
+		private System.Windows.Forms.CheckBox checkButton_end_view3;
+		private System.Windows.Forms.CheckBox checkButton_begin_view3;
+		private System.Windows.Forms.CheckBox checkButton_weekDay_view3;
+		/// <summary>
+		/// Column 0, the date, starts checked and disabled, so the user can never turn it off.
+		/// </summary>
+		private System.Windows.Forms.CheckBox checkButton_staticDate_view3;
+		private DradeVik.Windows.Forms.BasicPanel border_printer_view3;
+		private System.Windows.Forms.Button button_showKeyWords_view3;
+		private System.Windows.Forms.Button button_resetDefaults_view3;
+		private System.Windows.Forms.Label label_footer_view3;
+		/// <summary>
+		/// Each header and footer box has its own Enter handler.
+		/// </summary>
+		private System.Windows.Forms.TextBox textBox_footer_right_view3;
+		private System.Windows.Forms.TextBox textBox_footer_middle_view3;
+		private System.Windows.Forms.TextBox textBox_footer_left_view3;
+		private System.Windows.Forms.Label label_header_view3;
+		private System.Windows.Forms.TextBox textBox_header_right_view3;
+		private System.Windows.Forms.TextBox textBox_header_middle_view3;
+		private System.Windows.Forms.TextBox textBox_header_left_view3;
+		/// <summary>
+		/// No DropDownStyle is set, so the default DropDown style lets a printer name be typed as
+		/// well as picked.
+		/// </summary>
+		private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view3;
+		private System.Windows.Forms.Label label_printer_view3;
+		private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view3;
+		private System.Windows.Forms.GroupBox groupBox_color_view3;
+		/// <summary>
+		/// Starts checked. Because it shares a group box with the S/W button, selecting either one
+		/// clears the other.
+		/// </summary>
+		private System.Windows.Forms.RadioButton radioButton_printColor_view3;
+		private System.Windows.Forms.RadioButton radioButton_printSW_view3;
+		private System.Windows.Forms.PictureBox pictureBox_printColor_view3;
+		private System.Windows.Forms.PictureBox pictureBox_printSW_view3;
+		private System.Windows.Forms.GroupBox groupBox_orientation_view3;
+		private System.Windows.Forms.RadioButton radioButton_landscape_view3;
+		#endregion
+
+		#region view 3
+		/// <summary>
+		/// Method for designer code
+		/// </summary>
+		private void InitializeComponentPart5()
+		{
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
+
+			this.border_view3.Controls.Add(this.textBox_title_view3);
+			this.border_view3.Controls.Add(this.label_title_view3);
+			this.border_view3.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.border_view3.Location = new System.Drawing.Point(0, 0);
+			this.border_view3.Name = "border_view3";
+			this.border_view3.Size = new System.Drawing.Size(150, 150);
+			this.border_view3.TabIndex = 2;
+			this.border_view3.TabStop = false;
+
+			//
+			// checkBox_showVehicleDetail_view3
+			//
+			this.checkBox_showVehicleDetail_view3.Location = new System.Drawing.Point(8, 152);
+			this.checkBox_showVehicleDetail_view3.Name = "checkBox_showVehicleDetail_view3";
+			this.checkBox_showVehicleDetail_view3.Size = new System.Drawing.Size(247, 16);
+			this.checkBox_showVehicleDetail_view3.TabIndex = 18;
+			this.checkBox_showVehicleDetail_view3.Text = TextResources.GetText(950, "Fahrzeugdetails anzeigen");
+			//
+			// checkBox_showVUSpeed_view3
+			//
+			this.checkBox_showVUSpeed_view3.Location = new System.Drawing.Point(13, 194);
+			this.checkBox_showVUSpeed_view3.Name = "checkBox_showVUSpeed_view3";
+			this.checkBox_showVUSpeed_view3.Size = new System.Drawing.Size(247, 16);
+			this.checkBox_showVUSpeed_view3.TabIndex = 17;
+			this.checkBox_showVUSpeed_view3.Text = TextResources.GetText(605, "Geschwindigkeitsprofil FE anzeigen");
+			this.checkBox_showVUSpeed_view3.Visible = false;
+			//
+			// checkBox_showVehicleCollection_view3
+			//
+			this.checkBox_showVehicleCollection_view3.Location = new System.Drawing.Point(8, 128);
+			this.checkBox_showVehicleCollection_view3.Name = "checkBox_showVehicleCollection_view3";
+			this.checkBox_showVehicleCollection_view3.Size = new System.Drawing.Size(247, 16);
+			this.checkBox_showVehicleCollection_view3.TabIndex = 15;
+			this.checkBox_showVehicleCollection_view3.Text = TextResources.GetText(606, "Fahrzeugzusammenstellung anzeigen");
+			//
+			// checkBox_showNameAndCardId_view3
+			//
+			this.checkBox_showNameAndCardId_view3.Location = new System.Drawing.Point(8, 104);
+			this.checkBox_showNameAndCardId_view3.Name = "checkBox_showNameAndCardId_view3";
+			this.checkBox_showNameAndCardId_view3.Size = new System.Drawing.Size(247, 16);
+			this.checkBox_showNameAndCardId_view3.TabIndex = 14;
+			this.checkBox_showNameAndCardId_view3.Text = TextResources.GetText(655, "Name und Karten-ID anzeigen");
+			//
+			// checkBox_showCaseId_view3
+			//
+			this.checkBox_showCaseId_view3.Location = new System.Drawing.Point(8, 80);
+			this.checkBox_showCaseId_view3.Name = "checkBox_showCaseId_view3";
+			this.checkBox_showCaseId_view3.Size = new System.Drawing.Size(247, 16);
+			this.checkBox_showCaseId_view3.TabIndex = 13;
+			this.checkBox_showCaseId_view3.Text = TextResources.GetText(608, "Fallnummer anzeigen");
+			//
+			// checkBox_showTitle_view3
+			//
+			this.checkBox_showTitle_view3.Location = new System.Drawing.Point(8, 56);
+			this.checkBox_showTitle_view3.Name = "checkBox_showTitle_view3";
+			this.checkBox_showTitle_view3.Size = new System.Drawing.Size(247, 16);
+			this.checkBox_showTitle_view3.TabIndex = 12;
+			this.checkBox_showTitle_view3.Text = TextResources.GetText(609, "Titel anzeigen");
+			//
+			// textBox_title_view3
+			//
+			this.textBox_title_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.textBox_title_view3.Location = new System.Drawing.Point(8, 28);
+			this.textBox_title_view3.Name = "textBox_title_view3";
+			this.textBox_title_view3.Size = new System.Drawing.Size(135, 20);
+			this.textBox_title_view3.TabIndex = 11;
+			this.textBox_title_view3.WordWrap = false;
+			this.textBox_title_view3.TextChanged += new System.EventHandler(this.textBox_title_view3_TextChanged);
+			//
+			// label_title_view3
+			//
+			this.label_title_view3.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+				| System.Windows.Forms.AnchorStyles.Right)));
+			this.label_title_view3.BackColor = System.Drawing.SystemColors.Control;
+			this.label_title_view3.Location = new System.Drawing.Point(8, 12);
+			this.label_title_view3.Name = "label_title_view3";
+			this.label_title_view3.Size = new System.Drawing.Size(130, 16);
+			this.label_title_view3.TabIndex = 10;
+			this.label_title_view3.Text = TextResources.GetText(235, "Titel");
+			//
+			// pane_layout_view3
+			//
+			this.pane_layout_view3.Controls.Add(this.border_layout_view3);
+			this.pane_layout_view3.ImageIndex = 2;
+			this.pane_layout_view3.Name = "pane_layout_view3";
+			this.pane_layout_view3.SelectedImageIndex = 2;
+			this.pane_layout_view3.Text = TextResources.GetText(610, "Darstellung");
+
+			this.border_layout_view3.Controls.Add(this.dropDownPanel_dailyGrapicSettings_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_weekOutOfScope_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_CorrectionEvents_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_weekTotal_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_dailySums_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_DrivePeriodSum_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_allDetailedEvents_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_infringements_view3);
+			this.border_layout_view3.Controls.Add(this.checkBox_dailyGraphic_view3);
+			this.border_layout_view3.Controls.Add(this.comboBox_dayCount_view3);
+			this.border_layout_view3.Controls.Add(this.label_dayCount_view3);
+			this.border_layout_view3.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.border_layout_view3.Location = new System.Drawing.Point(0, 0);
+			this.border_layout_view3.Name = "border_layout_view3";
+			this.border_layout_view3.Size = new System.Drawing.Size(150, 150);
+			this.border_layout_view3.TabIndex = 3;
+			this.border_layout_view3.TabStop = false;
+
+
+			//
+			// dropDownPanel_dailyGrapicSettings_view3
+			//
+			this.dropDownPanel_dailyGrapicSettings_view3.AutoCollapseDelay = -1;
+			this.dropDownPanel_dailyGrapicSettings_view3.BackColor = System.Drawing.SystemColors.ControlDark;
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_OutOfScope_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_dontShowEmptyDays_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_vehicleWithKilometers_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_correctDrivePeriod_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_pausesAsWorkTime_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_showInfringementGraphs_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_restingTime_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_steerAndWorkTimePerDay_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_workingTimePerDay_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_driveTimePerDay_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_driveTimePerPeriod_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_drivePeriod_view3);
+			this.dropDownPanel_dailyGrapicSettings_view3.EnableHeaderMenu = true;
+			this.dropDownPanel_dailyGrapicSettings_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_dailyGrapicSettings_view3.Expanded = true;
+			this.dropDownPanel_dailyGrapicSettings_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_dailyGrapicSettings_view3.HeaderHeight = 20;
+			this.dropDownPanel_dailyGrapicSettings_view3.HeaderIconNormal = null;
+			this.dropDownPanel_dailyGrapicSettings_view3.HeaderIconOver = null;
+			this.dropDownPanel_dailyGrapicSettings_view3.HeaderText = "Tagesgrafik";
+			this.dropDownPanel_dailyGrapicSettings_view3.HomeLocation = new System.Drawing.Point(24, 56);
+			this.dropDownPanel_dailyGrapicSettings_view3.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_dailyGrapicSettings_view3.Location = new System.Drawing.Point(24, 56);
+			this.dropDownPanel_dailyGrapicSettings_view3.ManageControls = false;
+			this.dropDownPanel_dailyGrapicSettings_view3.Moveable = false;
+			this.dropDownPanel_dailyGrapicSettings_view3.Name = "dropDownPanel_dailyGrapicSettings_view3";
+			this.dropDownPanel_dailyGrapicSettings_view3.RoundedCorners = true;
+			this.dropDownPanel_dailyGrapicSettings_view3.Size = new System.Drawing.Size(260, 96);
+			this.dropDownPanel_dailyGrapicSettings_view3.TabIndex = 7;
+			//
+			// checkBox_OutOfScope_view3
+			//
+			this.checkBox_OutOfScope_view3.Location = new System.Drawing.Point(8, 72);
+			this.checkBox_OutOfScope_view3.Name = "checkBox_OutOfScope_view3";
+			this.checkBox_OutOfScope_view3.Size = new System.Drawing.Size(232, 16);
+			this.checkBox_OutOfScope_view3.TabIndex = 16;
+			this.checkBox_OutOfScope_view3.Text = TextResources.GetText(1585, "Out of Scope anzeigen");
+			//
+			// checkBox_dontShowEmptyDays_view3
+			//
+			this.checkBox_dontShowEmptyDays_view3.Location = new System.Drawing.Point(8, 152);
+			this.checkBox_dontShowEmptyDays_view3.Name = "checkBox_dontShowEmptyDays_view3";
+			this.checkBox_dontShowEmptyDays_view3.Size = new System.Drawing.Size(168, 16);
+			this.checkBox_dontShowEmptyDays_view3.TabIndex = 11;
+			this.checkBox_dontShowEmptyDays_view3.Text = TextResources.GetText(618, "Leere Tage nicht anzeigen");
+			//
+			// checkBox_vehicleWithKilometers_view3
+			//
+			this.checkBox_vehicleWithKilometers_view3.Location = new System.Drawing.Point(8, 48);
+			this.checkBox_vehicleWithKilometers_view3.Name = "checkBox_vehicleWithKilometers_view3";
+			this.checkBox_vehicleWithKilometers_view3.Size = new System.Drawing.Size(232, 16);
+			this.checkBox_vehicleWithKilometers_view3.TabIndex = 10;
+			this.checkBox_vehicleWithKilometers_view3.Text = TextResources.GetText(619, "Fahrzeug mit Kilometern");
+			//
+			// checkBox_correctDrivePeriod_view3
+			//
+			this.checkBox_correctDrivePeriod_view3.Location = new System.Drawing.Point(8, 120);
+			this.checkBox_correctDrivePeriod_view3.Name = "checkBox_correctDrivePeriod_view3";
+			this.checkBox_correctDrivePeriod_view3.Size = new System.Drawing.Size(168, 16);
+			this.checkBox_correctDrivePeriod_view3.TabIndex = 9;
+			this.checkBox_correctDrivePeriod_view3.Text = TextResources.GetText(620, "Korrektur Lenkperiode");
+			//
+			// checkBox_pausesAsWorkTime_view3
+			//
+			this.checkBox_pausesAsWorkTime_view3.Location = new System.Drawing.Point(8, 104);
+			this.checkBox_pausesAsWorkTime_view3.Name = "checkBox_pausesAsWorkTime_view3";
+			this.checkBox_pausesAsWorkTime_view3.Size = new System.Drawing.Size(168, 16);
+			this.checkBox_pausesAsWorkTime_view3.TabIndex = 8;
+			this.checkBox_pausesAsWorkTime_view3.Text = TextResources.GetText(621, "Kurzpausen als Arbeit");
+			//
+			// checkBox_showInfringementGraphs_view3
+			//
+			this.checkBox_showInfringementGraphs_view3.Location = new System.Drawing.Point(8, 24);
+			this.checkBox_showInfringementGraphs_view3.Name = "checkBox_showInfringementGraphs_view3";
+			this.checkBox_showInfringementGraphs_view3.Size = new System.Drawing.Size(224, 16);
+			this.checkBox_showInfringementGraphs_view3.TabIndex = 7;
+			this.checkBox_showInfringementGraphs_view3.Text = TextResources.GetText(1513, "Übertretungen graphisch");
+			//
+			// checkBox_restingTime_view3
+			//
+			this.checkBox_restingTime_view3.Location = new System.Drawing.Point(128, 144);
+			this.checkBox_restingTime_view3.Name = "checkBox_restingTime_view3";
+			this.checkBox_restingTime_view3.Size = new System.Drawing.Size(168, 16);
+			this.checkBox_restingTime_view3.TabIndex = 6;
+			this.checkBox_restingTime_view3.Text = TextResources.GetText(623, "Ruhezeit");
+			//
+			// checkBox_steerAndWorkTimePerDay_view3
+			//
+			this.checkBox_steerAndWorkTimePerDay_view3.Location = new System.Drawing.Point(128, 128);
+			this.checkBox_steerAndWorkTimePerDay_view3.Name = "checkBox_steerAndWorkTimePerDay_view3";
+			this.checkBox_steerAndWorkTimePerDay_view3.Size = new System.Drawing.Size(168, 16);
+			this.checkBox_steerAndWorkTimePerDay_view3.TabIndex = 5;
+			this.checkBox_steerAndWorkTimePerDay_view3.Text = TextResources.GetText(624, "Lenk-+Arbeitszeit/Tag");
+			//
+			// checkBox_workingTimePerDay_view3
+			//
+			this.checkBox_workingTimePerDay_view3.Location = new System.Drawing.Point(120, 176);
+			this.checkBox_workingTimePerDay_view3.Name = "checkBox_workingTimePerDay_view3";
+			this.checkBox_workingTimePerDay_view3.Size = new System.Drawing.Size(128, 16);
+			this.checkBox_workingTimePerDay_view3.TabIndex = 4;
+			this.checkBox_workingTimePerDay_view3.Text = TextResources.GetText(625, "Arbeitszeit/Tag");
+			//
+			// checkBox_driveTimePerDay_view3
+			//
+			this.checkBox_driveTimePerDay_view3.Location = new System.Drawing.Point(128, 112);
+			this.checkBox_driveTimePerDay_view3.Name = "checkBox_driveTimePerDay_view3";
+			this.checkBox_driveTimePerDay_view3.Size = new System.Drawing.Size(104, 16);
+			this.checkBox_driveTimePerDay_view3.TabIndex = 3;
+			this.checkBox_driveTimePerDay_view3.Text = TextResources.GetText(626, "Lenkzeit/Tag");
+			//
+			// checkBox_driveTimePerPeriod_view3
+			//
+			this.checkBox_driveTimePerPeriod_view3.Location = new System.Drawing.Point(120, 160);
+			this.checkBox_driveTimePerPeriod_view3.Name = "checkBox_driveTimePerPeriod_view3";
+			this.checkBox_driveTimePerPeriod_view3.Size = new System.Drawing.Size(128, 16);
+			this.checkBox_driveTimePerPeriod_view3.TabIndex = 2;
+			this.checkBox_driveTimePerPeriod_view3.Text = TextResources.GetText(627, "Lenkzeit/Lenkperiode");
+			//
+			// checkBox_drivePeriod_view3
+			//
+			this.checkBox_drivePeriod_view3.Location = new System.Drawing.Point(8, 176);
+			this.checkBox_drivePeriod_view3.Name = "checkBox_drivePeriod_view3";
+			this.checkBox_drivePeriod_view3.Size = new System.Drawing.Size(104, 16);
+			this.checkBox_drivePeriod_view3.TabIndex = 1;
+			this.checkBox_drivePeriod_view3.Text = TextResources.GetText(628, "Lenkperioden");
+			//
+			// checkBox_weekOutOfScope_view3
+			//
+			this.checkBox_weekOutOfScope_view3.Location = new System.Drawing.Point(8, 224);
+			this.checkBox_weekOutOfScope_view3.Name = "checkBox_weekOutOfScope_view3";
+			this.checkBox_weekOutOfScope_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_weekOutOfScope_view3.TabIndex = 17;
+			this.checkBox_weekOutOfScope_view3.Text = TextResources.GetText(1585, "Out of Scope anzeigen");
+			//
+			// checkBox_CorrectionEvents_view3
+			//
+			this.checkBox_CorrectionEvents_view3.Location = new System.Drawing.Point(8, 200);
+			this.checkBox_CorrectionEvents_view3.Name = "checkBox_CorrectionEvents_view3";
+			this.checkBox_CorrectionEvents_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_CorrectionEvents_view3.TabIndex = 14;
+			this.checkBox_CorrectionEvents_view3.Text = TextResources.GetText(611, "Korrekturprotokoll");
+			//
+			// checkBox_weekTotal_view3
+			//
+			this.checkBox_weekTotal_view3.Location = new System.Drawing.Point(8, 176);
+			this.checkBox_weekTotal_view3.Name = "checkBox_weekTotal_view3";
+			this.checkBox_weekTotal_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_weekTotal_view3.TabIndex = 13;
+			this.checkBox_weekTotal_view3.Text = TextResources.GetText(612, "Wochensumme");
+			//
+			// checkBox_dailySums_view3
+			//
+			this.checkBox_dailySums_view3.Location = new System.Drawing.Point(8, 152);
+			this.checkBox_dailySums_view3.Name = "checkBox_dailySums_view3";
+			this.checkBox_dailySums_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_dailySums_view3.TabIndex = 12;
+			this.checkBox_dailySums_view3.Text = TextResources.GetText(1941, "Tabellen-Darstellung");
+			this.checkBox_dailySums_view3.CheckedChanged += new System.EventHandler(this.checkBox_dailySums_view3_CheckedChanged);
+			//
+			// checkBox_DrivePeriodSum_view3
+			//
+			this.checkBox_DrivePeriodSum_view3.Location = new System.Drawing.Point(8, 128);
+			this.checkBox_DrivePeriodSum_view3.Name = "checkBox_DrivePeriodSum_view3";
+			this.checkBox_DrivePeriodSum_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_DrivePeriodSum_view3.TabIndex = 11;
+			this.checkBox_DrivePeriodSum_view3.Text = TextResources.GetText(614, "Lenkperioden-Summen");
+			this.checkBox_DrivePeriodSum_view3.Visible = false;
+			this.checkBox_DrivePeriodSum_view3.CheckedChanged += new System.EventHandler(this.checkBox_DrivePeriodSum_view3_CheckedChanged);
+			//
+			// checkBox_allDetailedEvents_view3
+			//
+			this.checkBox_allDetailedEvents_view3.Location = new System.Drawing.Point(8, 104);
+			this.checkBox_allDetailedEvents_view3.Name = "checkBox_allDetailedEvents_view3";
+			this.checkBox_allDetailedEvents_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_allDetailedEvents_view3.TabIndex = 10;
+			this.checkBox_allDetailedEvents_view3.Text = TextResources.GetText(615, "Alle Ereignisse im Detail");
+			//
+			// checkBox_infringements_view3
+			//
+			this.checkBox_infringements_view3.Location = new System.Drawing.Point(8, 80);
+			this.checkBox_infringements_view3.Name = "checkBox_infringements_view3";
+			this.checkBox_infringements_view3.Size = new System.Drawing.Size(240, 16);
+			this.checkBox_infringements_view3.TabIndex = 9;
+			this.checkBox_infringements_view3.Text = TextResources.GetText(1512, "Übertretungen");
+			//
+			// checkBox_dailyGraphic_view3
+			//
+			this.checkBox_dailyGraphic_view3.Location = new System.Drawing.Point(8, 56);
+			this.checkBox_dailyGraphic_view3.Name = "checkBox_dailyGraphic_view3";
+			this.checkBox_dailyGraphic_view3.Size = new System.Drawing.Size(16, 16);
+			this.checkBox_dailyGraphic_view3.TabIndex = 8;
+			this.checkBox_dailyGraphic_view3.CheckedChanged += new System.EventHandler(this.checkBox_dailyGraphic_view3_CheckedChanged);
+			//
+			// comboBox_dayCount_view3
+			//
+			this.comboBox_dayCount_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.comboBox_dayCount_view3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+			this.comboBox_dayCount_view3.Items.AddRange(new object[] {
+				"0",
+				"1",
+				"2",
+				"3",
+				"4",
+				"5",
+				"6",
+				"7",
+				"8",
+				"9",
+				"10",
+				"2 Wochen",
+				"3 Wochen",
+				"4 Wochen",
+				"5 Wochen",
+				"1 Monat"});
+			this.comboBox_dayCount_view3.Location = new System.Drawing.Point(8, 28);
+			this.comboBox_dayCount_view3.Name = "comboBox_dayCount_view3";
+			this.comboBox_dayCount_view3.Size = new System.Drawing.Size(135, 21);
+			this.comboBox_dayCount_view3.TabIndex = 5;
+			//
+			// label_dayCount_view3
+			//
+			this.label_dayCount_view3.Location = new System.Drawing.Point(8, 12);
+			this.label_dayCount_view3.Name = "label_dayCount_view3";
+			this.label_dayCount_view3.Size = new System.Drawing.Size(104, 16);
+			this.label_dayCount_view3.TabIndex = 6;
+			this.label_dayCount_view3.Text = TextResources.GetText(617, "Anzahl Tage");
+
+			//
+			// pane_rows_view3
+			//
+			this.pane_rows_view3.Controls.Add(this.border_rows_view3);
+			this.pane_rows_view3.ImageIndex = 2;
+			this.pane_rows_view3.Name = "pane_rows_view3";
+			this.pane_rows_view3.SelectedImageIndex = 2;
+			this.pane_rows_view3.Text = TextResources.GetText(629, "Spalten");
+
+
+			this.border_rows_view3.Controls.Add(this.checkButton_Remarks_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_balanceHoliday_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleEndKilometersvh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleBeginKilometersvh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleDrivenKilometersvh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_presenceTimevh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_pausesvh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_steerWorkStandTimevh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_standByTimevh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_workTimevh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_driveTimevh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_endvh_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_beginvh_view3);
+			this.border_rows_view3.Controls.Add(this.label9);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleKilometersAtMidnight_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicle_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_overTimeLaw_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_optionalTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleEndKilometers_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleBeginKilometers_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_vehicleDrivenKilometers_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_overTimeSaldo_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_overTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_shouldTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_relevantSoldTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_absTimeType_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_abscenceTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_optTimeType_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_driveInterruptTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_presenceTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_pauses_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_totalWorkTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_standByTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_workTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_driveTime_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_end_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_begin_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_weekDay_view3);
+			this.border_rows_view3.Controls.Add(this.checkButton_staticDate_view3);
+			this.border_rows_view3.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.border_rows_view3.Location = new System.Drawing.Point(0, 0);
+			this.border_rows_view3.Name = "border_rows_view3";
+			this.border_rows_view3.Size = new System.Drawing.Size(150, 150);
+			this.border_rows_view3.TabIndex = 4;
+			this.border_rows_view3.TabStop = false;
+			//
+			// checkButton_Remarks_view3
+			//
+			this.checkButton_Remarks_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_Remarks_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_Remarks_view3.Location = new System.Drawing.Point(147, 120);
+			this.checkButton_Remarks_view3.Name = "checkButton_Remarks_view3";
+			this.checkButton_Remarks_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_Remarks_view3.TabIndex = 102;
+			this.checkButton_Remarks_view3.Text = TextResources.GetText(1917, "25: Bemerkungen");
+			//
+			// checkButton_balanceHoliday_view3
+			//
+			this.checkButton_balanceHoliday_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_balanceHoliday_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_balanceHoliday_view3.Location = new System.Drawing.Point(7, 320);
+			this.checkButton_balanceHoliday_view3.Name = "checkButton_balanceHoliday_view3";
+			this.checkButton_balanceHoliday_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_balanceHoliday_view3.TabIndex = 101;
+			this.checkButton_balanceHoliday_view3.Text = TextResources.GetText(1904, "15: Saldo Urlaub");
+			//
+			// checkButton_vehicleEndKilometersvh_view3
+			//
+			this.checkButton_vehicleEndKilometersvh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleEndKilometersvh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleEndKilometersvh_view3.Location = new System.Drawing.Point(147, 380);
+			this.checkButton_vehicleEndKilometersvh_view3.Name = "checkButton_vehicleEndKilometersvh_view3";
+			this.checkButton_vehicleEndKilometersvh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleEndKilometersvh_view3.TabIndex = 99;
+			this.checkButton_vehicleEndKilometersvh_view3.Text = TextResources.GetText(1905, "37: Fzg. Ende km");
+			//
+			// checkButton_vehicleBeginKilometersvh_view3
+			//
+			this.checkButton_vehicleBeginKilometersvh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleBeginKilometersvh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleBeginKilometersvh_view3.Location = new System.Drawing.Point(147, 360);
+			this.checkButton_vehicleBeginKilometersvh_view3.Name = "checkButton_vehicleBeginKilometersvh_view3";
+			this.checkButton_vehicleBeginKilometersvh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleBeginKilometersvh_view3.TabIndex = 98;
+			this.checkButton_vehicleBeginKilometersvh_view3.Text = TextResources.GetText(1906, "36: Fzg. Anfang km");
+			//
+			// checkButton_vehicleDrivenKilometersvh_view3
+			//
+			this.checkButton_vehicleDrivenKilometersvh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleDrivenKilometersvh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleDrivenKilometersvh_view3.Location = new System.Drawing.Point(147, 340);
+			this.checkButton_vehicleDrivenKilometersvh_view3.Name = "checkButton_vehicleDrivenKilometersvh_view3";
+			this.checkButton_vehicleDrivenKilometersvh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleDrivenKilometersvh_view3.TabIndex = 97;
+			this.checkButton_vehicleDrivenKilometersvh_view3.Text = TextResources.GetText(1907, "35: Fzg. gefahrene km");
+			//
+			// checkButton_presenceTimevh_view3
+			//
+			this.checkButton_presenceTimevh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_presenceTimevh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_presenceTimevh_view3.Location = new System.Drawing.Point(147, 320);
+			this.checkButton_presenceTimevh_view3.Name = "checkButton_presenceTimevh_view3";
+			this.checkButton_presenceTimevh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_presenceTimevh_view3.TabIndex = 96;
+			this.checkButton_presenceTimevh_view3.Text = TextResources.GetText(1908, "34: Präsenzzeit");
+			//
+			// checkButton_pausesvh_view3
+			//
+			this.checkButton_pausesvh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_pausesvh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_pausesvh_view3.Location = new System.Drawing.Point(147, 300);
+			this.checkButton_pausesvh_view3.Name = "checkButton_pausesvh_view3";
+			this.checkButton_pausesvh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_pausesvh_view3.TabIndex = 95;
+			this.checkButton_pausesvh_view3.Text = TextResources.GetText(1909, "33: Pausen");
+			//
+			// checkButton_steerWorkStandTimevh_view3
+			//
+			this.checkButton_steerWorkStandTimevh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_steerWorkStandTimevh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_steerWorkStandTimevh_view3.Location = new System.Drawing.Point(147, 280);
+			this.checkButton_steerWorkStandTimevh_view3.Name = "checkButton_steerWorkStandTimevh_view3";
+			this.checkButton_steerWorkStandTimevh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_steerWorkStandTimevh_view3.TabIndex = 94;
+			this.checkButton_steerWorkStandTimevh_view3.Text = TextResources.GetText(1910, "32: Lenk+Arbeit+Standzt");
+			//
+			// checkButton_standByTimevh_view3
+			//
+			this.checkButton_standByTimevh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_standByTimevh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_standByTimevh_view3.Location = new System.Drawing.Point(147, 260);
+			this.checkButton_standByTimevh_view3.Name = "checkButton_standByTimevh_view3";
+			this.checkButton_standByTimevh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_standByTimevh_view3.TabIndex = 93;
+			this.checkButton_standByTimevh_view3.Text = TextResources.GetText(1911, "31: Standzeit");
+			//
+			// checkButton_workTimevh_view3
+			//
+			this.checkButton_workTimevh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_workTimevh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_workTimevh_view3.Location = new System.Drawing.Point(147, 240);
+			this.checkButton_workTimevh_view3.Name = "checkButton_workTimevh_view3";
+			this.checkButton_workTimevh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_workTimevh_view3.TabIndex = 92;
+			this.checkButton_workTimevh_view3.Text = TextResources.GetText(1912, "30: Arbeitszeit");
+			//
+			// checkButton_driveTimevh_view3
+			//
+			this.checkButton_driveTimevh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_driveTimevh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_driveTimevh_view3.Location = new System.Drawing.Point(147, 220);
+			this.checkButton_driveTimevh_view3.Name = "checkButton_driveTimevh_view3";
+			this.checkButton_driveTimevh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_driveTimevh_view3.TabIndex = 91;
+			this.checkButton_driveTimevh_view3.Text = TextResources.GetText(1913, "29: Lenkzeit");
+			//
+			// checkButton_endvh_view3
+			//
+			this.checkButton_endvh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_endvh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_endvh_view3.Location = new System.Drawing.Point(147, 200);
+			this.checkButton_endvh_view3.Name = "checkButton_endvh_view3";
+			this.checkButton_endvh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_endvh_view3.TabIndex = 90;
+			this.checkButton_endvh_view3.Text = TextResources.GetText(1914, "28: Ende");
+			//
+			// checkButton_beginvh_view3
+			//
+			this.checkButton_beginvh_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_beginvh_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_beginvh_view3.Location = new System.Drawing.Point(147, 180);
+			this.checkButton_beginvh_view3.Name = "checkButton_beginvh_view3";
+			this.checkButton_beginvh_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_beginvh_view3.TabIndex = 89;
+			this.checkButton_beginvh_view3.Text = TextResources.GetText(1915, "27: Anfang");
+			//
+			// label9
+			//
+			this.label9.Location = new System.Drawing.Point(147, 140);
+			this.label9.Name = "label9";
+			this.label9.Size = new System.Drawing.Size(70, 14);
+			this.label9.TabIndex = 88;
+			this.label9.Text = TextResources.GetText(969, "Details:");
+			//
+			// checkButton_vehicleKilometersAtMidnight_view3
+			//
+			this.checkButton_vehicleKilometersAtMidnight_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleKilometersAtMidnight_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleKilometersAtMidnight_view3.Location = new System.Drawing.Point(147, 100);
+			this.checkButton_vehicleKilometersAtMidnight_view3.Name = "checkButton_vehicleKilometersAtMidnight_view3";
+			this.checkButton_vehicleKilometersAtMidnight_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleKilometersAtMidnight_view3.TabIndex = 87;
+			this.checkButton_vehicleKilometersAtMidnight_view3.Text = TextResources.GetText(1894, "24: Fzg. 0 Uhr km");
+			//
+			// checkButton_vehicle_view3
+			//
+			this.checkButton_vehicle_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicle_view3.Checked = true;
+			this.checkButton_vehicle_view3.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.checkButton_vehicle_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicle_view3.Location = new System.Drawing.Point(147, 160);
+			this.checkButton_vehicle_view3.Name = "checkButton_vehicle_view3";
+			this.checkButton_vehicle_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicle_view3.TabIndex = 86;
+			this.checkButton_vehicle_view3.Text = TextResources.GetText(1919, "26: Fahrzeug/Fahrer");
+			//
+			// checkButton_overTimeLaw_view3
+			//
+			this.checkButton_overTimeLaw_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_overTimeLaw_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_overTimeLaw_view3.Location = new System.Drawing.Point(147, 20);
+			this.checkButton_overTimeLaw_view3.Name = "checkButton_overTimeLaw_view3";
+			this.checkButton_overTimeLaw_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_overTimeLaw_view3.TabIndex = 25;
+			this.checkButton_overTimeLaw_view3.Text = TextResources.GetText(1896, "20: Gesetzliche Überzeit");
+			//
+			// checkButton_optionalTime_view3
+			//
+			this.checkButton_optionalTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_optionalTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_optionalTime_view3.Location = new System.Drawing.Point(7, 240);
+			this.checkButton_optionalTime_view3.Name = "checkButton_optionalTime_view3";
+			this.checkButton_optionalTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_optionalTime_view3.TabIndex = 24;
+			this.checkButton_optionalTime_view3.Text = TextResources.GetText(743, "11: Zusatz-Zeit");
+			//
+			// checkButton_vehicleEndKilometers_view3
+			//
+			this.checkButton_vehicleEndKilometers_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleEndKilometers_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleEndKilometers_view3.Location = new System.Drawing.Point(147, 80);
+			this.checkButton_vehicleEndKilometers_view3.Name = "checkButton_vehicleEndKilometers_view3";
+			this.checkButton_vehicleEndKilometers_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleEndKilometers_view3.TabIndex = 22;
+			this.checkButton_vehicleEndKilometers_view3.Text = TextResources.GetText(1897, "23: Fzg. Ende km");
+			//
+			// checkButton_vehicleBeginKilometers_view3
+			//
+			this.checkButton_vehicleBeginKilometers_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleBeginKilometers_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleBeginKilometers_view3.Location = new System.Drawing.Point(147, 60);
+			this.checkButton_vehicleBeginKilometers_view3.Name = "checkButton_vehicleBeginKilometers_view3";
+			this.checkButton_vehicleBeginKilometers_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleBeginKilometers_view3.TabIndex = 21;
+			this.checkButton_vehicleBeginKilometers_view3.Text = TextResources.GetText(1898, "22: Fzg. Anfang km");
+			//
+			// checkButton_vehicleDrivenKilometers_view3
+			//
+			this.checkButton_vehicleDrivenKilometers_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_vehicleDrivenKilometers_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_vehicleDrivenKilometers_view3.Location = new System.Drawing.Point(147, 40);
+			this.checkButton_vehicleDrivenKilometers_view3.Name = "checkButton_vehicleDrivenKilometers_view3";
+			this.checkButton_vehicleDrivenKilometers_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_vehicleDrivenKilometers_view3.TabIndex = 20;
+			this.checkButton_vehicleDrivenKilometers_view3.Text = TextResources.GetText(1899, "21: Fzg. gefahrene km");
+			//
+			// checkButton_overTimeSaldo_view3
+			//
+			this.checkButton_overTimeSaldo_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_overTimeSaldo_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_overTimeSaldo_view3.Location = new System.Drawing.Point(7, 380);
+			this.checkButton_overTimeSaldo_view3.Name = "checkButton_overTimeSaldo_view3";
+			this.checkButton_overTimeSaldo_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_overTimeSaldo_view3.TabIndex = 18;
+			this.checkButton_overTimeSaldo_view3.Text = TextResources.GetText(1900, "19: Überzeit Saldo");
+			//
+			// checkButton_overTime_view3
+			//
+			this.checkButton_overTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_overTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_overTime_view3.Location = new System.Drawing.Point(7, 360);
+			this.checkButton_overTime_view3.Name = "checkButton_overTime_view3";
+			this.checkButton_overTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_overTime_view3.TabIndex = 17;
+			this.checkButton_overTime_view3.Text = TextResources.GetText(1901, "18: Überzeit");
+			//
+			// checkButton_shouldTime_view3
+			//
+			this.checkButton_shouldTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_shouldTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_shouldTime_view3.Location = new System.Drawing.Point(7, 340);
+			this.checkButton_shouldTime_view3.Name = "checkButton_shouldTime_view3";
+			this.checkButton_shouldTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_shouldTime_view3.TabIndex = 16;
+			this.checkButton_shouldTime_view3.Text = TextResources.GetText(1902, "17: Sollzeit");
+			//
+			// checkButton_relevantSoldTime_view3
+			//
+			this.checkButton_relevantSoldTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_relevantSoldTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_relevantSoldTime_view3.Location = new System.Drawing.Point(7, 320);
+			this.checkButton_relevantSoldTime_view3.Name = "checkButton_relevantSoldTime_view3";
+			this.checkButton_relevantSoldTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_relevantSoldTime_view3.TabIndex = 15;
+			this.checkButton_relevantSoldTime_view3.Text = TextResources.GetText(1903, "16: Lohnrelevante Zeit");
+			//
+			// checkButton_absTimeType_view3
+			//
+			this.checkButton_absTimeType_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_absTimeType_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_absTimeType_view3.Location = new System.Drawing.Point(7, 300);
+			this.checkButton_absTimeType_view3.Name = "checkButton_absTimeType_view3";
+			this.checkButton_absTimeType_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_absTimeType_view3.TabIndex = 14;
+			this.checkButton_absTimeType_view3.Text = TextResources.GetText(752, "14: AbsenzzeitTyp");
+			//
+			// checkButton_abscenceTime_view3
+			//
+			this.checkButton_abscenceTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_abscenceTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_abscenceTime_view3.Location = new System.Drawing.Point(7, 280);
+			this.checkButton_abscenceTime_view3.Name = "checkButton_abscenceTime_view3";
+			this.checkButton_abscenceTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_abscenceTime_view3.TabIndex = 13;
+			this.checkButton_abscenceTime_view3.Text = TextResources.GetText(753, "13: Absenzzeit");
+			//
+			// checkButton_optTimeType_view3
+			//
+			this.checkButton_optTimeType_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_optTimeType_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_optTimeType_view3.Location = new System.Drawing.Point(7, 260);
+			this.checkButton_optTimeType_view3.Name = "checkButton_optTimeType_view3";
+			this.checkButton_optTimeType_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_optTimeType_view3.TabIndex = 12;
+			this.checkButton_optTimeType_view3.Text = TextResources.GetText(754, "12: ZusatzzeitTyp");
+			//
+			// checkButton_driveInterruptTime_view3
+			//
+			this.checkButton_driveInterruptTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_driveInterruptTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_driveInterruptTime_view3.Location = new System.Drawing.Point(7, 220);
+			this.checkButton_driveInterruptTime_view3.Name = "checkButton_driveInterruptTime_view3";
+			this.checkButton_driveInterruptTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_driveInterruptTime_view3.TabIndex = 11;
+			this.checkButton_driveInterruptTime_view3.Text = TextResources.GetText(993, "10: Ruhezeit");
+			//
+			// checkButton_presenceTime_view3
+			//
+			this.checkButton_presenceTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_presenceTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_presenceTime_view3.Location = new System.Drawing.Point(7, 200);
+			this.checkButton_presenceTime_view3.Name = "checkButton_presenceTime_view3";
+			this.checkButton_presenceTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_presenceTime_view3.TabIndex = 10;
+			this.checkButton_presenceTime_view3.Text = TextResources.GetText(1518, "9: Präsenzzeit");
+			//
+			// checkButton_pauses_view3
+			//
+			this.checkButton_pauses_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_pauses_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_pauses_view3.Location = new System.Drawing.Point(7, 180);
+			this.checkButton_pauses_view3.Name = "checkButton_pauses_view3";
+			this.checkButton_pauses_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_pauses_view3.TabIndex = 9;
+			this.checkButton_pauses_view3.Text = TextResources.GetText(643, "8: Pausen");
+			//
+			// checkButton_totalWorkTime_view3
+			//
+			this.checkButton_totalWorkTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_totalWorkTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_totalWorkTime_view3.Location = new System.Drawing.Point(7, 160);
+			this.checkButton_totalWorkTime_view3.Name = "checkButton_totalWorkTime_view3";
+			this.checkButton_totalWorkTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_totalWorkTime_view3.TabIndex = 7;
+			this.checkButton_totalWorkTime_view3.Text = TextResources.GetText(1943, "7: Gesamtzeit");
+			//
+			// checkButton_standByTime_view3
+			//
+			this.checkButton_standByTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_standByTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_standByTime_view3.Location = new System.Drawing.Point(7, 140);
+			this.checkButton_standByTime_view3.Name = "checkButton_standByTime_view3";
+			this.checkButton_standByTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_standByTime_view3.TabIndex = 6;
+			this.checkButton_standByTime_view3.Text = TextResources.GetText(645, "6: Standzeit");
+			//
+			// checkButton_workTime_view3
+			//
+			this.checkButton_workTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_workTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_workTime_view3.Location = new System.Drawing.Point(7, 120);
+			this.checkButton_workTime_view3.Name = "checkButton_workTime_view3";
+			this.checkButton_workTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_workTime_view3.TabIndex = 5;
+			this.checkButton_workTime_view3.Text = TextResources.GetText(646, "5: Arbeitszeit");
+			//
+			// checkButton_driveTime_view3
+			//
+			this.checkButton_driveTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_driveTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_driveTime_view3.Location = new System.Drawing.Point(7, 100);
+			this.checkButton_driveTime_view3.Name = "checkButton_driveTime_view3";
+			this.checkButton_driveTime_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_driveTime_view3.TabIndex = 4;
+			this.checkButton_driveTime_view3.Text = TextResources.GetText(647, "4: Lenkzeit");
+			//
+			// checkButton_end_view3
+			//
+			this.checkButton_end_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_end_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_end_view3.Location = new System.Drawing.Point(7, 80);
+			this.checkButton_end_view3.Name = "checkButton_end_view3";
+			this.checkButton_end_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_end_view3.TabIndex = 3;
+			this.checkButton_end_view3.Text = TextResources.GetText(648, "3: Ende");
+			//
+			// checkButton_begin_view3
+			//
+			this.checkButton_begin_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_begin_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_begin_view3.Location = new System.Drawing.Point(7, 60);
+			this.checkButton_begin_view3.Name = "checkButton_begin_view3";
+			this.checkButton_begin_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_begin_view3.TabIndex = 2;
+			this.checkButton_begin_view3.Text = TextResources.GetText(649, "2: Anfang");
+			//
+			// checkButton_weekDay_view3
+			//
+			this.checkButton_weekDay_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_weekDay_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_weekDay_view3.Location = new System.Drawing.Point(7, 40);
+			this.checkButton_weekDay_view3.Name = "checkButton_weekDay_view3";
+			this.checkButton_weekDay_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_weekDay_view3.TabIndex = 1;
+			this.checkButton_weekDay_view3.Text = TextResources.GetText(650, "1: Wochentag");
+			//
+			// checkButton_staticDate_view3
+			//
+			this.checkButton_staticDate_view3.Appearance = System.Windows.Forms.Appearance.Button;
+			this.checkButton_staticDate_view3.Checked = true;
+			this.checkButton_staticDate_view3.CheckState = System.Windows.Forms.CheckState.Checked;
+			this.checkButton_staticDate_view3.Enabled = false;
+			this.checkButton_staticDate_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.checkButton_staticDate_view3.Location = new System.Drawing.Point(7, 20);
+			this.checkButton_staticDate_view3.Name = "checkButton_staticDate_view3";
+			this.checkButton_staticDate_view3.Size = new System.Drawing.Size(132, 19);
+			this.checkButton_staticDate_view3.TabIndex = 0;
+			this.checkButton_staticDate_view3.Text = TextResources.GetText(651, "0: Datum (fest)");
+			//
+			// pane_print_view3
+			//
+			this.pane_print_view3.Controls.Add(this.border_printer_view3);
+			this.pane_print_view3.ImageIndex = 2;
+			this.pane_print_view3.Name = "pane_print_view3";
+			this.pane_print_view3.SelectedImageIndex = 2;
+			this.pane_print_view3.Text = TextResources.GetText(343, "Drucken");
+
+			this.border_printer_view3.Controls.Add(this.button_showKeyWords_view3);
+			this.border_printer_view3.Controls.Add(this.button_resetDefaults_view3);
+			this.border_printer_view3.Controls.Add(this.label_footer_view3);
+			this.border_printer_view3.Controls.Add(this.textBox_footer_right_view3);
+			this.border_printer_view3.Controls.Add(this.textBox_footer_middle_view3);
+			this.border_printer_view3.Controls.Add(this.textBox_footer_left_view3);
+			this.border_printer_view3.Controls.Add(this.label_header_view3);
+			this.border_printer_view3.Controls.Add(this.textBox_header_right_view3);
+			this.border_printer_view3.Controls.Add(this.textBox_header_middle_view3);
+			this.border_printer_view3.Controls.Add(this.textBox_header_left_view3);
+			this.border_printer_view3.Controls.Add(this.comboBox_selectedPrinter_view3);
+			this.border_printer_view3.Controls.Add(this.label_printer_view3);
+			this.border_printer_view3.Controls.Add(this.dropDownPanel_orientation_view3);
+			this.border_printer_view3.Controls.Add(this.dropDownPanel_sideBorders_view3);
+			this.border_printer_view3.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.border_printer_view3.Location = new System.Drawing.Point(0, 0);
+			this.border_printer_view3.Name = "border_printer_view3";
+			this.border_printer_view3.Size = new System.Drawing.Size(150, 150);
+			this.border_printer_view3.TabIndex = 3;
+			this.border_printer_view3.TabStop = false;
+			//
+			// button_showKeyWords_view3
+			//
+			this.button_showKeyWords_view3.Location = new System.Drawing.Point(8, 200);
+			this.button_showKeyWords_view3.Name = "button_showKeyWords_view3";
+			this.button_showKeyWords_view3.Size = new System.Drawing.Size(120, 18);
+			this.button_showKeyWords_view3.TabIndex = 18;
+			this.button_showKeyWords_view3.Text = TextResources.GetText(1510, "Schlüsselwörter...");
+			this.button_showKeyWords_view3.Click += new System.EventHandler(this.button_showKeyWords_view3_Click);
+			//
+			// button_resetDefaults_view3
+			//
+			this.button_resetDefaults_view3.Location = new System.Drawing.Point(132, 200);
+			this.button_resetDefaults_view3.Name = "button_resetDefaults_view3";
+			this.button_resetDefaults_view3.Size = new System.Drawing.Size(152, 18);
+			this.button_resetDefaults_view3.TabIndex = 17;
+			this.button_resetDefaults_view3.Text = TextResources.GetText(653, "Standard wiederherstellen");
+			this.button_resetDefaults_view3.Click += new System.EventHandler(this.button_resetDefaults_view3_Click);
+			//
+			// label_footer_view3
+			//
+			this.label_footer_view3.Location = new System.Drawing.Point(8, 144);
+			this.label_footer_view3.Name = "label_footer_view3";
+			this.label_footer_view3.Size = new System.Drawing.Size(80, 16);
+			this.label_footer_view3.TabIndex = 16;
+			this.label_footer_view3.Text = TextResources.GetText(589, "Fusszeile");
+
+			this.textBox_footer_right_view3.Location = new System.Drawing.Point(192, 160);
+			this.textBox_footer_right_view3.Name = "textBox_footer_right_view3";
+			this.textBox_footer_right_view3.Size = new System.Drawing.Size(91, 20);
+			this.textBox_footer_right_view3.TabIndex = 15;
+			this.textBox_footer_right_view3.Enter += new System.EventHandler(this.textBox_footer_right_view3_Enter);
+			//
+			// textBox_footer_middle_view3
+			//
+			this.textBox_footer_middle_view3.Location = new System.Drawing.Point(100, 160);
+			this.textBox_footer_middle_view3.Name = "textBox_footer_middle_view3";
+			this.textBox_footer_middle_view3.Size = new System.Drawing.Size(91, 20);
+			this.textBox_footer_middle_view3.TabIndex = 14;
+			this.textBox_footer_middle_view3.Enter += new System.EventHandler(this.textBox_footer_middle_view3_Enter);
+			//
+			// textBox_footer_left_view3
+			//
+			this.textBox_footer_left_view3.Location = new System.Drawing.Point(8, 160);
+			this.textBox_footer_left_view3.Name = "textBox_footer_left_view3";
+			this.textBox_footer_left_view3.Size = new System.Drawing.Size(91, 20);
+			this.textBox_footer_left_view3.TabIndex = 13;
+			this.textBox_footer_left_view3.Enter += new System.EventHandler(this.textBox_footer_left_view3_Enter);
+			//
+			// label_header_view3
+			//
+			this.label_header_view3.Location = new System.Drawing.Point(8, 104);
+			this.label_header_view3.Name = "label_header_view3";
+			this.label_header_view3.Size = new System.Drawing.Size(80, 16);
+			this.label_header_view3.TabIndex = 12;
+			this.label_header_view3.Text = TextResources.GetText(590, "Kopfzeile");
+			//
+			// textBox_header_right_view3
+			//
+			this.textBox_header_right_view3.Location = new System.Drawing.Point(192, 120);
+			this.textBox_header_right_view3.Name = "textBox_header_right_view3";
+			this.textBox_header_right_view3.Size = new System.Drawing.Size(91, 20);
+			this.textBox_header_right_view3.TabIndex = 11;
+			this.textBox_header_right_view3.Enter += new System.EventHandler(this.textBox_header_right_view3_Enter);
+			//
+			// textBox_header_middle_view3
+			//
+			this.textBox_header_middle_view3.Location = new System.Drawing.Point(100, 120);
+			this.textBox_header_middle_view3.Name = "textBox_header_middle_view3";
+			this.textBox_header_middle_view3.Size = new System.Drawing.Size(91, 20);
+			this.textBox_header_middle_view3.TabIndex = 10;
+			this.textBox_header_middle_view3.Enter += new System.EventHandler(this.textBox_header_middle_view3_Enter);
+			//
+			// textBox_header_left_view3
+			//
+			this.textBox_header_left_view3.Location = new System.Drawing.Point(8, 120);
+			this.textBox_header_left_view3.Name = "textBox_header_left_view3";
+			this.textBox_header_left_view3.Size = new System.Drawing.Size(91, 20);
+			this.textBox_header_left_view3.TabIndex = 9;
+			this.textBox_header_left_view3.Enter += new System.EventHandler(this.textBox_header_left_view3_Enter);
+			//
+			// comboBox_selectedPrinter_view3
+			//
+			this.comboBox_selectedPrinter_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.comboBox_selectedPrinter_view3.Location = new System.Drawing.Point(8, 28);
+			this.comboBox_selectedPrinter_view3.Name = "comboBox_selectedPrinter_view3";
+			this.comboBox_selectedPrinter_view3.Size = new System.Drawing.Size(135, 21);
+			this.comboBox_selectedPrinter_view3.TabIndex = 5;
+			//
+			// label_printer_view3
+			//
+			this.label_printer_view3.Location = new System.Drawing.Point(8, 12);
+			this.label_printer_view3.Name = "label_printer_view3";
+			this.label_printer_view3.Size = new System.Drawing.Size(104, 16);
+			this.label_printer_view3.TabIndex = 6;
+			this.label_printer_view3.Text = TextResources.GetText(591, "Drucker");
+
+			//
+			// dropDownPanel_orientation_view3
+			//
+			this.dropDownPanel_orientation_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.dropDownPanel_orientation_view3.AutoCollapseDelay = -1;
+			this.dropDownPanel_orientation_view3.Controls.Add(this.groupBox_color_view3);
+			this.dropDownPanel_orientation_view3.Controls.Add(this.groupBox_orientation_view3);
+			this.dropDownPanel_orientation_view3.EnableHeaderMenu = true;
+			this.dropDownPanel_orientation_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_orientation_view3.Expanded = true;
+			this.dropDownPanel_orientation_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_orientation_view3.HeaderHeight = 20;
+			this.dropDownPanel_orientation_view3.HeaderIconNormal = null;
+			this.dropDownPanel_orientation_view3.HeaderIconOver = null;
+			this.dropDownPanel_orientation_view3.HeaderText = "Ausrichtung / Farbe";
+			this.dropDownPanel_orientation_view3.HomeLocation = new System.Drawing.Point(8, 80);
+			this.dropDownPanel_orientation_view3.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_orientation_view3.Location = new System.Drawing.Point(8, 80);
+			this.dropDownPanel_orientation_view3.ManageControls = false;
+			this.dropDownPanel_orientation_view3.Moveable = false;
+			this.dropDownPanel_orientation_view3.Name = "dropDownPanel_orientation_view3";
+			this.dropDownPanel_orientation_view3.RoundedCorners = true;
+			this.dropDownPanel_orientation_view3.Size = new System.Drawing.Size(135, 136);
+			this.dropDownPanel_orientation_view3.TabIndex = 8;
+			//
+			// groupBox_color_view3
+			//
+			this.groupBox_color_view3.Controls.Add(this.radioButton_printColor_view3);
+			this.groupBox_color_view3.Controls.Add(this.radioButton_printSW_view3);
+			this.groupBox_color_view3.Controls.Add(this.pictureBox_printColor_view3);
+			this.groupBox_color_view3.Controls.Add(this.pictureBox_printSW_view3);
+			this.groupBox_color_view3.Location = new System.Drawing.Point(134, 23);
+			this.groupBox_color_view3.Name = "groupBox_color_view3";
+			this.groupBox_color_view3.Size = new System.Drawing.Size(138, 112);
+			this.groupBox_color_view3.TabIndex = 15;
+			this.groupBox_color_view3.TabStop = false;
+			this.groupBox_color_view3.Text = TextResources.GetText(592, "Farbe");
+			//
+			// radioButton_printColor_view3
+			//
+			this.radioButton_printColor_view3.Checked = true;
+			this.radioButton_printColor_view3.Location = new System.Drawing.Point(24, 84);
+			this.radioButton_printColor_view3.Name = "radioButton_printColor_view3";
+			this.radioButton_printColor_view3.Size = new System.Drawing.Size(56, 16);
+			this.radioButton_printColor_view3.TabIndex = 17;
+			this.radioButton_printColor_view3.TabStop = true;
+			this.radioButton_printColor_view3.Text = TextResources.GetText(593, "Farbig");
+			//
+			// radioButton_printSW_view3
+			//
+			this.radioButton_printSW_view3.Location = new System.Drawing.Point(86, 84);
+			this.radioButton_printSW_view3.Name = "radioButton_printSW_view3";
+			this.radioButton_printSW_view3.Size = new System.Drawing.Size(46, 16);
+			this.radioButton_printSW_view3.TabIndex = 16;
+			this.radioButton_printSW_view3.Text = TextResources.GetText(594, "S/W");
+			//
+			// pictureBox_printColor_view3
+			//
+			this.pictureBox_printColor_view3.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox_printColor_view3.Image")));
+			this.pictureBox_printColor_view3.Location = new System.Drawing.Point(24, 24);
+			this.pictureBox_printColor_view3.Name = "pictureBox_printColor_view3";
+			this.pictureBox_printColor_view3.Size = new System.Drawing.Size(36, 52);
+			this.pictureBox_printColor_view3.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+			this.pictureBox_printColor_view3.TabIndex = 15;
+			this.pictureBox_printColor_view3.TabStop = false;
+			//
+			// pictureBox_printSW_view3
+			//
+			this.pictureBox_printSW_view3.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox_printSW_view3.Image")));
+			this.pictureBox_printSW_view3.Location = new System.Drawing.Point(88, 24);
+			this.pictureBox_printSW_view3.Name = "pictureBox_printSW_view3";
+			this.pictureBox_printSW_view3.Size = new System.Drawing.Size(36, 52);
+			this.pictureBox_printSW_view3.SizeMode = System.Windows.Forms.PictureBoxSizeMode.AutoSize;
+			this.pictureBox_printSW_view3.TabIndex = 14;
+			this.pictureBox_printSW_view3.TabStop = false;
+			//
+			// groupBox_orientation_view3
+			//
+			this.groupBox_orientation_view3.Controls.Add(this.radioButton_landscape_view3);
+			this.groupBox_orientation_view3.Controls.Add(this.radioButton_portrait_view3);
+			this.groupBox_orientation_view3.Controls.Add(this.pictureBox_landscape_view3);
+			this.groupBox_orientation_view3.Controls.Add(this.pictureBox_portrait_view3);
+			this.groupBox_orientation_view3.Location = new System.Drawing.Point(1, 23);
+			this.groupBox_orientation_view3.Name = "groupBox_orientation_view3";
+			this.groupBox_orientation_view3.Size = new System.Drawing.Size(134, 112);
+			this.groupBox_orientation_view3.TabIndex = 14;
+			this.groupBox_orientation_view3.TabStop = false;
+			this.groupBox_orientation_view3.Text = TextResources.GetText(595, "Ausrichtung");
+			//
+			// radioButton_landscape_view3
+			//
+			this.radioButton_landscape_view3.Location = new System.Drawing.Point(74, 86);
+			this.radioButton_landscape_view3.Name = "radioButton_landscape_view3";
+			this.radioButton_landscape_view3.Size = new System.Drawing.Size(56, 16);
+		}
+		#endregion
+		#endregion
+		//###################### end of designable code ######################
+	}
+}

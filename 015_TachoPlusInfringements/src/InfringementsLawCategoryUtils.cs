@@ -1,0 +1,6 @@
+using STData = DradeVik.Tplus.Data;
+using GaltaFen.DataContract.Infringements;
+
+namespace TachoPlus.Infringements
+{
+}

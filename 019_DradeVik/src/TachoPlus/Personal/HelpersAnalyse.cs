@@ -1,0 +1,483 @@
+/*
+ * Analyses and edits a driver's activity events held in an EventsCollection. FindNearest and
+ * MinutesToNext convert a displayed time to UTC, swap the collection's filter to driver-relevant
+ * activities, probe around that time with the collection's cursor and restore the filter before
+ * returning. setActivity overwrites a time span with one activity: it walks the sorted activity
+ * events, collects manual changes to remove and new changes to add, and lets
+ * AddLastEventIfNecessary close the span with the activity that resumes afterwards. It asks before
+ * driving events are affected, then applies the removals and additions and re-sorts. MoveFirst,
+ * GetActual, GetNext and GetPrevious all share one cursor on the collection, so their call order
+ * matters.
+ */
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DradeVik.Tplus;
+using DradeVik.Tplus.Entities.Collections;
+using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
+using DradeVik.Tplus.Utils;
+using DradeVik.Windows.Forms;
+using GaltaFen.DataContract.TachoGroups;
+using System.Windows.Forms;
+using GaltaFen.DataContract.DayGraphics;
+using TachoPlus.Entities.Collections;
+using TPlusDriverdays.Helper;
+using TachoPlus.Properties;
+using DradeVik.Resources;
+
+namespace TachoPlus.Personal
+{
+	public class HelpersAnalyse
+	{
+		/// <summary>
+		/// Returns, in display time, the timestamp of the driver activity event closest to anfang.
+		/// With no event at all, the result is one day above DateTime.MinValue, converted to
+		/// display time. Ties favour the earlier event. For anfang 10:00 with events at 9:55 and
+		/// 10:07, the forward gap is 7 minutes and the backward gap is 5, so 9:55 wins. With events
+		/// at 9:56 and 10:04, both gaps are 4 and 9:56 is still chosen.
+		/// </summary>
+		public static DateTime FindNearest(DateTime anfang, EventsCollection events, bool showUtc, TimeZoneInfo timeZoneInfo)
+		{
+			DateTime dateTime = DateTime.MinValue.AddDays(1.0);
+			EventsCollectionFilter filter = events.Filter;
+			// The caller's filter is saved and restored at the end, because the collection and its
+			// filter belong to the caller.
+			events.Filter = HelpersAnalyse.EventsFilterDriverAll;
+			anfang = anfang.ToUtctime(showUtc, timeZoneInfo);
+			events.MoveFirst(new DateTime?(anfang));
+			Event nearest = events.GetActual();
+			bool flag = nearest == null;
+			if (flag)
+			{
+				// No event from anfang onward, so the result falls back to the event reached by
+				// stepping back from the end.
+				events.MoveLast(null);
+				nearest = events.GetPrevious();
+				bool flag2 = nearest != null;
+				if (flag2)
+				{
+					dateTime = nearest.DateTime;
+				}
+			}
+			else
+			{
+				TimeSpan timeSpan = nearest.DateTime - anfang;
+				nearest = events.GetPrevious();
+				bool flag3 = nearest == null;
+				if (flag3)
+				{
+					// No earlier event exists, so the result is taken from the start of the
+					// collection.
+					events.MoveFirst(null);
+					nearest = events.GetNext();
+					bool flag4 = nearest != null;
+					if (flag4)
+					{
+						dateTime = nearest.DateTime;
+					}
+				}
+				else
+				{
+					TimeSpan timeSpan2 = anfang - nearest.DateTime;
+					// Only a strictly smaller forward gap steps forward again; otherwise the
+					// cursor stays on the earlier event.
+					bool flag5 = timeSpan < timeSpan2;
+					if (flag5)
+					{
+						nearest = events.GetNext();
+					}
+					else
+					{
+						nearest = events.GetActual();
+					}
+					bool flag6 = nearest != null;
+					if (flag6)
+					{
+						dateTime = nearest.DateTime;
+					}
+				}
+			}
+			events.Filter = filter;
+			return dateTime.ToDisplaytime(showUtc, timeZoneInfo);
+		}
+
+		/// <summary>
+		/// Gives a signed minute count. The first value is the difference from anfang to the event
+		/// reached one minute before anfang; the second is the difference from the event after
+		/// anfang back to anfang; the smaller is kept. The int cast truncates toward zero, so 2.9
+		/// minutes count as 2 and -0.5 as 0. If neither event exists, the result is 0.
+		/// </summary>
+		public static int MinutesToNext(DateTime anfang, EventsCollection events, bool showUtc, TimeZoneInfo timeZoneInfo)
+		{
+			EventsCollectionFilter filter = events.Filter;
+			events.Filter = HelpersAnalyse.EventsFilterDriverAll;
+			int num = 0;
+			anfang = anfang.ToUtctime(showUtc, timeZoneInfo);
+			events.MoveFirst(new DateTime?(anfang.AddMinutes(-1.0)));
+			Event actual = events.GetActual();
+			bool flag = actual != null;
+			if (flag)
+			{
+				num = (int)(actual.DateTime - anfang).TotalMinutes;
+			}
+			events.MoveFirst(new DateTime?(anfang));
+			actual = events.GetNext();
+			bool flag2 = actual != null;
+			if (flag2)
+			{
+				int val = (int)(anfang - actual.DateTime).TotalMinutes;
+				num = Math.Min(num, val);
+			}
+			events.Filter = filter;
+			return num;
+		}
+
+		/// <summary>
+		/// Rewrites the span from CAnfang to CEnde (display time) to the activity subType and
+		/// returns true when the change was applied. A CAnfang of DateTime.MinValue returns false
+		/// with the collection untouched. Manual changes inside the span are removed, recorded ones
+		/// are overridden by adding new changes, and remarks becomes the comment of every added
+		/// event. Removed events are also copied into toRemove when it is given.
+		/// </summary>
+		public static bool setActivity(EventSubtypes subType, DateTime CAnfang, DateTime CEnde, EventsCollection events, string remarks, ViewModes viewMode, bool showUtc, EventsCollection toRemove = null, TimeZoneInfo timeZoneInfo = null)
+		{
+			bool flag = CAnfang == DateTime.MinValue;
+			bool result;
+			if (flag)
+			{
+				result = false;
+			}
+			else
+			{
+				DateTime anfang = CAnfang.ToUtctime(showUtc, timeZoneInfo);
+				DateTime toDate = CEnde.ToUtctime(showUtc, timeZoneInfo);
+				// eventsCollection gathers the changes to add, and list gathers the indexes to
+				// remove. Both are applied only after the confirmation, so declining adds or
+				// removes no event.
+				EventsCollection eventsCollection = new EventsCollection(new int?(0));
+				List<int> list = new List<int>();
+				// flag2 becomes true once the start of the span is settled. flag3 records that
+				// driving events fall under the change and triggers the confirmation.
+				bool flag2 = false;
+				bool flag3 = false;
+				// eventSubtypes tracks the activity in force at the current position, which
+				// becomes the activity to resume at the span's end. previous holds the last
+				// activity subtype seen.
+				EventSubtypes eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+				EventSubtypes previous = EventSubtypes.NONE_DRIVING_2;
+				// This placeholder is typed as a manual change, so the drive check after the loop
+				// stays false when no activity lies at or before anfang.
+				Event standardDrive = Event.CreateDeep(-1L, -1L, -1L);
+				standardDrive.EventType = EventTypes.EventActivityChange;
+				events.Sort();
+				EventsCollectionFilter filter = events.Filter;
+				// Only activity events are visited, starting at index 0 with the upper date set to
+				// toDate.
+				events.SetFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsActivitySubType));
+				events.Index = 0;
+				events._fromDate = DateTime.MinValue;
+				events._toDate = toDate;
+				for (Event @event = events.GetActual(); @event != null; @event = events.GetNext())
+				{
+					bool isActivity = @event.IsActivity;
+					if (isActivity)
+					{
+						bool flag4 = @event.DateTime <= anfang;
+						if (flag4)
+						{
+							// Events before the start only establish the activity in force at
+							// anfang. Co-driver activity in the co-driver views and no-card
+							// activity both leave NONE_DRIVING_2 in force.
+							bool flag5 = @event.DateTime < anfang;
+							if (flag5)
+							{
+								eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+								bool flag6 = !@event.IsActivity;
+								if (!flag6)
+								{
+									bool flag7 = !@event.IsCoDriverActivity || (viewMode != ViewModes.CoDriverGraphic && viewMode != ViewModes.CoDriverList);
+									if (flag7)
+									{
+										eventSubtypes = @event.EventSubType;
+										standardDrive = @event;
+									}
+									bool flag8 = eventSubtypes.IsNoCardActivitySubType();
+									if (flag8)
+									{
+										eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+										standardDrive = @event;
+									}
+									previous = @event.EventSubType;
+								}
+								continue;
+							}
+							bool flag9 = @event.DateTime == anfang && @event.IsActivity;
+							if (flag9)
+							{
+								bool flag10 = !@event.IsCoDriverActivity || (viewMode != ViewModes.CoDriverGraphic && viewMode != ViewModes.CoDriverList);
+								if (flag10)
+								{
+									eventSubtypes = @event.EventSubType;
+									standardDrive = @event;
+									int index = events.Index;
+								}
+							}
+						}
+						bool flag11 = @event.EventType != EventTypes.EventActivityChange && @event.IsDrive && @event.DateTime < toDate;
+						if (flag11)
+						{
+							flag3 = true;
+						}
+						// At the first event from anfang on, a change to subType is inserted at
+						// anfang when neither the activity in force nor the last one seen is
+						// subType. If the last one seen is already subType, the start is settled
+						// without inserting anything.
+						bool flag12 = !flag2 && eventSubtypes != subType && previous != subType;
+						if (flag12)
+						{
+							bool flag13 = @event.DateTime < anfang && !HelpersAnalyse.IsEditableEventType(@event.EventType);
+							if (!flag13)
+							{
+								Event event2 = Event.CreateDeep(-1L, -1L, -1L);
+								event2.DateTime = anfang;
+								event2.EventType = EventTypes.EventActivityChange;
+								event2.EventSubType = subType;
+								event2.Comment = remarks;
+								eventsCollection.Add(event2);
+								flag2 = true;
+							}
+						}
+						else
+						{
+							bool flag14 = previous == subType;
+							if (flag14)
+							{
+								flag2 = true;
+							}
+						}
+						bool flag15 = toDate > anfang;
+						if (flag15)
+						{
+							// For a span of positive length, the activity to resume at toDate
+							// follows each event, and availability is resumed as NONE_DRIVING_2.
+							eventSubtypes = (@event.IsActivity ? @event.EventSubType : EventSubtypes.DRIVING_1);
+						}
+						bool flag16 = eventSubtypes == EventSubtypes.AVAILABILITY_1;
+						if (flag16)
+						{
+							eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+						}
+						// Manual changes up to toDate are dropped when they switch to a different
+						// non-pause activity or repeat the previous one. The continue keeps
+						// previous on the last activity that stays.
+						bool flag17 = HelpersAnalyse.IsEditableEventType(@event.EventType) && @event.DateTime <= toDate;
+						if (flag17)
+						{
+							bool flag18 = (!@event.IsPause && @event.EventSubType != subType) || previous == @event.EventSubType;
+							if (flag18)
+							{
+								list.Add(events.Index);
+								continue;
+							}
+						}
+						bool isActivity2 = @event.IsActivity;
+						if (isActivity2)
+						{
+							previous = @event.EventSubType;
+						}
+						bool flag19 = @event.EventSubType == subType;
+						if (flag19)
+						{
+							flag2 = true;
+						}
+						else
+						{
+							// A recorded change inside the span that is not subType is overridden
+							// by adding a subType change at its time, unless the last added change
+							// falls in the same minute. For example, with a change added at
+							// 10:00:20 and a recorded one at 10:00:50, both truncate to 10:00 and
+							// nothing is added.
+							bool flag20 = @event.DateTime < toDate;
+							if (flag20)
+							{
+								DateTime t = DateTime.MinValue;
+								bool flag21 = eventsCollection.Count != 0;
+								if (flag21)
+								{
+									t = eventsCollection[eventsCollection.Count - 1].DateTime;
+									t = t.AddSeconds((double)(-(double)t.Second));
+								}
+								bool flag22 = previous != subType && !HelpersAnalyse.IsEditableEventType(@event.EventType);
+								if (flag22)
+								{
+									bool flag23 = eventsCollection.Count != 0 && t == @event.DateTime.AddSeconds((double)(-(double)@event.DateTime.Second));
+									if (!flag23)
+									{
+										Event event3 = Event.CreateDeep(-1L, -1L, -1L);
+										event3.DateTime = @event.DateTime;
+										event3.EventType = EventTypes.EventActivityChange;
+										event3.EventSubType = subType;
+										event3.Comment = remarks;
+										eventsCollection.Add(event3);
+									}
+								}
+								else
+								{
+									bool flag24 = HelpersAnalyse.IsEditableEventType(@event.EventType);
+									if (flag24)
+									{
+										list.Add(events.Index);
+									}
+								}
+								flag2 = true;
+							}
+						}
+					}
+				}
+				// If the start is still unsettled and the activity in force at anfang was a
+				// recorded drive, driving is affected and confirmation is needed.
+				bool flag25 = !flag2 && standardDrive.EventType != EventTypes.EventActivityChange && standardDrive.IsDrive;
+				if (flag25)
+				{
+					flag3 = true;
+				}
+				// Covers spans where the start was never settled, and zero-length spans, which
+				// always get a change at anfang.
+				bool flag26 = (!flag2 && eventSubtypes != subType) || anfang == toDate;
+				if (flag26)
+				{
+					Event event4 = Event.CreateDeep(-1L, -1L, -1L);
+					event4.DateTime = anfang;
+					event4.EventType = EventTypes.EventActivityChange;
+					event4.EventSubType = subType;
+					event4.Comment = remarks;
+					eventsCollection.Add(event4);
+				}
+				HelpersAnalyse.AddLastEventIfNecessary(subType, events, remarks, anfang, toDate, eventsCollection, eventSubtypes);
+				// Asks only when driving events are affected and the target is not MANUAL_PAUSE_1.
+				// Answering No returns false before anything is removed or added.
+				bool flag27 = flag3 && subType != EventSubtypes.MANUAL_PAUSE_1 && MessageBoxEx.Show(TextResources.GetText(2194, "Fahrtereignisse ändern ?", new object[0]), TextResources.GetText(312, "Achtung !", new object[0]), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No;
+				if (flag27)
+				{
+					result = false;
+				}
+				else
+				{
+					// Indexes are collected in ascending order and removed from the highest down,
+					// so earlier ones stay valid. Removing 7 before 3 leaves index 3 on the same
+					// event, whereas removing 3 first would shift the event at 7 to 6.
+					for (int i = list.Count - 1; i >= 0; i--)
+					{
+						int index2 = list[i];
+						bool flag28 = toRemove != null;
+						if (flag28)
+						{
+							toRemove.Add(events[index2]);
+						}
+						events.RemoveAt(index2);
+					}
+					foreach (Event current in eventsCollection)
+					{
+						events.Add(current);
+					}
+					// Re-sorting puts the appended changes into time order.
+					events.Sort();
+					result = true;
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Closes a span of positive length by adding a change at toDate back to previous, the
+		/// activity in force before the end. It is skipped when previous already equals subType
+		/// (unless previous is a pause subtype) and when an activity event already starts exactly
+		/// at toDate. If subType is not a timestamp subtype but previous is a Tima subtype,
+		/// DRIVING_1 is resumed instead.
+		/// </summary>
+		private static void AddLastEventIfNecessary(EventSubtypes subType, EventsCollection events, string remarks, DateTime fromDate, DateTime toDate, EventsCollection toAdd, EventSubtypes previous)
+		{
+			bool flag = toDate > fromDate;
+			if (flag)
+			{
+				bool flag2 = previous != subType || previous.IsPauseSubType();
+				if (flag2)
+				{
+					bool flag3 = !HelpersAnalyse.ExistsEventWithSameStartAsTheToDate(events, toDate);
+					if (flag3)
+					{
+						EventSubtypes eventSubtypes = previous;
+						bool flag4 = !subType.IsTimaStampSubType() && previous.IsTimaSubType();
+						if (flag4)
+						{
+							eventSubtypes = EventSubtypes.DRIVING_1;
+						}
+						Event event2 = Event.CreateDeep(-1L, -1L, -1L);
+						event2.DateTime = toDate;
+						event2.EventType = EventTypes.EventActivityChange;
+						event2.EventSubType = eventSubtypes;
+						event2.Comment = remarks;
+						toAdd.Add(event2);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Scans from the collection's current cursor position, so the result depends on where the
+		/// caller left the cursor. Only activity or manual activity events can match. The scan
+		/// stops once an event's minute-truncated time passes toDate, but a match needs the exact
+		/// time: with toDate 12:00:00, an event at 12:00:40 neither stops the scan nor matches.
+		/// </summary>
+		private static bool ExistsEventWithSameStartAsTheToDate(EventsCollection events, DateTime toDate)
+		{
+			bool result = false;
+			for (Event next = events.GetActual(); next != null; next = events.GetNext())
+			{
+				bool flag = next.DateTime.TruncateToMinute() > toDate;
+				if (flag)
+				{
+					break;
+				}
+				bool flag2 = next.IsActivity || next.IsManualActivity;
+				if (flag2)
+				{
+					bool flag3 = next.DateTime == toDate;
+					if (flag3)
+					{
+						result = true;
+						break;
+					}
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Only EventActivityChange counts as editable. Every other type is recorded data, which
+		/// setActivity overrides instead of removing.
+		/// </summary>
+		public static bool IsEditableEventType(EventTypes et)
+		{
+			bool result;
+			switch (et)
+			{
+			case EventTypes.EventActivityChange:
+				result = true;
+				return result;
+			}
+			result = false;
+			return result;
+		}
+
+
+		/// <summary>
+		/// Each access builds a new filter, so assigning it never shares one instance between
+		/// collections.
+		/// </summary>
+		internal static EventsCollectionFilter EventsFilterDriverAll => new EventsCollectionFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsActivityRelevantSubType));
+
+		internal static EventsCollectionFilter EventsFilterDriverVisualizable => new EventsCollectionFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsVisualizableActivitySubType));
+	}
+}

@@ -1,0 +1,33 @@
+/*
+ * Single process-wide hub that SmartcardServer calls to fan out card events. Every event goes
+ * synchronously to ScardEvent, and Active events also start ScardNewCardEvent on a thread-pool
+ * thread.
+ */
+namespace TachoPlus.SmartCardApi
+{
+   public class SmartcardHandler
+   {
+      static readonly SmartcardHandler theOneHandler = new SmartcardHandler();
+
+      private SmartcardHandler() { }
+
+      public static SmartcardHandler getInstance()
+      {
+         return theOneHandler;
+      }
+
+      public event SmartcardEventHandler ScardEvent;
+
+      public event SmartcardNewCardEventHandler ScardNewCardEvent;
+
+      internal void Notify(object sender, SmartcardEventArgs e)
+      {
+         if (ScardEvent != null)
+            ScardEvent(sender, e);
+         // Delegate BeginInvoke needs exactly one subscriber on ScardNewCardEvent, and the caller
+         // does not wait for it to finish.
+         if (e.Status == ScStatus.Active && ScardNewCardEvent != null)
+            ScardNewCardEvent.BeginInvoke(sender, e, null, null);
+      }
+   }
+}

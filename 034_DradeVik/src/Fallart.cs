@@ -1,0 +1,23 @@
+using System.Xml.Serialization;
+
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.4084.0")]
+[System.SerializableAttribute()]
+public enum Fallart {
+    
+    /// <remarks/>
+    AOWI,
+    
+    /// <remarks/>
+    VOWI,
+    
+    /// <remarks/>
+    FOWI,
+    
+    /// <remarks/>
+    ABS,
+    
+    /// <remarks/>
+    EOWI,
+}

@@ -1,0 +1,14 @@
+using System.Xml.Serialization;
+
+
+/// <remarks/>
+[System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.4084.0")]
+[System.SerializableAttribute()]
+public enum Ja_Nein {
+    
+    /// <remarks/>
+    Ja,
+    
+    /// <remarks/>
+    Nein,
+}

@@ -1,0 +1,15 @@
+namespace TPlus.Wrapper.DashboardManagement
+{
+    /// <summary>
+    /// Kinds of key figures shown on the dashboard.
+    /// </summary>
+    public enum KeyFigureType
+    {
+        Backlog,
+        DriversWithData,
+        DriverAmount,
+        VehicleAmount,
+        DriverAmountWithData,
+        VehicleAmountWithData,
+    }
+}

@@ -1,0 +1,958 @@
+using DradeVik.Resources;
+using DradeVik.Tplus;
+using DradeVik.Tplus.Data;
+using DradeVik.Tplus.TachographBaseTypes;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
+using DradeVik.TPlus.Wrapper;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using GaltaFen.DataContract;
+
+namespace TPlus.Wrapper.TaskSchedule
+{
+    /// <summary>
+    /// One schedule entry for a driver, vehicle or company card. The constructor builds its display
+    /// lines, and every status set along the way is also tallied into the global counters that
+    /// drive sorting.
+    /// </summary>
+    public class TaskSchedule : IComparable<TaskSchedule>
+    {
+        private GaltaFen.DataContract.TasksParams.TaskType _source;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _globalStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _headerStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _gapStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _vehicleLockStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _driverVerifyStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _driverLicenseVerifyStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _drvlicexpiryStatus;
+        public GaltaFen.DataContract.TasksParams.TaskScheduleStatus DriverBkfqCardExpiryStatus;
+        public GaltaFen.DataContract.TasksParams.TaskScheduleStatus DriverBkfqModulesNextStatus;
+        private GaltaFen.DataContract.TasksParams.TaskScheduleStatus _avgStatus;
+        public RectangleF? Pos;
+        private TaskScheduleList _parent;
+        private int _globalMissedStatusCount;
+        private int _globalMissedSumSort;
+        private int _globalWarnStatusCount;
+        private int _globalWarnSumSort;
+        private int _globalOkSumSort;
+        public Tasks CurrentTask { get; private set; }
+        public long Key => CurrentTask.Id;
+        public string Label => CurrentTask.Label;
+        public long? GroupId => CurrentTask.GroupId;
+        public string GroupFullPath => CurrentTask.GroupFullPath;
+        /// <summary>
+        /// Drops everything up to and including the first '.'. For example, "Root.North.Depot"
+        /// becomes "North.Depot". With no dot, IndexOf returns -1, Remove(0, 0) runs, and the full
+        /// path is kept.
+        /// </summary>
+        public string GroupName => CurrentTask.GroupFullPath == null ? "" : CurrentTask.GroupFullPath.Remove(0, CurrentTask.GroupFullPath.IndexOf('.') + 1);
+        public int type => (int)_source;
+        /// <summary>
+        /// Legacy sort key that combines the status weight (counts of missed and warn items) with
+        /// the smallest day-based sort value.
+        /// </summary>
+        public long sortval => GetLegacySort();
+        public int status => ToLegacyStatus(_headerStatus);
+        public int gapStatus => ToLegacyStatus(_gapStatus);
+        public int lockStatus => ToLegacyStatus(_vehicleLockStatus);
+        public int verifyStatus => ToLegacyStatus(_driverVerifyStatus);
+        public DateTime? verifyLast { get; private set; }
+        public GaltaFen.DataContract.TasksParams.TaskScheduleStatus licVerifyStatus => _driverLicenseVerifyStatus;
+        public DateTime? licVerifyNextCheck { get; private set; }
+        public int? licVerifyNextIn { get; private set; }
+        public int drvlicexpiryStatus => ToLegacyStatus(_drvlicexpiryStatus);
+        public DateTime? drvBkfqCardExpiry { get; private set; }
+        public int? drvBkfqCardExpiryNextIn { get; private set; }
+        public DateTime? drvBkfqModulesNext { get; private set; }
+        public int? drvBkfqModulesNextIn { get; private set; }
+        public int avgStatus => ToLegacyStatus(_avgStatus);
+        public GaltaFen.DataContract.TasksParams.TaskScheduleStatus avgStatusEnum => _avgStatus;
+        /// <summary>
+        /// The avgN properties read _avgRows by position and are null whenever MergeAwg left
+        /// _avgRows null (no rows, or last download too old).
+        /// </summary>
+        public int? avg0Year => _avgRows?[0].UptoY;
+        public int? avg0Week => _avgRows?[0].UptoWk;
+        public int? avg0LawWeekAverageMinutes => _avgRows?[0].LawWeekAverageMinutes;
+        public int? avg1Year => _avgRows?[1].UptoY;
+        public int? avg1Week => _avgRows?[1].UptoWk;
+        public int? avg1WeekTargetMinutes => _avgRows?[1].WeekTargetMinutes;
+        public int? avg1LawWeekTargetAverageMinutes => _avgRows?[1].LawWeekTargetAverageMinutes;
+        public int? avg2Year => _avgRows?[2].UptoY;
+        public int? avg2Week => _avgRows?[2].UptoWk;
+        public int? avg2WeekTargetMinutes => _avgRows?[2].WeekTargetMinutes;
+        public int? avg2LawWeekTargetAverageMinutes => _avgRows?[2].LawWeekTargetAverageMinutes;
+        public int? avg3Year => _avgRows?[3].UptoY;
+        public int? avg3Week => _avgRows?[3].UptoWk;
+        public int? avg3WeekTargetMinutes => _avgRows?[3].WeekTargetMinutes;
+        public int? avg3LawWeekTargetAverageMinutes => _avgRows?[3].LawWeekTargetAverageMinutes;
+        public int? avg4Year => _avgRows?[4].UptoY;
+        public int? avg4Week => _avgRows?[4].UptoWk;
+        public int? avg4WeekTargetMinutes => _avgRows?[4].WeekTargetMinutes;
+        public int? avg4LawWeekTargetAverageMinutes => _avgRows?[4].LawWeekTargetAverageMinutes;
+
+        public int CompareTo(TaskSchedule other) => Compare(this, other);
+
+        /// <summary>
+        /// Ordering is most severe first. GlobalStatusSort is the negated weighted count of missed
+        /// and warn items, so more problems sort earlier. Ties are broken by the most urgent day
+        /// value, then the summed day values, then type, label and key.
+        /// </summary>
+        public static int Compare(TaskSchedule a, TaskSchedule b)
+        {
+            int num = a.GlobalStatusSort.CompareTo(b.GlobalStatusSort);
+            if (num == 0)
+                num = a.GlobalMaxSort.CompareTo(b.GlobalMaxSort);
+            if (num == 0)
+                num = a.GlobalSumSort.CompareTo(b.GlobalSumSort);
+            if (num == 0)
+                num = CompareLabel(a, b);
+
+            return num;
+        }
+
+        public int CompareStatusAndLabelTo(TaskSchedule other)
+            => CompareStatusAndLabel(this, other);
+
+        public static int CompareStatusAndLabel(TaskSchedule a, TaskSchedule b)
+        {
+            // Negated so that entries that have the flag sort before entries that don't. Missed
+            // outranks Warn; the count of items is ignored here.
+            int num = -((a._globalStatus & TasksParams.TaskScheduleStatus.Missed)).CompareTo(b._globalStatus & TasksParams.TaskScheduleStatus.Missed);
+            if (num == 0)
+                num = -((a._globalStatus & TasksParams.TaskScheduleStatus.Warn)).CompareTo(b._globalStatus & TasksParams.TaskScheduleStatus.Warn);
+            if (num == 0)
+                num = CompareLabel(a, b);
+            return num;
+        }
+
+        public int CompareLabelTo(TaskSchedule other) => CompareLabel(this, other);
+
+        /// <summary>
+        /// Key is the final tiebreaker, so two distinct tasks never compare equal even when type
+        /// and label match.
+        /// </summary>
+        public static int CompareLabel(TaskSchedule a, TaskSchedule b)
+        {
+            int num = a.type.CompareTo(b.type);
+            if (num == 0)
+                num = string.Compare(a.Label, b.Label, StringComparison.InvariantCulture);
+            if (num == 0)
+                num = a.Key.CompareTo(b.Key);
+            return num;
+        }
+
+        public TasksParams.TaskType Source => _source;
+
+        /// <summary>
+        /// int.MaxValue means "no day value recorded yet", so the Math.Min updates in
+        /// SetGlobalStatus start from it.
+        /// </summary>
+        private int _globalMissedMaxSort = int.MaxValue;
+        private int _globalWarnMaxSort = int.MaxValue;
+        private int _globalOkMaxSort = int.MaxValue;
+        private List<DriverWeekAverageLawRow> _avgRows { get; set; }
+
+        /// <summary>
+        /// InitFromTask reads _parent.Options, so _parent must be assigned before it. It also
+        /// creates Lines, which every Add* method below depends on.
+        /// </summary>
+        public TaskSchedule(TaskScheduleList parent, Tasks task, TasksParams.TaskType source)
+        {
+            _parent = parent;
+            CurrentTask = task;
+            InitFromTask(task, source);
+            TaskScheduleLine headerLine = new TaskScheduleLine();
+            // The header line is filled column by column: label, then next collection, then the
+            // renew columns. Only after all of them are added is its status read in AddHeaderLine.
+            headerLine.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, task.Label, 0, task.LastCollection ?? _parent.Today));
+
+            switch (source)
+            {
+                case TasksParams.TaskType.Driver:
+                    // The call order fixes the left-to-right column order of the header line and
+                    // the top-to-bottom order of the lines that follow.
+                    SetNextCollection(headerLine, task, _parent.Options.DriverMissedDays, _parent.Options.DriverWarnDays, _parent.Options.ShowDriverArchive);
+                    SetRenew(task, headerLine, _parent.Options.DriverWarnValidDays, _parent.Options.ShowDriverRenew, false);
+                    SetRenew(task, task.DriverLicenseExpiry, headerLine, _parent.Options.DrvLicExpiryWarnDays, _parent.Options.ShowDrvlicexpiry, ref _drvlicexpiryStatus);
+                    AddHeaderLine(headerLine);
+                    AddGapLine(task, _parent.Options.ShowDriverArchiveGaps);
+                    AddDriverVerifyLine(task, _parent.Options.ShowDriverVerifyMask);
+                    AddDriverLicenseVerifyLine(task, _parent.Options.ShowDriverLicenseControl);
+                    AddDriverBkfqCardExpiry(task);
+                    AddDriverBkfqModulesTodo(task);
+                    AddDocumentExpiry(task);
+                    break;
+
+                case TasksParams.TaskType.Vehicle:
+                    SetNextCollection(headerLine, task, _parent.Options.VehicleMissedDays, _parent.Options.VehicleWarnDays, _parent.Options.ShowVehicleArchive);
+                    // The second SetRenew call, with isDummyLine set, passes a null expiry and
+                    // only adds "-" placeholder columns. This keeps vehicle and company rows as
+                    // wide as driver rows, which have a real second expiry column.
+                    SetRenew(task, headerLine, _parent.Options.VehicleWarnValidDays, _parent.Options.ShowVehicleCalibration);
+                    SetRenew(task, headerLine, 0, false, true);
+                    AddHeaderLine(headerLine);
+                    AddGapLine(task, _parent.Options.ShowVehicleArchiveGaps);
+                    AddVehicleLockLine(task, _parent.Options.ShowVehicleCompanyLocks);
+                    AddDocumentExpiry(task);
+                    break;
+
+                case TasksParams.TaskType.Company:
+                    SetNextCollection(headerLine, task, _parent.Options.CompanyCardMissedDays, _parent.Options.CompanyCardWarnDays, _parent.Options.ShowCompany);
+                    SetRenew(task, task.ValidUntil, headerLine, _parent.Options.CompanyCardWarnDays, _parent.Options.ShowCompany, false);
+                    SetRenew(task, headerLine, 0, false, true);
+                    AddHeaderLine(headerLine);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Walks a table shared across all drivers, starting at avgPointer, and returns the
+        /// position after this driver's rows. The table must be sorted by Driverid, and callers
+        /// must visit drivers in ascending Key, feeding each returned pointer into the next call.
+        /// Rows with a smaller Driverid are skipped; the loop stops at the first larger one without
+        /// consuming it.
+        /// </summary>
+        public int MergeAwg(DriverWeekAverageLawTbl _driversWeekAverage, int avgPointer)
+        {
+            _avgRows = new List<DriverWeekAverageLawRow>();
+            // A missing last collection becomes MinValue, which always falls into the "too old"
+            // branch below when rows exist.
+            DateTime dateTime = CurrentTask.LastCollection ?? DateTime.MinValue;
+
+            while (avgPointer < _driversWeekAverage.Count)
+            {
+                DriverWeekAverageLawRow driverWeekAverageLawRow = _driversWeekAverage[avgPointer];
+                if (driverWeekAverageLawRow.Driverid >= Key)
+                {
+                    if (driverWeekAverageLawRow.Driverid > Key)
+                        break;
+
+                    _avgRows.Add(driverWeekAverageLawRow);
+                }
+
+                ++avgPointer;
+            }
+
+            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.None;
+            TaskScheduleLine taskScheduleLine1 = new TaskScheduleLine();
+            string txt = "_";
+            string txt2 = "";
+            // _avgRows was just created, so this tests for an empty result and never for null. No
+            // rows yields a None status that adds nothing to the global tallies.
+            if (_avgRows?.Count < 1)
+            {
+                st = TasksParams.TaskScheduleStatus.None;
+                SetGlobalStatus(st);
+                txt = TextResources.GetText(5919, "Wochendurchschnitt: ungenügend Archivierte Daten vorhanden.",  ToStr(_parent.AwgStart));
+                taskScheduleLine1.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
+                _avgRows = null;
+            }
+            else if (dateTime < DateTime.Now.AddDays(-14.0))
+            {
+                st = TasksParams.TaskScheduleStatus.Warn;
+                SetGlobalStatus(st);
+                txt = TextResources.GetText(9103, "Wochendurchschnitt: Keine Berechnung möglich, der Letzte Download erfolgte vor {0} Wochen",  ((DateTime.Now - dateTime).Days / 7));
+                taskScheduleLine1.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
+                // Clearing the rows makes every avgN property return null, so stale figures are
+                // not shown.
+                _avgRows = null;
+            }
+            else
+            {
+                // The item's x offset for the reserve column: icon plus hh:mm width plus 130 px of
+                // text.
+                int num = _parent.IconWidth + _parent.HhmmWidth + 130;
+                for (int index = 0; index < _avgRows.Count; ++index)
+                {
+                    DriverWeekAverageLawRow avgRow = _avgRows[index];
+                    st = TasksParams.TaskScheduleStatus.Ok;
+                    // A negative reserve means the allowed average is already exceeded. 2880
+                    // minutes is the 48:00 limit quoted in the message texts.
+                    if (avgRow.LawReserveMinutes < 0)
+                    {
+                        st = TasksParams.TaskScheduleStatus.Missed;
+                        txt2 = TextResources.GetText(9094, "Der Wochendurchschnitt von {0} überschreitet in KW{1} den zulässige Wochendurchschnitt von {2} bereits um {3} Arbeitsstunden.",  EntityRow.ToHHMM(avgRow.LawWeekAverageMinutes), avgRow.UptoWk, EntityRow.ToHHMM(2880), EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes));
+                    }
+                    else if (avgRow.WeekLawMinutes < 2880)
+                    {
+                        st = TasksParams.TaskScheduleStatus.Warn;
+                        txt2 = TextResources.GetText(9095, "Vom {0:d}, bis Ende KW{1} sind nur noch {2} zusätzliche Arbeitsstunden zulässig um den gesetzlichen Wochendurchschnitt von {3} einzuhalten!",  dateTime, avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes), EntityRow.ToHHMM(2880));
+                    }
+                    else
+                    {
+                        txt2 = TextResources.GetText(9096, "Vom {0:d}, bis Ende KW{1} sind noch {2} zusätzliche Arbeitsstunden zulässig um den gesetzlichen Wochendurchschnitt von {3} einzuhalten!",  dateTime, avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes), EntityRow.ToHHMM(2880));
+                    }
+                    // The caption item is added once, before the first week item, and carries no
+                    // status.
+                    if (index == 0)
+                    {
+                        txt = TextResources.GetText(9097, "Wochendurchschnitt, Verbleibende Arbeitszeit ab dem letztem Download vom {0:d}:",  dateTime);
+                        taskScheduleLine1.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, txt, 0, _parent.Today));
+                    }
+                    txt = TextResources.GetText(9104, "| - bis Ende Kw{0}: {1} ",  avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes));
+                    // For a week not yet fully archived, the time already archived is put in front
+                    // of the tooltip text.
+                    if (!avgRow.WeekIsFullyArchived && avgRow.LocalPaidMinutes > 0)
+                        txt2 = TextResources.GetText(9098, "In dieser Woche bereits archivierte Arbeitszeit: {0}.",  EntityRow.ToHHMM(avgRow.LocalPaidMinutes)) + "\n" + txt2;
+                    TaskScheduleItem taskScheduleItem = new TaskScheduleItem(st, txt, num, avgRow.Upto_date, txt2);
+                    taskScheduleLine1.Add(taskScheduleItem);
+                    // The reserve in minutes is used directly as the sort value, so a smaller or
+                    // negative reserve sorts as more urgent.
+                    SetGlobalStatus(st, avgRow.LawReserveMinutes);
+                }
+            }
+            // The line status is read after all week items are added, so it reflects the worst
+            // week.
+            _avgStatus = taskScheduleLine1.Status;
+            Lines.Add(taskScheduleLine1);
+            return avgPointer;
+        }
+
+        /// <summary>
+        /// Hit test. It returns the first item of the first positioned line whose bottom edge is
+        /// not above pos.Y, choosing the first item whose right edge is not left of pos.X. This
+        /// relies on Lines being in top-to-bottom order and items in left-to-right order. Items of
+        /// a positioned line are expected to carry a Pos.
+        /// </summary>
+        public TaskScheduleItem GetItemAt(Point pos)
+        {
+            foreach (TaskScheduleLine line in Lines)
+            {
+                var pp = line.Pos;
+                if (pp != null && !(pp.Value.Bottom < pos.Y))
+                {
+                    foreach (TaskScheduleItem taskScheduleItem in line)
+                    {
+                        var z = taskScheduleItem.Pos;
+                        if (!(z.Value.Right < pos.X))
+                            return taskScheduleItem;
+                    }
+                }
+            }
+            return null;
+        }
+
+        public static string ToStr(DateTime? d) => !d.HasValue ? "-" : d.Value.ToShortDateString();
+
+        public static string ToStr(int? d) => !d.HasValue ? "-" : d.Value.ToString();
+
+        public override string ToString()
+            => $"{_source} {Label};{Key} {_globalStatus};{GlobalStatusSort};{GlobalMaxSort};{GlobalSumSort}";
+
+        public TaskScheduleLines Lines { get; set; }
+
+        /// <summary>
+        /// Adds the next-collection, last-collection, remaining-days and last-event columns to the
+        /// header line. When show is false the status becomes None, so nothing is tallied globally.
+        /// </summary>
+        private void SetNextCollection(
+          TaskScheduleLine line,
+          Tasks task,
+          int missedDays,
+          int warnDays,
+          bool show)
+        {
+            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.None;
+
+            DateTime? nextCollection = TasksRules.CalcNextCollection(task, missedDays, warnDays, out TasksParams.TaskScheduleStatus nr1, out DateTime? lastCollection, out DateTime? lastDownload, out int? remainDays, out string nextText);
+            st = nr1;
+
+            if (!show)
+                st = TasksParams.TaskScheduleStatus.None;
+
+            if (nextCollection.HasValue)
+            {
+                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, ToStr(nextCollection), _parent.DateWidth, nextCollection.Value));
+                DateTime dateTime = nextCollection.Value;
+                DateTime? nullable3 = lastDownload;
+                // When the computed next collection lies before the last download, the last
+                // collection and the remaining days are shown with the rule's status, and the days
+                // feed the global sort. Otherwise the item is marked OK and nextText spans the
+                // last-collection and days columns.
+                if ((nullable3.HasValue ? (dateTime < nullable3.GetValueOrDefault() ? 1 : 0) : 0) != 0)
+                {
+                    line.Add(new TaskScheduleItem(st, ToStr(lastCollection), _parent.DateWidth + _parent.IconWidth, nextCollection.Value));
+                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, ToStr(remainDays), _parent.NumberWidth, nextCollection.Value));
+                    if (show)
+                    {
+                        int? nullable4 = remainDays;
+                        if (nullable4.HasValue)
+                            SetGlobalDayStatus(st, nullable4.Value);
+                    }
+                }
+                else
+                {
+                    if (show)
+                        st = SetGlobalStatus(TasksParams.TaskScheduleStatus.Ok);
+                    line.Add(new TaskScheduleItem(st, nextText, _parent.DateWidth + _parent.IconWidth + _parent.NumberWidth, nextCollection.Value));
+                }
+            }
+            else
+            {
+                // With no next collection, three "-" placeholders keep the column layout
+                // identical.
+                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, "-", _parent.DateWidth, _parent.Today));
+                line.Add(new TaskScheduleItem(st, "-", _parent.DateWidth + _parent.IconWidth, _parent.Today));
+                line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, "-", _parent.NumberWidth, _parent.Today));
+            }
+            TaskScheduleLine taskScheduleLine = line;
+            string stg = ToStr(task.LastEvent);
+            int dw = _parent.DateWidth;
+            DateTime? nullable = nextCollection;
+            TaskScheduleItem taskScheduleItem = new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, stg, dw, nullable ?? _parent.Today);
+            taskScheduleLine.Add(taskScheduleItem);
+        }
+
+        /// <summary>
+        /// When isDummyLine is set, the expiry is forced to null so that only "-" columns are
+        /// emitted.
+        /// </summary>
+        private int? SetRenew(
+          Tasks task,
+          TaskScheduleLine line,
+          int warnDays,
+          bool show,
+          bool isDummyLine = false)
+        {
+            TasksParams.TaskScheduleStatus status = TasksParams.TaskScheduleStatus.None;
+
+            var tt = task;
+            var ff = isDummyLine ? null : task.ValidUntil;
+            var ren = SetRenew(tt, ff, line, warnDays, show, ref status);
+            return ren;
+        }
+
+        private int? SetRenew(
+          Tasks task,
+          DateTime? expiry,
+          TaskScheduleLine line,
+          int warnDays,
+          bool show,
+          bool isDummyLine = false)
+        {
+            TasksParams.TaskScheduleStatus status = TasksParams.TaskScheduleStatus.None;
+            return SetRenew(task, expiry, line, warnDays, show, ref status);
+        }
+
+        /// <summary>
+        /// Adds the expiry date and days-left columns. Dates outside the range 1970 to 2200 are
+        /// treated as unset and produce "-" placeholders. The status is written back through the
+        /// ref parameter so callers can keep it, as is done for the driving licence.
+        /// </summary>
+        private int? SetRenew(
+          Tasks task,
+          DateTime? expiry,
+          TaskScheduleLine line,
+          int warnDays,
+          bool show,
+          ref TasksParams.TaskScheduleStatus status)
+        {
+            status = TasksParams.TaskScheduleStatus.None;
+            int? daysLeft = new int?();
+
+            if (expiry.HasValue && expiry.Value > new DateTime(1970, 1, 1) && expiry.Value < new DateTime(2200, 1, 1))
+            {
+                daysLeft = TasksRules.CalcNumDaysLeftUntilExpiration(expiry.Value, task.DateEnd);
+                // A null daysLeft from the rule gets a status of OK (when shown) and a text
+                // meaning "after decommissioning" or "after leaving" in place of a date. That text
+                // spans both columns.
+                if (daysLeft.HasValue)
+                {
+                    if (show)
+                        status = SetStatusFromDays(daysLeft.Value, warnDays);
+                    line.Add(new TaskScheduleItem(status, ToStr(expiry), _parent.DateWidth + _parent.IconWidth, task.LastEvent ?? _parent.Today));
+                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, ToStr(daysLeft), _parent.NumberWidth, task.LastEvent ?? _parent.Today));
+                }
+                else
+                {
+                    if (show)
+                        status = SetGlobalStatus(TasksParams.TaskScheduleStatus.Ok);
+                    string nextText = _source == TasksParams.TaskType.Vehicle ? TextResources.GetText(5932, "nach Außerbetriebnahme") : TextResources.GetText(5933, "nach Austritt");
+                    line.Add(new TaskScheduleItem(status, nextText, _parent.DateWidth + _parent.IconWidth + _parent.NumberWidth, task.LastEvent ?? _parent.Today));
+                }
+                return daysLeft;
+            }
+
+            line.Add(new TaskScheduleItem(status, "-", _parent.DateWidth + _parent.IconWidth, task.LastEvent ?? _parent.Today));
+            line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, "-", _parent.NumberWidth, task.LastEvent ?? _parent.Today));
+            return daysLeft;
+        }
+
+        private void AddHeaderLine(TaskScheduleLine headerLine)
+        {
+            _headerStatus = headerLine.Status;
+            Lines.Add(headerLine);
+        }
+
+        /// <summary>
+        /// Adds up to two lines: one for the last archive gap and one for the last day lost to a
+        /// signature error. When both exist, _gapStatus ends up holding the status of the second
+        /// line.
+        /// </summary>
+        private void AddGapLine(Tasks task, bool show)
+        {
+            if (!show)
+                return;
+
+            if (task.LastGapStart.HasValue && task.LastGapEnd.HasValue)
+            {
+                // Days from today to the gap end. A gap ended 5 days ago gives -5, which after
+                // SetGlobalDayStatus is -5 * 1440 - 1000000 = -1007200.
+                int sort = (task.LastGapEnd.Value - DateTime.Today).Days;
+                TasksParams.TaskScheduleStatus taskScheduleStatus = SetGlobalDayStatus(TasksParams.TaskScheduleStatus.Missed, sort);
+                string txt = TextResources.GetText(5123, "Archivierungslücke: {0} - {1}", ToStr(task.LastGapStart.Value), ToStr(task.LastGapEnd.Value));
+                TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+                taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, txt, 0, task.LastCollection ?? task.LastGapEnd.Value));
+                _gapStatus = taskScheduleLine.Status;
+                Lines.Add(taskScheduleLine);
+            }
+            if (!task.LastMissingDay.HasValue)
+                return;
+
+            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Missed;
+            string txt1 = TextResources.GetText(9099, "Letzte fehlende Fahrzeugdaten durch einen Signaturfehler: {0}", ToStr(task.LastMissingDay.Value));
+            TaskScheduleLine taskScheduleLine1 = new TaskScheduleLine();
+            taskScheduleLine1.Add(new TaskScheduleItem(st, txt1, 0, task.LastCollection ?? task.LastGapEnd.Value));
+            _gapStatus = taskScheduleLine1.Status;
+            Lines.Add(taskScheduleLine1);
+        }
+
+        /// <summary>
+        /// Lock status: a lock that was ever marked is Missed. A lock dated no earlier than the day
+        /// before the last event, or with no event at all, is still active and gives a Warn. An
+        /// older lock gives OK. A null LockBy uses the "lock suspected" texts without company
+        /// details.
+        /// </summary>
+        private void AddVehicleLockLine(Tasks task, bool show)
+        {
+            if (!show || !task.LockDate.HasValue)
+                return;
+            string str1 = null;
+            if (task.LockBy != null)
+            {
+                VuCompanyLocksRecord vuCompanyLocksRecord = new VuCompanyLocksRecord(new BsBufferItem(task.LockBy));
+                // A lockout year of 2106 or later is shown as an open lock with only a start time.
+                if (vuCompanyLocksRecord.LockOutTime.Year < 2106)
+                    str1 = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} {ToStr(vuCompanyLocksRecord.LockInTime)}-{ToStr(vuCompanyLocksRecord.LockOutTime)} {vuCompanyLocksRecord.CompanyAddress}";
+                else
+                    str1 = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} > {ToStr(vuCompanyLocksRecord.LockInTime)} {vuCompanyLocksRecord.CompanyAddress}";
+            }
+            string str2;
+            TasksParams.TaskScheduleStatus st;
+            if (task.LockEver.GetValueOrDefault() > 0 && task.LockEver.HasValue)
+            {
+                st = TasksParams.TaskScheduleStatus.Missed;
+                str2 = str1 == null ? TextResources.GetText(5129, "Unternehmenssperre? Keine Fahrdaten obwohl gefahrene km gespeichert wurden") : TextResources.GetText(5934, "Durchgehende Unternehmenssperre von: {0}", str1);
+            }
+            else if (!task.LastEvent.HasValue || (task.LockDate.HasValue && task.LockDate.Value >= task.LastEvent.Value.Date.AddDays(-1.0)))
+            {
+                st = TasksParams.TaskScheduleStatus.Warn;
+                str2 = str1 == null ? TextResources.GetText(5951, "Unternehmenssperre? Seit dem {0} keine Fahrdaten obwohl gefahrene km gespeichert wurden", ToStr(task.LockDate)) : TextResources.GetText(5935, "Aktive Unternehmenssperre seit dem {0} von: {1}", ToStr(task.LockDate), str1);
+            }
+            else
+            {
+                st = TasksParams.TaskScheduleStatus.Ok;
+                str2 = str1 == null ? TextResources.GetText(5125, "Unternehmenssperre? Am {0} keine Fahrdaten obwohl gefahrene km gespeichert wurden", ToStr(task.LockDate)) : TextResources.GetText(5952, "Keine Daten am {0} wegen Unternehmenssperre von: {1}", ToStr(task.LockDate), str1);
+            }
+            // Negative for locks in the past, so older locks sort as more urgent.
+            int lockDays = (task.LockDate.Value.Date - DateTime.Today).Days;
+            TasksParams.TaskScheduleStatus taskScheduleStatus = SetGlobalDayStatus(st, lockDays);
+            TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+            taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, str2, 0, task.LastCollection ?? task.LastGapEnd));
+            _vehicleLockStatus = taskScheduleLine.Status;
+            Lines.Add(taskScheduleLine);
+        }
+
+        /// <summary>
+        /// Window to verify: the global verify range clipped to the driver's start and end dates.
+        /// Day counts are accumulated as start-minus-end and are therefore negative, making larger
+        /// gaps sort earlier.
+        /// </summary>
+        private void AddDriverVerifyLine(Tasks task, bool show)
+        {
+            if (!show)
+                return;
+
+            DateTime firstVerifyDay = _parent.DriverVerifyStart > (task.DateStart ?? DateTime.MinValue)
+                ? _parent.DriverVerifyStart : task.DateStart.Value;
+
+            DateTime lastVerifyDay = _parent.DriverVerifyEnd < (task.DateEnd ?? DateTime.MaxValue)
+                ? _parent.DriverVerifyEnd : task.DateEnd.Value;
+
+            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Ok;
+            string txt = TextResources.GetText(5248, "Fahrerdaten verifiziert");
+            int num = 0;
+            if (task.VerifyGapStart.HasValue && task.VerifyGapEnd.HasValue)
+            {
+                num += (task.VerifyGapStart.Value - task.VerifyGapEnd.Value).Days;
+                st = TasksParams.TaskScheduleStatus.Warn;
+                verifyLast = task.VerifyGapEnd.Value;
+                txt = TextResources.GetText(5861, "Fahrerdaten noch nicht verifiziert zwischen dem {0} und {1}", ToStr(task.VerifyGapStart.Value), ToStr(task.VerifyGapEnd));
+            }
+
+            if (!task.VerifyLogEnd.HasValue)
+            {
+                num += (firstVerifyDay - lastVerifyDay).Days;
+                st = TasksParams.TaskScheduleStatus.Warn;
+                verifyLast = lastVerifyDay;
+                txt = TextResources.GetText(5247, "Fahrerdaten verifizieren");
+            }
+            else
+            {
+                DateTime? verifyLogEnd = task.VerifyLogEnd;
+                if (verifyLogEnd.Value < lastVerifyDay)
+                {
+                    num += (task.VerifyLogEnd.Value - lastVerifyDay).Days;
+                    st = TasksParams.TaskScheduleStatus.Warn;
+                    verifyLast = lastVerifyDay;
+                }
+                else
+                {
+                    // The task is modified here. A log end covering the window is cleared so that
+                    // the text below does not mention it. The same happens with VerifyLogStart.
+                    task.VerifyLogEnd = new DateTime?();
+                }
+                DateTime? verifyLogStart = task.VerifyLogStart;
+                if (verifyLogStart.HasValue && verifyLogStart.Value > firstVerifyDay)
+                {
+                    num += (firstVerifyDay - task.VerifyLogStart.Value).Days;
+                    st = TasksParams.TaskScheduleStatus.Warn;
+                    if (!verifyLast.HasValue)
+                        verifyLast = task.VerifyLogStart;
+                }
+                else
+                    task.VerifyLogStart = new DateTime?();
+
+                if (task.VerifyLogStart.HasValue && task.VerifyLogEnd.HasValue)
+                    txt = TextResources.GetText(5249, "Fahrerdaten letztmals verifiziert vom {0} bis {1}", ToStr(task.VerifyLogStart), ToStr(task.VerifyLogEnd));
+                else if (task.VerifyLogStart.HasValue)
+                    txt = TextResources.GetText(5250, "Fahrerdaten letztmals verifiziert ab {0}", ToStr(task.VerifyLogStart));
+                else if (task.VerifyLogEnd.HasValue)
+                    txt = TextResources.GetText(5251, "Fahrerdaten letztmals verifiziert bis {0}", ToStr(task.VerifyLogEnd));
+            }
+
+            // Changed or new data overrides the day count instead of adding to it, and raises the
+            // status to Missed. verifyLast moves to the latest change end.
+            if (task.VerifyChangeStart.HasValue && task.VerifyChangeEnd.HasValue)
+            {
+                num = (task.VerifyChangeStart.Value - task.VerifyChangeEnd.Value).Days;
+                st = TasksParams.TaskScheduleStatus.Missed;
+                if (!verifyLast.HasValue || verifyLast.Value < task.VerifyChangeEnd.Value)
+                    verifyLast = task.VerifyChangeEnd.Value;
+                string text = txt + TextResources.GetText(5252, ", geänderte oder neue Daten vom {0} bis {1}", ToStr(task.VerifyChangeStart.Value), ToStr(task.VerifyChangeEnd.Value));
+
+                txt = text;
+            }
+            // The item always needs a date, so it falls back to the end of the window.
+            if (!verifyLast.HasValue)
+                verifyLast = lastVerifyDay;
+            TasksParams.TaskScheduleStatus globalStatus = SetGlobalStatus(st, num);
+            TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+            TaskScheduleItem taskScheduleItem = new TaskScheduleItem(globalStatus, txt, 0, verifyLast.Value);
+            taskScheduleLine.Add(taskScheduleItem);
+            _driverVerifyStatus = taskScheduleLine.Status;
+            Lines.Add(taskScheduleLine);
+        }
+
+        /// <summary>
+        /// Shown only when an interval is set and at least one check is configured. A driver never
+        /// checked is due today, which gives 0 days.
+        /// </summary>
+        private void AddDriverLicenseVerifyLine(Tasks task, bool show)
+        {
+            if (!show || !task.LicVerifyCheckInterval.HasValue)
+                return;
+            int? licVerifyChecks = task.LicVerifyChecks;
+            if (!(licVerifyChecks.GetValueOrDefault() > 0))
+                return;
+
+            if (task.LicVerifyLastCheck.HasValue)
+            {
+                DateTime date = task.LicVerifyLastCheck.Value.Date;
+                licVerifyNextCheck = date.AddDays(task.LicVerifyCheckInterval.Value);
+            }
+            else
+                licVerifyNextCheck = DateTime.Today;
+
+            TimeSpan timeSpan = licVerifyNextCheck.Value - DateTime.Today;
+            licVerifyNextIn = timeSpan.Days;
+
+            int sort = licVerifyNextIn ?? -1000;
+            TasksParams.TaskScheduleStatus st = SetStatusFromDays(sort, _parent.Options.LicenseWarnDays);
+
+            string txt = TextResources.GetText(5936, "Nachste Führerscheinkontrolle in {0} Tagen am {1}", ToStr(licVerifyNextIn), ToStr(licVerifyNextCheck));
+
+            TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+
+            taskScheduleLine.Add(new TaskScheduleItem(st, txt, 0, task.LicVerifyLastCheck ?? _parent.Today));
+            _driverLicenseVerifyStatus = taskScheduleLine.Status;
+            Lines.Add(taskScheduleLine);
+        }
+
+        /// <summary>
+        /// Only expiring or expired cards get a line. However, SetStatusFromDays tallies the status
+        /// globally even when it is OK. TimeSpan.Days truncates toward zero, so 1.9 days left
+        /// counts as 1.
+        /// </summary>
+        private void AddDriverBkfqCardExpiry(Tasks task)
+        {
+            if (!task.DriverBkfqCardExpiry.HasValue)
+                return;
+            drvBkfqCardExpiry = task.DriverBkfqCardExpiry;
+            TimeSpan timeSpan = drvBkfqCardExpiry.Value.Subtract(DateTime.Now);
+            drvBkfqCardExpiryNextIn = timeSpan.Days;
+            TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(drvBkfqCardExpiryNextIn ?? -1000, _parent.Options.BKFQCardExpirationDateWarnDays);
+            switch (taskScheduleStatus)
+            {
+                case TasksParams.TaskScheduleStatus.Missed:
+                case TasksParams.TaskScheduleStatus.Warn:
+                    string txt = "";
+                    if (CompilationFlags.IsObrebex)
+                        txt = TextResources.GetText(9100, "Fähigkeitsausweis (Fahrerqualifizierungsnachweis) läuft in {0} Tagen am {1} ab", ToStr(drvBkfqCardExpiryNextIn), ToStr(drvBkfqCardExpiry));
+                    else
+                        txt = TextResources.GetText(9101, "Fahrerqualifizierungsnachweis läuft in {0} Tagen am {1} ab", ToStr(drvBkfqCardExpiryNextIn), ToStr(drvBkfqCardExpiry));
+                    TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+                    taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, txt, 0, task.DriverBkfqCardExpiry ?? _parent.Today));
+                    DriverBkfqCardExpiryStatus = taskScheduleStatus;
+                    Lines.Add(taskScheduleLine);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Skips drivers with any value missing or with zero modules to do.
+        /// </summary>
+        private void AddDriverBkfqModulesTodo(Tasks task)
+        {
+            int? driverBkfqModulesTodo1 = task.DriverBkfqModulesTodo;
+            DateTime? driverBkfqModulesTodoNext1 = task.DriverBkfqModulesTodoNext;
+            short? driverBkfqModulesTodoWarnMonths1 = task.DriverBkfqModulesTodoWarnMonths;
+            if (!driverBkfqModulesTodo1.HasValue || !driverBkfqModulesTodoNext1.HasValue || !driverBkfqModulesTodoWarnMonths1.HasValue)
+                return;
+            int? driverBkfqModulesTodo2 = task.DriverBkfqModulesTodo;
+            int num = 0;
+            if (driverBkfqModulesTodo2.GetValueOrDefault() == num & driverBkfqModulesTodo2.HasValue)
+                return;
+            drvBkfqModulesNext = task.DriverBkfqModulesTodoNext;
+            DateTime dateTime = drvBkfqModulesNext.Value;
+            drvBkfqModulesNextIn = dateTime.Subtract(DateTime.Now).Days;
+            int? nullable1 = drvBkfqModulesNextIn;
+            int? driverBkfqModulesTodo3 = task.DriverBkfqModulesTodo;
+            // Days available per remaining module. For example, 120 days and 4 modules give 30
+            // days each. This is a warning when it is below WarnMonths * 30 days, so 2 warn months
+            // gives a 60-day limit.
+            int num1 = nullable1.Value / driverBkfqModulesTodo3.Value;
+            TasksParams.TaskScheduleStatus dom = TasksParams.TaskScheduleStatus.Ok;
+            bool isWarn = false;
+            if (num1 > 0)
+            {
+                TimeSpan timeSpan = TimeSpan.FromDays(num1);
+                int num2 = 30;
+                short? driverBkfqModulesTodoWarnMonths2 = task.DriverBkfqModulesTodoWarnMonths;
+                int num3 = (int)driverBkfqModulesTodoWarnMonths2.Value;
+                if (timeSpan < new TimeSpan(num2 * num3, 0, 0, 0, 0))
+                {
+                    dom = TasksParams.TaskScheduleStatus.Warn;
+                    isWarn = true;
+                }
+            }
+            // Missed is only checked when there is no warning. A deadline already past makes the
+            // per-module value non-positive, so that case reaches this branch.
+            if (!isWarn)
+            {
+                DateTime? nullable2 = task.DriverBkfqModulesTodoNext;
+                dateTime = DateTime.Now;
+                if (nullable2.HasValue && nullable2.GetValueOrDefault() < dateTime)
+                    dom = TasksParams.TaskScheduleStatus.Missed;
+            }
+            switch (dom)
+            {
+                case TasksParams.TaskScheduleStatus.Missed:
+                case TasksParams.TaskScheduleStatus.Warn:
+                    string str2 = CompilationFlags.IsObrebex ? TextResources.GetText(7793, "CZV") : TextResources.GetText(7522, "BKrFQ");
+                    string fmt = TextResources.GetText(9174, "Es fehlen noch {0} {1}-Module bis zum Termin am {2}", task.DriverBkfqModulesTodo, str2, (drvBkfqModulesNext.Value.Date).ToShortDateString());
+                    TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+                    taskScheduleLine.Add(new TaskScheduleItem(dom, fmt, 0, task.DriverBkfqModulesTodoNext ?? _parent.Today));
+                    DriverBkfqModulesNextStatus = dom;
+                    Lines.Add(taskScheduleLine);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Only documents in the warn or missed range get a line, one per document. The status is
+        /// recomputed in the second loop through SetStatusFromDays, which tallies globally again.
+        /// </summary>
+        private void AddDocumentExpiry(Tasks task)
+        {
+            if (task.DocumentsWithExpirationDate == null)
+                return;
+
+            Dictionary<string, Tuple<int, DateTime>> dictionary = new Dictionary<string, Tuple<int, DateTime>>();
+            foreach (KeyValuePair<string, DateTime> keyValuePair in task.DocumentsWithExpirationDate)
+            {
+                int num = keyValuePair.Value.Subtract(DateTime.Now).Days;
+                TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(num, _parent.Options.DocumentExpirationWarnDays);
+                if (taskScheduleStatus == TasksParams.TaskScheduleStatus.Missed || taskScheduleStatus == TasksParams.TaskScheduleStatus.Warn)
+                    dictionary.Add(keyValuePair.Key, new Tuple<int, DateTime>(num, keyValuePair.Value));
+            }
+            foreach (KeyValuePair<string, Tuple<int, DateTime>> keyValuePair in dictionary)
+            {
+                string txt = "";
+                TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(keyValuePair.Value.Item1, _parent.Options.DocumentExpirationWarnDays);
+                txt = TextResources.GetText(9102, "Dokument \"{0}\" läuft in {1} Tagen am {2} ab", keyValuePair.Key, ToStr(keyValuePair.Value.Item1), ToStr(keyValuePair.Value.Item2));
+                TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
+                taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, txt, 0, keyValuePair.Value.Item2));
+                Lines.Add(taskScheduleLine);
+            }
+        }
+
+        /// <summary>
+        /// Also records the result in the global tallies, with the day count as the sort value.
+        /// </summary>
+        private TasksParams.TaskScheduleStatus SetStatusFromDays(int sort, int warnLimit, int missLimit = 0)
+        {
+            TasksParams.TaskScheduleStatus stat1 = TasksRules.SetStatusFromDays(sort, warnLimit, missLimit);
+
+            return SetGlobalDayStatus(stat1, sort);
+        }
+
+        private void InitFromTask(Tasks task, TasksParams.TaskType source)
+        {
+            _source = source;
+            _globalStatus = TasksParams.TaskScheduleStatus.None;
+            _globalMissedStatusCount = 0;
+            _globalMissedMaxSort = int.MaxValue;
+            _globalMissedSumSort = 0;
+            _globalWarnStatusCount = 0;
+            _globalWarnMaxSort = int.MaxValue;
+            _globalWarnSumSort = 0;
+            _globalOkMaxSort = int.MaxValue;
+            _globalOkSumSort = 0;
+            _headerStatus = TasksParams.TaskScheduleStatus.None;
+            _gapStatus = TasksParams.TaskScheduleStatus.None;
+            _vehicleLockStatus = TasksParams.TaskScheduleStatus.None;
+            _driverVerifyStatus = TasksParams.TaskScheduleStatus.None;
+            _drvlicexpiryStatus = TasksParams.TaskScheduleStatus.None;
+            _driverLicenseVerifyStatus = TasksParams.TaskScheduleStatus.None;
+            _avgStatus = TasksParams.TaskScheduleStatus.None;
+            licVerifyNextCheck = new DateTime?();
+            licVerifyNextIn = new int?();
+            verifyLast = new DateTime?();
+            _avgRows = null;
+            Lines = new TaskScheduleLines();
+            // Lets the rules fill derived task values from the options before any line is built.
+            // Everything that follows reads those values.
+            TasksRules.SetValuesInTask(task, _parent.Options);
+        }
+
+        private int GlobalStatusSort
+        {
+            get
+            {
+                // Weights of 1,000,000 for missed and 1000 for warn, negated so that more problems
+                // sort first. For example, 1 missed and 2 warn give -1002000. Statuses hidden in
+                // the parent do not count.
+                int num1 = _parent.GetShow(TasksParams.TaskScheduleStatus.Missed) ? _globalMissedStatusCount * 1000000 : 0;
+                int num2 = !_parent.GetShow(TasksParams.TaskScheduleStatus.Warn) ? 0 : _globalWarnStatusCount * 1000;
+                return -(num1 + num2);
+            }
+        }
+
+        private int GlobalMaxSort
+        {
+            get
+            {
+                int val1 = int.MaxValue;
+                if (_parent.GetShow(TasksParams.TaskScheduleStatus.Missed))
+                    val1 = _globalMissedMaxSort;
+                if (_parent.GetShow(TasksParams.TaskScheduleStatus.Warn))
+                    val1 = Math.Min(val1, _globalWarnMaxSort);
+                if (_parent.GetShow(TasksParams.TaskScheduleStatus.Ok))
+                    val1 = Math.Min(val1, _globalOkMaxSort);
+                return val1;
+            }
+        }
+
+        private int GlobalSumSort
+        {
+            get
+            {
+                int num = 0;
+                if (_parent.GetShow(TasksParams.TaskScheduleStatus.Missed))
+                    num = _globalMissedSumSort;
+                if (_parent.GetShow(TasksParams.TaskScheduleStatus.Warn))
+                    num += _globalWarnSumSort;
+                if (_parent.GetShow(TasksParams.TaskScheduleStatus.Ok))
+                    num = _globalOkSumSort;
+                return num;
+            }
+        }
+
+        /// <summary>
+        /// Converts days to minutes, shifted down by 1,000,000, so that day-based values sort ahead
+        /// of minute-based ones such as the weekly reserve. For example, 3 days gives 4320 -
+        /// 1000000 = -995680. The bound 1491308 keeps sort * 1440 below int.MaxValue, and the
+        /// default int.MaxValue passes through unchanged as "no value".
+        /// </summary>
+        private TasksParams.TaskScheduleStatus SetGlobalDayStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = 2147483647)
+        {
+            if (sort < 1491308)
+                sort = sort * 1440 - 1000000;
+            return SetGlobalStatus(itemStatus, sort);
+        }
+
+        /// <summary>
+        /// None is ignored entirely. Other statuses are OR-ed into _globalStatus and counted. A
+        /// sort of int.MaxValue still counts toward the missed or warn count but leaves the max and
+        /// sum values untouched. OK items are never counted, only their sort values are kept.
+        /// </summary>
+        private TasksParams.TaskScheduleStatus SetGlobalStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = 2147483647)
+        {
+            if (itemStatus == TasksParams.TaskScheduleStatus.None)
+                return itemStatus;
+            _globalStatus |= itemStatus;
+            if ((itemStatus & TasksParams.TaskScheduleStatus.Missed) == TasksParams.TaskScheduleStatus.Missed)
+            {
+                ++_globalMissedStatusCount;
+                if (sort < int.MaxValue)
+                {
+                    _globalMissedMaxSort = Math.Min(_globalMissedMaxSort, sort);
+                    _globalMissedSumSort += sort;
+                }
+            }
+            if ((itemStatus & TasksParams.TaskScheduleStatus.Warn) == TasksParams.TaskScheduleStatus.Warn)
+            {
+                ++_globalWarnStatusCount;
+                if (sort < int.MaxValue)
+                {
+                    _globalWarnMaxSort = Math.Min(_globalWarnMaxSort, sort);
+                    _globalWarnSumSort += sort;
+                }
+            }
+            if ((itemStatus & TasksParams.TaskScheduleStatus.Ok) == TasksParams.TaskScheduleStatus.Ok && sort < int.MaxValue)
+            {
+                _globalOkMaxSort = Math.Min(_globalOkMaxSort, sort);
+                _globalOkSumSort += sort;
+            }
+            return itemStatus;
+        }
+
+        private long GetLegacySort() => GlobalMaxSort - (GlobalStatusSort << 31);
+
+        /// <summary>
+        /// Relies on the enum ordering Missed &gt; Warn &gt; Ok &gt; None, so a combined flag value
+        /// maps to its most severe part: 3, 2, 1 or 0.
+        /// </summary>
+        private int ToLegacyStatus(TasksParams.TaskScheduleStatus st)
+        {
+            if (st >= TasksParams.TaskScheduleStatus.Missed)
+                return 3;
+            if (st >= TasksParams.TaskScheduleStatus.Warn)
+                return 2;
+            return st >= TasksParams.TaskScheduleStatus.Ok ? 1 : 0;
+        }
+    }
+}

@@ -1,0 +1,80 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace GaltaFen.DataContract.DayGraphics
+{
+    /// <summary>
+    /// Implicit values 0..5; append new modes at the end.
+    /// </summary>
+    public enum ArchiveViewModes { DriversYearly, DriversMonthly, VehiclesYearly, VehiclesMonthly, TodoList, ToDoListWeb }
+
+    public enum GraphicDurationTypeFilters
+    {
+        None = 0,
+        Activity = 1
+    }
+
+    /// <summary>
+    /// Values have gaps (11, 13, 15..19, 22..39); use only the named numbers.
+    /// </summary>
+    public enum BarGraphActivityType
+    {
+        None = 0,
+        Pause = 1,
+        Work = 2,
+        Drive = 3,
+        Standby = 4,
+        TimaWork = 5,
+        ShortPause = 6,
+        ShortPauseAsWork = 7,
+        ShortPauseAsTimaWork = 8,
+        NotDocumentedPause = 9,
+        RestPause = 10,
+        ManualWork = 12,
+        ManualStandby = 14,
+        ManualShortPause = 20,
+        ManualShortPauseAsWork = 21,
+        CardOverlap = 40,
+    }
+
+    /// <summary>
+    /// Apart from Pause (0), the types are single bits, so they combine with OR; TimaWorkShortPause
+    /// is 64|8 = 72.
+    /// </summary>
+    public enum DurationGraphicTypes
+    {
+        Pause = 0,
+        Drive = 1,
+        Work = 2,
+        Standby = 4,
+        ShortPause = 8,
+        TimaWork = 64,
+        TimaWorkShortPause = TimaWork | ShortPause,
+        /// <summary>
+        /// OutOfScope (8705) is not a single bit and is compared as a whole value, not as a flag.
+        /// </summary>
+        OutOfScope = 8705
+    }
+
+    public enum ViewModes
+    {
+        NoInfo = 0,              //  (GraphInfo)None, A standard  report without any extra info
+        CorrectionList = 1,      //  The generic old revision list
+        WeekReport = 2,          //  Tacho web, weekly report, view mode "Week view"
+        DetailEventList = 3,     //  Not used (GraphInfo)DetailEventList of Tacho or Apax events
+        CorrectionReport = 4,    //  The numerical revision report
+        VuCorrectionList = 5,    //  Old VU revision list
+        VuWeekReport = 6,        //  Tacho web, weekly report, view mode "Tachograph activity"
+
+        ExpertInfringementReport = 11, //  Infringement due to manual entries
+        ExpertInfringementExtendedReport = 12,   //  Expert infringement extended
+        Nothing = 99,            //  Nothing, do not add any revision list etc.
+
+        /// <summary>
+        /// The values 20, 21 and 22 are stored in user templates and must keep their numbers.
+        /// </summary>
+        Standard_PDF_20 = 20,      //DO NOT CHANGE !!! VALUE IS HARDCODED, DOING SO WILL BREAK EXISTING USERTEMPLATES! Nothing but the standard report (not used, but a time summary is printed below each tacho graph in analyse view, which is very expansive to print)
+        IxneTia_21 = 21, // DO NOT CHANGE
+        Standard_PDF_22 = 22,      // DO NOT CHANGE
+        New = -1
+    }
+}

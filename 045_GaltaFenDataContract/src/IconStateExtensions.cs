@@ -1,0 +1,25 @@
+using GaltaFen.DataContract;
+using GaltaFen.DataContract.CommonProperties;
+using GaltaFen.DataContract.Fault;
+using GaltaFen.DataContract.Infringements;
+using GaltaFen.DataContract.TachoGroups;
+using GaltaFen.DataContract.TachographBaseTypes.Enums;
+using GaltaFen.DataContract.GTSIntegration;
+using GaltaFen.DataContract.Tables;
+using GaltaFen.DataContract.Expenses.Enums;
+using GaltaFen.DataContract.Compli;
+
+namespace GaltaFen.DataContract
+{
+    /// <summary>
+    /// Visible is true only for IconState.Visible; Hidden and Unknown both give false, so a caller
+    /// cannot tell those two apart with it.
+    /// </summary>
+    public static class IconStateExtensions
+    {
+        public static bool Visible(this IconState state)
+        {
+            return (state == IconState.Visible);
+        }
+    }
+}

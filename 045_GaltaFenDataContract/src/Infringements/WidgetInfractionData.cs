@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+#nullable enable
+namespace GaltaFen.DataContract.Infringements
+{
+    [Serializable]
+    [DataContract]
+    public class WidgetInfractionData
+    {
+        /// <summary>
+        /// Aggregated informations by drivers for the calculation
+        /// </summary>
+        public List<InfractionSummary>? InfractionSummaries { get; set; }
+    }
+}

@@ -1,0 +1,179 @@
+using Newtonsoft.Json;
+using System;
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
+
+namespace GaltaFen.DataContract.Job.Enums
+{
+    #region Enums
+
+    /// <summary>
+    /// Stored as Int16; TwoWeekly and Every3Weeks come after Monthly in value, not in period
+    /// length.
+    /// </summary>
+    public enum IntervalType : Int16
+    {
+        Once = 0,						
+        Daily = 1,						
+        Weekly = 2,					
+        Monthly = 3,					
+        TwoWeekly = 4,				
+        Every3Weeks = 5	
+
+    }
+
+    public enum TimeFormat
+    {
+        HoursMin = 0,
+        Decimal = 1
+    }
+
+    public enum ActionType
+    {
+        Report = 0,
+        Export = 1,
+        ApiTask = 2
+    }
+
+    public enum ApiTask
+    {
+        Unknown = 0,
+        VerifyDriverLimitExceeded = 1,
+        VerifyBaseProductPaid = 2,
+        VerifyBaseProductExpiration = 3,
+        UpgradeDatabase = 4,
+        ReparseReferences = 5,
+        CustomerDataDelete = 6,
+        SendAutoReportSummary = 7
+    }
+
+    /// <summary>
+    /// Values follow HTTP status numbers, so 0 is not a defined result.
+    /// </summary>
+    public enum ActionResultStatus
+    {
+        [Description("Report created")]
+        Created = 200,
+
+        [Description("Report generated")]
+        Generated = 201,
+
+        [Description("Report failed")] // CreateJobReport() in ReportBase.cs returns ActionResultStatus.
+        Failed = 204       // Report failed to generate with non recovering error e.g. that database access was denies
+    }
+
+    /// <summary>
+    /// Explicit values with gaps (2..10, 12..20, 22..30) group job types; use unused numbers in the
+    /// right band.
+    /// </summary>
+    public enum JobType
+    {
+        AdHocReport = 0,
+        UrlDownload = 1,
+        ScheduledReport = 11,
+        ApiTask = 21,
+        AutoImportReport = 31
+    }
+
+    public enum Language
+    {
+        SystemLanguage = 0,
+        DriverLanguage = 1
+    }
+
+    public enum Grouping
+    {
+        DrivernameVehiclename = 0,
+        Groupname = 1
+    }
+
+    public enum Partner
+    {
+        LordeLor = 0,
+        Jallaro = 1
+    }
+    #endregion
+
+    #region DataContract Enums
+
+    [DataContract]
+    [Serializable]
+    public enum TriggerType
+    {
+        /// <summary>
+        /// Only member; its name is serialized as it stands.
+        /// </summary>
+        timly = 0,
+    }
+
+    /// <summary>
+    /// One bit per day, Monday first; Weekend = 32|64 = 96, Workdays = 1..16 = 31, All = 127.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    [Flags]
+    public enum WeekDays
+    {
+        None = 0,
+
+        Mo = 1,
+
+        Di = 2,
+
+        Mi = 4,
+
+        Do = 8,
+
+        Fr = 16,
+
+        Sa = 32,
+
+        So = 64,
+
+        Weekend = 96,
+
+        Workdays = 31,
+
+        All = 127
+    }
+
+    /// <summary>
+    /// One bit per month; All = 4095 (twelve bits set).
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    [Flags]
+    public enum Months
+    {
+        None = 0,
+
+        Jan = 1,
+
+        Feb = 2,
+
+        Mär = 4,
+
+        Apr = 8,
+
+        Mai = 16,
+
+        Jun = 32,
+
+        Jul = 64,
+
+        Aug = 128,
+
+        Sep = 256,
+
+        Okt = 512,
+
+        Nov = 1024,
+
+        Dez = 2048,
+
+        All = 4095
+    }
+    #endregion
+}
