@@ -10,13 +10,13 @@ namespace Telematics.TachoShare.Model
         DDD, TGD, V1B_C1B
     }
 
-    public class FileFormatExtensions
+    public static class FileFormatExtensions
     {
         /// <summary>
         /// Type here is the Model enum. V1B_C1B becomes V1B or C1B, and other formats use the enum
         /// name.
         /// </summary>
-        public static string ToString(FileFormat format, Type type)
+        public static string ToString(this FileFormat format, Type type)
         {
             if(format == FileFormat.V1B_C1B)
             {
