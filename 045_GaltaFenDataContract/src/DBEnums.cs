@@ -217,6 +217,12 @@ namespace GaltaFen.DataContract
         /// Valid, but with skipped data due to check in previous rows
         /// </summary>
         ValidWithSkippedData = 0x0020,
+
+        /// <summary>
+        /// Not a state of its own: the boundary below which a state is an error (see
+        /// ValidationStatesUtils); Valid and every state above it are not errors.
+        /// </summary>
+        warning = Valid,
     }
 
 

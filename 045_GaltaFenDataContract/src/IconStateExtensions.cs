@@ -1,13 +1,9 @@
 using GaltaFen.DataContract;
+using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.CommonProperties;
-using GaltaFen.DataContract.Fault;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
-using GaltaFen.DataContract.GTSIntegration;
-using GaltaFen.DataContract.Tables;
-using GaltaFen.DataContract.Expenses.Enums;
-using GaltaFen.DataContract.Compli;
 
 namespace GaltaFen.DataContract
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using GaltaFen.DataContract.Notification;
-using static GaltaFen.DataContract.TachoGroups;
+using GaltaFen.DataContract.TachoGroups;
 
 namespace GaltaFen.DataContract
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GaltaFen.DataContract.CommonProperties;
 
 namespace GaltaFen.DataContract.Calendar
 {

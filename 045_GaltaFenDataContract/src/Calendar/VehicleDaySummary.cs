@@ -7,6 +7,7 @@ using System;
 using GaltaFen.DataContract.TachoGroups;
 using System.Runtime.Serialization;
 using GaltaFen.DataContract;
+using GaltaFen.DataContract.CommonProperties;
 
 namespace GaltaFen.DataContract.Calendar
 {

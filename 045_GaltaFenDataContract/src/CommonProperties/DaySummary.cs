@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 using GaltaFen.DataContract.CommonProperties;
+using GaltaFen.DataContract.Calendar;
 
 namespace GaltaFen.DataContract.CommonProperties
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using GaltaFen.DataContract.Calendar;
 
 namespace GaltaFen.DataContract.CommonProperties
 {

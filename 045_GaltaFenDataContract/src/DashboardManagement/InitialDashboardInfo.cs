@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using GaltaFen.DataContract.Configuration.SettingParameters;
-using GaltaFen.DataContract.CustomJsonSettings;
-using GaltaFen.DataContract.Dashboard;
 
 namespace GaltaFen.DataContract.DashboardManagement
 {

@@ -14,7 +14,7 @@ namespace GaltaFen.DataContract.Job
             // Defaults are hours-and-minutes time format, system language and PDF output, so a
             // plan that leaves these out still yields a PDF.
             Format = TimeFormat.HoursMin;
-            LanguageFormat = Language.SystemLanguage;
+            LanguageFormat = Enums.Language.SystemLanguage;
             ReportOutputType = ReportOutputType.PDF;
         }
 
@@ -31,7 +31,7 @@ namespace GaltaFen.DataContract.Job
         public TimeFormat Format { get; set; }
 
         [DataMember]
-        public Language LanguageFormat { get; set; }
+        public Enums.Language LanguageFormat { get; set; }
 
         [DataMember]
         public Grouping Grouping { get; set; }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using GaltaFen.DataContract.Tacho;
 
 namespace GaltaFen.DataContract.TachoGroups
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
-using GaltaFen.DataContract.Tacho;
 
 namespace GaltaFen.DataContract.TachoGroups
 {

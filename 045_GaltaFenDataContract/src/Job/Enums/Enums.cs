@@ -74,7 +74,8 @@ namespace GaltaFen.DataContract.Job.Enums
         UrlDownload = 1,
         ScheduledReport = 11,
         ApiTask = 21,
-        AutoImportReport = 31
+        AutoImportReport = 31,
+        SimpleFileReport = 41
     }
 
     public enum Language
