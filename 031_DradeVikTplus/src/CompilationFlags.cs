@@ -28,6 +28,7 @@ namespace DradeVik.Tplus
     public static bool IsOff2;
     public static bool IsApi;
     public static bool IsDebug;
+    public static bool IsObrebex;
 
     /// <summary>
     /// Returns a new object on each call, so later changes to the static flags do not alter a
@@ -55,12 +56,13 @@ namespace DradeVik.Tplus
         IsVpEhManPd = IsVpEhManPd,
         IsOff2 = IsOff2,
         IsApi = IsApi,
-        IsDebug = IsDebug
+        IsDebug = IsDebug,
+        IsObrebex = IsObrebex
       };
     }
 
     /// <summary>
-    /// Overwrites all nineteen flags at once. A null argument throws NullReferenceException at the
+    /// Overwrites all twenty flags at once. A null argument throws NullReferenceException at the
     /// first read, before any flag has changed.
     /// </summary>
     public static void SetFromInstance(CompilationFlagsInstance flags)
@@ -84,6 +86,7 @@ namespace DradeVik.Tplus
       IsOff2 = flags.IsOff2;
       IsApi = flags.IsApi;
       IsDebug = flags.IsDebug;
+      IsObrebex = flags.IsObrebex;
     }
   }
 
@@ -112,5 +115,6 @@ namespace DradeVik.Tplus
     public bool IsOff2;
     public bool IsApi;
     public bool IsDebug;
+    public bool IsObrebex;
   }
 }

@@ -1,4 +1,4 @@
-namespace DradeVik.RegistryUtility
+namespace DradeVik.Tplus.Utils
 {
     /// <summary>
     /// Members carry implicit values in declaration order, so inserting a root shifts every later
@@ -12,6 +12,13 @@ namespace DradeVik.RegistryUtility
         HKEY_DYN_DATA,
         HKEY_LOCAL_MACHINE,
         HKEY_PERFORMANCE_DATA,
-        HKEY_USERS
+        HKEY_USERS,
+        // The other spellings the callers use name the same roots.
+        CurrentUser = HKEY_CURRENT_USER,
+        CURRENT_USER = HKEY_CURRENT_USER,
+        CURRENTUSER = HKEY_CURRENT_USER,
+        LocalMachine = HKEY_LOCAL_MACHINE,
+        LOCAL_MACHINE = HKEY_LOCAL_MACHINE,
+        LOCALMACHINE = HKEY_LOCAL_MACHINE
     }
 }

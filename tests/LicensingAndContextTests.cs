@@ -1,0 +1,78 @@
+using System;
+using System.Security.Cryptography;
+using DradeVik;
+using DradeVik.Tplus.Utils;
+using Microsoft.Win32;
+using TachoPlus.Licensing;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    public class LicensingAndContextTests
+    {
+        [Fact]
+        public void RegistryValueWrittenIsReadBackAndDeleted()
+        {
+            string subKey = @"Software\DradeVik\TachoPlus.Tests\" + Guid.NewGuid().ToString("N");
+            try
+            {
+                RegistryUtils.WriteValue(RegistryRootKeys.CurrentUser, subKey, "fIndex", 3, false);
+                RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "lCardID", 12345, true);
+                Assert.Equal(3, (int)RegistryUtils.ReadValue(RegistryRootKeys.CURRENTUSER, subKey, "fIndex", 0));
+                Assert.Equal("12345", RegistryUtils.ReadValue(RegistryRootKeys.CURRENT_USER, subKey, "lCardID", ""));
+
+                RegistryUtils.DeleteValue(RegistryRootKeys.CurrentUser, subKey, "lCardID");
+                Assert.Equal("-", RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, subKey, "lCardID", "-"));
+                Assert.Equal("-", RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, subKey + @"\none", "x", "-"));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(subKey, false);
+            }
+        }
+
+        [Fact]
+        public void CryptIODecryptsWhatItEncryptedOnlyWithTheSameKey()
+        {
+            string encrypted = new CryptIO("TachoScan+").encryptString("geheim 123 äöü");
+            Assert.NotEqual("geheim 123 äöü", encrypted);
+            Assert.Equal("geheim 123 äöü", new CryptIO("TachoScan+").decryptString(encrypted));
+            Assert.ThrowsAny<CryptographicException>(() => new CryptIO("other key").decryptString(encrypted));
+        }
+
+        [Fact]
+        public void EncryptionUtilsRoundTripWithAGeneratedKeyPair()
+        {
+            EncryptionUtils.GenerateNewKeys(out string privateKey, out string publicKey);
+            Assert.DoesNotContain("<D>", publicKey);
+            string encrypted = EncryptionUtils.EncryptString(publicKey, "Lizenz 16.0012345");
+            Assert.Equal("Lizenz 16.0012345", EncryptionUtils.DecryptString(privateKey, encrypted));
+        }
+
+        [Fact]
+        public void PoliceLevelsFollowTheOptionOfAValidLicence()
+        {
+            var saved = LicenceCollection.AllLicences;
+            try
+            {
+                LicenceCollection.AllLicences = new LicenceCollection();
+                var police = new Licence { LicenceType = 16, LicenceNumber = 4711, LicenceOptions = 10,
+                                           LastAccess = DateTime.UtcNow.AddDays(-1), ValidUntil = DateTime.UtcNow.AddDays(100) };
+                LicenceCollection.AllLicences.Insert(police);
+                Assert.True(LicenceFlags.IsPoliceControlFULL);
+                Assert.True(LicenceFlags.IsPoliceControlEnterPrise);
+                Assert.False(LicenceFlags.IsPoliceControlASSISTENT);
+                Assert.False(LicenceFlags.IsEnterprise);
+
+                // Expired beyond the 28 days of grace: no feature is left.
+                police.ValidUntil = DateTime.UtcNow.AddDays(-30);
+                Assert.False(police.IsValid());
+                Assert.False(LicenceFlags.IsPoliceControl);
+            }
+            finally
+            {
+                LicenceCollection.AllLicences = saved;
+            }
+        }
+    }
+}
