@@ -1,9 +1,14 @@
 using System;
+using System.Globalization;
 using System.Security.Cryptography;
+using System.Threading;
 using DradeVik;
+using DradeVik.Resources;
+using DradeVik.TPlus.Common.Language;
 using DradeVik.Tplus.Utils;
 using Microsoft.Win32;
 using TachoPlus.Licensing;
+using TachoPlus.Properties;
 using Xunit;
 
 namespace TachoPlus.Tests
@@ -72,6 +77,35 @@ namespace TachoPlus.Tests
             finally
             {
                 LicenceCollection.AllLicences = saved;
+            }
+        }
+
+        [Fact]
+        public void TheUserInterfaceLanguageSetsTheCultureAndTheFallbacks()
+        {
+            string savedLang = TextResources.CurrentLangCode;
+            CultureInfo savedCulture = Thread.CurrentThread.CurrentCulture, savedUi = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                TextResources.CurrentLangCode = "FRA";
+                FleetProperties.SetCultureInfo();
+                Assert.Equal("fr-FR", Thread.CurrentThread.CurrentCulture.Name);
+                Assert.Equal("fr-FR", Thread.CurrentThread.CurrentUICulture.Name);
+                Assert.False(FleetProperties.IsCurrentCultureInfoCyrillic());
+
+                // A stored language id of 0 (none set) means the interface language.
+                Assert.Equal("FRA", LangSelection.GetLangCode(0));
+                Assert.Equal("DEU", LangSelection.GetLangCode(LangSelection.GetLangIdByCode("deu")));
+                Assert.Equal(0, LangSelection.GetLangIdByCode("XYZ"));
+
+                TextResources.CurrentLangCode = "RUS";
+                Assert.True(FleetProperties.IsCurrentCultureInfoCyrillic());
+            }
+            finally
+            {
+                TextResources.CurrentLangCode = savedLang;
+                Thread.CurrentThread.CurrentCulture = savedCulture;
+                Thread.CurrentThread.CurrentUICulture = savedUi;
             }
         }
     }

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace DradeVik.Melrilin.Apps
+namespace DradeVik.Tplus.Apps
 {
     /// <summary>
     /// Implemented by each hosted application so shared startup code can show its form, name and
