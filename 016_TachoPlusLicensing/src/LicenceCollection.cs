@@ -17,6 +17,19 @@ namespace TachoPlus.Licensing
         #endregion
 
         /// <summary>
+        /// Licence types of the driver-card edition: a FAHRERKARTE licence registers one driver card
+        /// (its user slot holds the card holder, see InsertUser and GetFreeUsers, and
+        /// LicenceUtils.getNumberOfDrivers counts them), while the full licence
+        /// (FAHRERKARTE_LOOKUP) allows every card, as getNumberOfDrivers' unlimited count for type
+        /// 11 says.
+        /// </summary>
+        public enum LICENCES
+        {
+            FAHRERKARTE_LOOKUP = 11,
+            FAHRERKARTE = 12
+        }
+
+        /// <summary>
         /// On a match, options, expiry and last access are overwritten, while UserName and Deleted
         /// keep their stored values.
         /// </summary>

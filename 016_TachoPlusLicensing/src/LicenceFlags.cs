@@ -17,6 +17,7 @@ namespace TachoPlus.Licensing
         public static int ProcessorSum; // sonst falsche Berechnung des Prüfpaares!
         public static bool IgnorePolice; //200 und 300 End- / Softfassung
         public static bool ExistsTachoDiscInDB;
+        public static bool IsJobPlanServiceExpert; // set from the command line (jobplanserviceexpert)
 
         /// <summary>
         /// True when any of types 40 to 49 or 96 has a valid licence, which are the same types as
