@@ -1,6 +1,6 @@
 using System;
 
-namespace controls
+namespace DradeVik.Windows.Forms.Controls
 {
     /// <summary>
     /// Passes both the previous and the new date so handlers can compare them.

@@ -1,4 +1,4 @@
-namespace controls
+namespace DradeVik.Windows.Forms.Controls
 {
     /// <summary>
     /// Format patterns of the dates and times
