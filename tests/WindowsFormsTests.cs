@@ -6,6 +6,8 @@ using Xunit;
 
 namespace TachoPlus.Tests
 {
+    // Mono's WinForms does not take windows made on several threads at once: these run one after another.
+    [Collection("WinForms")]
     public class PropertyTreeTests
     {
         [Fact]
@@ -50,6 +52,7 @@ namespace TachoPlus.Tests
         }
     }
 
+    [Collection("WinForms")]
     public class DropDownPanelTests
     {
         [Fact]
@@ -83,6 +86,7 @@ namespace TachoPlus.Tests
         }
     }
 
+    [Collection("WinForms")]
     public class CalendarTests
     {
         [Fact]
