@@ -112,4 +112,45 @@ namespace TachoPlus.Tests
             }
         }
     }
+
+    [Collection("WinForms")]
+    public class MessageBoxExTests
+    {
+        [Fact]
+        public void TheTickedCheckBoxOfTheVersionNoticeIsReportedAfterItCloses()
+        {
+            // Plays the user: ticks "don't show again" and presses OK once the box is open.
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    CheckBox box = FindCheckBox(open);
+                    if (box == null) continue;
+                    timer.Stop();
+                    box.Checked = true;
+                    open.AcceptButton.PerformClick();
+                    return;
+                }
+            };
+            timer.Start();
+
+            DialogResult result = MessageBoxEx.Show(null, "Neue Version", "Update", MessageBoxButtons.OK, MessageBoxIcon.Asterisk,
+                MessageBoxDefaultButton.Button1, 0, "Bis zur nächster Version nicht mehr anzeigen", new Uri("http://localhost/setup.exe"));
+            timer.Dispose();
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.True(MessageBoxEx.Checked);
+        }
+
+        private static CheckBox FindCheckBox(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                CheckBox found = c as CheckBox ?? FindCheckBox(c);
+                if (found != null) return found;
+            }
+            return null;
+        }
+    }
 }
