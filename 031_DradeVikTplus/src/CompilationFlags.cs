@@ -28,6 +28,8 @@ namespace DradeVik.Tplus
     public static bool IsOff2;
     public static bool IsApi;
     public static bool IsDebug;
+    /// <summary> The Obrebex edition is the Mobatime build (MainApp passes IsMobatime as Installation's Obrebex flag).</summary>
+    public static bool IsObrebex => IsMobatime;
 
     /// <summary>
     /// Returns a new object on each call, so later changes to the static flags do not alter a

@@ -39,7 +39,13 @@ namespace DradeVik.Tplus
         Card_downloading = 0x80,
         VU_downloading = 0x40,
         Printig = 0x20,
-        Display = 0x10
+        Display = 0x10,
+        // Names StringUtils.ControlTypeText uses; RoadsideCalibrationChecking is bit 3 (Gen2v2).
+        CroundControl = Card_downloading,
+        VUGroundControl = VU_downloading,
+        PrintingControl = Printig,
+        DisplayControl = Display,
+        EgroundControl = 0x08
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ namespace DradeVik.Tplus.Exceptions
         public override string StackTrace => OldStackTrace;
     }
 
-    public class UnknownDataFormat : Exception
+    public partial class UnknownDataFormat : Exception
     {
         public UnknownDataFormat(string message) : base(message)
         {

@@ -6,7 +6,7 @@ namespace DradeVik.Tplus.Exceptions
   /// <B>UnknownDataFormat</B> is an exception thrown when the file format of data is unknown
   /// by the bitstream structure family 
   /// </summary>
-  public class UnknownDataFormat : Exception
+  public partial class UnknownDataFormat : Exception
   {
     /// <summary>
     /// Default constructor.

@@ -323,7 +323,7 @@ namespace DradeVik.Tplus.Utils
             return hex.Replace("-", "");
         }
 
-        public static byte[] HexStringToByteArray(string hex)
+        public static byte[] HexStringToByteArray(this string hex)
         {
             // Reads two hex digits at each even index; an odd-length string throws because the
             // last Substring runs past the end.
@@ -559,16 +559,16 @@ namespace DradeVik.Tplus.Utils
             string compOperator;
             switch (comp)
             {
-                case Comparison.MoreEqual:
+                case Comparison.GreaterEqualThan:
                     compOperator = ">=";
                     break;
-                case Comparison.More:
+                case Comparison.GreaterThan:
                     compOperator = ">";
                     break;
-                case Comparison.LessEqual:
+                case Comparison.LessEqualThan:
                     compOperator = "<=";
                     break;
-                case Comparison.Less:
+                case Comparison.LessThan:
                     compOperator = "<";
                     break;
                 case Comparison.NotEqual:
@@ -589,19 +589,19 @@ namespace DradeVik.Tplus.Utils
             var compOperator = Comparison.Equal;
             if (compOp.Equals(">="))
             {
-                compOperator = Comparison.MoreEqual;
+                compOperator = Comparison.GreaterEqualThan;
             }
             else if (compOp.Equals(">"))
             {
-                compOperator = Comparison.More;
+                compOperator = Comparison.GreaterThan;
             }
             else if (compOp.Equals("<="))
             {
-                compOperator = Comparison.LessEqual;
+                compOperator = Comparison.LessEqualThan;
             }
             else if (compOp.Equals("<"))
             {
-                compOperator = Comparison.Less;
+                compOperator = Comparison.LessThan;
             }
             else if (compOp.Equals("<>"))
             {

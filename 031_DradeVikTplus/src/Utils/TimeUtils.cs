@@ -107,8 +107,8 @@ namespace DradeVik.Tplus.Utils
 
         public static WeekDay FromDayOfWeek(DayOfWeek dayOfWeek)
         {
-            // NewWeekDay is returned only for values outside the seven defined DayOfWeek members.
-            var weekDay = WeekDay.NewWeekDay;
+            // None is returned only for values outside the seven defined DayOfWeek members.
+            var weekDay = WeekDay.None;
 
 
             if (dayOfWeek == DayOfWeek.Monday)

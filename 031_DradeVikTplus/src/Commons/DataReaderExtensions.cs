@@ -1,0 +1,107 @@
+/*
+ * Column access by name on a SqlDataReader and nullable parameters, as extension methods. The
+ * rules are those of Tplus.Server.SqlReaderUtils (040/042, plain static methods in the SQL Server
+ * assembly): the ordinal comes from GetOrdinal (a missing column throws), a database NULL gives the
+ * default and the conversion is not called, a null value is sent as DBNull.
+ * Without a default, a NULL read as a non-nullable type throws, as SqlDataReader.GetFieldValue<T>
+ * does, except that a Nullable<T> target gives null.
+ */
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Data.SqlTypes;
+
+namespace DradeVik.Commons
+{
+    /// <summary>
+    /// Receives the column ordinal, so a typical argument is reader.GetInt32.
+    /// </summary>
+    public delegate T Conversion<T>(int ordinal);
+
+    public static class DataReaderExtensions
+    {
+        /// <summary>
+        /// Reads a column that must not be NULL; a NULL throws SqlNullValueException, except for a
+        /// Nullable&lt;T&gt; target, which gives null.
+        /// </summary>
+        public static T GetFieldValue<T>(this SqlDataReader reader, string columnName)
+        {
+            int ordinal = reader.GetOrdinal(columnName);
+            if (reader.IsDBNull(ordinal))
+            {
+                if (Nullable.GetUnderlyingType(typeof(T)) != null)
+                {
+                    return default(T);
+                }
+                throw new SqlNullValueException("Column " + columnName + " is NULL");
+            }
+            return ConvertValue<T>(reader.GetValue(ordinal));
+        }
+
+        /// <summary>
+        /// Reads a column; a NULL gives defaultValue. convert (e.g. reader.GetInt32) reads the value
+        /// when given; ordinalsDictionary caches the ordinal per column name over many rows.
+        /// </summary>
+        public static T GetFieldValue<T>(this SqlDataReader reader, string columnName, T defaultValue = default(T),
+            Conversion<T> convert = null, Dictionary<string, int> ordinalsDictionary = null)
+        {
+            int ordinal;
+            if (ordinalsDictionary == null)
+            {
+                ordinal = reader.GetOrdinal(columnName);
+            }
+            else if (!ordinalsDictionary.TryGetValue(columnName, out ordinal))
+            {
+                ordinal = reader.GetOrdinal(columnName);
+                ordinalsDictionary[columnName] = ordinal;
+            }
+            if (reader.IsDBNull(ordinal))
+            {
+                return defaultValue;
+            }
+            return convert != null ? convert(ordinal) : ConvertValue<T>(reader.GetValue(ordinal));
+        }
+
+        /// <summary>
+        /// Reads a column with the given reader method (e.g. reader.GetString); a NULL gives
+        /// defaultValue and convert is not called.
+        /// </summary>
+        public static T GetFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert, T defaultValue = default(T))
+        {
+            return GetFieldValue(reader, columnName, defaultValue, convert, null);
+        }
+
+        /// <summary>
+        /// Adds a parameter with a value that can be null (sent as DBNull).
+        /// </summary>
+        /// <param name="dbType">Specify DbType if value can be null, as the type cannot be guessed.</param>
+        public static SqlParameter AddWithNullableValue(this SqlParameterCollection collection, string parameterName,
+            object value, SqlDbType? dbType = null)
+        {
+            return collection.Add(
+                dbType.HasValue
+                    ? new SqlParameter(parameterName, dbType.Value) { Value = value ?? DBNull.Value }
+                    : new SqlParameter(parameterName, value ?? DBNull.Value));
+        }
+
+        /// <summary>
+        /// The stored value as T: enums from their number, Nullable&lt;T&gt; through its underlying
+        /// type, other types by Convert.ChangeType when the value is not already a T (a tinyint read
+        /// as int is widened; a value out of range throws OverflowException).
+        /// </summary>
+        private static T ConvertValue<T>(object value)
+        {
+            if (value is T direct)
+            {
+                return direct;
+            }
+            Type target = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            if (target.IsEnum)
+            {
+                return (T)Enum.ToObject(target, value);
+            }
+            return (T)Convert.ChangeType(value, target);
+        }
+    }
+}
