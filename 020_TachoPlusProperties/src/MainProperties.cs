@@ -9,7 +9,6 @@ using System.Data.SqlClient;
 using System.Drawing;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.Settings;
-using GaltaFen.DataContract.TimeZone;
 
 namespace TachoPlus.Properties
 {

@@ -17,7 +17,7 @@ namespace DradeVik.Tplus.CommonProperties
     /// <summary>
     /// Generelle Einstellungen auf User oder Company Ebene
     /// </summary>
-    public class CommonSettings : GlobalSettings
+    public partial class CommonSettings : GlobalSettings
     {
         /// <summary>
         /// Unlike most key names below, this one is a compile-time constant, so it can appear in

@@ -13,5 +13,7 @@ namespace DradeVik.Tplus.CommonProperties
     public class ConnectionAndLangAndUser : ConnectionAndLang
     {
         public long IxUser { get; set; }
+        public bool ShowUtc { get; set; }
+        public System.TimeZoneInfo TimeZoneInfo { get; set; }
     }
 }
