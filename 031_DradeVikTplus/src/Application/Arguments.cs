@@ -117,5 +117,13 @@ namespace DradeVik.Tplus.Application
 				return (Parameters[Param]);
 			}
 		}
+
+		/// <summary>
+		/// Whether the switch was given, with or without a value (case-insensitive, like the indexer).
+		/// </summary>
+		public bool Has(string Param)
+		{
+			return Parameters.ContainsKey(Param);
+		}
 	}
 }

@@ -30,6 +30,8 @@ namespace DradeVik.GlobalSetting
         public bool Report_ShowShiftExeeds_3006 { get; private set; }
         public bool Law_Italy2007_4001 { get; private set; }
         public bool Law_extended_work_4002 { get; private set; }
+        public bool ExtendedNightBusDriveRules_7001 { get; private set; }
+        public bool EnableGroupSelectionByCompanyCard_9100 { get; private set; }
         public bool Customer_swissPolice_5001 { get; private set; }
         public bool ReportTungVognHideInfoBox_62101 { get; private set; }
         public bool ReportTungVognShowDefaultHeightDayGraphics_62102 { get; private set; }
@@ -76,6 +78,9 @@ namespace DradeVik.GlobalSetting
 
             Law_Italy2007_4001 = options.IndexOf("4001") >= 0;
             Law_extended_work_4002 = options.IndexOf("4002") >= 0;
+
+            ExtendedNightBusDriveRules_7001 = options.IndexOf("7001") >= 0;
+            EnableGroupSelectionByCompanyCard_9100 = options.IndexOf("9100") >= 0;
 
             Customer_swissPolice_5001 = options.IndexOf("5001") >= 0;
 
