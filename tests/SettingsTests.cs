@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Data;
+using System.Data.SqlTypes;
+using DradeVik.Commons;
 using DradeVik.GlobalSetting;
 using DradeVik.Tplus.Application;
 using DradeVik.Tplus.CommonProperties;
@@ -79,6 +82,21 @@ namespace TachoPlus.Tests
             Assert.Equal(text, StringUtils.Decompress(packed));
             string run = new string('a', 1000) + "b"; // a match that overlaps what it copies
             Assert.Equal(run, StringUtils.Decompress(StringUtils.Compress(run)));
+        }
+
+        [Fact]
+        public void ColumnValuesAreConvertedAndNullOnlyFitsNullableTargets()
+        {
+            var table = new DataTable();
+            table.Columns.Add("nation", typeof(byte));
+            table.Columns.Add("count", typeof(long));
+            table.Columns.Add("end", typeof(DateTime));
+            DataRow row = table.Rows.Add((byte)6, 42L, DBNull.Value);
+
+            Assert.Equal(DradeVik.Tplus.NationNumeric.B, row.GetFieldValue<DradeVik.Tplus.NationNumeric>("nation"));
+            Assert.Equal(42, row.GetFieldValue<int>("count"));
+            Assert.Null(row.GetFieldValue<DateTime?>("end"));
+            Assert.Throws<SqlNullValueException>(() => row.GetFieldValue<DateTime>("end"));
         }
     }
 }

@@ -67,9 +67,49 @@ namespace DradeVik.Commons
         /// Reads a column with the given reader method (e.g. reader.GetString); a NULL gives
         /// defaultValue and convert is not called.
         /// </summary>
-        public static T GetFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert, T defaultValue = default(T))
+        public static T GetFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert, T defaultValue)
         {
             return GetFieldValue(reader, columnName, defaultValue, convert, null);
+        }
+
+        /// <summary>
+        /// As above with default(T) for a NULL. Without optional parameters this overload is the
+        /// one a call GetFieldValue&lt;string&gt;(name, null) binds to; a null convert then reads
+        /// the value as the overload with a default does, so both readings give the same result.
+        /// </summary>
+        public static T GetFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert)
+        {
+            return GetFieldValue(reader, columnName, default(T), convert, null);
+        }
+
+        /// <summary>
+        /// A row's column by name, with the rules of the reader's one-argument GetFieldValue.
+        /// </summary>
+        public static T GetFieldValue<T>(this DataRow row, string columnName)
+        {
+            object value = row[columnName];
+            if (value == null || value is DBNull)
+            {
+                if (Nullable.GetUnderlyingType(typeof(T)) != null)
+                {
+                    return default(T);
+                }
+                throw new SqlNullValueException("Column " + columnName + " is NULL");
+            }
+            return ConvertValue<T>(value);
+        }
+
+        /// <summary>
+        /// The names of the reader's columns in order, to test whether a query returned a column.
+        /// </summary>
+        public static List<string> GetColumnList(this SqlDataReader reader)
+        {
+            var columns = new List<string>(reader.FieldCount);
+            for (int i = 0; i < reader.FieldCount; i++)
+            {
+                columns.Add(reader.GetName(i));
+            }
+            return columns;
         }
 
         /// <summary>

@@ -21,6 +21,18 @@ namespace DradeVik.GlobalSetting
         Local = 2,
         UserGlobal = 3,
         UserLocal = 4,
+
+        // Other names the callers use for the same kinds, joined by their use:
+        // the user's own settings (GSettingsUser.xml, the user's t_settings rows, the web wrapper's
+        // per-user save, the notes pane), which the option panes are read and written with;
+        User = UserGlobal,
+        M = UserGlobal,
+        Notes = UserGlobal,
+        // a view column read back by PaneRowsView (a user option);
+        Bool = UserGlobal,
+        // a service configuration under Global_HieplerService, and the default card archive path.
+        String = Global,
+        General = Global,
     }
 
     /// <summary>
