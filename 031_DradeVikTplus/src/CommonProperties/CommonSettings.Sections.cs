@@ -90,19 +90,40 @@ namespace DradeVik.Tplus.CommonProperties
             protected void Set(string name, string value) { _s.SetParam(Section, name, Scope, value); }
 
             /// <summary> Writes a value of a type known only at run time through the typed setters.</summary>
-            protected void SetObject<T>(string name, T value)
+            protected void SetObject<T>(string section, string name, T value)
             {
                 switch ((object)value)
                 {
-                    case bool b: Set(name, b); break;
-                    case int i: Set(name, i); break;
-                    case long l: Set(name, l); break;
-                    case double d: Set(name, d); break;
-                    default: Set(name, value == null ? "" : value.ToString()); break;
+                    case bool b: _s.SetParam(section, name, Scope, b); break;
+                    case int i: _s.SetParam(section, name, Scope, i); break;
+                    case long l: _s.SetParam(section, name, Scope, l); break;
+                    case double d: _s.SetParam(section, name, Scope, d); break;
+                    default: _s.SetParam(section, name, Scope, value == null ? "" : value.ToString()); break;
                 }
             }
 
-            /// <summary> The section of one rule (1, 2, 3 …).</summary>
+            /// <summary>
+            /// Reads a value of a type known only at run time: the stored value when it is a T or
+            /// its text converts to T, else defaultValue.
+            /// </summary>
+            protected T GetObject<T>(string section, string name, T defaultValue)
+            {
+                object value = _s.GetParamO(section, name, defaultValue, Scope).Value;
+                if (value is T typed)
+                {
+                    return typed;
+                }
+                try
+                {
+                    return (T)Convert.ChangeType(value.ToString(), typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+                }
+                catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is NullReferenceException)
+                {
+                    return defaultValue;
+                }
+            }
+
+            /// <summary> The section of one rule or report (1, 2, 3 …).</summary>
             protected string RuleSection(int rule) { return Section + rule; }
         }
 
@@ -379,15 +400,13 @@ namespace DradeVik.Tplus.CommonProperties
 
         public class SectionPaneRowsView : SettingsSection
         {
-            public SectionPaneRowsView(CommonSettings settings) : base(settings, "pane_rowsView", STypes.UserGlobal) { }
+            public SectionPaneRowsView(CommonSettings settings) : base(settings, "pane_rows_view", STypes.UserGlobal) { }
 
-            public bool GetShowOptionalTime(int id, bool defaultValue) { return Get("optionalTime" + ViewSuffix + id, defaultValue); }
-            public void SetShowOptionalTime(int id, bool value) { Set("optionalTime" + ViewSuffix + id, value); }
-            public bool GetShowAbsTimeType(int id, bool defaultValue) { return Get("absTimeType" + ViewSuffix + id, defaultValue); }
-            public void SetShowAbsTimeType(int id, bool value) { Set("absTimeType" + ViewSuffix + id, value); }
-            /// <summary> A column of the week view (key: the column's name + "_view" + report).</summary>
-            public bool GetWeekGeneric(int report, string columnName, bool defaultValue) => Get(columnName + ViewSuffix + report, defaultValue);
-            public void SetWeekGeneric<T>(int report, string columnName, T value) => SetObject(columnName + ViewSuffix + report, value);
+            // One section per report (pane_rows_view3), one item per column, named as the column (begin_view).
+            public bool GetShowOptionalTime(int report, bool defaultValue) => GetWeekGeneric(report, "optionalTime_view", defaultValue);
+            public bool GetShowAbsTimeType(int report, bool defaultValue) => GetWeekGeneric(report, "absTimeType_view", defaultValue);
+            public T GetWeekGeneric<T>(int report, string columnName, T defaultValue) => GetObject(RuleSection(report), columnName, defaultValue);
+            public void SetWeekGeneric<T>(int report, string columnName, T value) => SetObject(RuleSection(report), columnName, value);
         }
 
         public class SectionPaneTodo : SettingsSection
