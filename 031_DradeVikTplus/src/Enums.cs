@@ -40,7 +40,7 @@ namespace DradeVik.Tplus
         VU_downloading = 0x40,
         Printig = 0x20,
         Display = 0x10,
-        // Names StringUtils.ControlTypeText uses; RoadsideCalibrationChecking is bit 3 (Gen2v2).
+        // Names StringUtils.ControlTypeText uses (the c, v, p, d bits; E is bit 3, roadside calibration checking).
         CroundControl = Card_downloading,
         VUGroundControl = VU_downloading,
         PrintingControl = Printig,
