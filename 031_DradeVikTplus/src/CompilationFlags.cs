@@ -28,7 +28,8 @@ namespace DradeVik.Tplus
     public static bool IsOff2;
     public static bool IsApi;
     public static bool IsDebug;
-    public static bool IsObrebex;
+    /// <summary> The Obrebex edition is the Mobatime build (MainApp passes IsMobatime as Installation's Obrebex flag).</summary>
+    public static bool IsObrebex => IsMobatime;
 
     /// <summary>
     /// Returns a new object on each call, so later changes to the static flags do not alter a
@@ -56,13 +57,12 @@ namespace DradeVik.Tplus
         IsVpEhManPd = IsVpEhManPd,
         IsOff2 = IsOff2,
         IsApi = IsApi,
-        IsDebug = IsDebug,
-        IsObrebex = IsObrebex
+        IsDebug = IsDebug
       };
     }
 
     /// <summary>
-    /// Overwrites all twenty flags at once. A null argument throws NullReferenceException at the
+    /// Overwrites all nineteen flags at once. A null argument throws NullReferenceException at the
     /// first read, before any flag has changed.
     /// </summary>
     public static void SetFromInstance(CompilationFlagsInstance flags)
@@ -86,7 +86,6 @@ namespace DradeVik.Tplus
       IsOff2 = flags.IsOff2;
       IsApi = flags.IsApi;
       IsDebug = flags.IsDebug;
-      IsObrebex = flags.IsObrebex;
     }
   }
 
@@ -115,6 +114,5 @@ namespace DradeVik.Tplus
     public bool IsOff2;
     public bool IsApi;
     public bool IsDebug;
-    public bool IsObrebex;
   }
 }
