@@ -250,7 +250,7 @@ namespace DradeVik.Tplus.FileParsingTypes
         {
             var result = new FileRfidQuarirexRow
             {
-                RFID = Enumerable.Reverse(StringUtils.HexStringToByteArray(line.Substring(0, 14).Trim())).ToArray(),
+                RFID = StringUtils.HexStringToByteArray(line.Substring(0, 14).Trim()).Reverse().ToArray(),
                 HostnameDLT = line.Substring(14, 12).Trim(),
                 DriverCardNumber = line.Substring(30, 20).Trim(),
                 DriverFirstName = line.Substring(54, 36).Trim(),
