@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Web;
 
-using DradeVik.Commons;
 using DradeVik.Configuration;
 
 
