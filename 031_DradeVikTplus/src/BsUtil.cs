@@ -1,7 +1,7 @@
 using System;
 
-namespace DradeVik.Tplus {
-  public class BsUtil
+namespace DradeVik.Tplus.TachographBaseTypes {
+  public static partial class BsUtil
   {
     /// <summary>
     /// Reads big-endian and advances the cursor by size; the Check overloads advance only when the
@@ -42,17 +42,16 @@ namespace DradeVik.Tplus {
     }
 
     /// <summary>
-    /// On a mismatch it throws and the cursor stays where it was.
+    /// On a mismatch it returns false and the cursor stays where it was.
     /// </summary>
-    public static uint Check(IBsBuffer b, int size, uint reference)
+    public static bool Check(this IBsBuffer b, int size, uint reference)
     {
       uint val = Load(b.Buffer, b.Pos, size);
       if(val != reference) {
-        throw new ApplicationException("expected: " + ToXString(reference) + 
-                                       " is:" + ToXString(val));
+        return false;
       }
       b.Pos += size;
-      return val;
+      return true;
     }
 
     public static string ToXString(uint val) {

@@ -1,3 +1,4 @@
+using DradeVik.Tplus.TachographBaseTypes;
 namespace DradeVik.Tplus
 {
     public struct CardIcIdentification

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace DradeVik.Tplus
+namespace DradeVik.Tplus.TachographBaseTypes
 {
   // OCTET STRING is a container for binary data
   public class OCTET_STRING : BsBufferItem {
@@ -12,7 +12,7 @@ namespace DradeVik.Tplus
   }
 
   // ISO-8859-xx are standard ASCII encodings
-  public class ISO8859_STRING : BsBufferItem
+  public partial class ISO8859_STRING : BsBufferItem
   {
     /// <summary>
     /// A codepage of 0 or less uses the system default encoding, not ISO-8859-1.

@@ -1,8 +1,8 @@
 using System;
 
-namespace DradeVik.Tplus {
+namespace DradeVik.Tplus.TachographBaseTypes {
 
-	public struct INTEGER_U8 {
+	public partial struct INTEGER_U8 {
 	  public const int SIZE = 1;
 
 		private readonly byte val;
@@ -47,7 +47,7 @@ namespace DradeVik.Tplus {
 		}
 	}
 
-	public struct INTEGER_U16 {
+	public partial struct INTEGER_U16 {
 	  public const int SIZE = 2;
 
 		private readonly ushort val;
@@ -56,7 +56,7 @@ namespace DradeVik.Tplus {
 			val = (ushort)BsUtil.Load(b, SIZE);
 		}
 	  public INTEGER_U16(IBsBuffer b, ushort reference) {
-			val = (ushort)BsUtil.Check(b, SIZE, reference);
+			val = BsUtil.Check(b, SIZE, reference) ? reference : throw BsUtil.Mismatch(reference, BsUtil.Load(b.Buffer, b.Pos, SIZE));
 		}
 
     public string ToCSV()
@@ -74,7 +74,7 @@ namespace DradeVik.Tplus {
 		}
 	}
 
-	public struct INTEGER_U24 {
+	public partial struct INTEGER_U24 {
 	  public const int SIZE = 3;
 		
     private readonly uint val;
@@ -83,7 +83,7 @@ namespace DradeVik.Tplus {
 			val = BsUtil.Load(b, SIZE);
 		}
 	  public INTEGER_U24(IBsBuffer b, uint reference) {
-			val = BsUtil.Check(b, SIZE, reference);
+			val = BsUtil.Check(b, SIZE, reference) ? reference : throw BsUtil.Mismatch(reference, BsUtil.Load(b.Buffer, b.Pos, SIZE));
 		}
     public string ToCSV()
     {
@@ -99,7 +99,7 @@ namespace DradeVik.Tplus {
 		}
 	}
 
-	public struct INTEGER_U32 {
+	public partial struct INTEGER_U32 {
 	  public const int SIZE = 4;
 		
     private readonly uint val;
@@ -107,7 +107,7 @@ namespace DradeVik.Tplus {
 			val = BsUtil.Load(b, SIZE);
 		}
 	  public INTEGER_U32(IBsBuffer b, uint reference) {
-			val = BsUtil.Check(b, SIZE, reference);
+			val = BsUtil.Check(b, SIZE, reference) ? reference : throw BsUtil.Mismatch(reference, BsUtil.Load(b.Buffer, b.Pos, SIZE));
 		}
     public string ToCSV()
     {

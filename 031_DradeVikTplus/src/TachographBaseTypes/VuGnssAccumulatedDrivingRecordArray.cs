@@ -7,7 +7,7 @@ using System;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public sealed class VuGnssAccumulatedDrivingRecordArray : RecordArray<VuGnssAccumulatedDrivingRecord>
+    public sealed partial class VuGnssAccumulatedDrivingRecordArray : RecordArray<VuGnssAccumulatedDrivingRecord>
     {
         public VuGnssAccumulatedDrivingRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>
