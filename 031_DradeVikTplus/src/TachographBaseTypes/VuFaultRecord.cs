@@ -16,7 +16,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
     /// <summary>
     /// Vu Faults Type as a record in VuFaultsRecords In EF_FaultData
     /// </summary>
-    public class VuFaultRecord
+    public partial class VuFaultRecord
     {
         #region public properties   
 
@@ -146,7 +146,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
     /// byte is consumed. The size argument from the base is ignored, and the tuple flag is always
     /// true.
     /// </summary>
-    public sealed class VuFaultRecordArray : RecordArray<VuFaultRecord>
+    public sealed partial class VuFaultRecordArray : RecordArray<VuFaultRecord>
     {
         public VuFaultRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

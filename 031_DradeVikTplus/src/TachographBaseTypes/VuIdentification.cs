@@ -13,7 +13,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
     /// VU Identification as a record in  VuIdentificationRecords In EF_VU_Identification;
     /// record type 09(identification)
     /// </summary>
-    public class VuIdentification
+    public partial class VuIdentification
     {
 
         #region public properties
@@ -96,7 +96,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
     }
 
 
-    public sealed class VuIdentificationRecordArray : RecordArray<VuIdentification>
+    public sealed partial class VuIdentificationRecordArray : RecordArray<VuIdentification>
     {
         public VuIdentificationRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

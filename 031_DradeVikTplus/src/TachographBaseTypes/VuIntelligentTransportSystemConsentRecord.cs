@@ -25,7 +25,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
     }
 
-    public sealed class VuIntelligentTransportSystemConsentRecordArray : RecordArray<VuIntelligentTransportSystemConsentRecord>
+    public sealed partial class VuIntelligentTransportSystemConsentRecordArray : RecordArray<VuIntelligentTransportSystemConsentRecord>
     {
         public VuIntelligentTransportSystemConsentRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

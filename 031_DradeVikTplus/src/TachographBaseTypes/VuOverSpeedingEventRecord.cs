@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public class VuOverSpeedingEventRecord
+    public partial class VuOverSpeedingEventRecord
     {
 
         public bool IsGen2 { get; }
@@ -60,7 +60,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
     }
 
-    public sealed class VuOverSpeedingEventRecordArray : RecordArray<VuOverSpeedingEventRecord>
+    public sealed partial class VuOverSpeedingEventRecordArray : RecordArray<VuOverSpeedingEventRecord>
     {
         public VuOverSpeedingEventRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

@@ -6,7 +6,7 @@ using System;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public class VuPlaceDailyWorkPeriodRecord
+    public partial class VuPlaceDailyWorkPeriodRecord
     {
         public bool IsGen2 { get; }
         public FullCardNumberAndGeneration FullCardNumber { get; }
@@ -27,7 +27,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
     }
 
-    public sealed class VuPlaceDailyWorkPeriodRecordArray : RecordArray<VuPlaceDailyWorkPeriodRecord>
+    public sealed partial class VuPlaceDailyWorkPeriodRecordArray : RecordArray<VuPlaceDailyWorkPeriodRecord>
     {
         public VuPlaceDailyWorkPeriodRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

@@ -56,7 +56,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
     }
 
-    public sealed class VuPowerSupplyInterruptionRecordArray : RecordArray<VuPowerSupplyInterruptionRecord>
+    public sealed partial class VuPowerSupplyInterruptionRecordArray : RecordArray<VuPowerSupplyInterruptionRecord>
     {
         public VuPowerSupplyInterruptionRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

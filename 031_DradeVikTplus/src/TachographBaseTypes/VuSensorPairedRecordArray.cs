@@ -6,7 +6,7 @@ using System;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public sealed class VuSensorPairedRecordArray : RecordArray<SensorPaired>
+    public sealed partial class VuSensorPairedRecordArray : RecordArray<SensorPaired>
     {
         public VuSensorPairedRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

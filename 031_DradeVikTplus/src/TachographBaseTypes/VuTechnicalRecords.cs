@@ -18,6 +18,7 @@
 using System;
 using System.Collections.Generic;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using GaltaFen.DataContract.TachographBaseTypes.Enums;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
@@ -174,7 +175,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         /// </summary>
         public List<SealRecord> SealDataVu { get; }
 
-        public byte ByDefaultLoadType { get; }
+        public LoadType ByDefaultLoadType { get; }
 
         public NationNumeric CalibrationCountry { get; }
 
@@ -202,7 +203,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
             }
             if (gen >= DataStructureVersion.Gen2Version2)
             {
-                ByDefaultLoadType = new INTEGER_U8(b);
+                ByDefaultLoadType = (LoadType)(byte)new INTEGER_U8(b);
                 CalibrationCountry = (NationNumeric)(byte)new INTEGER_U8(b);
                 CalibrationCountryTimestamp = new TimeReal(b);
             }

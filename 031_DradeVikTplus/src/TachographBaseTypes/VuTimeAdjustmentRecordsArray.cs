@@ -6,7 +6,7 @@ using System;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public class VuTimeAdjustmentRecord
+    public partial class VuTimeAdjustmentRecord
     {
         /// <summary>
         /// The setters are private and only the constructor assigns them, so a record does not
@@ -27,7 +27,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
     }
 
-    public sealed class VuTimeAdjustmentRecordArray : RecordArray<VuTimeAdjustmentRecord>
+    public sealed partial class VuTimeAdjustmentRecordArray : RecordArray<VuTimeAdjustmentRecord>
     {
         public VuTimeAdjustmentRecordArray(IBsBuffer buffer)
             : base(buffer, (bsBuffer, size) =>

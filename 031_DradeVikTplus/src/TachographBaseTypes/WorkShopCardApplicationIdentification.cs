@@ -6,7 +6,7 @@
  */
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public class WorkshopCardApplicationIdentification
+    public partial class WorkshopCardApplicationIdentification
     {
         /// <summary>
         /// Indicates whether this instance is generation 2.

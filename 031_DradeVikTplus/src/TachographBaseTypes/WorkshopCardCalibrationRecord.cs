@@ -10,7 +10,7 @@ using System.Diagnostics;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    public class WorkshopCardCalibrationRecord
+    public partial class WorkshopCardCalibrationRecord
     {
         public bool IsGen2 { get; private set; }
         public CalibrationPurpose CalibrationPurpose { get; private set; }
