@@ -681,7 +681,7 @@ namespace TachoPlus.Parser.Nodes.EF
                 Message = SensorInstallationSecData.ToString();
             }
             else
-                Pos = Header.Size;
+                Pos += Header.Size;
         }
         protected override bool AddNodeDetails(ScanData buffer)
         {
