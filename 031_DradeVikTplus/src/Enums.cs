@@ -16,7 +16,16 @@ namespace DradeVik.Tplus
         CompanyCard = 4,
         ManufacturingCard = 5,
         VehicleUnit = 6,
-        MotionSensor = 7
+        MotionSensor = 7,
+        // The parser names the card types also as below (typeOfTachographCardId).
+        DRIVER = DriverCard,
+        DRIVER_CARD = DriverCard,
+        WORKSHOP = WorkshopCard,
+        WORKSHOP_CARD = WorkshopCard,
+        CONTROL = ControlCard,
+        CONTROL_CARD = ControlCard,
+        COMPANY = CompanyCard,
+        COMPANY_CARD = CompanyCard
     }
 
     /// <summary>
