@@ -50,7 +50,7 @@ namespace TachoPlus.Tests
             var gen1 = new FullCardNumberAndGeneration(gen1Buffer, DataStructureVersion.Gen1);
 
             Assert.Equal(EquipmentType.DriverCard, gen2.FullCardNumber.CardType);
-            Assert.Equal(NationNumeric.D, gen2.FullCardNumber.CardIssuingMemberState);
+            Assert.Equal(GaltaFen.DataContract.TachoGroups.NationNumeric.D, gen2.FullCardNumber.CardIssuingMemberState);
             Assert.Equal("DF000001234560", gen2.CardNumber.DriverIdentification);
             Assert.Equal(2, gen2.Generation);
             Assert.Equal(1, gen1.Generation);
@@ -114,7 +114,7 @@ namespace TachoPlus.Tests
 
             Assert.Equal(new DateTime(2020, 1, 1), day.RecordDate.DateValue.Date);
             Assert.Equal("123", day.DailyPresenceCounter.ToCSV());
-            Assert.Equal(100, day.DayDistance);
+            Assert.Equal(100, (ushort)day.DayDistance);
             Assert.Equal(16, buffer.Pos);
             var driving = day.ActivityChangeInfoList[0];
             Assert.Equal(ActivitiyType.Drive, driving.Activity);

@@ -47,7 +47,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public BCDString DailyPresenceCounter { get; }
 
-        public ushort DayDistance { get; }
+        public INTEGER_U16 DayDistance { get; }
 
         public List<ActivityChangeInfo> ActivityChangeInfoList { get; }
 

@@ -14,12 +14,13 @@
 using System;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
+using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
     public class CardIdentification
     {
-        public NationNumeric CardIssuingMemberState { get; }
+        public Nation CardIssuingMemberState { get; }
 
         public CardNumber CardNumber { get; }
 
@@ -33,7 +34,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public CardIdentification(IBsBuffer b)
         {
-            CardIssuingMemberState = (NationNumeric)(byte)new INTEGER_U8(b);
+            CardIssuingMemberState = (Nation)(byte)new INTEGER_U8(b);
             CardNumber = new CardNumber(b);
             CardIssuingAuthorityName = new NameCP(b);
             CardIssueDate = new TimeReal(b);
@@ -121,14 +122,14 @@ namespace DradeVik.Tplus.TachographBaseTypes
     {
         public NameCP DrivingLicenceIssuingAuthority { get; }
 
-        public NationNumeric DrivingLicenceIssuingNation { get; }
+        public Nation DrivingLicenceIssuingNation { get; }
 
         public IA5_STRING DrivingLicenceNumber { get; }
 
         public CardDrivingLicenceInformation(IBsBuffer b)
         {
             DrivingLicenceIssuingAuthority = new NameCP(b);
-            DrivingLicenceIssuingNation = (NationNumeric)(byte)new INTEGER_U8(b);
+            DrivingLicenceIssuingNation = (Nation)(byte)new INTEGER_U8(b);
             DrivingLicenceNumber = new IA5_STRING(b, 16);
         }
 
@@ -160,6 +161,16 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
 
         public bool IsFaultBeginTimeEmpty => FaultBeginTime.IsEmptyOrInvalid;
+
+        public bool IsFaultEndTimeEmpty => FaultEndTime.IsEmptyOrInvalid;
+
+        /// <summary>
+        /// Type (its number), begin and end, as VuFaultRecord.ToCSV.
+        /// </summary>
+        public string ToCSV()
+        {
+            return string.Join(";", ((byte)FaultType).ToString(), FaultBeginTime.ToCSV(), FaultEndTime.ToCSV());
+        }
 
         public override string ToString()
         {
@@ -238,11 +249,16 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
     public class CardControlActivityDataRecord
     {
-        public ControlType ControlType { get; }
+        public GaltaFen.DataContract.TachographBaseTypes.Enums.ControlType ControlType { get; }
 
         public DateTime ControlTime { get; }
 
         public FullCardNumber ControlCardNumber { get; }
+
+        /// <summary>
+        /// No control recorded: the control time is empty.
+        /// </summary>
+        public bool IsEmpty { get; }
 
         public VehicleRegistrationIdentification ControlVehicleRegistration { get; }
 
@@ -252,8 +268,10 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public CardControlActivityDataRecord(IBsBuffer b)
         {
-            ControlType = (ControlType)(byte)new INTEGER_U8(b);
-            ControlTime = new TimeReal(b);
+            ControlType = (GaltaFen.DataContract.TachographBaseTypes.Enums.ControlType)(byte)new INTEGER_U8(b);
+            var controlTime = new TimeReal(b);
+            ControlTime = controlTime;
+            IsEmpty = controlTime.IsEmptyOrInvalid;
             ControlCardNumber = new FullCardNumber(b);
             ControlVehicleRegistration = new VehicleRegistrationIdentification(b);
             ControlDownloadPeriodBegin = new TimeReal(b);
@@ -300,17 +318,17 @@ namespace DradeVik.Tplus.TachographBaseTypes
     {
         public TimeReal TimeStamp { get; }
 
-        public byte ManufacturerCode { get; }
+        public ManufacturerCode ManufacturerCode { get; }
 
-        public byte DeviceID { get; }
+        public byte DeviceId { get; }
 
         public IA5_STRING VuSoftwareVersion { get; }
 
         public VehicleUnitsUsedRecord(IBsBuffer b)
         {
             TimeStamp = new TimeReal(b);
-            ManufacturerCode = new INTEGER_U8(b);
-            DeviceID = new INTEGER_U8(b);
+            ManufacturerCode = (ManufacturerCode)(byte)new INTEGER_U8(b);
+            DeviceId = new INTEGER_U8(b);
             VuSoftwareVersion = new IA5_STRING(b, 4);
         }
 
@@ -318,7 +336,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public override string ToString()
         {
-            return $"{TimeStamp} M:{ManufacturerCode} D:{DeviceID} {VuSoftwareVersion}";
+            return $"{TimeStamp} M:{ManufacturerCode} D:{DeviceId} {VuSoftwareVersion}";
         }
     }
 

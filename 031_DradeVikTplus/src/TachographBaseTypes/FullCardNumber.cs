@@ -6,6 +6,7 @@
  */
 using System.Linq;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
@@ -66,7 +67,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public EquipmentType CardType { get; }
 
-        public NationNumeric CardIssuingMemberState { get; }
+        public Nation CardIssuingMemberState { get; }
 
         public CardNumber CardNumber { get; }
 
@@ -74,9 +75,18 @@ namespace DradeVik.Tplus.TachographBaseTypes
         {
             thisItem = new BsBufferItem(b);
             CardType = (EquipmentType)(byte)new INTEGER_U8(b);
-            CardIssuingMemberState = (NationNumeric)(byte)new INTEGER_U8(b);
+            CardIssuingMemberState = (Nation)(byte)new INTEGER_U8(b);
             CardNumber = new CardNumber(b);
             thisItem.SetEndPos(b.Pos);
+        }
+
+        /// <summary>
+        /// The full card number of a card from its type and its identification (EF 0520).
+        /// </summary>
+        public FullCardNumber(EquipmentType cardType, CardIdentification identification)
+            : this(new BsBufferItem(new[] { (byte)cardType, (byte)identification.CardIssuingMemberState }
+                .Concat(identification.CardNumber.Native).ToArray()))
+        {
         }
 
         /// <summary>

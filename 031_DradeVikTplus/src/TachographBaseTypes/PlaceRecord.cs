@@ -5,6 +5,7 @@
  * GNSSPlaceAuthRecord (22 bytes). Card and VU use the same layout.
  */
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
@@ -14,7 +15,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public EntryTypeDailyWorkPeriod EntryTypeDailyWorkPeriod { get; }
 
-        public NationNumeric DailyWorkPeriodCountry { get; }
+        public Nation DailyWorkPeriodCountry { get; }
 
         public RegionNumeric DailyWorkPeriodRegion { get; }
 
@@ -34,7 +35,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         {
             EntryTime = new TimeReal(b);
             EntryTypeDailyWorkPeriod = (EntryTypeDailyWorkPeriod)(byte)new INTEGER_U8(b);
-            DailyWorkPeriodCountry = (NationNumeric)(byte)new INTEGER_U8(b);
+            DailyWorkPeriodCountry = (Nation)(byte)new INTEGER_U8(b);
             DailyWorkPeriodRegion = (RegionNumeric)(byte)new INTEGER_U8(b);
             VehicleOdometerValue = new INTEGER_U24(b);
             if (gen >= DataStructureVersion.Gen2Version2)

@@ -65,6 +65,20 @@ namespace DradeVik.Tplus.TachographBaseTypes
         {
             return time.DateValue;
         }
+
+        public static TimeSpan operator -(TimeReal end, TimeReal begin)
+        {
+            return end.DateValue - begin.DateValue;
+        }
+
+        /// <summary>
+        /// A time taken from a TimeReal that stood for "no time": 1970 (0) or 2106 (0xFFFFFFFF) or
+        /// outside those years.
+        /// </summary>
+        public static bool IsEmptyOrInvalidYear(DateTime time)
+        {
+            return time.Year <= 1970 || time.Year >= 2106;
+        }
     }
 
     public sealed class TimeRealRecordArray : RecordArray<TimeReal>

@@ -7,6 +7,7 @@
  */
 using System;
 using System.Text;
+using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
@@ -62,14 +63,14 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         private readonly byte[] native;
 
-        public NationNumeric VehicleRegistrationNation { get; }
+        public Nation VehicleRegistrationNation { get; }
 
         public VehicleRegistrationNumber VehicleRegistrationNumber { get; }
 
         public VehicleRegistrationIdentification(IBsBuffer b)
         {
             int start = b.Pos;
-            VehicleRegistrationNation = (NationNumeric)(byte)new INTEGER_U8(b);
+            VehicleRegistrationNation = (Nation)(byte)new INTEGER_U8(b);
             VehicleRegistrationNumber = new VehicleRegistrationNumber(b);
             native = new byte[SIZE];
             Array.Copy(b.Buffer, start, native, 0, SIZE);
@@ -79,7 +80,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         /// An identification put together from a nation and a number read elsewhere (Gen2 VU data
         /// gives the number without the nation).
         /// </summary>
-        public VehicleRegistrationIdentification(NationNumeric nation, VehicleRegistrationNumber number)
+        public VehicleRegistrationIdentification(Nation nation, VehicleRegistrationNumber number)
         {
             VehicleRegistrationNation = nation;
             VehicleRegistrationNumber = number;
@@ -112,7 +113,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
                 return "";
             }
             var number = ISO8859_STRING.GetString(identification, 2, identification.Length - 2, identification[1]);
-            return includeNation ? $"{(NationNumeric)identification[0]} {number}" : number;
+            return includeNation ? $"{(Nation)identification[0]} {number}" : number;
         }
     }
 

@@ -8,6 +8,7 @@
  * the Gen2 record arrays of these, of the odometer at midnight (3 bytes) and of the signature.
  */
 using System;
+using System.Linq;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 
 namespace DradeVik.Tplus.TachographBaseTypes
@@ -118,6 +119,11 @@ namespace DradeVik.Tplus.TachographBaseTypes
             SpeedBlockBeginDate = new TimeReal(b);
             SpeedsPerSecond = new OCTET_STRING(b, NoOfSpeeds);
         }
+
+        /// <summary>
+        /// The 60 speeds (km/h) separated by ';'.
+        /// </summary>
+        public string Csv => string.Join(";", SpeedsPerSecond.Native.Select(speed => speed.ToString()));
 
         public override string ToString()
         {

@@ -103,23 +103,23 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
     public class VuControlActivityRecord
     {
-        public ControlType ControlType { get; }
+        public GaltaFen.DataContract.TachographBaseTypes.Enums.ControlType ControlType { get; }
 
         public DateTime ControlTime { get; }
 
         public FullCardNumberAndGeneration ControlCardNumber { get; }
 
-        public TimeReal DownloadPeriodBeginTime { get; }
+        public TimeReal ControlDownloadPeriodBegin { get; }
 
-        public TimeReal DownloadPeriodEndTime { get; }
+        public TimeReal ControlDownloadPeriodEnd { get; }
 
         public VuControlActivityRecord(IBsBuffer b, DataStructureVersion gen)
         {
-            ControlType = (ControlType)(byte)new INTEGER_U8(b);
+            ControlType = (GaltaFen.DataContract.TachographBaseTypes.Enums.ControlType)(byte)new INTEGER_U8(b);
             ControlTime = new TimeReal(b);
             ControlCardNumber = new FullCardNumberAndGeneration(b, gen);
-            DownloadPeriodBeginTime = new TimeReal(b);
-            DownloadPeriodEndTime = new TimeReal(b);
+            ControlDownloadPeriodBegin = new TimeReal(b);
+            ControlDownloadPeriodEnd = new TimeReal(b);
         }
 
         public override string ToString()

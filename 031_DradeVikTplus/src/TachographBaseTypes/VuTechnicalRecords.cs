@@ -19,6 +19,7 @@ using System;
 using System.Collections.Generic;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
+using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
@@ -160,7 +161,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public FullCardNumberAndGeneration WorkshopCardNumber { get; }
 
-        public TimeReal WorkshopCardExpiryDate { get; }
+        public DateTime WorkshopCardExpiryDate { get; }
 
         public CalibrationRecord CalibrationRecord { get; }
 
@@ -177,7 +178,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public LoadType ByDefaultLoadType { get; }
 
-        public NationNumeric CalibrationCountry { get; }
+        public Nation CalibrationCountry { get; }
 
         public TimeReal CalibrationCountryTimestamp { get; }
 
@@ -204,7 +205,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
             if (gen >= DataStructureVersion.Gen2Version2)
             {
                 ByDefaultLoadType = (LoadType)(byte)new INTEGER_U8(b);
-                CalibrationCountry = (NationNumeric)(byte)new INTEGER_U8(b);
+                CalibrationCountry = (Nation)(byte)new INTEGER_U8(b);
                 CalibrationCountryTimestamp = new TimeReal(b);
             }
         }

@@ -5,6 +5,7 @@
  * calibrationCountryTimestamp (TimeReal): 27 bytes.
  */
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
+using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
@@ -16,7 +17,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
 
         public LoadType ByDefaultLoadType { get; }
 
-        public NationNumeric CalibrationCountry { get; }
+        public Nation CalibrationCountry { get; }
 
         public TimeReal CalibrationCountryTimestamp { get; }
 
@@ -25,7 +26,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
             OldTimeValue = new TimeReal(b);
             VehicleIdentificationNumber = new IA5_STRING(b, 17);
             ByDefaultLoadType = (LoadType)(byte)new INTEGER_U8(b);
-            CalibrationCountry = (NationNumeric)(byte)new INTEGER_U8(b);
+            CalibrationCountry = (Nation)(byte)new INTEGER_U8(b);
             CalibrationCountryTimestamp = new TimeReal(b);
         }
 
