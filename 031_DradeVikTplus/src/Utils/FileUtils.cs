@@ -124,7 +124,6 @@ namespace DradeVik.Tplus.Utils
                 dialog.Filter = "Comma Separated Value (*.CSV)|*.csv";
                 dialog.DefaultExt = "csv";
                 dialog.AddExtension = true;
-                dialog.OverwritePrompt = true;
                 dialog.FileName = GetSafeFilename(name ?? string.Empty, "_") + ".csv";
                 if (!string.IsNullOrEmpty(defaultSaveFolder))
                     dialog.InitialDirectory = defaultSaveFolder;
