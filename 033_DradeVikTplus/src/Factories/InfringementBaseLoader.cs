@@ -787,7 +787,7 @@ namespace DradeVik.Tplus.Factories
                     and i.infri_start >= d.date_start
                     and i.infri_type <= d.date_end
 
-                    and i.infri_type <> {(int)InfringementType.None} --13
+                    and i.infri_type <> {(int)InfringementType.Dummy} --13
                     
                     -- exclude as in InfringementPersisi.LoadDriverDayInfringements() InfringementBaseLoader.Retreive...
                     and i.number <> 16
@@ -917,7 +917,7 @@ namespace DradeVik.Tplus.Factories
                     // base select. Appending to sqlcmd would have no effect after the command is
                     // built.
                     cmd.CommandText += " and infri_type <> @exclude_infri_type";
-                    cmd.Parameters.AddWithValue("@exclude_infri_type", InfringementType.None);
+                    cmd.Parameters.AddWithValue("@exclude_infri_type", InfringementType.Dummy);
                 }
 
                 if (infrisFrom > new DateTime(1970, 1, 1))

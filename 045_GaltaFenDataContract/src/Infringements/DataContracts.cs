@@ -1081,7 +1081,65 @@ namespace GaltaFen.DataContract.Infringements
         [EnumMember]
         Dummy = 13,
         [EnumMember]
-        DriverNote = 14
+        DriverNote = 14,
+
+        // Other names the tree uses for the members above (joined by their texts and uses); without
+        // EnumMember, so each value keeps serializing under the name above.
+        Activities = DailyInfringement,
+        AddionalControlling = Additional,
+        ArbZG = WorkLaw,
+        BreakInInterruption = DailyInfringement,
+        Card = Technical,
+        Daily = DailyInfringement,
+        DiskFault = AnalogDisk,
+        DL = DailyInfringement,
+        DrivingTimes = WeeklyInfringement,
+        Info = Information,
+        Manipulation = ManipulationIndications,
+        Note = Explanation,
+        OverSpeeding = SpeedInfringement,
+        OverviewTrace = AnalogDisk,
+        Speed = SpeedInfringement,
+        Speeding = SpeedInfringement,
+        SpeedLimit = SpeedInfringement,
+        TachographProblem = Technical,
+        Technic = Technical,
+        TechnicalDefect = Technical,
+        Test = Dummy,
+        TimeOut = WeeklyInfringement,
+        TimeWeekly = WorkLaw,
+        Unknown = Dummy,
+        Vu = TachoEvent,
+        Weekly = WeeklyInfringement,
+        Weektime = WorkLaw,
+        Work = WorkLaw,
+        WorkingTimeInterruption = WeeklyInfringement,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        [EnumMember] AOT_DailyWork = 15,
+        [EnumMember] Break = 16,
+        [EnumMember] CalendarInfringements = 17,
+        [EnumMember] CombinedRestTimeMinus = 18,
+        [EnumMember] DailyRest = 19,
+        [EnumMember] DriverCard = 20,
+        [EnumMember] Driving = 21,
+        [EnumMember] exceeded = 22,
+        [EnumMember] ExtendedDriveRules = 23,
+        [EnumMember] General = 24,
+        [EnumMember] Gnss = 25,
+        [EnumMember] Is193ManualEntries = 26,
+        [EnumMember] IS_NoActivity = 27,
+        [EnumMember] IS_SegmentRest = 28,
+        [EnumMember] IT_SegmentOfBreakPeriod = 29,
+        [EnumMember] less = 30,
+        [EnumMember] ManipulationIndications = 31,
+        [EnumMember] Moderate = 32,
+        [EnumMember] MSIWarning = 33,
+        [EnumMember] other = 34,
+        [EnumMember] Seriouse = 35,
+        [EnumMember] Shiftbook = 36,
+        [EnumMember] TachographCard = 37,
+        [EnumMember] VerySeriouse = 38
     }
     /// <summary>
     /// Lower-case member names are the serialized names and must not be renamed.
