@@ -78,6 +78,30 @@ namespace GaltaFen.DataContract.Calendar
         SI = 2,
         VSI = 3,
         MSI = 4,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        MeryVerySerious = MSI,
+        Minor = MI,
+        Moderate = MI,
+        NoClass = NONE,
+        None = NONE,
+        Serious = SI,
+        severity1 = MI,
+        severity2 = SI,
+        severity3 = VSI,
+        severity4 = MSI,
+        VerySerious = VSI,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        High = 5,
+        Middle = 6,
+        Orange = 7,
+        Red = 8,
+        RedBig = 9,
+        RedBigInfringementCar = 10,
+        RedSerious = 11,
+        RedSeriousInfringementCar = 12,
+        Yellow = 13
     }
 
     /// <summary>

@@ -1042,7 +1042,18 @@ namespace GaltaFen.DataContract.Infringements
         [EnumMember]  ExtendedRules = 6,
         [EnumMember]  CountryEntries = 7,
         [EnumMember]  TachographManualEntries = 8,
-        [EnumMember]  VehicleCheckBeforeDeparture = 9
+        [EnumMember]  VehicleCheckBeforeDeparture = 9,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        Break = Pauses,
+        DailyRest = DayRestTimes,
+        DepartureControl = VehicleCheckBeforeDeparture,
+        Driving = DriveTimes,
+        Extended = ExtendedRules,
+        Manuals = TachographManualEntries,
+        Undefined = Other,
+        WeeklyRest = WeeklyRestTime,
+        WorkingTime = WorkTime
     }
 
     /// <summary>
@@ -1158,7 +1169,36 @@ namespace GaltaFen.DataContract.Infringements
         [EnumMember]failure = 7,    //'Card technical failure or not calculated on rules'
         [EnumMember]specialcalc = 8,//'Special calculation results, not specific for a category'
         [EnumMember]empty = 9,      //'Empty'
-        [EnumMember]warning = 10   //'warning'
+        [EnumMember]warning = 10, //'warning'
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        Error = failure,
+        Heavy = serious,
+        Less = light,
+        Light = light,
+        More = serious,
+        Serious = serious,
+        SeriousInfringement = serious,
+        Undefined = noKind,
+        VeryMore = verySerious,
+        Warning = warning,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        [EnumMember] AboveSerious = 11,
+        [EnumMember] Coordinated = 12,
+        [EnumMember] Criminal = 13,
+        [EnumMember] DrivingPermitted = 14,
+        [EnumMember] EG_Förordningen = 15,
+        [EnumMember] Infractions = 16,
+        [EnumMember] KindChange = 17,
+        [EnumMember] Mandatory = 18,
+        [EnumMember] Manual = 19,
+        [EnumMember] Return = 20,
+        [EnumMember] StandardInfringement = 21,
+        [EnumMember] Straffavgift = 22,
+        [EnumMember] Tacho = 23,
+        [EnumMember] ToLow = 24,
+        [EnumMember] Vil = 25
     }
 
     /// <summary>
