@@ -141,7 +141,43 @@ namespace GaltaFen.DataContract.Calendar
         SupplementAbcence = 2,
         SupplementExpence = 3,
         SupplementCorrection = 5,
-        SupplementWage = 6
+        SupplementWage = 6,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        Absence = SupplementAbcence,
+        AdditionalPremium = SupplementWage,
+        Correction = SupplementCorrection,
+        Expenditures = SupplementExpence,
+        Expense = SupplementExpence,
+        Intern = SupplementInternal,
+        None = SupplementUndefined,
+        OvertimeAdditional = SupplementWork,
+        StateExpenses = SupplementExpence,
+        StateVacation = SupplementAbcence,
+        Supplement = SupplementWork,
+        SupplWage = SupplementWage,
+        Work = SupplementWork,
+        Working = SupplementWork,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        BreakTime = 7,
+        ClockChange = 8,
+        Comment = 9,
+        Custom = 10,
+        DecTimesChargeable = 11,
+        DecTimesChargeback = 12,
+        DecTypesAbsence = 13,
+        ForOvertime = 14,
+        ForTimemodel = 15,
+        Inconveniences = 16,
+        IntTimesBreak = 17,
+        IntTimesWork = 18,
+        IntTypesEvents = 19,
+        Note = 20,
+        Property = 21,
+        Suplylon = 22,
+        Waiting = 23,
+        WorkAbsenceComment = 24
     }
 
     public enum DateOrdering
