@@ -35,6 +35,60 @@ namespace GaltaFen.DataContract.TachoGroups
         /// 0x00C0007F is the low seven bits plus TimaShortPause and RuleWork.
         /// </summary>
         AllTimeActivities = 0x00C0007F,
-        AllActivities = 0x00F0007F
+        AllActivities = 0x00F0007F,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        ActivityDetailAvailability = Standby,
+        ActivityDetailDrive = Drive,
+        ActivityDetailTimaWork = TimaWork,
+        ActivityDetailWork = Work,
+        Availability = Standby,
+        AVAILABILITY = Standby,
+        Break = NormalPause,
+        ContainsDrive = Drive,
+        ContainsExternal = External,
+        ContainsSmallBreaks = ShortPause,
+        ContainsStandby = Standby,
+        ContainsTima = TimaWork,
+        ContainsWork = Work,
+        DataContainsError = FAULT,
+        DRIVE = Drive,
+        DRIVING = Drive,
+        E0 = Undefined,
+        FlagManualCorrection = ManualCorrection,
+        FlagTactAvailability = Standby,
+        FlagTactDriving = Drive,
+        isAvailable = Standby,
+        isBreak = NormalPause,
+        isDriving = Drive,
+        IsExternal = External,
+        IsTima = TimaWork,
+        isWork = Work,
+        NONE = None,
+        STANDBY = Standby,
+        TIMA = TimaWork,
+        WORK = Work,
+        WORKSHORTPAUSE = ShortPause,
+        WORKSHORTPAUSETIMA = TimaShortPause,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        // One free bit each; NormalPause, DueWork and PauseIsWork take the unnamed bits inside AllActivities.
+        ActivityDetailCardOut = 0x00000200,
+        AttributesOnly = 0x00000400,
+        ContainsExternalBegin = 0x00000800,
+        ContainsWaitingForMachanicWorkshop = 0x00001000,
+        DriveFromService = 0x00002000,
+        DueWork = 0x00100000,
+        FAULT = 0x00004000,
+        Ferry = 0x00008000,
+        FlagTactLoad = 0x00010000,
+        FlagTactSleepTime = 0x00020000,
+        NormalPause = 0x00000020,
+        NotFound = 0x00040000,
+        PauseIsWork = 0x00200000,
+        Toil = 0x00080000,
+        TypeManualMarker = 0x01000000,
+        TypeObvailleManualFlag = 0x02000000,
+        Unchanged = 0x04000000
     }
 }
