@@ -5,7 +5,27 @@ namespace GaltaFen.DataContract.DayGraphics
     /// <summary>
     /// Implicit values 0..5; append new modes at the end.
     /// </summary>
-    public enum ArchiveViewModes { DriversYearly, DriversMonthly, VehiclesYearly, VehiclesMonthly, TodoList, ToDoListWeb }
+    public enum ArchiveViewModes { DriversYearly, DriversMonthly, VehiclesYearly, VehiclesMonthly, TodoList, ToDoListWeb,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        DriverTaskList = TodoList,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        Calibrations = 6,
+        ControlCompany = 7,
+        DriverGroup = 8,
+        DriverListing = 9,
+        Drivers = 10,
+        DriverSaldo = 11,
+        EmptyDaysList = 12,
+        InfringementDriverList = 13,
+        InfringementList = 14,
+        JaMo = 15,
+        Tachograph = 16,
+        VehicleGroup = 17,
+        VehicleListing = 18,
+        Vehicles = 19
+    }
 
     public enum GraphicDurationTypeFilters
     {
