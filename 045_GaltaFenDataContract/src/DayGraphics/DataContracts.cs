@@ -5,7 +5,27 @@ namespace GaltaFen.DataContract.DayGraphics
     /// <summary>
     /// Implicit values 0..5; append new modes at the end.
     /// </summary>
-    public enum ArchiveViewModes { DriversYearly, DriversMonthly, VehiclesYearly, VehiclesMonthly, TodoList, ToDoListWeb }
+    public enum ArchiveViewModes { DriversYearly, DriversMonthly, VehiclesYearly, VehiclesMonthly, TodoList, ToDoListWeb,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        DriverTaskList = TodoList,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        Calibrations = 6,
+        ControlCompany = 7,
+        DriverGroup = 8,
+        DriverListing = 9,
+        Drivers = 10,
+        DriverSaldo = 11,
+        EmptyDaysList = 12,
+        InfringementDriverList = 13,
+        InfringementList = 14,
+        JaMo = 15,
+        Tachograph = 16,
+        VehicleGroup = 17,
+        VehicleListing = 18,
+        Vehicles = 19
+    }
 
     public enum GraphicDurationTypeFilters
     {
@@ -75,6 +95,77 @@ namespace GaltaFen.DataContract.DayGraphics
         Standard_PDF_20 = 20,      //DO NOT CHANGE !!! VALUE IS HARDCODED, DOING SO WILL BREAK EXISTING USERTEMPLATES! Nothing but the standard report (not used, but a time summary is printed below each tacho graph in analyse view, which is very expansive to print)
         IxneTia_21 = 21, // DO NOT CHANGE
         Standard_PDF_22 = 22,      // DO NOT CHANGE
-        New = -1
+        New = -1,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        AutoReport = IxneTia_21,
+        CalendarView = Standard_PDF_22,
+        CorrectionProtocol = CorrectionList,
+        DriverDayGraph = Driver,
+        DriversExpertView = ExpertInfringementReport,
+        DriverWeekGraph = DriverWeek,
+        InfringementCorrectionProtocol = CorrectionList,
+        TimebasedReport_Drivers = Driver,
+        TimebasedReport_Vehicles = Vehicle,
+        VEHICLE = Vehicle,
+        VehicleDayGraph = Vehicle,
+        VehicleWeekGraph = VehicleWeek,
+        WeekView_Drivers = DriverWeek,
+        WeekView_Vehicles = VehicleWeek,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        Validation = 100,
+        Utilization = 101,
+        IDCards = 102,
+        FirstCard = 103,
+        SecondCard = 104,
+        DriverCardView = 105,
+        VU = 106,
+        VUCard = 107,
+        Day = 108,
+        Week = 109,
+        Month = 110,
+        Range = 111,
+        Driver = 112,
+        DriverWeek = 113,
+        Vehicle = 114,
+        VehicleWeek = 115,
+        ActivitiesSummary = 116,
+        Alert = 117,
+        BreakView = 118,
+        CoDriverGraphic = 119,
+        CoDriverList = 120,
+        Combined = 121,
+        DayCompact = 122,
+        Details30 = 123,
+        DriverActivityByDay = 124,
+        DriverOverview = 125,
+        FileInformation = 126,
+        Infringements = 127,
+        InfringementStatistics = 128,
+        Leaves = 129,
+        MoreThan4_5Days = 130,
+        Obeservations31 = 131,
+        OneDriver = 132,
+        Paper = 133,
+        Prtbg = 134,
+        R590 = 135,
+        R590List = 136,
+        RemoteDrvOverview = 137,
+        Report = 138,
+        Report2 = 139,
+        Software_TacoImg = 140,
+        Statistics = 141,
+        Tachograph = 142,
+        TwoVehicles = 143,
+        TwoVehiclesCompact = 144,
+        VEHICLE_AND_DRIVER = 145,
+        VehicleTacho = 146,
+        WeekDrivingTime_Drivers = 147,
+        WeekDrivingTime_Vehicles = 148,
+        WeekOverview = 149,
+        ZipDriveGraphics = 150,
+        ZipDrivePracticeGraphics = 151,
+        ZipDriveUtilization = 152
     }
 }
