@@ -341,7 +341,59 @@ namespace DradeVik.Tplus
         Reserved_for_future_use_4C = 0x4c,
         Reserved_for_future_use_4D = 0x4d,
         Reserved_for_future_use_4E = 0x4e,
-        Reserved_for_future_use_4F = 0x4f
+        Reserved_for_future_use_4F = 0x4f,
+
+        // The names 034's EventTexts/Event use, joined by their texts (Annex 1C event/fault codes; the
+        // Gen2 codes fill slots reserved above).
+        NoFurtherDetails = General_events_no_details,
+        CardInsertionWhileDriving = Insertion_of_a_non_valid_card,
+        CardInsertionWithCardOutOfScope = Card_conflict,
+        OverlapOfCardTime = Time_overlap,
+        DrivingWithoutAppropriateCard = Driving_without_an_appropriate_card,
+        CardInsertionWhileDriving2 = Card_insertion_while_driving,
+        LastCardSessionNotCorrectlyClosed = Last_card_session_not_correctly_closed,
+        OverSpeeding = Over_speeding,
+        PowerSupplyInterruption = Power_supply_interruption,
+        DataDistanceAndSpeeds = Motion_data_error,
+        DataConflictVehicleMotion = Reserved_for_future_use_0A,
+        GNSTimeConflicitVsVUTime = Reserved_for_future_use_0B,
+        CommunicationErrorTelematicDevice = Reserved_for_future_use_0C,
+        MissOfGNSSReceiverPositionData = Reserved_for_future_use_0D,
+        GNSSReceiverCommunicationIssue = Reserved_for_future_use_0E,
+        GNSSAnomaly = Reserved_for_future_use_0F,
+        NoFurtherDetails2 = Vehicle_unit_related_security_breach_attempt_events_No_further_details,
+        FailedAuthenticationVuDM = Motion_sensor_authentication_failure,
+        AuthenticationFaultCardTC = Tachograph_card_authentication_failure,
+        UnauthorizedVuDM = Unauthorised_change_of_motion_sensor,
+        IntegrityVeryfingCD = Card_data_input_integrity_error,
+        IntegrityVeryfingSavedData = Stored_user_data_integrity_error,
+        InternalVUTransferError = Internal_data_transfer_error,
+        UnlawfulAccessToVU = Unauthorised_case_opening,
+        HardwareManipulationVU = Hardware_sabotage,
+        TampigDetectionEmbded = Reserved_for_future_use_19,
+        AuthenticationErrorGNSSReceiver = Reserved_for_future_use_1A,
+        ExpiryCertificatGNSSReceiver = Reserved_for_future_use_1B,
+        ExpiryCertificatGNSSReceiver2 = Reserved_for_future_use_1C,
+        NoFurtherDetails3 = Sensor_related_security_breach_attempt_events_no_further_details,
+        FailedAuthenitcationOfMovementSensor = Sensor_authentication_failure,
+        DistanceSaveIntegrityError = Sensor_stored_data_integrity_error,
+        InternalMDTransferError = Sensor_Internal_data_transfer_error,
+        UnlawfulAccess = Sensor_unauthorised_case_opening,
+        HardwareManipulationMD = Sensor_hardware_sabotage,
+        NoFurtherDetails4 = VU_faults_no_further_details,
+        FEInternalFaultCondition = VU_internal_fault,
+        PrinterFaultsVU = VU_printer_fault,
+        DisplayFaultVU = VU_display_fault,
+        DownloadingFaultVU = VU_downloading_fault,
+        SensorFault = VU_Sensor_fault,
+        IntGNSSReceiver = Reserved_for_future_use_36,
+        ExternalGNSS = Reserved_for_future_use_37,
+        TelematicDevice = Reserved_for_future_use_38,
+        IntelligentSystemInterface = Reserved_for_future_use_39,
+        SensorInternalFault = Reserved_for_future_use_3A,
+        NoFurtherDetails6 = Reserved_for_future_use_3B,
+        NoFurtherDetails5 = Card_faults_no_further_details,
+        DriverCardFault = Card_faults_no_further_details
     }
 
     /// <summary>
@@ -356,7 +408,17 @@ namespace DradeVik.Tplus
         The_most_serious_event_for_one_of_the_last_10_days_of_occurrence = 4,
         One_of_the_5_most_serious_events_over_the_last_365_days = 5,
         The_first_event_or_fault_having_occurred_after_the_last_calibration = 6,
-        An_active_or_on_going_event_or_fault = 7
+        An_active_or_on_going_event_or_fault = 7,
+
+        // The names 034's EventTexts uses, joined by their texts.
+        LastTen = One_of_the_10_most_recent_or_last_events_or_faults,
+        LongestOfTheLast = The_longest_event_for_one_of_the_last_10_days_of_occurrence,
+        LongestFive = One_of_the_5_longest_events_over_the_last_365_days,
+        LastOfTheLast = The_last_event_for_one_of_the_last_10_days_of_occurrence,
+        MostSeriousOfLastTen = The_most_serious_event_for_one_of_the_last_10_days_of_occurrence,
+        MostSeriousFive = One_of_the_5_most_serious_events_over_the_last_365_days,
+        FirstAfterLastCalibration = The_first_event_or_fault_having_occurred_after_the_last_calibration,
+        ActiveOrContinuing = An_active_or_on_going_event_or_fault
     }
 
     /// <summary>

@@ -44,6 +44,11 @@ namespace DradeVik.Tplus.TachographBaseTypes
         /// </summary>
         public DateTime DateValue => Epoch.AddSeconds(seconds);
 
+        /// <summary>
+        /// A time kept as its TimeReal seconds (e.g. in an event's value text) back as a UTC date.
+        /// </summary>
+        public static DateTime GetDateFromRelativeTicks(long seconds) => Epoch.AddSeconds(seconds);
+
         public bool IsEmptyOrInvalid => seconds == 0 || seconds == 0xFFFFFFFF;
 
         public string ToDateTimeString()

@@ -998,6 +998,17 @@ namespace GaltaFen.DataContract.TachoGroups
         [EnumMember] WorkshopTimeAdjustmentNewTime = 0x824A,
         [EnumMember] WorkshopTimeAdjustmentOldTime = 0x824B,
         [EnumMember] wrongDriverCardIn = 0x824C,
-        [EnumMember] wrongDriverCardIn2 = 0x824D
+        [EnumMember] wrongDriverCardIn2 = 0x824D,
+
+        // 034's EventTimeComparer and TraficActivity: entries stamped 23:59:59 at the end of a day.
+        [EnumMember] NoValidUnit = 0x824E,
+        [EnumMember] ValidityDateChanged = 0x824F,
+
+        // 034's EventsCollection (event groups in DradeVik.Tplus.TachographBaseTypes.EventGroups): the card-activity subtypes of
+        // the three activity record kinds, and the text-info entry of a manual modification.
+        [EnumMember] ActivityEventCard = 0x8250,
+        [EnumMember] ActivityChangeInfoEventCard = 0x8251,
+        [EnumMember] TrtExtendedActivityEventCard = 0x8252,
+        [EnumMember] ManualModificationEngraceableEventTextInfo = 0x8253
     };
 }

@@ -12,7 +12,11 @@ namespace GaltaFen.DataContract.Report.Enums
         AnalyseView, //  //PDF-view from an previous aggregation
         TPR, //PDF-view from an old TPR format
         Filebased, //PDF-view from an old tacho format 
-        Export
+        Export,
+
+        // Other names 034's ReportHeaderItems uses for the members above.
+        TachographKernel = TPR,
+        ExportView = Export
     }
 
     /// <summary>
@@ -43,5 +47,8 @@ namespace GaltaFen.DataContract.Report.Enums
     public enum ExportTypes
     {
         ExportInfringements = 1,
+
+        // 034's ReportHeaderItems lists it as "Export Übertretungen".
+        DriversExpertView = ExportInfringements,
     }
 }

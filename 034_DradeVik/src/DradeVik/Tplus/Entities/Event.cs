@@ -14,6 +14,7 @@ using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities
 {
+    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     [Serializable]
     public class Event : EventBase, IDriverEvent, IComparable<Event>, IPrimaryKeyString
     {
@@ -34,8 +35,8 @@ namespace DradeVik.Tplus.Entities
         {
             return new Event(ixEvent, stamp)
             {
-                ActuatorIdentity = ActuatorsIdentifications.CreateDeep(null),
-                EventsourceIdentity = EventSourcesIdentifications.CreateDeep(null),
+                ActuatorIdentity = ActuatorsIdentifications.CreateDeep((Actuator)null),
+                EventsourceIdentity = EventSourcesIdentifications.CreateDeep((EventSource)null),
                 Reference = new ReferenceData(ixReference),
                 IsNotNull = false
             };
@@ -94,13 +95,13 @@ namespace DradeVik.Tplus.Entities
 
         public int ActuatorId => ActuatorIdentity?.Id ?? -1;
 
-        private ActuatorsIdentifications _actuatorIdentity = ActuatorsIdentifications.CreateDeep(null);
+        private ActuatorsIdentifications _actuatorIdentity = ActuatorsIdentifications.CreateDeep((Actuator)null);
         public virtual ActuatorsIdentifications ActuatorIdentity
         {
             get { return _actuatorIdentity; }
             // Null is replaced by an empty identity so the Id setters in CreateDeep and the name
             // lookups always find an object.
-            set { _actuatorIdentity = value ?? ActuatorsIdentifications.CreateDeep(null); }
+            set { _actuatorIdentity = value ?? ActuatorsIdentifications.CreateDeep((Actuator)null); }
         }
         public virtual Actuator Actuator => ActuatorIdentity?.Actuator;
 
@@ -121,11 +122,11 @@ namespace DradeVik.Tplus.Entities
             get { return _isVehicleExternal ?? EventsourceIdentity?.IsVehicleExternal ?? false; }
             set { _isVehicleExternal = value; }
         }
-        private EventSourcesIdentifications _eventsourceIdentity = EventSourcesIdentifications.CreateDeep(null);
+        private EventSourcesIdentifications _eventsourceIdentity = EventSourcesIdentifications.CreateDeep((EventSource)null);
         public EventSourcesIdentifications EventsourceIdentity
         {
             get { return _eventsourceIdentity; }
-            set { _eventsourceIdentity = value ?? EventSourcesIdentifications.CreateDeep(null); }
+            set { _eventsourceIdentity = value ?? EventSourcesIdentifications.CreateDeep((EventSource)null); }
         }
         public EventSource EventSource => EventsourceIdentity?.EventSource;
 

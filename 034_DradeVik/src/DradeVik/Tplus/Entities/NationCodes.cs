@@ -6,6 +6,7 @@ using SysResources = DradeVik.Resources.TextResources;
 
 namespace DradeVik.Tplus.Entities
 {
+    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
 	public static class NationCodes
 	{
 		public class SortNationsByName: IComparer<Nation>

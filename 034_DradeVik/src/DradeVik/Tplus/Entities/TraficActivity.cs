@@ -1,7 +1,6 @@
 using System;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Entities.Sys;
-using Tplus.Common;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Utils.KellermannCompareNetObjects;
@@ -271,7 +270,7 @@ namespace DradeVik.Tplus.Entities
 		{
 			// A validity-date change stamped 23:59:59 takes the default activity rather than its
 			// own type.
-			if ((int)eve.EventSubType == (int)EventSubTypes.ValidityDateChanged
+			if ((int)eve.EventSubType == (int)GaltaFen.DataContract.TachoGroups.EventSubtypes.ValidityDateChanged
 			    && eve.DateTime.TimeOfDay == new TimeSpan(23, 59, 59))
 				return defaultActiv;
 			if (eve.IsSlot2 && isVehicleView)

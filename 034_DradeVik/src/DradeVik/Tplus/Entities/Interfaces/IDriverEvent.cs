@@ -2,11 +2,11 @@ using System;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
-using DradeVik.Tplus.TachographBaseTypes.Enums.Extensions;
 using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Interfaces
 {
+    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     public interface IDriverEvent
     {
         DateTime DateTime { get; set; }

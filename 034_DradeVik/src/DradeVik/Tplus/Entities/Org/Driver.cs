@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
 using DradeVik.Data;
-using DradeVik.Tplus.Entities.TMail;
 using DradeVik.Tplus.Entities.Org;
 using ArrayUtils = DradeVik.Tplus.Utils.ArrayUtils;
 using GaltaFen.DataContract;
@@ -11,6 +10,7 @@ using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Org
 {
+    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
 	[Serializable]
 	[DBMap("tplus_org", "t_drivers", null)]
 	public class Driver : IEntity
@@ -220,7 +220,7 @@ namespace DradeVik.Tplus.Entities.Org
         public string CurrentCardIDNation
         {
             // An UNDEFINED nation shows as empty text, and a missing identification yields null.
-            get { return (CurrentIdentification?.Nation == Nations.UNDEFINED) ? "": CurrentIdentification?.Nation.ToString(); }
+            get { return (CurrentIdentification?.Nation == NationNumeric.Undefined) ? "": CurrentIdentification?.Nation.ToString(); }
         }
         public string CurrentCardIdStr
         {

@@ -5,6 +5,7 @@ using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Org
 {
+    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
 [Serializable()]
 [DBMap("tplus_org","t_groups")]
 public class Group : IEntity

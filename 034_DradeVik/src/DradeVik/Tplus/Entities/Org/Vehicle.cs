@@ -5,13 +5,13 @@ using DradeVik.Data;
 using DradeVik.Resources;
 using GaltaFen.DataContract.TachoGroups;
 using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
-using DradeVik.Tplus.CardDataRepository.Kernel;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 
 namespace DradeVik.Tplus.Entities.Org
 {
+    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     /// <summary>
     /// Tplus DbTable elements for Vehicle
     /// </summary>
