@@ -181,7 +181,7 @@ namespace TachoPlus.Properties
                         ? GSetting.PaneDDDFileSaveOptions.NrAllowedErrorsTrep2
                         : 0),
                 IncludeEventsWithoutVehicleUsedEntry = ProgOptions.IncludeEventsWithoutVehicleUsedEntry_2031,
-                IncludeEventsPreviousToGen1Data = isPolice || ProgOptions.IncludeEventsPreviousToGen1Data_2030,
+                IncludeEventsPreviousToGen1Data = isPolice || ProgOptions.IncludeEventsPreviousToGen1VehicleUsedDate_2030,
                 IgnoreCardGen2IfParseError = isPolice,
                 CreateOldVehiclesAsActive = isPolice || GSetting.PaneDDDFileSaveOptions.CreateOldVehiclesAsActive
             };

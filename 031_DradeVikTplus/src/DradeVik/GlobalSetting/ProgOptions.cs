@@ -6,6 +6,9 @@
  * after construction.
  */
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace DradeVik.GlobalSetting
 {
@@ -35,6 +38,12 @@ namespace DradeVik.GlobalSetting
         public bool Customer_swissPolice_5001 { get; private set; }
         public bool ReportTungVognHideInfoBox_62101 { get; private set; }
         public bool ReportTungVognShowDefaultHeightDayGraphics_62102 { get; private set; }
+
+        /// <summary>
+        /// Feature switches given as codes 80000 + FeatureFlagEnum value (e.g. 80001); unlike the
+        /// flags above they need a separator between codes.
+        /// </summary>
+        public List<int> FeatureFlags { get; private set; } = new List<int>();
 
         /// <summary>
         /// Both lookups pass "" as the default. Each call to SetOptionsFromSetting assigns every
@@ -86,6 +95,10 @@ namespace DradeVik.GlobalSetting
 
             ReportTungVognHideInfoBox_62101 = options.IndexOf("62101") >= 0;
             ReportTungVognShowDefaultHeightDayGraphics_62102 = options.IndexOf("62102") >= 0;
+
+            FeatureFlags = Regex.Matches(options, @"\d+").Cast<Match>()
+                .Select(m => int.TryParse(m.Value, out int code) ? code : 0)
+                .Where(code => code >= 80000 && code < 90000).ToList();
 
         }
 
