@@ -4,6 +4,7 @@ using System.Text;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
+using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachoGroups;
 using Xunit;
@@ -111,6 +112,27 @@ namespace TachoPlus.Tests
             var dummy = ActuatorsIdentifications.GetDummyActuator().CurrentIdentification;
             Assert.True(dummy.IsThisDummy());
             Assert.False(dummy.IsCard);
+        }
+
+        [Fact]
+        public void TheCardInAVehicleUnitSlotIsFoundByTimeAndByCardNumber()
+        {
+            var cardBytes = new[] { (byte)DradeVik.Tplus.EquipmentType.DriverCard, (byte)NationNumeric.D }.Concat(Encoding.ASCII.GetBytes("DF00001234567800")).ToArray();
+            var card = new FullCardNumber(new DradeVik.Tplus.BsBufferItem(cardBytes));
+            var first = Actuator.CreateDeep();
+            first.CurrentIdentification.Identification = card.NativeNoType;
+            var second = Actuator.CreateDeep();
+            second.CurrentIdentification.Identification = new[] { (byte)NationNumeric.F }.Concat(Encoding.ASCII.GetBytes("F000000000000100")).ToArray();
+
+            var log = new ActuatorsLog();
+            log.Add(Day1.AddHours(8), Day1.AddHours(12), first);
+            log.Add(Day1.AddHours(13), Day1.AddHours(17), second);
+
+            Assert.Same(first, log.GetActuatorItemAtGivenTime(Day1.AddHours(12)).Actuator);
+            Assert.Null(log.GetActuatorItemAtGivenTime(Day1.AddHours(12.5)));
+            Assert.Same(second, log.GetActuatorItemAtGivenTime(Day1.AddHours(13)).Actuator);
+            Assert.Same(first, log.Get(card).Actuator);
+            Assert.Null(log.Get(new FullCardNumber(new DradeVik.Tplus.BsBufferItem(new byte[FullCardNumber.SIZE]))));
         }
     }
 }
