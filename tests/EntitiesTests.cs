@@ -108,6 +108,8 @@ namespace TachoPlus.Tests
 
             ActuatorsIdentifications.GetCardIdAndCountry(Encoding.Default.GetString(cardId), out string number, out NationNumeric nation);
             Assert.Equal(("DF00001234567800", NationNumeric.D), (number, nation));
+            Assert.Equal("D DF00001234567800", driver.Actuator.IdentificationFormattedString);
+            Assert.Equal("TACHO0001", ActuatorsIdentifications.IdentificationToFormattedString("TACHO0001", true));
 
             var dummy = ActuatorsIdentifications.GetDummyActuator().CurrentIdentification;
             Assert.True(dummy.IsThisDummy());

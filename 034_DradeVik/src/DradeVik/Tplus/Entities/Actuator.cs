@@ -377,14 +377,35 @@ namespace DradeVik.Tplus.Entities
         /// <summary>
         /// Nation and card number for display, e.g. "D DF00001234567800"; placeholders as they are.
         /// </summary>
-        public string IdentificationFormattedString
+        public string IdentificationFormattedString => IdentificationToFormattedString(RawIdentificationString, true);
+
+        /// <summary>
+        /// The card number without its nation ("DF00001234567800"); placeholders as they are.
+        /// </summary>
+        public string CardNumber => IdentificationToFormattedString(RawIdentificationString, false);
+
+        /// <summary>
+        /// Name and card number, as the day views show the card holder.
+        /// </summary>
+        public string LongName => ((Name ?? "") + " " + IdentificationFormattedString).Trim();
+
+        /// <summary>
+        /// A stored card id (nation character followed by the card number) for display: with
+        /// withNation "D DF00001234567800", else the number alone. Ids without a known nation
+        /// (DUMMY, TACHO..., TIME...) come back unchanged.
+        /// </summary>
+        public static string IdentificationToFormattedString(string identification, bool withNation = false)
         {
-            get
-            {
-                if (!IsCard)
-                    return RawIdentificationString;
-                return Nation + " " + Encoding.Default.GetString(Identification, 1, Identification.Length - 1);
-            }
+            GetCardIdAndCountry(identification, out string number, out NationNumeric nation);
+            if (string.IsNullOrEmpty(identification) || nation == NationNumeric.Unknown || IsPlaceholder(identification))
+                return identification;
+            return withNation ? nation + " " + number : number;
+        }
+
+        private static bool IsPlaceholder(string identification)
+        {
+            return identification.StartsWith(DUMMY, StringComparison.Ordinal) || identification.StartsWith(TACHO, StringComparison.Ordinal)
+                   || identification.StartsWith(TIME, StringComparison.Ordinal) || identification.StartsWith(CTIC, StringComparison.Ordinal);
         }
 
         public bool IsThisDummy()
