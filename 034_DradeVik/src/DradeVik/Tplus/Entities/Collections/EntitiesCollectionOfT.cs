@@ -41,6 +41,15 @@ namespace DradeVik.Tplus.Entities.Collections
         }
 
         /// <summary>
+        /// The entity at index, or null (default) outside the collection, so look-aheads like
+        /// Get(i + 1) need no range check.
+        /// </summary>
+        public T Get(int index)
+        {
+            return index >= 0 && index < Count ? this[index] : default(T);
+        }
+
+        /// <summary>
         /// Binary search over a collection sorted to match compare(key, entity): the index of an
         /// entity comparing equal to key, else the bitwise complement of the index where key would
         /// be inserted (as List.BinarySearch).
