@@ -822,7 +822,7 @@ public partial class FormPersonal2 : Form
 
                 tf.ParseFile(path, settings);
                 _events = tf.events;
-                if (tf.ScanData.MissNodeState >= MissedNodesState.MissedRecommendedBlocks)
+                if (tf.ScanData.MissNodeState >= DradeVik.Tplus.Entities.MissNodeResult.Warn)
                 {
                     string msg = TextResources.GetText(5746, "File {0}:", path);
                     msg += "\n" + TextResources.GetText(5747, "Fehlende empfohlene Datenblöcke:\n{0}", ScanData.TranslateMissedNodes(tf.ScanData.MissNodeList)) + "\n"

@@ -35,5 +35,25 @@ namespace DradeVik.Tplus.Entities
         /// Combined mask of the extended and signed bits, 0x60.
         /// </summary>
         Speed = SpeedExtended + SpeedSigned,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        HighResPostEventSpeedHighAcc = HiResSpeedAccPost,
+        HighResPostEventSpeedLowAcc = HiResSpeedZeroPost,
+        HighResPreEventSpeedHighAcc = HiResSpeedAccPre,
+        HighResPreEventSpeedLowAcc = HiResSpeedZeroPre,
+        HighResSpeedHighAcc = HiResSpeedAcc,
+        HighResSpeedLowAcc = HiResSpeedZero,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        DataFromSourceId = 3,
+        DownloadVehicleSpeed = 4,
+        DriverCardSpeedHigh = 5,
+        DriverCardSpeedLow = 6,
+        FalderVehicleSpeed = 7,
+        NoDataAvailable = 8,
+        ValueUnderlimit = 9,
+        Vehicle = 10,
+        VehicleSpeedHigh = 11,
+        VehicleSpeedLow = 12
     }
 }

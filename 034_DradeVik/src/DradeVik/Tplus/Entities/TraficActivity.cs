@@ -1,7 +1,6 @@
 using System;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Entities.Sys;
-using Tplus.Common;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Utils.KellermannCompareNetObjects;
@@ -38,6 +37,55 @@ namespace DradeVik.Tplus.Entities
 			TimeOverlap = 11, //special for week free time
 			TeamDriver = 12,
 			TimaShortPause = 14,
+
+			// Other names the tree uses for the members above (joined by their texts and uses).
+			ActDrive = Drive,
+			ActPause = Paus,
+			ActTeam = TeamDriver,
+			Availability = Standby,
+			Break = Paus,
+			drive = Drive,
+			Driving = Drive,
+			DRIVING = Drive,
+			eArbeit = Work,
+			pause = Paus,
+			Pause = Paus,
+			simplifiedDrive = SimplifiedDrive,
+			simplifiedPause = SimplifiedPause,
+			standby = Standby,
+			STANDBY = Standby,
+			StilleZeit = SilentTimaPeriod,
+			unknown = None,
+			Unknown = None,
+			Unkown = None,
+			work = Work,
+			WORK = Work,
+
+			// Names the tree uses that have no counterpart above: members of their own.
+			ActOther = 15,
+			BB = 16,
+			BereitschaftImRoller = 17,
+			Drive_Disabled = 18,
+			driveInsecure = 19,
+			driversingle = 20,
+			DrivingManual = 21,
+			eAktivity = 22,
+			eRuhezeit45 = 23,
+			eRuhezeit96 = 24,
+			Fourandhalf = 25,
+			Group = 26,
+			LinkedDriveButAllowedWorkTime = 27,
+			NegativeOverlap = 28,
+			NoCardDrive = 5,
+			plain = 29,
+			Rest = 30,
+			SilentTimaPeriod = 31,
+			simplifiedWork = 32,
+			Sonstiges = 33,
+			StadtverkehrOderMenschlicheMuskelkraft = 34,
+			Work_Avaliable = 35,
+			wzb = 36,
+			available = 37
 		}
 
 		public TraficActivity.enumActivity Activity;
