@@ -3,8 +3,6 @@ using GaltaFen.DataContract.TachoGroups;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
-using DradeVik.Tplus.ExtensionMethods;
-using DradeVik.Un.Orm;
 
 
 namespace DradeVik.Tplus

@@ -3,7 +3,6 @@ using System.Xml;
 using System.Linq.Expressions;
 using System.Data;
 using DataTable = System.Data.DataTable;
-using Tplus.Common;
 using LINQtoCSV;
 using System.Data.Common;
 using Microsoft.Win32;

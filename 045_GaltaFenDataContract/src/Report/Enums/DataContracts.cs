@@ -12,7 +12,19 @@ namespace GaltaFen.DataContract.Report.Enums
         AnalyseView, //  //PDF-view from an previous aggregation
         TPR, //PDF-view from an old TPR format
         Filebased, //PDF-view from an old tacho format 
-        Export
+        Export,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        ExportView = Export,
+        Internal_Analyse = AnalyseView,
+        Internal_Archiv = ArchiveView,
+        ReportsArchiv = ArchiveView,
+        ReportsTPR = TPR,
+        TachographKernel = TPR,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        Driver_Card_Offences_Translate = 5,
+        ReportsRoad = 6
     }
 
     /// <summary>
@@ -43,5 +55,8 @@ namespace GaltaFen.DataContract.Report.Enums
     public enum ExportTypes
     {
         ExportInfringements = 1,
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        DriversExpertView = 2
     }
 }

@@ -1,8 +1,5 @@
-using DradeVik.Commons.Time;
-using DradeVik.Tplus.Bases;
 using DradeVik.Tplus.TachographBaseTypes;
 using System;
-using GaltaFen.DataContract.Tacho.TimaService;
 
 namespace DradeVik.Tplus.Entities
 {

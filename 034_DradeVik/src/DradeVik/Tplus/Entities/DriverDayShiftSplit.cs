@@ -1,5 +1,3 @@
-using DradeVik.Commons.Time;
-using DradeVik.Tplus.Bases;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Entities.Sys;
 using System;
 using System.Data.SqlClient;
-using static DradeVik.Tplus.Entities.Org.VehicleProfile;
 
 namespace DradeVik.Tplus.Entities
 {

@@ -34,8 +34,8 @@ namespace DradeVik.Tplus.Entities
         {
             return new Event(ixEvent, stamp)
             {
-                ActuatorIdentity = ActuatorsIdentifications.CreateDeep(null),
-                EventsourceIdentity = EventSourcesIdentifications.CreateDeep(null),
+                ActuatorIdentity = ActuatorsIdentifications.CreateDeep(),
+                EventsourceIdentity = EventSourcesIdentifications.CreateDeep(),
                 Reference = new ReferenceData(ixReference),
                 IsNotNull = false
             };
@@ -94,13 +94,13 @@ namespace DradeVik.Tplus.Entities
 
         public int ActuatorId => ActuatorIdentity?.Id ?? -1;
 
-        private ActuatorsIdentifications _actuatorIdentity = ActuatorsIdentifications.CreateDeep(null);
+        private ActuatorsIdentifications _actuatorIdentity = ActuatorsIdentifications.CreateDeep();
         public virtual ActuatorsIdentifications ActuatorIdentity
         {
             get { return _actuatorIdentity; }
             // Null is replaced by an empty identity so the Id setters in CreateDeep and the name
             // lookups always find an object.
-            set { _actuatorIdentity = value ?? ActuatorsIdentifications.CreateDeep(null); }
+            set { _actuatorIdentity = value ?? ActuatorsIdentifications.CreateDeep(); }
         }
         public virtual Actuator Actuator => ActuatorIdentity?.Actuator;
 
@@ -121,11 +121,11 @@ namespace DradeVik.Tplus.Entities
             get { return _isVehicleExternal ?? EventsourceIdentity?.IsVehicleExternal ?? false; }
             set { _isVehicleExternal = value; }
         }
-        private EventSourcesIdentifications _eventsourceIdentity = EventSourcesIdentifications.CreateDeep(null);
+        private EventSourcesIdentifications _eventsourceIdentity = EventSourcesIdentifications.CreateDeep();
         public EventSourcesIdentifications EventsourceIdentity
         {
             get { return _eventsourceIdentity; }
-            set { _eventsourceIdentity = value ?? EventSourcesIdentifications.CreateDeep(null); }
+            set { _eventsourceIdentity = value ?? EventSourcesIdentifications.CreateDeep(); }
         }
         public EventSource EventSource => EventsourceIdentity?.EventSource;
 

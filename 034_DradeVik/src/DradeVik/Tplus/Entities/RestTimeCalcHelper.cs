@@ -1,5 +1,4 @@
 using System;
-using GaltaFen.DataContract.RestTimes;
 
 namespace DradeVik.Tplus.Entities
 {

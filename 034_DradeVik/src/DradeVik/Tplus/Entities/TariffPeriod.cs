@@ -6,7 +6,7 @@
  * itself does not consult. Report title and header settings sit alongside as properties.
  */
 using System;
-using DradeVik.Tplus.Fleet.Data;
+using GaltaFen.DataContract.TachoGroups;
 using GaltaFen.DataContract;
 
 namespace DradeVik.Tplus.Entities

@@ -4,7 +4,7 @@
  */
 using System.Collections.Generic;
 
-using DradeVik.Tplus.Fleet.Data;
+using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities
 {

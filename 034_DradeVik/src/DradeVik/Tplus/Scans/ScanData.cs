@@ -1,10 +1,10 @@
 using System;
 using System.IO;
 using System.Text;
-using DradeVik.Commons;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
+using GaltaFen.DataContract;
 
 namespace DradeVik.Tplus.Scans
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DradeVik.Tplus.EntityExtensions;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
-using DradeVik.Tplus.TachographBaseTypes.EventGroups;
-using DradeVik.Tplus.TachographBaseTypes.TachoGroups;
-using DradeVik.Tplus.TachographBaseTypes.Timing;
-using DradeVik.Tplus.TelematikVariables.Enums;
 using GaltaFen.DataContract;
 
 namespace DradeVik.Tplus.Entities.Collections

@@ -19,7 +19,7 @@ namespace DradeVik.Tplus.Entities.Collections
         private List<Tuple<DateTime, DateTime>> _overlapTimesList; 
      
         public VehiclesCollection()
-            : base(null)
+            : base()
         {
         }
         public VehiclesCollection(int capacity)

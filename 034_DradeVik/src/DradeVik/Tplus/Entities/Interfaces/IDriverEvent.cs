@@ -2,7 +2,6 @@ using System;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
-using DradeVik.Tplus.TachographBaseTypes.Enums.Extensions;
 using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Interfaces

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
 using DradeVik.Data;
-using DradeVik.Tplus.Entities.TMail;
 using DradeVik.Tplus.Entities.Org;
 using ArrayUtils = DradeVik.Tplus.Utils.ArrayUtils;
 using GaltaFen.DataContract;
@@ -77,7 +76,7 @@ namespace DradeVik.Tplus.Entities.Org
                 // Stamp is the big-endian row version from the database; reversing makes
                 // BitConverter read it on a little-endian host. Throws if StampByte is null or
                 // shorter than eight bytes.
-                return (BitConverter.ToInt64(StampByte.Reverse().ToArray(), 0));
+                return (BitConverter.ToInt64(Enumerable.Reverse(StampByte).ToArray(), 0));
             }
 		}
 
@@ -220,7 +219,7 @@ namespace DradeVik.Tplus.Entities.Org
         public string CurrentCardIDNation
         {
             // An UNDEFINED nation shows as empty text, and a missing identification yields null.
-            get { return (CurrentIdentification?.Nation == Nations.UNDEFINED) ? "": CurrentIdentification?.Nation.ToString(); }
+            get { return (CurrentIdentification?.Nation == GaltaFen.DataContract.TachoGroups.NationNumeric.UNK) ? "": CurrentIdentification?.Nation.ToString(); }
         }
         public string CurrentCardIdStr
         {

@@ -122,7 +122,7 @@ public class Group : IEntity
 		/// right on little-endian machines; throws when StampByte is null or shorter than eight
 		/// bytes.
 		/// </summary>
-		public long Stamp => BitConverter.ToInt64(StampByte.Reverse().ToArray(), 0);
+		public long Stamp => BitConverter.ToInt64(Enumerable.Reverse(StampByte).ToArray(), 0);
 
 		public const string External_IdColumn = "external_id";
 

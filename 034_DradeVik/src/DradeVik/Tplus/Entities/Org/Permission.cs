@@ -21,6 +21,7 @@ namespace DradeVik.Tplus.Entities.Org
 		private char[]		_groupName;
 		private PrivilegeTypes	_permissionsGroupData;
 
+		public bool IsNew { get { return !IsNotNull; } }
 		public bool IsNotNull
 		{
 			get {return _isNotNull;}

@@ -5,7 +5,6 @@ using DradeVik.Data;
 using DradeVik.Resources;
 using GaltaFen.DataContract.TachoGroups;
 using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
-using DradeVik.Tplus.CardDataRepository.Kernel;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
@@ -608,7 +607,7 @@ namespace DradeVik.Tplus.Entities.Org
             {
                 // The stamp bytes are reversed before conversion, so the stored order is read as
                 // big-endian on a little-endian machine; a null stamp throws here.
-                return BitConverter.ToInt64(StampByte.Reverse().ToArray(), 0);
+                return BitConverter.ToInt64(Enumerable.Reverse(StampByte).ToArray(), 0);
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 using DradeVik.Data;
-using DradeVik.Configuration;
 
 namespace DradeVik.Tplus.Entities.Sys
 {

@@ -28,6 +28,7 @@ namespace DradeVik.Tplus.Entities.Org.Extensions
 			get {	return new Version (1,0,0,0);	}
 		}
 
+		public bool IsNew { get { return !IsNotNull; } }
 		public bool IsNotNull
 		{
 			get{	return	_isNotNull;	}

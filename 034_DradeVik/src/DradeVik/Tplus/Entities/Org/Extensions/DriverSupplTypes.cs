@@ -35,6 +35,7 @@ namespace DradeVik.Tplus.Entities.Org.Extensions
 			}
 		}
 
+		public bool IsNew { get { return !IsNotNull; } }
 		public bool IsNotNull
 		{
 			get{	
