@@ -42,6 +42,7 @@ namespace DradeVik.Tplus
         Display = 0x10
     }
 
+#if NATIONNUMERIC_OF_031 // out of the build: 045's GaltaFen.DataContract.TachoGroups.NationNumeric is the one home (same codes, more names)
     /// <summary>
     /// Codes 1 to 51 run without gaps, 52 to 252 have no name, and 253 to 255 stand for groups of
     /// nations. Casting an unknown byte still succeeds but gives an unnamed value.
@@ -104,6 +105,7 @@ namespace DradeVik.Tplus
         EUR = 254,
         WLD = 255
     }
+#endif
 
     /// <summary>
     /// Holds the same numbers as NationNumeric, so a value can be cast from one enum to the other.

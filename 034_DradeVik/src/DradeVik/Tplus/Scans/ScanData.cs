@@ -4,7 +4,10 @@ using System.Text;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
-using GaltaFen.DataContract;
+using GaltaFen.DataContract.TachoGroups;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
+using ReferenceData = GaltaFen.DataContract.ReferenceData;
+using ValidationStates = GaltaFen.DataContract.ValidationStates;
 
 namespace DradeVik.Tplus.Scans
 {
