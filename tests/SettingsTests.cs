@@ -93,7 +93,7 @@ namespace TachoPlus.Tests
             table.Columns.Add("end", typeof(DateTime));
             DataRow row = table.Rows.Add((byte)6, 42L, DBNull.Value);
 
-            Assert.Equal(DradeVik.Tplus.NationNumeric.B, row.GetFieldValue<DradeVik.Tplus.NationNumeric>("nation"));
+            Assert.Equal(GaltaFen.DataContract.TachoGroups.NationNumeric.B, row.GetFieldValue<GaltaFen.DataContract.TachoGroups.NationNumeric>("nation"));
             Assert.Equal(42, row.GetFieldValue<int>("count"));
             Assert.Null(row.GetFieldValue<DateTime?>("end"));
             Assert.Throws<SqlNullValueException>(() => row.GetFieldValue<DateTime>("end"));

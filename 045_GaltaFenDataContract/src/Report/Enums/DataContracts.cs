@@ -14,9 +14,17 @@ namespace GaltaFen.DataContract.Report.Enums
         Filebased, //PDF-view from an old tacho format 
         Export,
 
-        // Other names 034's ReportHeaderItems uses for the members above.
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        ExportView = Export,
+        Internal_Analyse = AnalyseView,
+        Internal_Archiv = ArchiveView,
+        ReportsArchiv = ArchiveView,
+        ReportsTPR = TPR,
         TachographKernel = TPR,
-        ExportView = Export
+
+        // Names the tree uses that have no counterpart above: members of their own.
+        Driver_Card_Offences_Translate = 5,
+        ReportsRoad = 6
     }
 
     /// <summary>
@@ -48,7 +56,7 @@ namespace GaltaFen.DataContract.Report.Enums
     {
         ExportInfringements = 1,
 
-        // 034's ReportHeaderItems lists it as "Export Übertretungen".
-        DriversExpertView = ExportInfringements,
+        // Names the tree uses that have no counterpart above: members of their own.
+        DriversExpertView = 2
     }
 }

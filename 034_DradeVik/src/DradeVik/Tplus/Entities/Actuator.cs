@@ -1,26 +1,23 @@
-using System;
-using System.Text;
-using DradeVik.Data;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using System;
 using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities
 {
-    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     /// <summary>
-    /// A card holder or other actor that events are booked on (t_actuators); its card numbers over
-    /// time are ActuatorsIdentifications, the one in use is CurrentIdentification. Ordering and
-    /// equality use Type, then Name, then the identification bytes, never IxActuator.
+    /// Card holder (driver, workshop, control or company card) that produced events, the
+    /// counterpart of EventSource on the vehicle side; ordering and equality use Type, then
+    /// IdentityNumber bytes, never IxActuator.
     /// </summary>
     [Serializable]
-    [DBMap("tplus", "t_actuators")]
     public class Actuator : IComparable<Actuator>, IEquatable<Actuator>
     {
-        private long _ixActuator = -1L;
+        #region constructors
+
         private ActuatorTypes _type;
-        private string _name = "";
         private ActuatorsIdentifications _currentIdentification;
+        private long _ixActuator = -1L;
 
         /// <summary>
         /// With a null argument the identification stays null until CurrentIdentification is
@@ -36,21 +33,24 @@ namespace DradeVik.Tplus.Entities
         }
 
         /// <summary>
-        /// Builds an actuator with a fresh linked identification; IsNotNull is cleared last because
-        /// each setter before it clears it anyway.
+        /// Builds an actuator with a fresh linked identification; IsNotNull is cleared last
+        /// because each setter before it clears it anyway.
         /// </summary>
-        public static Actuator CreateDeep(long ixActuator = -1L, ActuatorTypes type = ActuatorTypes.Driver, string name = "")
+        public static Actuator CreateDeep(long ixActuator = -1L, ActuatorTypes atype = ActuatorTypes.Driver, string name = "")
         {
             var rdk = new Actuator();
             rdk.CurrentIdentification = ActuatorsIdentifications.CreateDeep(rdk);
             rdk.IxActuator = ixActuator;
-            rdk.Type = type;
+            rdk.Type = atype;
             rdk.Name = name;
             rdk.IsNotNull = false;
             return rdk;
         }
 
-        [DBMap("tplus", "t_actuators", "ix_actuator", "PRIMARY")]
+        #endregion
+
+        #region field/properties
+
         public long IxActuator
         {
             get => _ixActuator;
@@ -60,8 +60,6 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
-        [DBMap("tplus", "t_actuators", "atype")]
         public ActuatorTypes Type
         {
             get => _type;
@@ -71,17 +69,14 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
+        /// <summary>
+        /// The name is kept on the current identification (column id_name of t_actuators_ids).
+        /// </summary>
         public string Name
         {
-            get => _name;
-            set
-            {
-                _name = value;
-                IsNotNull = false;
-            }
+            get => CurrentIdentification?.Name ?? "";
+            set => EnsureIdentification().Name = value;
         }
-
         /// <summary>
         /// Assigning null creates a new linked identification, so after any set this property is
         /// never null and its Actuator always points back here.
@@ -95,17 +90,32 @@ namespace DradeVik.Tplus.Entities
                 _currentIdentification.Actuator = this;
             }
         }
-
-        public byte[] IdentityNumber => CurrentIdentification?.Identification;
-
-        public string IdentityNumberStr => CurrentIdentification?.IdentificationStr;
-
-        public string IdentificationFormattedString => CurrentIdentification?.IdentificationFormattedString;
+        /// <summary>
+        /// The card number bytes of the current identification (nation byte first).
+        /// </summary>
+        public byte[] IdentityNumber
+        {
+            get => CurrentIdentification?.Identification;
+            set => EnsureIdentification().Identification = value;
+        }
+        /// <summary>
+        /// The identification bytes as characters, one per byte, as the views deliver them; the
+        /// first character carries the nation code.
+        /// </summary>
+        public string IdentityNumberStr => ActuatorsIdentifications.RawString(IdentityNumber);
 
         /// <summary>
-        /// Every tracked setter resets this to false.
+        /// Every tracked setter resets this to false, so setting any of those values clears the
+        /// flag.
         /// </summary>
         public bool IsNotNull { get; set; }
+
+        private ActuatorsIdentifications EnsureIdentification()
+        {
+            if (_currentIdentification == null)
+                CurrentIdentification = null;
+            return _currentIdentification;
+        }
 
         /// <summary>
         /// Copies only the identification Id and IxActuator; Identification bytes, Name and Type
@@ -113,59 +123,50 @@ namespace DradeVik.Tplus.Entities
         /// </summary>
         public void SetIdFromActuator(Actuator other)
         {
-            CurrentIdentification.Id = other.CurrentIdentification.Id;
+            EnsureIdentification().Id = other.CurrentIdentification.Id;
             IxActuator = other.IxActuator;
         }
 
+        #endregion
+
+        #region methods
+
         public int CompareTo(Actuator other)
         {
-            int comparison;
-            comparison = Type.CompareTo(other.Type);                                                 if (comparison != 0) return comparison;
-            comparison = string.Compare(Name, other.Name, StringComparison.Ordinal);                 if (comparison != 0) return comparison;
+            int comparison = Type.CompareTo(other.Type);
+            if (comparison != 0) return comparison;
             return ArrayUtils.Compare(IdentityNumber, other.IdentityNumber);
         }
-
         public bool Equals(Actuator other) => other != null && CompareTo(other) == 0;
-
         public override string ToString() => $"{IxActuator} {Name} Id:{CurrentIdentification}";
+
+        #endregion
     }
 
     /// <summary>
-    /// Dated identification (card number) of an actuator (t_actuators_ids). The bytes carry the
-    /// nation code at index 0 and the card number as text after it; placeholder identifications
-    /// of actuators without a card start with DUMMY, TACHO (disc), TIME (Tima terminal) or CTIC.
+    /// Dated identification (card number) of an actuator, a row of t_actuators_ids; the bytes
+    /// carry the nation code at index 0 followed by the card number.
     /// </summary>
     [Serializable]
-    [DBMap("tplus", "t_actuators_ids")]
     public class ActuatorsIdentifications
     {
         public const string DUMMY = "DUMMY";
-        public const string TACHO = "TACHO";
-        public const string TIME = "TIME";
-        public const string CTIC = "CTIC";
-        public const int NationIndexInIdentification = 0;
 
         /// <summary>
-        /// Start of validity of an identification whose beginning is not known (SQL Server's
-        /// smallest datetime, so it can be stored).
+        /// Placeholder identifications that are no card: dummy actuator, tacho discs, time
+        /// recording and VU membership entries (compared on their first four characters, as the
+        /// loaders do).
         /// </summary>
-        public static readonly DateTime InitialDateTime = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
-
-        public static byte[] DummyIdentitity = Encoding.Default.GetBytes(DUMMY);
+        private static readonly string[] NoCardPrefixes = { "DUMM", "TACH", "TIME", "CTIC" };
 
         private int _id = -1;
         private byte[] _identification;
         private Actuator _actuator;
         private string _name = "";
+        private string _comment = "";
         private DateTime _validFrom = InitialDateTime;
         private DateTime _validUntil = DateTime.MaxValue;
         private DateTime _barredSince = DateTime.MaxValue;
-        private string _comment = "";
-        private int _refCount;
-        private int _discCount;
-        private DateTime? _lastCollectionDateTime;
-        private DateTime? _lastInsertedEventDateTime;
-        private DateTime? _manualEventsIgnoredUntil;
 
         /// <summary>
         /// Links only when the actuator has no identification yet, so an existing
@@ -193,7 +194,6 @@ namespace DradeVik.Tplus.Entities
             }
             return rdk;
         }
-
         public static ActuatorsIdentifications CreateDeep(byte[] identification)
         {
             var rdk = CreateDeep((Actuator)null);
@@ -201,9 +201,27 @@ namespace DradeVik.Tplus.Entities
             return rdk;
         }
 
+        /// <summary>
+        /// ValidFrom of an identification nobody has dated yet.
+        /// </summary>
+        public static readonly DateTime InitialDateTime = new DateTime(1970, 1, 1);
+
+        public static byte[] DummyIdentitity = System.Text.Encoding.Default.GetBytes(DUMMY);
+
+        /// <summary>
+        /// Each call returns a new instance; callers may modify it without affecting others.
+        /// </summary>
+        public static Actuator GetDummyActuator()
+        {
+            var result = Actuator.CreateDeep();
+            result.CurrentIdentification.Identification = DummyIdentitity;
+            result.Name = DUMMY;
+            result.Type = ActuatorTypes.Driver;
+            return result;
+        }
+
         public bool IsNotNull { get; set; }
 
-        [DBMap("tplus", "t_actuators_ids", "id", "PRIMARY, AUTOINCREMENT_1_1")]
         public int Id
         {
             get => _id;
@@ -213,12 +231,10 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
         /// <summary>
         /// Changing the bytes resets Id to -1, marking the record as not yet matched to a stored
         /// Id.
         /// </summary>
-        [DBMap("tplus", "t_actuators_ids", "ix_identification")]
         public byte[] Identification
         {
             get => _identification;
@@ -229,7 +245,6 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
         /// <summary>
         /// Null is replaced by a new actuator built around this identification, so Actuator is
         /// never null after a set.
@@ -246,22 +261,17 @@ namespace DradeVik.Tplus.Entities
                 }
             }
         }
-
-        [DBMap("tplus", "t_actuators_ids", "actuator", "REFERENCES t_actuators#ix_actuator")]
         public long IxActuator => Actuator == null ? -1L : Actuator.IxActuator;
 
-        [DBMap("tplus", "t_actuators_ids", "id_name")]
         public string Name
         {
             get => _name;
             set
             {
-                _name = value;
+                _name = value ?? "";
                 IsNotNull = false;
             }
         }
-
-        [DBMap("tplus", "t_actuators_ids", "validfrom")]
         public DateTime ValidFrom
         {
             get => _validFrom;
@@ -271,8 +281,6 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
-        [DBMap("tplus", "t_actuators_ids", "validuntil")]
         public DateTime ValidUntil
         {
             get => _validUntil;
@@ -282,8 +290,9 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
-        [DBMap("tplus", "t_actuators_ids", "barredsince")]
+        /// <summary>
+        /// DateTime.MaxValue while the card is not barred.
+        /// </summary>
         public DateTime BarredSince
         {
             get => _barredSince;
@@ -293,8 +302,6 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
-        [DBMap("tplus", "t_actuators_ids", "comment")]
         public string Comment
         {
             get => _comment;
@@ -304,187 +311,78 @@ namespace DradeVik.Tplus.Entities
                 IsNotNull = false;
             }
         }
-
-        public int RefCount
-        {
-            get => _refCount;
-            set
-            {
-                _refCount = value;
-                IsNotNull = false;
-            }
-        }
-
-        public int DiscCount
-        {
-            get => _discCount;
-            set
-            {
-                _discCount = value;
-                IsNotNull = false;
-            }
-        }
-
-        public DateTime? LastCollectionDateTime
-        {
-            get => _lastCollectionDateTime;
-            set
-            {
-                _lastCollectionDateTime = value;
-                IsNotNull = false;
-            }
-        }
-
-        public DateTime? LastInsertedEventDateTime
-        {
-            get => _lastInsertedEventDateTime;
-            set
-            {
-                _lastInsertedEventDateTime = value;
-                IsNotNull = false;
-            }
-        }
-
-        public DateTime? ManualEventsIgnoredUntil
-        {
-            get => _manualEventsIgnoredUntil;
-            set
-            {
-                _manualEventsIgnoredUntil = value;
-                IsNotNull = false;
-            }
-        }
-
-        /// <summary>
-        /// Row version read back from the database.
-        /// </summary>
+        public int RefCount { get; set; }
+        public int DiscCount { get; set; }
         public byte[] StampByte { get; set; }
-
+        public DateTime? LastCollectionDateTime { get; set; }
+        public DateTime? LastInsertedEventDateTime { get; set; }
+        public DateTime? ManualEventsIgnoredUntil { get; set; }
         public NationNumeric CountryOfEstablishment { get; set; }
 
         /// <summary>
-        /// Nation byte of a card identification; Unknown for placeholders and empty ids.
+        /// Nation code of the card (byte 0 of the identification); UNK when there is none or it is
+        /// no known nation.
         /// </summary>
         public NationNumeric Nation => NationOf(Identification);
 
         /// <summary>
-        /// All bytes as text, the nation byte included as its character.
+        /// False for the placeholder identifications (dummy, tacho discs, time recording, VU
+        /// membership).
         /// </summary>
-        public string RawIdentificationString => Identification == null ? null : Encoding.Default.GetString(Identification);
+        public bool IsCard
+        {
+            get
+            {
+                var raw = RawString(Identification);
+                if (string.IsNullOrEmpty(raw))
+                    return false;
+                foreach (var prefix in NoCardPrefixes)
+                {
+                    if (raw.StartsWith(prefix, StringComparison.Ordinal))
+                        return false;
+                }
+                return true;
+            }
+        }
+        public bool IsDriverCard => IsCard && Actuator?.Type == ActuatorTypes.Driver;
 
+        /// <summary>
+        /// Placeholder identification of tacho disc data (TACHO...).
+        /// </summary>
+        public bool IsTachoDisc => RawIdentificationString?.StartsWith("TACHO", StringComparison.Ordinal) ?? false;
+
+        /// <summary>
+        /// Placeholder identification of time recording (Tima) data (TIME...).
+        /// </summary>
+        public bool IsTIMA => RawIdentificationString?.StartsWith("TIME", StringComparison.Ordinal) ?? false;
+
+        /// <summary>
+        /// The card number without its nation code; placeholders as they are.
+        /// </summary>
+        public string CardNumber => Nation == NationNumeric.UNK ? RawIdentificationString : RawIdentificationString.Substring(1).Trim();
+
+        /// <summary>
+        /// Nation letters followed by the card number; card numbers are IA5 (ASCII) text, so no
+        /// code page byte is involved (unlike a vehicle registration).
+        /// </summary>
         public string IdentificationStr => IdentificationToStr(Identification);
-
         /// <summary>
-        /// Nation and card number for display, e.g. "D DF00001234567800"; placeholders as they are.
+        /// The identification as one character per byte, nation code first.
         /// </summary>
-        public string IdentificationFormattedString => IdentificationToFormattedString(RawIdentificationString, true);
-
+        public string RawIdentificationString => RawString(Identification);
+        public string IdentificationFormattedString => IdentificationToFormattedString(RawString(Identification), true);
         /// <summary>
-        /// The card number without its nation ("DF00001234567800"); placeholders as they are.
+        /// Name followed by the formatted card number, as lists and tooltips show a card.
         /// </summary>
-        public string CardNumber => IdentificationToFormattedString(RawIdentificationString, false);
-
-        /// <summary>
-        /// Name and card number, as the day views show the card holder.
-        /// </summary>
-        public string LongName => ((Name ?? "") + " " + IdentificationFormattedString).Trim();
-
-        /// <summary>
-        /// A stored card id (nation character followed by the card number) for display: with
-        /// withNation "D DF00001234567800", else the number alone. Ids without a known nation
-        /// (DUMMY, TACHO..., TIME...) come back unchanged.
-        /// </summary>
-        public static string IdentificationToFormattedString(string identification, bool withNation = false)
-        {
-            GetCardIdAndCountry(identification, out string number, out NationNumeric nation);
-            if (string.IsNullOrEmpty(identification) || nation == NationNumeric.Unknown || IsPlaceholder(identification))
-                return identification;
-            return withNation ? nation + " " + number : number;
-        }
-
-        private static bool IsPlaceholder(string identification)
-        {
-            return identification.StartsWith(DUMMY, StringComparison.Ordinal) || identification.StartsWith(TACHO, StringComparison.Ordinal)
-                   || identification.StartsWith(TIME, StringComparison.Ordinal) || identification.StartsWith(CTIC, StringComparison.Ordinal);
-        }
+        public string LongName => string.IsNullOrEmpty(Name) ? IdentificationFormattedString : $"{Name} ({IdentificationFormattedString})";
 
         public bool IsThisDummy()
         {
             // A null Identification counts as dummy.
-            return Identification == null || ByteArrayComparer.CompareWithNullCheck(Identification, DummyIdentitity);
+            return Identification == null || ByteArrayComparer.Compare(Identification, DummyIdentitity);
         }
 
-        public bool IsTachoDisc => HasPrefix(TACHO);
-
-        public bool IsTIMA => HasPrefix(TIME);
-
-        /// <summary>
-        /// A real card number: not empty and none of the placeholder prefixes.
-        /// </summary>
-        public bool IsCard => Identification != null && Identification.Length > 1
-                              && !HasPrefix(DUMMY) && !HasPrefix(TACHO) && !HasPrefix(TIME) && !HasPrefix(CTIC);
-
-        private bool HasPrefix(string prefix)
-        {
-            var raw = RawIdentificationString;
-            return raw != null && raw.StartsWith(prefix, StringComparison.Ordinal);
-        }
-
-        /// <summary>
-        /// Each call returns a new instance; callers may modify it without affecting others.
-        /// </summary>
-        public static Actuator GetDummyActuator()
-        {
-            var result = Actuator.CreateDeep();
-            result.CurrentIdentification.Identification = DummyIdentitity;
-            result.Name = DUMMY;
-            result.Type = ActuatorTypes.Driver;
-            return result;
-        }
-
-        public static NationNumeric NationOf(byte[] identification)
-        {
-            if (identification == null || identification.Length < 2
-                || !Enum.IsDefined(typeof(NationNumeric), identification[NationIndexInIdentification]))
-            {
-                return NationNumeric.Unknown;
-            }
-            return (NationNumeric)identification[NationIndexInIdentification];
-        }
-
-        public static NationNumeric NationOf(string identification)
-        {
-            return identification == null ? NationNumeric.Unknown : NationOf(Encoding.Default.GetBytes(identification));
-        }
-
-        /// <summary>
-        /// Splits a stored card id (nation character followed by the card number) into the card
-        /// number and its nation; an id without a known nation byte is returned whole.
-        /// </summary>
-        public static void GetCardIdAndCountry(string cardId, out string cardIdWithoutCountry, out NationNumeric nation)
-        {
-            nation = NationOf(cardId);
-            if (string.IsNullOrEmpty(cardId))
-                cardIdWithoutCountry = string.Empty;
-            else if (nation == NationNumeric.Unknown)
-                cardIdWithoutCountry = cardId;
-            else
-                cardIdWithoutCountry = cardId.Substring(1);
-        }
-
-        /// <summary>
-        /// Null or empty input gives null; a leading nation byte gives the nation name followed by
-        /// the card number, else the bytes as ASCII.
-        /// </summary>
-        public static string IdentificationToStr(byte[] identification)
-        {
-            if (identification == null || identification.Length == 0)
-                return null;
-            var nation = NationOf(identification);
-            if (nation == NationNumeric.Unknown)
-                return Encoding.ASCII.GetString(identification);
-            return $"{nation}{Encoding.Default.GetString(identification, 1, identification.Length - 1)}";
-        }
+        public override string ToString() => $"{Id} {IdentificationStr} Act:{IxActuator}";
 
         /// <summary>
         /// Id is set after Identification because the Identification setter resets Id to -1.
@@ -506,6 +404,73 @@ namespace DradeVik.Tplus.Entities
             CountryOfEstablishment = other.CountryOfEstablishment;
         }
 
-        public override string ToString() => $"{Id} {IdentificationStr} Act:{IxActuator}";
+        public static string IdentificationToStr(byte[] identification)
+        {
+            if (identification == null || identification.Length == 0)
+                return null;
+            var nation = NationOf(identification);
+            if (nation == NationNumeric.UNK)
+                return System.Text.Encoding.ASCII.GetString(identification);
+            return $"{nation}{System.Text.Encoding.ASCII.GetString(identification, 1, identification.Length - 1)}";
+        }
+
+        /// <summary>
+        /// The identification bytes as a string, one character per byte (the form the SQL views
+        /// and the raw card id strings use); null for null.
+        /// </summary>
+        public static string RawString(byte[] identification)
+        {
+            if (identification == null)
+                return null;
+            var chars = new char[identification.Length];
+            for (int i = 0; i < identification.Length; i++)
+                chars[i] = (char)identification[i];
+            return new string(chars);
+        }
+
+        public static NationNumeric NationOf(byte[] identification)
+        {
+            if (identification == null || identification.Length < 2 || !Enum.IsDefined(typeof(NationNumeric), identification[0]))
+                return NationNumeric.UNK;
+            return (NationNumeric)identification[0];
+        }
+
+        /// <summary>
+        /// Nation of a raw card id string whose first character is the nation code.
+        /// </summary>
+        public static NationNumeric NationOf(string rawIdentification)
+        {
+            if (string.IsNullOrEmpty(rawIdentification) || rawIdentification.Length < 2 || rawIdentification[0] > 0xFF)
+                return NationNumeric.UNK;
+            return NationOf(new[] { (byte)rawIdentification[0], (byte)0 });
+        }
+
+        /// <summary>
+        /// Card number for display. With nationFirst the first character of the raw string is the
+        /// nation code and is shown as the nation's letters before the number ("D DF0000012345670 0"
+        /// style); without, or when the first character is no nation, the text is only trimmed.
+        /// </summary>
+        public static string IdentificationToFormattedString(string rawIdentification, bool nationFirst = false)
+        {
+            if (string.IsNullOrEmpty(rawIdentification))
+                return rawIdentification;
+            if (nationFirst)
+            {
+                var nation = NationOf(rawIdentification);
+                if (nation != NationNumeric.UNK)
+                    return $"{nation} {rawIdentification.Substring(1).Trim()}";
+            }
+            return rawIdentification.Trim();
+        }
+
+        /// <summary>
+        /// Splits a raw card id string (nation code first) into the display form "nation number"
+        /// and the nation; a string without a nation code is returned as it is with UNK.
+        /// </summary>
+        public static void GetCardIdAndCountry(string rawIdentification, out string cardIdWithCountry, out NationNumeric nation)
+        {
+            nation = NationOf(rawIdentification);
+            cardIdWithCountry = IdentificationToFormattedString(rawIdentification, true);
+        }
     }
 }

@@ -14,7 +14,6 @@ using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities
 {
-    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     [Serializable]
     public class Event : EventBase, IDriverEvent, IComparable<Event>, IPrimaryKeyString
     {

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
 using System.Text;
-using DradeVik.Commons;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
+using GaltaFen.DataContract.TachoGroups;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
+using ReferenceData = GaltaFen.DataContract.ReferenceData;
+using ValidationStates = GaltaFen.DataContract.ValidationStates;
 
 namespace DradeVik.Tplus.Scans
 {

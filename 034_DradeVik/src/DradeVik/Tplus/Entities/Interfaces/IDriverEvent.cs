@@ -6,7 +6,6 @@ using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Interfaces
 {
-    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     public interface IDriverEvent
     {
         DateTime DateTime { get; set; }

@@ -10,7 +10,6 @@ using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Org
 {
-    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
 	[Serializable]
 	[DBMap("tplus_org", "t_drivers", null)]
 	public class Driver : IEntity

@@ -11,7 +11,6 @@ using DradeVik.Tplus.Utils;
 
 namespace DradeVik.Tplus.Entities.Org
 {
-    using NationNumeric = GaltaFen.DataContract.TachoGroups.NationNumeric;
     /// <summary>
     /// Tplus DbTable elements for Vehicle
     /// </summary>
@@ -608,7 +607,7 @@ namespace DradeVik.Tplus.Entities.Org
             {
                 // The stamp bytes are reversed before conversion, so the stored order is read as
                 // big-endian on a little-endian machine; a null stamp throws here.
-                return BitConverter.ToInt64(StampByte.Reverse().ToArray(), 0);
+                return BitConverter.ToInt64(Enumerable.Reverse(StampByte).ToArray(), 0);
             }
         }
 
