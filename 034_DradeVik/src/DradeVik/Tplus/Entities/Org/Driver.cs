@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
 using DradeVik.Data;
-using DradeVik.Tplus.Entities.TMail;
 using DradeVik.Tplus.Entities.Org;
 using ArrayUtils = DradeVik.Tplus.Utils.ArrayUtils;
 using GaltaFen.DataContract;
@@ -220,7 +219,7 @@ namespace DradeVik.Tplus.Entities.Org
         public string CurrentCardIDNation
         {
             // An UNDEFINED nation shows as empty text, and a missing identification yields null.
-            get { return (CurrentIdentification?.Nation == Nations.UNDEFINED) ? "": CurrentIdentification?.Nation.ToString(); }
+            get { return (CurrentIdentification?.Nation == NationNumeric.Undefined) ? "": CurrentIdentification?.Nation.ToString(); }
         }
         public string CurrentCardIdStr
         {
