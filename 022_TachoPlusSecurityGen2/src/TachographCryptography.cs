@@ -189,7 +189,7 @@ namespace TachoPlus.Security.Gen2
         stringBuilder.AppendLine("nation alpha of ERCA certificate holder reference is not equal to EC: " + (string) kid.NationAlpha);
       }
       // 253 is 0xFD, the value named in the message.
-      if (kid.NationNumericVal != 253)
+      if ((byte) kid.NationNumericVal != 253)
       {
         validationStates = ValidationStates.Nok;
         stringBuilder.AppendLine("nation numeric of ERCA certificate holder reference is not equal to 0xFD");

@@ -25,7 +25,28 @@ namespace DradeVik.Tplus
         CONTROL = ControlCard,
         CONTROL_CARD = ControlCard,
         COMPANY = CompanyCard,
-        COMPANY_CARD = CompanyCard
+        COMPANY_CARD = CompanyCard,
+        // Annex 1C values of a Gen2 certificate holder authorisation (as 042's copy of this enum names them).
+        GNSSFacility = 8,
+        RemoveCommunicationModule = 9,
+        ITSInterfaceModule = 10,
+        Plaque = 11,
+        M1N1Adapter = 12,
+        EuropeanRootCaERCA = 13,
+        MemberStateCaMSCA = 14,
+        ExternalGNSSConnection = 15,
+        Unused = 16,
+        DriverCardSign = 17,
+        WorkshopCardSign = 18,
+        VehicleUnitSign = 19,
+        // The Gen2 security part (022) names them as below.
+        ERCA = EuropeanRootCaERCA,
+        MSCA = MemberStateCaMSCA,
+        DRIVER_CARD_SIGNATURE = DriverCardSign,
+        WORKSHOP_CARD_SIGNATURE = WorkshopCardSign,
+        VEHICLE_UNIT = VehicleUnit,
+        VEHICLE_UNIT_SIGNATURE = VehicleUnitSign,
+        EUROPEAN_GNSS_FACILITY = GNSSFacility
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using TachoPlus.Security;
+using TachoPlus.Security.Gen1;
 using TachoPlus.Security.Gen2;
 using DradeVik.Tplus;
 using DradeVik.Tplus.TachographBaseTypes.Enums;

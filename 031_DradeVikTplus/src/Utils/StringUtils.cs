@@ -333,7 +333,7 @@ namespace DradeVik.Tplus.Utils
                                 .ToArray(); // 將 16 進位字串轉成 byte
         }
 
-        public static string BytesToShortHexString(byte[] bytes, int start, int length)
+        public static string BytesToShortHexString(this byte[] bytes, int start, int length)
         {
             // Ranges longer than 15 bytes show the first 10 and the last 5 bytes: start 0 and
             // length 20 show bytes 0–9, "...", then bytes 15–19.

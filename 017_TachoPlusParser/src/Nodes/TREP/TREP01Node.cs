@@ -7,6 +7,7 @@ using System.Data;
 using System.Dynamic;
 using System.Linq;
 using TachoPlus.Security;
+using TachoPlus.Security.Gen1;
 using TachoPlus.Security.Gen2;
 using GaltaFen.DataContract;
 

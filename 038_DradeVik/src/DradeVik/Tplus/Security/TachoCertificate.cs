@@ -6,14 +6,17 @@ using System.Security.Cryptography;
 using System.Net.NetworkInformation;
 using DradeVik.Tplus.Logger;
 using java.math;
+using DradeVik.Tplus;
+using DradeVik.Tplus.TachographBaseTypes;
+using ValidationStates = GaltaFen.DataContract.ValidationStates;
 
-namespace DradeVik.Tplus.Security
+namespace TachoPlus.Security.Gen1
 {
 	/// <summary>
 	/// Fixed-size signed part of a card certificate, read straight from the buffer as 128 signature
 	/// bytes, 58 public-key remainder bytes, then the CA reference.
 	/// </summary>
-	public struct Certificate
+	public struct CertificateGen1
 	{
 		readonly OCTET_STRING signature;
 		readonly OCTET_STRING pkremainder;
@@ -37,7 +40,7 @@ namespace DradeVik.Tplus.Security
 		/// <summary>
 		/// Reads from b in layout order; reordering these lines shifts every later field.
 		/// </summary>
-		public Certificate(IBsBuffer b) 
+		public CertificateGen1(IBsBuffer b) 
 		{
 			signature = new OCTET_STRING(b, 128);
 			pkremainder = new OCTET_STRING(b, 58);
@@ -115,10 +118,10 @@ namespace DradeVik.Tplus.Security
 	/// A certificate whose CA key is unknown is queued in unresolvedCAs and retried when a
 	/// certificate with a matching holder reference adds its key.
 	/// </summary>
-	public class TachoCertificate : IComparable
+	public class TachoCertificateGen1 : IComparable
 	{
 		Log log;
-		readonly Certificate cert;
+		readonly CertificateGen1 cert;
 		CertificateContent certContent;
 		ValidationStates status;
 		/// <summary>
@@ -131,7 +134,7 @@ namespace DradeVik.Tplus.Security
 		PublicKey pk;
 		TachoCryptoProvider trsa;
 
-		public Certificate Cert
+		public CertificateGen1 Cert
 		{
 			get { return cert; }
 		}
@@ -146,7 +149,7 @@ namespace DradeVik.Tplus.Security
 			get { return status; }
 		}
 
-		public TachoCertificate(Certificate cert)
+		public TachoCertificateGen1(CertificateGen1 cert)
 		{
 			log = new Log(this);
 			this.cert = cert;
@@ -163,7 +166,7 @@ namespace DradeVik.Tplus.Security
 		/// </summary>
 		public int CompareTo(Object obj)
 		{
-			return GetHashCode().CompareTo(((TachoCertificate)obj).GetHashCode());
+			return GetHashCode().CompareTo(((TachoCertificateGen1)obj).GetHashCode());
 		}
 
 		public ValidationStates ResolveCA()
@@ -230,7 +233,7 @@ namespace DradeVik.Tplus.Security
 			{
 				int j = unresolvedCAs.IndexOfValue(certContent.CertificateHolderReference.KIDVal);
 				if (j < 0) break;
-				((TachoCertificate)unresolvedCAs.GetKey(j)).ResolveCA(); 
+				((TachoCertificateGen1)unresolvedCAs.GetKey(j)).ResolveCA(); 
 			}
 			return ValidationStates.OkKeyAdded;
 		}
