@@ -131,12 +131,11 @@ namespace TachoPlus.Security.Gen2
     }
 
     /// <summary>
-    /// Self-signed means Equals reports the holder reference contents equal to the authority
-    /// reference contents.
+    /// Self-signed means the holder reference bytes equal the authority reference bytes.
     /// </summary>
     public bool IsSelfSigned()
     {
-      return Equals(Body.CertificateHolderReference.GetContents(), Body.CertificateAuthorityReference.GetContents());
+      return Org.BouncyCastle.Utilities.Arrays.AreEqual(Body.CertificateHolderReference.GetContents(), Body.CertificateAuthorityReference.GetContents());
     }
 
     /// <summary>

@@ -183,7 +183,7 @@ namespace TachoPlus.Security.Gen2
       StringBuilder stringBuilder = new StringBuilder();
       // The alpha code is compared as text including the trailing space, so it must read exactly
       // "EC ".
-      if (!((object) kid.NationAlpha).ToString().Equals("EC "))
+      if (!Encoding.ASCII.GetString(kid.NationAlpha.Native).Equals("EC "))
       {
         validationStates = ValidationStates.Nok;
         stringBuilder.AppendLine("nation alpha of ERCA certificate holder reference is not equal to EC: " + (string) kid.NationAlpha);
