@@ -75,9 +75,9 @@ namespace DradeVik.Tplus.Queries
             {
                 // The first row carrying a CheckActivityMask bit is recorded unless its flag is
                 // exactly OverlapBefore. Either way it becomes the reference row.
-                if (previousRow == null && (tr.FlagActivity & Common.Tima.ActivityDetailFlags.CheckActivityMask) > 0)
+                if (previousRow == null && (tr.FlagActivity & GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.CheckActivityMask) > 0)
                 {
-                    if (tr.FlagActivity != Common.Tima.ActivityDetailFlags.OverlapBefore)
+                    if (tr.FlagActivity != GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.OverlapBefore)
                     {
                         Bookings.Add(tr.DateTimeFull);
                     }
@@ -87,12 +87,12 @@ namespace DradeVik.Tplus.Queries
                 // A later activity row counts only when the reference row is None, Start,
                 // OverlapBeforeStart or OverlapBefore and this row has a positive duration.
                 // Zero-length rows fall through to the next check.
-                if (previousRow != null && (tr.FlagActivity & Common.Tima.ActivityDetailFlags.CheckActivityMask) > 0)
+                if (previousRow != null && (tr.FlagActivity & GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.CheckActivityMask) > 0)
                 {
-                    if ((previousRow.FlagActivity == Common.Tima.ActivityDetailFlags.None
-                        || previousRow.FlagActivity == Common.Tima.ActivityDetailFlags.Start
-                        || previousRow.FlagActivity == Common.Tima.ActivityDetailFlags.OverlapBeforeStart
-                        || previousRow.FlagActivity == Common.Tima.ActivityDetailFlags.OverlapBefore)
+                    if ((previousRow.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.None
+                        || previousRow.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Start
+                        || previousRow.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.OverlapBeforeStart
+                        || previousRow.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.OverlapBefore)
                         && tr.MtDuration > 0)
                     {
                         Bookings.Add(tr.DateTimeFull);
@@ -102,12 +102,12 @@ namespace DradeVik.Tplus.Queries
                 }
                 // After an activity reference row, any following row whose own flag is one of
                 // those four is recorded, even if it carries no activity bit.
-                if (previousRow != null && (previousRow.FlagActivity & Common.Tima.ActivityDetailFlags.CheckActivityMask) > 0)
+                if (previousRow != null && (previousRow.FlagActivity & GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.CheckActivityMask) > 0)
                 {
-                    if (tr.FlagActivity == Common.Tima.ActivityDetailFlags.None
-                        || tr.FlagActivity == Common.Tima.ActivityDetailFlags.Start
-                        || tr.FlagActivity == Common.Tima.ActivityDetailFlags.OverlapBeforeStart
-                        || tr.FlagActivity == Common.Tima.ActivityDetailFlags.OverlapBefore)
+                    if (tr.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.None
+                        || tr.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Start
+                        || tr.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.OverlapBeforeStart
+                        || tr.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.OverlapBefore)
                     {
                         Bookings.Add(tr.DateTimeFull);
                         previousRow = tr;
@@ -186,7 +186,7 @@ namespace DradeVik.Tplus.Queries
                         DriverDayActivityDetailsRow row = new DriverDayActivityDetailsRow()
                         {
                             DayDate = myData.GetDateTime(myData.GetOrdinal("day_date")),
-                            FlagActivity = (Common.Tima.ActivityDetailFlags)(int)myData.GetSqlInt32(myData.GetOrdinal("flag_activity")),
+                            FlagActivity = (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)(int)myData.GetSqlInt32(myData.GetOrdinal("flag_activity")),
                             IdDriver = (long)myData.GetSqlInt64(myData.GetOrdinal("id_driver")),
                             IdEvent = (long)myData.GetSqlInt64(myData.GetOrdinal("id_event")),
                             MtDuration = (int)myData.GetSqlInt32(myData.GetOrdinal("mt_duration")),

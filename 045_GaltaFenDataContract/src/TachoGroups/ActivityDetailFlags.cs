@@ -89,6 +89,12 @@ namespace GaltaFen.DataContract.TachoGroups
         Toil = 0x00080000,
         TypeManualMarker = 0x01000000,
         TypeObvailleManualFlag = 0x02000000,
-        Unchanged = 0x04000000
+        Unchanged = 0x04000000,
+        // Markers of the Tima booking rows (033 DriverDayActivityDetails): OverlapBefore (and so
+        // OverlapBeforeStart) carries a bit of CheckActivityMask, Start does not.
+        Start = 0x08000000,
+        OverlapBefore = 0x20000000,
+        OverlapBeforeStart = Start | OverlapBefore,
+        CheckActivityMask = AllTimeActivities | OverlapBefore
     }
 }
