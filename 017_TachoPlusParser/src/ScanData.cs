@@ -128,9 +128,9 @@ namespace TachoPlus.Parser
             // FaultSourceOfData combination counts only when stamped at 23:59, so only a padding
             // entry at the end of a day can widen the range.
             return eve.IsActivity
-                || (eve.EventSubType == (EventSubTypes.FaultSourceOfData | EventSubTypes.ThirteenPointFiveMinutesPadding) && eve.DateTime.Hour == 23 && eve.DateTime.Minute == 59)
-                || eve.EventSubType == (EventSubTypes.FaultSensor | EventSubTypes.TenPaddingErrors)
-                || eve.EventSubType == (EventSubTypes.FaultSensor | EventSubTypes.ThirteenPointFiveMinutesPadding);
+                || (eve.EventSubType == (EventSubtypes.FaultSourceOfData | EventSubtypes.ThirteenPointFiveMinutesPadding) && eve.DateTime.Hour == 23 && eve.DateTime.Minute == 59)
+                || eve.EventSubType == (EventSubtypes.FaultSensor | EventSubtypes.TenPaddingErrors)
+                || eve.EventSubType == (EventSubtypes.FaultSensor | EventSubtypes.ThirteenPointFiveMinutesPadding);
         }
 
         private static bool IsEventPossibleEndOfDateOfUse(Event eve)

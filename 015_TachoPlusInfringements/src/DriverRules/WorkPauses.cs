@@ -235,9 +235,9 @@ namespace TachoPlus.Infringements.DriverRules
                     // Elsewhere, only availability, waiting and rest subtypes, or
                     // availability-mode events, count toward a break. Other Availability or
                     // Unknown activities keep their own state and add to neither total.
-                    if (currentActivity.StartEvent.EventSubType == EventSubType.Disponibilité
-                        || currentActivity.StartEvent.EventSubType == EventSubType.Attente
-                        || currentActivity.StartEvent.EventSubType == EventSubType.Repos
+                    if (currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.Disponibilité
+                        || currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.Attente
+                        || currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.Repos
                         || currentActivity.StartEvent.EventType == EventTypes.AvailabilityMode)
                     {
                         if (currentActivity.Duration >= minPartialPause)

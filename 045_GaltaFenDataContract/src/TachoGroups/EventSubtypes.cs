@@ -998,6 +998,16 @@ namespace GaltaFen.DataContract.TachoGroups
         [EnumMember] WorkshopTimeAdjustmentNewTime = 0x824A,
         [EnumMember] WorkshopTimeAdjustmentOldTime = 0x824B,
         [EnumMember] wrongDriverCardIn = 0x824C,
-        [EnumMember] wrongDriverCardIn2 = 0x824D
+        [EnumMember] wrongDriverCardIn2 = 0x824D,
+        [EnumMember] NoValidUnit = 0x824E,
+        [EnumMember] ValidityDateChanged = 0x824F,
+        [EnumMember] Attente = 0x8250,
+        [EnumMember] FaultSourceOfData = 0x8251,
+        [EnumMember] FaultSensor = 0x8252,
+        [EnumMember] TenPaddingErrors = 0x8253,
+        [EnumMember] ThirteenPointFiveMinutesPadding = 0x8254,
+        // French names of 015's WorkPauses for the activities above.
+        Disponibilité = DriverStandby,
+        Repos = DriverPause
     };
 }

@@ -14,7 +14,7 @@ namespace DradeVik.Tplus.Entities
             if (actuator == null || actuator.CurrentIdentification?.IdentificationStr == null)
                 return false;
 
-            return EntitiesDictionary.ContainsKey(actuator.CurrentIdentification.IdentificationStr);
+            return EntitiesDictionary.ContainsKey(actuator.CurrentIdentification.Identification);
         }
     }
     public class EventSourcesDictionnary : EntityDictionary<EventSource>
@@ -24,7 +24,7 @@ namespace DradeVik.Tplus.Entities
             if (eventSource == null || eventSource.CurrentIdentification?.IdentificationStr == null)
                 return false;
 
-            return EntitiesDictionary.ContainsKey(eventSource.CurrentIdentification.IdentificationStr);
+            return EntitiesDictionary.ContainsKey(eventSource.CurrentIdentification.Identification);
         }
     }
 }

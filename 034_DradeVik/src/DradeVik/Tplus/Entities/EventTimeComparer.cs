@@ -87,7 +87,7 @@ namespace DradeVik.Tplus.Entities
             {
                 sort = 41;
             }
-            else if (ev.EventSubType == EventSubType.NoValidUnit && ev.DateTime == ev.DateTime.Date.AddDays(1).AddSeconds(-1))
+            else if (ev.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.NoValidUnit && ev.DateTime == ev.DateTime.Date.AddDays(1).AddSeconds(-1))
             {
                 sort = 80;
             }

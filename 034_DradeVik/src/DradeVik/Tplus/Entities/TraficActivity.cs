@@ -319,7 +319,7 @@ namespace DradeVik.Tplus.Entities
 		{
 			// A validity-date change stamped 23:59:59 takes the default activity rather than its
 			// own type.
-			if ((int)eve.EventSubType == (int)EventSubTypes.ValidityDateChanged
+			if ((int)eve.EventSubType == (int)GaltaFen.DataContract.TachoGroups.EventSubtypes.ValidityDateChanged
 			    && eve.DateTime.TimeOfDay == new TimeSpan(23, 59, 59))
 				return defaultActiv;
 			if (eve.IsSlot2 && isVehicleView)

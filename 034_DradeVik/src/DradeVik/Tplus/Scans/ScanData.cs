@@ -8,6 +8,7 @@ using GaltaFen.DataContract.TachoGroups;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using ReferenceData = GaltaFen.DataContract.ReferenceData;
 using ValidationStates = GaltaFen.DataContract.ValidationStates;
+using ReferenceTypes = GaltaFen.DataContract.ReferenceTypes;
 
 namespace DradeVik.Tplus.Scans
 {
@@ -229,7 +230,7 @@ namespace DradeVik.Tplus.Scans
                         // Reads 13 bytes from offset 2, so RegistrationNumber needs at least 15
                         // bytes.
                         name += Encoding.ASCII.GetString(vu.RegistrationNumber, 2, 13).Trim() + "_";
-                        name += Encoding.ASCII.GetString(vu.IdentificationNumber).Trim();
+                        name += vu.IdentificationNumber.Trim();
                         name = name.Replace(' ', splitChar);
                         name += string.Format("_C{0:yyyyMMdd}", ReferenceData.CollectionDateTime);
                         name += string.Format("_F{0:yyyyMMdd}", DateFirst);
@@ -244,7 +245,7 @@ namespace DradeVik.Tplus.Scans
                     case CountrySpec.EU:
                         name = String.Format("M_{0:yyyyMMdd}_{1:HHmm}_", ReferenceData.CollectionDateTime, ReferenceData.CollectionDateTime);
                         name += Encoding.ASCII.GetString(vu.RegistrationNumber, 2, 13).Replace(' ', splitChar) + "_";
-                        name += Encoding.ASCII.GetString(vu.IdentificationNumber);
+                        name += vu.IdentificationNumber;
                         name += ".DDD";
                         break;
                     case CountrySpec.FRA:

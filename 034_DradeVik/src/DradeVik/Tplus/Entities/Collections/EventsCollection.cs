@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract;
+using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Entities.Collections
 {
@@ -249,6 +250,17 @@ namespace DradeVik.Tplus.Entities.Collections
             _filter = new EventsCollectionFilter(
                     (EventTypes t) => type.Equals(t),
                     subtypeFilter);
+        }
+
+        /// <summary>
+        /// Keeps events of the listed subtypes; type NoOperation stands for any event type, since
+        /// no stored event has it (ScanData's activity period uses it so).
+        /// </summary>
+        public void SetFilter(EventTypes type, params EventSubtypes[] subtypes)
+        {
+            _filter = new EventsCollectionFilter(
+                    type == EventTypes.NoOperation ? (EventsCollectionFilter.EventTypeFilter)null : (EventTypes t) => type.Equals(t),
+                    (EventSubtypes s) => Array.IndexOf(subtypes, s) >= 0);
         }
         #endregion
 

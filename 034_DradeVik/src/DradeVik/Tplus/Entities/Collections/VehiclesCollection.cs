@@ -55,10 +55,10 @@ namespace DradeVik.Tplus.Entities.Collections
             for (var i = 0; i < Count; i++)
             {
                 var veh = this[i];
-                if (veh.LastUse.IsEmptyOrInvalidYear() && (i + 1) < Count)
+                if (TimeReal.IsEmptyOrInvalidYear(veh.LastUse) && (i + 1) < Count)
                 {
                     var nextVeh = this[i + 1];
-                    if (!nextVeh.FirstUse.IsEmptyOrInvalidYear())
+                    if (!TimeReal.IsEmptyOrInvalidYear(nextVeh.FirstUse))
                     {
                         // An empty or invalid last use is closed one minute before the next
                         // vehicle starts, e.g. next first use 10:00 gives 09:59.
