@@ -12,7 +12,12 @@ namespace GaltaFen.DataContract
         FRA,
         SPA,
         TachoPlus,
-        DAS
+        DAS,
+
+        // Other names the tree uses for the members above (joined by their texts and uses).
+        Euro = EU,
+        French = FRA,
+        Spanish = SPA
     }
 
     /// <summary>
