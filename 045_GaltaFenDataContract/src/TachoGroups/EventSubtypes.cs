@@ -1009,6 +1009,16 @@ namespace GaltaFen.DataContract.TachoGroups
         [EnumMember] ActivityEventCard = 0x8250,
         [EnumMember] ActivityChangeInfoEventCard = 0x8251,
         [EnumMember] TrtExtendedActivityEventCard = 0x8252,
-        [EnumMember] ManualModificationEngraceableEventTextInfo = 0x8253
+        [EnumMember] ManualModificationEngraceableEventTextInfo = 0x8253,
+
+        // Names 015 and 019 use with no counterpart above (French WorkPauses, fault and padding markers).
+        [EnumMember] Attente = 0x8254,
+        [EnumMember] FaultSourceOfData = 0x8255,
+        [EnumMember] FaultSensor = 0x8256,
+        [EnumMember] TenPaddingErrors = 0x8257,
+        [EnumMember] ThirteenPointFiveMinutesPadding = 0x8258,
+        // French names of 015's WorkPauses for the activities above.
+        Disponibilité = DriverStandby,
+        Repos = DriverPause
     };
 }
