@@ -7,7 +7,6 @@ using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using ValidationStates = GaltaFen.DataContract.ValidationStates;
 using ValidationStatesUtils = GaltaFen.DataContract.ValidationStatesUtils;
-using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using Xunit;
 
@@ -106,21 +105,11 @@ namespace TachoPlus.Tests
             Assert.Equal(ValidationStates.SignatureOk, merged);
             merged = ValidationStatesUtils.GetValidationState(merged, ValidationStates.NoPublicKey);
             Assert.Equal(ValidationStates.NoPublicKey, merged);
-            merged = ValidationStatesUtils.GetValidationState(merged, ValidationStates.OK_SignatureCheckedWithMissingData);
+            merged = ValidationStatesUtils.GetValidationState(merged, ValidationStates.ValidWithSkippedData);
             Assert.Equal(ValidationStates.NoPublicKey, merged);
-            Assert.Equal(ValidationStates.NoPublicKey, ValidationStatesUtils.GetValidationState(merged, ValidationStates.SignatureFail));
-            Assert.Equal(ValidationStates.Invalid, ValidationStatesUtils.GetValidationState(merged, ValidationStates.Nok));
-        }
-
-        [Fact]
-        public void NamesOfOneInfringementShareTheStoredNumberAndRangesStayInOrder()
-        {
-            Assert.Equal(2, (int)InfringementNumber.TagesLenkzeit);
-            Assert.Equal(InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period, InfringementNumber.KartenentnahmeVorArbeitszeitende);
-            Assert.Equal(InfringementNumber.InfringementCode17, InfringementNumber.Num17);
-            Assert.True(InfringementNumber.EinlageBlattZeitdaten <= InfringementNumber.DiskDamaged && InfringementNumber.DiskDamaged <= InfringementNumber.EinlageBlattTexteDerAnmerkungen);
-            Assert.True(InfringementNumber.Art6_1 < InfringementNumber.Userdefinded);
-            Assert.Equal(Laws.EU_561_2006, Laws.Law_561_2006_EC);
+            Assert.Equal(ValidationStates.NoPublicKey, ValidationStatesUtils.GetValidationState(merged, ValidationStates.DataVerifyFailed));
+            Assert.Equal(ValidationStates.Invalid, ValidationStatesUtils.GetValidationState(merged, ValidationStates.Invalid));
+            Assert.Equal("NoPublicKey", merged.ToString());
         }
     }
 }

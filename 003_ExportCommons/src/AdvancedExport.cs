@@ -77,7 +77,7 @@ namespace ExportCommons
         {
             _connectionString = connectionString ?? MainProperties.ConnectionString;
             _exportConfiguration = exportConfiguration;
-            _gsettings = MainProperties.ToCommonProperties(Laws.Unknown).GSettings;
+            _gsettings = MainProperties.ToCommonProperties(Laws.None).GSettings;
             _exportColumnLoader = new ExportColumnLoader(connectionString);
             _driverLoader = new DriverViewLoader(connectionString);
             _driverSupplementLoader = new DriverSupplementLoader();

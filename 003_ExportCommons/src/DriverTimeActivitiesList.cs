@@ -734,7 +734,7 @@ namespace ExportCommons
                         }
                     }
                 }
-                else if (supplement.SupplementCategory == SupplementsCategory.Expenditures)
+                else if (supplement.SupplementCategory == SupplementsCategory.SupplementExpence)
                 {
                     // Expenses without a value are skipped, but they still make the method return
                     // true.

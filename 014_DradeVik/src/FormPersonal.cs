@@ -1267,7 +1267,7 @@ public class FormPersonal : Form
 
 	private void OnDataScanned( ScanData scanData )
 	{
-		if( scanData.ReferenceData.Type == ReferenceTypes.CompanyCardDataType )
+		if( scanData.ReferenceData.Type == ReferenceTypes.CompanyCard )
 		{
 			_ccCardFile = false;
 		}
@@ -1283,7 +1283,7 @@ public class FormPersonal : Form
 
 		bt_Handeingabe.Enabled = true;
 
-		if (scanData.ReferenceData.Type != ReferenceTypes.CompanyCardDataType && scanData.Events[0] == null)
+		if (scanData.ReferenceData.Type != ReferenceTypes.CompanyCard && scanData.Events[0] == null)
 		{
 			MessageBox.Show(
 				TextResources.GetText( 1942, "Diese Karte hat keine auswertbaren Daten, es könnte eine noch nie benutzte Karte sein." ) );
@@ -1871,7 +1871,7 @@ public class FormPersonal : Form
 				{
 					_illustrator._VUName = string.Empty;
 					_illustrator._VUIdentNb = string.Empty;
-					if(_currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType)
+					if(_currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
 					{
 						_illustrator._VUName = _currentScanData.Vehicles[0].Labelling;
 						_illustrator._VUIdentNb = Encoding.ASCII.GetString(_currentScanData.Vehicles[0].IdentificationNumber);
@@ -1879,7 +1879,7 @@ public class FormPersonal : Form
 
 					_illustrator._cardName = string.Empty;
 					_illustrator._cardIdentNb = string.Empty;
-					if(_currentScanData.ReferenceData.Type == ReferenceTypes.DriverCardDataType)
+					if(_currentScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
 					{
 						_illustrator._cardName = _currentScanData.Drivers[0].CardName;
 						_illustrator._cardIdentNb = _currentScanData.Drivers[0].Actuator.CurrentIdentification.IdentificationStr;
@@ -1961,7 +1961,7 @@ public class FormPersonal : Form
 			return false;
 
 		// Company card data gets its own illustrator and skips the whole day-based layout below.
-		if((_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.CompanyCardDataType) || _ccCardFile)
+		if((_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.CompanyCard) || _ccCardFile)
 		{
 			if(_ccCardFile)
 			{
@@ -2088,7 +2088,7 @@ public class FormPersonal : Form
 				_illustrator.pos.Y += 5;
 			}
 
-			if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType )
+			if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit )
 			{
 				_illustrator.DriversList( graph, _events );
 				_illustrator.pos.Y += 5;
@@ -2352,7 +2352,7 @@ public class FormPersonal : Form
 		_viewModePrevious = Illustrator.ViewModes.New;
 
 		_viewModeCurrent = Illustrator.ViewModes.CorrectionList;
-		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 		{
 			_viewModeCurrent = Illustrator.ViewModes.VuCorrectionList;
 		}
@@ -3167,7 +3167,7 @@ public class FormPersonal : Form
 		this._viewModePrevious = Illustrator.ViewModes.New;
 
 		_viewModeCurrent = Illustrator.ViewModes.CorrectionList;
-		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 		{
 			_viewModeCurrent = Illustrator.ViewModes.VuCorrectionList;
 		}
@@ -3186,7 +3186,7 @@ public class FormPersonal : Form
 		this._viewModePrevious = Illustrator.ViewModes.New;
 
 		_viewModeCurrent = Illustrator.ViewModes.WeekReport;
-		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 		{
 			_viewModeCurrent = Illustrator.ViewModes.VuWeekReport;
 		}
@@ -3519,11 +3519,11 @@ public class FormPersonal : Form
 		// French naming applies only with the French language and a law index below 2. Spanish
 		// applies with the Spanish language. Everything else uses the European name.
 		if(TextResources.CurrentLangCode == "FRA" && Settings.GetParam("CurrentLaw_idx", 0) < 2) //french
-			return _currentScanData.GetExportName(ScanData.CountrySpec.French);
+			return _currentScanData.GetExportName(ScanData.CountrySpec.FRA);
 		else if(TextResources.CurrentLangCode == "SPA") //spanish
-			return _currentScanData.GetExportName(ScanData.CountrySpec.Spanish);
+			return _currentScanData.GetExportName(ScanData.CountrySpec.SPA);
 		else //default
-			return _currentScanData.GetExportName(ScanData.CountrySpec.Euro);
+			return _currentScanData.GetExportName(ScanData.CountrySpec.EU);
 	}
 
 	private void bt_save_Click( object sender, EventArgs e )
@@ -3535,7 +3535,7 @@ public class FormPersonal : Form
 			return;
 		}
 
-		if( _currentScanData.ReferenceData.Type == ReferenceTypes.CompanyCardDataType  )
+		if( _currentScanData.ReferenceData.Type == ReferenceTypes.CompanyCard  )
 		{
 			MessageBox.Show(
 				TextResources.GetText( 1715, "Unternehmenskarten werden automatisch im Ordner Kartenarchiv im Unterverzeichnis Unternehmenskarten abgelegt." ) );
@@ -3544,7 +3544,7 @@ public class FormPersonal : Form
 
 		saveFileDialog.Filter = "PriveRex Format (*.FTF)|*.FTF";
 
-		if( CurrentScanData.ReferenceData.Type == ReferenceTypes.CompanyCardDataType )
+		if( CurrentScanData.ReferenceData.Type == ReferenceTypes.CompanyCard )
 		{
 			saveFileDialog.Filter = "Euro Format (*.DDD)|*.DDD";
 		}
@@ -3553,7 +3553,7 @@ public class FormPersonal : Form
 			if(TextResources.CurrentLangCode == "FRA" && Settings.GetParam("CurrentLaw_idx", 0) < 2) //french
 			{
 				//VU or Driver
-				if(CurrentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType)
+				if(CurrentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
 					saveFileDialog.Filter += "|France Format (*.V1B)|*.V1B";
 				else
 					saveFileDialog.Filter += "|France Format (*.C1B)|*.C1B";
@@ -3676,7 +3676,7 @@ public class FormPersonal : Form
 			// Beamtenkarte? Check: Existieren Events bzw. Ereigniswert?
 			if( transFile.ScanData != null )
 			{
-				if( transFile.ScanData.ReferenceData.Type == ReferenceTypes.DriverCardDataType &&
+				if( transFile.ScanData.ReferenceData.Type == ReferenceTypes.DriverCard &&
 					transFile.ScanData.Events.Count == 0 )
 				{
 					MessageBox.Show( TextResources.GetText( 1942, "Diese Karte hat keine auswertbaren Daten, es könnte eine noch nie benutzte Karte sein." ) );
@@ -3738,7 +3738,7 @@ public class FormPersonal : Form
 
 			this._viewModePrevious = Illustrator.ViewModes.New;
 			_viewModeCurrent = Illustrator.ViewModes.CorrectionList;
-			if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+			if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 			{
 				_viewModeCurrent = Illustrator.ViewModes.VuCorrectionList;
 			}
@@ -3808,7 +3808,7 @@ public class FormPersonal : Form
 
 		_viewModePrevious = Illustrator.ViewModes.New;
 		_viewModeCurrent = Illustrator.ViewModes.CorrectionList;
-		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 		{
 			_viewModeCurrent = Illustrator.ViewModes.VuCorrectionList;
 		}
@@ -3876,7 +3876,7 @@ public class FormPersonal : Form
 
 		_viewModePrevious = Illustrator.ViewModes.New;
 		_viewModeCurrent = Illustrator.ViewModes.CorrectionList;
-		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+		if( _currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 		{
 			_viewModeCurrent = Illustrator.ViewModes.VuCorrectionList;
 		}
@@ -3980,7 +3980,7 @@ public class FormPersonal : Form
 		SaveToFile( filePath );
 
 		String message = TextResources.GetText(421, "Tplus Fahrerkartendatei");
-		if( _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleDataType  )
+		if( _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit  )
 		{
 			message = TextResources.GetText(1123, "Tplus Fahrzeugdatei");
 		}

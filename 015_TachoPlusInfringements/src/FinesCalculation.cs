@@ -191,7 +191,7 @@ namespace TachoPlus.Infringements
                         // 50.
                         paragraph = 50;
                     }
-                    else if (infri.Number == InfringementNumber.AdditionalInfringement)
+                    else if (infri.Number == InfringementNumber.I67_Additional_infringement)
                     {
                         _infringementCollectionTotals.AdditionalInfringements.Add(infri);
                         paragraph = (int)infri.Number;
@@ -204,16 +204,16 @@ namespace TachoPlus.Infringements
 
                     switch (infri.SeverityClass)
                     {
-                        case InfringementSeverity.Minor:
+                        case InfringementSeverity.MI:
                             _infringementCollectionTotals.CountMI[paragraph]++;
                             break;
-                        case InfringementSeverity.Serious:
+                        case InfringementSeverity.SI:
                             _infringementCollectionTotals.CountSI[paragraph]++;
                             break;
-                        case InfringementSeverity.VerySerious:
+                        case InfringementSeverity.VSI:
                             _infringementCollectionTotals.CountVSI[paragraph]++;
                             break;
-                        case InfringementSeverity.MeryVerySerious:
+                        case InfringementSeverity.MSI:
                             _infringementCollectionTotals.CountMSI[paragraph]++;
                             break;
                     }

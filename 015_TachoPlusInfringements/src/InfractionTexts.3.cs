@@ -19,12 +19,12 @@ namespace TachoPlus.Infringements
         {
             switch (infri.Number)
             {
-                case InfringementNumber.InfringementNumber1:
+                case InfringementNumber.I1_Pause_not_made:
                     return "";
-                case InfringementNumber.InfringementNumber2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                     return TplusConverter.FormatTimeSpan(lawSettings.PeriodeDriveTimeMax, true);
-                case InfringementNumber.InfringementNumber3:
-                case InfringementNumber.InfringementNumber46:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                     // The limit is the overtime minus the part held in Overtime2; if that would be
                     // negative, the ordinary period drive time from the law settings is shown
                     // instead.
@@ -32,19 +32,19 @@ namespace TachoPlus.Infringements
                     if (ot.Ticks < 0)
                         ot = lawSettings.PeriodeDriveTimeOrdinary;
                     return TplusConverter.FormatTimeSpan(ot, true);
-                case InfringementNumber.InfringementNumber45:
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
                     // Overtime2 is subtracted and added back, so the result always equals
                     // TimeSpan.FromHours(infri.Over); Over is read as a count of hours.
                     TimeSpan overtime = TimeSpan.FromHours(infri.Over) - infri.Overtime2 + infri.Overtime2;
                     return TplusConverter.FormatTimeSpan(overtime, true);
-                case InfringementNumber.InfringementNumber4:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                     return TplusConverter.FormatTimeSpan(lawSettings.DrivePause, true);
-                case InfringementNumber.InfringementNumber7:
+                case InfringementNumber.I7_Too_much_drive_without_pause:
                     return TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause, true);
-                case InfringementNumber.InfringementNumber5:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                     return TplusConverter.FormatTimeSpan(lawSettings.RecreationOrdinary, true);
-                case InfringementNumber.InfringementNumber6:
-                case InfringementNumber.InfringementNumber9:
+                case InfringementNumber.I6_Daily_rest_insufficient:
+                case InfringementNumber.I9_Rest_too_short:
                     string round;
                     // Four or more occurrences show the ordinary rest as the limit, fewer show the
                     // short rest; CountOcurrences of 3 shows RecreationShort, 4 shows
@@ -54,50 +54,50 @@ namespace TachoPlus.Infringements
                     else
                         round = TplusConverter.FormatTimeSpan(lawSettings.RecreationShort, true);
                     return round;
-                case InfringementNumber.InfringementNumber8:
+                case InfringementNumber.I8_Too_much_work_without_pause:
                     return TplusConverter.FormatTimeSpan(infri.Overtime2, true);
-                case InfringementNumber.InfringementNumber17:
-                case InfringementNumber.InfringementNumber18:
+                case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                case InfringementNumber.I18_Work_pause_45_min_incomplete:
                     return TplusConverter.FormatTimeSpan((infri.Overtime2), true);
-                case InfringementNumber.InfringementNumber10:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
                     return TplusConverter.FormatTimeSpan(lawSettings.DriveTimeWeekly, true);
-                case InfringementNumber.InfringementNumber11:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                     // Under EuWorkRule and German, infringement 11 is measured against the weekly
                     // work time, under every other rule set against the two-week drive time.
                     if (lawSettings.Law == Laws.EuWorkRule || lawSettings.Law == Laws.German)
                         return TplusConverter.FormatTimeSpan(lawSettings.WorkTimeWeekly, true);
                     return TplusConverter.FormatTimeSpan(lawSettings.DriveTime2Weeks, true);
-                case InfringementNumber.InfringementNumber12:
+                case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                     return TplusConverter.FormatTimeSpan(lawSettings.WorkTimeWeekly, true);
-                case InfringementNumber.InfringementNumber13:
+                case InfringementNumber.I13_Exceeded_week_duration:
                     // Day-count limits join a fixed number with the localized word for days, so
                     // only the word is translated.
                     return "6 " + TextResources.GetText(757, "Tage");
-                case InfringementNumber.InfringementNumber14:
-                case InfringementNumber.InfringementNumber30:
-                case InfringementNumber.InfringementNumber37:
+                case InfringementNumber.I14_Week_rest_insufficient:
+                case InfringementNumber.I30_Weekly_rest_insufficient:
+                case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                     return TplusConverter.FormatTimeSpan(infri.Overtime2, true);
-                case InfringementNumber.InfringementNumber15:
+                case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                     // A negative InjuryValue shows the short rest from the law settings; zero or
                     // positive shows the fixed 09:00.
                     if (infri.InjuryValue < TimeSpan.Zero)
                         return TplusConverter.FormatTimeSpan(lawSettings.RecreationShort, true);
                     else
                         return "09:00";
-                case InfringementNumber.InfringementNumber19:
-                case InfringementNumber.InfringementNumber20:
+                case InfringementNumber.I19_Work_time_in_day_exceeded:
+                case InfringementNumber.I20_Rest_after_work_day_incomplete:
                     return TplusConverter.FormatTimeSpan((infri.Overtime2), true);
-                case InfringementNumber.InfringementNumber25:
+                case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                     return "12 " + TextResources.GetText(757, "Tage");
-                case InfringementNumber.InfringementNumber26:
+                case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                     return TplusConverter.FormatTimeSpan(infri.Overtime3, true);
-                case InfringementNumber.InfringementNumber36:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                     return "10:00";
-                case InfringementNumber.InfringementNumber39:
+                case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                     return "03:00";
-                case InfringementNumber.InfringementNumber27:
+                case InfringementNumber.I27_Week_average_exceeded:
                     return "28 " + TextResources.GetText(757, "Tage");
-                case InfringementNumber.InfringementNumber28:
+                case InfringementNumber.I28_Drive_pauses_insufficient:
                     return TplusConverter.FormatTimeSpan((infri.Overtime2), true);
                 default:
                     return "";
@@ -114,45 +114,45 @@ namespace TachoPlus.Infringements
         {
             switch (number)
             {
-                case InfringementNumber.InfringementNumber24:
+                case InfringementNumber.I24_Country_entry_different_from_gps_position:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(8222, "Landeingabe stimmt nicht mit der GNSS Position überein.") + (isCompact ? "" :  " § 23 Abs 2 FPersV  + Art.34.7 VO(EU)165/2014");
                     return TextResources.GetText(8222, "Landeingabe stimmt nicht mit der GNSS Position überein.") + (isCompact ? "" : " " + TextResources.GetText(6538, "VO(EU)165/2014 Art.34.7"));
-                case InfringementNumber.InfringementNumber31:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(8594, "Landeingabe am Arbeitsbeginn nicht vorhanden") + (isCompact ? "" : " § 23 Abs 2 FPersV  + Art.34.7 VO(EU)165/2014");
                     return TextResources.GetText(8594, "Landeingabe am Arbeitsbeginn nicht vorhanden") + (isCompact ? "" : " " + TextResources.GetText(6538, "VO(EU)165/2014 Art.34.7"));
-                case InfringementNumber.InfringementNumber32:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(8595, "Landeingabe am Arbeitsende nicht vorhanden") + (isCompact ? "" : " § 23 Abs 2 FPersV  + Art.34.7 VO(EU)165/2014");
                     return TextResources.GetText(8595, "Landeingabe am Arbeitsende nicht vorhanden") + (isCompact ? "" : " " + TextResources.GetText(6538, "VO(EU)165/2014 Art.34.7"));
-                case InfringementNumber.InfringementNumber33:
+                case InfringementNumber.I33_Vehicle_check_before_departure_missing:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(5521, "Prüfung des Fahrzeugs vor Abfahrt nicht als Arbeitszeit aufgezeichnet") + (isCompact ? "" : " §23 StVO + §31 StVZO + §36 DGUV70 + BGG915 + VO(EU)165/2014 Art.34 5b ii");
                     return TextResources.GetText(5521, "Prüfung des Fahrzeugs vor Abfahrt nicht als Arbeitszeit aufgezeichnet") + (isCompact ? "" : " VO(EU)165/2014 Art. 34 5b ii");
-                case InfringementNumber.InfringementNumber34:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(5533, "Manuelle Tachographen-Nachträge nicht vorhanden") + (isCompact ? "" : " §23 Abs 2 Nr.7 FPersV + Art.34.3b VO(EU)165/2014 ");
                     else return TextResources.GetText(5533, "Manuelle Tachographen-Nachträge nicht vorhanden") + (isCompact ? "" : " " + TextResources.GetText(6540, "VO(EU)165/2014 Art.34.3b"));
-                case InfringementNumber.InfringementNumber35:
+                case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(8134, "Manuelle Tachographen-Nachträge fehlen möglicherweise, alte Tachografenversion") + (isCompact ? "" : " §23 Abs 2 Nr.7 FPersV + Art.34.3b VO(EU)165/2014");
                     return TextResources.GetText(8134, "Manuelle Tachographen-Nachträge fehlen möglicherweise, alte Tachografenversion") + (isCompact ? "" : " " + TextResources.GetText(6540,"VO(EU)165/2014 Art.34.3b"));
-                case InfringementNumber.InfringementNumber36:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                     return TextResources.GetText(6577, "Zulässige Arbeitszeit bei Nachtarbeit überschritten") + (isCompact ? "" : " RL 2002/15/EG");
-                case InfringementNumber.InfringementNumber40:
+                case InfringementNumber.I40_Extended_Night_Bus_Drive_MaxTeamShiftExceeded:
                     // The night-driving titles carry no legal reference, so isCompact has no
                     // effect on them.
                     return TextResources.GetText(8329, " Erweiterte Nachtfahrregeln ") + " - " + TextResources.GetText(8330, "Maximum der TEAM Schichtzeit überschritten");
-                case InfringementNumber.InfringementNumber41:
+                case InfringementNumber.I41_Extended_Night_Bus_Drive_MaxDriveTimeExceededForDriver:
                     return TextResources.GetText(8329, " Erweiterte Nachtfahrregeln ") + " - " + TextResources.GetText(8331, "Maximale Fahrzeit überschritten ohne Fahrerwechsel");
-                case InfringementNumber.InfringementNumber42:
+                case InfringementNumber.I42_Extended_Night_Bus_Drive_VehicleNotOperatedInTeam:
                     return TextResources.GetText(8329, " Erweiterte Nachtfahrregeln ") + " - " + TextResources.GetText(8332, "Nicht im TEAM gefahren");
-                case InfringementNumber.InfringementNumber43:
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                     if (tarifName == TarifCatalog.Germany.ToString())
                         return TextResources.GetText(8471, "Landeingabe nach dem Überqueren der Grenze eines Mitgliedstaates nicht gemacht") + (isCompact ? "" : " § 23 Abs 2 FPersV  + Art.34.7 VO(EU)165/2014");
                     return TextResources.GetText(8471, "Landeingabe nach dem Überqueren der Grenze eines Mitgliedstaates nicht gemacht") + (isCompact ? "" : " " + TextResources.GetText(6538, "VO(EU)165/2014 Art.34.7"));
-                case InfringementNumber.InfringementNumber47:
+                case InfringementNumber.I47_Ferry_symbol_entered_too_late:
                     return TextResources.GetText(8596, "Fähre / Zug Ende Symbol fehlt oder ist zu spät eingegeben") + (isCompact ? "" : " " + TextResources.GetText(8605, "VO(EU)165/2014 Art.34.5"));
                 default:
                     return TextResources.GetText(1738, "Übertretung Nr. {0}", number);
@@ -172,48 +172,48 @@ namespace TachoPlus.Infringements
                 string result;
                 switch (infri.Number)
                 {
-                    case InfringementNumber.InfringementNumber4:
+                    case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                         result = GetI4DrivingBreakAfterDrivingNotObservedShortText(infri, lawSettings);
                         break;
-                    case InfringementNumber.InfringementNumber7:
+                    case InfringementNumber.I7_Too_much_drive_without_pause:
                         result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime, false), infri.CountOcurrences);
                         break;
-                    case InfringementNumber.InfringementNumber17:
+                    case InfringementNumber.I17_Work_pause_30_min_incomplete:
                         // The middle argument is a fixed nine hours, not a value from the law
                         // settings.
                         result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime2, false), TplusConverter.FormatTimeSpan(TimeSpan.FromHours(9), false), TplusConverter.FormatTimeSpan(infri.Overtime, false));
                         break;
-                    case InfringementNumber.InfringementNumber8:
-                    case InfringementNumber.InfringementNumber18:
+                    case InfringementNumber.I8_Too_much_work_without_pause:
+                    case InfringementNumber.I18_Work_pause_45_min_incomplete:
                         result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime2, false), TplusConverter.FormatTimeSpan(infri.Overtime3, false), TplusConverter.FormatTimeSpan(infri.Overtime, false));
                         break;
-                    case InfringementNumber.InfringementNumber19:
-                    case InfringementNumber.InfringementNumber20:
+                    case InfringementNumber.I19_Work_time_in_day_exceeded:
+                    case InfringementNumber.I20_Rest_after_work_day_incomplete:
                         result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime2, false), TplusConverter.FormatTimeSpan(infri.Overtime, false));
                         break;
-                    case InfringementNumber.InfringementNumber21:
+                    case InfringementNumber.I21_Speed_infringement:
                         result = string.Format(LocalShortText(infri, lawSettings), infri.AdditionalText, infri.Over);
                         break;
-                    case InfringementNumber.InfringementNumber22:
+                    case InfringementNumber.I22_Tachograph_error:
                         result = GetI22TachographErrorShortText(infri, lawSettings);
                         break;
-                    case InfringementNumber.InfringementNumber23:
+                    case InfringementNumber.I23_Tachograph_event:
                         // AdditionalText is semicolon separated; with three or more fields only
                         // the third is shown, otherwise the whole text is used.
                         string[] split = infri.AdditionalText.Split(';');
                         string text = (split.Length >= 3) ? split[2] : infri.AdditionalText;
                         result = string.Format(LocalShortText(infri, lawSettings), text, infri.Over);
                         break;
-                    case InfringementNumber.InfringementNumber27:
+                    case InfringementNumber.I27_Week_average_exceeded:
                         result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime3, false), infri.CountOcurrences, TplusConverter.FormatTimeSpan(infri.Overtime, false), TplusConverter.FormatTimeSpan(infri.Overtime2, false));
                         break;
-                    case InfringementNumber.InfringementNumber28:
+                    case InfringementNumber.I28_Drive_pauses_insufficient:
                         result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime2, false), TplusConverter.FormatTimeSpan(infri.Overtime, false));
                         break;
-                    case InfringementNumber.InfringementNumber29:
+                    case InfringementNumber.I29_Drive_pause_insufficient:
                         result = string.Format(LocalShortText(infri, lawSettings), infri.AdditionalText, TplusConverter.FormatTimeSpan(infri.Overtime, false));
                         break;
-                    case InfringementNumber.InfringementNumber30:
+                    case InfringementNumber.I30_Weekly_rest_insufficient:
                         if (lawSettings.Law != Laws.EuWorkRule && 
                             lawSettings.Law != Laws.German &&
                             infri.Overtime3 > TimeSpan.Zero)
@@ -233,7 +233,7 @@ namespace TachoPlus.Infringements
                             result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime, false), infri.CountOcurrences);
                         }
                         break;
-                    case InfringementNumber.InfringementNumber37:
+                    case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                         // Outside EuWorkRule and German only the uncompensated time in Overtime3
                         // is reported; both listed rule sets use the generic template.
                         if (lawSettings.Law != Laws.EuWorkRule &&
@@ -247,15 +247,15 @@ namespace TachoPlus.Infringements
                             result = string.Format(LocalShortText(infri, lawSettings), TplusConverter.FormatTimeSpan(infri.Overtime, false), infri.CountOcurrences);
                         }
                         break;
-                    case InfringementNumber.InfringementNumber40:
-                    case InfringementNumber.InfringementNumber41:
-                    case InfringementNumber.InfringementNumber42:
+                    case InfringementNumber.I40_Extended_Night_Bus_Drive_MaxTeamShiftExceeded:
+                    case InfringementNumber.I41_Extended_Night_Bus_Drive_MaxDriveTimeExceededForDriver:
+                    case InfringementNumber.I42_Extended_Night_Bus_Drive_VehicleNotOperatedInTeam:
                         result = LocalShortText(infri, lawSettings);  // keine zusätzliche Info
                         break;
-                    case InfringementNumber.InfringementNumber66:
+                    case InfringementNumber.I66_Custom_tachodisk_fault:
                         result = string.Format(LocalShortText(infri, lawSettings), infri.AdditionalText);
                         break;
-                    case InfringementNumber.InfringementNumber67:
+                    case InfringementNumber.I67_Additional_infringement:
                         // Only the title part of the title and description pair is used as the
                         // short text.
                         result = InfringementAdditional.GetTitleAndDescription(infri).Item1;

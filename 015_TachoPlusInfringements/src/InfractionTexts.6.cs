@@ -35,7 +35,7 @@ namespace TachoPlus.Infringements
                             // An empty string means nothing is shown. NOT_TESTED1 gets "--"
                             // instead, so the display can tell "no infringement" apart from "not
                             // tested".
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
@@ -43,71 +43,71 @@ namespace TachoPlus.Infringements
                             // GetText takes a resource id plus a fallback literal. The same id
                             // must keep the same literal wherever it appears, because that literal
                             // is what is shown when the store has no entry for the id.
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(8891, "Art. 6.1") + " " + lawSettings.LawName;
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 return TextResources.GetText(8892, "Art. 7.1,2") + " " + lawSettings.LawName;
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return TextResources.GetText(8892, "Art. 7.1,2") + " " + lawSettings.LawName;
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(8893, "Art. 8.1") + " " + lawSettings.LawName;
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(8893, "Art. 8.1") + " " + lawSettings.LawName;
                             // The working-break cases cite the German working-time act directly,
                             // with no LawName suffix, even though the rest of this block cites the
                             // configured law.
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(8893, "Art. 8.1") + " " + lawSettings.LawName;
                             // Weekly driving time reuses resource 8893, the same id as the
                             // daily-rest cases. Any change to 8893 changes both texts.
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(8893, "Art. 8.1") + " " + lawSettings.LawName;
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(8895, "Art. 6.2") + " " + lawSettings.LawName;
                             // Resource 3396 is used only here, and no LawName is appended.
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 return TextResources.GetText(3396, "ArbZG (DE)");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return TextResources.GetText(8896, "Art. 8.6") + " " + lawSettings.LawName;
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(8896, "Art. 8.6") + " " + lawSettings.LawName;
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(8897, "Art. 8.5") + " " + lawSettings.LawName;
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.DAILY_WORKING_TIME:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
                                 return TextResources.GetText(8925, "§ 3, 22 ArbZG");
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
+                            case InfringementNumber.I21_Speed_infringement:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
+                            case InfringementNumber.I22_Tachograph_error:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
 
                             // All listed recording errors share one citation. RECORDING_ERROR_18
                             // and 19 are not listed and so reach the default text.
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
                                 return TextResources.GetText(8899, "Art. 17") + " " + lawSettings.LawName;
 
                             default:
@@ -122,7 +122,7 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
@@ -130,60 +130,60 @@ namespace TachoPlus.Infringements
                             // The daily-driving-time cases, including both exception variants,
                             // resolve to resource 8522 rather than an AETR article. The extended
                             // case below does use the AETR article.
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return TextResources.GetText(8522, "Art. 12 EU/VO 561/2006");
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(3291, "Art. 6.1 AETR");
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 return TextResources.GetText(3292, "Art. 7.1,2 AETR");
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return TextResources.GetText(3292, "Art. 7.1,2 AETR");
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(3293, "Art. 8.1 AETR");
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(3293, "Art. 8.1 AETR");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(3293, "Art. 8.1 AETR");
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(3293, "Art. 8.1 AETR");
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(3294, "Art. 6.2 AETR");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return TextResources.GetText(3296, "Art. 8.6 AETR");
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(3296, "Art. 8.6 AETR");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(3297, "Art. 8.5 AETR");
 
                             // Missing manual entries, recording gaps, card-not-inserted cases and
                             // most recording errors all map to one annex article.
                             // RECORDING_ERROR_18 is left out and gets "-".
-                            case InfringementNumber.MANUAL_ENTRY_MISSING:
+                            case InfringementNumber.I34_Manual_tachograph_entry_missing:
                             case InfringementNumber.RECORDING_GAP_1:
                             case InfringementNumber.RECORDING_GAP_2:
                             case InfringementNumber.CARD_NOT_INSERTED_1:
                             case InfringementNumber.CARD_NOT_INSERTED_2:
                             case InfringementNumber.CARD_NOT_INSERTED_3:
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return TextResources.GetText(8900, "Art. 12 AETR Anhang");
                             // "-" is the marker for a case that has no article under this
                             // framework. Unlike the numbered text in the EuEx block, it does not
@@ -199,27 +199,27 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 return "§ 4 " + lawSettings.LawName;
                             // Weekly working time cites the EU directive instead of a section of
                             // LawName.
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 return TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
                                 return "§ 4 " + lawSettings.LawName;
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return "§ 4 " + lawSettings.LawName;
-                            case InfringementNumber.DAILY_WORKING_TIME:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
                                 return "§ 3, 22 " + lawSettings.LawName;
-                            case InfringementNumber.WORKING_TIME_REST:
+                            case InfringementNumber.I20_Rest_after_work_day_incomplete:
                                 return "§ 5 " + lawSettings.LawName;
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
+                            case InfringementNumber.I21_Speed_infringement:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
+                            case InfringementNumber.I22_Tachograph_error:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 return "§ 21a.4 + 22 " + lawSettings.LawName;
                             // Numbers not listed go to the shared fallback, which receives the
                             // tariff name. Its result can therefore depend on the catalogue.
@@ -239,55 +239,55 @@ namespace TachoPlus.Infringements
 
                 // EC561_OldLaw shares this table with EC561. The regulation name is looked up
                 // separately as resource 8902 and appended after the article text.
-                case Laws.EC561:
-                case Laws.EC561_OldLaw:
+                case Laws.EU_561_2006:
+                case Laws.EU_3820_85:
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
 
                             // Both exception variants cite Art. 12 along with Art. 6.1. Plain
                             // extended driving time, below, cites Art. 6.1 only.
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return TextResources.GetText(8901, "Art.6.1+Art.12") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(8903, "Art.6.1") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 return TextResources.GetText(8904, "Art.7.1,2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             // BREAK_TOO_SHORT uses resource 8892, while BREAK_MISSING uses 8904.
                             // Their fallback literals differ only in spacing, so the localised
                             // texts may diverge.
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return TextResources.GetText(8892, "Art. 7.1,2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(8905, "Art. 8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(8905, "Art. 8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             // The tariff-dependent cases compare the catalogue name with the
                             // enum's ToString text. This is a case-sensitive, ordinal string
                             // comparison, so a TariffName that differs only in case or spelling
                             // falls to the directive text.
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 if (lawSettings.TariffName == TarifCatalog.Germany.ToString())
                                 {
                                     return TextResources.GetText(8894, "§ 4, 22 ArbZG");
                                 }
                                 return TextResources.GetText(8906, "Art. 5") + " " + TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(8905, "Art. 8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(8895, "Art. 6.2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(8907, "Art. 6.3") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             // The Italy branch returns exactly what the general fallback at the
                             // end of this case returns. Only the Germany tariff changes the
                             // result.
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 if (lawSettings.TariffName == TarifCatalog.Italy.ToString())
                                 {
                                     return TextResources.GetText(8908, "Art. 4") + " " + TextResources.GetText(1612, "RL 2002/15/EG");
@@ -300,25 +300,25 @@ namespace TachoPlus.Infringements
                                     return "§ 3, 22 ArbZG";
                                 }
                                 return TextResources.GetText(8908, "Art. 4") + " " + TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return TextResources.GetText(8909, "Art. 8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(8909, "Art. 8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(8910, "Art. 8.1,5") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
                                 if (lawSettings.TariffName == TarifCatalog.Germany.ToString())
                                 {
                                     return "§ 4, 22 ArbZG";
                                 }
                                 return TextResources.GetText(8906, "Art. 5") + " " + TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 if (lawSettings.TariffName == TarifCatalog.Germany.ToString())
                                 {
                                     return "§ 4, 22 ArbZG";
                                 }
                                 return TextResources.GetText(8906, "Art. 5") + " " + TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.DAILY_WORKING_TIME:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
                                 if (lawSettings.TariffName == TarifCatalog.Germany.ToString())
                                 {
                                     return "§ 3, 22 ArbZG";
@@ -327,26 +327,26 @@ namespace TachoPlus.Infringements
                             // WORKING_TIME_REST under the Germany tariff cites § 4, the break
                             // section, while the WorkingTimeAct block cites § 5 for the same
                             // infringement.
-                            case InfringementNumber.WORKING_TIME_REST:
+                            case InfringementNumber.I20_Rest_after_work_day_incomplete:
                                 if (lawSettings.TariffName == TarifCatalog.Germany.ToString())
                                 {
                                     return "§ 4, 22 ArbZG";
                                 }
                                 return TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
+                            case InfringementNumber.I21_Speed_infringement:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
+                            case InfringementNumber.I22_Tachograph_error:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
                             // Both of these infringements cite Art. 8.6a through resource 8912.
                             // WEEKLY_REST_DEROGATION below cites the same article but through
                             // resource 8915, so the two can be translated differently.
                             case InfringementNumber.WEEKLY_REST_AFTER_SIX_PERIODS:
                                 return TextResources.GetText(8912, "Art. 8.6a") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.TWELVE_DAY_DEROGATION:
+                            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                                 return TextResources.GetText(8912, "Art. 8.6a") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 if (lawSettings.TariffName == TarifCatalog.Germany.ToString())
                                 {
                                     return "§ 21a, 22 ArbZG";
@@ -360,30 +360,30 @@ namespace TachoPlus.Infringements
                             // instead of the driving-time regulation 8902.
                             case InfringementNumber.TACHOGRAPH_USE:
                                 return TextResources.GetText(8914, "Art.34.1") + " " + TextResources.GetText(8890, "VO(EU) 165/2014");
-                            case InfringementNumber.WEEKLY_REST_DEROGATION:
+                            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                                 return TextResources.GetText(8915, "Art.8.6a") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
 
                             // RECORDING_ERROR_01 is deliberately not in this list, so it goes to
                             // the shared fallback. The German blocks, by contrast, include it in
                             // their Art. 34 group.
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_18:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I67_Additional_infringement:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return TextResources.GetText(8916, "Art.34") + " " + TextResources.GetText(8890, "VO(EU) 165/2014");
                             default:
                                 return CommonInfringementArticle(number, TariffName);
@@ -396,61 +396,61 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 // This makes three separate lookups. Resources 8917 and 8918 are
                                 // used in this framework only for daily driving time.
                                 return TextResources.GetText(8917, "§ 1 FPersV i.V.m.") + " " + TextResources.GetText(8918, "Art.6.1+12") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(8917, "§ 1 FPersV i.V.m.") + " " + TextResources.GetText(8903, "Art.6.1") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 // Here the prefix and the article share a single resource (8919).
                                 // Changing 8917 therefore does not affect this text.
                                 return TextResources.GetText(8919, "§ 1 FPersV i.V.m Art.7.1,2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return TextResources.GetText(8920, "§ 1 FPersV i.V.m. Art.7.1,2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(8921, "§ 1 FPersV i.V.m. Art.8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(8921, "§ 1 FPersV i.V.m. Art.8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(8921, "§ 1 FPersV i.V.m. Art.8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(8922, "§ 1 FPersV i.V.m. Art.6.2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(8923, "§ 1 FPersV i.V.m. Art.6.3") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             // Weekly working time cites only the directive, with no ordinance
                             // prefix.
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 return TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(8924, "§ 1 FPersV i.V.m. Art.8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(9046, "§ 1 FPersV i.V.m Art.8.1,5") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.DAILY_WORKING_TIME:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
                                 return TextResources.GetText(8925, "§ 3, 22 ArbZG");
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
+                            case InfringementNumber.I21_Speed_infringement:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
+                            case InfringementNumber.I22_Tachograph_error:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
                             case InfringementNumber.WEEKLY_REST_AFTER_SIX_PERIODS:
-                            case InfringementNumber.TWELVE_DAY_DEROGATION:
+                            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                                 return TextResources.GetText(8926, "§ 1 FPersV i.V.m. Art. 8.6a") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 return TextResources.GetText(8927, "§ 21a, 22 ArbZG");
                             case InfringementNumber.WEEKLY_REST_MISSING:
                                 return TextResources.GetText(8924, "§ 1 FPersV i.V.m. Art.8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
@@ -460,28 +460,28 @@ namespace TachoPlus.Infringements
                             // instead of 8890, which the other blocks use for the same regulation.
                             case InfringementNumber.TACHOGRAPH_USE:
                                 return TextResources.GetText(8914, "Art.34.1") + " " + TextResources.GetText(8929, "VO(EU) 165 / 2014");
-                            case InfringementNumber.WEEKLY_REST_DEROGATION:
+                            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                                 return TextResources.GetText(8930, "§ 1 FPersV i.V.m Art.8.6a") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
 
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_18:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I67_Additional_infringement:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return TextResources.GetText(8931, "Art. 34") + " " + TextResources.GetText(8890, "VO(EU) 165/2014");
                             default:
                                 return CommonInfringementArticle(number, TariffName);
@@ -494,64 +494,64 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return TextResources.GetText(8932, "§ 1 FPersV i.V.m. Art.6.1+12") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(8933, "§ 1 FPersV i.V.m Art.6.1") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             // BREAK_MISSING returns the same non-localised ordinance citation as
                             // FPERSV_BREAK below, not the EU break article.
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 return "§1(3.2) FPersV";
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(8921, "§ 1 FPersV i.V.m. Art.8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(8921, "§ 1 FPersV i.V.m. Art.8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(8921, "§ 1 FPersV i.V.m. Art.8.1-4") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(8934, "§ 1 FPersV i.V.m. Art.6.2 ") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(8935, "§ 1 FPersV i.V.m Art.6.3") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 // Joins the two sources with " + ". Elsewhere parts are joined
                                 // with a plain space.
                                 return TextResources.GetText(8902, "VO(EG) 561/2006") + " + " + TextResources.GetText(1612, "RL 2002/15/EG");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(8924, "§ 1 FPersV i.V.m. Art.8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(8936, "§ 1 FPersV i.V.m. Art.8.1,5") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return TextResources.GetText(8894, "§ 4, 22 ArbZG");
-                            case InfringementNumber.DAILY_WORKING_TIME:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
                                 return TextResources.GetText(8925, "§ 3, 22 ArbZG");
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
+                            case InfringementNumber.I21_Speed_infringement:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
+                            case InfringementNumber.I22_Tachograph_error:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
                             case InfringementNumber.WEEKLY_REST_AFTER_SIX_PERIODS:
-                            case InfringementNumber.TWELVE_DAY_DEROGATION:
+                            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                                 return TextResources.GetText(8930, "§ 1 FPersV i.V.m Art.8.6a") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 return TextResources.GetText(8927, "§ 21a, 22 ArbZG");
                             // These two infringement numbers appear only in this table. Under
                             // every other framework they reach that framework's default.
-                            case InfringementNumber.FPERSV_BREAK:
+                            case InfringementNumber.I28_Drive_pauses_insufficient:
                                 return "§1(3.2) FPersV";
-                            case InfringementNumber.FPERSV_DAILY_REST:
+                            case InfringementNumber.I29_Drive_pause_insufficient:
                                 return "§1(3.1) FPersV";
                             case InfringementNumber.WEEKLY_REST_MISSING:
                                 return TextResources.GetText(8937, "§ 1 FPersV i.V.m. Art. 8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
@@ -559,30 +559,30 @@ namespace TachoPlus.Infringements
                                 return TextResources.GetText(8928, "§ 1 FPersV i.V.m. Art.8a.6,6b") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             case InfringementNumber.TACHOGRAPH_USE:
                                 return TextResources.GetText(8938, "Art. 34.1") + " " + TextResources.GetText(8890, "VO(EU) 165/2014");
-                            case InfringementNumber.WEEKLY_REST_DEROGATION:
+                            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                                 // A single resource carries the whole citation, so no regulation
                                 // name is appended here.
                                 return TextResources.GetText(4271, "§ 1 FPersV i.V.Art. 8.6a VO(EG) 561");
 
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_18:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I67_Additional_infringement:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return TextResources.GetText(8931, "Art. 34") + " " + TextResources.GetText(8890, "VO(EU) 165/2014");
                             default:
                                 return CommonInfringementArticle(number, TariffName);
@@ -590,50 +590,50 @@ namespace TachoPlus.Infringements
                     }
                 // In the Swiss ARV tables NOT_TESTED1 maps to an article, not to "--". Unlisted
                 // numbers go to the Swiss fallback, which takes no tariff name.
-                case Laws.ARV1_1996:
+                case Laws.CH_ARV1_95:
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return TextResources.GetText(36, "Art. 14 ARV 1");
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return TextResources.GetText(8496, "Art. 5.1 + Art. 12 ARV 1");
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(37, "Art. 5.1 ARV 1");
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 return TextResources.GetText(38, "Art. 8.1,2 ARV 1");
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return TextResources.GetText(38, "Art. 8.1,2 ARV 1");
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(39, "Art. 9.1-3 ARV 1");
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(39, "Art. 9.1-3 ARV 1");
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 return TextResources.GetText(40, "Art. 8.4 ARV 1");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(39, "Art. 9.1-3 ARV 1");
                             // Weekly driving time reuses resource 37, the same id as extended
                             // daily driving.
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(37, "Art. 5.1 ARV 1");
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(1613, "Art. 5.3 ARV 1");
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 return TextResources.GetText(1732, "Art. 7.1-2 ARV 1");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return TextResources.GetText(1733, "Art. 5.2 ARV 1");
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(1734, "Art. 11.2 ARV 1");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(1931, "Art. 9.4 ARV 1");
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
                                 return TextResources.GetText(40, "Art. 8.4 ARV 1");
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return TextResources.GetText(40, "Art. 8.4 ARV 1");
                             case InfringementNumber.MANUAL_ENTRY_INCORRECT:
                                 return TextResources.GetText(8619, "Art. 14b.1 ARV 1");
@@ -646,41 +646,41 @@ namespace TachoPlus.Infringements
                             // The recording errors are split by number across four articles.
                             // Errors 16 to 19 all end up at resource 46, even though 18 has its
                             // own case label.
-                            case InfringementNumber.RECORDING_ERROR_01:
+                            case InfringementNumber.I50_Tachodisk_error_general:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_02:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_03:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_04:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_05:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_06:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_07:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_08:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_09:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_10:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_11:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
                                 return TextResources.GetText(41, "Art. 14.4 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_12:
+                            case InfringementNumber.I61_Tachodisk_damaged:
                                 return TextResources.GetText(43, "Art. 14.7 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_13:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
                                 return TextResources.GetText(43, "Art. 14.7 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_14:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
                                 return TextResources.GetText(44, "Art. 14.1 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_15:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
                                 return TextResources.GetText(45, "Art. 14.3 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return TextResources.GetText(46, "Art. 14.5 ARV 1");
-                            case InfringementNumber.RECORDING_ERROR_18:
+                            case InfringementNumber.I67_Additional_infringement:
                                 return TextResources.GetText(46, "Art. 14.5 ARV 1");
                             default:
                                 return CommonInfringementArticleSwiss(number);
@@ -692,50 +692,50 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return TextResources.GetText(36, "Art. 14 ARV 1");
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return TextResources.GetText(8496, "Art. 5.1 + Art. 12 ARV 1");
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(37, "Art. 5.1 ARV 1");
-                            case InfringementNumber.BREAK_MISSING:
+                            case InfringementNumber.I1_Pause_not_made:
                                 return TextResources.GetText(38, "Art. 8.1,2 ARV 1");
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return TextResources.GetText(38, "Art. 8.1,2 ARV 1");
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
                                 return TextResources.GetText(4380, "Art. 9.1-4 ARV 1");
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
                                 return TextResources.GetText(4380, "Art. 9.1-4 ARV 1");
-                            case InfringementNumber.WORK_BREAK_MISSING:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
                                 return TextResources.GetText(4381, "Art. 8.3-4 ARV 1");
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return TextResources.GetText(4380, "Art. 9.1-4 ARV 1");
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return TextResources.GetText(4382, "Art. 5.2 ARV 1");
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return TextResources.GetText(1613, "Art. 5.3 ARV 1");
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 return TextResources.GetText(4383, "Art. 6.1 ARV 1");
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return TextResources.GetText(4384, "Art. 11.3 ARV 1");
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                                 return TextResources.GetText(4385, "Art. 11.1-2 ARV 1");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(4386, "Art. 9.2,6 ARV 1");
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
                                 return TextResources.GetText(4381, "Art. 8.3-4 ARV 1");
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return TextResources.GetText(4381, "Art. 8.3-4 ARV 1");
                             case InfringementNumber.WEEKLY_REST_AFTER_SIX_PERIODS:
                                 return TextResources.GetText(4388, "Art. 11a.1,3 ARV 1");
-                            case InfringementNumber.TWELVE_DAY_DEROGATION:
+                            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                                 return TextResources.GetText(4388, "Art. 11a.1,3 ARV 1");
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 return TextResources.GetText(4383, "Art. 6.1 ARV 1");
                             case InfringementNumber.WEEKLY_REST_MISSING:
                                 return TextResources.GetText(8473, "Art. 11.1-8 ARV");
@@ -747,7 +747,7 @@ namespace TachoPlus.Infringements
                                 return TextResources.GetText(8474, "Art. 11.1,6-8 ARV ");
                             case InfringementNumber.TACHOGRAPH_USE:
                                 return TextResources.GetText(8620, "Art. 14b.2 ARV 1");
-                            case InfringementNumber.WEEKLY_REST_DEROGATION:
+                            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                                 return TextResources.GetText(6046, "Art. 11a.2 ARV 1");
                             case InfringementNumber.MANUAL_ENTRY_INCORRECT:
                                 return TextResources.GetText(8619, "Art. 14b.1 ARV 1");
@@ -756,24 +756,24 @@ namespace TachoPlus.Infringements
                                 return "Art. 11d Abs. 2";
 
                             // RECORDING_ERROR_18 is not listed and reaches the Swiss fallback.
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return TextResources.GetText(8030, "Art. 14a ARV 1");
                             default:
                                 return CommonInfringementArticleSwiss(number);
@@ -781,68 +781,68 @@ namespace TachoPlus.Infringements
                     }
                 // ARV2 and ARV2_2017 share this table. Most of its texts are literals that are not
                 // localised.
-                case Laws.ARV2:
+                case Laws.CH_ARV2_98:
                 case Laws.ARV2_2017:
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "Art. 15 ARV 2";
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return "Art. 7.1 ARV 2";
-                            case InfringementNumber.BREAK_MISSING:
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I1_Pause_not_made:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return "Art. 8.1 ARV 2";
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return "Art. 9.1-3 ARV 2";
-                            case InfringementNumber.WORK_BREAK_MISSING:
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return "Art. 8.2 ARV 2";
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return "Art. 7.2 ARV 2";
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return "Art. 6.2 ARV 2";
                             // Weekly working time and fortnightly driving time return the same
                             // article text.
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                                 return "Art. 6.2 ARV 2";
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return "Art. 11.4 ARV 2";
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                             case InfringementNumber.WEEKLY_REST_MISSING:
                                 return "Art. 11 ARV 2";
                             case InfringementNumber.TACHOGRAPH_USE:
                                 return TextResources.GetText(8621, "ARV 2 Art. 16a i.V.m. ARV1 Art. 14b Abs 2");
                             case InfringementNumber.MANUAL_ENTRY_INCORRECT:
                                 return TextResources.GetText(8622, "ARV 2 Art. 16a i.V.m. ARV1 Art. 14b Abs 1");
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return "Art. 11 ARV 2";
 
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return "Art. 14 bis 16a ARV 2 sowie Art. 13,14,15,16a,18,21,24 ARV 1";
                             // Appends the ARV1 label from resource 9283 to the Swiss fallback
                             // text, separated by a space.
@@ -857,61 +857,61 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.6 Abs.1";
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.6 Abs.1 + Art.12";
-                            case InfringementNumber.BREAK_MISSING:
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I1_Pause_not_made:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.7";
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return "SVG Art. 97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.4 Abs.1 Bst.g und Art.8 Abs.1,2+4";
-                            case InfringementNumber.WORK_BREAK_MISSING:
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, ARV Art.9";
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.6 Abs.2";
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.6 Abs.3";
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1  Bst.a, ARV Art.8";
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.8 Abs.6 Untersatz 2 iVm Art.4 Bst.h";
-                            case InfringementNumber.TWELVE_DAY_DEROGATION:
+                            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art. 8 Abs. 6a iVm Art. 4 Bst.h";
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                             case InfringementNumber.WEEKLY_REST_AFTER_SIX_PERIODS:
                             case InfringementNumber.WEEKLY_REST_MISSING:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.8 Abs.1+6 iVm Art.4 Bst.h";
                             case InfringementNumber.WEEKLY_REST_IN_VEHICLE:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.8a Abs.6, 6b iVm Art.4 Bst.h";
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.4 Abs.1 Bst.g 2.Spgstr.+ Art.8 Abs.1,2+4";
                             // "-" marks working-time cases that have no article in this framework.
-                            case InfringementNumber.DAILY_WORKING_TIME:
-                            case InfringementNumber.WORKING_TIME_REST:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
+                            case InfringementNumber.I20_Rest_after_work_day_incomplete:
                                 return "-";
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I21_Speed_infringement:
+                            case InfringementNumber.I22_Tachograph_error:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
-                            case InfringementNumber.MANUAL_ENTRY_MISSING:
+                            case InfringementNumber.I34_Manual_tachograph_entry_missing:
                             case InfringementNumber.MANUAL_ENTRY_INCORRECT:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.b Ziff.3, VO(EG)165/2014 Art.34 Abs.7";
                             case InfringementNumber.REST_DAY_MISSING:
                                 return "ARV Art. 10";
-                            case InfringementNumber.WEEKLY_REST_DEROGATION:
+                            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.a, VO(EG)561/2006 Art.8.6a";
                             case InfringementNumber.TACHOGRAPH_USE:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.b Ziff.3, ARV Art.14, VO(EG)165 Art.34 Abs.1 ";
@@ -925,25 +925,25 @@ namespace TachoPlus.Infringements
                             case InfringementNumber.CARD_NOT_INSERTED_3:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 Abs.1 Bst.b Zif. 1, VO(EG)165/2014 Art.34 Abs.3 iVm. ARV Art.25 Abs.2";
 
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_18:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I67_Additional_infringement:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return "SVG Art.97 Abs.1 + Art.52 Abs.1+2, ARV Art.35 iVm VO(EG)561/2006";
                             default:
                                 return "-";
@@ -956,82 +956,82 @@ namespace TachoPlus.Infringements
                     {
                         switch (number)
                         {
-                            case InfringementNumber.NO_INFRINGEMENT:
+                            case InfringementNumber.I0_NoInfri:
                                 return "";
                             case InfringementNumber.NOT_TESTED1:
                                 return "--";
 
-                            case InfringementNumber.DAILY_DRIVING_TIME:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_1:
-                            case InfringementNumber.DAILY_DRIVING_TIME_EXCEPTION_2:
+                            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                                 return "EU/VO 561/2006 Art. 6 + 12 Abs. 1";
-                            case InfringementNumber.EXTENDED_DAILY_DRIVING_TIME:
+                            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return "AETR Art. 6  Abs. 1";
-                            case InfringementNumber.BREAK_MISSING:
-                            case InfringementNumber.BREAK_TOO_SHORT:
+                            case InfringementNumber.I1_Pause_not_made:
+                            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                                 return "AETR Art. 7 Abs. 1 und 2";
-                            case InfringementNumber.DAILY_REST_TOO_SHORT:
-                            case InfringementNumber.REDUCED_DAILY_REST_TOO_SHORT:
-                            case InfringementNumber.SPLIT_DAILY_REST_TOO_SHORT:
+                            case InfringementNumber.I6_Daily_rest_insufficient:
+                            case InfringementNumber.I5_Too_many_short_weekly_rests:
+                            case InfringementNumber.I9_Rest_too_short:
                                 return "AETR Art. 1 Bst. o und Art. 8 Abs. 1,2+5";
-                            case InfringementNumber.WORK_BREAK_MISSING:
-                            case InfringementNumber.WORK_BREAK_TOO_SHORT:
-                            case InfringementNumber.WORK_BREAK_SPLIT_TOO_SHORT:
+                            case InfringementNumber.I8_Too_much_work_without_pause:
+                            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                                 return "nur für FL-Fahrzeuge";
-                            case InfringementNumber.WEEKLY_DRIVING_TIME:
+                            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                                 return "AETR Art. 6 Abs. 2";
-                            case InfringementNumber.FORTNIGHTLY_DRIVING_TIME:
+                            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                                 return "AETR Art. 6 Abs. 3";
-                            case InfringementNumber.WEEKLY_WORKING_TIME:
-                            case InfringementNumber.MOBILE_WORKER_WORKING_TIME:
+                            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
+                            case InfringementNumber.I36_Night_worktime_exceeded:
                                 return "nur für FL-Fahrzeuge";
-                            case InfringementNumber.REDUCED_WEEKLY_REST_NOT_COMPENSATED:
+                            case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return "AETR Art. 8 Abs. 6 Bst. a Unber. Ii";
-                            case InfringementNumber.TWELVE_DAY_DEROGATION:
+                            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                                 return "AETR Art. 8 Abs. 6 Bst. b ff";
-                            case InfringementNumber.WEEKLY_REST_TOO_SHORT:
+                            case InfringementNumber.I14_Week_rest_insufficient:
                             case InfringementNumber.WEEKLY_REST_AFTER_SIX_PERIODS:
                             case InfringementNumber.WEEKLY_REST_MISSING:
                                 return "AETR Art. 8 Abs. 1 + 3 iVm Art. 1 Bst. p";
-                            case InfringementNumber.MULTI_MANNING_DAILY_REST:
+                            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return "AETR Art. 1 Bst. o 2. Spiegelstrich und Art. 8 Abs. 1,2+5";
-                            case InfringementNumber.DAILY_WORKING_TIME:
+                            case InfringementNumber.I19_Work_time_in_day_exceeded:
                                 return "-";
-                            case InfringementNumber.TACHOGRAPH_EVENT_1:
-                            case InfringementNumber.TACHOGRAPH_EVENT_2:
-                            case InfringementNumber.TACHOGRAPH_EVENT_3:
+                            case InfringementNumber.I21_Speed_infringement:
+                            case InfringementNumber.I22_Tachograph_error:
+                            case InfringementNumber.I23_Tachograph_event:
                                 return TextResources.GetText(2277, "Meldung vom Tachograph");
                             case InfringementNumber.REST_DAY_MISSING:
                                 return "nur für FL-Fahrzeuge";
-                            case InfringementNumber.WEEKLY_REST_DEROGATION:
+                            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                                 return "nur für FL-Fahrzeuge";
 
                             // Every recording and card case maps to one annex citation.
                             // RECORDING_ERROR_18 is left out and returns "-".
-                            case InfringementNumber.MANUAL_ENTRY_MISSING:
+                            case InfringementNumber.I34_Manual_tachograph_entry_missing:
                             case InfringementNumber.RECORDING_GAP_1:
                             case InfringementNumber.RECORDING_GAP_2:
                             case InfringementNumber.CARD_NOT_INSERTED_1:
                             case InfringementNumber.CARD_NOT_INSERTED_2:
                             case InfringementNumber.CARD_NOT_INSERTED_3:
-                            case InfringementNumber.RECORDING_ERROR_01:
-                            case InfringementNumber.RECORDING_ERROR_02:
-                            case InfringementNumber.RECORDING_ERROR_03:
-                            case InfringementNumber.RECORDING_ERROR_04:
-                            case InfringementNumber.RECORDING_ERROR_05:
-                            case InfringementNumber.RECORDING_ERROR_06:
-                            case InfringementNumber.RECORDING_ERROR_07:
-                            case InfringementNumber.RECORDING_ERROR_08:
-                            case InfringementNumber.RECORDING_ERROR_09:
-                            case InfringementNumber.RECORDING_ERROR_10:
-                            case InfringementNumber.RECORDING_ERROR_11:
-                            case InfringementNumber.RECORDING_ERROR_12:
-                            case InfringementNumber.RECORDING_ERROR_13:
-                            case InfringementNumber.RECORDING_ERROR_14:
-                            case InfringementNumber.RECORDING_ERROR_15:
-                            case InfringementNumber.RECORDING_ERROR_16:
-                            case InfringementNumber.RECORDING_ERROR_17:
-                            case InfringementNumber.RECORDING_ERROR_19:
+                            case InfringementNumber.I50_Tachodisk_error_general:
+                            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                            case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                            case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                            case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                            case InfringementNumber.I58_Tachodisk_end_km_missing:
+                            case InfringementNumber.I59_Tachodisk_start_km_missing:
+                            case InfringementNumber.I60_Tachodisk_total_km_missing:
+                            case InfringementNumber.I61_Tachodisk_damaged:
+                            case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                            case InfringementNumber.I65_Tachodisk_not_present:
+                            case InfringementNumber.I66_Custom_tachodisk_fault:
+                            case InfringementNumber.I68_Tachograph_disk_incorrect:
                                 return "AETR Anhang Art. 12 iVm ARV Art. 25 Abs. 2";
                             default:
                                 return "-";

@@ -215,24 +215,24 @@ namespace TachoPlus.Infringements
 			switch (law)
 			{
 				case Laws.None: return "";
-				case Laws.Law_3821_3820_EC: return TextResources.GetText(8946, "VO(EWG) 3820/85 + VO(EWG) 3821/85 (alt)");
-				case Laws.Law_561_2006_EC: return TextResources.GetText(8947, "VO(EG) 561/2006 + VO(EU) 165/2014 + RL 2002/15/EG");
-				case Laws.Law_SwissARV1_19950825: return TextResources.GetText(1180, "CH ARV 1/95");
-				case Laws.Law_SwissARV1: return TextResources.GetText(8460, "CH ARV 1");
-				case Laws.Law_561_2006_AETR_Swiss: return TextResources.GetText(1181, "CH ARV 2");
-				case Laws.Law_AETR_Uebereinkommen: return TextResources.GetText(1991, "AETR Güterverkehr");
-				case Laws.Law_ArbZG: return TextResources.GetText(3396, "ArbZG (DE)");
-				case Laws.Law_AETR_Personen: return TextResources.GetText(4255, "AETR 2010");
-				case Laws.Law_FPersV: return TextResources.GetText(8948, "DE FPersV i.V.m. VO(EG) 561/2006");
-				case Laws.Law_FPersV_Local: return TextResources.GetText(8976, "DE FPersV Linienbus grösser 3Km");
-				case Laws.Law_FPersV_Local_3Km: return TextResources.GetText(8977, "DE FPersV Linienbus bis 3Km");
-				case Laws.Law_561_2006_and_No_WorkingTime: return TextResources.GetText(8949, "VO(EG) Nr. 561/2006 ohne Arbeitszeit");
-				case Laws.Law_561_2006_plus_SpecificWorkLaw_Rule1: return TextResources.GetText(8950, "VO(EG) Nr. 561/2006") + " + " + gSettings.SpecificWorkLaw.GetRuleName(1, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " 1");
-				case Laws.Law_561_2006_plus_SpecificWorkLaw_Rule2: return TextResources.GetText(8950, "VO(EG) Nr. 561/2006") + " + " + gSettings.SpecificWorkLaw.GetRuleName(2, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " 2");
-				case Laws.Law_561_2006_plus_SpecificWorkLaw_Rule3: return TextResources.GetText(8950, "VO(EG) Nr. 561/2006") + " + " + gSettings.SpecificWorkLaw.GetRuleName(3, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " 3");
-				case Laws.Law_SWISS_ARV2010: return TextResources.GetText(7950, "LI ARV/2011 i.V.m. EU(VO)561/2006");
-				case Laws.Law_FL_AETR2009: return TextResources.GetText(8005, "LI AETR/2010");
-				case Laws.Law_SwissARV2_Taxi: return TextResources.GetText(8129, "CH ARV 2 Vollzeit Taxi");
+				case Laws.EU_3820_85: return TextResources.GetText(8946, "VO(EWG) 3820/85 + VO(EWG) 3821/85 (alt)");
+				case Laws.EU_561_2006: return TextResources.GetText(8947, "VO(EG) 561/2006 + VO(EU) 165/2014 + RL 2002/15/EG");
+				case Laws.CH_ARV1_95: return TextResources.GetText(1180, "CH ARV 1/95");
+				case Laws.CH_ARV1_2011: return TextResources.GetText(8460, "CH ARV 1");
+				case Laws.CH_ARV2_98: return TextResources.GetText(1181, "CH ARV 2");
+				case Laws.AETR: return TextResources.GetText(1991, "AETR Güterverkehr");
+				case Laws.ArbZG_DE: return TextResources.GetText(3396, "ArbZG (DE)");
+				case Laws.AETR_2010: return TextResources.GetText(4255, "AETR 2010");
+				case Laws.FPVOiVEU561_DE: return TextResources.GetText(8948, "DE FPersV i.V.m. VO(EG) 561/2006");
+				case Laws.FPVOiVEU561_DE_LB3p: return TextResources.GetText(8976, "DE FPersV Linienbus grösser 3Km");
+				case Laws.FPVOiVEU561_DE_LB3m: return TextResources.GetText(8977, "DE FPersV Linienbus bis 3Km");
+				case Laws.EU_561_2006_NO_ArbZG: return TextResources.GetText(8949, "VO(EG) Nr. 561/2006 ohne Arbeitszeit");
+				case Laws.EU_561_2006_workLaw_S1: return TextResources.GetText(8950, "VO(EG) Nr. 561/2006") + " + " + gSettings.SpecificWorkLaw.GetRuleName(1, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " 1");
+				case Laws.EU_561_2006_workLaw_S2: return TextResources.GetText(8950, "VO(EG) Nr. 561/2006") + " + " + gSettings.SpecificWorkLaw.GetRuleName(2, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " 2");
+				case Laws.EU_561_2006_workLaw_S3: return TextResources.GetText(8950, "VO(EG) Nr. 561/2006") + " + " + gSettings.SpecificWorkLaw.GetRuleName(3, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " 3");
+				case Laws.LI_ARV_2011: return TextResources.GetText(7950, "LI ARV/2011 i.V.m. EU(VO)561/2006");
+				case Laws.LI_AETR: return TextResources.GetText(8005, "LI AETR/2010");
+				case Laws.CH_ARV2_98_100pTaxi: return TextResources.GetText(8129, "CH ARV 2 Vollzeit Taxi");
 				default: return "---";
 			}
 		}
@@ -259,7 +259,7 @@ namespace TachoPlus.Infringements
 				{
 					// Additional infringements are expanded into their own summaries, one per
 					// title group, instead of one summary for the article number.
-					if (nr == (int)InfringementNumber.AdditionalInfringement)
+					if (nr == (int)InfringementNumber.I67_Additional_infringement)
 					{
 						AddAdditionalInfringementsSummary(summaries, totals, lawSettings, tarifName, groupAdditionalInfringements);
 						continue;
@@ -445,31 +445,31 @@ namespace TachoPlus.Infringements
 			{
 				case InfringementType.None:
 					return TextResources.GetText(5498, "Keine Übertretungen");
-				case InfringementType.Daily:
+				case InfringementType.DailyInfringement:
 					return TextResources.GetText(5499, "Tageslenkzeitübertretungen");
-				case InfringementType.Weekly:
+				case InfringementType.WeeklyInfringement:
 					return TextResources.GetText(5500, "Wochenlenkzeitübertretungen");
-				case InfringementType.TimeWeekly:
+				case InfringementType.WorkLaw:
 					return TextResources.GetText(5501, "Arbeitszeitübertretungen");
-				case InfringementType.Speeding:
+				case InfringementType.SpeedInfringement:
 					return TextResources.GetText(5502, "Geschwindigkeitsübertretungen");
-				case InfringementType.OverviewTrace:
+				case InfringementType.AnalogDisk:
 					return TextResources.GetText(5503, "Übertretungen aus Tachoscheiben");
-				case InfringementType.AddionalControlling:
+				case InfringementType.Additional:
 					return TextResources.GetText(5531, "Zusatzprüfungen");
-				case InfringementType.Vu:
+				case InfringementType.TachoEvent:
 					return TextResources.GetText(5504, "Meldungen Tachograf");
-				case InfringementType.Card:
+				case InfringementType.Technical:
 					return TextResources.GetText(5505, "Störungen Tachograf");
 				case InfringementType.Warning:
 					return TextResources.GetText(222, "Warnung");
-				case InfringementType.Info:
+				case InfringementType.Information:
 					return TextResources.GetText(2271, "Info");
-				case InfringementType.Note:
+				case InfringementType.Explanation:
 					return TextResources.GetText(5506, "Erklärung");
 				case InfringementType.Debug:
 					return "Debug";
-				case InfringementType.Test:
+				case InfringementType.Dummy:
 					return "Dummy";
 				default:
 					return CommonValues.UnknownName;

@@ -50,25 +50,25 @@ namespace TachoPlus.Infringements {
     /// </summary>
     public static string GetCategoryCaption(LawCategory category) {
       switch (category) {
-        case LawCategory.Driving:
+        case LawCategory.DriveTimes:
           return TextResources.GetText(7734, "Lenkzeiten");
-        case LawCategory.Break:
+        case LawCategory.Pauses:
           return TextResources.GetText(7735, "Lenkpausen");
-        case LawCategory.DailyRest:
+        case LawCategory.DayRestTimes:
           return TextResources.GetText(8453, "Tägl. Ruhezeiten");
-        case LawCategory.WeeklyRest:
+        case LawCategory.WeeklyRestTime:
           return TextResources.GetText(8454, "Wöch. Ruhezeiten");
-        case LawCategory.WorkingTime:
+        case LawCategory.WorkTime:
           return TextResources.GetText(8455, "Arbeitszeiten");
-        case LawCategory.Extended:
+        case LawCategory.ExtendedRules:
           return TextResources.GetText(8320, "Erweiterte Regeln");
         case LawCategory.CountryEntries:
           return TextResources.GetText(8456, "Landeingaben");
-        case LawCategory.DepartureControl:
+        case LawCategory.VehicleCheckBeforeDeparture:
           return TextResources.GetText(8457, "Abfahrtskontrollen");
-        case LawCategory.Manuals:
+        case LawCategory.TachographManualEntries:
           return TextResources.GetText(8389, "Nachträge");
-        case LawCategory.Undefined:
+        case LawCategory.Other:
           return TextResources.GetText(4922, "Andere");
         default:
           return TextResources.GetText(4922, "Andere");
@@ -88,17 +88,17 @@ namespace TachoPlus.Infringements {
         case InfringementNumber.R66Data:
         case InfringementNumber.R84Cabinet:
         case InfringementNumber.R84WarningModified:
-          return LawCategory.Driving;
+          return LawCategory.DriveTimes;
         case InfringementNumber.R84WarningNoActivities:
         case InfringementNumber.R84Break:
-          return LawCategory.Break;
+          return LawCategory.Pauses;
         case InfringementNumber.JourneyNoDailyRest:
         case InfringementNumber.JourneyDailyRestLess9:
         case InfringementNumber.R68DailyRestInAdvance:
         case InfringementNumber.DailyRestUnknown:
         case InfringementNumber.SecondDriverDailyRest:
         case InfringementNumber.DoubleDailyRest:
-          return LawCategory.DailyRest;
+          return LawCategory.DayRestTimes;
         case InfringementNumber.R70WeeklyRest:
         case InfringementNumber.R70Split:
         case InfringementNumber.R70Without:
@@ -106,29 +106,29 @@ namespace TachoPlus.Infringements {
         case InfringementNumber.R70SmallWeeklyRestInLast2:
         case InfringementNumber.R70BiweeklyRestAbroad:
         case InfringementNumber.R70ReducedBiweeklyRestInLast2:
-          return LawCategory.WeeklyRest;
+          return LawCategory.WeeklyRestTime;
         case InfringementNumber.AD:
         case InfringementNumber.R83_4:
         case InfringementNumber.R83Week:
         case InfringementNumber.R83CMV:
         case InfringementNumber.R83Minibus:
         case InfringementNumber.E239:
-          return LawCategory.WorkingTime;
+          return LawCategory.WorkTime;
         case InfringementNumber.F02Tacho:
         case InfringementNumber.F03Card:
         case InfringementNumber.F25Company:
-          return LawCategory.Extended;
+          return LawCategory.ExtendedRules;
         case InfringementNumber.ManualEntryLong:
         case InfringementNumber.ManualEntryAmbQuest:
-          return LawCategory.Manuals;
-        case InfringementNumber.DepartureControl:
-          return LawCategory.DepartureControl;
+          return LawCategory.TachographManualEntries;
+        case InfringementNumber.I33_Vehicle_check_before_departure_missing:
+          return LawCategory.VehicleCheckBeforeDeparture;
         case InfringementNumber.CountryA9:
         case InfringementNumber.CountryR15:
         case InfringementNumber.CountryYang:
         case InfringementNumber.CountryA7:
           return LawCategory.CountryEntries;
-        default: return LawCategory.Undefined;
+        default: return LawCategory.Other;
       }
     }
 

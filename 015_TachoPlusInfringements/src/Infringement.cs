@@ -64,7 +64,7 @@ namespace TachoPlus.Infringements
         
         public static bool IsInfringementNumberTachoGraphMessage(InfringementNumber number)
         {
-            return number == InfringementNumber.TACHO_GRAPH_MESSAGE_1 || number == InfringementNumber.TACHO_GRAPH_MESSAGE_2 || number == InfringementNumber.TACHO_GRAPH_MESSAGE_3;
+            return number == InfringementNumber.I21_Speed_infringement || number == InfringementNumber.I22_Tachograph_error || number == InfringementNumber.I23_Tachograph_event;
         }
         
         /// <summary>
@@ -276,9 +276,9 @@ namespace TachoPlus.Infringements
                 case InfringementNumber.ART_15_CR_REDUCED_REST:
                     InjuryValue = Overtime2 - Overtime;
                     break;
-                case InfringementNumber.TACHO_GRAPH_MESSAGE_1:
-                case InfringementNumber.TACHO_GRAPH_MESSAGE_2:
-                case InfringementNumber.TACHO_GRAPH_MESSAGE_3:
+                case InfringementNumber.I21_Speed_infringement:
+                case InfringementNumber.I22_Tachograph_error:
+                case InfringementNumber.I23_Tachograph_event:
                 case InfringementNumber.CAS_DSTD_3:
                     // Amount above 288 hours, e.g. 300h gives 12h.
                     InjuryValue = Overtime + TimeSpan.FromHours(-288);

@@ -20,7 +20,7 @@ namespace TachoPlus.Infringements
         public InfringementAmount Amount { get; set; }
         public DateTime PeriEnd { get; set; }
         public DateTime PeriStart { get; set; }
-        public bool InfrikindIsUndefined => Infrikind == InfringementKind.Undefined;
+        public bool InfrikindIsUndefined => Infrikind == InfringementKind.noKind;
         /// <summary>
         /// Reads the override value, so BlindOut follows OverrideBlindOut; the unaltered value is
         /// reached through BlindOutBase.

@@ -461,8 +461,8 @@ namespace TachoPlus.Infringements
                     }
                     break;
                 case InfringementNumber.Overstig6015hMellanhalterna:
-                case InfringementNumber.VeckovilaReducerad:
-                case InfringementNumber.VeckovilaUtebliven:
+                case InfringementNumber.I30_Weekly_rest_insufficient:
+                case InfringementNumber.I14_Week_rest_insufficient:
                     {
                         // A positive Overtime3 selects the 36, 42 and 45 hour scale with D16 to
                         // D18. A zero or negative value selects the 20, 22 and 24 hour scale with

@@ -131,7 +131,7 @@ namespace TachoPlus.Infringements
         }
         else if (_tarif == null)
         {
-          i.Kind = InfringementKind.Error;
+          i.Kind = InfringementKind.failure;
         }
         else
         {
@@ -160,7 +160,7 @@ namespace TachoPlus.Infringements
       }
       catch
       {
-        i.Kind = InfringementKind.Error;
+        i.Kind = InfringementKind.failure;
       }
       double amount = 0;
       if (i.Basis_amount != null)
@@ -520,7 +520,7 @@ namespace TachoPlus.Infringements
             infri.InfriAmount = 0;
             infri.Amount.Min = 0;
             infri.Amount.Max = 0;
-            infri.SeverityClass = InfringementSeverity.NoClass;
+            infri.SeverityClass = InfringementSeverity.NONE;
             infri.Infrikind = InfringementKind.Coordinated;
             continue;
           }
@@ -544,7 +544,7 @@ namespace TachoPlus.Infringements
              infri.InfriAmount = 0;
             infri.Amount.Min = 0;
             infri.Amount.Max = 0;
-             infri.SeverityClass = InfringementSeverity.NoClass;
+             infri.SeverityClass = InfringementSeverity.NONE;
             infri.Infrikind = InfringementKind.Coordinated;
             continue;
           }

@@ -1598,21 +1598,21 @@ namespace TachoPlus.Infringements
                             {
                                 // prevRest is null for the first classified rest, so this branch
                                 // requires an earlier rest.
-                                inf = new Infringement(InfringementType.less, InfringementNumber.DailyRest, prevRest.End.AddHours(15),
+                                inf = new Infringement(InfringementType.less, InfringementNumber.I6_Daily_rest_insufficient, prevRest.End.AddHours(15),
                                     currentRest.Start.AddHours(24), currentRest.TotalDuration, currentRest.NumberOfShortRestsInWeek);
                                 inf.PeriStart = currentRest.dayStart;
                                 inf.DrivingPeriStart = prevRest.End;
                             }
                             else
                             {
-                                inf = new Infringement(InfringementType.less, InfringementNumber.DailyRest, currentRest.Start,
+                                inf = new Infringement(InfringementType.less, InfringementNumber.I6_Daily_rest_insufficient, currentRest.Start,
                                     currentRest.End, currentRest.TotalDuration, currentRest.NumberOfShortRestsInWeek);
                                 inf.PeriStart = inf.DrivingPeriStart = currentRest.dayStart;
                             }
                         }
                         else if (currentRest.itype == RestTime.RestType.reduced_rest && currentRest.NumberOfShortRestsInWeek >= 4)
                         {
-                            inf = new Infringement(InfringementType.less, InfringementNumber.ReducedRest, currentRest.Start,
+                            inf = new Infringement(InfringementType.less, InfringementNumber.I5_Too_many_short_weekly_rests, currentRest.Start,
                                                       currentRest.End, currentRest.TotalDuration, currentRest.NumberOfShortRestsInWeek);
                             inf.PeriStart = inf.DrivingPeriStart = currentRest.dayStart;
                         }
@@ -1686,7 +1686,7 @@ namespace TachoPlus.Infringements
                 {
                     if (rest.itype == RestTime.RestType.daily)
                     {
-                        inf = new Infringement(InfringementType.less, InfringementNumber.DailyRest, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
+                        inf = new Infringement(InfringementType.less, InfringementNumber.I6_Daily_rest_insufficient, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
                         inf.ExactPoint = rest.dayStart.AddHours(24);
                         // After four short rests the deadline is 13 h after the start of the day
                         // instead of 24 h.
@@ -1697,22 +1697,22 @@ namespace TachoPlus.Infringements
                     }
                     else if (rest.itype == RestTime.RestType.reduced_for_single_weekly_rest)
                     {
-                        inf = new Infringement(InfringementType.less, InfringementNumber.ReducedWeeklyRest, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
+                        inf = new Infringement(InfringementType.less, InfringementNumber.I30_Weekly_rest_insufficient, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
                         inf.ExactPoint = rest.dayStart.AddHours(30);
                     }
                     else if (rest.itype == RestTime.RestType.unknown)
                     {
-                        inf = new Infringement(InfringementType.less, InfringementNumber.DailyRest, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
+                        inf = new Infringement(InfringementType.less, InfringementNumber.I6_Daily_rest_insufficient, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
                         inf.ExactPoint = rest.dayStart.AddHours(24);
                         if (rest.NumberOfShortRestsInWeek >= 4)
                         {
                             inf.ExactPoint = rest.dayStart.AddHours(24);
-                            inf.Number = InfringementNumber.ReducedRest;
+                            inf.Number = InfringementNumber.I5_Too_many_short_weekly_rests;
                         }
                     }
                     else if (rest.itype == RestTime.RestType.reduced_rest && rest.NumberOfShortRestsInWeek >= 4)
                     {
-                        inf = new Infringement(InfringementType.less, InfringementNumber.ReducedRest, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
+                        inf = new Infringement(InfringementType.less, InfringementNumber.I5_Too_many_short_weekly_rests, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
                         inf.ExactPoint = rest.dayStart.AddHours(24);
                     }
                 }
@@ -2029,7 +2029,7 @@ namespace TachoPlus.Infringements
 
                         foreach (Nightresult r in pauses)
                         {
-                            Infringement infPausen = new Infringement(InfringementType.exceeded, InfringementNumber.NightDrivePause, r.Start, r.End, r.Drivetime, 0);
+                            Infringement infPausen = new Infringement(InfringementType.exceeded, InfringementNumber.I39_Night_drive_exceeded_international_person_transport, r.Start, r.End, r.Drivetime, 0);
                             infPausen.PeriStart = lastWeekRest.End;
                             infPausen.PeriEnd = wRest.Start;
                             infringements.Add(infPausen);
@@ -2046,7 +2046,7 @@ namespace TachoPlus.Infringements
                 {
                     if (wRest.itype == RestTime.RestType.weekly_international_first)
                     {
-                        Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.BusInternational12Days, wRest.Start, wRest.End, wRest.NettoDuration, 0);
+                        Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded, wRest.Start, wRest.End, wRest.NettoDuration, 0);
                         infA.Overtime2 = _params.WeekRestOrdinary + _params.WeekRestReduced;
                         infringements.Add(infA);
                         cnt++;
@@ -2061,7 +2061,7 @@ namespace TachoPlus.Infringements
                         }
 
                         RestTime lastRest = this.WeeklyRests.Get(ii - 1);
-                        Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.MaximumTimeBetweenWeeklyRests, wRest.Start, wRest.End, wRest.Start - lastRest.End, 0);
+                        Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.I13_Exceeded_week_duration, wRest.Start, wRest.End, wRest.Start - lastRest.End, 0);
                         infA.Overtime2 = wRest.NettoDuration;
                         infA.PeriStart = lastRest.End;
                         infA.PeriEnd = wRest.Start;
@@ -2073,7 +2073,7 @@ namespace TachoPlus.Infringements
 
                 if (!this._lawSettings.IsChArv2Law())
                 {
-                    Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.WeeklyRest, wRest.Start, wRest.End, wRest.TotalDuration, 0);
+                    Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.I14_Week_rest_insufficient, wRest.Start, wRest.End, wRest.TotalDuration, 0);
                     infA.Overtime2 = _params.WeekRestOrdinary;
                     infA.WrfortnightStart = infA.Start;
                     infA.WrfortnightEnd = infA.End;
@@ -2090,7 +2090,7 @@ namespace TachoPlus.Infringements
                     {
                         infA.Overtime2 = _params.WeekRestReduced;
                         infA.Overtime3 = _params.WeekRestOrdinary - wRest.TotalDuration;
-                        infA.Number = InfringementNumber.CompesationRedWeeklyRest;
+                        infA.Number = InfringementNumber.I16_Compensated_weekly_rest;
                     }
                     else if (wRest.itype == RestTime.RestType.weekly_failed_ARV1)
                     {
@@ -2099,7 +2099,7 @@ namespace TachoPlus.Infringements
                     }
                     else if (wRest.itype == RestTime.RestType.weekly_international_reduced_second)
                     {
-                        infA.Number = InfringementNumber.CompensationInternationalReducedRests;
+                        infA.Number = InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient;
                         infA.Overtime2 = _params.WeekRestOrdinary;
 
                         RestTime firstReducedRest = this.WeeklyRests.Get(ii - 1);
@@ -2207,7 +2207,7 @@ namespace TachoPlus.Infringements
                 }
                 else if (isInRange)
                 {
-                    Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.WeeklyRest, wRest.Start, wRest.End, wRest.TotalDuration, 0);
+                    Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.I14_Week_rest_insufficient, wRest.Start, wRest.End, wRest.TotalDuration, 0);
 
                     TimeSpan weekRestARV2;
                     if (wRest.index > 0)
@@ -2267,7 +2267,7 @@ namespace TachoPlus.Infringements
                         DateTime actualDate = wrw.Weekdate.AddDays(7);
                         DateTime startPreviousWeek = actualDate.AddMinutes(-1);
 
-                        Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.WeeklyRest, wrw.Weekdate, startPreviousWeek, TimeSpan.Zero, 0);
+                        Infringement infA = new Infringement(InfringementType.exceeded, InfringementNumber.I14_Week_rest_insufficient, wrw.Weekdate, startPreviousWeek, TimeSpan.Zero, 0);
 
                         infA.Overtime2 = _params.WeekRestOrdinary;
                         infA.WrfortnightStart = wrw.Weekdate;
@@ -2351,7 +2351,7 @@ namespace TachoPlus.Infringements
                 if (numberCntWeeklyRest < 2 && dDate.AddDays(14) < h_to)
                 {
                     cnt++;
-                    Infringement inf = new Infringement(InfringementType.exceeded, InfringementNumber.WeeklyRest, dDate, dDate.AddDays(14), TimeSpan.Zero, numberCntWeeklyRest);
+                    Infringement inf = new Infringement(InfringementType.exceeded, InfringementNumber.I14_Week_rest_insufficient, dDate, dDate.AddDays(14), TimeSpan.Zero, numberCntWeeklyRest);
                     infringementCollection.Add(inf);
                     inf.Overtime2 = TimeSpan.FromHours(24);
                     // After an infringement, the next window starts two weeks later instead of

@@ -87,23 +87,23 @@ namespace TachoPlus.Infringements
             // are marked locked.
             if (CompilationFlags.IsObrebex)
             {
-                list.Add(new LawSelection(Laws.CH_ARV_2011, InfractionTexts.LawText(Laws.CH_ARV_2011, gSettings)));
-                list.Add(new LawSelection(Laws.CH_ARV_2, InfractionTexts.LawText(Laws.CH_ARV_2, gSettings)));
-                list.Add(new LawSelection(Laws.CH_ARV_2_FULLTIME, InfractionTexts.LawText(Laws.CH_ARV_2_FULLTIME, gSettings)));
-                list.Add(new LawSelection(Laws.LI_ARV_2011_EUVO561, InfractionTexts.LawText(Laws.LI_ARV_2011_EUVO561, gSettings)));
-                list.Add(new LawSelection(Laws.LI_ARV_2011_AETR, InfractionTexts.LawText(Laws.LI_ARV_2011_AETR, gSettings)));
+                list.Add(new LawSelection(Laws.CH_ARV1_2011, InfractionTexts.LawText(Laws.CH_ARV1_2011, gSettings)));
+                list.Add(new LawSelection(Laws.CH_ARV2_98, InfractionTexts.LawText(Laws.CH_ARV2_98, gSettings)));
+                list.Add(new LawSelection(Laws.CH_ARV2_98_100pTaxi, InfractionTexts.LawText(Laws.CH_ARV2_98_100pTaxi, gSettings)));
+                list.Add(new LawSelection(Laws.LI_ARV_2011, InfractionTexts.LawText(Laws.LI_ARV_2011, gSettings)));
+                list.Add(new LawSelection(Laws.LI_AETR, InfractionTexts.LawText(Laws.LI_AETR, gSettings)));
             }
             else if (all)
             {
-                list.Add(new LawSelection(Laws.CH_ARV_2011, InfractionTexts.LawText(Laws.CH_ARV_2011, gSettings), true));
-                list.Add(new LawSelection(Laws.CH_ARV_2, InfractionTexts.LawText(Laws.CH_ARV_2, gSettings), true));
-                list.Add(new LawSelection(Laws.CH_ARV_2_FULLTIME, InfractionTexts.LawText(Laws.CH_ARV_2_FULLTIME, gSettings)));
-                list.Add(new LawSelection(Laws.LI_ARV_2011_EUVO561, InfractionTexts.LawText(Laws.LI_ARV_2011_EUVO561, gSettings)));
-                list.Add(new LawSelection(Laws.LI_ARV_2011_AETR, InfractionTexts.LawText(Laws.LI_ARV_2011_AETR, gSettings)));
+                list.Add(new LawSelection(Laws.CH_ARV1_2011, InfractionTexts.LawText(Laws.CH_ARV1_2011, gSettings), true));
+                list.Add(new LawSelection(Laws.CH_ARV2_98, InfractionTexts.LawText(Laws.CH_ARV2_98, gSettings), true));
+                list.Add(new LawSelection(Laws.CH_ARV2_98_100pTaxi, InfractionTexts.LawText(Laws.CH_ARV2_98_100pTaxi, gSettings)));
+                list.Add(new LawSelection(Laws.LI_ARV_2011, InfractionTexts.LawText(Laws.LI_ARV_2011, gSettings)));
+                list.Add(new LawSelection(Laws.LI_AETR, InfractionTexts.LawText(Laws.LI_AETR, gSettings)));
             }
 
-            list.Add(new LawSelection(Laws.EU_VO561_PLUS_2002_15_EG, InfractionTexts.LawText(Laws.EU_VO561_PLUS_2002_15_EG, gSettings)));
-            list.Add(new LawSelection(Laws.EU_VO561_NO_BREAK, InfractionTexts.LawText(Laws.EU_VO561_NO_BREAK, gSettings)));
+            list.Add(new LawSelection(Laws.EU_561_2006, InfractionTexts.LawText(Laws.EU_561_2006, gSettings)));
+            list.Add(new LawSelection(Laws.EU_561_2006_NO_ArbZG, InfractionTexts.LawText(Laws.EU_561_2006_NO_ArbZG, gSettings)));
             // The extended-work sets depend only on this program option; all does not add them, so
             // GetLawText returns an empty string for them while the option is off.
             if (gSettings.ProgOptions.Law_extended_work_4002)
@@ -112,34 +112,34 @@ namespace TachoPlus.Infringements
                 list.Add(new LawSelection(Laws.EU_VO561_NO_BREAK_EXTENDED_WORK, InfractionTexts.LawText(Laws.EU_VO561_NO_BREAK_EXTENDED_WORK, gSettings)));
                 list.Add(new LawSelection(Laws.DE_FPersV_EG_561_2006_EXTENDED_WORK, InfractionTexts.LawText(Laws.DE_FPersV_EG_561_2006_EXTENDED_WORK, gSettings)));
             }
-            list.Add(new LawSelection(Laws.DEARZG, InfractionTexts.LawText(Laws.DEARZG, gSettings)));
+            list.Add(new LawSelection(Laws.ArbZG_DE, InfractionTexts.LawText(Laws.ArbZG_DE, gSettings)));
             list.Add(new LawSelection(Laws.AETR_2010, InfractionTexts.LawText(Laws.AETR_2010, gSettings)));            
-            list.Add(new LawSelection(Laws.DE_FPersV_EG_561_2006, InfractionTexts.LawText(Laws.DE_FPersV_EG_561_2006, gSettings)));
+            list.Add(new LawSelection(Laws.FPVOiVEU561_DE, InfractionTexts.LawText(Laws.FPVOiVEU561_DE, gSettings)));
             // Bus sets are unlocked with the bus module, or with the police-control licence when
             // option 99 is 0. Without either they appear only when all is true, and then locked.
             if (TachoPlus.Licensing.LicenceFlags.IsBusModul || (TachoPlus.Licensing.LicenceFlags.IsPoliceControlIxvoVia && LicenceUtils.GetOption(99) == 0))
             {
-                list.Add(new LawSelection(Laws.DE_FPersV_BUS_OVER_3KM, InfractionTexts.LawText(Laws.DE_FPersV_BUS_OVER_3KM, gSettings)));
-                list.Add(new LawSelection(Laws.DE_FPersV_BUS_UP_TO_3KM, InfractionTexts.LawText(Laws.DE_FPersV_BUS_UP_TO_3KM, gSettings)));
+                list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3p, InfractionTexts.LawText(Laws.FPVOiVEU561_DE_LB3p, gSettings)));
+                list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3m, InfractionTexts.LawText(Laws.FPVOiVEU561_DE_LB3m, gSettings)));
             }
             else
             {                
                 if (all)
                 {
-                    list.Add(new LawSelection(Laws.DE_FPersV_BUS_OVER_3KM, InfractionTexts.LawText(Laws.DE_FPersV_BUS_OVER_3KM, gSettings), true));
-                    list.Add(new LawSelection(Laws.DE_FPersV_BUS_UP_TO_3KM, InfractionTexts.LawText(Laws.DE_FPersV_BUS_UP_TO_3KM, gSettings), true));
+                    list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3p, InfractionTexts.LawText(Laws.FPVOiVEU561_DE_LB3p, gSettings), true));
+                    list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3m, InfractionTexts.LawText(Laws.FPVOiVEU561_DE_LB3m, gSettings), true));
                 }
             }
                         
             if (CompilationFlags.IsObrebex)
             {
-                list.Add(new LawSelection(Laws.CH_ARV_95, InfractionTexts.LawText(Laws.CH_ARV_95, gSettings)));
+                list.Add(new LawSelection(Laws.CH_ARV1_95, InfractionTexts.LawText(Laws.CH_ARV1_95, gSettings)));
             }
             else if (all)
             {
-                list.Add(new LawSelection(Laws.CH_ARV_95, InfractionTexts.LawText(Laws.CH_ARV_95, gSettings), true));
+                list.Add(new LawSelection(Laws.CH_ARV1_95, InfractionTexts.LawText(Laws.CH_ARV1_95, gSettings), true));
             }
-            list.Add(new LawSelection(Laws.EU_VO3820_185, InfractionTexts.LawText(Laws.EU_VO3820_185, gSettings)));
+            list.Add(new LawSelection(Laws.EU_3820_85, InfractionTexts.LawText(Laws.EU_3820_85, gSettings)));
 
             // This is the exact negation of the police-control part of the bus condition above:
             // AETR_GV is unlocked only with that licence and option 99 equal to 0, otherwise
@@ -148,19 +148,19 @@ namespace TachoPlus.Infringements
             {
                 if (all)
                 {
-                    list.Add(new LawSelection(Laws.AETR_GV, InfractionTexts.LawText(Laws.AETR_GV, gSettings), true));
+                    list.Add(new LawSelection(Laws.AETR, InfractionTexts.LawText(Laws.AETR, gSettings), true));
                 }
             }
             else
             {                
-                list.Add(new LawSelection(Laws.AETR_GV, InfractionTexts.LawText(Laws.AETR_GV, gSettings)));
+                list.Add(new LawSelection(Laws.AETR, InfractionTexts.LawText(Laws.AETR, gSettings)));
             }            
 
             if (all)
             {
                 // NONE is only part of the full list and is always locked, so its name is always
                 // wrapped in parentheses.
-                list.Add(new LawSelection(Laws.NONE, TextResources.GetText(4572, "Vorgabe"), true));
+                list.Add(new LawSelection(Laws.None, TextResources.GetText(4572, "Vorgabe"), true));
             }
             return list;            
         }
@@ -174,57 +174,57 @@ namespace TachoPlus.Infringements
             {
                 if (includeSwitzerland)
                 {
-                    list.Add(new LawSelection(Laws.CH_ARV_2011, TextResources.GetText(4379, "CH ARV 1/2011")));
-                    list.Add(new LawSelection(Laws.LI_ARV_2011_AETR, TextResources.GetText(8209, "LI ARV/2011 i.V.m. AETR 2010")));
-                    list.Add(new LawSelection(Laws.LI_ARV_2011_EUVO561, TextResources.GetText(7950, "LI ARV/2011 i.V.m. EU(VO)561/2006")));
-                    list.Add(new LawSelection(Laws.CH_ARV_2, TextResources.GetText(1181, "CH ARV 2")));
-                    list.Add(new LawSelection(Laws.CH_ARV_95, TextResources.GetText(1180, "CH ARV 1/95")));
-                    list.Add(new LawSelection(Laws.CH_ARV_2_FULLTIME, TextResources.GetText(8129, "CH ARV 2 Vollzeit Taxi")));
+                    list.Add(new LawSelection(Laws.CH_ARV1_2011, TextResources.GetText(4379, "CH ARV 1/2011")));
+                    list.Add(new LawSelection(Laws.LI_AETR, TextResources.GetText(8209, "LI ARV/2011 i.V.m. AETR 2010")));
+                    list.Add(new LawSelection(Laws.LI_ARV_2011, TextResources.GetText(7950, "LI ARV/2011 i.V.m. EU(VO)561/2006")));
+                    list.Add(new LawSelection(Laws.CH_ARV2_98, TextResources.GetText(1181, "CH ARV 2")));
+                    list.Add(new LawSelection(Laws.CH_ARV1_95, TextResources.GetText(1180, "CH ARV 1/95")));
+                    list.Add(new LawSelection(Laws.CH_ARV2_98_100pTaxi, TextResources.GetText(8129, "CH ARV 2 Vollzeit Taxi")));
                 }
 
                 if (includeBusModule)
                 {
-                    list.Add(new LawSelection(Laws.DE_FPersV_BUS_OVER_3KM, TextResources.GetText(5428, "DE FPersV Linienbus >3Km")));
-                    list.Add(new LawSelection(Laws.DE_FPersV_BUS_UP_TO_3KM, TextResources.GetText(5427, "DE FPersV Linienbus <3Km")));
+                    list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3p, TextResources.GetText(5428, "DE FPersV Linienbus >3Km")));
+                    list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3m, TextResources.GetText(5427, "DE FPersV Linienbus <3Km")));
                 }
 
-                list.Add(new LawSelection(Laws.EU_VO561_NO_BREAK, TextResources.GetText(5864, "EU VO 561/2006 ohne Arbeitszeit")));
-                list.Add(new LawSelection(Laws.DE_FPersV_EG_561_2006, TextResources.GetText(4293, "DE FPersV i.V.m. EU(VO)561/2006")));
+                list.Add(new LawSelection(Laws.EU_561_2006_NO_ArbZG, TextResources.GetText(5864, "EU VO 561/2006 ohne Arbeitszeit")));
+                list.Add(new LawSelection(Laws.FPVOiVEU561_DE, TextResources.GetText(4293, "DE FPersV i.V.m. EU(VO)561/2006")));
                 list.Add(new LawSelection(Laws.AETR_2010, TextResources.GetText(4255, "AETR 2010")));
-                list.Add(new LawSelection(Laws.DEARZG, TextResources.GetText(3396, "ArbZG (DE)")));
-                list.Add(new LawSelection(Laws.AETR_GV, TextResources.GetText(1991, "AETR Güterverkehr")));
-                list.Add(new LawSelection(Laws.EU_VO561_PLUS_2002_15_EG, TextResources.GetText(1597, "EU VO 561/2006 + 2002/15/EG")));
-                list.Add(new LawSelection(Laws.EU_VO3820_185, TextResources.GetText(1179, "EU VO 3820/85")));
+                list.Add(new LawSelection(Laws.ArbZG_DE, TextResources.GetText(3396, "ArbZG (DE)")));
+                list.Add(new LawSelection(Laws.AETR, TextResources.GetText(1991, "AETR Güterverkehr")));
+                list.Add(new LawSelection(Laws.EU_561_2006, TextResources.GetText(1597, "EU VO 561/2006 + 2002/15/EG")));
+                list.Add(new LawSelection(Laws.EU_3820_85, TextResources.GetText(1179, "EU VO 3820/85")));
             }
             else
             {
                 if (includeSwitzerland)
                 {
-                    list.Add(new LawSelection(Laws.CH_ARV_2011, InfractionTexts.LawText(Laws.CH_ARV_2011, gSettings)));
-                    list.Add(new LawSelection(Laws.LI_ARV_2011_AETR, InfractionTexts.LawText(Laws.LI_ARV_2011_AETR, gSettings)));
-                    list.Add(new LawSelection(Laws.LI_ARV_2011_EUVO561, InfractionTexts.LawText(Laws.LI_ARV_2011_EUVO561, gSettings)));
-                    list.Add(new LawSelection(Laws.CH_ARV_2, InfractionTexts.LawText(Laws.CH_ARV_2, gSettings)));
-                    list.Add(new LawSelection(Laws.CH_ARV_95, InfractionTexts.LawText(Laws.CH_ARV_95, gSettings)));
-                    list.Add(new LawSelection(Laws.CH_ARV_2_FULLTIME, InfractionTexts.LawText(Laws.CH_ARV_2_FULLTIME, gSettings)));
+                    list.Add(new LawSelection(Laws.CH_ARV1_2011, InfractionTexts.LawText(Laws.CH_ARV1_2011, gSettings)));
+                    list.Add(new LawSelection(Laws.LI_AETR, InfractionTexts.LawText(Laws.LI_AETR, gSettings)));
+                    list.Add(new LawSelection(Laws.LI_ARV_2011, InfractionTexts.LawText(Laws.LI_ARV_2011, gSettings)));
+                    list.Add(new LawSelection(Laws.CH_ARV2_98, InfractionTexts.LawText(Laws.CH_ARV2_98, gSettings)));
+                    list.Add(new LawSelection(Laws.CH_ARV1_95, InfractionTexts.LawText(Laws.CH_ARV1_95, gSettings)));
+                    list.Add(new LawSelection(Laws.CH_ARV2_98_100pTaxi, InfractionTexts.LawText(Laws.CH_ARV2_98_100pTaxi, gSettings)));
                 }
 
                 if (includeBusModule)
                 {
-                    list.Add(new LawSelection(Laws.DE_FPersV_BUS_OVER_3KM, InfractionTexts.LawText(Laws.DE_FPersV_BUS_OVER_3KM, gSettings)));
-                    list.Add(new LawSelection(Laws.DE_FPersV_BUS_UP_TO_3KM, InfractionTexts.LawText(Laws.DE_FPersV_BUS_UP_TO_3KM, gSettings)));
+                    list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3p, InfractionTexts.LawText(Laws.FPVOiVEU561_DE_LB3p, gSettings)));
+                    list.Add(new LawSelection(Laws.FPVOiVEU561_DE_LB3m, InfractionTexts.LawText(Laws.FPVOiVEU561_DE_LB3m, gSettings)));
                 }
 
-                list.Add(new LawSelection(Laws.EU_VO561_NO_BREAK, InfractionTexts.LawText(Laws.EU_VO561_NO_BREAK, gSettings)));
-                list.Add(new LawSelection(Laws.DE_FPersV_EG_561_2006, InfractionTexts.LawText(Laws.DE_FPersV_EG_561_2006, gSettings)));
+                list.Add(new LawSelection(Laws.EU_561_2006_NO_ArbZG, InfractionTexts.LawText(Laws.EU_561_2006_NO_ArbZG, gSettings)));
+                list.Add(new LawSelection(Laws.FPVOiVEU561_DE, InfractionTexts.LawText(Laws.FPVOiVEU561_DE, gSettings)));
                 list.Add(new LawSelection(Laws.AETR_2010, InfractionTexts.LawText(Laws.AETR_2010, gSettings)));
-                list.Add(new LawSelection(Laws.DEARZG, InfractionTexts.LawText(Laws.DEARZG, gSettings)));
-                list.Add(new LawSelection(Laws.AETR_GV, InfractionTexts.LawText(Laws.AETR_GV, gSettings)));
-                list.Add(new LawSelection(Laws.EU_VO561_PLUS_2002_15_EG, InfractionTexts.LawText(Laws.EU_VO561_PLUS_2002_15_EG, gSettings)));
-                list.Add(new LawSelection(Laws.EU_VO3820_185, InfractionTexts.LawText(Laws.EU_VO3820_185, gSettings)));
+                list.Add(new LawSelection(Laws.ArbZG_DE, InfractionTexts.LawText(Laws.ArbZG_DE, gSettings)));
+                list.Add(new LawSelection(Laws.AETR, InfractionTexts.LawText(Laws.AETR, gSettings)));
+                list.Add(new LawSelection(Laws.EU_561_2006, InfractionTexts.LawText(Laws.EU_561_2006, gSettings)));
+                list.Add(new LawSelection(Laws.EU_3820_85, InfractionTexts.LawText(Laws.EU_3820_85, gSettings)));
             }            
 
             // NONE is added in every case, locked, regardless of the two include flags.
-            list.Add(new LawSelection(Laws.NONE, TextResources.GetText(4572, "Vorgabe"), true));
+            list.Add(new LawSelection(Laws.None, TextResources.GetText(4572, "Vorgabe"), true));
             // The result is sorted by Id, highest first, so the order of the Add calls above has
             // no effect here; where NONE ends up depends only on its enum value.
             return list.OrderByDescending(x => x.Id).ToList();

@@ -553,7 +553,7 @@ namespace TachoPlus.Infringements
                 {
                     // Under EG 561/2006 a too-short rest is called a too-short regular rest when
                     // the week before was not a regular weekly rest.
-                    if (!rt.WeekBeforeWasOrdinaryWeekRest && (lawSettings.Law == Laws.EG_561_2006))
+                    if (!rt.WeekBeforeWasOrdinaryWeekRest && (lawSettings.Law == Laws.EU_561_2006))
                     {
                         
                         myText = TextResources.GetText(8267, "Zu kurze regelmässige Wochen-Ruhezeit");

@@ -41,25 +41,25 @@ namespace TachoPlus.Infringements
             {
               // "No infringement" maps to an empty string, so a report shows no legal text.
               // Callers can tell it apart from "--" and "---".
-              case InfringementNumber.Keineverletzung:
+              case InfringementNumber.I0_NoInfri:
                 return "";
               // "Chip" returns "--" rather than a text, which keeps it apart from both the empty
               // "no infringement" value and the "---" used for unmapped kinds.
-              case InfringementNumber.Chip:
+              case InfringementNumber.NOT_TESTED1:
                 return "--";
               // The normal, extended and one-hour or two-hour exception variants of daily driving
               // time all cite the same paragraph. This rule set has no separate exception wording.
-              case InfringementNumber.ZuvieleLenkzeit_Tag:
-              case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
-              case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-              case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+              case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+              case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+              case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+              case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                 return "Lenkzeiten\r\n" +
                 "1. Die Tageslenkzeit im Sinne von Artikel 1 Buchstabe s dieses Übereinkommens darf 9 Stunden nicht überschreiten." +
                 "Sie darf höchstens zweimal pro Woche auf maximal 10 Stunden verlängert werden.";
               // The split-break variant uses the same text, because paragraph 2 of the quoted
               // article covers the 15 + 30 minute split. Together the two parts equal the
               // 45-minute break.
-              case InfringementNumber.KeineOderZuwenigePause:
+              case InfringementNumber.I4_Driving_break_after_driving_not_observed:
               case InfringementNumber.KeineOderZuwenigePause_Geteilt:
                 return "Unterbrechungen\r\n" +
                 "1. Nach einer Lenkzeit von viereinhalb Stunden muss der Fahrer eine ununterbrochene Pause von mindestens 45 Minuten einlegen, sofern er keine Ruhezeit nimmt.\r\n" +
@@ -67,9 +67,9 @@ namespace TachoPlus.Infringements
                 "3. Für die Anwendung dieses Artikels gelten die Wartezeit und die Nicht-Lenkzeit, die in einem fahrenden Fahrzeug, auf einer Fähre oder in einem Zug verbracht werden, nicht als «andere Aufgaben» im Sinne Artikel 1 Buchstabe q dieses Übereinkommens und können als «Unterbrechungen» betrachtet werden.\r\n" +
                 "4. Nach diesem Artikel eingelegte Unterbrechungen dürfen nicht als tägliche Ruhezeit betrachtet werden.";
               // Daily, weekly and reduced rest shortfalls share the rest-period paragraphs 1 to 5.
-              case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-              case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-              case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+              case InfringementNumber.I6_Daily_rest_insufficient:
+              case InfringementNumber.I14_Week_rest_insufficient:
+              case InfringementNumber.I5_Too_many_short_weekly_rests:
                 return "Ruhezeiten\r\n" +
                 "1.Der Fahrer muss tägliche und wöchentliche Ruhezeiten im Sinne von Artikel 1 Buchstaben o und p einhalten.\r\n" +
                 "2.Innerhalb von vierundzwanzig Stunden nach dem Ende seiner vorangegangenen täglichen oder wöchentlichen Ruhezeit muss der Fahrer eine neue tägliche Ruhezeit genommen haben.\r\n" +
@@ -80,7 +80,7 @@ namespace TachoPlus.Infringements
               // The names differ from the rules: "ZweiWochen" cites the 56-hour weekly limit, and
               // "ZweiWochen2" cites the 90-hour limit over two weeks. Keep this pairing the same
               // in every language block.
-              case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+              case InfringementNumber.I11_Exceeded_double_week_drive_time:
                 return "Lenkzeiten\r\n" +
                 "2. Die wöchentliche Lenkzeit im Sinne von Artikel 1 Buchstabe t dieses Übereinkommens darf 56 Stunden nicht überschreiten.";
               case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
@@ -114,9 +114,9 @@ namespace TachoPlus.Infringements
               // share one text. Paragraph 6(b) holds the postponement conditions, and condition iv
               // covers driving between 22:00 and 06:00.
               case InfringementNumber.Wochenruhezeit_Verschoben:
-              case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
-              case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
-              case InfringementNumber.Nachtfahrt:
+              case InfringementNumber.I16_Compensated_weekly_rest:
+              case InfringementNumber.I30_Weekly_rest_insufficient:
+              case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                 return "Ruhezeiten\r\n" +
                 "1. Der Fahrer muss tägliche und wöchentliche Ruhezeiten im Sinne von Artikel 1 Buchstaben o und p einhalten.\r\n" +
                 "6. a) In zwei jeweils aufeinander folgenden Wochen hat der Fahrer mindestens folgende Ruhezeiten einzuhalten:\r\n" +
@@ -140,7 +140,7 @@ namespace TachoPlus.Infringements
                 "9. Eine wöchentliche Ruhezeit, die in einer Woche beginnt und in die folgende Woche hineinreicht, kann der einen oder der anderen, nicht aber beiden Wochen zugerechnet werden.";
               // In this German block the two-reduced-weekly-rests kind has its own text. In the
               // English block of this rule set it shares the postponement text instead.
-              case InfringementNumber.ZweiReduzierteWochenruhezeiten:
+              case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                 return "Ruhezeiten\r\n" +
                 "1. Der Fahrer muss tägliche und wöchentliche Ruhezeiten im Sinne von Artikel 1 Buchstaben o und p einhalten.\r\n" +
                 "6 a). In zwei jeweils aufeinander folgenden Wochen hat der Fahrer mindestens folgende Ruhezeiten einzuhalten:\r\n" +
@@ -154,31 +154,31 @@ namespace TachoPlus.Infringements
               // All country-symbol, card, manual-entry, operating-safety, night-work and
               // record-sheet kinds cite the record-sheet use paragraph and paragraph 5bis
               // together. The agreement text gives no narrower paragraph for them.
-              case InfringementNumber.KeinLandessymbol_Beginn:
-              case InfringementNumber.KeinLandessymbol_Ende:
+              case InfringementNumber.I31_Country_entry_shift_start_missing:
+              case InfringementNumber.I32_Country_entry_shift_end_missing:
               case InfringementNumber.KeinLandessymbol:
-              case InfringementNumber.Betriebssicherheit:
-              case InfringementNumber.KeineManuelleEingabe:
+              case InfringementNumber.I33_Vehicle_check_before_departure_missing:
+              case InfringementNumber.I34_Manual_tachograph_entry_missing:
               case InfringementNumber.FahrerkarteNichtEingesteckt:
-              case InfringementNumber.Nachtarbeitszeit:
-              case InfringementNumber.Schaublatt_KeinName:
-              case InfringementNumber.Schaublatt_KeinDatum:
-              case InfringementNumber.Schaublatt_KeinOrt:
-              case InfringementNumber.Schaublatt_KeinKennzeichen:
-              case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-              case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+              case InfringementNumber.I36_Night_worktime_exceeded:
+              case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+              case InfringementNumber.I55_Tachodisk_departure_time_missing:
+              case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+              case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+              case InfringementNumber.I59_Tachodisk_start_km_missing:
+              case InfringementNumber.I58_Tachodisk_end_km_missing:
               case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-              case InfringementNumber.Schaublatt_Verschmutzt:
+              case InfringementNumber.I61_Tachodisk_damaged:
               case InfringementNumber.Schaublatt_Beschaedigt:
-              case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+              case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
               case InfringementNumber.Schaublatt_FalscheZeit:
               case InfringementNumber.Schaublatt_KeineLeerblaetter:
-              case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+              case InfringementNumber.I65_Tachodisk_not_present:
               case InfringementNumber.Schaublatt_Mehrfahrer:
-              case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+              case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
               case InfringementNumber.Schaublatt_Entnommen:
               case InfringementNumber.Schaublatt_FalscheFahrerkarte:
-              case InfringementNumber.Schaublatt_Sonstiges:
+              case InfringementNumber.I66_Custom_tachodisk_fault:
                 return "Absatz 2\r\n" +
                 "a) Die Fahrer benutzen für jeden Tag, an dem sie lenken, ab dem Zeitpunkt, an dem sie das Fahrzeug übernehmen, Einlageblätter oder Fahrerkarten. Das Einlageblatt oder die Fahrerkarte wird erst nach der täglichen Arbeitszeit entfernt, es sei denn, eine Entnahme ist auf andere Weise zulässig. Kein Einlageblatt oder Fahrerkarte darf über den festgelegten Zeitraum hinaus verwendet werden.\r\n" +
                 "Befindet sich an Bord eines mit einem Kontrollgerät gemäss Anlage 1B ausgestatteten Fahrzeugs mehr als ein Fahrer, so stellt jeder Fahrer sicher, dass seine Fahrerkarte in den richtigen Schlitz im Fahrtschreiber eingeschoben wird.\r\n" +
@@ -202,35 +202,35 @@ namespace TachoPlus.Infringements
           // nothing flows into the ArbZG case below.
           switch (number)
           {
-            case InfringementNumber.Keineverletzung:
+            case InfringementNumber.I0_NoInfri:
               return "";
-            case InfringementNumber.Chip:
+            case InfringementNumber.NOT_TESTED1:
               return "--";
-            case InfringementNumber.ZuvieleLenkzeit_Tag:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
               // The doubled spaces inside this literal are part of the stored text and appear as
               // they are in the report.
               return "Driving periods\r\n1. The daily driving time, as defined in article 1, paragraph (s), of this Agreement, shall " +
                      " not  exceed  9  hours.  It  may  be  extended  to  at most  10  hours  not  more  than  twice during the week";
-            case InfringementNumber.KeineOderZuwenigePause:
+            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
             case InfringementNumber.KeineOderZuwenigePause_Geteilt:
               return "Breaks\r\n" +
                 "1. After a driving period of four and a half hours, a driver shall take an uninterrupted break of not less than 45 minutes, unless he begins a rest period.\r\n" +
                 "2. This break, as defined in article 1, paragraph (n), of this Agreement, may be replaced by a break of at least 15 minutes followed by a break of at least 30 minutes each distributed over the driving period or immediately after this period in such a way as to comply with the provisions of paragraph 1.\r\n" +
                 "3. For the purposes of this article, the waiting time and time not devoted to driving spent in a vehicle in motion, a ferryboat or a train shall not be regarded as ‘other work’, as defined in article 1, paragraph (q), of this Agreement, and will be able to be qualified as a “break”. \r\n" +
                 "4. The breaks observed under this article may not be regarded as daily rest periods.";
-            case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+            case InfringementNumber.I6_Daily_rest_insufficient:
+            case InfringementNumber.I14_Week_rest_insufficient:
+            case InfringementNumber.I5_Too_many_short_weekly_rests:
               return "Rest periods \r\n" +
                 "1. A driver shall take daily and weekly rest periods as defined in article 1, paragraphs (o) and (p). \r\n" +
                 "2. Within each period of 24 hours after the end of the previous daily rest period or weekly rest period, a driver shall have taken a new daily rest period.\r\n" +
                 "3. By way of derogation from paragraph 2, within 30 hours of the end of a daily or weekly rest period, a driver engaged in multi-manning must have taken a new daily rest period of at least 9 hours.\r\n" +
                 "4. A daily rest period may be extended to make a regular weekly rest period or a reduced weekly rest period. \r\n" +
                 "5. A driver may have at most three reduced daily rest periods between any two weekly rest periods.";
-            case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+            case InfringementNumber.I11_Exceeded_double_week_drive_time:
               return "Driving periods\r\n" +
               "2. The weekly driving time, as defined in article 1, paragraph (t), of this Agreement, shall not exceed 56 hours.";
             case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
@@ -254,12 +254,12 @@ namespace TachoPlus.Infringements
                 "3. By way of derogation from paragraph 2, within 30 hours of the end of a daily or weekly rest period, a driver engaged in multi-manning must have taken a new daily rest period of at least 9 hours.\r\n" +
                 "5. A  driver  may  have  at  most  three  reduced  daily  rest  periods  between  any  two weekly rest periods.";
             case InfringementNumber.Wochenruhezeit_Verschoben:
-            case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
-            case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
+            case InfringementNumber.I16_Compensated_weekly_rest:
+            case InfringementNumber.I30_Weekly_rest_insufficient:
             // Unlike the German block above, the two-reduced-weekly-rests kind shares the
             // postponement text here.
-            case InfringementNumber.ZweiReduzierteWochenruhezeiten:
-            case InfringementNumber.Nachtfahrt:
+            case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
+            case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
               return "Rest periods \r\n" +
                 "1. A  driver  shall  take  daily  and  weekly  rest  periods  as  defined  in  article  1, paragraphs (o) and (p).\r\n" +
                 "6. (a) In any two consecutive weeks, a driver shall take at least: \r\n" +
@@ -275,31 +275,31 @@ namespace TachoPlus.Infringements
                 "      (iv) after 1 January 2014, in case of  driving  during the period from 22:00 to 06:00, the vehicle is multi-manned or the driving period referred to in Article 7 is reduced to three hours. \r\n" +
                 "    (c) By way of derogation from paragraph 6 (a), drivers who are engaged in multi manning shall take each week a regular weekly rest period of at least 45 hours. This period may be reduced to a minimum of 24 hours (reduced weekly rest period). However, each reduction shall be compensated by an equivalent period of rest taken en bloc before the end of the third week following the week in question.  A weekly rest period shall start no later than at the end of six 24-hour periods from the end of the previous weekly rest period. \r\n" +
                 "7. Any  rest  taken  as  compensation  for  a  reduced  weekly  rest  period  shall  be attached to another rest period of at least 9 hours.";
-            case InfringementNumber.KeinLandessymbol_Beginn:
-            case InfringementNumber.KeinLandessymbol_Ende:
+            case InfringementNumber.I31_Country_entry_shift_start_missing:
+            case InfringementNumber.I32_Country_entry_shift_end_missing:
             case InfringementNumber.KeinLandessymbol:
-            case InfringementNumber.Betriebssicherheit:
-            case InfringementNumber.KeineManuelleEingabe:
+            case InfringementNumber.I33_Vehicle_check_before_departure_missing:
+            case InfringementNumber.I34_Manual_tachograph_entry_missing:
             case InfringementNumber.FahrerkarteNichtEingesteckt:
-            case InfringementNumber.Nachtarbeitszeit:
-            case InfringementNumber.Schaublatt_KeinName:
-            case InfringementNumber.Schaublatt_KeinDatum:
-            case InfringementNumber.Schaublatt_KeinOrt:
-            case InfringementNumber.Schaublatt_KeinKennzeichen:
-            case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-            case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+            case InfringementNumber.I36_Night_worktime_exceeded:
+            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+            case InfringementNumber.I59_Tachodisk_start_km_missing:
+            case InfringementNumber.I58_Tachodisk_end_km_missing:
             case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-            case InfringementNumber.Schaublatt_Verschmutzt:
+            case InfringementNumber.I61_Tachodisk_damaged:
             case InfringementNumber.Schaublatt_Beschaedigt:
-            case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
             case InfringementNumber.Schaublatt_FalscheZeit:
             case InfringementNumber.Schaublatt_KeineLeerblaetter:
-            case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+            case InfringementNumber.I65_Tachodisk_not_present:
             case InfringementNumber.Schaublatt_Mehrfahrer:
-            case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
             case InfringementNumber.Schaublatt_Entnommen:
             case InfringementNumber.Schaublatt_FalscheFahrerkarte:
-            case InfringementNumber.Schaublatt_Sonstiges:
+            case InfringementNumber.I66_Custom_tachodisk_fault:
               return "Paragraph 2.\r\n" +
               "(a) Drivers shall use the record sheets or driver card every day on which they are driving, starting from the moment they take over the vehicle. The record sheet or driver card shall not be withdrawn before the end of the daily working period unless its withdrawal is otherwise authorized. No record sheet or driver card may be used to cover a period longer than that for which it is intended. When there is more than one driver on board a vehicle fitted with a control device in conformity with Appendix 1B, each driver shall ensure that his driver card is inserted in the correct slot in the tachograph. \r\n" +
               "(b) When,  as  a  result  of  being  away  from  the  vehicle,  a  driver  is  unable  to  use  the control device fitted to the vehicle, the periods of time indicated in paragraph 3, second indent, (b), (c) and (d), below shall: \r\n" +
@@ -316,15 +316,15 @@ namespace TachoPlus.Infringements
 
         // The working-time act texts exist only in German, so the language argument is ignored for
         // this rule set.
-        case Laws.ArbZG:
+        case Laws.ArbZG_DE:
           switch (number)
           {
             // The average-working-time kind is grouped with the break kinds here, so it shows the
             // break paragraph and not an averaging rule.
-            case InfringementNumber.KeineOderZuwenigeArbeitspause:
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
-            case InfringementNumber.ZuvieleArbeitszeit_Durchschnitt:
+            case InfringementNumber.I8_Too_much_work_without_pause:
+            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+            case InfringementNumber.I18_Work_pause_45_min_incomplete:
+            case InfringementNumber.I27_Week_average_exceeded:
               return "Ruhepausen\r\n" +
                 "Die Arbeit ist durch im voraus feststehende Ruhepausen von mindestens 30 Minuten bei einer Arbeitszeit von mehr als sechs bis zu neun Stunden und 45 Minuten bei einer Arbeitszeit von mehr als neun Stunden insgesamt zu unterbrechen. \r\n" +
                 "Die Ruhepausen nach Satz 1 können in Zeitabschnitte von jeweils mindestens 15 Minuten aufgeteilt werden.\r\n" +
@@ -332,8 +332,8 @@ namespace TachoPlus.Infringements
             // Weekly and daily working-time kinds both cite the 8-hour daily limit, which may be
             // extended to 10 hours. The extension holds only if the average stays at 8 hours over
             // 6 months or 24 weeks.
-            case InfringementNumber.ZuvieleArbeitszeit_Woche:
-            case InfringementNumber.ZuvieleArbeitszeit_Tag:
+            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
+            case InfringementNumber.I19_Work_time_in_day_exceeded:
               return "Die werktägliche Arbeitszeit der Arbeitnehmer darf acht Stunden nicht überschreiten.\r\n" +
                 "Sie kann auf bis zu zehn Stunden nur verlängert werden, wenn innerhalb von sechs Kalendermonaten oder innerhalb von 24 Wochen im Durchschnitt acht Stunden werktäglich nicht überschritten werden.";
             // This cites the 11-hour minimum rest. The quoted exception allows up to 1 hour less
@@ -349,8 +349,8 @@ namespace TachoPlus.Infringements
 
         // All EU country variants share one set of texts. Within them, country-specific wording is
         // chosen only by the tariff name, never by the law value.
-        case Laws.EU561:
-        case Laws.EU561_Germany:
+        case Laws.EU_561_2006:
+        case Laws.FPVOiVEU561_DE:
         case Laws.EU561_Austria:
         case Laws.EU561_Italy:
         case Laws.EU561_France:
@@ -367,39 +367,39 @@ namespace TachoPlus.Infringements
               #region Deutsch
               switch (number)
               {
-                case InfringementNumber.Keineverletzung:
+                case InfringementNumber.I0_NoInfri:
                   return "";
-                case InfringementNumber.Chip:
+                case InfringementNumber.NOT_TESTED1:
                   return "--";
                 // Every daily-driving variant, including the Art. 12 one-hour and two-hour
                 // exceptions, gets one combined text in German and English. The Italian block
                 // splits them in two.
-                case InfringementNumber.ZuvieleLenkzeit_Tag:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                   return "Die tägliche Lenkzeit darf 9 Stunden nicht überschreiten.\r\n" +
                     "Die tägliche Lenkzeit darf jedoch höchstens zweimal in der Woche auf höchstens 10 Stunden verlängert werden.\r\n" +
                     "(Art. 12:) (2) Sofern die Sicherheit im Straßenverkehr nicht gefährdet wird, kann der Fahrer unter außergewöhnlichen Umständen auch von Artikel 6 Absätze 1 und 2 und von Artikel 8 Absatz 2 abweichen, indem er die tägliche und die wöchentliche Lenkzeit um bis zu eine Stunde überschreitet, um die Betriebsstätte des Arbeitgebers oder den Wohnsitz des Fahrers zu erreichen, um eine wöchentliche Ruhezeit einzulegen.\r\n" +
                     "(3) Unter den gleichen Bedingungen kann der Fahrer die tägliche und die wöchentliche Lenkzeit um bis zu zwei Stunden überschreiten, sofern eine ununterbrochene Fahrtunterbrechung von 30 Minuten eingelegt wurde, die der zusätzlichen Lenkzeit zur Erreichung der Betriebsstätte des Arbeitgebers oder des Wohnsitzes des Fahrers, um dort eine regelmäßige wöchentliche Ruhezeit einzulegen, unmittelbar vorausgeht.\r\n" +
                     "(4) Der Fahrer hat Art und Grund dieser Abweichung spätestens bei Erreichen des Bestimmungsorts oder des geeigneten Halteplatzes handschriftlich auf dem Schaublatt des Kontrollgeräts, einem Ausdruck aus dem Kontrollgerät oder im Arbeitszeitplan zu vermerken.\r\n" +
                     "(5) Jede Lenkzeitverlängerung wird durch eine gleichwertige Ruhepause ausgeglichen, die zusammen mit einer beliebigen Ruhezeit ohne Unterbrechung bis zum Ende der dritten Woche nach der betreffenden Woche genommen werden muss.";
-                case InfringementNumber.KeineOderZuwenigePause:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                 case InfringementNumber.KeineOderZuwenigePause_Geteilt:
                   return "Nach einer Lenkdauer von viereinhalb Stunden hat ein Fahrer eine ununterbrochene Fahrtunterbrechung von wenigstens 45 Minuten einzulegen, sofern er keine Ruhezeit einlegt.\r\n" +
                     "Diese Unterbrechung kann durch eine Unterbrechung von mindestens 15 Minuten, gefolgt von einer Unterbrechung von mindestens 30 Minuten, ersetzt werden, die in die Lenkzeit so einzufügen sind, dass die Bestimmungen des Absatzes 1 eingehalten werden.";
-                case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-                case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-                case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+                case InfringementNumber.I6_Daily_rest_insufficient:
+                case InfringementNumber.I14_Week_rest_insufficient:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                   return "(1) Der Fahrer muss tägliche und wöchentliche Ruhezeiten einhalten." +
                     "\r\n(2) Innerhalb von 24 Stunden nach dem Ende der vorangegangenen täglichen oder wöchentlichen Ruhezeit muss der Fahrer eine neue tägliche Ruhezeit genommen haben." +
                     "\r\nBeträgt der Teil der täglichen Ruhezeit, die in den 24 - Stunden - Zeitraum fällt, mindestens 9 Stunden, jedoch weniger als 11 Stunden, so ist die fragliche tägliche Ruhezeit als reduzierte tägliche Ruhezeit anzusehen.\r\n(3) Eine tägliche Ruhezeit kann verlängert werden, so dass sich eine regelmäßige wöchentliche Ruhezeit oder eine reduzierte wöchentliche Ruhezeit ergibt.\r\n(4) Der Fahrer darf zwischen zwei wöchentlichen Ruhezeiten höchstens drei reduzierte tägliche Ruhezeiten einlegen.";
                 // For the German tariff the text cites the working-time act §4 and the fine
                 // provision §22. Every other tariff gets the directive article on breaks. The
                 // comparison is an exact, case-sensitive string match against the enum name.
-                case InfringementNumber.KeineOderZuwenigeArbeitspause:
-                case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-                case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
+                case InfringementNumber.I8_Too_much_work_without_pause:
+                case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                case InfringementNumber.I18_Work_pause_45_min_incomplete:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "§ 4 Ruhepausen\r\n" +
@@ -422,7 +422,7 @@ namespace TachoPlus.Infringements
                 // "ZweiWochen" cites the 56-hour weekly limit and "ZweiWochen2" the 90-hour
                 // two-week limit. Both add paragraph 4, so driving in third countries is counted
                 // too.
-                case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                   return "2) Die wöchentliche Lenkzeit darf 56 Stunden nicht überschreiten und nicht dazu führen, dass die in der Richtlinie 2002/15/EG festgelegte wöchentliche Höchstarbeitszeit überschritten wird." +
                     "\r\n(4) Die tägliche und die wöchentliche Lenkzeit umfassen alle Lenkzeiten im Gebiet der Gemeinschaft oder im Hoheitsgebiet von Drittstaaten.";
                 case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
@@ -431,8 +431,8 @@ namespace TachoPlus.Infringements
                 // For the German tariff, weekly and daily working-time kinds both cite the 8-hour
                 // daily rule and §22. For other tariffs they cite the 48-hour average, with a
                 // maximum of 60 hours over 4 months.
-                case InfringementNumber.ZuvieleArbeitszeit_Woche:
-                case InfringementNumber.ZuvieleArbeitszeit_Tag:
+                case InfringementNumber.I12_Exceeded_day_or_week_work_time:
+                case InfringementNumber.I19_Work_time_in_day_exceeded:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "§3\r\n" +
@@ -454,7 +454,7 @@ namespace TachoPlus.Infringements
                 // subparagraph on two consecutive reduced rests in international goods transport.
                 case InfringementNumber.KeineOderNichtGenuegendRuhezeit_ZweiWochen:
                 case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit:
-                case InfringementNumber.ZweiReduzierteWochenruhezeiten:
+                case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                   return "(1) Der Fahrer muss tägliche und wöchentliche Ruhezeiten einhalten." +
                     "\r\n(6) In zwei jeweils aufeinander folgenden Wochen hat der Fahrer mindestens folgende Ruhezeiten einzuhalten:" +
                     "\r\n— zwei regelmäßige wöchentliche Ruhezeiten oder" +
@@ -485,9 +485,9 @@ namespace TachoPlus.Infringements
                 // Night driving is grouped with postponed weekly rest. Condition d) of paragraph
                 // 6a is the 22:00 to 06:00 rule with a three-hour driving limit.
                 case InfringementNumber.Wochenruhezeit_Verschoben:
-                case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
-                case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
-                case InfringementNumber.Nachtfahrt:
+                case InfringementNumber.I16_Compensated_weekly_rest:
+                case InfringementNumber.I30_Weekly_rest_insufficient:
+                case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                   return "(6a) Abweichend von Absatz 6 darf ein Fahrer, der für einen einzelnen Gelegenheitsdienst im grenzüberschreitenden Personenverkehr im Sinne der Verordnung (EG)Nr. 1073 / 2009 des Europäischen Parlaments und des Rates vom 21.Oktober 2009 über gemeinsame Regeln für den Zugang zum Markt des grenzüberschreitenden Personenkraftverkehrs(1) eingesetzt wird, die wöchentliche Ruhezeit auf bis zu 12 aufeinander folgende 24 - Stunden - Zeiträume nach einer vorhergehenden regelmäßigen wöchentlichen Ruhezeit unter folgenden Voraussetzungen verschieben:" +
                     "\r\n    a) der Dienst dauert mindestens 24 aufeinander folgende Stunden in einem anderen Mitgliedstaat oder unter diese Verordnung fallenden Drittstaat als demjenigen, in dem jeweils der Dienst begonnen wurde;" +
                     "\r\n    b) nach der Inanspruchnahme der Ausnahmeregelung nimmt der Fahrer" +
@@ -500,7 +500,7 @@ namespace TachoPlus.Infringements
                 // For the German tariff the text combines the national 8-hour and 10-hour rule
                 // with the directive's 48-hour and 60-hour rule. For other tariffs it gives the
                 // directive text alone.
-                case InfringementNumber.ZuvieleArbeitszeit_Durchschnitt:
+                case InfringementNumber.I27_Week_average_exceeded:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "Arbeitszeit der Arbeitnehmer" +
@@ -521,7 +521,7 @@ namespace TachoPlus.Infringements
                   }
                 // Both tariff branches return the same text, so the tariff has no effect on this
                 // kind for now.
-                case InfringementNumber.SchaublattOderFahrerkarteNichtBenutzt:
+                case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return
@@ -538,25 +538,25 @@ namespace TachoPlus.Infringements
                   }
                 // Tachograph seal (Plombe) appears among the record-sheet kinds only in the EU
                 // blocks. The agreement and Swiss blocks send it to their default.
-                case InfringementNumber.Schaublatt_KeinName:
-                case InfringementNumber.Schaublatt_KeinDatum:
-                case InfringementNumber.Schaublatt_KeinOrt:
-                case InfringementNumber.Schaublatt_KeinKennzeichen:
-                case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-                case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+                case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                case InfringementNumber.I59_Tachodisk_start_km_missing:
+                case InfringementNumber.I58_Tachodisk_end_km_missing:
                 case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-                case InfringementNumber.Schaublatt_Verschmutzt:
+                case InfringementNumber.I61_Tachodisk_damaged:
                 case InfringementNumber.Schaublatt_Beschaedigt:
-                case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+                case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
                 case InfringementNumber.Schaublatt_FalscheZeit:
                 case InfringementNumber.Schaublatt_KeineLeerblaetter:
-                case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+                case InfringementNumber.I65_Tachodisk_not_present:
                 case InfringementNumber.Schaublatt_Mehrfahrer:
-                case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+                case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
                 case InfringementNumber.Schaublatt_Entnommen:
                 case InfringementNumber.Schaublatt_FalscheFahrerkarte:
                 case InfringementNumber.Schaublatt_Plombe:
-                case InfringementNumber.Schaublatt_Sonstiges:
+                case InfringementNumber.I66_Custom_tachodisk_fault:
                   return
                   "(1) Die Fahrer benutzen für jeden Tag, an dem sie lenken, ab dem Zeitpunkt, an dem sie das Fahrzeug übernehmen, Schaublätter oder Fahrerkarten. Das Schaublatt oder die Fahrerkarte wird nicht vor dem Ende der täglichen Arbeitszeit entnommen, es sei denn, eine Entnahme ist anderweitig zulässig. Schaublätter oder Fahrerkarten dürfen nicht über den Zeitraum, für den sie bestimmt sind, hinaus verwendet werden." +
                   "\r\n(2) Die Fahrer müssen die Schaublätter oder Fahrerkarten angemessen schützen und dürfen keine angeschmutzten oder beschädigten Schaublätter oder Fahrerkarten verwenden." +
@@ -573,10 +573,10 @@ namespace TachoPlus.Infringements
                   "\r\n    e) gegebenenfalls die Uhrzeit des Fahrzeugwechsels.";
                 // The border-crossing symbol kind is included here. The quoted text covers
                 // entering the country symbol at the first stop after a border.
-                case InfringementNumber.KeinLandessymbol_Beginn:
-                case InfringementNumber.KeinLandessymbol_Ende:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                 case InfringementNumber.KeinLandessymbol:
-                case InfringementNumber.KeinLandessymbol_Grenze:
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "(2) Ordnungswidrig im Sinne des § 8 Abs. 1 Nr. 2 Buchstabe b des Fahrpersonalgesetzes handelt, wer als Fahrer gegen die Verordnung 165/2014 verstößt, indem er vorsätzlich oder fahrlässig" +
@@ -596,7 +596,7 @@ namespace TachoPlus.Infringements
                   }
                 // Ferry/train cites the switch-mechanism paragraph on the ferry/train sign. The
                 // German tariff adds the fine provision in front of it.
-                case InfringementNumber.FaehreZug:
+                case InfringementNumber.I47_Ferry_symbol_entered_too_late:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "(2) Ordnungswidrig im Sinne des § 8 Abs. 1 Nr. 2 Buchstabe b des Fahrpersonalgesetzes handelt, wer als Fahrer gegen die Verordnung 165/2014 verstößt, indem er vorsätzlich oder fahrlässig" +
@@ -612,7 +612,7 @@ namespace TachoPlus.Infringements
                   }
                 // Missing manual entry and a driver card that was not inserted share the
                 // manual-entry text for periods spent away from the vehicle.
-                case InfringementNumber.KeineManuelleEingabe:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
                 case InfringementNumber.FahrerkarteNichtEingesteckt:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
@@ -632,7 +632,7 @@ namespace TachoPlus.Infringements
                   }
                 // For the German tariff the text adds the national driver-duties paragraph ahead
                 // of the activity-recording rules. Other tariffs get only the recording rules.
-                case InfringementNumber.Betriebssicherheit:
+                case InfringementNumber.I33_Vehicle_check_before_departure_missing:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "Sonstige Pflichten von Fahrzeugführenden" +
@@ -657,7 +657,7 @@ namespace TachoPlus.Infringements
                 // For the German tariff the text cites the national night-work limit: 8 hours,
                 // extendable to 10 if the average over 1 month or 4 weeks stays at 8. Other
                 // tariffs get the directive's 10 hours per 24-hour period.
-                case InfringementNumber.Nachtarbeitszeit:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "Nacht- und Schichtarbeit (1) Die Arbeitszeit der Nacht- und Schichtarbeitnehmer ist nach den gesicherten arbeitswissenschaftlichen Erkenntnissen über die menschengerechte Gestaltung der Arbeit festzulegen." +
@@ -673,10 +673,10 @@ namespace TachoPlus.Infringements
                 // cites the rule for an average stop distance of at most 3 km: work interruptions
                 // count only if they total at least one sixth of planned driving. For example, 6
                 // hours of driving needs at least 60 minutes of such interruptions.
-                case InfringementNumber.KeineFahrtunterbrechung_Linienverkehr_Kurz:
+                case InfringementNumber.I28_Drive_pauses_insufficient:
                   return "(3) Abweichend von Absatz 1 in Verbindung mit Artikel 7 der VO(EG)561 / 2006 haben Fahrer von Kraftomnibussen im Linienverkehr mit einer Linienlänge bis zu 50 Kilometern Fahrtunterbrechungen nach Maßgabe der folgenden Vorschriften einzuhalten:" +
                     "\r\n2. Beträgt der durchschnittliche Haltestellenabstand nicht mehr als drei Kilometer, sind als Fahrtunterbrechungen auch Arbeitsunterbrechungen ausreichend, soweit diese nach den Dienst- und Fahrplänen in der Arbeitsschicht enthalten sind (z. B. Wendezeiten). Voraussetzung hierfür ist, dass die Gesamtdauer der Arbeitsunterbrechungen mindestens ein Sechstel der vorgesehenen Lenkzeit beträgt. Nach einer ununterbrochenen Lenkzeit von viereinhalb Stunden ist eine Fahrtunterbrechung von mindestens 45 Minuten erforderlich. Arbeitsunterbrechungen unter zehn Minuten werden bei der Berechnung der Gesamtdauer nicht berücksichtigt. Durch Tarifvertrag kann vereinbart werden, dass Arbeitsunterbrechungen von mindestens acht Minuten berücksichtigt werden können, wenn ein Ausgleich vorgesehen ist, der die ausreichende Erholung des Fahrers erwarten lässt. Für Fahrer, die nicht in einem Arbeitsverhältnis stehen, kann die nach Landesrecht zuständige Behörde entsprechende Abweichungen bewilligen.";
-                case InfringementNumber.KeineFahrtunterbrechung_Linienverkehr_Lang:
+                case InfringementNumber.I29_Drive_pause_insufficient:
                   return "(3) Abweichend von Absatz 1 in Verbindung mit Artikel 7 der VO(EG)561/2006 haben Fahrer von Kraftomnibussen im Linienverkehr mit einer Linienlänge bis zu 50 Kilometern Fahrtunterbrechungen nach Maßgabe der folgenden Vorschriften einzuhalten:" +
                     "\r\n1.\u00A0Beträgt der durchschnittliche Haltestellenabstand mehr als drei Kilometer, so ist nach einer Lenkzeit von viereinhalb Stunden eine Fahrtunterbrechung von mindestens 30 zusammenhängenden Minuten einzulegen. Diese Fahrtunterbrechung kann durch zwei Teilunterbrechungen von jeweils mindestens 20 zusammenhängenden Minuten oder drei Teilunterbrechungen von jeweils mindestens 15 Minuten ersetzt werden. Die Teilunterbrechungen müssen innerhalb der Lenkzeit von höchstens viereinhalb Stunden oder teils innerhalb dieser Zeit und teils unmittelbar danach liegen.";
                 // Kinds with no German EU text return "---".
@@ -691,27 +691,27 @@ namespace TachoPlus.Infringements
               #region Englisch
               switch (number)
               {
-                case InfringementNumber.Keineverletzung:
+                case InfringementNumber.I0_NoInfri:
                   return "";
-                case InfringementNumber.Chip:
+                case InfringementNumber.NOT_TESTED1:
                   return "--";
-                case InfringementNumber.ZuvieleLenkzeit_Tag:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                   return "(1) The daily driving time shall not exceed nine hours." +
                     "\r\nHowever, the daily driving time may be extended to at most 10 hours not more than twice during the week." +
                     "\r\n(Art. 12 (2) Provided that road safety is not thereby jeopardised, in exceptional circumstances, the driver may also depart from Article 6(1) and (2) and Article 8(2) by exceeding the daily and weekly driving time by up to one hour in order to reach the employer’s operational centre or the driver’s place of residence to take a weekly rest period." +
                     "\r\n(3) Under the same conditions, the driver may exceed the daily and weekly driving time by up to two hours, provided that an uninterrupted break of 30 minutes was taken immediately prior to the additional driving in order to reach the employer’s operational centre or the driver’s place of residence for taking a regular weekly rest period." +
                     "\r\n(4) The driver shall indicate the reason for such departure manually on the record sheet of the recording equipment, or on a printout from the recording equipment or in the duty roster, at the latest on arrival at the destination or the suitable stopping place." +
                     "\r\n(5) Any period of extension shall be compensated by an equivalent period of rest taken en bloc with any rest period, by the end of the third week following the week in question.";
-                case InfringementNumber.KeineOderZuwenigePause:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                 case InfringementNumber.KeineOderZuwenigePause_Geteilt:
                   return "After a driving period of four and a half hours a driver shall take an uninterrupted break of not less than 45 minutes, unless he takes a rest period." +
                     "\r\nThis break may be replaced by a break of at least 15 minutes followed by a break of at least 30 minutes each distributed over the period in such a way as to comply with the provisions of the first paragraph.";
-                case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-                case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-                case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+                case InfringementNumber.I6_Daily_rest_insufficient:
+                case InfringementNumber.I14_Week_rest_insufficient:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                   return "(1) A driver shall take daily and weekly rest periods. " +
                     "\r\n(2) Within each period of 24 hours after the end of the previous daily rest period or weekly rest period a driver shall have taken a new daily rest period." +
                     "\r\nIf the portion of the daily rest period which falls within that 24 hour period is at least nine hours but less than 11 hours, then the daily rest period in question shall be regarded as a reduced daily rest period." +
@@ -719,9 +719,9 @@ namespace TachoPlus.Infringements
                     "\r\n(4) A driver may have at most three reduced daily rest periods between any two weekly rest periods.";
                 // The German-tariff branch gives an English rendering of the break rule without
                 // directive references. The other branch quotes the directive.
-                case InfringementNumber.KeineOderZuwenigeArbeitspause:
-                case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-                case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
+                case InfringementNumber.I8_Too_much_work_without_pause:
+                case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                case InfringementNumber.I18_Work_pause_45_min_incomplete:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "Work rest times" +
@@ -734,7 +734,7 @@ namespace TachoPlus.Infringements
                     "\r\n(1) Member States shall take the measures necessary to ensure that, without prejudice to the level of protection provided by Regulation (EEC) No 3820/85 or, failing that, by the AETRAgreement, persons performing mobile road transport activities, without prejudice to Article 2(1), in no circumstances work for more than six consecutive hours without a break. Working time shall be interrupted by a break of at least 30 minutes, if working hours total between six and nine hours, and of at least 45 minutes, if working hours total more than nine hours." +
                     "\r\n(2) Breaks may be subdivided into periods of at least 15minutes each.";
                   }
-                case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                   return "(2) The weekly driving time shall not exceed 56 hours and shall not result in the maximum weekly working time laid down in Directive 2002/15/EC being exceeded." +
                     "\r\n(4) Daily and weekly driving times shall include all driving time on the territory of the Community or of a third country.";
                 case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
@@ -742,7 +742,7 @@ namespace TachoPlus.Infringements
                     "\r\n(4) Daily and weekly driving times shall include all driving time on the territory of the Community or of a third country.";
                 // Only the weekly kind is mapped in English. The daily working-time kind falls to
                 // the default "---" in this block.
-                case InfringementNumber.ZuvieleArbeitszeit_Woche:
+                case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
                     return "The working time of the employees may not exceed eight hours. It can only be extended to up to ten hours." +
@@ -756,7 +756,7 @@ namespace TachoPlus.Infringements
                   }
                 case InfringementNumber.KeineOderNichtGenuegendRuhezeit_ZweiWochen:
                 case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit:
-                case InfringementNumber.ZweiReduzierteWochenruhezeiten:
+                case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                   return "(1) A driver shall take daily and weekly rest periods." +
                     "\r\n(6) In any two consecutive weeks a driver shall take at least:" +
                     "\r\n— two regular weekly rest periods, or" +
@@ -787,9 +787,9 @@ namespace TachoPlus.Infringements
                     "\r\n(4) A driver may have at most three reduced daily rest periods between any two weekly rest periods.";
                   }
                 case InfringementNumber.Wochenruhezeit_Verschoben:
-                case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
-                case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
-                case InfringementNumber.Nachtfahrt:
+                case InfringementNumber.I16_Compensated_weekly_rest:
+                case InfringementNumber.I30_Weekly_rest_insufficient:
+                case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                   return "(6a) By way of derogation from paragraph 6, a driver engaged in a single occasional service of international carriage of passengers, as defined in Regulation (EC) No 1073/2009 of the European Parliament and of the Council of 21 October 2009 on common rules for access to the international market for coach and bus services (14), may postpone the weekly rest period for up to 12 consecutive 24-hour periods following a previous regular weekly rest period, provided that:" +
                     "\r\n    a) the service lasts at least 24 consecutive hours in a Member State or a third country to which this Regulation applies other than the one in which the service started;" +
                     "\r\n    b) the driver takes after the use of the derogation:" +
@@ -800,30 +800,30 @@ namespace TachoPlus.Infringements
                     "\r\n(7) Any rest taken as compensation for a reduced weekly rest period shall be attached to another rest period of at least nine hours." +
                     "\r\n(9) A weekly rest period that falls in two weeks may be counted in either week, but not in both.";
                 // The English average-working-time text is the same for every tariff.
-                case InfringementNumber.ZuvieleArbeitszeit_Durchschnitt:
+                case InfringementNumber.I27_Week_average_exceeded:
                   return "a) the average weekly working time may not exceed 48 hours. " +
                     "\r\nThe maximum weekly working time may be extended to 60 hours only if, over four months, an average of 48 hours a week is not exceeded. The fourth and fifth subparagraphs of Article 6(1) of Regulation (EEC) No 3820/85 or, where necessary, the fourth subparagraph of Article 6(1) of the AETR Agreement shall take precedence over this Directive, in so far as the drivers concerned do not exceed an average working time of 48 hours a week over four months;";
-                case InfringementNumber.SchaublattOderFahrerkarteNichtBenutzt:
+                case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
                   return "Drivers shall use record sheets or driver cards every day on which they are driving, starting from the moment they take over the vehicle. The record sheet or driver card shall not be withdrawn before the end of the daily working period unless its withdrawal is otherwise authorised. No record sheet or driver card may be used to cover a period longer than that for which it is intended.";
-                case InfringementNumber.Schaublatt_KeinName:
-                case InfringementNumber.Schaublatt_KeinDatum:
-                case InfringementNumber.Schaublatt_KeinOrt:
-                case InfringementNumber.Schaublatt_KeinKennzeichen:
-                case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-                case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+                case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                case InfringementNumber.I59_Tachodisk_start_km_missing:
+                case InfringementNumber.I58_Tachodisk_end_km_missing:
                 case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-                case InfringementNumber.Schaublatt_Verschmutzt:
+                case InfringementNumber.I61_Tachodisk_damaged:
                 case InfringementNumber.Schaublatt_Beschaedigt:
-                case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+                case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
                 case InfringementNumber.Schaublatt_FalscheZeit:
                 case InfringementNumber.Schaublatt_KeineLeerblaetter:
-                case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+                case InfringementNumber.I65_Tachodisk_not_present:
                 case InfringementNumber.Schaublatt_Mehrfahrer:
-                case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+                case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
                 case InfringementNumber.Schaublatt_Entnommen:
                 case InfringementNumber.Schaublatt_FalscheFahrerkarte:
                 case InfringementNumber.Schaublatt_Plombe:
-                case InfringementNumber.Schaublatt_Sonstiges:
+                case InfringementNumber.I66_Custom_tachodisk_fault:
                   return "(1) Drivers shall use record sheets or driver cards every day on which they are driving, starting from the moment they take over the vehicle. The record sheet or driver card shall not be withdrawn before the end of the daily working period unless its withdrawal is otherwise authorised. No record sheet or driver card may be used to cover a period longer than that for which it is intended." +
                     "\r\n(2) Drivers shall adequately protect the record sheets or driver cards, and shall not use dirty or damaged record sheets or driver cards." +
                     "\r\n(5) Drivers shall:" +
@@ -837,23 +837,23 @@ namespace TachoPlus.Infringements
                     "\r\n      ii) at the end of the last journey recorded on the record sheet," +
                     "\r\n      iii) in the event of a change of vehicle during a working day, the reading on the first vehicle to which the driver was assigned and the reading on the next vehicle;" +
                     "\r\n    e) the time of any change of vehicle.";
-                case InfringementNumber.KeinLandessymbol_Beginn:
-                case InfringementNumber.KeinLandessymbol_Ende:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                 case InfringementNumber.KeinLandessymbol:
-                case InfringementNumber.KeinLandessymbol_Grenze:
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                   return "(7)  The driver shall enter in the digital tachograph the symbols of the countries in which the daily working period started and finished." +
                     "\r\nFrom 2 February 2022 the driver shall also enter the symbol of the country that the driver enters after crossing a border of a Member State at the beginning of the driver’s first stop in that Member State. That first stop shall be made at the nearest possible stopping place at or after the border. Where the crossing of the border of a Member State takes place on a ferry or train, the driver shall enter the symbol of the country at the port or station of arrival." +
                     "\r\nMember States may require drivers of vehicles engaged in transport operations inside their territory to add more detailed geographic specifications to the country symbol, provided that those Member States have notified those detailed geographic specifications to the Commission before 1 April 1998." +
                     "\r\nIt shall not be necessary for drivers to enter the information referred to in the first subparagraph if the tachograph is automatically recording location data in accordance with Article 8.";
-                case InfringementNumber.FaehreZug:
+                case InfringementNumber.I47_Ferry_symbol_entered_too_late:
                   return "(5)  Drivers shall: (b) operate the switch mechanisms enabling the following periods of time to be recorded separately and distinctly:" +
                     "\r\nv) under the sign for \"ferry/train\": In addition to the sign \"rest time\" the rest period spent on a ferry or train as required by Article 9 of Regulation (EC) No 561/2006.";
-                case InfringementNumber.KeineManuelleEingabe:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
                 case InfringementNumber.FahrerkarteNichtEingesteckt:
                   return "When, as a result of being away from the vehicle, a driver is unable to use the tachograph fitted to the vehicle, the periods of time referred to in points (ii), (iii) and (iv) of paragraph 5(b) shall:" +
                     "\r\nb) if the vehicle is fitted with a digital tachograph, be entered onto the driver card using the manual entry facility provided for in the tachograph." +
                     "\r\nMember States shall not impose on drivers a requirement to present forms attesting to their activities while away from the vehicle.";
-                case InfringementNumber.Betriebssicherheit:
+                case InfringementNumber.I33_Vehicle_check_before_departure_missing:
                   return "5. Drivers shall:" +
                     "\r\n(a) ensure that the time recorded on the record sheet corresponds to the official time in the country of registration of the vehicle;" +
                     "\r\n(b) operate the switch mechanisms enabling the following periods of time to be recorded separately and distinctly:" +
@@ -861,7 +861,7 @@ namespace TachoPlus.Infringements
                     "\r\n    (ii) under the sign : ‘other work’, which means any activity other than driving, as defined in point (a) of Article 3 of Directive 2002/15/EC, and also any work for the same or another employer within or outside of the transport sector," +
                     "\r\n    (iii) under the sign : ‘availability’, as defined in point (b) of Article 3 of Directive 2002/15/EC," +
                     "\r\n    (iv) under the sign : breaks or rest.";
-                case InfringementNumber.Nachtarbeitszeit:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                   return "1. Member States shall take the measures necessary to ensure that — if night work is performed, the daily working time does not exceed ten hours in each 24 period.";
                 // Kinds without English EU text, for example the regular-service kinds, return
                 // "---".
@@ -876,41 +876,41 @@ namespace TachoPlus.Infringements
               #region Italian
               switch (number)
               {
-                case InfringementNumber.Keineverletzung:
+                case InfringementNumber.I0_NoInfri:
                   return "";
-                case InfringementNumber.Chip:
+                case InfringementNumber.NOT_TESTED1:
                   return "--";
                 // Italian splits daily driving in two: normal and extended kinds get Art. 6 only,
                 // while the exception kinds below also get Art. 12.
-                case InfringementNumber.ZuvieleLenkzeit_Tag:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                   return "(1) Il periodo di guida giornaliero non deve superare 9 ore." +
                    "\r\nIl periodo di guida giornaliero può tuttavia essere esteso fino a 10 ore, non più di due volte nell'arco della settimana.";
                 // The one-hour and two-hour exceptions add the Art. 12 paragraphs to the base
                 // limit.
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-                case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                   return "(1) Il periodo di guida giornaliero non deve superare 9 ore." +
                     "\r\nIl periodo di guida giornaliero può tuttavia essere esteso fino a 10 ore, non più di due volte nell'arco della settimana." +
                     "\r\n(Art.12) (2) A condizione di non compromettere la sicurezza stradale, in circostanze eccezionali, il conducente può altresì derogare alle disposizioni dell’articolo 6, paragrafi 1 e 2, e dell’articolo 8, paragrafo 2, superando di un’ora al massimo il periodo di guida giornaliero e settimanale al fine di raggiungere la sede di attività del datore di lavoro o il proprio luogo di residenza per effettuare un periodo di riposo settimanale." +
                     "\r\n(3) Alle stesse condizioni, il conducente può superare di due ore al massimo il periodo di guida giornaliero e settimanale, a condizione di aver osservato un’interruzione di 30 minuti consecutivi subito prima del periodo di guida aggiuntivo al fine di raggiungere la sede di attività del datore di lavoro o il proprio luogo di residenza per effettuare un periodo di riposo settimanale regolare." +
                     "\r\n(3) Il conducente indica a mano sul foglio di registrazione dell’apparecchio di controllo, nel tabulato dell’apparecchio di controllo, o nel registro di servizio il motivo della deroga a dette disposizioni al più tardi nel momento in cui raggiunge la destinazione o il punto di sosta appropriato." +
                     "\r\n(4) Ogni eventuale periodo di estensione è compensato da un periodo di riposo equivalente effettuato interamente assieme ad altri eventuali periodi di riposo entro la fine della terza settimana successiva alla settimana in questione.";
-                case InfringementNumber.KeineOderZuwenigePause:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                 case InfringementNumber.KeineOderZuwenigePause_Geteilt:
                   return "Dopo un periodo di guida di quattro ore e mezza, il conducente osserva un'interruzione di almeno 45 minuti consecutivi, a meno che non inizi un periodo di riposo." +
                     "\r\nQuesta interruzione può essere sostituita da un'interruzione di almeno 15 minuti, seguita da un'interruzione di almeno 30 minuti: le due interruzioni sono intercalate nel periodo di guida in modo da assicurare l'osservanza delle disposizioni di cui al primo comma.";
-                case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-                case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-                case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+                case InfringementNumber.I6_Daily_rest_insufficient:
+                case InfringementNumber.I14_Week_rest_insufficient:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                   return "(1) I conducenti rispettano i periodi di riposo giornalieri e settimanali." +
                     "\r\n(2) I conducenti devono aver effettuato un nuovo periodo di riposo giornaliero nell'arco di 24 ore dal termine del precedente periodo di riposo giornaliero o settimanale." +
                     "\r\nSe la parte di periodo di riposo giornaliero effettuata entro le previste 24 ore è di almeno 9 ore ma inferiore a 11, tale periodo di riposo è considerato un riposo giornaliero ridotto." +
                     "\r\n(3) Un periodo di riposo giornaliero può essere prolungato e convertito in un periodo di riposo settimanale regolare o un periodo di riposo settimanale ridotto." +
                     "\r\n(4) I conducenti non possono effettuare più di tre periodi di riposo giornaliero ridotto tra due periodi di riposo settimanale.";
-                case InfringementNumber.KeineOderZuwenigeArbeitspause:
-                case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-                case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
+                case InfringementNumber.I8_Too_much_work_without_pause:
+                case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                case InfringementNumber.I18_Work_pause_45_min_incomplete:
                   // For the German tariff this returns the English break text, not Italian.
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
@@ -924,13 +924,13 @@ namespace TachoPlus.Infringements
                     "\r\n(1) Gli Stati mernbri prendono tutte le misure necessarie affinche, fermo restando il livello di tutela previsto dal regolamento (CEE)n.3820/85 owero, in difetto .dall'accordo AETR, le persone che effettuano operazioni rnobili di autotrasporto, senza pregiudizio dell'articolo 2,paragrafo 1,non lavorino in nessun caso per piu di sei ore consecutive senza un riposo interrnedio. L'orario di lavoro deve essere interrotto da riposi intermedi di almeno trenta minuti se il totale delle ore di lavoro compreso fra sei e nove ore, di almeno quarantacinque minuti se supera le nove ore." +
                     "\r\n(2) I riposl intermedi possono essere suddivisi in periodi non inferiori a quindici minuti ciascuno.";
                   }
-                case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                   return "(2) Il periodo di guida settimanale non deve superare 56 ore e non deve superare l'orario di lavoro massimo di cui alla direttiva 2002/15/CE." +
                     "\r\n(4) I periodi di guida giornalieri e settimanali comprendono tutti i periodi passati alla guida sia nella Comunità che nei paesi terzi.";
                 case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
                   return "(3) Il periodo di guida complessivamente accumulato in un periodo di due settimane consecutive non deve superare 90 ore" +
                     "\r\n(4) I periodi di guida giornalieri e settimanali comprendono tutti i periodi passati alla guida sia nella Comunità che nei paesi terzi.";
-                case InfringementNumber.ZuvieleArbeitszeit_Woche:
+                case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                   // For the German tariff this returns the English working-time text, not Italian.
                   if (tariffname == TarifCatalog.Germany.ToString())
                   {
@@ -966,10 +966,10 @@ namespace TachoPlus.Infringements
                     "\r\n(3) Un periodo di riposo giornaliero può essere prolungato e convertito in un periodo di riposo settimanale regolare o un periodo di riposo settimanale ridotto." +
                     "\r\n(4) I conducenti non possono effettuare più di tre periodi di riposo giornaliero ridotto tra due periodi di riposo settimanale.";
                 case InfringementNumber.Wochenruhezeit_Verschoben:
-                case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
-                case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
-                case InfringementNumber.ZweiReduzierteWochenruhezeiten:
-                case InfringementNumber.Nachtfahrt:
+                case InfringementNumber.I16_Compensated_weekly_rest:
+                case InfringementNumber.I30_Weekly_rest_insufficient:
+                case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
+                case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                   return "(6 bis) In deroga alle disposizioni del paragrafo 6, il conducente che effettua un singolo servizio occasionale di trasporto internazionale di passeggeri, quale definito nel regolamento (CE) n. 1073/2009 del Parlamento europeo e del Consiglio, del 21 ottobre 2009, che fissa norme comuni per l’accesso al mercato internazionale dei servizi di trasporto effettuati con autobus, può rinviare il suo periodo di riposo settimanale di dodici periodi di 24 ore consecutivi al massimo a partire dal precedente periodo di riposo settimanale regolare, a condizione che:" +
                     "\r\n  a) il servizio abbia una durata di almeno 24 ore consecutive in uno Stato membro o in un paese terzo a cui si applica il presente regolamento diverso da quello in cui il servizio ha avuto inizio;" +
                     "\r\n  b) dopo il ricorso alla deroga il conducente usufruisca di:" +
@@ -979,31 +979,31 @@ namespace TachoPlus.Infringements
                     "\r\n  d) dopo il 1o gennaio 2014, in caso di guida tra le 22:00 e le 6:00, vi siano più conducenti a bordo del veicolo oppure il periodo di guida di cui all’articolo 7 sia ridotto a tre ore." +
                     "\r\n(7) Qualsiasi riposo preso a compensazione di un periodo di riposo settimanale ridotto è attaccato a un altro periodo di riposo di almeno 9 ore." +
                     "\r\n(9) Un periodo di riposo settimanale che cade in due settimane può essere conteggiato in una delle due, ma non in entrambe.";
-                case InfringementNumber.ZuvieleArbeitszeit_Durchschnitt:
+                case InfringementNumber.I27_Week_average_exceeded:
                   return "a) la durata media della settimana lavorativa non superi le quarantotto ore. La durata massima della settimana lavorativa può essere estesa a sessanta ore solo se su un periodo di quattro mesi la media delle ore di lavoro non supera il limite di quarantotto ore settimanali." +
                     "\r\nL'articolo 6, paragrafo 1, quarto e quinto comma, del regolamento (CEE) n. 3820/85 e, se del caso, l'articolo 6, paragrafo 1, quarto comma dell'accordo AETR, prevalgono sulle disposizioni della presente direttiva, purché il personale interessato non superi la media di quarantotto ore di lavoro settimanali su un periodo di quattro mesi;" +
                     "\r\nb) la durata della prestazione lavorativa per conto di più datori di lavoro sia pari alla somma di tutte le ore di lavoro effettuate. Il datore di lavoro chiede per iscritto al lavoratore mobile il numero di ore di lavoro prestate ad un altro datore di lavoro. Il lavoratore mobile fornisce tali informazioni per iscritto.";
-                case InfringementNumber.SchaublattOderFahrerkarteNichtBenutzt:
+                case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
                   return "I conducenti utilizzano i fogli di registrazione o le carte del conducente per ciascun giorno in cui guidano, a partire dal momento in cui prendono in consegna il veicolo. Il foglio di registrazione o la carta del conducente sono ritirati solo alla fine del periodo di lavoro giornaliero, a meno che il loro ritiro sia autorizzato diversamente. Nessun foglio di registrazione o carta del conducente deve essere utilizzato per un periodo più lungo di quello per il quale era destinato.";
-                case InfringementNumber.Schaublatt_KeinName:
-                case InfringementNumber.Schaublatt_KeinDatum:
-                case InfringementNumber.Schaublatt_KeinOrt:
-                case InfringementNumber.Schaublatt_KeinKennzeichen:
-                case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-                case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+                case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                case InfringementNumber.I59_Tachodisk_start_km_missing:
+                case InfringementNumber.I58_Tachodisk_end_km_missing:
                 case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-                case InfringementNumber.Schaublatt_Verschmutzt:
+                case InfringementNumber.I61_Tachodisk_damaged:
                 case InfringementNumber.Schaublatt_Beschaedigt:
-                case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+                case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
                 case InfringementNumber.Schaublatt_FalscheZeit:
                 case InfringementNumber.Schaublatt_KeineLeerblaetter:
-                case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+                case InfringementNumber.I65_Tachodisk_not_present:
                 case InfringementNumber.Schaublatt_Mehrfahrer:
-                case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+                case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
                 case InfringementNumber.Schaublatt_Entnommen:
                 case InfringementNumber.Schaublatt_FalscheFahrerkarte:
                 case InfringementNumber.Schaublatt_Plombe:
-                case InfringementNumber.Schaublatt_Sonstiges:
+                case InfringementNumber.I66_Custom_tachodisk_fault:
                   return "(1) I conducenti utilizzano i fogli di registrazione o le carte del conducente per ciascun giorno in cui guidano, a partire dal momento in cui prendono in consegna il veicolo. Il foglio di registrazione o la carta del conducente sono ritirati solo alla fine del periodo di lavoro giornaliero, a meno che il loro ritiro sia autorizzato diversamente. Nessun foglio di registrazione o carta del conducente deve essere utilizzato per un periodo più lungo di quello per il quale era destinato." +
                     "\r\n(2) I conducenti proteggono adeguatamente i fogli di registrazione e le carte del conducente e non utilizzano fogli di registrazione o carte del conducente sporchi o deteriorati." +
                     "\r\n(5) I conducenti:" +
@@ -1019,17 +1019,17 @@ namespace TachoPlus.Infringements
                     "\r\n    e) se del caso, l’ora del cambio di veicolo";
                 // The border-crossing symbol kind is not listed here, so in Italian it returns
                 // "---".
-                case InfringementNumber.KeinLandessymbol_Beginn:
-                case InfringementNumber.KeinLandessymbol_Ende:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                 case InfringementNumber.KeinLandessymbol:
                   return "(7) Il conducente introduce nel tachigrafo digitale il simbolo del paese in cui inizia il suo periodo di lavoro giornaliero e il simbolo del paese in cui lo termina. Uno Stato membro può tuttavia imporre ai conducenti di veicoli che effettuano un trasporto interno nel proprio territorio di aggiungere al simbolo del paese una specifica geografica più particolareggiata, a condizione di averla notificata alla Commissione anteriormente al 1o aprile 1998." +
                     "\r\nNon è necessario che i conducenti inseriscano le informazioni di cui al primo inciso del primo comma se il tachigrafo registra automaticamente i dati sull’ubicazione in conformità dell’articolo 8.";
-                case InfringementNumber.KeineManuelleEingabe:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
                 case InfringementNumber.FahrerkarteNichtEingesteckt:
                   return "(3) Quando i conducenti si allontanano dal veicolo e non sono pertanto in grado di utilizzare il tachigrafo installato sul veicolo stesso, i periodi di tempo di cui al paragrafo 5, lettera b), punti ii), iii) e iv):" +
                     "\r\nb) se il veicolo è munito di tachigrafo digitale, sono inseriti sulla carta del conducente mediante il dispositivo di inserimento di dati manuale del tachigrafo." +
                     "\r\nGli Stati membri non impongono ai conducenti l’obbligo di presentazione di moduli che attestino le loro attività mentre sono lontani dal veicolo.";
-                case InfringementNumber.Betriebssicherheit:
+                case InfringementNumber.I33_Vehicle_check_before_departure_missing:
                   return "5. I conducenti:" +
                     "\r\na) assicurano la concordanza tra la registrazione dell’ora sul foglio di registrazione e l’ora ufficiale nel paese di immatricolazione del veicolo;" +
                     "\r\nb) azionano i dispositivi di commutazione che consentono di registrare separatamente e distintamente i seguenti periodi di tempo:" +
@@ -1037,7 +1037,7 @@ namespace TachoPlus.Infringements
                     "\r\n    ii)  sotto il simbolo LAVORO: «altre mansioni», vale a dire attività diverse dalla guida, secondo la definizione di cui all’articolo 3, lettera a), della direttiva 2002/15/CE, e anche altre attività per lo stesso o per un altro datore di lavoro, all’interno o al di fuori del settore dei trasporti;" +
                     "\r\n    iii) sotto il simbolo DISPO: «i tempi di disponibilità», secondo la definizione di cui all’articolo 3, lettera b), della direttiva 2002/15/CE;" +
                     "\r\n    iv)  sotto il simbolo RIPOSA: le interruzioni di guida e i periodi di riposo.";
-                case InfringementNumber.Nachtarbeitszeit:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                   return "1. Gli Stati membri provvedono affinché: " +
                     "\r\n- qualora sia svolto lavoro notturno l'orario di lavoro giornaliero non superi le dieci ore per ciascun periodo di ventiquattro ore, " +
                     "\r\n- il lavoro notturno sia indennizzato conformemente alla normativa nazionale, ai contratti collettivi, agli accordi tra parti sociali ovvero alle consuetudini nazionali, sempreché il metodo di indennizzazione prescelto sia tale da non compromettere la sicurezza stradale.";
@@ -1058,14 +1058,14 @@ namespace TachoPlus.Infringements
         // then "ITA", and anything else, including null and "ENG", gets German. Unlike the EU rule
         // sets, there is no English text here.
         case Laws.ARV1_Digital:
-        case Laws.ARV1:
+        case Laws.CH_ARV1_2011:
           switch (number)
           {
-            case InfringementNumber.Keineverletzung:
+            case InfringementNumber.I0_NoInfri:
               return "";
             // This rule set returns the tachograph-operation article for "Chip" instead of the
             // "--" marker used by the other rule sets.
-            case InfringementNumber.Chip:
+            case InfringementNumber.NOT_TESTED1:
               if (language == "FRA")
               {
                 return "(1)Pendant son activité professionnelle, le conducteur doit maintenir le tachygraphe continuellement en fonction aussi longtemps qu'il se trouve dans le véhicule ou à proximité, et s'en servir de telle manière que la durée de la conduite, des autres travaux, de la disponibilité et des pauses soit clairement indiquée. Lorsque l'équipage est multiple, les conducteurs doivent utiliser le tachygraphe de façon que l'appareil enregistre ces indications de manière distincte, pour chaque conducteur." +
@@ -1080,8 +1080,8 @@ namespace TachoPlus.Infringements
                 "\r\n(2) Der Arbeitgeber und der Führer oder die Führerin sorgen für das einwandfreie Funktionieren und die ordnungsgemässe Benutzung und Bedienung des Fahrtschreibers.";
             // Normal and extended daily driving cite the 9-hour limit, which may rise to 10 hours
             // twice a week. The exception kinds below add the Art. 12 paragraphs 1bis and 1ter.
-            case InfringementNumber.ZuvieleLenkzeit_Tag:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
+            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
               if (language == "FRA")
               {
                 return "(1) La durée de conduite entre deux temps de repos journaliers consécutifs ou entre un temps de repos journalier et un temps de repos hebdomadaire ne doit pas excéder neuf heures. Deux fois par semaine, elle peut totaliser dix heures.";
@@ -1091,8 +1091,8 @@ namespace TachoPlus.Infringements
                 return "(1) Il periodo di guida tra un periodo di riposo giornaliero e quello immediatamente successivo o tra un periodo di riposo giornaliero e un periodo di riposo settimanale non può superare 9 ore. Può essere esteso a 10 ore due volte in una settimana.";
               }
               return "(1) Die Lenkzeit zwischen einer täglichen Ruhezeit und der darauf folgenden täglichen Ruhezeit oder zwischen einer täglichen und einer wöchentlichen Ruhezeit darf 9 Stunden nicht überschreiten.Sie darf zweimal pro Woche auf 10 Stunden ausgedehnt werden.";
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
               if (language == "FRA")
               {
                 return "(1) La durée de conduite entre deux temps de repos journaliers consécutifs ou entre un temps de repos journalier et un temps de repos hebdomadaire ne doit pas excéder neuf heures. Deux fois par semaine, elle peut totaliser dix heures." +
@@ -1114,7 +1114,7 @@ namespace TachoPlus.Infringements
                 "\r\n    a. einer Stunde überschreiten, um den Unternehmensstandort oder seinen oder ihren Wohnsitz zu erreichen, um eine wöchentliche Ruhezeit einzulegen;" +
                 "\r\n    b. zwei Stunden überschreiten, um den Unternehmensstandort oder seinen oder ihren Wohnsitz zu erreichen, um eine regelmässige wöchentliche Ruhezeit einzulegen, sofern der zusätzlichen Lenkzeit eine ununterbrochene Fahrtunterbrechung von 30 Minuten unmittelbar vorausgeht." +
                 "\r\n(1ter) Jede Lenkzeitverlängerung ist durch eine gleichwertige Ruhezeit auszugleichen. Diese ist zusammen mit einer täglichen oder wöchentlichen Ruhezeit ohne Unterbrechung bis zum Ende der dritten Woche nach der Woche mit der Lenkzeitverlängerung einzulegen.";
-            case InfringementNumber.KeineOderZuwenigePause:
+            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
             case InfringementNumber.KeineOderZuwenigePause_Geteilt:
               if (language == "FRA")
               {
@@ -1131,9 +1131,9 @@ namespace TachoPlus.Infringements
             // The Swiss text allows a split daily rest of at least 12 hours in total, taken as 3 +
             // 9 hours. It counts any rest under 11 hours within the 24-hour window as reduced,
             // with a floor of 9 hours.
-            case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+            case InfringementNumber.I6_Daily_rest_insufficient:
+            case InfringementNumber.I14_Week_rest_insufficient:
+            case InfringementNumber.I5_Too_many_short_weekly_rests:
               if (language == "FRA")
               {
                 return "(1) Le conducteur doit avoir pris un temps de repos journalier dans les 24 heures suivant la fin d'un temps de repos journalier ou hebdomadaire." +
@@ -1154,7 +1154,7 @@ namespace TachoPlus.Infringements
                 "\r\n(4) Beträgt der Teil der täglichen Ruhezeit, der in den 24-Stunden-Zeitraum fällt, weniger als 11 Stunden, so gilt diese tägliche Ruhezeit als reduzierte tägliche Ruhezeit.";
             // The general break kind also cites paragraph 4 (no professional work during breaks).
             // The 6-hour and 9-hour kinds below leave it out.
-            case InfringementNumber.KeineOderZuwenigeArbeitspause:
+            case InfringementNumber.I8_Too_much_work_without_pause:
               if (language == "FRA")
               {
                 return "(3) Le salarié ne doit pas travailler plus de six heures sans pause. Si la durée totale du temps de travail se situe entre six et neuf heures, la pause sera d'au moins 30 minutes; si elle excède neuf heures, la pause sera d'au moins 45 minutes. Les temps de pause peuvent être répartis en plages d'au moins quinze minutes chacune." +
@@ -1167,7 +1167,7 @@ namespace TachoPlus.Infringements
               }
               return "(3) Arbeitnehmer und Arbeitnehmerinnen dürfen nicht länger als 6 Stunden hintereinander ohne Pause arbeiten. Die Arbeit ist durch eine Pause von mindestens 30 Minuten bei einer Gesamtarbeitszeit von 6–9 Stunden und von mindestens 45 Minuten bei einer Gesamtarbeitszeit von mehr als 9 Stunden zu unterbrechen.Die Pausen können in Pausen von je mindestens 15 Minuten unterteilt werden." +
                 "\r\n(4) Während der Pausen nach den Absätzen 1–3 darf der Führer oder die Führerin keine berufliche Tätigkeit ausüben.";
-            case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+            case InfringementNumber.I11_Exceeded_double_week_drive_time:
               if (language == "FRA")
               {
                 return "(2) La durée de conduite hebdomadaire ne doit pas dépasser 56 heures.";
@@ -1189,7 +1189,7 @@ namespace TachoPlus.Infringements
               return "(3) Die Gesamtlenkzeit während zweier aufeinander folgender Wochen darf 90 Stunden nicht überschreiten.";
             // The Swiss averaging period is 26 weeks, against 4 months in the EU texts: at most 48
             // hours on average, with a maximum of 60.
-            case InfringementNumber.ZuvieleArbeitszeit_Woche:
+            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
               if (language == "FRA")
               {
                 return "(1) Le temps de travail hebdomadaire du salarié ne doit pas excéder 48 heures en moyenne sur une période de 26 semaines. Il peut atteindre 60 heures au maximum.";
@@ -1225,8 +1225,8 @@ namespace TachoPlus.Infringements
               }
               return "(2) Die tägliche Ruhezeit muss mindestens 11 Stunden umfassen. Sie kann in zwei Teile unterteilt werden, wenn sie insgesamt mindestens 12 Stunden umfasst. Der erste Teil muss einen ununterbrochenen Zeitraum von mindestens 3 Stunden und der zweite Teil einen ununterbrochenen Zeitraum von mindestens 9 Stunden umfassen. " +
                 "\r\n(6) Bei Mehrfachbesatzung muss der Führer oder die Führerin innerhalb von 30 Stunden nach dem Ende einer täglichen oder wöchentlichen Ruhezeit eine neue tägliche Ruhezeit von mindestens 9 Stunden genommen haben.";
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
+            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+            case InfringementNumber.I18_Work_pause_45_min_incomplete:
               if (language == "FRA")
               {
                 return "(3) Le salarié ne doit pas travailler plus de six heures sans pause. Si la durée totale du temps de travail se situe entre six et neuf heures, la pause sera d'au moins 30 minutes; si elle excède neuf heures, la pause sera d'au moins 45 minutes. Les temps de pause peuvent être répartis en plages d'au moins quinze minutes chacune.";
@@ -1239,7 +1239,7 @@ namespace TachoPlus.Infringements
             // Postponement is limited to 12 periods of 24 hours, for a single international round
             // trip of at least 24 hours abroad, in a vehicle with a digital tachograph.
             case InfringementNumber.Wochenruhezeit_Verschoben:
-            case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
+            case InfringementNumber.I16_Compensated_weekly_rest:
               if (language == "FRA")
               {
                 return "(1)En dérogation à l'art. 11, al. 3, le conducteur peut repousser le début de son repos hebdomadaire de douze périodes de 24 heures consécutives au maximum à compter de la fin du précédent temps de repos hebdomadaire normal, si:" +
@@ -1258,7 +1258,7 @@ namespace TachoPlus.Infringements
                 "\r\n    a. der Führer oder die Führerin im grenzüberschreitenden Personenverkehr für eine einzelne Rundfahrt (Art. 8 Abs. 1 Bst. f der V vom 4. Nov. 2009 über die Personenbeförderung) eingesetzt wird; " +
                 "\r\n    b. die Fahrt mindestens 24 aufeinander folgende Stunden in einem anderen Staat als in dem Staat, in dem sie begonnen wurde, dauert; und " +
                 "\r\n    c. das Fahrzeug mit einem digitalen Fahrtschreiber ausgerüstet ist.";
-            case InfringementNumber.ZuvieleArbeitszeit_Durchschnitt:
+            case InfringementNumber.I27_Week_average_exceeded:
               if (language == "FRA")
               {
                 return "(1) Le temps de travail hebdomadaire du salarié ne doit pas excéder 48 heures en moyenne sur une période de 26 semaines. Il peut atteindre 60 heures au maximum.";
@@ -1272,8 +1272,8 @@ namespace TachoPlus.Infringements
             // 7 allows both rests to be cut to 24 hours in international goods transport, with
             // paragraph 8 setting the compensation that follows.
             case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit:
-            case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
-            case InfringementNumber.ZweiReduzierteWochenruhezeiten:
+            case InfringementNumber.I30_Weekly_rest_insufficient:
+            case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
               if (language == "FRA")
               {
                 return "(1) En l'espace de deux semaines, le conducteur doit observer deux temps de repos hebdomadaires de 45 heures chacun." +
@@ -1303,7 +1303,7 @@ namespace TachoPlus.Infringements
                 "\r\n(8) Wurden zwei aufeinanderfolgende reduzierte wöchentliche Ruhezeiten nach Absatz 7 eingelegt, ist vor der nächsten regelmässigen wöchentlichen Ruhezeit eine Ruhezeit als Ausgleich für diese beiden reduzierten wöchentlichen Ruhezeiten einzulegen. Der Ausgleich für die beiden reduzierten wöchentlichen Ruhezeiten und die anschliessende regelmässige wöchentliche Ruhezeit sind am Stück zu beziehen.";
             // Night driving here cites the Swiss reduction of driving time to 3 hours between
             // 22:00 and 06:00, unless the vehicle is multi-manned.
-            case InfringementNumber.Nachtfahrt:
+            case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
               if (language == "FRA")
               {
                 return "(2) Lors de transports effectués entre 22 h 00 et 6 h 00, la durée de conduite selon l'art. 8, al. 1, est réduite à trois heures, sauf en cas de conduite en équipage.";
@@ -1315,24 +1315,24 @@ namespace TachoPlus.Infringements
               return "(2) Bei Fahrten zwischen 22.00 Uhr und 06.00 Uhr ist die Lenkzeit nach Artikel 8 Absatz 1 auf drei Stunden zu verkürzen, ausser bei Mehrfachbesatzung.";
             // This is the German record-sheet text for ARV1. The ARV2 branch further down reaches
             // this case through a recursive call.
-            case InfringementNumber.Schaublatt_KeinName:
-            case InfringementNumber.Schaublatt_KeinDatum:
-            case InfringementNumber.Schaublatt_KeinOrt:
-            case InfringementNumber.Schaublatt_KeinKennzeichen:
-            case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-            case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+            case InfringementNumber.I59_Tachodisk_start_km_missing:
+            case InfringementNumber.I58_Tachodisk_end_km_missing:
             case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-            case InfringementNumber.Schaublatt_Verschmutzt:
+            case InfringementNumber.I61_Tachodisk_damaged:
             case InfringementNumber.Schaublatt_Beschaedigt:
-            case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
             case InfringementNumber.Schaublatt_FalscheZeit:
             case InfringementNumber.Schaublatt_KeineLeerblaetter:
-            case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+            case InfringementNumber.I65_Tachodisk_not_present:
             case InfringementNumber.Schaublatt_Mehrfahrer:
-            case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
             case InfringementNumber.Schaublatt_Entnommen:
             case InfringementNumber.Schaublatt_FalscheFahrerkarte:
-            case InfringementNumber.Schaublatt_Sonstiges:
+            case InfringementNumber.I66_Custom_tachodisk_fault:
               if (language == "FRA")
               {
                 return "(1) Le conducteur porte les inscriptions suivantes sur le disque d'enregistrement:" +
@@ -1375,10 +1375,10 @@ namespace TachoPlus.Infringements
                 "\r\n(4) Kein Einlageblatt darf über den Zeitraum hinaus verwendet werden, für den es bestimmt ist." +
                 "\r\n(5) Der Führer oder die Führerin muss auf dem Fahrzeug genügend leere Einlageblätter mitführen, die für den betreffenden Fahrtschreiber zugelassen sind. Er oder sie darf keine beschmutzten oder beschädigten Einlageblätter verwenden und muss die Einlageblätter sachgemäss schützen. Wird ein Einlageblatt, das bereits Aufzeichnungen aufweist, beschädigt, ist dieses dem ersatzweise verwendeten Einlageblatt beizufügen." +
                 "\r\n(6) Der Arbeitgeber hat dem Arbeitnehmer oder der Arbeitnehmerin die Einlageblätter unentgeltlich zur Verfügung zu stellen und ihnen auf Verlangen eine Kopie der benützten Blätter auszuhändigen.";
-            case InfringementNumber.KeinLandessymbol_Beginn:
-            case InfringementNumber.KeinLandessymbol_Ende:
+            case InfringementNumber.I31_Country_entry_shift_start_missing:
+            case InfringementNumber.I32_Country_entry_shift_end_missing:
             case InfringementNumber.KeinLandessymbol:
-            case InfringementNumber.KeinLandessymbol_Grenze:
+            case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
               if (language == "FRA")
               {
                 return "Utilisation du tachygraphe numérique" +
@@ -1393,7 +1393,7 @@ namespace TachoPlus.Infringements
                 "\r\n(1) Der Führer oder die Führerin hat das Land des Beginns und des Endes der beruflichen Tätigkeit in den Fahrtschreiber einzugeben. Ferner hat er oder sie zu Beginn des nächstmöglichen Halts nach Überqueren der Landesgrenze das Land einzugeben, in das eingereist wurde. Diese Eingaben sind nicht erforderlich, wenn der Fahrtschreiber mit einem Positionsbestimmungsdienst auf der Basis eines Satellitennavigationssys-tems verbunden ist und diese Angaben automatisch aufzeichnet.";
             // Ferry/train here cites the combined-transport rule: rest may be interrupted at most
             // twice, for no more than 1 hour in total.
-            case InfringementNumber.FaehreZug:
+            case InfringementNumber.I47_Ferry_symbol_entered_too_late:
               if (language == "FRA")
               {
                 return "Utilisation du tachygraphe numérique" +
@@ -1406,7 +1406,7 @@ namespace TachoPlus.Infringements
               }
               return "Bedienung des digitalen Fahrtschreibers " +
                 "\r\n(2)  Nimmt der Führer oder die Führerin die Zeit während des kombinierten Transports als regelmässige tägliche Ruhezeit oder als reduzierte wöchentliche Ruhezeit, so darf er oder sie die Ruhezeit höchstens zweimal unterbrechen, wenn die Dauer der Unterbrechungen insgesamt eine Stunde nicht überschreitet.";
-            case InfringementNumber.KeineManuelleEingabe:
+            case InfringementNumber.I34_Manual_tachograph_entry_missing:
             case InfringementNumber.FahrerkarteNichtEingesteckt:
               if (language == "FRA")
               {
@@ -1420,7 +1420,7 @@ namespace TachoPlus.Infringements
               }
               return "(2) Die Fahrer- und die Beifahrerkarte müssen während der gesamten beruflichen Tätigkeit eingesteckt bleiben. Beim Einstecken und bei der Entnahme der Fahrerkarte muss der Führer oder die Führerin die Eingabeaufforderungen des Fahrtschreibers mit Ja oder Nein beantworten." +
                 "\r\n(3) Befindet sich der Führer oder die Führerin nicht in der Nähe des Fahrzeugs und ist dadurch nicht in der Lage, den Fahrtschreiber zu bedienen, so hat er oder sie die Angaben über die Arbeits-, Bereitschafts- und Ruhezeiten vor der Weiterfahrt manuell in das Gerät einzugeben.";
-            case InfringementNumber.Betriebssicherheit:
+            case InfringementNumber.I33_Vehicle_check_before_departure_missing:
               if (language == "FRA")
               {
                 return "Garanties de sécurité" +
@@ -1434,7 +1434,7 @@ namespace TachoPlus.Infringements
               return "Betriebssicherheit" +
                 "\r\nFahrzeuge dürfen nur in betriebssicherem und vorschriftsgemässem Zustand verkehren. Sie müssen so beschaffen und unterhalten sein, dass die Verkehrsregeln befolgt werden können und dass Führer, Mitfahrende und andere Strassenbenützer nicht gefährdet und die Strassen nicht beschädigt werden.";
             // Night work has only a German text, returned for every language.
-            case InfringementNumber.Nachtarbeitszeit:
+            case InfringementNumber.I36_Night_worktime_exceeded:
               return "Bei Nachtarbeit darf die tägliche Arbeitszeit für den einzelnen Arbeit-nehmenden max. 9 Stunden in einem Zeitraum von 10 Stunden betragen.";
             // Kinds not mapped for ARV1, including the border-crossing variants' neighbours such
             // as regular-service kinds, return "---".
@@ -1444,13 +1444,13 @@ namespace TachoPlus.Infringements
 
         // Swiss ordinance 2, also used for taxis. Only German texts exist. French and Italian
         // return an empty string for most kinds, and any other language gets German.
-        case Laws.ARV2:
-        case Laws.ARV2_Taxi:
+        case Laws.CH_ARV2_98:
+        case Laws.CH_ARV2_98_100pTaxi:
           switch (number)
           {
-            case InfringementNumber.Keineverletzung:
+            case InfringementNumber.I0_NoInfri:
               return "";
-            case InfringementNumber.Chip:
+            case InfringementNumber.NOT_TESTED1:
               if (language == "FRA")
               {
                 return "";
@@ -1464,9 +1464,9 @@ namespace TachoPlus.Infringements
                 "\r\n(3) Der Führer muss den Fahrtschreiber auf Verlangen der Vollzugsbehörde öffnen und die notwendigen Auskünfte erteilen. Er darf ihn unterwegs für die Funktionskontrolle öffnen, jedoch höchstens einmal im Tag.";
             // ARV2 has a single 9-hour daily limit. The extended kind below returns an empty
             // string, not "---", for every language.
-            case InfringementNumber.ZuvieleLenkzeit_Tag:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
               if (language == "FRA")
               {
                 return "";
@@ -1476,9 +1476,9 @@ namespace TachoPlus.Infringements
                 return "";
               }
               return "(1) Die Lenkzeit zwischen zwei aufeinander folgenden täglichen Ruhezeiten (Art. 9) darf 9 Stunden nicht überschreiten.";
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
+            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
               return "";
-            case InfringementNumber.KeineOderZuwenigePause:
+            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
             case InfringementNumber.KeineOderZuwenigePause_Geteilt:
               if (language == "FRA")
               {
@@ -1491,8 +1491,8 @@ namespace TachoPlus.Infringements
               // The ARV2 break rule differs from ARV1: 45 minutes after 4.5 hours, or 30 minutes
               // or 2 × 20 minutes if the break is taken earlier.
               return "Der Führer hat nach einer Lenkzeit von 4½ Stunden eine Pause von mindestens 45 Minuten einzulegen, sofern er nicht direkt anschliessend eine tägliche Ruhezeit oder einen wöchentlichen Ruhetag beginnt. Legt der Führer die Pause vor Ablauf von 4.5 Stunden Lenkzeit ein, genügen eine Pause von 30 Minuten oder zwei Pausen von je 20 Minuten. Während der Pausen darf der Führer kein Fahrzeug lenken.";
-            case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
+            case InfringementNumber.I6_Daily_rest_insufficient:
+            case InfringementNumber.I14_Week_rest_insufficient:
               if (language == "FRA")
               {
                 return "";
@@ -1512,7 +1512,7 @@ namespace TachoPlus.Infringements
             // ARV2 work breaks are tiered by daily working time: up to 7 hours needs 20 minutes;
             // over 7 and up to 9 hours needs 30 or 2 × 20 minutes; over 9 hours needs 60, 2 × 30
             // or 3 × 20 minutes. No more than 5.5 hours of work may lie between breaks.
-            case InfringementNumber.KeineOderZuwenigeArbeitspause:
+            case InfringementNumber.I8_Too_much_work_without_pause:
               if (language == "FRA")
               {
                 return "";
@@ -1528,7 +1528,7 @@ namespace TachoPlus.Infringements
                 "\r\nc. bei einer täglichen Arbeitszeit über 9 Stunden: eine Pause von mindestens einer Stunde oder zwei Pausen von mindestens je 30 Minuten oder drei Pausen von mindestens je 20 Minuten. " +
                 "\r\n(4) Der Arbeitnehmer muss die Pausen nach Absatz 3 so verteilen, dass zwischen zwei " +
                 "\r\nArbeitspausen oder zwischen einer Arbeitspause und einer täglichen oder wöchentlichen Ruhezeit nicht mehr als 5½ Stunden Arbeitszeit fallen.";
-            case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+            case InfringementNumber.I5_Too_many_short_weekly_rests:
               if (language == "FRA")
               {
                 return "";
@@ -1542,7 +1542,7 @@ namespace TachoPlus.Infringements
                 "\r\na. einer der Zeitabschnitte mindestens 8 Stunden beträgt; " +
                 "\r\nb. kein Zeitabschnitt weniger als 1 Stunde beträgt; und " +
                 "\r\nc. die Ruhezeit insgesamt mindestens 12 Stunden beträgt";
-            case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+            case InfringementNumber.I11_Exceeded_double_week_drive_time:
               if (language == "FRA")
               {
                 return "";
@@ -1555,7 +1555,7 @@ namespace TachoPlus.Infringements
             // The two-week driving kind and the weekly working-time kind share the 48-hour weekly
             // maximum (53 hours for taxi operations) and the overtime reporting rule.
             case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
-            case InfringementNumber.ZuvieleArbeitszeit_Woche:
+            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
               if (language == "FRA")
               {
                 return "";
@@ -1585,8 +1585,8 @@ namespace TachoPlus.Infringements
               return "(1) Jede Woche hat der Arbeitnehmer einen Ruhetag von mindestens 24 zusammenhängenden Stunden einzuhalten. Die tägliche Ruhezeit (Art. 9) muss unmittelbar vorausgehen oder folgen. Der Ruhetag muss, abgesehen von den Ausnahmen nach Absatz 2, auf einen Sonntag oder Feiertag fallen; er soll am Wohnort zugebracht werden können." +
                 "\r\n(4) Der selbständigerwerbende Führer hat innert zweier Wochen zwei Ruhetage von mindestens je 24 zusammenhängenden Stunden einzuhalten. Zwischen zwei Ruhetagen dürfen höchstens zwölf Tage mit beruflicher Tätigkeit liegen." +
                 "\r\n(5) Am Ruhetag (Abs. 1 und 4) darf keine berufliche Tätigkeit ausgeübt werden.";
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
+            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+            case InfringementNumber.I18_Work_pause_45_min_incomplete:
               if (language == "FRA")
               {
                 return "";
@@ -1601,24 +1601,24 @@ namespace TachoPlus.Infringements
                 "\r\nb. bei einer täglichen Arbeitszeit über 7 Stunden höchstens aber 9 Stunden: eine Pause von mindestens 30 Minuten oder zwei Pausen von je mindestens 20 Minuten; " +
                 "\r\nc. bei einer täglichen Arbeitszeit über 9 Stunden: eine Pause von mindestens einer Stunde oder zwei Pausen von mindestens je 30 Minuten oder drei Pausen von mindestens je 20 Minuten. " +
                 "\r\n(4) Der Arbeitnehmer muss die Pausen nach Absatz 3 so verteilen, dass zwischen zwei Arbeitspausen oder zwischen einer Arbeitspause und einer täglichen oder wöchentlichen Ruhezeit nicht mehr als 5.5 Stunden Arbeitszeit fallen. werden können.";
-            case InfringementNumber.Schaublatt_KeinName:
-            case InfringementNumber.Schaublatt_KeinDatum:
-            case InfringementNumber.Schaublatt_KeinOrt:
-            case InfringementNumber.Schaublatt_KeinKennzeichen:
-            case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-            case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+            case InfringementNumber.I59_Tachodisk_start_km_missing:
+            case InfringementNumber.I58_Tachodisk_end_km_missing:
             case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-            case InfringementNumber.Schaublatt_Verschmutzt:
+            case InfringementNumber.I61_Tachodisk_damaged:
             case InfringementNumber.Schaublatt_Beschaedigt:
-            case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
             case InfringementNumber.Schaublatt_FalscheZeit:
             case InfringementNumber.Schaublatt_KeineLeerblaetter:
-            case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+            case InfringementNumber.I65_Tachodisk_not_present:
             case InfringementNumber.Schaublatt_Mehrfahrer:
-            case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
             case InfringementNumber.Schaublatt_Entnommen:
             case InfringementNumber.Schaublatt_FalscheFahrerkarte:
-            case InfringementNumber.Schaublatt_Sonstiges:
+            case InfringementNumber.I66_Custom_tachodisk_fault:
               if (language == "FRA")
               {
                 return "";
@@ -1633,7 +1633,7 @@ namespace TachoPlus.Infringements
               // recurse without end. The language is already known not to be "FRA" or "ITA" here,
               // so the appended part is the German ARV1 text.
               Laws previousLaw = lawSettings.Law;
-              lawSettings.Law = Laws.ARV1;
+              lawSettings.Law = Laws.CH_ARV1_2011;
               string text = "(Art. 14 ARV 2) Kontrollmittel" +
                 "\r\nZur Kontrolle der Einhaltung der Arbeits-, Lenk- und Ruhezeit (Art. 5–12) dienen namentlich: " +
                 "\r\na. die Aufzeichnungen des Fahrtschreibers (Art. 15 bis 16a); " +
@@ -1662,8 +1662,8 @@ namespace TachoPlus.Infringements
               return text;
             // The border-crossing kind is not listed here, so ARV2 returns "---" for it. The ARV2
             // text covers only the start and end country entries.
-            case InfringementNumber.KeinLandessymbol_Beginn:
-            case InfringementNumber.KeinLandessymbol_Ende:
+            case InfringementNumber.I31_Country_entry_shift_start_missing:
+            case InfringementNumber.I32_Country_entry_shift_end_missing:
             case InfringementNumber.KeinLandessymbol:
               if (language == "FRA")
               {
@@ -1677,7 +1677,7 @@ namespace TachoPlus.Infringements
               }
               return "Bedienung des digitalen Fahrtschreibers " +
                 "\r\n(1) Der Führer oder die Führerin hat das Land des Beginns und des Endes der beruflichen Tätigkeit in den Fahrtschreiber einzugeben. Diese Eingabe ist nicht erforderlich, wenn der Fahrtschreiber mit einem Positionsbestimmungsdienst auf der Basis eines Satellitennavigationssystems verbunden ist und diese Angaben automatisch aufzeichnet.";
-            case InfringementNumber.KeineManuelleEingabe:
+            case InfringementNumber.I34_Manual_tachograph_entry_missing:
             case InfringementNumber.FahrerkarteNichtEingesteckt:
               if (language == "FRA")
               {
@@ -1691,7 +1691,7 @@ namespace TachoPlus.Infringements
               }
               return "(2) Die Fahrer- und die Beifahrerkarte müssen während der gesamten beruflichen Tätigkeit eingesteckt bleiben. Beim Einstecken und bei der Entnahme der Fahrerkarte muss der Führer oder die Führerin die Eingabeaufforderungen des Fahrtschreibers mit Ja oder Nein beantworten." +
                 "\r\n(3) Befindet sich der Führer oder die Führerin nicht in der Nähe des Fahrzeugs und ist dadurch nicht in der Lage, den Fahrtschreiber zu bedienen, so hat er oder sie die Angaben über die Arbeits-, Bereitschafts- und Ruhezeiten vor der Weiterfahrt manuell in das Gerät einzugeben.";
-            case InfringementNumber.Betriebssicherheit:
+            case InfringementNumber.I33_Vehicle_check_before_departure_missing:
               if (language == "FRA")
               {
                 return "Garanties de sécurité" +
@@ -1715,45 +1715,45 @@ namespace TachoPlus.Infringements
         case Laws.ASTRA_Backup:
           switch (number)
           {
-            case InfringementNumber.Keineverletzung:
+            case InfringementNumber.I0_NoInfri:
               return "";
-            case InfringementNumber.Chip:
+            case InfringementNumber.NOT_TESTED1:
               return "--";
-            case InfringementNumber.ZuvieleLenkzeit_Tag:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Verlaengert:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme1h:
-            case InfringementNumber.ZuvieleLenkzeit_Tag_Ausnahme2h:
+            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
               return "Die tägliche Lenkzeit zwischen zwei täglichen Ruhezeiten oder zwischen einer täglichen und einer wöchentlichen Ruhezeit darf 9 Stunden nicht überschreiten. Die tägliche Lenkzeit darf jedoch höchstens zweimal in der Woche auf höchstens 10 Stunden verlängert werden." +
                 "\r\n(Art. 12:) (2) Sofern die Sicherheit im Straßenverkehr nicht gefährdet wird, kann der Fahrer unter außergewöhnlichen Umständen auch von Artikel 6 Absätze 1 und 2 und von Artikel 8 Absatz 2 abweichen, indem er die tägliche und die wöchentliche Lenkzeit um bis zu eine Stunde überschreitet, um die Betriebsstätte des Arbeitgebers oder den Wohnsitz des Fahrers zu erreichen, um eine wöchentliche Ruhezeit einzulegen." +
                 "\r\n(3) Unter den gleichen Bedingungen kann der Fahrer die tägliche und die wöchentliche Lenkzeit um bis zu zwei Stunden überschreiten, sofern eine ununterbrochene Fahrtunterbrechung von 30 Minuten eingelegt wurde, die der zusätzlichen Lenkzeit zur Erreichung der Betriebsstätte des Arbeitgebers oder des Wohnsitzes des Fahrers, um dort eine regelmäßige wöchentliche Ruhezeit einzulegen, unmittelbar vorausgeht." +
                 "\r\n(4) Der Fahrer hat Art und Grund dieser Abweichung spätestens bei Erreichen des Bestimmungsorts oder des geeigneten Halteplatzes handschriftlich auf dem Schaublatt des Kontrollgeräts, einem Ausdruck aus dem Kontrollgerät oder im Arbeitszeitplan zu vermerken." +
                 "\r\n(5) Jede Lenkzeitverlängerung wird durch eine gleichwertige Ruhepause ausgeglichen, die zusammen mit einer beliebigen Ruhezeit ohne Unterbrechung bis zum Ende der dritten Woche nach der betreffenden Woche genommen werden muss.";
-            case InfringementNumber.KeineOderZuwenigePause:
+            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
             case InfringementNumber.KeineOderZuwenigePause_Geteilt:
               return "Nach einer Lenkdauer von viereinhalb Stunden hat ein Fahrer eine ununterbrochene Fahrtunterbrechung von wenigstens 45 Minuten einzulegen, sofern er keine Ruhezeit einlegt. " +
                 "\r\nDiese Unterbrechung kann durch eine Unterbrechung von mindestens 15 Minuten, gefolgt von einer Unterbrechung von mindestens 30 Minuten, ersetz werde, die in die Lenkzeit so einzufügen sind, dass die Bestimmungen des Absatz 1 eingehalten werden.";
-            case InfringementNumber.KeineOderZuwenigeRuhe_Tag:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Woche:
-            case InfringementNumber.KeineOderZuwenigeRuhe_Reduziert:
+            case InfringementNumber.I6_Daily_rest_insufficient:
+            case InfringementNumber.I14_Week_rest_insufficient:
+            case InfringementNumber.I5_Too_many_short_weekly_rests:
               return "Regelmässige tägliche Ruhezeit" +
                 "\r\nist eine Ruhepause von mindestens 11 Stunden. Diese regelmässige tägliche Ruhezeit kann auch in zwei Teilen genommen werden, wobei der erste Teil einen ununterbrochenen Zeitraum von mindestens 3 Stunden und der zweite Teil einen ununterbrochenen Zeitraum von mindestens 9 Stunden umfassen muss (Total somit 12 Stunden)." +
                 "\r\nReduzierte tägliche Ruhezeit " +
                 "\r\nist eine Ruhepause von mindestens 9 Stunden, aber weniger als 11 Stunden. Der Fahrer darf zwischen zwei wöchentlichen Ruhezeiten höchstens drei reduzerte tägliche Ruhezeiten einlegen.";
-            case InfringementNumber.KeineOderZuwenigeArbeitspause:
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_6h:
-            case InfringementNumber.KeineOderZuwenigeArbeitspause_9h:
+            case InfringementNumber.I8_Too_much_work_without_pause:
+            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+            case InfringementNumber.I18_Work_pause_45_min_incomplete:
               return "Das Fahrpersonal hat nach einer Arbeitszeit von sechs Sunden eine Ruhepause von mindestens 30 Minuten einzulegen." +
                 "\r\nBei einer Gesamtarbeitszeit von mehr als neun Stunden beträgt die Ruhepause mindestens 45 Minutein." +
                 "\r\nDie Ruhepausen können in Pausen von einer Minestdauer von 15 Minuten aufgeteilt werden." +
                 "\r\nLenkpause kann gleichzeitig auch Arbeitspause sein und umgekehrt.";
-            case InfringementNumber.ZuvieleLenkzeit_ZweiWochen:
+            case InfringementNumber.I11_Exceeded_double_week_drive_time:
               // "ZweiWochen" cites the 56-hour weekly limit, worked as 4 × 9 + 2 × 10 = 56 hours.
               // "ZweiWochen2" below cites the 90-hour two-week limit.
               return "Die wöchentliche Lenkzeit darf 56 Stunden (4x9 und 2x10 Std.) nicht überschreiten und nicht dazu führen, dass die in der Richtlinie 2002/15/EG bzw. ARV Art. 8 Abs. 1 (Umsetzung Richtlinie) festgelegte wöchentliche Höchstarbeitszeit überschritten wird. ";
             case InfringementNumber.ZuvieleLenkzeit_ZweiWochen2:
               return "Sie summierte Gesamtlenkzeit während zweier aufeinander folgender Wochen darf 90 Stunden nicht überschreiten.";
-            case InfringementNumber.ZuvieleArbeitszeit_Woche:
-            case InfringementNumber.ZuvieleArbeitszeit_Durchschnitt:
+            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
+            case InfringementNumber.I27_Week_average_exceeded:
               return "Die durchschnittliche wöchentliche Arbeitszeit des Fahrpersonals darf 48 Stunden nicht überschreiten.  Die wöchentliche Höchstarbeitszeit kann bis zu 60 Stunden betragen, sofern der Wochendurchschnitt in einem Zeitraum von vier Monaten 48 Stunden nicht übersteigt. ";
             case InfringementNumber.KeineOderNichtGenuegendRuhezeit_ZweiWochen:
               return "Eine wöchentliche Ruhezeit (Gütertransport oder 'normaler' Personenverkehr bzw. nicht unter die Ausnahme VO EG 561/2006 Art. 8  Abs. 6a fallend) beginnt spätestens am Ende von sechs 24-Stunden-Zeiträumen nach dem Ende der vorangegangenen wöchentlichen Ruhezeit.";
@@ -1763,48 +1763,48 @@ namespace TachoPlus.Infringements
                 "\r\nAbweichend muss ein im Mehrfahrerbetrieb eingesetzter Fahrer innerhalb von 30 Stunden (anstatt 24 Stunden) nach dem Ende einer täglichen oder wöchentlichen Ruhezeit eine neue tägliche Ruhezeit von mindestens 9 Stunden genommen haben (VO EG 561/2006 Art. 8 Abs. 5 / AETR Art. 8 Abs. 3).";
             case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit:
             case InfringementNumber.Wochenruhezeit_Verschoben:
-            case InfringementNumber.Wochenruhezeit_Verschoben_Ausgleich:
-            case InfringementNumber.KeineOderNichtGenuegendeWochenruhezeit_Reduziert:
-            case InfringementNumber.Nachtfahrt:
+            case InfringementNumber.I16_Compensated_weekly_rest:
+            case InfringementNumber.I30_Weekly_rest_insufficient:
+            case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
               return "Regelmässige 45 Stunden - einschliesslich einer täglichen Ruhezeit." +
                 "\r\nReduzierung auf 24 Stunden möglich, unabhängig ob am Standort oder unterwegs. In zwei jeweils aufeinander folgende Wochen: zwei regelmässige Ruhezeiten oder eine regelmässige und eine Reduzierte. Eine Reduzierte muss durch eine gleichwertige Ruhepause ausgeglichen werden, die ohne Unterbrechung vor dem Ende der dritten Woche nach der betreffenden Woche genommen werden muss." +
                 "\r\nFahrer die im Gelegenheitsdienst im grenzüberschreitenden Personenverkehr eingesetzt werden können unter gewissen Voraussetzungen die wöchentliche Ruhezeit auf bis zu  12 (Tage somit) aufeinander folgende 24-Stunden-Zeiträume verschieben (VO EG 561/2006 Art. 8 Abs. 6a / AETR Art. 8 Abs. 6 Bst. b ff). .";
-            case InfringementNumber.Schaublatt_KeinName:
-            case InfringementNumber.Schaublatt_KeinDatum:
-            case InfringementNumber.Schaublatt_KeinOrt:
-            case InfringementNumber.Schaublatt_KeinKennzeichen:
-            case InfringementNumber.Schaublatt_KeinKilometerstandBeginn:
-            case InfringementNumber.Schaublatt_KeinKilometerstandEnde:
+            case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+            case InfringementNumber.I55_Tachodisk_departure_time_missing:
+            case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+            case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+            case InfringementNumber.I59_Tachodisk_start_km_missing:
+            case InfringementNumber.I58_Tachodisk_end_km_missing:
             case InfringementNumber.Schaublatt_KeinFahrzeugwechsel:
-            case InfringementNumber.Schaublatt_Verschmutzt:
+            case InfringementNumber.I61_Tachodisk_damaged:
             case InfringementNumber.Schaublatt_Beschaedigt:
-            case InfringementNumber.Schaublatt_ZuLangeVerwendet:
+            case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
             case InfringementNumber.Schaublatt_FalscheZeit:
             case InfringementNumber.Schaublatt_KeineLeerblaetter:
-            case InfringementNumber.Schaublatt_NichtMitgefuehrt:
+            case InfringementNumber.I65_Tachodisk_not_present:
             case InfringementNumber.Schaublatt_Mehrfahrer:
-            case InfringementNumber.Schaublatt_KeineManuelleEintragung:
+            case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
             case InfringementNumber.Schaublatt_Entnommen:
             case InfringementNumber.Schaublatt_FalscheFahrerkarte:
-            case InfringementNumber.Schaublatt_Sonstiges:
+            case InfringementNumber.I66_Custom_tachodisk_fault:
               return "Die Fahrer achten darauf, dass die Zeitmarkierung auf dem Schaublatt mit der gesetzlichen Zeit des Landes übereinstimmt, in " +
                 "dem das Fahrzeug zugelassen ist, betätigen die Schaltvorrichtung des Kontrollgeräts so, dass folgende Zeiten (Lenkzeit, andere Arbeiten, " +
                 "Bereitschaftszeit und Arbeitszeit) getrennt und unterscheidbar aufgezeichnet werden.\r\n" +
                 "Bei Mehrfachbesatzung haben sie den Fahrtschreiber so zu bedienen, dass diese Angaben unterscheidbar für jeden von ihnen vom Gerät aufgezeichnet werden.";
             // Country-symbol, operating-safety, manual-entry and card kinds all show the
             // manual-entry text for periods spent away from the vehicle.
-            case InfringementNumber.KeinLandessymbol_Beginn:
-            case InfringementNumber.KeinLandessymbol_Ende:
+            case InfringementNumber.I31_Country_entry_shift_start_missing:
+            case InfringementNumber.I32_Country_entry_shift_end_missing:
             case InfringementNumber.KeinLandessymbol:
-            case InfringementNumber.Betriebssicherheit:
-            case InfringementNumber.KeineManuelleEingabe:
+            case InfringementNumber.I33_Vehicle_check_before_departure_missing:
+            case InfringementNumber.I34_Manual_tachograph_entry_missing:
             case InfringementNumber.FahrerkarteNichtEingesteckt:
               return
                 "(Wenn der Fahrer sich nicht im Fahrzeug aufhält und daher nicht in der Lage ist, den in das Fahrzeug eingebauten Fahrtenschreiber zu betätigen, werden die in Absatz 5 Buchstabe b Ziffern II, III und IV genannten Zeiträume," +
                 "\r\n-wenn das Fahrzeug mit einem analogen Fahrenschreiber ausgerüstet ist, von Hand, durch automatische Aufzeichnung oder auf andere Weise lesbar und ohne Verschmutzung des Schaublatts auf dem Schaublatt eingetragen," +
                 "\r\n- wenn das Fahrzeug mit einem digitalen Fahrtenschreiber ausgerüstet ist, mittels er manuellen Eingabevorrichtung des Fahrtschreibers auf der Fahrerkarte eingetragen.";
             // Night work has no summary text and returns the same "-" as the default.
-            case InfringementNumber.Nachtarbeitszeit:
+            case InfringementNumber.I36_Night_worktime_exceeded:
               return "-";
             default:
               return "-";

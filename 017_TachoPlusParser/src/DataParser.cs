@@ -357,14 +357,14 @@ namespace TachoPlus.Parser
             // States from NotProcessed to DoesNotRequireCertificate, inclusive, count as an
             // invalid signature.
             return root.GetNodeAndDescendants().Where(
-                x => x is FidBsNode && ((FidBsNode)x).SignatureValidationState >= GaltaFen.DataContract.ValidationStates.NotProcessed 
+                x => x is FidBsNode && ((FidBsNode)x).SignatureValidationState >= GaltaFen.DataContract.ValidationStates.NotResolved 
                 && ((FidBsNode)x).SignatureValidationState <= GaltaFen.DataContract.ValidationStates.DoesNotRequireCertificate);
         }
 
         public static IEnumerable<BsNode> GetTrepNodesInvalid(BsNode root)
         {
             return root.GetNodeAndDescendants().Where(
-                x => x is TrepBsNode && ((TrepBsNode)x).SignatureValidationState >= GaltaFen.DataContract.ValidationStates.NotProcessed 
+                x => x is TrepBsNode && ((TrepBsNode)x).SignatureValidationState >= GaltaFen.DataContract.ValidationStates.NotResolved 
                 && ((TrepBsNode)x).SignatureValidationState <= GaltaFen.DataContract.ValidationStates.DoesNotRequireCertificate);
         }
 

@@ -227,7 +227,7 @@ namespace TachoPlus.Parser
             ReferenceData.FirstDateTime = DateTime.MaxValue;
             ReferenceData.LastDateTime = DateTime.MinValue;
             ReferenceData.Techdata = null;
-            ReferenceData.ValidationState = ValidationStates.NotValidated;
+            ReferenceData.ValidationState = ValidationStates.NotVerified;
             CurrentActuator = Actuator.CreateDeep(-1);
             CurrentActuator.CurrentIdentification.Identification = new byte[] { 0x3f };
             CurrentActuator.CurrentIdentification.Name = "Undefined";
@@ -386,7 +386,7 @@ namespace TachoPlus.Parser
                 }
                 name += drv.CurrentCardIDRaw.Trim();
             }
-            else if (ReferenceData.Type == ReferenceTypes.Vehicle)
+            else if (ReferenceData.Type == ReferenceTypes.VehicleUnit)
             {
                 // Bytes 2 to 14 of the registration number are read as ASCII text. The array must
                 // therefore hold at least 15 bytes.
@@ -499,7 +499,7 @@ namespace TachoPlus.Parser
                     }
                     driverCardName = CurrentActuator.Name;
                     driverCurrentCardIDRaw = CurrentActuator.IdentityNumberStr;
-                    if (CurrentActuator.CurrentIdentification.Nation != NationNumeric.None)
+                    if (CurrentActuator.CurrentIdentification.Nation != NationNumeric.UNK)
                     {
                         driverCurrentCardIDNation = CurrentActuator.CurrentIdentification.Nation.ToString();
                     }
@@ -576,7 +576,7 @@ namespace TachoPlus.Parser
                         break;
                 }
             }
-            else if (ReferenceData.Type == ReferenceTypes.Vehicle)
+            else if (ReferenceData.Type == ReferenceTypes.VehicleUnit)
             {
                 // CurrentVehicle takes priority. Otherwise the last parsed vehicle is used. If
                 // both are missing, the dereferences below throw.
@@ -697,7 +697,7 @@ namespace TachoPlus.Parser
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             // Die Signaturprüfung ist auch ein indikator der vom Standard verlangten Validität der Daten
-            if (ValidationState < ValidationStates.NotValidated || ValidationState == ValidationStates.DataErasedViaCommand)
+            if (ValidationState < ValidationStates.NotVerified || ValidationState == ValidationStates.DataErasedViaCommand)
             {
                 sb.AppendLine(TextResources.GetText(7813, "Signaturprüfung nicht bestanden."));
                 RootNode rn = RootNode as RootNode;
@@ -878,7 +878,7 @@ namespace TachoPlus.Parser
                         break;
                 }
             }
-            else if (refType == (short)ReferenceTypes.Vehicle)
+            else if (refType == (short)ReferenceTypes.VehicleUnit)
             {
                 switch (spec)
                 {
@@ -1074,7 +1074,7 @@ namespace TachoPlus.Parser
 
         private static string DriverNationString(NationNumeric nation)
         {
-            return nation == NationNumeric.None ? "" : nation.ToString();
+            return nation == NationNumeric.UNK ? "" : nation.ToString();
         }
 
         private static string RegistrationNoNation(byte[] registrationNumber)

@@ -173,7 +173,7 @@ namespace TachoPlus.ParserTreeView
                         }
                     }
                     // Any state ordered below VALID in the enum marks the node red.
-                    if(signatureValidationState.HasValue && signatureValidationState.Value<ValidationStates.VALID)
+                    if(signatureValidationState.HasValue && signatureValidationState.Value<ValidationStates.Valid)
                     {
                         treeViewNode.BackColor = Color.Red;
                     }
@@ -287,8 +287,8 @@ namespace TachoPlus.ParserTreeView
                     // signature failures, then file signature failures, so the summary lists them
                     // in that order.
                     var parseErrors = (validationNode as BsNode).GetNodeAndDescendants().Where(x => x.ParseError);
-                    var trepSignatureErrors = validationNodeBs.GetNodeAndDescendants().Where(x => x is TrepBsNode && ((TrepBsNode)x).SignatureValidationState < ValidationStates.VALID);
-                    var fidSignatureErrors = validationNodeBs.GetNodeAndDescendants().Where(x => x is FidBsNode && ((FidBsNode)x).SignatureValidationState < ValidationStates.VALID);
+                    var trepSignatureErrors = validationNodeBs.GetNodeAndDescendants().Where(x => x is TrepBsNode && ((TrepBsNode)x).SignatureValidationState < ValidationStates.Valid);
+                    var fidSignatureErrors = validationNodeBs.GetNodeAndDescendants().Where(x => x is FidBsNode && ((FidBsNode)x).SignatureValidationState < ValidationStates.Valid);
                     StringBuilder errorBuilder = new StringBuilder();
                     foreach (BsNode parseErrorBs in parseErrors)
                     {

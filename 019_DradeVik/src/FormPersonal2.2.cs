@@ -337,12 +337,12 @@ public partial class FormPersonal2 : Form
 			_illustrator.VUIdentNb = string.Empty;
 			_illustrator.CardName = string.Empty;
 			_illustrator.CardIdentNb = string.Empty;
-			if (_currentScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+			if (_currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
 			{
 				_illustrator.VUName = _currentScanData.CurrentVehicle.Labelling;
 				_illustrator.VUIdentNb = _currentScanData.CurrentVehicle.IdentificationNumber;
 			}
-			else if (_currentScanData.ReferenceData.Type == ReferenceTypes.Driver)
+			else if (_currentScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
 			{
 				_illustrator.CardName = _currentScanData.Drivers[0].CardName;
 				_illustrator.CardIdentNb = _currentScanData.Drivers[0].Actuator.CurrentIdentification.IdentificationStr;
@@ -377,7 +377,7 @@ public partial class FormPersonal2 : Form
 	/// </summary>
 	private void InitCorrection()
 	{
-		if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+		if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
 		{
 			InitViewMode(GaltaFen.DataContract.DayGraphics.ViewModes.VehicleTacho);
 			return;

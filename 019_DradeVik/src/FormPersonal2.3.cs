@@ -92,7 +92,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
 
         // Company scans and company card files do not use the driver layout at all; they are drawn
         // by CompanyDataIllustrator, and its result is returned unchanged.
-        if ((CurrentScanData != null && CurrentScanData.ReferenceData.Type == ReferenceTypes.Company) || _ccCardFile)
+        if ((CurrentScanData != null && CurrentScanData.ReferenceData.Type == ReferenceTypes.CompanyCard) || _ccCardFile)
         {
             if (_ccCardFile)
             {
@@ -924,7 +924,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
             // collection is switched on for this view.
             if (MainProperties.GSetting.PaneDriverOverview.GetShowVehicleCollection((int)vm))
             {
-                if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.Driver)
+                if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
                 {
                     _illustrator.DriversList(graph, _driverListToggle, printMode, true);
                 }

@@ -239,7 +239,7 @@ public partial class FormPersonal2 : Form
         CEnde = DateTime.MinValue;
         CAnfang = DateTime.MinValue;
         // for vu-data show weekoverview with times in vu-time
-        if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+        if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
         {
             InitViewMode(ViewModes.WeekOverview);
         }
@@ -259,7 +259,7 @@ public partial class FormPersonal2 : Form
         CEnde = DateTime.MinValue;
         CAnfang = DateTime.MinValue;
         // for vu-data show weekoverview with times in vu-time
-        if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+        if (_currentScanData != null && _currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
         {
             InitViewMode(ViewModes.WeekOverview);
         }
@@ -275,7 +275,7 @@ public partial class FormPersonal2 : Form
     {
         CEnde = DateTime.MinValue;
         CAnfang = DateTime.MinValue;
-        InitViewMode(ViewModes.CorrectionProtocol);
+        InitViewMode(ViewModes.CorrectionList);
         _zoomStufe = 1;
     }
 
@@ -296,7 +296,7 @@ public partial class FormPersonal2 : Form
         pMenu.Visible = false;
         CEnde = DateTime.MinValue;
         CAnfang = DateTime.MinValue;
-        InitViewMode(ViewModes.CorrectionProtocol);
+        InitViewMode(ViewModes.CorrectionList);
         _zoomStufe = 1;
     }
     /// <summary>
@@ -507,7 +507,7 @@ public partial class FormPersonal2 : Form
         string backupDir;
         string labelled;
         var year = DateTime.Today.Year.ToString();
-        if (data.ReferenceData.Type == ReferenceTypes.Vehicle)
+        if (data.ReferenceData.Type == ReferenceTypes.VehicleUnit)
             dirName = "vehicles";
         else
             dirName = "drivers";
@@ -535,7 +535,7 @@ public partial class FormPersonal2 : Form
 
         try
         {
-            if (data.ReferenceData.Type == ReferenceTypes.Vehicle)
+            if (data.ReferenceData.Type == ReferenceTypes.VehicleUnit)
                 labelled = data.CurrentVehicle.Labelling;
             else
             {
@@ -604,7 +604,7 @@ public partial class FormPersonal2 : Form
             System.Windows.Forms.MessageBox.Show(TextResources.GetText(417, "Keine Kartendaten zum Speichern vorhanden!"));
             return;
         }
-        if (_currentScanData.ReferenceData.Type  == ReferenceTypes.Company)
+        if (_currentScanData.ReferenceData.Type  == ReferenceTypes.CompanyCard)
         {
             System.Windows.Forms.MessageBox.Show(TextResources.GetText(1715, "Unternehmenskarten werden automatisch im Ordner Kartenarchiv im Unterverzeichnis Unternehmenskarten abgelegt."));
             return;
@@ -614,7 +614,7 @@ public partial class FormPersonal2 : Form
         if (_currentScanData != null)
         {
             saveFileDialog.Filter = "TachoPlus Format (*.FTF)|*.FTF";
-            if (CurrentScanData.ReferenceData.Type == ReferenceTypes.Company)
+            if (CurrentScanData.ReferenceData.Type == ReferenceTypes.CompanyCard)
             {
                 saveFileDialog.Filter = "Euro Format (*.DDD)|*.DDD";
             }
@@ -622,7 +622,7 @@ public partial class FormPersonal2 : Form
             {
                 if (TextResources.CurrentLangCode == "FRA" && TachoPlus.Properties.MainProperties.GSetting.PaneInfringements.CurrentLawV2_idx < 2)
                 {
-                    if (CurrentScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+                    if (CurrentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
                     {
                         saveFileDialog.Filter += "|France Format (*.V1B)|*.V1B";
                     }

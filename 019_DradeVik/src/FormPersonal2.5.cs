@@ -701,7 +701,7 @@ public partial class FormPersonal2 : Form
         this.SaveToFile(tempPath);
 
         string subject = TextResources.GetText(421, "Tplus Fahrerkartendatei");
-        if (_currentScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+        if (_currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
         {
             subject = TextResources.GetText(1123, "Tplus Fahrzeugdatei");
         }

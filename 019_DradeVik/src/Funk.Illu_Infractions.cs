@@ -247,31 +247,31 @@ public partial class Illu_Infractions
 						// Each number is routed to the detail renderer for its kind, and several
 						// numbers share one renderer. A number that matches none of these gets its
 						// heading and nothing more.
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode5 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode6 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode09)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I5_Too_many_short_weekly_rests || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I6_Daily_rest_insufficient || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I9_Rest_too_short)
 						{
 							DetailResttimeSingle(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode2 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode3 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode45 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode46)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law)
 						{
 							DetailDailyDrivetime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode4)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I4_Driving_break_after_driving_not_observed)
 						{
 							DetailMinorResttime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode7)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I7_Too_much_drive_without_pause)
 						{
 							DetailContinuousDrivetime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode8 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode17 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode18)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I8_Too_much_work_without_pause || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I17_Work_pause_30_min_incomplete || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I18_Work_pause_45_min_incomplete)
 						{
 							DetailContinuousWorktime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode10)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I10_Exceeded_weekly_drive_time)
 						{
 							DetailWeeklyDrivetime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode11)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I11_Exceeded_double_week_drive_time)
 						{
 							// Which renderer number 11 gets depends on the law in force: weekly
 							// work time for AETR_2010 and EU_Mobility, two-week drive time
@@ -285,57 +285,57 @@ public partial class Illu_Infractions
 								Detail2WeeksDrivetime(infringement);
 							}
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode12)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I12_Exceeded_day_or_week_work_time)
 						{
 							DetailWeeklyWorktime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode13)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I13_Exceeded_week_duration)
 						{
 							DetailWeekDuration(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode14 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode30 || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode37)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I14_Week_rest_insufficient || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I30_Weekly_rest_insufficient || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient)
 						{
 							DetailWeekPause(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode15)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I15_TEAM_Day_rest_insufficient)
 						{
 							DetailResttimeTeam(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode19)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I19_Work_time_in_day_exceeded)
 						{
 							DetailDailyWorktime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode20)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I20_Rest_after_work_day_incomplete)
 						{
 							DetailDailyResttime(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode25)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded)
 						{
 							DetailWeekDurationIP(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode26)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete)
 						{
 							DetailWeekPauseIP(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode27)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I27_Week_average_exceeded)
 						{
 							DetailWeekWorkAverage(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode28)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I28_Drive_pauses_insufficient)
 						{
 							DetailDriveBreakFPersV131(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode29)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I29_Drive_pause_insufficient)
 						{
 							DetailDriveBreakFPersV132(infringement);
 						}
 						// The range check depends on the enum ordering: every value from 50
 						// through 66, plus 68, uses the tachograph-disk renderer.
-						if ((infringement.Number >= GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode50 && infringement.Number <= GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode66) || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode68)
+						if ((infringement.Number >= GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general && infringement.Number <= GaltaFen.DataContract.Infringements.InfringementNumber.I66_Custom_tachodisk_fault) || infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I68_Tachograph_disk_incorrect)
 						{
 							DetailTachodiskInfraction(infringement);
 						}
-						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode67)
+						if (infringement.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I67_Additional_infringement)
 						{
 							DetailAdditionalInfraction(infringement);
 						}
@@ -396,37 +396,37 @@ public partial class Illu_Infractions
 						// group number: for example, number 6 and 09 entries appear under the
 						// number 5 heading.
 						GaltaFen.DataContract.Infringements.InfringementNumber infringementNumber = (GaltaFen.DataContract.Infringements.InfringementNumber)infringementCollectionOrder[j];
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode5 && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode5 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode6 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode09))
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I5_Too_many_short_weekly_rests && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I5_Too_many_short_weekly_rests || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I6_Daily_rest_insufficient || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I9_Rest_too_short))
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailResttimeSingle(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode2 && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode2 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode3 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode45 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode46))
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law))
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailDailyDrivetime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode4 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode4)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I4_Driving_break_after_driving_not_observed && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I4_Driving_break_after_driving_not_observed)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailMinorResttime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode7 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode7)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I7_Too_much_drive_without_pause && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I7_Too_much_drive_without_pause)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailContinuousDrivetime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode8 && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode8 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode17 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode18))
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I8_Too_much_work_without_pause && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I8_Too_much_work_without_pause || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I17_Work_pause_30_min_incomplete || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I18_Work_pause_45_min_incomplete))
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailContinuousWorktime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode10 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode10)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I10_Exceeded_weekly_drive_time && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I10_Exceeded_weekly_drive_time)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailWeeklyDrivetime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode11 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode11)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I11_Exceeded_double_week_drive_time && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I11_Exceeded_double_week_drive_time)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							if (((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.Law == GaltaFen.DataContract.Infringements.Laws.AETR_2010 || ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.Law == GaltaFen.DataContract.Infringements.Laws.EU_Mobility)
@@ -438,12 +438,12 @@ public partial class Illu_Infractions
 								Detail2WeeksDrivetime(infringement2);
 							}
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode12 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode12)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I12_Exceeded_day_or_week_work_time && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I12_Exceeded_day_or_week_work_time)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailWeeklyWorktime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode13 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode13)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I13_Exceeded_week_duration && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I13_Exceeded_week_duration)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailWeekDuration(infringement2);
@@ -451,52 +451,52 @@ public partial class Illu_Infractions
 						// Groups 14 and 30 both accept entries numbered 14, 30 and 37, so when
 						// both groups occur in the order those entries are drawn under each of
 						// them.
-						if ((infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode14 || infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode30) && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode14 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode30 || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode37))
+						if ((infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I14_Week_rest_insufficient || infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I30_Weekly_rest_insufficient) && (infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I14_Week_rest_insufficient || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I30_Weekly_rest_insufficient || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient))
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailWeekPause(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode15 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode15)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I15_TEAM_Day_rest_insufficient && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I15_TEAM_Day_rest_insufficient)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailResttimeTeam(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode19 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode19)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I19_Work_time_in_day_exceeded && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I19_Work_time_in_day_exceeded)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailDailyWorktime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode20 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode20)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I20_Rest_after_work_day_incomplete && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I20_Rest_after_work_day_incomplete)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailDailyResttime(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode25 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode25)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailWeekDurationIP(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode26 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode26)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailWeekPauseIP(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode29 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode29)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I29_Drive_pause_insufficient && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I29_Drive_pause_insufficient)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailDriveBreakFPersV131(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode28 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode28)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I28_Drive_pauses_insufficient && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I28_Drive_pauses_insufficient)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailDriveBreakFPersV132(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode50 && ((infringement2.Number >= GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode50 && infringement2.Number <= GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode66) || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode68))
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general && ((infringement2.Number >= GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general && infringement2.Number <= GaltaFen.DataContract.Infringements.InfringementNumber.I66_Custom_tachodisk_fault) || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I68_Tachograph_disk_incorrect))
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailTachodiskInfraction(infringement2);
 						}
-						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode67 && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode67)
+						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I67_Additional_infringement && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I67_Additional_infringement)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
 							DetailAdditionalInfraction(infringement2);
@@ -544,9 +544,9 @@ public partial class Illu_Infractions
 	private void printTitleText(Dradevik.Tplus.Printing.PGraphics graph, GaltaFen.DataContract.Infringements.InfringementNumber groupingInfriNumber, ref bool newPage, string title = null, bool printTitle = false)
 	{
 		GaltaFen.DataContract.Infringements.InfringementNumber infringementNumber = groupingInfriNumber;
-		if ((infringementNumber >= GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode50 && infringementNumber <= GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode66) || infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode68)
+		if ((infringementNumber >= GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general && infringementNumber <= GaltaFen.DataContract.Infringements.InfringementNumber.I66_Custom_tachodisk_fault) || infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I68_Tachograph_disk_incorrect)
 		{
-			infringementNumber = GaltaFen.DataContract.Infringements.InfringementNumber.InfringementCode50;
+			infringementNumber = GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general;
 		}
 		string articleText = "";
 		// The single | evaluates both sides, and printTitle forces a heading. _oldNumber is a

@@ -135,7 +135,7 @@ public class Illu_Infractions
             if (lawtext)
             {
                 // Additional infringements have no article, so their law text stays empty.
-                if (number == InfringementNumber.AdditionalInfringement)
+                if (number == InfringementNumber.I67_Additional_infringement)
                     lawText = "";
                 else
                     lawText = InfractionTexts.ExtededLawText(_dRoules.LawSettings, (InfringementNumber)infraSummary.ArticleNr, TextResources.CurrentLangCode);
@@ -161,11 +161,11 @@ public class Illu_Infractions
             // infringements use their own text, and all other kinds take the law-dependent title.
             switch (number)
             {
-                case InfringementNumber.fine_Driving_AcknowledgeManualEntryMissingNoteInManual:
-                case InfringementNumber.fine_Driving_AcknowledgeManualEntryMissingMenuPath:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                     title = TextResources.GetText(8569, "Landeingabe am Arbeitsbeginn/-ende nicht vorhanden");
                     break;
-                case InfringementNumber.AdditionalInfringement:
+                case InfringementNumber.I67_Additional_infringement:
                     title = infraSummary.InfractionText;
                     break;
                 default:
@@ -201,7 +201,7 @@ public class Illu_Infractions
             _zf.Y += _bFont.Height;
 
             //local article Text
-            if (number != InfringementNumber.AdditionalInfringement)
+            if (number != InfringementNumber.I67_Additional_infringement)
             {
                 string localtext = InfractionTexts.LocalArticleText(_dRoules.LawSettings, number);
                 _graph.DrawString(localtext, _bFont, Brushes.Black, new RectangleF(_zf.X, _zf.Y, tab9, _bFont.Height));
@@ -371,7 +371,7 @@ public class Illu_Infractions
                     }
                     else
                     {
-                        if (infri.Number == InfringementNumber.AdditionalInfringement)
+                        if (infri.Number == InfringementNumber.I67_Additional_infringement)
                         {
                             _additionalOrderedInfringements.Add(infri);
                         }
@@ -425,32 +425,32 @@ public class Illu_Infractions
         bool? newPageRequired = null;
         switch (infri.Number)
         {
-            case InfringementNumber.fine_Driving_AdequateContinuousInterruptionsMissing:
-            case InfringementNumber.fine_Driving_AdequateContinuousInterruptionsMissingLSVA:
-            case InfringementNumber.ParserError:
-            case InfringementNumber.Disk:
+            case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+            case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+            case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+            case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailDailyDrivetime(infri));
                 break;
-            case InfringementNumber.fine_Driving_ManualEntryMissing:
-            case InfringementNumber.fine_Driving_CheckVehicleMissing:
-            case InfringementNumber.fine_Driving_AcknowledgeManualEntryMissing:
+            case InfringementNumber.I5_Too_many_short_weekly_rests:
+            case InfringementNumber.I6_Daily_rest_insufficient:
+            case InfringementNumber.I9_Rest_too_short:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailResttimeSingle(infri));
                 break;
-            case InfringementNumber.fine_Driving_Resttime:
+            case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailMinorResttime(infri));
                 break;
-            case InfringementNumber.fine_Driving_ContinuousDrivetime_Daily:
+            case InfringementNumber.I7_Too_much_drive_without_pause:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailContinuousDrivetime(infri));
                 break;
-            case InfringementNumber.fine_Work_ContinuousDrivetime_Weekly:
-            case InfringementNumber.fine_Work_Worktime_2Week:
-            case InfringementNumber.fine_Work_Duration_2Week:
+            case InfringementNumber.I8_Too_much_work_without_pause:
+            case InfringementNumber.I17_Work_pause_30_min_incomplete:
+            case InfringementNumber.I18_Work_pause_45_min_incomplete:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailContinuousWorktime(infri));
                 break;
-            case InfringementNumber.fine_Work_Drivetime_Weekly:
+            case InfringementNumber.I10_Exceeded_weekly_drive_time:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeeklyDrivetime(infri));
                 break;
-            case InfringementNumber.fine_Work_Drivetime_2Week:
+            case InfringementNumber.I11_Exceeded_double_week_drive_time:
                 // Under both Netherlands specialized law settings, the two-week drive-time
                 // infringement shows the weekly work-time detail; every other law shows the
                 // two-week drive-time detail.
@@ -462,83 +462,83 @@ public class Illu_Infractions
 
                 });
                 break;
-            case InfringementNumber.fine_Work_Worktime_Weekly:
+            case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeeklyWorktime(infri));
                 break;
-            case InfringementNumber.fine_Work_Duration_Weekly:
+            case InfringementNumber.I13_Exceeded_week_duration:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeekDuration(infri));
                 break;
-            case InfringementNumber.fine_Work_Pause_Weekly:
-            case InfringementNumber.fine_WorkIP_Pause_Weekly:
-            case InfringementNumber.fine_Driving_ExcludedPause:
+            case InfringementNumber.I14_Week_rest_insufficient:
+            case InfringementNumber.I30_Weekly_rest_insufficient:
+            case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeekPause(infri));
                 break;
-            case InfringementNumber.fine_Work_Restingtime_Team:
+            case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailResttimeTeam(infri));
                 break;
-            case InfringementNumber.fine_WorkIP_Worktime_Daily:
+            case InfringementNumber.I19_Work_time_in_day_exceeded:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailDailyWorktime(infri));
                 break;
-            case InfringementNumber.fine_WorkIP_Resttime_Daily:
+            case InfringementNumber.I20_Rest_after_work_day_incomplete:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailDailyResttime(infri));
                 break;
-            case InfringementNumber.fine_Driving_PlaceEntryDifferentFromGps:
+            case InfringementNumber.I24_Country_entry_different_from_gps_position:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailPlaceEntryDifferentFromGps(infri));
                 break;
-            case InfringementNumber.fine_WorkIP_Drivetime_Weekly:
+            case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeekDurationIP(infri));
                 break;
-            case InfringementNumber.fine_WorkIP_Resttime_Weekly:
+            case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeekPauseIP(infri));
                 break;
-            case InfringementNumber.fine_WorkIP_Worktime_Weekly:
+            case InfringementNumber.I27_Week_average_exceeded:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailWeekWorkAverage(infri));
                 break;
-            case InfringementNumber.fine_Driving_DriveTimeBreakFPersV132:
+            case InfringementNumber.I29_Drive_pause_insufficient:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailDriveBreakFPersV132(infri));
                 break;
-            case InfringementNumber.fine_Driving_DriveTimeBreakFPersV131:
+            case InfringementNumber.I28_Drive_pauses_insufficient:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailDriveBreakFPersV131(infri));
                 break;
-            case InfringementNumber.fine_Driving_AcknowledgeManualEntryMissingNoteInManual:
-            case InfringementNumber.fine_Driving_AcknowledgeManualEntryMissingMenuPath:
+            case InfringementNumber.I31_Country_entry_shift_start_missing:
+            case InfringementNumber.I32_Country_entry_shift_end_missing:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailPlaceEntryMissing(infri));
                 break;
-            case InfringementNumber.fine_Driving_BorderCrossingCheckNoSpesificManualEntry:
+            case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailBorderCrossingPlaceEntryMissing(infri));
                 break;
-            case InfringementNumber.fine_Driving_CheckVehicleMissingMultiple:
+            case InfringementNumber.I33_Vehicle_check_before_departure_missing:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailCheckVehicleMissing(infri));
                 break;
-            case InfringementNumber.fine_Driving_VerifyManualEntryMissing:
-            case InfringementNumber.fine_Driving_VerifyManualEntryMissingMultiple:
+            case InfringementNumber.I34_Manual_tachograph_entry_missing:
+            case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailManualEntryMissing(infri));
                 break;
-            case InfringementNumber.fine_WorkIP_NighttimeZoneRide:
+            case InfringementNumber.I36_Night_worktime_exceeded:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailNightWorkTimeIP(infri));
                 break;
-            case InfringementNumber.fine_DriverCardUnauthorizedRemoval:
+            case InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailDriverCardUnauthorizedRemoval(infri));
                 break;
-            case InfringementNumber.fine_Driving_ExtNightDriveDay:
+            case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailNightDriveIP(infri));
                 break;
-            case InfringementNumber.fine_Driving_ExtNightDrive_MaxTeamShiftExceeded:
+            case InfringementNumber.I40_Extended_Night_Bus_Drive_MaxTeamShiftExceeded:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetaiExtendedNightBusDrive_MaxTeamShiftExceeded(infri));
                 break;
-            case InfringementNumber.fine_Driving_ExtNightDrive_Drive_VehicleNonOperation:
+            case InfringementNumber.I41_Extended_Night_Bus_Drive_MaxDriveTimeExceededForDriver:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailExtendedNightBusDrive_MaxDriveTimeExceededForDriver(infri));
                 break;
-            case InfringementNumber.fine_Driving_ExtNightDrive_Drive_VehicleNotOperatedInTeam:
+            case InfringementNumber.I42_Extended_Night_Bus_Drive_VehicleNotOperatedInTeam:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetaiExtendedNightBusDrive_Drive_VehicleNotOperatedInTeam(infri));
                 break;
-            case InfringementNumber.fine_Driving_FerrySymbolEnteredTooLate:
+            case InfringementNumber.I47_Ferry_symbol_entered_too_late:
                 newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailFerrySymbolEnteredTooLate(infri));
                 break;
 
             default:
                 // Any number from 50 to 66 inclusive, or Tacho, uses the tachograph disk detail.
-                if ((int)infri.Number >= 50 && (int)infri.Number <= 66 || infri.Number == InfringementNumber.Tacho)
+                if ((int)infri.Number >= 50 && (int)infri.Number <= 66 || infri.Number == InfringementNumber.I68_Tachograph_disk_incorrect)
                 {
                     newPageRequired = IllustrateInfractionsSingleCommon(infri, printing, pageBottom, section, ref newPage, () => DetailTachodiskInfraction(infri));
                 }
@@ -631,15 +631,15 @@ public class Illu_Infractions
     private string GetInfringementKindText(Infringement infri)
     {
         string text = "";
-        if (infri.Infrikind == InfringementKind.Light)
+        if (infri.Infrikind == InfringementKind.light)
         {
             text = TextResources.GetText(8323, "leicht");
         }
-        else if (infri.Infrikind == InfringementKind.Heavy)
+        else if (infri.Infrikind == InfringementKind.serious)
         {
             text = TextResources.GetText(8324, "schwer");
         }
-        else if (infri.Infrikind == InfringementKind.Warning)
+        else if (infri.Infrikind == InfringementKind.warning)
         {
             text = TextResources.GetText(8510, "warnung");
         }

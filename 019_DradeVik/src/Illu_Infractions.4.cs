@@ -84,16 +84,16 @@ public partial class Illu_Infractions
             // The condition text stays empty for any other infringement number, so an empty string
             // is drawn in that case.
             string text = "";
-            if (infri.Number == InfringementNumber.InInfriValue)
+            if (infri.Number == InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests)
             {
                 text = "> 10:00";
             }
-            else if (infri.Number == InfringementNumber.InBreakValue)
+            else if (infri.Number == InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests)
             {
                 // Example: a CountOcurrences of 3 prints "3 x > 9:00".
                 text = String.Format("{0} x > 9:00", infri.CountOcurrences);
             }
-            else if (infri.Number == InfringementNumber.InIllegalPausValue)
+            else if (infri.Number == InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests)
             {
                 // The limit Over, taken as hours, minus the extra part Overtime2 gives the base
                 // part. For example, Over 12 with an Overtime2 of 2 h yields "> 10 + 2".
@@ -102,7 +102,7 @@ public partial class Illu_Infractions
                 text = "> " + t1.TotalHours + " + " + infri.Overtime2.TotalHours;
 
             }
-            else if (infri.Number == InfringementNumber.InPermittedDeviation)
+            else if (infri.Number == InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law)
             {
                 // Here Overtime itself is split. For example, an Overtime of 10:30 and an
                 // Overtime2 of 1:00 give a base of 9:30 followed by the 1:00 part, both formatted
@@ -115,7 +115,7 @@ public partial class Illu_Infractions
 
             // For permitted deviations the excess and longest-break columns stay blank, and the
             // article text below takes their place.
-            if (infri.Number != InfringementNumber.InPermittedDeviation)
+            if (infri.Number != InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law)
             {
                 _graph.DrawString(infri.InjuryValue.FormatTimeSpan(false), _nFont, Brushes.Black, _zf.X + tab4, _zf.Y);
                 _graph.DrawString(infri.BigPausTime.FormatTimeSpan(false), _nFont, Brushes.Black, _zf.X + tab5, _zf.Y);
@@ -123,7 +123,7 @@ public partial class Illu_Infractions
 
             //1. und 2. Lenkzeit Painting
             Rectangle r = new Rectangle((int)(_zf.X + tab6), (int)_zf.Y, tab9 - tab6, _nFont.Height * 2);
-            if (infri.Number == InfringementNumber.InBreakValue)
+            if (infri.Number == InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests)
             {
                 // The first and second daily drive times over 9 h are printed only when exactly
                 // three occurrences were counted. Other counts leave the column blank.
@@ -132,14 +132,14 @@ public partial class Illu_Infractions
                     _graph.DrawString(infri.firstMoreThan9h.FormatTimeSpan(false) + " " + infri.secondMoreThan9h.FormatTimeSpan(false), _nFont, Brushes.Black, _zf.X + tab6, _zf.Y);
                 }
             }
-            else if (infri.Number == InfringementNumber.InIllegalPausValue)
+            else if (infri.Number == InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests)
             {
                 // The text is drawn into r, which spans tab6 to tab9 and is two normal-font lines
                 // high, so a long text wraps inside that box instead of running into the
                 // additional-data column.
                 _graph.DrawString(TextResources.GetText(8511, "Überschreitung der Ausnahme gemäss Art.12"), _nFont, Brushes.Black, r);
             }
-            else if (infri.Number == InfringementNumber.InPermittedDeviation)
+            else if (infri.Number == InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law)
             {
                 _graph.DrawString(TextResources.GetText(8512, "Mögliche Übertretung, Ausnahme mit Dokumentation gemäss Art.12"), _nFont, Brushes.Black, r);
             }
@@ -324,7 +324,7 @@ public partial class Illu_Infractions
         // The start-of-work text is the default; only InPlaceEntryEnd switches it to the
         // end-of-work text.
         String text = TextResources.GetText(8585, "fehlt am Anfang der Arbeit");
-        if (infri.Number == InfringementNumber.InPlaceEntryEnd)
+        if (infri.Number == InfringementNumber.I32_Country_entry_shift_end_missing)
         {
             text = TextResources.GetText(8586, "fehlt am Ende der Arbeit");
         }

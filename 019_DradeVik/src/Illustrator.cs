@@ -221,10 +221,10 @@ public partial class Illustrator : IDisposable
         DrawDateInfo(graph, day, yPosition);
         switch (Rules?.SiganturFailure)
         {
-            case ValidationStates.Failure:
+            case ValidationStates.Invalid:
                 DrawSignatureFailure(graph, day, yPosition);
                 break;
-            case ValidationStates.Warning:
+            case ValidationStates.ValidWarning:
                 DrawSignatureTest(graph, day, yPosition);
                 break;
         }

@@ -1117,18 +1117,18 @@ public class ScanForm : Form
 		background = null;
 		switch (scanData.ValidationState)
 		{
-		case ValidationStates.INVALID:
-		case ValidationStates.VALIDATION_FAILED:
+		case ValidationStates.Invalid:
+		case ValidationStates.OpeningFailed:
 		case ValidationStates.NOT_LOGGED_IN:
 			stringBuilder.AppendLine(TextResources.GetText(1504, "Ungültige Karte!"));
 			textBox = Color.Red;
 			break;
-		case ValidationStates.DATA_INCOMPLETE:
+		case ValidationStates.DataVerifyFailed:
 			stringBuilder.AppendLine(TextResources.GetText(9081, "Teile der Daten haben die Datenprüfung nicht bestanden"));
 			textBox = Color.Red;
 			break;
-		case ValidationStates.GOOD:
-		case ValidationStates.GOOD_READING_SKIPPED_CHECKS:
+		case ValidationStates.Valid:
+		case ValidationStates.ValidWithSkippedData:
 			textBox = Color.LightGreen;
 			background = textBox;
 			if (scanData.ReferenceData.Type == ReferenceTypes.CompanyCard)
@@ -1260,11 +1260,11 @@ public class ScanForm : Form
 			return;
 		}
 		ValidationStates valueOrDefault = validationState.GetValueOrDefault();
-		if (valueOrDefault == ValidationStates.VALIDATION_FAILED || valueOrDefault == ValidationStates.NOT_LOGGED_IN)
+		if (valueOrDefault == ValidationStates.OpeningFailed || valueOrDefault == ValidationStates.NOT_LOGGED_IN)
 		{
 			e.Graphics.FillRectangle(new SolidBrush(Color.Red), new RectangleF(0f, 0f, ((Control)sender).Width, ((Control)sender).Height));
 		}
-		else if (valueOrDefault == ValidationStates.GOOD)
+		else if (valueOrDefault == ValidationStates.Valid)
 		{
 			e.Graphics.FillRectangle(new SolidBrush(Color.LightGreen), new RectangleF(0f, 0f, ((Control)sender).Width, ((Control)sender).Height));
 		}

@@ -118,7 +118,7 @@ namespace TachoPlus.Security.Gen2
     {
       Body = body;
       Signature = signature;
-      Status = ValidationStates.NeverVerified;
+      Status = ValidationStates.NotVerified;
     }
 
     public ECPublicKeyParameters GetKeySpec() => Body.CertificatePublicKey.GetKeySpec();
@@ -177,7 +177,7 @@ namespace TachoPlus.Security.Gen2
       int length,
       TachographCertificateSignature signature)
     {
-      return !TachographCryptography.VerifyDataSignature(data, position, length, signature, GetKeySpec()) ? ValidationStates.MacMismatch : ValidationStates.Ok;
+      return !TachographCryptography.VerifyDataSignature(data, position, length, signature, GetKeySpec()) ? ValidationStates.DataVerifyFailed : ValidationStates.Valid;
     }
 
     /// <summary>
@@ -187,7 +187,7 @@ namespace TachoPlus.Security.Gen2
     /// </summary>
     public bool IsTestCertificate()
     {
-      return Verify(ErcaPublicKeys.ErcaAnnex1CTestCertificate1, out string _) >= ValidationStates.Ok || Verify(ErcaPublicKeys.ErcaAnnex1CTestCertificate2, out string _) >= ValidationStates.Ok || Verify(ErcaPublicKeys.ErcaAnnex1CTestCertificate3, out string _) >= ValidationStates.Ok;
+      return Verify(ErcaPublicKeys.ErcaAnnex1CTestCertificate1, out string _) >= ValidationStates.Valid || Verify(ErcaPublicKeys.ErcaAnnex1CTestCertificate2, out string _) >= ValidationStates.Valid || Verify(ErcaPublicKeys.ErcaAnnex1CTestCertificate3, out string _) >= ValidationStates.Valid;
     }
 
     protected override IEnumerable<CertificateElement> GetElements()

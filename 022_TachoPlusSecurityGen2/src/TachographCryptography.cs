@@ -33,17 +33,17 @@ namespace TachoPlus.Security.Gen2
     {
       StringBuilder output = new StringBuilder();
       ValidationStates validationStates1 = CheckCertificate(certificate, out string errorDescription1);
-      if (validationStates1 < ValidationStates.Ok)
+      if (validationStates1 < ValidationStates.Valid)
         output.AppendLine(errorDescription1);
       ValidationStates validationStates2 = CheckCertificate(caCertificate, out errorDescription1);
-      if (validationStates2 < ValidationStates.Ok)
+      if (validationStates2 < ValidationStates.Valid)
         output.AppendLine(errorDescription1);
       // A CA failure takes precedence over the subject's state. For example, an Expired subject
       // with an Ok CA yields Expired, but a Nok CA yields Nok whatever the subject state.
-      ValidationStates validationStates3 = validationStates2 >= ValidationStates.Ok ? validationStates1 : validationStates2;
+      ValidationStates validationStates3 = validationStates2 >= ValidationStates.Valid ? validationStates1 : validationStates2;
       if (!caCertificate.Body.CertificateHolderReference.Matches(certificate.Body.CertificateAuthorityReference))
       {
-        validationStates3 = ValidationStates.Nok;
+        validationStates3 = ValidationStates.Invalid;
         output.AppendLine("certificate authority reference does not equal CA certificate holder reference");
       }
       // For ERCA subjects the CA acts as signer in CheckErca. A link certificate must start at
@@ -52,10 +52,10 @@ namespace TachoPlus.Security.Gen2
       if (certificate.Body.CertificateHolderAuthorisation.EquipmentType == DradeVik.Tplus.EquipmentType.ERCA)
       {
         ValidationStates validationStates4 = CheckErca(certificate, caCertificate, out errorDescription1);
-        if (validationStates4 < ValidationStates.Ok)
+        if (validationStates4 < ValidationStates.Valid)
         {
           output.AppendLine(errorDescription1);
-          validationStates3 = ValidationStates.Nok;
+          validationStates3 = ValidationStates.Invalid;
         }
       }
       // The subject's validity must lie within the CA's: starting earlier or ending later gives
@@ -80,14 +80,14 @@ namespace TachoPlus.Security.Gen2
       }
       if (!AuthorisationMatch(certificate, caCertificate))
       {
-        validationStates3 = ValidationStates.Nok;
+        validationStates3 = ValidationStates.Invalid;
         output.AppendLine("signer authorisation does not match the certificate authorisation");
       }
       // A key, signature or IO error during verification is not reported here; it is thrown as
       // CertificateValidationFailure.
       if (!IsSignatureValid(certificate, caCertificate))
       {
-        validationStates3 = ValidationStates.Nok;
+        validationStates3 = ValidationStates.Invalid;
         output.AppendLine("Certificate signature is invalid, or not signed by CertificateAuthority");
       }
       errorDescription = output.ToString();
@@ -105,16 +105,16 @@ namespace TachoPlus.Security.Gen2
     {
       StringBuilder output = new StringBuilder();
       ValidationStates validationStates = CheckCertificate(certificate, out string errorDescription1);
-      if (validationStates < ValidationStates.Ok)
+      if (validationStates < ValidationStates.Valid)
         output.AppendLine(errorDescription1);
       if (!IsSignatureValid(certificate, certificate))
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         output.AppendLine("Certificate is not properly self-signed");
       }
       if (!certificate.IsSelfSigned())
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         output.AppendLine("Certificate is not properly self-signed");
       }
       // When IsSelfSigned holds, the certificate is not a link certificate, so CheckErca only
@@ -122,9 +122,9 @@ namespace TachoPlus.Security.Gen2
       if (certificate.IsAuthorisationType(DradeVik.Tplus.EquipmentType.ERCA))
       {
         ValidationStates status = CheckErca(certificate, certificate, out string errorDescription2);
-        if (status < ValidationStates.Ok)
+        if (status < ValidationStates.Valid)
         {
-          validationStates = ValidationStates.Nok;
+          validationStates = ValidationStates.Invalid;
           output.AppendLine(string.Format("Erca check failed with status {0}, error: {1}", (object) status, (object) errorDescription2));
         }
       }
@@ -162,14 +162,14 @@ namespace TachoPlus.Security.Gen2
       TachographCertificate signerCert,
       out string errorDescription)
     {
-      ValidationStates validationStates = ValidationStates.Ok;
+      ValidationStates validationStates = ValidationStates.Valid;
       errorDescription = "";
       if (ercaCert.IsLinkCertificate() && ercaCert.GetEffectiveDate() < signerCert.GetEffectiveDate().AddMonths(204))
       {
         errorDescription = "link certificate effective validity starts before end of signing key usage period";
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
       }
-      if (validationStates >= ValidationStates.Ok)
+      if (validationStates >= ValidationStates.Valid)
         validationStates = CheckCertificationAuthorityKid(new CertificateAuthorityKID(ercaCert.Body.CertificateHolderReference.GetContents()), out errorDescription);
       return validationStates;
     }
@@ -178,20 +178,20 @@ namespace TachoPlus.Security.Gen2
       CertificateAuthorityKID kid,
       out string errorDescription)
     {
-      ValidationStates validationStates = ValidationStates.Ok;
+      ValidationStates validationStates = ValidationStates.Valid;
       errorDescription = "";
       StringBuilder stringBuilder = new StringBuilder();
       // The alpha code is compared as text including the trailing space, so it must read exactly
       // "EC ".
       if (!((object) kid.NationAlpha).ToString().Equals("EC "))
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         stringBuilder.AppendLine("nation alpha of ERCA certificate holder reference is not equal to EC: " + (string) kid.NationAlpha);
       }
       // 253 is 0xFD, the value named in the message.
       if (kid.NationNumericVal != 253)
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         stringBuilder.AppendLine("nation numeric of ERCA certificate holder reference is not equal to 0xFD");
       }
       errorDescription = stringBuilder.ToString();
@@ -222,26 +222,26 @@ namespace TachoPlus.Security.Gen2
       out string errorDescription)
     {
       errorDescription = "";
-      ValidationStates validationStates = ValidationStates.Ok;
+      ValidationStates validationStates = ValidationStates.Valid;
       StringBuilder stringBuilder = new StringBuilder();
       if (DateTimeOffset.Now < effectiveDate)
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         stringBuilder.AppendLine("certificate is not yet valid");
       }
       if (expirationDate < DateTimeOffset.Now)
       {
-        validationStates = ValidationStates.Expired;
+        validationStates = ValidationStates.Elapsed;
         stringBuilder.AppendLine("certificate is expired");
       }
       if (expirationDate < effectiveDate)
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         stringBuilder.AppendLine("certificate expiration date is before its effective date");
       }
       if (expirationDate.Equals(effectiveDate))
       {
-        validationStates = ValidationStates.Nok;
+        validationStates = ValidationStates.Invalid;
         stringBuilder.AppendLine("certificate expiration date is equal to its effective date");
       }
       // A type fits when expiration minus (effective plus Validity months) is under one minute,

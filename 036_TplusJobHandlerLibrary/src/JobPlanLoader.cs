@@ -224,12 +224,12 @@ EXECUTE sp_executesql @sqlString;
                         }
                         else if (t == typeof(JobReportInternalArchivView))
                         {
-                            webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.ReportsArchiv;
+                            webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.ArchiveView;
                             webJobAction.ReportInternalArchivView = (JobReportInternalArchivView)obj;
                         }
                         else if (t == typeof(JobReportTPR))
                         {
-                            webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.ReportsTPR;
+                            webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.TPR;
                             webJobAction.ReportTrp = (JobReportTPR)obj;
                         }
 

@@ -13,11 +13,6 @@ namespace GaltaFen.DataContract
         SPA,
         TachoPlus,
         DAS,
-
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        Euro = EU,
-        French = FRA,
-        Spanish = SPA
     }
 
     /// <summary>

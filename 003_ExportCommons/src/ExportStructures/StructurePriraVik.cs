@@ -53,8 +53,8 @@ namespace ExportCommons.ExportStructures
                 if ((item.FlagActivity & (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Drive |
                         GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Work |
                         GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Toil |
-                        GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.DataContainsError)) > 0 ||
-                    (item.FlagActivity == 0 || item.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.DataContainsError)
+                        GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.FAULT)) > 0 ||
+                    (item.FlagActivity == 0 || item.FlagActivity == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.FAULT)
                     && item.MtDuration > 0)
                 {
                     // Drive takes precedence over Work, and Work over Toil. A kept row matching

@@ -88,13 +88,13 @@ namespace ExportCommons.ExportStructures
             switch (flag & (ActivityDetailFlags)0x80007F)
             {
                 case ActivityDetailFlags.Undefined:
-                case ActivityDetailFlags.Break:
+                case ActivityDetailFlags.NormalPause:
                     return BookingTypeRTM.Pause;
                 case ActivityDetailFlags.Drive:
                     return BookingTypeRTM.Fahrt;
                 case ActivityDetailFlags.Work:
                     return BookingTypeRTM.Arbeit;
-                case ActivityDetailFlags.Availability:
+                case ActivityDetailFlags.Standby:
                     return BookingTypeRTM.Bereitschaft;
                 default:
                     return BookingTypeRTM.Unk;

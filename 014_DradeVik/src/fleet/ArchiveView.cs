@@ -65,7 +65,7 @@ namespace fleet
 				fh.NewEvents._toDate = DateTime.MaxValue;
 				
 				ReferenceData rd=new ReferenceData();
-				rd.Type=ReferenceTypes.Manual;
+				rd.Type=ReferenceTypes.ManualCorrection;
 				rd.Data=new byte[0];
 				rd.Organisation=MainApp.Organisation;
 				rd.FirstDateTime=fh.NewEvents[0].DateTime;

@@ -348,7 +348,7 @@ namespace TachoPlus.Infringements.DriverRules
         private static Infringement GetRemovalDriverCardBeforeEndOfWorkingPeriodInfringement(DateTime infringementStart, DateTime infringementEnd)
         {
             TimeSpan missingRestTime = infringementEnd - infringementStart;
-            return new Infringement(InfringementType.Activities, InfringementNumber.RemoveDriverCardBeforeEndOfActivity, infringementStart, infringementEnd, missingRestTime, 1);
+            return new Infringement(InfringementType.DailyInfringement, InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period, infringementStart, infringementEnd, missingRestTime, 1);
         }
 
         private static void CheckDrivePeriods(DrivePeriodValues calcValues)
@@ -531,7 +531,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                     var eventWithVehicle = DriverRulesUtils.GetEventWithVehicle(calcValues, st, en);
 
-                    calcValues.AddInfringement(InfringementType.Shiftbook, InfringementNumber.NoPlaceEntryStart, period.Start, period.Start, TimeSpan.Zero, 0, eventWithVehicle);
+                    calcValues.AddInfringement(InfringementType.Shiftbook, InfringementNumber.I31_Country_entry_shift_start_missing, period.Start, period.Start, TimeSpan.Zero, 0, eventWithVehicle);
                 }
                 else
                 {
@@ -557,7 +557,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                         var eventWithVehicle = DriverRulesUtils.GetEventWithVehicle(calcValues, st, ent);
 
-                        calcValues.AddInfringement(InfringementType.Shiftbook, InfringementNumber.NoPlaceEntryEnd, period.End, period.End, TimeSpan.Zero, 0, eventWithVehicle);
+                        calcValues.AddInfringement(InfringementType.Shiftbook, InfringementNumber.I32_Country_entry_shift_end_missing, period.End, period.End, TimeSpan.Zero, 0, eventWithVehicle);
                         // The return skips the line below, so PlaceOfEntryEndDone stays false.
                         return;
                     }
@@ -579,7 +579,7 @@ namespace TachoPlus.Infringements.DriverRules
                     {
                         Infringement infri = calcValues.AddInfringement(
                                                 InfringementType.Gnss,
-                                                InfringementNumber.CheckPlaceOfEntryMismatch,
+                                                InfringementNumber.I24_Country_entry_different_from_gps_position,
                                                 calcValues.PlaceEntryDiffersInfo.CauseEvent.DateTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo),
                                                 calcValues.PlaceEntryDiffersInfo.CauseEvent.DateTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo),
                                                 TimeSpan.Zero,
@@ -598,7 +598,7 @@ namespace TachoPlus.Infringements.DriverRules
                 var activityEventTimeDisplayed = eventWithVehicle.DateTime.ConvertUtcToUserTime(calcValues.TimeZoneInfo);
 
                 calcValues.AddInfringement(InfringementType.Shiftbook,
-                                                    InfringementNumber.NoDepartureCheckPerformed,
+                                                    InfringementNumber.I33_Vehicle_check_before_departure_missing,
                                                     activityEventTimeDisplayed,
                                                     activityEventTimeDisplayed, TimeSpan.Zero, 0, eventWithVehicle);
             }
@@ -649,7 +649,7 @@ namespace TachoPlus.Infringements.DriverRules
                     if (infringementStart.HasValue)
                     {
                         var infringement = GetDailyDriveTimeInfringement(calcValues, peri, InfringementNumber.NearToOverPeriodeDriveTime, totalDriveTime, infringementStart.Value, dayTotalAllowedDriveTime);
-                        infringement.Infrikind = InfringementKind.Warning;
+                        infringement.Infrikind = InfringementKind.warning;
                         infringement.Overtime2 = totalDriveTime - prolongationPossibleDriveTime;
                         infringement.InjuryValue = infringement.Overtime2; // for better sorting in Fahrerbericht
                         calcValues.CalcDefinition.SetInfringementAmount(infringement);
@@ -708,12 +708,12 @@ namespace TachoPlus.Infringements.DriverRules
 
                 if (infriDT != null)
                 {
-                    if ((infriDT.Number == InfringementNumber.TooManyLongDriveTimesInWeek) ||
-                    (infriDT.Number == InfringementNumber.AdditionalTimeTooManyLongDriveTimesInWeek))
+                    if ((infriDT.Number == InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests) ||
+                    (infriDT.Number == InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests))
                     {
                         if (totalDriveTime > calcValues.LawSettings.PeriodeDriveTimeMax)
                         {
-                            infriDT.Number = InfringementNumber.ToLongDrivenTime;
+                            infriDT.Number = InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests;
                             infriDT.Over = 10;
                             // With no over-10 h start, Start becomes MinValue and the caller then
                             // skips the infringement.
@@ -906,7 +906,7 @@ namespace TachoPlus.Infringements.DriverRules
             Infringement infriDT = null;
             if (driverIsAllowedExtraTimeToDriveHome)
             {
-                infriDT = GetDailyDriveTimeInfringement(calcValues, period, InfringementNumber.AdditionalTimeTooManyLongDriveTimesInWeek, driveTime, infringementStart, dayTotalAllowedDriveTime);
+                infriDT = GetDailyDriveTimeInfringement(calcValues, period, InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests, driveTime, infringementStart, dayTotalAllowedDriveTime);
                 infriDT.Overtime2 = allowedExtraTime;
             }
             else
@@ -915,7 +915,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // or two, only drive beyond PeriodeDriveTimeMax counts.
                 if (calcValues.weeklyLongDriveTimes >= 3)
                 {
-                    infriDT = GetDailyDriveTimeInfringement(calcValues, period, InfringementNumber.TooManyLongDriveTimesInWeek, driveTime, infringementStart, dayTotalAllowedDriveTime);
+                    infriDT = GetDailyDriveTimeInfringement(calcValues, period, InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests, driveTime, infringementStart, dayTotalAllowedDriveTime);
                     infriDT.firstMoreThan9h = calcValues.Morethan9hFirstTime;
                     infriDT.secondMoreThan9h = calcValues.Morethan9hSecondTime;
                 }
@@ -923,7 +923,7 @@ namespace TachoPlus.Infringements.DriverRules
                 {
                     if (driveTime > calcValues.LawSettings.PeriodeDriveTimeMax)
                     {
-                        infriDT = GetDailyDriveTimeInfringement(calcValues, period, InfringementNumber.ToLongDrivenTime, driveTime, infringementStart, dayTotalAllowedDriveTime);
+                        infriDT = GetDailyDriveTimeInfringement(calcValues, period, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests, driveTime, infringementStart, dayTotalAllowedDriveTime);
                     }
                 }
             }
@@ -932,7 +932,7 @@ namespace TachoPlus.Infringements.DriverRules
 
         private static Infringement GetDailyDriveTimeInfringement(DrivePeriodValues calcValues, TraficActivity period, InfringementNumber number, TimeSpan driveTime, DateTime infringementStart, TimeSpan dayTotalAllowedDriveTime)
         {
-            return new Infringement(InfringementType.Activities, number, infringementStart, period.End, driveTime, calcValues.weeklyLongDriveTimes)
+            return new Infringement(InfringementType.DailyInfringement, number, infringementStart, period.End, driveTime, calcValues.weeklyLongDriveTimes)
                         {
                             OutOfScope = calcValues.hasOutOfScopeEvent,
                             CombinedTrafficFlag = calcValues.hasFerryTrainPassage,
@@ -950,7 +950,7 @@ namespace TachoPlus.Infringements.DriverRules
             switch (calcValues.LawSettings.Law)
             {
                 case Laws.EU: // issue 2242 : EU drivebreak calc also with default setting
-                case Laws.Aetr:
+                case Laws.AETR:
                 case Laws.EU_GB:
                 case Laws.EcEu:
                 case Laws.SwitzerlandDGGev:
@@ -1076,7 +1076,7 @@ namespace TachoPlus.Infringements.DriverRules
                         }
                         else
                         {
-                            var cont = new Infringement(InfringementType.Activities, InfringementNumber.InsufficientPausesAfter3_5Hours, driveStart, trafActivity.End, driveTime, 0);
+                            var cont = new Infringement(InfringementType.DailyInfringement, InfringementNumber.InsufficientPausesAfter3_5Hours, driveStart, trafActivity.End, driveTime, 0);
                             if (pauseMinutesText == "")
                             {
                                 pauseMinutesText = "0";
@@ -1152,7 +1152,7 @@ namespace TachoPlus.Infringements.DriverRules
             TimeSpan allowedAmountOfTotalPausOver15minutesAfterExcessDriveTime = TimeSpan.FromMinutes(driveUntilPauseMoreThanSevenAndAHalfHours.TotalMinutes / 6); //3 min for every 18min
             if (totalPausOver15minutes < allowedAmountOfTotalPausOver15minutesAfterExcessDriveTime)
             {
-                var cont = new Infringement(InfringementType.Activities, InfringementNumber.InsufficientPausesAfter9Hours, peri.Start, peri.End, driveUntilPauseMoreThanSevenAndAHalfHours,0);
+                var cont = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I28_Drive_pauses_insufficient, peri.Start, peri.End, driveUntilPauseMoreThanSevenAndAHalfHours,0);
                 cont.Overtime2 = totalPausOver15minutes;
                 cont.setInuryValue(calcValues.LawSettings);
                 calcValues.CalcDefinition.SetInfringementAmount(cont);
@@ -1216,7 +1216,7 @@ namespace TachoPlus.Infringements.DriverRules
                             }
 
                             driveTime = DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.drive, lastSmalPaus.StartUtc, endOfSimpPeriodTime);
-                            Infringement retInfriContDri = new Infringement(InfringementType.Activities, InfringementNumber.ExcessDriveTime,
+                            Infringement retInfriContDri = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause,
                                                 endOfDrivingTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo), endOfSimpPeriodTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo), driveTime,0);
                             retInfriContDri.DrivingPeriStart = lastSmalPaus.Start;
                             List<TraficActivity> threeBiggestSimplifiedPauses = ThreeBiggestSimplifiedPauses(simplifiedActivities, calcValues, lastCheckedFromIndex, i - 1);
@@ -1370,7 +1370,7 @@ namespace TachoPlus.Infringements.DriverRules
                                     endOfSimpPeriodTime = trafActivity.Start;
                                 }
                                 driveTime = DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.drive, startOfDrive.Start, endOfSimpPeriodTime, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
-                                Infringement retInfriContDri = new Infringement(InfringementType.Activities, InfringementNumber.ExcessDriveTime,
+                                Infringement retInfriContDri = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause,
                                                        endOfDrivingTime, endOfSimpPeriodTime, driveTime,0);
                                 retInfriContDri.DrivingPeriStart = startOfDrive.Start;
                                 List<TraficActivity> threeBiggestSimplifiedPauses = ThreeBiggestSimplifiedPauses(simplifiedActivities, calcValues, lastCheckedFromIndex, i - 1);
@@ -1471,7 +1471,7 @@ namespace TachoPlus.Infringements.DriverRules
                         }
                     }
                     else if (driv.Activity == TraficActivity.enumActivity.pause
-                            || (driv.Activity == TraficActivity.enumActivity.wzb && (calcValues.LawSettings.Law != Laws.Aetr || driv.End > new DateTime(2011, 10, 1)))
+                            || (driv.Activity == TraficActivity.enumActivity.wzb && (calcValues.LawSettings.Law != Laws.AETR || driv.End > new DateTime(2011, 10, 1)))
                             || (driv.Activity == TraficActivity.enumActivity.work && !calcValues.LawSettings.ARV2OptionDrivepauseWithoutWork && (calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr)))
                     {
                         if (newTrafAct.Activity == TraficActivity.enumActivity.simplifiedPause)
@@ -1556,7 +1556,7 @@ namespace TachoPlus.Infringements.DriverRules
                 {
                     if (totalWorkTime > calcValues.LawSettings.WorkTimeDay.TotalHours)
                     {
-                        var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.MaximumComplianceDayTime, peri.Start, peri.End, TimeSpan.FromHours(totalWorkTime),0);
+                        var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I19_Work_time_in_day_exceeded, peri.Start, peri.End, TimeSpan.FromHours(totalWorkTime),0);
                         retInfriDT.Overtime2 = calcValues.LawSettings.WorkTimeDay;
                         retInfriDT.OutOfScope = calcValues.hasOutOfScopeEvent;
                         retInfriDT.CombinedTrafficFlag = calcValues.hasFerryTrainPassage;
@@ -1577,7 +1577,7 @@ namespace TachoPlus.Infringements.DriverRules
             if (calcValues.LawSettings.Law == Laws.GoodsEU
                 || (calcValues.LawSettings.integrateWorkTimeValidation
                     && (calcValues.LawSettings.Law == Laws.EU || calcValues.LawSettings.Law == Laws.EcEu || calcValues.LawSettings.Law == Laws.EuPayrollVerif)
-                    || ((calcValues.LawSettings.Law == Laws.FrancePayrollVerification || calcValues.LawSettings.Law == Laws.Aetr || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr) && !calcValues.driverIsSelfdriver
+                    || ((calcValues.LawSettings.Law == Laws.FrancePayrollVerification || calcValues.LawSettings.Law == Laws.AETR || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr) && !calcValues.driverIsSelfdriver
                         || (calcValues.LawSettings.Law == Laws.ChangeEuDe || calcValues.LawSettings.Law == Laws.ContinuousDriveEuropeLuxembourg || calcValues.LawSettings.Law == Laws.ContinuousDriveSwitzerlandEuropeLuxembourg || calcValues.LawSettings.Law == Laws.ContinuousDriveSwitzerlandGermany)
                         )
                     )
@@ -1590,7 +1590,7 @@ namespace TachoPlus.Infringements.DriverRules
                     if (timeToNextRest.TotalHours < 10)
                     {
                         //CE.17  Infringement 1031
-                        var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.LowerWeeklyRestTimeAfterDailyWorkTime, peri.End, peri.End + peri.TimeToNext, peri.TimeToNext,0);
+                        var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I20_Rest_after_work_day_incomplete, peri.End, peri.End + peri.TimeToNext, peri.TimeToNext,0);
                         retInfriDT.Overtime2 = new TimeSpan(10, 0, 0);
                         retInfriDT.OutOfScope = calcValues.hasOutOfScopeEvent;
                         retInfriDT.CombinedTrafficFlag = calcValues.hasFerryTrainPassage;
@@ -1627,7 +1627,7 @@ namespace TachoPlus.Infringements.DriverRules
                         {
                             if (newTrafAct.Duration.TotalHours < 1 && newTrafAct.Duration.TotalHours != 0)
                             {
-                                var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.MaximumWorkTimeBeforeBreakIsExceeded, workPeri.Start, endTrafAct.End, newTrafAct.Duration.Duration(),0);
+                                var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I8_Too_much_work_without_pause, workPeri.Start, endTrafAct.End, newTrafAct.Duration.Duration(),0);
                                 retInfriDT.Over = 15;
                                 retInfriDT.Overtime2 = calcValues.LawSettings.WorkBreakTime2;
                                 retInfriDT.Overtime3 = calcValues.LawSettings.WorkUntilBreak;
@@ -1646,7 +1646,7 @@ namespace TachoPlus.Infringements.DriverRules
                             TimeSpan totalWorkTimeTemp = DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.work, workPer.Start, workPer.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo) + DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.wzb, workPer.Start, workPer.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                             if (totalWorkTimeTemp > calcValues.LawSettings.WorkUntilBreak)
                             {
-                                var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, totalWorkTimeTemp,0);
+                                var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, totalWorkTimeTemp,0);
                                 retInfriDT.Over = 15;
                                 retInfriDT.Overtime3 = calcValues.LawSettings.WorkBreakTime2;
                                 retInfriDT.Overtime2 = calcValues.LawSettings.WorkUntilBreak;
@@ -1694,7 +1694,7 @@ namespace TachoPlus.Infringements.DriverRules
                         }
                         if (totalWorkTime1_2_3Min20Min.TotalMinutes < 60)
                         {
-                            var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.MaximumWorkTimeBeforeBreakIsExceeded, endTrafActMin20Min.Start, endTrafActMin20Min.End, totalWorkTime1_2_3Min20Min,0);
+                            var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I8_Too_much_work_without_pause, endTrafActMin20Min.Start, endTrafActMin20Min.End, totalWorkTime1_2_3Min20Min,0);
                             retInfriDT.Over = 20;
                             retInfriDT.Overtime2 = new TimeSpan(1, 0, 0);
                             retInfriDT.Overtime3 = new TimeSpan(9, 0, 0);
@@ -1713,7 +1713,7 @@ namespace TachoPlus.Infringements.DriverRules
                         if (totalWorkTime1_2_3Min20Min.TotalMinutes < 30)
                         {
                             //Infringement 1031 : 30 Minuten Pause in 7 Std Arbeitszeit
-                            var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.Insufficient15MinPauseWorkingTime, endTrafActMin20Min.Start, endTrafActMin20Min.End, totalWorkTime1_2_3Min20Min,0);
+                            var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I17_Work_pause_30_min_incomplete, endTrafActMin20Min.Start, endTrafActMin20Min.End, totalWorkTime1_2_3Min20Min,0);
                             retInfriDT.Over = 20;
                             retInfriDT.Overtime2 = new TimeSpan(0, 30, 0);
                             retInfriDT.Overtime3 = new TimeSpan(9, 0, 0);
@@ -1731,7 +1731,7 @@ namespace TachoPlus.Infringements.DriverRules
                     else if (totalWorkTime > 5.5 && totalWorkTime1_2_3Min20Min.TotalMinutes < 20)
                     {
                         //Infringement 1030 : 20 Minuten Pause in 5.5 Std Arbeitszeit
-                        var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.Insufficient15MinPauseWorkingTime, endTrafActMin20Min.Start, endTrafActMin20Min.End, totalWorkTime1_2_3Min20Min,0);
+                        var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I17_Work_pause_30_min_incomplete, endTrafActMin20Min.Start, endTrafActMin20Min.End, totalWorkTime1_2_3Min20Min,0);
                         retInfriDT.Over = 20;
                         retInfriDT.Overtime2 = new TimeSpan(0, 20, 0);
                         retInfriDT.Overtime3 = new TimeSpan(7, 0, 0);
@@ -1748,7 +1748,7 @@ namespace TachoPlus.Infringements.DriverRules
                     //Infringement CE.8 : ungenügende Ruhezeiten
                     if (totalTimeOfPauseMin20Min.TotalHours > 5.5 /* 5 Std 30 Min.*/)
                     {
-                        var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.ProlongedBreak, workPeriMin20Min.Start, workPeriMin20Min.End, totalTimeOfPauseMin20Min,0);
+                        var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPeriMin20Min.Start, workPeriMin20Min.End, totalTimeOfPauseMin20Min,0);
                         retInfriDT.Over = (float)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.pause, workPeriMin20Min.Start, workPeriMin20Min.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo).TotalMinutes;
                         if (totalWorkTime > 9)
                         {
@@ -1776,7 +1776,7 @@ namespace TachoPlus.Infringements.DriverRules
                 }
                 else if (calcValues.LawSettings.Law == Laws.EuPayrollVerif
                     || calcValues.LawSettings.Law == Laws.EU
-                    || calcValues.LawSettings.Law == Laws.Aetr
+                    || calcValues.LawSettings.Law == Laws.AETR
                     || calcValues.LawSettings.Law == Laws.EcEu
                     || calcValues.LawSettings.Law == Laws.GoodsEU
                     || calcValues.LawSettings.Law == Laws.ChangeEuDe
@@ -1800,7 +1800,7 @@ namespace TachoPlus.Infringements.DriverRules
                         {
                             if (workPer.WorkDuration > calcValues.LawSettings.WorkUntilBreak)
                             {
-                                var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, workPer.WorkDuration,0);
+                                var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, workPer.WorkDuration,0);
                                 retInfriDT.Over = (float)(int)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.pause, peri.Start, peri.End, false, calcValues.TimeZoneInfo).TotalMinutes;
                                 retInfriDT.Overtime2 = calcValues.LawSettings.WorkUntilBreak;
                                 retInfriDT.Overtime3 = calcValues.LawSettings.WorkBreakTime1;
@@ -1829,7 +1829,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 endTrafAct.Start = peri.Start;
                                 endTrafAct.End = peri.End;
                             }
-                            var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.MaximumWorkTimeBeforeBreakIsExceeded, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
+                            var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I8_Too_much_work_without_pause, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
                             retInfriDT.Over = (float)15;
                             retInfriDT.Overtime2 = calcValues.LawSettings.MinPausTime3;
                             retInfriDT.Overtime3 = calcValues.LawSettings.PausWorkTime3;
@@ -1852,7 +1852,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 endTrafAct.Start = peri.Start;
                                 endTrafAct.End = peri.End;
                             }
-                            var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.MaximumWorkTimeBeforeBreakIsExceeded, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
+                            var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I8_Too_much_work_without_pause, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
                             retInfriDT.Over = (float)15;
                             retInfriDT.Overtime2 = calcValues.LawSettings.MinPausTime2;
                             retInfriDT.Overtime3 = calcValues.LawSettings.PausWorkTime2;
@@ -1874,7 +1874,7 @@ namespace TachoPlus.Infringements.DriverRules
                             endTrafAct.Start = peri.Start;
                             endTrafAct.End = peri.End;
                         }
-                        var retInfriDT = new Infringement(InfringementType.Weektime, InfringementNumber.Insufficient15MinPauseWorkingTime, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
+                        var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I17_Work_pause_30_min_incomplete, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
                         retInfriDT.Over = (float)15;
                         retInfriDT.Overtime2 = calcValues.LawSettings.MinPausTime1;
                         retInfriDT.Overtime3 = calcValues.LawSettings.PausWorkTime1;
@@ -1986,7 +1986,7 @@ namespace TachoPlus.Infringements.DriverRules
             if ((endOfMissingManualEvent.DateTime >= calcValues.infringementsStartUtc && endOfMissingManualEvent.DateTime <= calcValues.infringementEndDateTimeUtc) ||
                 (startOfMissingManualEvent.DateTime >= calcValues.infringementsStartUtc && startOfMissingManualEvent.DateTime <= calcValues.infringementEndDateTimeUtc))
             {
-                var dummyInfriDt = new Infringement(InfringementType.Shiftbook, InfringementNumber.EntryNotEntered
+                var dummyInfriDt = new Infringement(InfringementType.Shiftbook, InfringementNumber.I34_Manual_tachograph_entry_missing
                                             , startOfMissingManualEvent.DateTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo), endOfMissingManualEvent.DateTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo), noCardTime,0);
                 // Duplicates by number, type and start are skipped, as are stretches starting at
                 // or after the last driver card activity.
@@ -2443,15 +2443,15 @@ namespace TachoPlus.Infringements.DriverRules
                         {
                             List<TraficActivity> threeBiggestSimplifiedPauses = ThreeBiggestSimplifiedPauses(simplifiedActivities, calcValues, savedStartIndex, i);
                             TimeSpan bigPausenTime = Check3BigestPauses(calcValues.LawSettings, threeBiggestSimplifiedPauses, simplTrafAct.End);
-                            infriDriving = new Infringement(InfringementType.Activities, InfringementNumber.ExcessDriveTime, simplifiedActivities.Get(savedStartIndex).Start, simplTrafAct.Start, totalDriveTimeAfterNewActivity2,0);
+                            infriDriving = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause, simplifiedActivities.Get(savedStartIndex).Start, simplTrafAct.Start, totalDriveTimeAfterNewActivity2,0);
                             // PauseNotPerformed replaces ExcessDriveTime when the counted pauses
                             // plus the carried missing rest reach the minoration threshold and
                             // minoration is enabled. It also replaces it always for Aetr, Ard,
                             // ChangeAetrAr and FrancePayrollVerification.
                             if (bigPausenTime + calcValues.missingResttimeForRestInfringement >= calcValues.LawSettings.DrivePauseForPauseMinoration && calcValues.LawSettings.DrivePauseMinoration
-                                    || calcValues.LawSettings.Law == Laws.Aetr || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr || calcValues.LawSettings.Law == Laws.FrancePayrollVerification)
+                                    || calcValues.LawSettings.Law == Laws.AETR || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr || calcValues.LawSettings.Law == Laws.FrancePayrollVerification)
                             {
-                                infriDriving = new Infringement(InfringementType.Activities, InfringementNumber.PauseNotPerformed, simplifiedActivities.Get(savedStartIndex).Start, simplTrafAct.Start, bigPausenTime,0);
+                                infriDriving = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I4_Driving_break_after_driving_not_observed, simplifiedActivities.Get(savedStartIndex).Start, simplTrafAct.Start, bigPausenTime,0);
                             }
                             infriDriving.BigPausTime = totalDriveTimeAfterNewActivity2;
                             infriDriving.ExactPoint = exactPointOfExcessDriveTime;
@@ -2572,11 +2572,11 @@ namespace TachoPlus.Infringements.DriverRules
                         {
                             List<TraficActivity> threeBiggestSimplifiedPauses = ThreeBiggestSimplifiedPauses(simplifiedActivities, calcValues, searchIndexStart, i);
                             TimeSpan bigPausenTime = Check3BigestPauses(calcValues.LawSettings, threeBiggestSimplifiedPauses, savedWorkTime.End);
-                            infriDriving = new Infringement(InfringementType.Activities, InfringementNumber.ExcessDriveTime, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, totalDriveTimeAfterNewActivity2,0);
+                            infriDriving = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, totalDriveTimeAfterNewActivity2,0);
                             if (bigPausenTime + calcValues.missingResttimeForRestInfringement >= calcValues.LawSettings.DrivePauseForPauseMinoration && calcValues.LawSettings.DrivePauseMinoration
-                                || calcValues.LawSettings.Law == Laws.Aetr || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr || calcValues.LawSettings.Law == Laws.FrancePayrollVerification)
+                                || calcValues.LawSettings.Law == Laws.AETR || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr || calcValues.LawSettings.Law == Laws.FrancePayrollVerification)
                             {
-                                infriDriving = new Infringement(InfringementType.Activities, InfringementNumber.PauseNotPerformed, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, bigPausenTime,0);
+                                infriDriving = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I4_Driving_break_after_driving_not_observed, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, bigPausenTime,0);
                             }
                             infriDriving.BigPausTime = totalDriveTimeAfterNewActivity2;
                             infriDriving.ExactPoint = exactPointOfExcessDriveTime;
@@ -2611,10 +2611,10 @@ namespace TachoPlus.Infringements.DriverRules
             {
                 List<TraficActivity> threeBiggestSimplifiedPauses = ThreeBiggestSimplifiedPauses(simplifiedActivities, calcValues, searchIndexStart, i);
                 TimeSpan bigPausenTime = Check3BigestPauses(calcValues.LawSettings, threeBiggestSimplifiedPauses, savedWorkTime.End);
-                infriDriving = new Infringement(InfringementType.Activities, InfringementNumber.ExcessDriveTime, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, totalDriveTimeAfterNewActivity2,0);
+                infriDriving = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, totalDriveTimeAfterNewActivity2,0);
                 if (bigPausenTime + calcValues.missingResttimeForRestInfringement >= calcValues.LawSettings.DrivePause && calcValues.LawSettings.DrivePauseMinoration)
                 {
-                    infriDriving = new Infringement(InfringementType.Activities, InfringementNumber.PauseNotPerformed, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, bigPausenTime,0);
+                    infriDriving = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I4_Driving_break_after_driving_not_observed, simplifiedActivities.Get(searchIndexStart).Start, savedWorkTime.Start, bigPausenTime,0);
                 }
                 infriDriving.BigPausTime = totalDriveTimeAfterNewActivity2;
                 infriDriving.DrivingPeriStart = infriDriving.Start;

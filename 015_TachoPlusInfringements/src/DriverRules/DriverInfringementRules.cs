@@ -759,7 +759,7 @@ namespace TachoPlus.Infringements.DriverRules
             }
 
             var allPeriodStart = driveAndDailyRestExceeding.Select(x => x.PeriStart).ToList();
-            foreach (var infri in infringements.Where(x => x.Number == InfringementNumber.DailyRestTimeExceeded && allPeriodStart.Contains(x.PeriStart)).ToList())
+            foreach (var infri in infringements.Where(x => x.Number == InfringementNumber.I9_Rest_too_short && allPeriodStart.Contains(x.PeriStart)).ToList())
             {
                 infri.IsRelatedWithAnotherArticle12Infringement = true;
             }
@@ -998,7 +998,7 @@ namespace TachoPlus.Infringements.DriverRules
         /// </returns>
         private Infringement GetInfringementBorderCrossing(string lastCountry, string actualCountry, DateTime lastCountryEventDateTime, DateTime currentEventDateTime)
         {
-            var borderCrossingInfri = new Infringement(InfringementType.General, InfringementNumber.BorderCrossing, currentEventDateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), currentEventDateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo));
+            var borderCrossingInfri = new Infringement(InfringementType.General, InfringementNumber.I43_Missing_Border_Crossing_Place_Entry, currentEventDateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), currentEventDateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo));
             borderCrossingInfri.AdditionalText = lastCountry + ";" + actualCountry;
             borderCrossingInfri.PeriStart = lastCountryEventDateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo);
             borderCrossingInfri.PeriEnd = currentEventDateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo);
@@ -1012,7 +1012,7 @@ namespace TachoPlus.Infringements.DriverRules
         /// </summary>
         private void InitLawInterpreter()
         {
-            var nationCountry = this._actuator?.CurrentIdentification.CountryOfEstablishment ?? NationNumeric.Unknown;
+            var nationCountry = this._actuator?.CurrentIdentification.CountryOfEstablishment ?? NationNumeric.UNK;
             this.LawInterpreter = new LawInterpretation(
                 this._lawSettings,
                 this._driver_is_selfdriver,
@@ -1041,7 +1041,7 @@ namespace TachoPlus.Infringements.DriverRules
                         inf.Number == InfringementNumber.DriveTimeHolidayWithoutResetEuropean ||
                         inf.Number == InfringementNumber.DriveTimeWithoutResetHoliday ||
                         inf.Number == InfringementNumber.DailyRestTimeTooShortLaterCompensated ||
-                        inf.Number == InfringementNumber.WorkTimeWeeklyExcceeded)
+                        inf.Number == InfringementNumber.I12_Exceeded_day_or_week_work_time)
                     {
                         inf.Careless = false;
                     }
@@ -1078,12 +1078,12 @@ namespace TachoPlus.Infringements.DriverRules
 
             foreach (Infringement inf in this.Infringements)
             {
-                if (technicalOff && inf.Type == InfringementType.TechnicalDefect)
+                if (technicalOff && inf.Type == InfringementType.Technical)
                 {
                     inf.BlindOutBase = inf.BlindOutOverride = true;
                 }
 
-                if (speedOff && inf.Type == InfringementType.OverSpeeding)
+                if (speedOff && inf.Type == InfringementType.SpeedInfringement)
                 {
                     inf.BlindOutBase = inf.BlindOutOverride = true;
                 }
@@ -1100,7 +1100,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                 TimeSpan diff;
 
-                if (inf.Number == InfringementNumber.DriveTimePeriodExceededMax)
+                if (inf.Number == InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests)
                 {
                     diff = inf.Overtime - this._lawSettings.PeriodeDriveTimeMax;
                     if (diff.TotalMinutes <= trivialMinutes)
@@ -1109,7 +1109,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.DriveTimePeriodExceededOrdinary)
+                if (inf.Number == InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests)
                 {
                     diff = inf.Overtime - this._lawSettings.PeriodeDriveTimeOrdinary;
                     if (diff.TotalMinutes <= trivialMinutes)
@@ -1137,7 +1137,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.DrivePause)
+                if (inf.Number == InfringementNumber.I4_Driving_break_after_driving_not_observed)
                 {
                     diff = this._lawSettings.DrivePause - inf.Overtime;
                     if (diff.TotalMinutes <= remainingMinutes)
@@ -1146,7 +1146,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.DriveTimeWithoutPause)
+                if (inf.Number == InfringementNumber.I7_Too_much_drive_without_pause)
                 {
                     diff = inf.Overtime - this._lawSettings.DrivetimeWithoutPause;
                     if (diff.TotalMinutes <= trivialMinutes)
@@ -1155,7 +1155,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.DailyRestTimeTooShort || inf.Number == InfringementNumber.DailyRestTimeExceeded)
+                if (inf.Number == InfringementNumber.I6_Daily_rest_insufficient || inf.Number == InfringementNumber.I9_Rest_too_short)
                 {
                     TimeSpan dayBreakTime;
                     // Four or more occurrences compare against the ordinary rest, fewer against
@@ -1211,7 +1211,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.DriveTimeExceeded)
+                if (inf.Number == InfringementNumber.I10_Exceeded_weekly_drive_time)
                 {
                     diff = inf.Overtime - this._lawSettings.DriveTimeWeekly;
                     if (diff.TotalMinutes <= trivialMinutes)
@@ -1220,7 +1220,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.DriveTimeExceededEuWeek)
+                if (inf.Number == InfringementNumber.I11_Exceeded_double_week_drive_time)
                 {
                     diff = inf.Overtime - this._lawSettings.DriveTime2Weeks;
                     if (diff.TotalMinutes <= trivialMinutes)
@@ -1229,7 +1229,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
                 }
 
-                if (inf.Number == InfringementNumber.WorkTimeWeeklyExcceeded)
+                if (inf.Number == InfringementNumber.I12_Exceeded_day_or_week_work_time)
                 {
                     TimeSpan workTimeWeekMinusOrdinaryRest = this._lawSettings.WorkTimeWeekly;
                     if (this._lawSettings.Law == Laws.LawSwitzerland || this._lawSettings.Law == Laws.LawSwitzerland2021)
@@ -1491,7 +1491,7 @@ namespace TachoPlus.Infringements.DriverRules
                     }
 
                     // max. in den 24 h überschritten
-                    infri = new Infringement(InfringementType.ArbZG, InfringementNumber.NightWorkTimeExceeded, peri.Start, peri.End, allTime, 0);
+                    infri = new Infringement(InfringementType.WorkLaw, InfringementNumber.I36_Night_worktime_exceeded, peri.Start, peri.End, allTime, 0);
                     infri.Overtime2 = peri.NightTime;
                     infri.setInuryValue(this.LawSettings);
                     this.Calc.SetInfringementAmount(infri);
@@ -1567,7 +1567,7 @@ namespace TachoPlus.Infringements.DriverRules
                 }
 
                 // infri
-                infri = new Infringement(InfringementType.ArbZG, InfringementNumber.NightWorkTimeExceeded, peri.Start, peri.End, totalTime, 0);
+                infri = new Infringement(InfringementType.WorkLaw, InfringementNumber.I36_Night_worktime_exceeded, peri.Start, peri.End, totalTime, 0);
                 infri.Overtime2 = peri.NightTime;
                 infri.setInuryValue(this.LawSettings);
                 this.Calc.SetInfringementAmount(infri);
@@ -2532,7 +2532,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                 // LawReserveMinutes is negative when over, so its negation is the excess.
                 // Overtime4 is the average minus 2880 minutes.
-                var infri = new Infringement(InfringementType.DrivingTimes, InfringementNumber.WeekAverageExceeded, average.Upto_date, average.Upto_date, new TimeSpan(0, -average.LawReserveMinutes, 0), average.Wks)
+                var infri = new Infringement(InfringementType.WeeklyInfringement, InfringementNumber.I27_Week_average_exceeded, average.Upto_date, average.Upto_date, new TimeSpan(0, -average.LawReserveMinutes, 0), average.Wks)
                 {
                     Overtime2 = new TimeSpan(0, average.LawWeekAverageMinutes, 0),
                     Overtime3 = new TimeSpan(0, MaxWeekAverageMinutes, 0),
@@ -2676,7 +2676,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                         if (infriStart >= this.infringementsStart && (this.infringementsEnd == DateTime.MaxValue || infriStart <= this.infringementsEnd.Date.AddDays(1)))
                         {
-                            var infri = new Infringement(InfringementType.DrivingTimes, InfringementNumber.DriveTimeExceeded, infriStart, infriEnd, weekTime, 0)
+                            var infri = new Infringement(InfringementType.WeeklyInfringement, InfringementNumber.I10_Exceeded_weekly_drive_time, infriStart, infriEnd, weekTime, 0)
                             {
                                 PeriStart = weekStart,
                                 PeriEnd = weekStart.AddDays(6),
@@ -2697,7 +2697,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // applies.
                 if (law == Laws.USAmeneded
                     || (!this._driver_is_selfdriver && (law == Laws.LawSwitzerland || law == Laws.LawSwitzerland2021 || law == Laws.LawAustria || law == Laws.LawFrance || law == Laws.LawUK))
-                    || (!this._driver_is_selfdriver && (this._lawSettings.integrateWorkTimeValidation || this._lawSettings.integrateDalyWorktime) && (law == Laws.LawGermany || law == Laws.LawGermanyArbZG || law == Laws.LawEU))
+                    || (!this._driver_is_selfdriver && (this._lawSettings.integrateWorkTimeValidation || this._lawSettings.integrateDalyWorktime) && (law == Laws.LawGermany || law == Laws.ArbZG_DE || law == Laws.LawEU))
                     || law == Laws.LawCanada || law == Laws.LawCanadaNorth || law == Laws.LawCanadaSouth)
                 {
                     var workTime = DurationCalculation.Duration(this.DriveActivities, TraficActivity.enumActivity.Work, weekStart, weekStart.AddDays(7), this.DisplayUTC, this.TimeZoneInfo);
@@ -2757,7 +2757,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                         if (infriStart >= this.infringementsStart && (this.infringementsEnd == DateTime.MaxValue || infriStart <= this.infringementsEnd.Date.AddDays(1)))
                         {
-                            var infri = new Infringement(InfringementType.ArbZG, InfringementNumber.WorkTimeWeeklyExcceeded, infriStart, infriEnd, weekTime, 0)
+                            var infri = new Infringement(InfringementType.WorkLaw, InfringementNumber.I12_Exceeded_day_or_week_work_time, infriStart, infriEnd, weekTime, 0)
                             {
                                 PeriStart = weekStart,
                                 PeriEnd = weekStart.AddDays(7),
@@ -2772,7 +2772,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 // WorkTimeWeeklyExcceeded. Both are added.
                                 if (weekTime <= this._weekLimit)
                                 {
-                                    infri.Number = InfringementNumber.DriveTimeExceededEuWeek;
+                                    infri.Number = InfringementNumber.I11_Exceeded_double_week_drive_time;
                                 }
 
                                 this.Infringements.Add(infri);
@@ -2787,7 +2787,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 {
                                     if (weekTime <= this._weekLimit.Add(TimeSpan.FromHours(5)))
                                     {
-                                        infri.Number = InfringementNumber.DriveTimeExceededEuWeek;
+                                        infri.Number = InfringementNumber.I11_Exceeded_double_week_drive_time;
                                     }
 
                                     this.Infringements.Add(infri);
@@ -2853,7 +2853,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                         // This is not clipped to infringementsStart/End like the weekly checks, so
                         // it is reported whenever the summed fortnight exceeds the limit.
-                        var infri = new Infringement(InfringementType.DrivingTimes, InfringementNumber.DriveTimeExceededEuWeek, infriStart, infriEnd, weekTime, 0)
+                        var infri = new Infringement(InfringementType.WeeklyInfringement, InfringementNumber.I11_Exceeded_double_week_drive_time, infriStart, infriEnd, weekTime, 0)
                         {
                             PeriStart = weekStart,
                             PeriEnd = weekStart.AddDays(13),
@@ -2961,8 +2961,8 @@ namespace TachoPlus.Infringements.DriverRules
                     {
                         var overtime = rest.Start - previousRestEnd;
                         var infri = new Infringement(
-                            InfringementType.DrivingTimes,
-                            InfringementNumber.WeeklyRestMissing,
+                            InfringementType.WeeklyInfringement,
+                            InfringementNumber.I13_Exceeded_week_duration,
                             previousRestEnd.AddHours(this._lawSettings.BetweenWeekBreak.TotalHours).ToDisplaytime(false, this.TimeZoneInfo),
                             rest.Start.ToDisplaytime(false, this.TimeZoneInfo),
                             overtime,
@@ -3020,7 +3020,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // reported. It starts twelve days into the week.
                 if ((week.End - week.Start).TotalDays >= 12)
                 {
-                    var infri = new Infringement(InfringementType.DrivingTimes, InfringementNumber.WeeklyRestMissing, week.Start.AddDays(12), week.End, week.Duration, 0)
+                    var infri = new Infringement(InfringementType.WeeklyInfringement, InfringementNumber.I13_Exceeded_week_duration, week.Start.AddDays(12), week.End, week.Duration, 0)
                     {
                         PeriStart = week.Start,
                         PeriEnd = week.End
@@ -3035,7 +3035,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // week starts.
                 if (!this._driver_is_selfdriver && TimeUtils.GetIso8601WeekOfYear(week.End.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo)) - TimeUtils.GetIso8601WeekOfYear(week.Start.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo)) > 1)
                 {
-                    var infri = new Infringement(InfringementType.DrivingTimes, InfringementNumber.DriveTimePeriodContinouslyExceeded, week.Start, week.End, TimeSpan.FromHours(0), 0)
+                    var infri = new Infringement(InfringementType.WeeklyInfringement, InfringementNumber.DriveTimePeriodContinouslyExceeded, week.Start, week.End, TimeSpan.FromHours(0), 0)
                     {
                         PeriStart = week.Start,
                         PeriEnd = week.End,
@@ -3509,7 +3509,7 @@ namespace TachoPlus.Infringements.DriverRules
             }
             else
             {
-                infri = new Infringement(InfringementType.TechnicalDefect, InfringementNumber.TechnicalDefect, eventTime, eventTime);
+                infri = new Infringement(InfringementType.Technical, InfringementNumber.I22_Tachograph_error, eventTime, eventTime);
             }
 
             infri.AdditionalText = values[0] + "; " + values[1] + ";" + (faultType.HasValue ? EventTexts.EventFaultText(faultType.Value) : "");
@@ -3533,7 +3533,7 @@ namespace TachoPlus.Infringements.DriverRules
 
         private Infringement GetOverSpeedingEventInfringement(Event eve)
         {
-            var infri = new Infringement(InfringementType.OverSpeeding, InfringementNumber.OverSpeeding, eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo));
+            var infri = new Infringement(InfringementType.SpeedInfringement, InfringementNumber.I21_Speed_infringement, eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo));
             var values = eve.Value.Split(';');
             // The second and third fields are taken as numbers. The third is also read as seconds
             // since 1970 for the end time.
@@ -3552,7 +3552,7 @@ namespace TachoPlus.Infringements.DriverRules
             // Fields are fixed: the first two characters give the fault number, added to an offset
             // of 50, and the text from index 3 is kept for other faults.
             var number = (InfringementNumber)(50 + Convert.ToInt32(eve.Value.Substring(0, 2)));
-            var infri = new Infringement(InfringementType.DiskFault, number, eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo));
+            var infri = new Infringement(InfringementType.AnalogDisk, number, eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo));
             if (number == InfringementNumber.DiskFaultOther)
             {
                 infri.AdditionalText = eve.Value.Substring(3);
@@ -3565,7 +3565,7 @@ namespace TachoPlus.Infringements.DriverRules
 
         private Infringement GetManualInfractionInfringement(Event eve)
         {
-            var infri = new Infringement(InfringementType.General, InfringementNumber.ManualInfraction, eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo))
+            var infri = new Infringement(InfringementType.General, InfringementNumber.I67_Additional_infringement, eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo), eve.DateTime.ToDisplaytime(this.DisplayUTC, this.TimeZoneInfo))
             {
                 AdditionalText = eve.Comment + ";" + eve.Value
             };
@@ -3615,7 +3615,7 @@ namespace TachoPlus.Infringements.DriverRules
             // An empty or unknown country code falls back to Switzerland.
             if (string.IsNullOrEmpty(countryCode) || !Enum.TryParse<NationNumeric>(countryCode, true, out var country))
             {
-                country = NationNumeric.Switzerland;
+                country = NationNumeric.CH;
             }
 
             var driverHasDrivenCountryVehicle = false;

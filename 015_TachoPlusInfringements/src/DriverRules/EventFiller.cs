@@ -302,7 +302,7 @@ namespace TachoPlus.Infringements.DriverRules
         /// </summary>
         private void Init()
         {
-            SiganturFailure = ValidationStates.Ok;
+            SiganturFailure = ValidationStates.Valid;
             IsSignatureTestKey = false;
             FirstSigFail = DateTime.MaxValue;
             LastSigFail = DateTime.MinValue;
@@ -334,13 +334,13 @@ namespace TachoPlus.Infringements.DriverRules
 			    if (eve.EventType == EventTypes.TypeDriverCard || eve.EventType == EventTypes.TypeVU)
                     {
                         SiganturFailure = ValidationStatesUtils.GetValidationState(SiganturFailure, eve.ValidationState);
-                        if (eve.ValidationState == ValidationStates.SigFailDesTest)
+                        if (eve.ValidationState == ValidationStates.DataVerifyFailed)
                             IsSignatureTestKey = true;
 
                         // States below Ok are failures and widen the first/last failure span. For
                         // other states, the check date is taken from the reference, so the last
                         // such event wins.
-                        if (eve.ValidationState < ValidationStates.Ok)
+                        if (eve.ValidationState < ValidationStates.Valid)
                         {
                             if (eve.DateTime < FirstSigFail)
                                 FirstSigFail = eve.DateTime;
@@ -450,7 +450,7 @@ namespace TachoPlus.Infringements.DriverRules
                 {
                     var refInfo = new RefInfo(eve.DateTime, eve.DateTime, eve.Reference);
                     RefInfos.Add(eve.ReferenceId, refInfo);
-                    if (refInfo.Reference.Type == ReferenceTypes.VU || refInfo.Reference.Type == ReferenceTypes.Vubord)
+                    if (refInfo.Reference.Type == ReferenceTypes.VehicleUnit || refInfo.Reference.Type == ReferenceTypes.Vubord)
                     {
                         if (refInfo.Reference.CollectionDateTime > LastVuCollection)
                             LastVuCollection = refInfo.Reference.CollectionDateTime;

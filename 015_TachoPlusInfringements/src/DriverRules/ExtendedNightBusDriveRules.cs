@@ -237,7 +237,7 @@ namespace TachoPlus.Infringements.DriverRules
 
             if (extraTime > _settings.MaxDriveTimeBeforeDriverNeedsToChangeTolerance)
             {
-                var infri = GetExtendedNightDriveInfringement(period, InfringementNumber.ExtendedNightDrivingMaximumDriveTime, extraTime);
+                var infri = GetExtendedNightDriveInfringement(period, InfringementNumber.I41_Extended_Night_Bus_Drive_MaxDriveTimeExceededForDriver, extraTime);
                 infri.Overtime2 = driveTime;
 
                 if (startOfInfringementUTC.HasValue == false)
@@ -264,7 +264,7 @@ namespace TachoPlus.Infringements.DriverRules
                 }
                 else
                 {
-                    infri.Infrikind = InfringementKind.SeriousInfringement;
+                    infri.Infrikind = InfringementKind.serious;
                 }
 
                 Event eventWithVehicle = currentDriverStart;
@@ -382,7 +382,7 @@ namespace TachoPlus.Infringements.DriverRules
         }
         private void AddInfringementVehicleNeedsToBeOperatedInTeam(TraficActivity period, Event firstNonTeamActivity, DateTime firstNonTeamActivityDateTime, DateTime lastNonTeamActivityDateTime, TimeSpan timeNotDrivenInTeam)
         {
-            var infri = GetExtendedNightDriveInfringement(period, InfringementNumber.ExtendedNightVehicleNotDrivenInTeam, timeNotDrivenInTeam);
+            var infri = GetExtendedNightDriveInfringement(period, InfringementNumber.I42_Extended_Night_Bus_Drive_VehicleNotOperatedInTeam, timeNotDrivenInTeam);
             infri.Start = TimeUtils.ToDisplaytime(firstNonTeamActivityDateTime, _calcValues.DisplayUTC, _calcValues.TimeZoneInfo);
             infri.End = TimeUtils.ToDisplaytime(lastNonTeamActivityDateTime, _calcValues.DisplayUTC, _calcValues.TimeZoneInfo);
             Event eventWithVehicle = firstNonTeamActivity;
@@ -410,7 +410,7 @@ namespace TachoPlus.Infringements.DriverRules
 
         private void AddInfringementMaxShiftTime(TraficActivity period, TimeSpan extraTime)
         {
-            var infri = GetExtendedNightDriveInfringement(period, InfringementNumber.ExtendedNightIncompleteShiftTime, extraTime);
+            var infri = GetExtendedNightDriveInfringement(period, InfringementNumber.I40_Extended_Night_Bus_Drive_MaxTeamShiftExceeded, extraTime);
             // These times come straight from the period, in its own time basis, with no display
             // conversion as the other rules use.
             infri.Start = period.End - extraTime;
@@ -422,7 +422,7 @@ namespace TachoPlus.Infringements.DriverRules
             }
             else
             {
-                infri.Infrikind = InfringementKind.SeriousInfringement;
+                infri.Infrikind = InfringementKind.serious;
             }
 
             _calcValues.InfringementList.Add(infri);

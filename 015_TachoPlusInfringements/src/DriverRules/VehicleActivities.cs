@@ -60,21 +60,21 @@ namespace TachoPlus.Infringements.DriverRules
                 EventUtcTime = previousEve.DateTime,
                 SourceEventType = previousEve.EventType,
                 SourceEventSubType = previousEve.EventSubType,
-                ActivityDetailFlag = ActivityDetailFlags.NONE
+                ActivityDetailFlag = ActivityDetailFlags.None
             };
             dayActivityBase.DurationMinutes = (int)(eve.DateTime - previousEve.DateTime).TotalMinutes;
             if (previousEve.IsStandby)
             {
-                dayActivityBase.ActivityDetailFlag = ActivityDetailFlags.AVAILABILITY;
+                dayActivityBase.ActivityDetailFlag = ActivityDetailFlags.Standby;
             }
             if (previousEve.IsWork)
             {
-                dayActivityBase.ActivityDetailFlag = ActivityDetailFlags.WORK;
+                dayActivityBase.ActivityDetailFlag = ActivityDetailFlags.Work;
             }
             // The checks run in order, so driving overrides work, which overrides availability.
             if (previousEve.IsDrive)
             {
-                dayActivityBase.ActivityDetailFlag = ActivityDetailFlags.DRIVING;
+                dayActivityBase.ActivityDetailFlag = ActivityDetailFlags.Drive;
             }
             if (previousEve.EventType == EventTypes.Fault)
             {

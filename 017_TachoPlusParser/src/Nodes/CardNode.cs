@@ -458,7 +458,7 @@ public class CardNode : BsNode
         // Without a CA certificate nothing in the chain can be checked.
         if (caCertificate == null)
         {
-            GlobalCertificateValidationStatus = ValidationStates.NOT_VERIFIED;
+            GlobalCertificateValidationStatus = ValidationStates.NotVerified;
             return;
         }
 
@@ -482,7 +482,7 @@ public class CardNode : BsNode
             }
             else
             {
-                GlobalCertificateValidationStatus = ValidationStates.MISSING;
+                GlobalCertificateValidationStatus = ValidationStates.NoCertificate;
             }
         }
 
@@ -497,8 +497,8 @@ public class CardNode : BsNode
         }
         else if (caCertificate.IsTestCertificate())
         {
-            caCertificate.Status = ValidationStates.TEST_CERTIFICATE;
-            GlobalCertificateValidationStatus = ValidationStates.TEST_CERTIFICATE;
+            caCertificate.Status = ValidationStates.ValidTest;
+            GlobalCertificateValidationStatus = ValidationStates.ValidTest;
             GetCardMaCertificateValidation(Gen2, caCertificate, out errorDescription);
         }
 

@@ -48,7 +48,7 @@ public class CertificateNode : BsNode
                 return CertificateContentGen2.Status;
             }
 
-            return ValidationStates.UNDEFINED;
+            return ValidationStates.NotVerified;
         }
     }
 

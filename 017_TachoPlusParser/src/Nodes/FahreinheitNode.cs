@@ -319,7 +319,7 @@ namespace TachoPlus.Parser.Nodes
                     var node21 = (this.TrepX1 as TREP21Node);
                     if (node21 != null)
                     {
-                        identification = new VehicleRegistrationIdentification(NationNumeric.Undefined, node21.VehicleRegistrationNumber);
+                        identification = new VehicleRegistrationIdentification(NationNumeric.UNK, node21.VehicleRegistrationNumber);
                     }
                     else
                     {
@@ -448,8 +448,8 @@ namespace TachoPlus.Parser.Nodes
             {
                 if (TrepX1.MemberStateLastCertificate.IsTestCertificate())
                 {
-                    TrepX1.MemberStateLastCertificate.Status = ValidationStates.TestCertificate;
-                    this.GlobalCertificateValidationStatus = ValidationStates.TestCertificate;
+                    TrepX1.MemberStateLastCertificate.Status = ValidationStates.ValidTest;
+                    this.GlobalCertificateValidationStatus = ValidationStates.ValidTest;
                 }
             }
         }

@@ -99,8 +99,8 @@ namespace TachoPlus.Parser.Nodes
             if (card == null)
             {
                 if (scanData.ReferenceData.Generation.IsGen2()
-                    && (scanData.ReferenceData.Type == ReferenceTypes.Driver 
-                        || scanData.ReferenceData.Type == ReferenceTypes.Workshop))
+                    && (scanData.ReferenceData.Type == ReferenceTypes.DriverCard 
+                        || scanData.ReferenceData.Type == ReferenceTypes.WorkshopCard))
                 {
                     SetValidationStatus(scanData, ValidationStates.SignatureOk);
                     

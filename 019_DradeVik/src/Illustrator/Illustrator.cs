@@ -535,12 +535,12 @@ namespace Illustrator
 				{
 					foreach (DaySupplement supplement in daySupplements)
 					{
-						if (supplement.Type == SupplementsCategory.Work &&
+						if (supplement.Type == SupplementsCategory.SupplementWork &&
 							GetMiLoGIncludeWorkSupplements(driverType?.MilogFlags, supplement.WorkAccountFlag))
 						{
 							_total_wagefloorhours += supplement.WorkTime;
 						}
-						else if (supplement.Type == SupplementsCategory.Absence &&
+						else if (supplement.Type == SupplementsCategory.SupplementAbcence &&
 							GetMiLoGIncludeAbsences(driverType?.MilogFlags, supplement.AbsenceAccountFlag))
 						{
 							_total_wagefloorhours += supplement.AbsenceTime;
@@ -705,7 +705,7 @@ namespace Illustrator
 			// Draws one line per correction: the time with a running total, the text clipped by
 			// character in column 51, and the comment in column 26. Work and absence lines use the
 			// same columns 51 and 26.
-			IEnumerable<DaySupplement> correctionSupplements = supplements.Where(x => x.Type == SupplementsCategory.Correction);
+			IEnumerable<DaySupplement> correctionSupplements = supplements.Where(x => x.Type == SupplementsCategory.SupplementCorrection);
 
 			foreach (DaySupplement supplement in correctionSupplements)
 			{
@@ -739,7 +739,7 @@ namespace Illustrator
 		{
 			// Draws one line per work supplement. The time goes to column 14 with a running total,
 			// always in the week day font, and the text and comment go to columns 51 and 26.
-			IEnumerable<DaySupplement> workSupplements = supplements.Where(x => x.Type == SupplementsCategory.Work);
+			IEnumerable<DaySupplement> workSupplements = supplements.Where(x => x.Type == SupplementsCategory.SupplementWork);
 
 			foreach (DaySupplement supplement in workSupplements)
 			{
@@ -773,7 +773,7 @@ namespace Illustrator
 		{
 			// Draws one line per absence. The time goes to column 16 with a running total, and the
 			// text and comment share columns 51 and 26 with the other supplement kinds.
-			IEnumerable<DaySupplement> absenceSupplements = supplements.Where(x => x.Type == SupplementsCategory.Absence);
+			IEnumerable<DaySupplement> absenceSupplements = supplements.Where(x => x.Type == SupplementsCategory.SupplementAbcence);
 			
 			foreach (DaySupplement supplement in absenceSupplements)
 			{

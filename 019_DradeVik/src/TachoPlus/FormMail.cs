@@ -195,7 +195,7 @@ namespace TachoPlus {
             var body = textBox_Mitteilung.Text;
             // The account comes entirely from the stored settings, so the sender shown in
             // textBox_Absender is only a display of the configured user.
-            var acc = EmailSettings.GetEmailAccountFromSettings(TachoPlus.Properties.MainProperties.ToCommonProperties(Laws.Undefined));
+            var acc = EmailSettings.GetEmailAccountFromSettings(TachoPlus.Properties.MainProperties.ToCommonProperties(Laws.None));
             // The recipient is the combo text, so an address typed by hand is used as well as one
             // picked from the list.
             var recipients = new EmailAddress(comboBox_Empfaenger.Text);

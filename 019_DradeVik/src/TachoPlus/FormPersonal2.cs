@@ -78,15 +78,15 @@ namespace TachoPlus
 		private string GetDefaultTitleFromViewMode(ViewModes viewmode)
 		{
 			switch (viewmode) {
-				case ViewModes.DriverDayGraph:
+				case ViewModes.Driver:
 					return TextResources.GetText(7047, "Tagesgrafik Fahrer");
-				case ViewModes.InfringementCorrectionProtocol:
+				case ViewModes.CorrectionList:
 					return TextResources.GetText(611, "Korrekturprotokoll");
-				case ViewModes.DriverWeekGraph:
+				case ViewModes.DriverWeek:
 					return TextResources.GetText(1553, "Wochenübersicht Fahrer");
-				case ViewModes.VehicleDayGraph:
+				case ViewModes.Vehicle:
 					return TextResources.GetText(7048, "Tagesgrafik Fahrzeug");
-				case ViewModes.VehicleWeekGraph:
+				case ViewModes.VehicleWeek:
 					return TextResources.GetText(2413, "Wochenübersicht Fahrzeug");
 			}
 			return "";

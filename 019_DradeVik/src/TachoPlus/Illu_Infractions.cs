@@ -96,7 +96,7 @@ namespace TachoPlus
             // if two sorted items both have title "A", the second sets `bPrintHeader` to false and
             // `_headerAdditionalInfractionDone` to true. This only groups items that are next to
             // each other, so it depends on the title ordering.
-            if (infriprevious != null && infriprevious.Number == InfringementNumber.Infringement_67 && infriprevious.AdditionalInfringementTitle.Equals(infri.AdditionalInfringementTitle))
+            if (infriprevious != null && infriprevious.Number == InfringementNumber.I67_Additional_infringement && infriprevious.AdditionalInfringementTitle.Equals(infri.AdditionalInfringementTitle))
             {
                 bPrintHeader = false;
                 _headerAdditionalInfractionDone = true;
@@ -163,9 +163,9 @@ namespace TachoPlus
 				return;
 			// Because && binds tighter than ||, numbers 50 to 66 and also 68 all map to
 			// Infringement_50. For example, Infringement_55 uses the Infringement_50 title.
-			var infringementNumberToUse = infri.Number >= InfringementNumber.Infringement_50 && infri.Number <= InfringementNumber.Infringement_66 ||
-			                    infri.Number == InfringementNumber.Infringement_68
-				? InfringementNumber.Infringement_50
+			var infringementNumberToUse = infri.Number >= InfringementNumber.I50_Tachodisk_error_general && infri.Number <= InfringementNumber.I66_Custom_tachodisk_fault ||
+			                    infri.Number == InfringementNumber.I68_Tachograph_disk_incorrect
+				? InfringementNumber.I50_Tachodisk_error_general
 				: infri.Number;
 	        var startDateTime = infri.GetStartDateTime();
 			// A missing start prints blanks. The format string has a leading space, which shifts
@@ -184,33 +184,33 @@ namespace TachoPlus
             string infrText;
             switch (infri.Number)
             {
-                case InfringementNumber.Infringement_50:
-                case InfringementNumber.Infringement_51:
-                case InfringementNumber.Infringement_52:
-                case InfringementNumber.Infringement_53:
-                case InfringementNumber.Infringement_54:
-                case InfringementNumber.Infringement_55:
-                case InfringementNumber.Infringement_56:
-                case InfringementNumber.Infringement_57:
-                case InfringementNumber.Infringement_58:
-                case InfringementNumber.Infringement_59:
-                case InfringementNumber.Infringement_60:
-                case InfringementNumber.Infringement_61:
-                case InfringementNumber.Infringement_62:
-                case InfringementNumber.Infringement_63:
-                case InfringementNumber.Infringement_64:
-                case InfringementNumber.Infringement_65:
-                case InfringementNumber.Infringement_66:
-                case InfringementNumber.Infringement_68:
+                case InfringementNumber.I50_Tachodisk_error_general:
+                case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                case InfringementNumber.I58_Tachodisk_end_km_missing:
+                case InfringementNumber.I59_Tachodisk_start_km_missing:
+                case InfringementNumber.I60_Tachodisk_total_km_missing:
+                case InfringementNumber.I61_Tachodisk_damaged:
+                case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                case InfringementNumber.I65_Tachodisk_not_present:
+                case InfringementNumber.I66_Custom_tachodisk_fault:
+                case InfringementNumber.I68_Tachograph_disk_incorrect:
                     // The grouped numbers share the Infringement_50 title, followed by a second
                     // line of fault text. That extra line makes the measured row taller.
-                    infrText = TitleText(InfringementNumber.Infringement_50, showInfringementArticle);
+                    infrText = TitleText(InfringementNumber.I50_Tachodisk_error_general, showInfringementArticle);
                     infrText += "\n" + InfractionTexts.TachodiskFaultTexts(infri);
                     break;
 
                 // Uses the item's own additional title, with the same generic fallback as
                 // `OrderAdditionalInfringements`.
-                case InfringementNumber.Infringement_67:
+                case InfringementNumber.I67_Additional_infringement:
                     infrText = InfringementAdditional.GetTitleAndDescription(infri).Item1;
                     if (string.IsNullOrEmpty(infrText))
                     {
@@ -228,7 +228,7 @@ namespace TachoPlus
             var height = size.Height;
             // Infringement_04 always gets at least two text lines, because a second set of values
             // is drawn one line lower in the duration, norm and deviation columns.
-            if (infri.Number == InfringementNumber.Infringement_04 && height < 2 * _illustrateCompactTabs.FontForLine.Height)
+            if (infri.Number == InfringementNumber.I4_Driving_break_after_driving_not_observed && height < 2 * _illustrateCompactTabs.FontForLine.Height)
             {
                 height = 2*_illustrateCompactTabs.FontForLine.Height;
             }
@@ -242,7 +242,7 @@ namespace TachoPlus
 
             // For Infringement_14 with an Overtime2 of exactly 24 hours, the duration becomes a
             // count: "1 x 24" when CountOcurrences is 1, otherwise "0 x 24".
-            if (infri.Number == InfringementNumber.Infringement_14)
+            if (infri.Number == InfringementNumber.I14_Week_rest_insufficient)
             {
                 if (infri.Overtime2.TotalHours == 24)
                 {
@@ -259,7 +259,7 @@ namespace TachoPlus
 
             // For Infringement_37 the duration is 90 hours minus Overtime3. For example, an
             // Overtime3 of 80 hours shows as 10 hours.
-            if (infri.Number == InfringementNumber.Infringement_37)
+            if (infri.Number == InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient)
             {
                 dText = (TimeSpan.FromHours(90) - infri.Overtime3).FormatTimeSpan();
             }
@@ -267,7 +267,7 @@ namespace TachoPlus
             graph.DrawString(dText, _illustrateCompactTabs.FontForLine, new SolidBrush(Color.FromArgb(85, 85, 85)), _zf.X + _illustrateCompactTabs.GetTabSize(3), _zf.Y);
 
             // Second line for Infringement_04: BigPausTime, drawn under the first duration.
-            if (infri.Number == InfringementNumber.Infringement_04)
+            if (infri.Number == InfringementNumber.I4_Driving_break_after_driving_not_observed)
             {
                 dText = infri.BigPausTime.FormatTimeSpan();
                 graph.DrawString(dText, _illustrateCompactTabs.FontForLine, new SolidBrush(Color.FromArgb(85, 85, 85)), _zf.X + _illustrateCompactTabs.GetTabSize(3), _zf.Y + _illustrateCompactTabs.FontForLine.Height);
@@ -276,18 +276,18 @@ namespace TachoPlus
             // The norm text comes from InfractionTexts for the current law settings; the cases
             // below then override it for specific numbers.
             var noAb = InfractionTexts.GetInfringementNormTime(infri, _dRoules.LawSettings);
-            if (infri.Number == InfringementNumber.Infringement_14)
+            if (infri.Number == InfringementNumber.I14_Week_rest_insufficient)
             {
                 if (infri.Overtime2.TotalHours == 24)
                 {
                     noAb = "2 x 24";
                 }
             }
-            if (infri.Number == InfringementNumber.Infringement_30)
+            if (infri.Number == InfringementNumber.I30_Weekly_rest_insufficient)
             {
                 // Applies only under Law_Italy_4, when Overtime2 is exactly 24 hours and Overtime
                 // is larger than it.
-                if (infri.Overtime2.TotalHours == 24 && infri.Overtime > infri.Overtime2 && _dRoules.LawSettings.Law == Laws.Law_Italy_4)
+                if (infri.Overtime2.TotalHours == 24 && infri.Overtime > infri.Overtime2 && _dRoules.LawSettings.Law == Laws.CH_ARV1_2011)
                 {
                     noAb = "45:00";
                 }
@@ -295,7 +295,7 @@ namespace TachoPlus
 
           
 
-            if (infri.Number == InfringementNumber.Infringement_37)
+            if (infri.Number == InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient)
             {
                 noAb = "2 x 45";
             }
@@ -304,7 +304,7 @@ namespace TachoPlus
 
             // The fixed second-line norm "04:30" is the same 4.5 hours that is subtracted for the
             // deviation below.
-            if (infri.Number == InfringementNumber.Infringement_04)
+            if (infri.Number == InfringementNumber.I4_Driving_break_after_driving_not_observed)
             {
                 graph.DrawString(@"04:30", _illustrateCompactTabs.FontForLine, new SolidBrush(Color.FromArgb(85, 85, 85)), _zf.X + _illustrateCompactTabs.GetTabSize(4), _zf.Y + _illustrateCompactTabs.FontForLine.Height);
             }
@@ -316,7 +316,7 @@ namespace TachoPlus
 
             // For Infringement_14 with an Overtime2 of 24 hours: "1 x 24" when the count is 1,
             // otherwise "2 x 24".
-            if (infri.Number == InfringementNumber.Infringement_14)
+            if (infri.Number == InfringementNumber.I14_Week_rest_insufficient)
             {
                 if (infri.Overtime2.TotalHours == 24)
                 {
@@ -332,7 +332,7 @@ namespace TachoPlus
             }
 
             graph.DrawString(dText, _illustrateCompactTabs.FontForLine, new SolidBrush(Color.FromArgb(85, 85, 85)), _zf.X + _illustrateCompactTabs.GetTabSize(5), _zf.Y);
-            if (infri.Number == InfringementNumber.Infringement_04)
+            if (infri.Number == InfringementNumber.I4_Driving_break_after_driving_not_observed)
             {
                 // Deviation is BigPausTime minus 4:30. For example, 5:15 gives 0:45. A value below
                 // 4:30 gives a negative span.
@@ -460,8 +460,8 @@ namespace TachoPlus
             if (infri.ShowDetail && !isCompact)
             {
                 var newDayShift = (int)((infri.End.Date - infri.Start.Date).TotalDays + 1);
-                if (infri.Number == InfringementNumber.Infringement_06 ||
-                    infri.Number == InfringementNumber.Infringement_15)
+                if (infri.Number == InfringementNumber.I6_Daily_rest_insufficient ||
+                    infri.Number == InfringementNumber.I15_TEAM_Day_rest_insufficient)
                 {
                     // Infringement_06 and Infringement_15 count their days from PeriStart and
                     // PeriEnd instead of Start and End.
@@ -558,8 +558,8 @@ namespace TachoPlus
                  + " " + TextResources.GetText(7857, "(Art. 3 Abs.3 ARV 1)");
 
              
-                if (       _dRoules.LawSettings.Law == Laws.Law_SwitzerlandAltOffroad_5
-                        || _dRoules.LawSettings.Law == Laws.Law_SwitzerlandNeuOnroad_18)
+                if (       _dRoules.LawSettings.Law == Laws.CH_ARV2_98
+                        || _dRoules.LawSettings.Law == Laws.CH_ARV2_98_100pTaxi)
                 {
                     sInfo =  TextResources.GetText(8117, "Selbständigerwerbender Führer gemäß Art. 2 ARV 2");
                 }

@@ -294,7 +294,7 @@ namespace DradeVik.Tplus.Data
 				if (this.Source == "a")
 					return (((int)this.Info & (int)ActionInfoFlag.FLAG_MANUAL_CORRECTION) == (int)ActionInfoFlag.FLAG_MANUAL_CORRECTION);
 				else if (this.Source == "d")
-					return (((int)this.Activity & (int)ActivityDetailFlags.FlagManualCorrection) == (int)ActivityDetailFlags.FlagManualCorrection);
+					return (((int)this.Activity & (int)ActivityDetailFlags.ManualCorrection) == (int)ActivityDetailFlags.ManualCorrection);
 				else 
 					return false;
 			} 
@@ -332,7 +332,7 @@ namespace DradeVik.Tplus.Data
 				{
 					return 4;
 				}
-				if ((Activity & ActivityDetailFlags.FlagTactAvailability) == ActivityDetailFlags.FlagTactAvailability)
+				if ((Activity & ActivityDetailFlags.Standby) == ActivityDetailFlags.Standby)
 				{
 					return 3;
 				}
@@ -340,7 +340,7 @@ namespace DradeVik.Tplus.Data
 				{
 					return 2;
 				}
-				if ((Activity & ActivityDetailFlags.FlagTactDriving) == ActivityDetailFlags.FlagTactDriving)
+				if ((Activity & ActivityDetailFlags.Drive) == ActivityDetailFlags.Drive)
 				{
 					return 1;
 				}

@@ -99,9 +99,9 @@ namespace DradeVik.Tplus.Data
 				if ( ( flag == (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)0x10000000 ) || ( Mt_duration == 0 ) )
 					sActivity = "x";
 				else if ( ( Activity & (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)0x40000000 ) == (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)0x40000000 )
-					sActivity = flag == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isWork ? "-->" : "<--";
+					sActivity = flag == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Work ? "-->" : "<--";
 				else
-					sActivity = flag == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isWork ? "---" : "";
+					sActivity = flag == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Work ? "---" : "";
 				// A negative start minute gets a trailing "*", so "-->" becomes "-->*".
 				if ( Mt_from < 0 )
 					sActivity += "*";
@@ -229,12 +229,12 @@ namespace DradeVik.Tplus.Data
 			// Any of available, driving, work or 0x40 groups as work; an exact break or NotFound
 			// groups as NotFound; anything else falls into the 0x10000000 group.
 			if ( act.AnyFlagSet(
-					GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isAvailable |
-					GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isDriving |
-					GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isWork |
+					GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Standby |
+					GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Drive |
+					GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Work |
 					(GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)0x40 ) )
-				return GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isWork;
-			else if ( ( act == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.isBreak ) || ( act == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.NotFound ) )
+				return GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.Work;
+			else if ( ( act == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.NormalPause ) || ( act == GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.NotFound ) )
 				return GaltaFen.DataContract.TachoGroups.ActivityDetailFlags.NotFound;
 			else
 				return (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)0x10000000;

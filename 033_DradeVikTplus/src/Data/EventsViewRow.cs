@@ -201,9 +201,9 @@ namespace DradeVik.Tplus.Data {
 				string ret;
 				// Vehicle references decode as source ids; the driver and card kinds format as
 				// identifications; any other kind shows R_source_id unchanged.
-				if ( Reftype == ReferenceTypes.Vehicle ) 
+				if ( Reftype == ReferenceTypes.VehicleUnit ) 
 					ret = EventSourceIdentificationUtils.IdToText( R_source_id, _sourceTbl.DbCodepage );
-				else if ( Reftype == ReferenceTypes.Driver || Reftype == ReferenceTypes.DriverCard || Reftype == ReferenceTypes.DriverCardPrevious )
+				else if ( Reftype == ReferenceTypes.DriverCard || Reftype == ReferenceTypes.DriverCard || Reftype == ReferenceTypes.DriverCardPrevious )
 					ret = ActuatorsIdentifications.IdentificationToFormattedString( R_source_id, true );
 				else 
 					ret = R_source_id;

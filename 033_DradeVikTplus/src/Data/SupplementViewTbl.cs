@@ -226,8 +226,8 @@ namespace DradeVik.Tplus.Data
             get
             {
                 // Expenses and premiums hold amounts. All other categories hold times in minutes.
-                if (Category == GaltaFen.DataContract.Calendar.SupplementsCategory.StateExpenses
-                    || Category == GaltaFen.DataContract.Calendar.SupplementsCategory.AdditionalPremium)
+                if (Category == GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementExpence
+                    || Category == GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementWage)
                     return SupplementViewRow.ParseSupplExpenses(Value);
 
                 else
@@ -284,9 +284,9 @@ namespace DradeVik.Tplus.Data
         {
             switch (category)
             {
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.StateExpenses:
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementExpence:
                     return Resources.TextResources.GetText(6137, "Beträge");
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.AdditionalPremium:
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementWage:
                     return Resources.TextResources.GetText(6137, "Beträge");
 
                 default:
@@ -298,12 +298,12 @@ namespace DradeVik.Tplus.Data
         {
             switch (category)
             {
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.Intern: { return Resources.TextResources.GetText(4130, "Intern"); }
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.OvertimeAdditional: { return Resources.TextResources.GetText(2638, "Zusatzarbeit"); }
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.StateVacation: { return Resources.TextResources.GetText(2338, "Abwesenheit"); }
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.StateExpenses: { return Resources.TextResources.GetText(2639, "Spesen"); }
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.Correction: { return Resources.TextResources.GetText(6053, "Korrekturen"); }
-                case GaltaFen.DataContract.Calendar.SupplementsCategory.AdditionalPremium: { return Resources.TextResources.GetText(6391, "Lohnzuschläge"); }
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementInternal: { return Resources.TextResources.GetText(4130, "Intern"); }
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementWork: { return Resources.TextResources.GetText(2638, "Zusatzarbeit"); }
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementAbcence: { return Resources.TextResources.GetText(2338, "Abwesenheit"); }
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementExpence: { return Resources.TextResources.GetText(2639, "Spesen"); }
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementCorrection: { return Resources.TextResources.GetText(6053, "Korrekturen"); }
+                case GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementWage: { return Resources.TextResources.GetText(6391, "Lohnzuschläge"); }
 
                 default:
                     return Resources.TextResources.GetText(6054, "Nicht Definiert");

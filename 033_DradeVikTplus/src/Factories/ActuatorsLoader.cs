@@ -149,7 +149,7 @@ namespace DradeVik.Tplus.Factories
                     // and reset validity. Only these three file reference types supply one; all
                     // others pass null.
                     string actuatorName = null;
-                    if (scanData.ReferenceData.Type == GaltaFen.DataContract.ReferenceTypes.FileVu || scanData.ReferenceData.Type == GaltaFen.DataContract.ReferenceTypes.FileRevisor || scanData.ReferenceData.Type == GaltaFen.DataContract.ReferenceTypes.FileControl)
+                    if (scanData.ReferenceData.Type == GaltaFen.DataContract.ReferenceTypes.VehicleUnit || scanData.ReferenceData.Type == GaltaFen.DataContract.ReferenceTypes.FileRevisor || scanData.ReferenceData.Type == GaltaFen.DataContract.ReferenceTypes.ControlCard)
                         actuatorName = actuator.Name;
 
                     var dbActuator = await StoreActuatorAsync(actuator, actuatorName, connection, transaction).ConfigureAwait(false);

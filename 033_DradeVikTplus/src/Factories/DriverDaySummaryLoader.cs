@@ -57,7 +57,7 @@ namespace DradeVik.Tplus.Factories
                     {
                         // A supplement type outside these three categories is skipped without
                         // being attached.
-                        if (supplement.Current.Type == SupplementsCategory.Supplement)
+                        if (supplement.Current.Type == SupplementsCategory.SupplementWork)
                         {
                             summary.ListOfAdditionalTimes.Add(new DriverDaySupplementSummary
                             {
@@ -71,7 +71,7 @@ namespace DradeVik.Tplus.Factories
                                 ArgbColor = supplement.Current.WorkColor
                             });
                         }
-                        else if (supplement.Current.Type == SupplementsCategory.Absence)
+                        else if (supplement.Current.Type == SupplementsCategory.SupplementAbcence)
                         {
                             summary.ListOfAbsences.Add(new DriverDaySupplementSummary
                             {
@@ -86,7 +86,7 @@ namespace DradeVik.Tplus.Factories
 
                             });
                         }
-                        else if (supplement.Current.Type == SupplementsCategory.Correction)
+                        else if (supplement.Current.Type == SupplementsCategory.SupplementCorrection)
                         {
                             summary.ListOfSaldoCorrections.Add(new DriverDaySupplementSummary
                             {
@@ -358,11 +358,11 @@ namespace DradeVik.Tplus.Factories
 					left outer join t_supplement_texts st on st.baseid = s.basetypeid and st.lang = '{9}' 
 					inner join t_supplement_base_types sb on sb.id = s.basetypeid
 				    where s.basetypeid > 0  and s.type in ({10},{11},{12})
-		        ", (int)SupplementsCategory.Supplement, (int)SupplementsCategory.Absence, (int)SupplementsCategory.Correction
-        , (int)SupplementsCategory.Supplement, (int)SupplementsCategory.Absence, (int)SupplementsCategory.Correction
-        , (int)SupplementsCategory.Supplement, (int)SupplementsCategory.Absence, (int)SupplementsCategory.Correction
+		        ", (int)SupplementsCategory.SupplementWork, (int)SupplementsCategory.SupplementAbcence, (int)SupplementsCategory.SupplementCorrection
+        , (int)SupplementsCategory.SupplementWork, (int)SupplementsCategory.SupplementAbcence, (int)SupplementsCategory.SupplementCorrection
+        , (int)SupplementsCategory.SupplementWork, (int)SupplementsCategory.SupplementAbcence, (int)SupplementsCategory.SupplementCorrection
         , lang.Replace("'", "''")
-        , (int)SupplementsCategory.Supplement, (int)SupplementsCategory.Absence, (int)SupplementsCategory.Correction));
+        , (int)SupplementsCategory.SupplementWork, (int)SupplementsCategory.SupplementAbcence, (int)SupplementsCategory.SupplementCorrection));
             sql.Append(@" 
                     update sts set 
 						 sts.hasexpenses = 1

@@ -795,7 +795,7 @@ namespace DradeVik.Tplus.Factories
                     -- limit to summary types (!reportMode)
                     and i.infri_type in (
                         {(int)InfringementType.Driving},
-                        {(int)InfringementType.Work},
+                        {(int)InfringementType.WorkLaw},
                         {(int)InfringementType.Break},
                         {(int)InfringementType.DailyRest}
                     )

@@ -137,7 +137,7 @@ namespace DradeVik.Tplus.Queries
 				this[date][p].Id = (int)row["id"];
 				this[date][p].Date = (DateTime)row["date_d"];
 				
-				if (supplType == SupplementsCategory.Work)
+				if (supplType == SupplementsCategory.SupplementWork)
 				{
 					this[date][p].WorkCode = (int)row["code"];
 					this[date][p].WorkColor = supplementTyps.GetColor(supplType, (int)row["code"]).ToArgb();
@@ -153,7 +153,7 @@ namespace DradeVik.Tplus.Queries
 					}
 					this[date][p].WorkTime += TplusConverter.ParseTimeSpan((string)row["value"], false);
 				}
-				if (supplType == SupplementsCategory.Absence)
+				if (supplType == SupplementsCategory.SupplementAbcence)
 				{
 					this[date][p].AbsenceCode = (int)row["code"];
 					this[date][p].AbsenceColor = supplementTyps.GetColor(supplType, (int)row["code"]).ToArgb();
@@ -169,15 +169,15 @@ namespace DradeVik.Tplus.Queries
 					}
 					this[date][p].AbsenceTime += TplusConverter.ParseTimeSpan((string)row["value"], false);
 				}
-				if (supplType == SupplementsCategory.Expense)
+				if (supplType == SupplementsCategory.SupplementExpence)
 				{
 					this[date][p].ExpenceValue += (float)SupplementViewRow.ParseSupplExpenses((string)row["value"]);
 				}
-				if (supplType == SupplementsCategory.SupplWage)
+				if (supplType == SupplementsCategory.SupplementWage)
 				{
 					this[date][p].SupplWageValue += (float)SupplementViewRow.ParseSupplExpenses((string)row["value"]);
 				}
-				if (supplType == SupplementsCategory.Correction)
+				if (supplType == SupplementsCategory.SupplementCorrection)
 				{
 					this[date][p].CorrectionCode = (int)row["code"];
 					this[date][p].CorrectionColor = supplementTyps.GetColor(supplType, (int)row["code"]).ToArgb();
@@ -189,7 +189,7 @@ namespace DradeVik.Tplus.Queries
 					this[date][p].CorrectionComment = row["remarks"] as string;
 					this[date][p].CorrectionTime = TplusConverter.ParseTimeSpan((string)row["value"], false);
 				}
-				if (supplType != SupplementsCategory.Correction)
+				if (supplType != SupplementsCategory.SupplementCorrection)
 				{
 					this[date][p].AddCommentOnce(row["remarks"] as string);
 				}

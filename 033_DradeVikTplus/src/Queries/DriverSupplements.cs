@@ -317,7 +317,7 @@ namespace DradeVik.Tplus.Queries
             // The categories are passed as their integer values in a comma-separated list for
             // deleteFromTo.
             deleteFromTo(driver, fromDate, toDate,
-                    ((int)SupplementsCategory.Work).ToString("d") + "," + ((int)SupplementsCategory.Absence).ToString("d") + "," + ((int)SupplementsCategory.Comment).ToString("d")
+                    ((int)SupplementsCategory.SupplementWork).ToString("d") + "," + ((int)SupplementsCategory.SupplementAbcence).ToString("d") + "," + ((int)SupplementsCategory.Comment).ToString("d")
                 );
         }
 

@@ -243,7 +243,7 @@ namespace DradeVik.Tplus.Queries
                     {
                         // The company reference prefix and its comma are removed from the
                         // formatted text. When formatting fails, the raw name is kept.
-                        val.Na = ActuatorsIdentifications.IdentificationToFormattedString(val.Na, true).Replace(ReferenceTypes.Company + ",", "");
+                        val.Na = ActuatorsIdentifications.IdentificationToFormattedString(val.Na, true).Replace(ReferenceTypes.CompanyCard + ",", "");
                     }
                     catch
                     {

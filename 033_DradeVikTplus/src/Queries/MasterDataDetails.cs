@@ -255,7 +255,7 @@ using DradeVik.Tplus.SqlBuilder;
                                     ValidationTime = DateTime.SpecifyKind(dataReader.GetFieldValue<DateTime>("validation_dtime"), DateTimeKind.Utc).UtcToUserTime(commonProperties.GSettings.PaneUser.UserTimeZone)
                                 };
 
-                                if (dataRow.RefType == (short)ReferenceTypes.Driver)
+                                if (dataRow.RefType == (short)ReferenceTypes.DriverCard)
                                 {
                                     // Driver identifications are stored as text, parsed from ASCII
                                     // bytes, and replaced by their formatted form before the
@@ -263,7 +263,7 @@ using DradeVik.Tplus.SqlBuilder;
                                     ActuatorsIdentifications ident = ActuatorsIdentifications.CreateDeep(Encoding.ASCII.GetBytes(dataRow.Identification));
                                     dataRow.Identification = ident.IdentificationFormattedString;
                                 }
-                                else if (dataRow.RefType == (int)ReferenceTypes.Vehicle || dataRow.RefType == (int)ReferenceTypes.VU)
+                                else if (dataRow.RefType == (int)ReferenceTypes.VehicleUnit || dataRow.RefType == (int)ReferenceTypes.VehicleUnit)
                                 {
                                     // Vehicle and VU identifications are converted into a
                                     // registration identification, and its string form replaces
@@ -348,12 +348,12 @@ using DradeVik.Tplus.SqlBuilder;
                                     Generation = dataReader.GetFieldValue<byte>("generation")
                                 };
 
-                                if (export.RefType == (short)ReferenceTypes.Driver)
+                                if (export.RefType == (short)ReferenceTypes.DriverCard)
                                 {
                                     ActuatorsIdentifications ident = ActuatorsIdentifications.CreateDeep(Encoding.ASCII.GetBytes(export.Identification));
                                     export.Identification = ident.IdentificationFormattedString;
                                 }
-                                else if (export.RefType == (int)ReferenceTypes.Vehicle || export.RefType == (int)ReferenceTypes.VU)
+                                else if (export.RefType == (int)ReferenceTypes.VehicleUnit || export.RefType == (int)ReferenceTypes.VehicleUnit)
                                 {
                                     export.Identification = new VehicleRegistrationIdentification(new BsBufferItem(EventSourceIdentificationUtils.Convert(export.Identification))).ToString();
                                 }
@@ -403,7 +403,7 @@ using DradeVik.Tplus.SqlBuilder;
             {
                 ReferenceExport file = files[i];
 
-                if ((byte)file.RefType == (int)ReferenceTypes.Driver)
+                if ((byte)file.RefType == (int)ReferenceTypes.DriverCard)
                 {
                     DateTime firstDownloadTime = file.FirstTime;
                     DateTime lastExtraDataDateTime = file.LastTime;

@@ -79,19 +79,6 @@ namespace GaltaFen.DataContract.Calendar
         VSI = 3,
         MSI = 4,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        MeryVerySerious = MSI,
-        Minor = MI,
-        Moderate = MI,
-        NoClass = NONE,
-        None = NONE,
-        Serious = SI,
-        severity1 = MI,
-        severity2 = SI,
-        severity3 = VSI,
-        severity4 = MSI,
-        VerySerious = VSI,
-
         // Names the tree uses that have no counterpart above: members of their own.
         High = 5,
         Middle = 6,
@@ -142,22 +129,6 @@ namespace GaltaFen.DataContract.Calendar
         SupplementExpence = 3,
         SupplementCorrection = 5,
         SupplementWage = 6,
-
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        Absence = SupplementAbcence,
-        AdditionalPremium = SupplementWage,
-        Correction = SupplementCorrection,
-        Expenditures = SupplementExpence,
-        Expense = SupplementExpence,
-        Intern = SupplementInternal,
-        None = SupplementUndefined,
-        OvertimeAdditional = SupplementWork,
-        StateExpenses = SupplementExpence,
-        StateVacation = SupplementAbcence,
-        Supplement = SupplementWork,
-        SupplWage = SupplementWage,
-        Work = SupplementWork,
-        Working = SupplementWork,
 
         // Names the tree uses that have no counterpart above: members of their own.
         BreakTime = 7,

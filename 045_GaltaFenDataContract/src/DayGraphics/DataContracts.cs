@@ -7,9 +7,6 @@ namespace GaltaFen.DataContract.DayGraphics
     /// </summary>
     public enum ArchiveViewModes { DriversYearly, DriversMonthly, VehiclesYearly, VehiclesMonthly, TodoList, ToDoListWeb,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        DriverTaskList = TodoList,
-
         // Names the tree uses that have no counterpart above: members of their own.
         Calibrations = 6,
         ControlCompany = 7,
@@ -96,22 +93,6 @@ namespace GaltaFen.DataContract.DayGraphics
         IxneTia_21 = 21, // DO NOT CHANGE
         Standard_PDF_22 = 22,      // DO NOT CHANGE
         New = -1,
-
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        AutoReport = IxneTia_21,
-        CalendarView = Standard_PDF_22,
-        CorrectionProtocol = CorrectionList,
-        DriverDayGraph = Driver,
-        DriversExpertView = ExpertInfringementReport,
-        DriverWeekGraph = DriverWeek,
-        InfringementCorrectionProtocol = CorrectionList,
-        TimebasedReport_Drivers = Driver,
-        TimebasedReport_Vehicles = Vehicle,
-        VEHICLE = Vehicle,
-        VehicleDayGraph = Vehicle,
-        VehicleWeekGraph = VehicleWeek,
-        WeekView_Drivers = DriverWeek,
-        WeekView_Vehicles = VehicleWeek,
 
         // Names the tree uses that have no counterpart above: members of their own.
         Validation = 100,

@@ -77,16 +77,6 @@ namespace GaltaFen.DataContract.TachoGroups
         EUR = 0xFE,
         WLD = 0xFF,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        EE = EST,
-        Europe = EUR,
-        NoEEC = WLD,
-        None = UNK,
-        NotOrSubsequentlyAuthenticated = UNK2,
-        Switzerland = CH,
-        Undefined = UNK,
-        Unknown = UNK,
-
         // Names the tree uses that have no counterpart above: members of their own.
         America = 0xF0
     }

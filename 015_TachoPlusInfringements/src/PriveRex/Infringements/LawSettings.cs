@@ -418,7 +418,7 @@ namespace PriveRex.Infringements {
         public static string LawIdsHavingShortPauseIsLawWork(CommonSettings settings) {
             if(settings is null)
                 throw new ArgumentNullException("Global settings reference required");
-            if(!IsChArv1Law(Laws.NoLaw, settings))
+            if(!IsChArv1Law(Laws.None, settings))
                 return "3,4";
             return "0,3,4";
         }
@@ -459,7 +459,7 @@ namespace PriveRex.Infringements {
         public static bool IsEUWeekAverageLaw(Laws law, CommonSettings settings) {
             if(settings is null)
                 throw new ArgumentNullException("Global settings reference required");
-            if(law == Laws.NoLaw)
+            if(law == Laws.None)
                 law = LawSettings.GetDefaultLaw(settings);
             return IsEUWeekAverageOfKnownLaw(law);
         }
@@ -479,7 +479,7 @@ namespace PriveRex.Infringements {
         public static bool IsWeekAverageLaw(Laws law, CommonSettings settings) {
             if(settings is null)
                 throw new ArgumentNullException("Global settings reference required");
-            if(law == Laws.NoLaw)
+            if(law == Laws.None)
                 law = LawSettings.GetDefaultLaw(settings);
             return IsWeekAverageOfKnownLaw(law);
         }
@@ -499,7 +499,7 @@ namespace PriveRex.Infringements {
         public static bool IsChArv1Law(Laws law, CommonSettings settings) {
             if(settings is null)
                 throw new ArgumentNullException("Global settings reference required");
-            if(law == Laws.NoLaw)
+            if(law == Laws.None)
                 law = LawSettings.GetDefaultLaw(settings);
             return law == Laws.ARV1InSwitzerland || law == Laws.RoadSafetyLawWorkTimes;
         }

@@ -115,7 +115,7 @@ namespace TachoPlus.Parser.Nodes.TREP {
             // unchanged.
             var state = GetSignatureValidationState();
             // TPlusDataDownLoadProcess.Workshop Cross Domain
-            if (state == GaltaFen.DataContract.ValidationStates.Error &&
+            if (state == GaltaFen.DataContract.ValidationStates.Invalid &&
                 buffer.Generation == DataStructureVersion.Gen2V2 &&
                 Signature.Length > 0 &&
                 ByteArrayComparer.IsAllZeros(Signature.Buffer, Signature.Start, Signature.Length)) {

@@ -228,15 +228,15 @@ namespace DradeVik.Tplus
 			Bitmap res = global::Resources.ImageLists.Warning;
 
 			switch (type) {
-				case InfringementType.DL:
-				case InfringementType.TimeOut:
+				case InfringementType.DailyInfringement:
+				case InfringementType.WeeklyInfringement:
                     res = global::Resources.ImageLists.Warning;
 					break;
 
                 // Each of the three flags switches off only its own type, which then returns null
                 // instead of a picture. For example, Speed with isSpeedOf true gives null, while
                 // Speed with only isManipulationOff true still gives InfringmentSpeed.
-                case InfringementType.Speed:
+                case InfringementType.SpeedInfringement:
 					if (!isSpeedOf)
 					{
 						res = global::Resources.ImageLists.InfringmentSpeed;
@@ -249,7 +249,7 @@ namespace DradeVik.Tplus
 
                 // Manipulation and Technic share the TechnicalFault picture, so the icon alone
                 // does not tell them apart.
-                case InfringementType.Manipulation:
+                case InfringementType.ManipulationIndications:
 					if (!isManipulationOff) 
 					{
 						res = global::Resources.ImageLists.TechnicalFault;
@@ -260,7 +260,7 @@ namespace DradeVik.Tplus
 					}
 					break;
 
-                case InfringementType.Technic:
+                case InfringementType.Technical:
 					if (!isTechnicalOff) 
 					{
 						res = global::Resources.ImageLists.TechnicalFault;

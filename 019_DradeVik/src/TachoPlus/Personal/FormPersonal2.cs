@@ -219,7 +219,7 @@ namespace TachoPlus.Personal
 				return;
 			}
 
-			if (scanData.ReferenceData.Type == ReferenceTypes.VuDataFile)
+			if (scanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
 			{
 				_ccCardFile = false;
 			}

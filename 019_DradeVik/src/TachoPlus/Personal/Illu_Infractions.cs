@@ -217,11 +217,11 @@ namespace TachoPlus.Personal
             // Extra title text is used only for the missing country entries; for every other
             // number it stays null and printTitleText gets no extra part.
             string onpart = null;
-            if ( infri.Number == InfringementNumber.InfringementNoCountryForStartOfWorktime || infri.Number == InfringementNumber.InfringementNoCountryForStartOfWorktime2008)
+            if ( infri.Number == InfringementNumber.I31_Country_entry_shift_start_missing || infri.Number == InfringementNumber.I32_Country_entry_shift_end_missing)
             {
                 // Both the plain and the 2008 missing country numbers use the plain number's
                 // article text under the current law settings.
-                onpart = TextResources.GetText(8569, "Landeingabe am Arbeitsbeginn/-ende nicht vorhanden") + " " + InfractionTexts.LocalArticleText( _dRoules.LawSettings, InfringementNumber.InfringementNoCountryForStartOfWorktime );
+                onpart = TextResources.GetText(8569, "Landeingabe am Arbeitsbeginn/-ende nicht vorhanden") + " " + InfractionTexts.LocalArticleText( _dRoules.LawSettings, InfringementNumber.I31_Country_entry_shift_start_missing );
             }
 
             // Titles are grouped by head number rather than by the exact infringement number.
@@ -315,7 +315,7 @@ namespace TachoPlus.Personal
                 // VUDataExportNotCompleted all fall into group 50. For example, entries numbered
                 // 52 and 60 in a row share group 50 and do not clear the headers between them.
                 int _currentInfrigementHead = (int)infri.Number;
-                if ( ( ( (int)infri.Number >= 50 && (int)infri.Number <= 66 ) || infri.Number == InfringementNumber.VUDataExportNotCompleted ) )
+                if ( ( ( (int)infri.Number >= 50 && (int)infri.Number <= 66 ) || infri.Number == InfringementNumber.I68_Tachograph_disk_incorrect ) )
                 {
                     _currentInfrigementHead = 50;
                 }
@@ -333,9 +333,9 @@ namespace TachoPlus.Personal
                 switch ( infri.Number )
                 {
 
-                    case InfringementNumber.InfringementMaxDailyDrivetimeExceeded:
-                    case InfringementNumber.InfringementMaxDailyDrivetimeExceededExtended:
-                    case InfringementNumber.InfringementMaxDailyDrivetimeExceededSpecial:
+                    case InfringementNumber.I5_Too_many_short_weekly_rests:
+                    case InfringementNumber.I6_Daily_rest_insufficient:
+                    case InfringementNumber.I9_Rest_too_short:
                         // The page check runs before anything is drawn for the entry, so an entry
                         // that does not fit is left entirely for the next page.
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
@@ -357,10 +357,10 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxDailyDrivetimeExceedingWeeklyMax:
-                    case InfringementNumber.InfringementMaxDailyDrivetimeExceedingTwoWeeksMax:
-                    case InfringementNumber.InfringementMaxDailyDrivetimeReduced:
-                    case InfringementNumber.InfringementMaxDailyDrivetimeReducedExtended:
+                    case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                    case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                    case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
+                    case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -376,7 +376,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMinDailyRestPerdiodFallenBelowLessThan9:
+                    case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -392,7 +392,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxContinuousDrivetimeExceeded:
+                    case InfringementNumber.I7_Too_much_drive_without_pause:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -408,9 +408,9 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMinContinuousWorktimePauseNotReached:
-                    case InfringementNumber.InfringementMaxCountOfWorkOrDriveExceededBetweenBreaksExceeded:
-                    case InfringementNumber.InfringementMaxContinuousWorktimeExceeded:
+                    case InfringementNumber.I8_Too_much_work_without_pause:
+                    case InfringementNumber.I17_Work_pause_30_min_incomplete:
+                    case InfringementNumber.I18_Work_pause_45_min_incomplete:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -426,7 +426,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxWeeklyDrivetimeExceedingLawOnJulyFirst:
+                    case InfringementNumber.I10_Exceeded_weekly_drive_time:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -442,7 +442,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxTwoWeeksDrivetimeExceeded:
+                    case InfringementNumber.I11_Exceeded_double_week_drive_time:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -468,7 +468,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxWeeklyWorktimeExceeded:
+                    case InfringementNumber.I12_Exceeded_day_or_week_work_time:
                         if (printing == true && checkNewPage(infri, pageBottom, ix, ref newPage, isCompact) == true)
                         {
                             return true;
@@ -484,7 +484,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxWeekDurationExceeded:
+                    case InfringementNumber.I13_Exceeded_week_duration:
                         if (printing == true && checkNewPage(infri, pageBottom, ix, ref newPage, isCompact) == true)
                         {
                             return true;
@@ -500,9 +500,9 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMinimumRestPeriodDailyBreakNotReached:
-                    case InfringementNumber.InfringementMinWeeklyPauseNotReached:
-                    case InfringementNumber.InfringementMinReducedWeeklyPauseNotReached:
+                    case InfringementNumber.I14_Week_rest_insufficient:
+                    case InfringementNumber.I30_Weekly_rest_insufficient:
+                    case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -518,7 +518,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMinContinuousRestFromLastMinResttimeInTeam:
+                    case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -534,7 +534,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaxDailyWorktimeExceeded:
+                    case InfringementNumber.I19_Work_time_in_day_exceeded:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -549,7 +549,7 @@ namespace TachoPlus.Personal
                             DetailDailyWorktime( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementMinDailyRestPerdiodFallenBelowLessThan11:
+                    case InfringementNumber.I20_Rest_after_work_day_incomplete:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -565,7 +565,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMaximumWeeklyDriveTimeForNonResidentDriversExceeded:
+                    case InfringementNumber.I25_Week_duration_in_international_personal_transport_exceeded:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -581,7 +581,7 @@ namespace TachoPlus.Personal
                         }
                         break;
 
-                    case InfringementNumber.InfringementMinWeeklyPauseForNonResidentDriversNotReached:
+                    case InfringementNumber.I26_Weekly_rest_in_international_person_transport_incomplete:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -596,7 +596,7 @@ namespace TachoPlus.Personal
                             DetailWeekPauseIP( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementNightDriveRegularExtended:
+                    case InfringementNumber.I39_Night_drive_exceeded_international_person_transport:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -611,7 +611,7 @@ namespace TachoPlus.Personal
                             DetailNightDriveIP( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementExtendedNightDriveMaxTeamShiftExceeded:
+                    case InfringementNumber.I40_Extended_Night_Bus_Drive_MaxTeamShiftExceeded:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -626,7 +626,7 @@ namespace TachoPlus.Personal
                             DetaiExtendedNightBusDrive_MaxTeamShiftExceeded( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementExtendedNightDriveMaxDriveTimeExceededForDriver:
+                    case InfringementNumber.I41_Extended_Night_Bus_Drive_MaxDriveTimeExceededForDriver:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -641,7 +641,7 @@ namespace TachoPlus.Personal
                             DetailExtendedNightBusDrive_MaxDriveTimeExceededForDriver( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementExtendedNightDriveDriveVehicleNotOperatedInTeam:
+                    case InfringementNumber.I42_Extended_Night_Bus_Drive_VehicleNotOperatedInTeam:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -656,7 +656,7 @@ namespace TachoPlus.Personal
                             DetaiExtendedNightBusDrive_Drive_VehicleNotOperatedInTeam( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementTimeAlreadyDrivenNoValidManualEntryFPersV132:
+                    case InfringementNumber.I29_Drive_pause_insufficient:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -671,7 +671,7 @@ namespace TachoPlus.Personal
                             DetailDriveBreakFPersV132( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementMinBreakNoEntryFPersV131:
+                    case InfringementNumber.I28_Drive_pauses_insufficient:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -686,8 +686,8 @@ namespace TachoPlus.Personal
                             DetailDriveBreakFPersV131( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementNoCountryForStartOfWorktime:
-                    case InfringementNumber.InfringementNoCountryForStartOfWorktime2008:
+                    case InfringementNumber.I31_Country_entry_shift_start_missing:
+                    case InfringementNumber.I32_Country_entry_shift_end_missing:
                         if (printing == true && checkNewPage(infri, pageBottom, ix, ref newPage, isCompact) == true)
                         {
                             return true;
@@ -702,7 +702,7 @@ namespace TachoPlus.Personal
                             DetailPlaceEntryMissing(infri);
                         }
                         break;
-                    case InfringementNumber.InfringementBorderCrossingPlaceEntryMissing:
+                    case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                         if (printing == true && checkNewPage(infri, pageBottom, ix, ref newPage, isCompact) == true)
                         {
                             return true;
@@ -717,7 +717,7 @@ namespace TachoPlus.Personal
                             DetailBorderCrossingPlaceEntryMissing(infri);
                         }
                         break;
-                    case InfringementNumber.InfringementVuLoadOperationsWithoutManualEntry:
+                    case InfringementNumber.I33_Vehicle_check_before_departure_missing:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -732,8 +732,8 @@ namespace TachoPlus.Personal
                             DetailCheckVehicleMissing( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementVuDownLoadOperationsInMenuAndWorkInsertionMissing:
-                    case InfringementNumber.InfringementVuDownLoadAndStartupOperationsInMenuMissing:
+                    case InfringementNumber.I34_Manual_tachograph_entry_missing:
+                    case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -748,7 +748,7 @@ namespace TachoPlus.Personal
                             DetailManualEntryMissing( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementPlaceEntryOtherThanGps:
+                    case InfringementNumber.I24_Country_entry_different_from_gps_position:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -763,7 +763,7 @@ namespace TachoPlus.Personal
                             DetailPlaceEntryDifferentFromGps( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementNightWorkTimeIP:
+                    case InfringementNumber.I36_Night_worktime_exceeded:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -778,7 +778,7 @@ namespace TachoPlus.Personal
                             DetailNightWorkTimeIP( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementUnauthorizedDriverCardRemove:
+                    case InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -793,7 +793,7 @@ namespace TachoPlus.Personal
                             DetailDriverCardUnauthorizedRemoval( infri );
                         }
                         break;
-                    case InfringementNumber.InfringementManualSymbolEnteredTooLate:
+                    case InfringementNumber.I47_Ferry_symbol_entered_too_late:
                         if ( printing == true && checkNewPage( infri, pageBottom, ix, ref newPage, isCompact ) == true )
                         {
                             return true;
@@ -810,24 +810,24 @@ namespace TachoPlus.Personal
                         break;
                     // This group of tachograph data and recording problems all share one detail
                     // layout, DetailTachodiskInfraction.
-                    case InfringementNumber.InfringementUnidentifiedActivityOutsideCountry:
-                    case InfringementNumber.InfringementTachoOldPreviousOrRepairEntryMissing:
-                    case InfringementNumber.InfringementTachoOldToShortAdditionalEntry:
-                    case InfringementNumber.InfringementTachoOldActivityWithoutPreceedingManualEntry:
-                    case InfringementNumber.InfringementTachoOldManualEntryOverlappingWithOtherDataReference:
-                    case InfringementNumber.InfringementTachoNewToShortAdditionalEntry:
-                    case InfringementNumber.InfringementTachoNewActivityWithoutPreceedingManualEntry:
-                    case InfringementNumber.InfringementTachoNewPreviousOrRepairEntryMissing:
-                    case InfringementNumber.InfringementTachoNewOverlappingWithOtherDataReference:
-                    case InfringementNumber.InfringementTachoNewBorderCrossingPreviousOrRepairEntryMissing:
-                    case InfringementNumber.InfringementManualInvalidAdditionalDayEntry:
-                    case InfringementNumber.InfringementVUDataExportNotComplete:
-                    case InfringementNumber.IOException:
-                    case InfringementNumber.WorkingAreaWithoutManualEntry:
-                    case InfringementNumber.InfringementVuErrorDoesNotRecordDrivingStatus:
-                    case InfringementNumber.InfringementVuMutualAuthenticationNotPerformedPassed:
-                    case InfringementNumber.InfringementVuMutualAuthenticationNotPerformedFailed:
-                    case InfringementNumber.InfringementVuMutualAuthenticationNotPerformedUnknown:
+                    case InfringementNumber.I50_Tachodisk_error_general:
+                    case InfringementNumber.I51_Tachodisk_driver_family_name_missing:
+                    case InfringementNumber.I52_Tachodisk_driver_first_name_missing:
+                    case InfringementNumber.I53_Tachodisk_place_departure_missing_:
+                    case InfringementNumber.I54_Tachodisk_arrival_place_missing:
+                    case InfringementNumber.I55_Tachodisk_departure_time_missing:
+                    case InfringementNumber.I56_Tachodisk_arrival_time_missing:
+                    case InfringementNumber.I57_Tachodisk_licence_plate_missing:
+                    case InfringementNumber.I58_Tachodisk_end_km_missing:
+                    case InfringementNumber.I59_Tachodisk_start_km_missing:
+                    case InfringementNumber.I60_Tachodisk_total_km_missing:
+                    case InfringementNumber.I61_Tachodisk_damaged:
+                    case InfringementNumber.I62_Tachograph_not_used_for_work_and_pause:
+                    case InfringementNumber.I63_Tachodisk_used_beyond_allowed_period:
+                    case InfringementNumber.I64_Tachodisk_manual_records_in_malfunction_missing:
+                    case InfringementNumber.I65_Tachodisk_not_present:
+                    case InfringementNumber.I66_Custom_tachodisk_fault:
+                    case InfringementNumber.I68_Tachograph_disk_incorrect:
                         if (printing == true && checkNewPage(infri, pageBottom, ix, ref newPage, isCompact) == true)
                         {
                             return true;
@@ -842,7 +842,7 @@ namespace TachoPlus.Personal
                             DetailTachodiskInfraction(infri);
                         }
                         break;
-                    case InfringementNumber.IncompletePrintout:
+                    case InfringementNumber.I67_Additional_infringement:
                         if (printing == true && checkNewPage(infri, pageBottom, ix, ref newPage, isCompact) == true)
                         {
                             return true;

@@ -446,7 +446,7 @@ namespace TachoPlus.Personal
       /// Both the vehicle-only and the vehicle-and-driver modes count as vehicle views.
       /// </summary>
       private bool IsVehicleView(ViewModes report) {
-        return (report == ViewModes.VEHICLE || report == ViewModes.VEHICLE_AND_DRIVER);
+        return (report == ViewModes.Vehicle || report == ViewModes.VEHICLE_AND_DRIVER);
       }
     }
 }

@@ -264,19 +264,19 @@ namespace TachoPlus.Personal
 
             switch (report)
             {
-                case ViewModes.TimebasedReport_Drivers:
+                case ViewModes.Driver:
                     title = TextResources.GetText(7047, "Tagesgrafik Fahrer");
                     break;
 
-                case ViewModes.WeekView_Drivers:
+                case ViewModes.DriverWeek:
                     title = TextResources.GetText(1553, "Wochenübersicht Fahrer");
                     break;
 
-                case ViewModes.TimebasedReport_Vehicles:
+                case ViewModes.Vehicle:
                     title = TextResources.GetText(7048, "Tagesgrafik Fahrzeug");
                     break;
 
-                case ViewModes.WeekView_Vehicles:
+                case ViewModes.VehicleWeek:
                     title = TextResources.GetText(2413, "Wochenübersicht Fahrzeug");
                     break;
 
@@ -354,7 +354,7 @@ namespace TachoPlus.Personal
             PrintWeekDaysTogether = MainProperties.GSetting.PanePrintView.GetPrintWeekDaysTogether(((int)currentViewMode).ToString(), LicenceFlags.IsPoliceControl);
             CurrentOptionDoubleWeekDrivingTimeView = false;
 
-            if (currentViewMode == ViewModes.WeekView_Drivers)
+            if (currentViewMode == ViewModes.DriverWeek)
             {
                 CurrentOptionDoubleWeekDrivingTimeView = MainProperties.GSetting.PaneLayoutView.GetShowDoubleWeekDrivingTime((int)currentViewMode, true);
                 CurrentOptionWeekRestPeriodView = MainProperties.GSetting.PaneLayoutView.GetShowWeekRestPeriod((int)currentViewMode, true);

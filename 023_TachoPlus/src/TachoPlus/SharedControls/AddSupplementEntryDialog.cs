@@ -35,7 +35,7 @@ namespace TachoPlus.SharedControls {
 		public static class SupplementSetGui {
 
 			public static void BindSupplementExpensesList(ListControl lc, long driver, DateTime dDay) {
-				BindSupplementList(lc, driver, dDay, SupplementsCategory.Expense, null);
+				BindSupplementList(lc, driver, dDay, SupplementsCategory.SupplementExpence, null);
 			}
 
 
@@ -348,8 +348,8 @@ namespace TachoPlus.SharedControls {
 			this.InitWeekMapCheckBoxes();
 		}
 		private void AddSupplementEntryDialog_Load(Object sender, EventArgs e) {
-			SupplementSetGui.BindSupplementList(comboBox_WorkType, this._driverId, this._dateFrom, SupplementsCategory.Work, TextResources.GetText(1149, "< keine >"));
-			SupplementSetGui.BindSupplementList(comboBox_Absence, this._driverId, this._dateFrom, SupplementsCategory.Absence, TextResources.GetText(1149, "< keine >"));
+			SupplementSetGui.BindSupplementList(comboBox_WorkType, this._driverId, this._dateFrom, SupplementsCategory.SupplementWork, TextResources.GetText(1149, "< keine >"));
+			SupplementSetGui.BindSupplementList(comboBox_Absence, this._driverId, this._dateFrom, SupplementsCategory.SupplementAbcence, TextResources.GetText(1149, "< keine >"));
 			this.Text = TextResources.GetText(850, "Zusatz-Eingabe vom {0:dd.MM.yyyy} bis {1:dd.MM.yyyy}", this._dateFrom, this._dateTo);
 		}
 		/// <summary>
@@ -516,7 +516,7 @@ namespace TachoPlus.SharedControls {
 				}
 
 				SupplementTyp type = this.comboBox_WorkType.SelectedItem as SupplementTyp;
-				workInsertedIds.AddRange(driverZus.setFromTo(this._driverId, this._dateFrom, this._dateTo, SupplementsCategory.Work, type.CodeId, mode, this.textBox_StdArbeit.Text, this.textBox_Bemerkungen.Text, type.Id, false, MainProperties.UserId, weekdays, true));
+				workInsertedIds.AddRange(driverZus.setFromTo(this._driverId, this._dateFrom, this._dateTo, SupplementsCategory.SupplementWork, type.CodeId, mode, this.textBox_StdArbeit.Text, this.textBox_Bemerkungen.Text, type.Id, false, MainProperties.UserId, weekdays, true));
 				// The i-th returned id is logged with the date _dateFrom plus i days.
 				for (int i = 0; i < workInsertedIds.Count; i++) {
 					var headline = TextResources.GetText(2638, "Zusatzarbeit") + " " + TextResources.GetText(8877, "am") + " " + _dateFrom.AddDays(i).ToShortDateString() + ": " + type.Text;
@@ -555,7 +555,7 @@ namespace TachoPlus.SharedControls {
 					else mode = ruleSettings.StandbyIsWork ? SupplementModes.Missing_ExpandStandby : SupplementModes.Missing_Expand;
 				}
 				SupplementTyp type = this.comboBox_Absence.SelectedItem as SupplementTyp;
-				absenceInsertedIds.AddRange(driverZus.setFromTo(this._driverId, this._dateFrom, this._dateTo, SupplementsCategory.Absence, type.CodeId, mode, this.textBox_StdAbW.Text, this.textBox_Bemerkungen.Text, type.Id, false, MainProperties.UserId, weekdays, true));
+				absenceInsertedIds.AddRange(driverZus.setFromTo(this._driverId, this._dateFrom, this._dateTo, SupplementsCategory.SupplementAbcence, type.CodeId, mode, this.textBox_StdAbW.Text, this.textBox_Bemerkungen.Text, type.Id, false, MainProperties.UserId, weekdays, true));
 				for (int i = 0; i < absenceInsertedIds.Count; i++) {
 					var headline = TextResources.GetText(2338, "Abwesenheit") + " " + TextResources.GetText(8877, "am") + " " + _dateFrom.AddDays(i).ToShortDateString() + ": " + type.Text;
 					if (radioButton_FillRemainerAbw.Checked) {

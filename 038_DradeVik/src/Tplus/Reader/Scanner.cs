@@ -130,25 +130,25 @@ namespace Tplus.Reader
 
         private void SetReferenceDataSource(ScanData scanData, RootNode treeRoot)
         {
-            if (scanData.ReferenceData.ValidationState != ValidationStates.NONE)
+            if (scanData.ReferenceData.ValidationState != ValidationStates.NotVerified)
             {
                 scanData.ReferenceData.ValidationDateTime = DateTime.UtcNow;
             }
 
             // Set Source //////////////////////////////////////////////////////
-            if (scanData.ReferenceData.Type == ReferenceTypes.Companycard || scanData.ReferenceData.Type == ReferenceTypes.Controllcard)
+            if (scanData.ReferenceData.Type == ReferenceTypes.CompanyCard || scanData.ReferenceData.Type == ReferenceTypes.ControlCard)
             {
                 var cert = GetCardCertificateHolderReferenceBytesFromTree(treeRoot.CardNode);
                 scanData.ReferenceData.Source = cert;
             }
-            else if (scanData.ReferenceData.Type == ReferenceTypes.FahrzeugEinheitDigital || scanData.ReferenceData.Type == ReferenceTypes.Control)
+            else if (scanData.ReferenceData.Type == ReferenceTypes.VehicleUnit || scanData.ReferenceData.Type == ReferenceTypes.ControlCard)
             {
                 if (scanData.CurrentVehicle != null)
                 {
                     scanData.ReferenceData.Source = scanData.CurrentVehicle.RegistrationNumber;
                 }
             }
-            else if (scanData.ReferenceData.Type == ReferenceTypes.FahrerKarte || scanData.ReferenceData.Type == ReferenceTypes.Workshopcard)
+            else if (scanData.ReferenceData.Type == ReferenceTypes.DriverCard || scanData.ReferenceData.Type == ReferenceTypes.WorkshopCard)
             {
                 scanData.ReferenceData.Source = scanData.Drivers.FirstOrDefault()?.Actuator.CurrentIdentification.Identification;
 
@@ -316,7 +316,7 @@ namespace Tplus.Reader
                 }
             }
 
-            v.EventSource.CurrentIdentification.HasRef = refType == ReferenceTypes.Control ? (byte)0 : (byte)1;
+            v.EventSource.CurrentIdentification.HasRef = refType == ReferenceTypes.ControlCard ? (byte)0 : (byte)1;
 
             ActuatorsLog actuatorsLog = new ActuatorsLog();
             ActuatorsLog actuatorsCoDriverLog = new ActuatorsLog();
@@ -361,7 +361,7 @@ namespace Tplus.Reader
                 // Driver cards use 17 bytes (nation plus number). Other cards add a leading
                 // reference type byte, which gives 18. This keeps IDs of different card types
                 // distinct.
-                if (refType == ReferenceTypes.FahrerKarte)
+                if (refType == ReferenceTypes.DriverCard)
                 {
                     identification_id = new byte[17];
                     identification_id[0] = (byte)card0520.CardIdentification.CardIssuingMemberState;
@@ -377,7 +377,7 @@ namespace Tplus.Reader
 
                 actuator.CurrentIdentification.Identification = identification_id;
 
-                if (refType == ReferenceTypes.FahrerKarte || refType == ReferenceTypes.Workshopcard)
+                if (refType == ReferenceTypes.DriverCard || refType == ReferenceTypes.WorkshopCard)
                 {
                     Driver driver = Driver.CreateDeep();
                     if (card0520.DriverCardHolderIdentification != null)
@@ -402,7 +402,7 @@ namespace Tplus.Reader
                         SetDriverFromCardHolderName(driver, card0520.CardHolderIdentification.CardHolderName);
                     }
 
-                    if (refType == ReferenceTypes.Workshopcard)
+                    if (refType == ReferenceTypes.WorkshopCard)
                         actuator.Type = ActuatorTypes.Workshop;
                     else
                         actuator.Type = ActuatorTypes.Driver;
@@ -425,18 +425,18 @@ namespace Tplus.Reader
                 }
             }
 
-            if (refType == ReferenceTypes.Companycard)
+            if (refType == ReferenceTypes.CompanyCard)
             {
                 CreateCompanyCard(scanData, cardNode, card0520);
                 return;
             }
-            if (refType == ReferenceTypes.Controllcard)
+            if (refType == ReferenceTypes.ControlCard)
             {
                 CreateControlCard(scanData, cardNode, card0520);
                 return;
             }
             // Manufacturing cards are rejected after the identification has been read.
-            if (refType == ReferenceTypes.OEMFertigungskarte)
+            if (refType == ReferenceTypes.ManufacturingCard)
             {
                 throw new Exception("ManufacturingCard not supported");
             }
@@ -477,7 +477,7 @@ namespace Tplus.Reader
             else
             {
                 scanData.ControlCard.CardNumber = reference;
-                scanData.ControlCard.CardIssuingMemberState = NationNumeric.None;
+                scanData.ControlCard.CardIssuingMemberState = NationNumeric.UNK;
                 scanData.ControlCard.CardIssuingAuthorityName = "";
             }
 
@@ -674,7 +674,7 @@ namespace Tplus.Reader
             {
                 // TrepX4 data is used when errors are not ignored or when its signature is valid.
                 // Otherwise it is listed as an ignored node for the generation.
-                if (!ParserSettings.IgnoreErrorTrep4 || vuNode.TrepX4.SignatureValidationState >= ValidationStates.VR_Valid)
+                if (!ParserSettings.IgnoreErrorTrep4 || vuNode.TrepX4.SignatureValidationState >= ValidationStates.Valid)
                 {
                     AddTrepX4Data(vuNode, events, scanData, actuatorsLog);
                 }
@@ -996,7 +996,7 @@ namespace Tplus.Reader
                     ev.EventSubType = EventSubtypes.VU_SPEEDPROFILE;
                     ev.DateTime = record.CardInsertionTime;
                     ev.Value = record.Csv;
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = driver.CurrentIdentification;
                     events.Add(ev);
@@ -1014,7 +1014,7 @@ namespace Tplus.Reader
                     ev.EventSubType = EventSubtypes.VU_REVOLUTION;
                     ev.DateTime = record.CardInsertionTime;
                     ev.Value = record.Csv;
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = driver.CurrentIdentification;
                     events.Add(ev);
@@ -1034,7 +1034,7 @@ namespace Tplus.Reader
                     // post-trigger event at the trigger itself.
                     ev.DateTime = ((DateTime)record.HighResTriggerTime).AddMinutes(-1);
                     ev.Value = record.CsvPre;
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = GetActuatorsIdFromActuatorLog(actuatorsLog, ev.DateTime);
                     events.Add(ev);
@@ -1047,7 +1047,7 @@ namespace Tplus.Reader
                         : EventSubtypes.VU_SUDDENSLOWDOWN_POST;
                     ev.DateTime = record.HighResTriggerTime;
                     ev.Value = record.CsvPost;
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = GetActuatorsIdFromActuatorLog(actuatorsLog, ev.DateTime);
                     events.Add(ev);
@@ -1064,7 +1064,7 @@ namespace Tplus.Reader
                     ev.EventSubType = (EventSubtypes)(EventSubtypes.EXTINPUT + (byte)record.InputState);
                     ev.DateTime = record.InputStateRecordTime;
                     ev.Value = record.InputState.ToString();
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = GetActuatorsIdFromActuatorLog(actuatorsLog, ev.DateTime);
                     events.Add(ev);
@@ -1080,7 +1080,7 @@ namespace Tplus.Reader
                     ev.EventSubType = EventSubtypes.ODOMETER_EX;
                     ev.DateTime = record.StateRecordTime;
                     ev.Value = record.HighResolutionTotalVehicleDistance.ToString();
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = GetActuatorsIdFromActuatorLog(actuatorsLog, ev.DateTime);
                     events.Add(ev);
@@ -1096,7 +1096,7 @@ namespace Tplus.Reader
                     ev.EventSubType = EventSubtypes.VU_SPEED;
                     ev.DateTime = record.SpeedBlockBeginDate;
                     ev.Value = record.Csv;
-                    ev.ValidationState = ValidationStates.NONE;
+                    ev.ValidationState = ValidationStates.NotVerified;
                     SetEventSourceInEventForVehicleData(ev, scanData, null);
                     ev.ActuatorIdentity = GetActuatorsIdFromActuatorLog(actuatorsLog, ev.DateTime);
                     events.Add(ev);
@@ -1316,7 +1316,7 @@ namespace Tplus.Reader
             // When the number of day records failing signature validation is within the configured
             // allowance, those records are recorded as ignored instead of parsed. If the count
             // exceeds it, all records are parsed anyway.
-            int countInvalidIseCard = trep2List.Count(x => x.SignatureValidationState < ValidationStates.VR_Valid);
+            int countInvalidIseCard = trep2List.Count(x => x.SignatureValidationState < ValidationStates.Valid);
 
             bool allowErrorsforT2 = false;
             int nrAllowedErrorsT2 = ParserSettings.NrAllowedErrorsTrep2;
@@ -1325,7 +1325,7 @@ namespace Tplus.Reader
 
             foreach (ITrepX2 trep2Item in trep2List)
             {
-                if (trep2Item.SignatureValidationState < ValidationStates.VR_Valid && allowErrorsforT2)
+                if (trep2Item.SignatureValidationState < ValidationStates.Valid && allowErrorsforT2)
                 {
                     AddIgnoredNode(scanData, trep2Item);
                 }
@@ -2650,7 +2650,7 @@ namespace Tplus.Reader
 
         private void UpdateActuatorIdentityValues(ScanData scanData)
         {
-            if (scanData.ReferenceData.Type == ReferenceTypes.FahrerKarte && scanData.Actuators.Count > 0)
+            if (scanData.ReferenceData.Type == ReferenceTypes.DriverCard && scanData.Actuators.Count > 0)
             {
                 var actuator = scanData.Actuators.First();
                 actuator.CurrentIdentification.RefCount = 1;
@@ -2807,7 +2807,7 @@ namespace Tplus.Reader
                 scanData.ReferenceData.CollectionDateTime = scanData.DateLast;
             }
 
-            if (scanData.ReferenceData.Type == ReferenceTypes.FahrerKarte || scanData.ReferenceData.Type == ReferenceTypes.Workshopcard)
+            if (scanData.ReferenceData.Type == ReferenceTypes.DriverCard || scanData.ReferenceData.Type == ReferenceTypes.WorkshopCard)
             {
                 DateTime? icDate = scanData.Actuators.FirstOrDefault()?.CurrentIdentification.ValidFrom;
                 if (icDate != null)
@@ -2825,7 +2825,7 @@ namespace Tplus.Reader
                     }
                 }
             }
-            else if (scanData.ReferenceData.Type == ReferenceTypes.FahrzeugEinheitDigital)
+            else if (scanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
             {
                 scanData.ReferenceData.FirstDateTime = scanData.ReferenceData.FirstDateTime.Date;
                 // For VU downloads, the last date rounds up to the next midnight when collection
@@ -2835,7 +2835,7 @@ namespace Tplus.Reader
                     scanData.ReferenceData.LastDateTime = scanData.ReferenceData.LastDateTime.AddDays(1).Date;
                 }
             }
-            else if (scanData.ReferenceData.Type == ReferenceTypes.Controllcard)
+            else if (scanData.ReferenceData.Type == ReferenceTypes.ControlCard)
             {
                 var list = from i in scanData.ControlCardActivityList
                            orderby i.ControlTime ascending

@@ -830,12 +830,12 @@ namespace Tplus.Server
         private static int GetTimaPause(SupplementRules rule, DradeVik.Tplus.Data.Driver_day_activity_detailsTbl activities, int currentActivityIndex, DradeVik.Tplus.Data.Driver_day_activity_detailRow activity, bool allowCrossDayBoundaries = false)
         {
             int pause = 0;
-            if ((activity.Activity & ActivityDetailFlags.ActivityDetailTimaWork) == ActivityDetailFlags.ActivityDetailTimaWork)
+            if ((activity.Activity & ActivityDetailFlags.TimaWork) == ActivityDetailFlags.TimaWork)
             {
                 var nextActivity = (currentActivityIndex + 1) < activities.Count ? activities[currentActivityIndex + 1] : null;
                 var lastTimaWork = (currentActivityIndex + 2) < activities.Count ? activities[currentActivityIndex + 2] : null;
 
-                if (nextActivity != null && ((nextActivity.Activity & ActivityDetailFlags.ActivityDetailCardOut) != 0) && lastTimaWork != null && ((lastTimaWork.Activity & ActivityDetailFlags.ActivityDetailTimaWork) != 0))
+                if (nextActivity != null && ((nextActivity.Activity & ActivityDetailFlags.ActivityDetailCardOut) != 0) && lastTimaWork != null && ((lastTimaWork.Activity & ActivityDetailFlags.TimaWork) != 0))
                 {
                     if (allowCrossDayBoundaries || lastTimaWork.Day_date == activity.Day_date)
                         pause = GetTimaPauseMinutes(rule, activity, lastTimaWork);
@@ -1037,7 +1037,7 @@ namespace Tplus.Server
         {
             // Anything without drive, work, availability or TIMA-work flags counts as rest,
             // including rows that carry only other flags.
-            return (activityActivity & (ActivityDetailFlags.ActivityDetailDrive | ActivityDetailFlags.ActivityDetailWork | ActivityDetailFlags.ActivityDetailAvailability | ActivityDetailFlags.ActivityDetailTimaWork)) == 0;
+            return (activityActivity & (ActivityDetailFlags.Drive | ActivityDetailFlags.Work | ActivityDetailFlags.Standby | ActivityDetailFlags.TimaWork)) == 0;
         }
 
         private bool DoesRuleApplyForActivity(SupplementRules rule, ActivityDetailFlags activityFlags)
@@ -1045,7 +1045,7 @@ namespace Tplus.Server
             // The rule's activity mask is a byte, so only flag bits in the low byte can match.
             // TIMA work matches through its own setting.
             return ((rule.Activities & (byte)activityFlags) != 0) || 
-                   (rule.IncludeActivityTimaWork && (activityFlags & ActivityDetailFlags.ActivityDetailTimaWork) != 0);
+                   (rule.IncludeActivityTimaWork && (activityFlags & ActivityDetailFlags.TimaWork) != 0);
         }
 
         private bool IsRuleForThisWeekday(SupplementRules rule, DateTime date)

@@ -14,14 +14,6 @@ namespace GaltaFen.DataContract.Report.Enums
         Filebased, //PDF-view from an old tacho format 
         Export,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        ExportView = Export,
-        Internal_Analyse = AnalyseView,
-        Internal_Archiv = ArchiveView,
-        ReportsArchiv = ArchiveView,
-        ReportsTPR = TPR,
-        TachographKernel = TPR,
-
         // Names the tree uses that have no counterpart above: members of their own.
         Driver_Card_Offences_Translate = 5,
         ReportsRoad = 6

@@ -382,7 +382,7 @@ namespace DradeVik.Tplus.Illustrator
 					Zf.DrawString(TextResources.GetText(67, "Validierung:"), TFont, _brushForeGround, pos.X, pos.Y+2);
 					switch (Roules.SiganturFailure)
 					{
-						case ValidationStates.NotChecked :
+						case ValidationStates.NotVerified :
 							buffer = TextResources.GetText(1418, "Nicht geprüft");
 							break;
 						case ValidationStates.NoPublicKey :
@@ -395,10 +395,10 @@ namespace DradeVik.Tplus.Illustrator
 						case ValidationStates.PublicKeyDescriptionNotExport :
 							buffer = TextResources.GetText(1421, "Nicht geprüft, Zertifikat oder Schlüssel ungültig");
 							break;
-						case ValidationStates.CertificateExpired :
+						case ValidationStates.Elapsed :
 							buffer = TextResources.GetText(1422, "Nicht geprüft, Gültigkeitsdauer des Zertifikats abgelaufen");
 							break;
-						case ValidationStates.Invalided :
+						case ValidationStates.DataVerifyFailed :
 							buffer = TextResources.GetText(73, "Fehler in Daten oder Signatur");
 							break;
 						case ValidationStates.SignatureOk :

@@ -336,7 +336,7 @@ namespace DradeVik.Tplus.Roules {
 					}
 				}
 			}
-			SiganturFailure = ValidationStates.NotChecked;
+			SiganturFailure = ValidationStates.NotVerified;
 			firstSigFail = DateTime.MaxValue;
 			lastSigFail = DateTime.MinValue;
 			foreach (Event eve in _events) {
@@ -346,7 +346,7 @@ namespace DradeVik.Tplus.Roules {
 					// nothing fails, firstSigFail stays MaxValue and lastSigFail stays MinValue.
 					if (eve.ValidationState < SiganturFailure)
 						SiganturFailure = eve.ValidationState;
-					if (eve.ValidationState < ValidationStates.Ok) {
+					if (eve.ValidationState < ValidationStates.Valid) {
 						if (eve.DateTime < firstSigFail)
 							firstSigFail = eve.DateTime;
 						if (eve.DateTime > lastSigFail)

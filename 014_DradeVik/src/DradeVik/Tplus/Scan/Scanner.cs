@@ -72,7 +72,7 @@ namespace DradeVik.Tplus.Scan
 
             // Validation time and authority keys are recorded only when some validation was
             // performed.
-            if (scanData.ReferenceData.ValidationState != ValidationStates.None)
+            if (scanData.ReferenceData.ValidationState != ValidationStates.NotVerified)
             {
                 scanData.ReferenceData.ValidationDateTime = DateTime.UtcNow;
                 scanData.AuthorityKid = dbBuffer.CardAuthorityKID;
@@ -86,7 +86,7 @@ namespace DradeVik.Tplus.Scan
             {
                 scanData.ReferenceData.Source = scanData.Vehicles[0].RegistrationNumber;
             }
-            else if (scanData.ReferenceData.Type == ReferenceTypes.Driver && scanData.Drivers.Count > 0)
+            else if (scanData.ReferenceData.Type == ReferenceTypes.DriverCard && scanData.Drivers.Count > 0)
             {
                 scanData.ReferenceData.Source = scanData.Drivers[0].Actuator.CurrentIdentification.Identification;
             }
@@ -94,7 +94,7 @@ namespace DradeVik.Tplus.Scan
             {
                 scanData.ReferenceData.Source = scanData.Vehicles[0].RegistrationNumber;
             }
-            else if (scanData.ReferenceData.Type == ReferenceTypes.Company)
+            else if (scanData.ReferenceData.Type == ReferenceTypes.CompanyCard)
             {
                 scanData.ReferenceData.Source = GetCardCertificateHolderReferenceBytesFromTree(parser.GetTreeRoot(), referenceData.Type);
             }
@@ -263,7 +263,7 @@ namespace DradeVik.Tplus.Scan
                     dActuator.CurrentIdentification.Identification[0] = (byte)(int)efDriversNode.CardIdentification.CardIssuingMemberState;
                     Array.Copy(efDriversNode.CardIdentification.CardNumber.Native, 0,
                         dActuator.CurrentIdentification.Identification, 1, 16);
-                    if (refType == ReferenceTypes.Driver)
+                    if (refType == ReferenceTypes.DriverCard)
                     {
                         DriverCardHolderIdentificationNode nDriverIdentification = (DriverCardHolderIdentificationNode)efDriversNode.GetNodeAtTypePath("DriverCardHolderIdentificationNode");
                         if (nDriverIdentification != null)
@@ -300,7 +300,7 @@ namespace DradeVik.Tplus.Scan
                         data.Events = this.GetCardEvents(rNode, dActuator, vehicles, vehiclesEvents);
                     }
                 }
-                else if(refType == ReferenceTypes.Company)
+                else if(refType == ReferenceTypes.CompanyCard)
                 {
                     data.Events = this.GetCompanyCardEvents(rNode);
                 }
@@ -1444,7 +1444,7 @@ namespace DradeVik.Tplus.Scan
             ref VehiclesCollection vehiclesProblematic)
         {
             VehiclesCollection vehicles = new VehiclesCollection();
-            if (refType == ReferenceTypes.All || refType == ReferenceTypes.Driver)
+            if (refType == ReferenceTypes.All || refType == ReferenceTypes.DriverCard)
             {
                 // GET LAST USED VEHICLES            
                 EF0505Node EFVehiclesNode = (EF0505Node)rNode.GetNodeAtTypePath(PATH_CARD_VEHICLES);
@@ -1542,7 +1542,7 @@ namespace DradeVik.Tplus.Scan
             // Dates before this floor count as unset. For a driver card, the floor is the card's
             // validity begin instead.
             DateTime minDate = new DateTime(1990, 1, 1);
-            if (scanData.ReferenceData.Type == ReferenceTypes.Driver && scanData.Actuators.Count > 0)
+            if (scanData.ReferenceData.Type == ReferenceTypes.DriverCard && scanData.Actuators.Count > 0)
             {
                 minDate = scanData.Actuators[0].CurrentIdentification.ValidFrom;
             }

@@ -26,7 +26,7 @@ namespace DradeVik.Tplus.Data
 			DriveTime = 0;
 			RelevantSoldTime = 0;
 			Type = TPlusDC.Infringements.InfringementType.CalendarInfringements;
-			Number = TPlusDC.Infringements.InfringementNumber.None;
+			Number = TPlusDC.Infringements.InfringementNumber.I0_NoInfri;
 			AdditionalText = "";
 			Infrikind = TPlusDC.Infringements.InfringementKind.Infractions;
 			InfriAmount = 0;

@@ -178,11 +178,11 @@ namespace TPlus.Wrapper.Driver
                 // Only working supplements with WorkAccountFlag and absence supplements with
                 // AbsenceAccountFlag count; for example a 7:00 total plus an 8:00 account-flagged
                 // absence gives 15:00.
-                long ticks = supplements.Where(x => x.Type == SupplementsCategory.Working && x.WorkAccountFlag)
+                long ticks = supplements.Where(x => x.Type == SupplementsCategory.SupplementWork && x.WorkAccountFlag)
                     .Sum(y => y.WorkTime.Ticks);
                 relevantSoldTime += TimeSpan.FromTicks(ticks);
 
-                long ticks2 = supplements.Where(x => x.Type == SupplementsCategory.Absence && x.AbsenceAccountFlag)
+                long ticks2 = supplements.Where(x => x.Type == SupplementsCategory.SupplementAbcence && x.AbsenceAccountFlag)
                     .Sum(y => y.AbsenceTime.Ticks);
                 relevantSoldTime += TimeSpan.FromTicks(ticks2);
             }
@@ -226,13 +226,13 @@ namespace TPlus.Wrapper.Driver
             if (daySupplements != null)
             {
                 workSupplements = daySupplements.Where(
-                        x => x.Type == SupplementsCategory.Working && x.WorkLawFlag).Sum(y =>
+                        x => x.Type == SupplementsCategory.SupplementWork && x.WorkLawFlag).Sum(y =>
                         y.WorkTime.Ticks);
 
                 totalLawTime += TimeSpan.FromTicks(workSupplements);
 
                 absenceSupplements = daySupplements.Where(
-                        x => x.Type == SupplementsCategory.Absence && x.AbsenceLawFlag).Sum(y =>
+                        x => x.Type == SupplementsCategory.SupplementAbcence && x.AbsenceLawFlag).Sum(y =>
                         y.AbsenceTime.Ticks);
             }
 

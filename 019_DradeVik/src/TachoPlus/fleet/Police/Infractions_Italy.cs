@@ -117,8 +117,8 @@ namespace TachoPlus.fleet.Police
             // GetCDS_Text answers with "---", also get "---" here.
             switch (iNumber)
             {
-                case InfringementNumber.I561_06_Art6_p2: return "Superamento del periodo di guida settimanale";
-                case InfringementNumber.I561_06_Art6_p3: return "Superamento del periodo di guida bisettimanale";
+                case InfringementNumber.I10_Exceeded_weekly_drive_time: return "Superamento del periodo di guida settimanale";
+                case InfringementNumber.I11_Exceeded_double_week_drive_time: return "Superamento del periodo di guida bisettimanale";
                 case InfringementNumber.I561_06_Art6_p5a: return "Mancato svolgimento del riposo settimanale entro le 144 ore";
                 case InfringementNumber.I561_06_Art6_p5b:
                 case InfringementNumber.I561_06_Art6_p5c: return "Mancata effettuazione del riposo settimanale dal termine del precedente riposo settimanale";
@@ -127,21 +127,21 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art6_p1:
                 case InfringementNumber.I561_06_Art6_p1b1:
                 case InfringementNumber.I561_06_Art6_p1b2:
-                case InfringementNumber.I561_06_Art6_p1b1b2: return "Superamento del periodo di guida giornaliero";
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests: return "Superamento del periodo di guida giornaliero";
                 case InfringementNumber.I561_06_Art8_p2: 
-                case InfringementNumber.I561_06_Art8_p4: return "Incompleto riposo giornaliero";
+                case InfringementNumber.I6_Daily_rest_insufficient: return "Incompleto riposo giornaliero";
                 case InfringementNumber.I561_06_Art19_p2c: return "Altri membri dell’equipaggio";
                 case InfringementNumber.I561_06_Art8_p6_852013: 
                 // Art8a_p6_p6b keeps the weekly-rest title even when GetCDS_Text reports it with
                 // the compensation wording of Art8a_6_6b.
                 case InfringementNumber.I561_06_Art8_p6_3102014: return "Incompleto riposo settimanale";
                 case InfringementNumber.I561_06_Art8a_p6_p6b: return "Incompleto riposo settimanale";
-                case InfringementNumber.I561_06_Annex1B_App1B1: return "Omesso inserimento del simbolo del paese di fine turno";
-                case InfringementNumber.I561_06_Annex1B_App1B0: return "Omesso inserimento del simbolo del paese di inizio turno";
-                case InfringementNumber.I561_06_Annex1B_App1B9ter: return "L'inserimento del simbolo del paese non coincide con la posizione GNSS";
-                case InfringementNumber.I561_06_Annex1B_App1B24: return "Omesso inserimento del paese dopo l'attraversamento della frontiera.";
-                case InfringementNumber.I561_06_Annex1B_App1B27c: return "Omesso inserimento manuale dell'attività";
-                case InfringementNumber.I561_06_Annex1B_App1B27d: return "Mancato inserimento manuale dell'attività Ord. (UE)165/2014 Art.34.3b";
+                case InfringementNumber.I32_Country_entry_shift_end_missing: return "Omesso inserimento del simbolo del paese di fine turno";
+                case InfringementNumber.I31_Country_entry_shift_start_missing: return "Omesso inserimento del simbolo del paese di inizio turno";
+                case InfringementNumber.I24_Country_entry_different_from_gps_position: return "L'inserimento del simbolo del paese non coincide con la posizione GNSS";
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry: return "Omesso inserimento del paese dopo l'attraversamento della frontiera.";
+                case InfringementNumber.I34_Manual_tachograph_entry_missing: return "Omesso inserimento manuale dell'attività";
+                case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version: return "Mancato inserimento manuale dell'attività Ord. (UE)165/2014 Art.34.3b";
                 // This is the number GetCDS_Text substitutes for some weekly-rest cases, so its
                 // title exists even though the points switch has no case for it.
                 case InfringementNumber.I561_06_Art8a_6_6b: return "Incompleto riposo compensativo";
@@ -151,11 +151,11 @@ namespace TachoPlus.fleet.Police
                     return "Pausa di lavoro non osservata";
                 case InfringementNumber.I561_06_Art6_p1a_852013: return "Orario di lavoro settimanale superato";
                 case InfringementNumber.I561_06_Art7a: return "Orario di lavoro giornaliero superato di 10 ore";
-                case InfringementNumber.I561_06_Annex1B_App1B9c: 
+                case InfringementNumber.I27_Week_average_exceeded: 
                     return "Media settimanale delle orario lavorative superata";
-                case InfringementNumber.I561_06_Annex1B_App1B26b: return "L'ispezione del veicolo prima della partenza non viene regitrata come ore di lavoro";
-                case InfringementNumber.I561_06_Art8_p8a: return "Ore noturno superano il numero di ore lavorativo ammesse";
-                case InfringementNumber.I561_06_Annex1B_App1B31: return "Prelievo non autorizzato della carta prima della fine del periodo lavorativo giornaliero (EU)165/2014 Art. 34";
+                case InfringementNumber.I33_Vehicle_check_before_departure_missing: return "L'ispezione del veicolo prima della partenza non viene regitrata come ore di lavoro";
+                case InfringementNumber.I36_Night_worktime_exceeded: return "Ore noturno superano il numero di ore lavorativo ammesse";
+                case InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period: return "Prelievo non autorizzato della carta prima della fine del periodo lavorativo giornaliero (EU)165/2014 Art. 34";
                 
                 default:
                     return "---";
@@ -177,10 +177,10 @@ namespace TachoPlus.fleet.Police
                 // Dividing hours by 0.56 gives the excess as a percentage of 56 hours: for
                 // example, 4 h 12 min is 4.2 / 0.56 = 7.5, printed as "7.5". The period dates
                 // serve as both the infringement and the checked range.
-                case InfringementNumber.I561_06_Art6_p2: return GetCDS_Text(infri.Number, infri.PeriStart, infri.PeriEnd, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / 0.56), 0, 0, 0, 0);
+                case InfringementNumber.I10_Exceeded_weekly_drive_time: return GetCDS_Text(infri.Number, infri.PeriStart, infri.PeriEnd, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / 0.56), 0, 0, 0, 0);
                 // Dividing by 0.9 gives the excess as a percentage of 90 hours over two weeks, for
                 // example 9 h gives 10.
-                case InfringementNumber.I561_06_Art6_p3: return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / 0.9), 0, 0, 0, 0);
+                case InfringementNumber.I11_Exceeded_double_week_drive_time: return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / 0.9), 0, 0, 0, 0);
                 case InfringementNumber.I561_06_Art6_p5a:
                 case InfringementNumber.I561_06_Art6_p5b:
                 case InfringementNumber.I561_06_Art6_p5c:
@@ -267,13 +267,13 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art6_p1:
                 case InfringementNumber.I561_06_Art6_p1b1:
                 case InfringementNumber.I561_06_Art6_p1b2:
-                case InfringementNumber.I561_06_Art6_p1b1b2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                     // The daily limit is 10 h for Art6_p1 and 9 h for the other variants. It is
                     // used both as the percentage base and as maxhours for "{9:0}": 1 h 30 min
                     // over a 9 h limit gives 16.7, printed "17".
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / (infri.Number == InfringementNumber.I561_06_Art6_p1 ? 10 : 9) * 100d), 0, 0, (infri.Number == InfringementNumber.I561_06_Art6_p1 ? 10 : 9), 0);
                 case InfringementNumber.I561_06_Art8_p2:
-                case InfringementNumber.I561_06_Art8_p4:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                     // The rest minimum is 11 h for Art8_p2 or when CountOcurrences is at least 4,
                     // otherwise 9 h. CountOcurrences goes in as fistBreak, so the long overload's
                     // comp test (sum > 3) picks the same minimum. For example, Art8_p4 with 2
@@ -312,18 +312,18 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I234_07_Art5:
                 case InfringementNumber.I234_07_Art5_852013:
                 case InfringementNumber.I234_07_Art5_3102014:
-                case InfringementNumber.I561_06_Art8_p8a:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                     // These employer-side texts show no percentage, so 0 is passed, and the same
                     // start and end dates serve as the checked range.
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.Start, infri.End, infri.Overtime, infri.InjuryValue, 0, 0, 0, 0, 0);
-                case InfringementNumber.I561_06_Annex1B_App1B9ter:
-                case InfringementNumber.I561_06_Annex1B_App1B0:
-                case InfringementNumber.I561_06_Annex1B_App1B1:
+                case InfringementNumber.I24_Country_entry_different_from_gps_position:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, 0, 0, 0, 0, 0);
-                case InfringementNumber.I561_06_Annex1B_App1B27c:
-                case InfringementNumber.I561_06_Annex1B_App1B27d:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
+                case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version:
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, 0, 0, 0, 0, 0);
-                case InfringementNumber.I561_06_Annex1B_App1B31:
+                case InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period:
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, 0, 0, 0, 0, 0);
 
                 case InfringementNumber.I561_06_Annex1B_App1B32c:
@@ -336,7 +336,7 @@ namespace TachoPlus.fleet.Police
                     // Minutes divided by 36 give the excess as a percentage of 3600 minutes (60
                     // hours): 360 min gives 10, and 180 min gives 5, printed "5.0".
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriStart.AddHours(30), infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalMinutes / 36d), 0, 0, 0, 0);
-                case InfringementNumber.I561_06_Annex1B_App1B24:
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                     // Uses the 30 hours after PeriStart as the checked range, and no percentage.
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriStart.AddHours(30), infri.Overtime, infri.InjuryValue, 0, 0, 0, 0, 0);
                 // Unlisted numbers, including Art8a_6_6b passed in directly, return "---" without
@@ -356,8 +356,8 @@ namespace TachoPlus.fleet.Police
             switch (infri.Number)
             {
                 // Weekly driving: 2 points when Serious, 1 when AboveSerious.
-                case InfringementNumber.I561_06_Art6_p2:
-                    if (infri.Infrikind == InfringementKind.Serious)
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 2;
                     }
@@ -369,8 +369,8 @@ namespace TachoPlus.fleet.Police
                     {
                         return 0;
                     }
-                case InfringementNumber.I561_06_Art6_p3:
-                    if (infri.Infrikind == InfringementKind.Serious)
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 2;
                     }
@@ -389,7 +389,7 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art6_p5b:
                 case InfringementNumber.I561_06_Art6_p5c:
                     // Rest within 144 hours: 5 points when Serious, 3 when AboveSerious.
-                    if (infri.Infrikind == InfringementKind.Serious)
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 5;
                     }
@@ -408,9 +408,9 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art6_p1:
                 case InfringementNumber.I561_06_Art6_p1b1:
                 case InfringementNumber.I561_06_Art6_p1b2:
-                case InfringementNumber.I561_06_Art6_p1b1b2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                     // Daily driving: 10 points when Serious, 2 when AboveSerious.
-                    if (infri.Infrikind == InfringementKind.Serious)
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 10;
                     }
@@ -423,9 +423,9 @@ namespace TachoPlus.fleet.Police
                         return 0;
                     }
                 case InfringementNumber.I561_06_Art8_p2:
-                case InfringementNumber.I561_06_Art8_p4:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                     // Daily rest shares the 10 and 5 scale with the crew case below.
-                    if (infri.Infrikind == InfringementKind.Serious)
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 10;
                     }
@@ -438,7 +438,7 @@ namespace TachoPlus.fleet.Police
                         return 0;
                     }
                 case InfringementNumber.I561_06_Art19_p2c:
-                    if (infri.Infrikind == InfringementKind.Serious)
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 10;
                     }
@@ -455,7 +455,7 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art8a_p6_p6b:
                     // Weekly rest: 5 points when Serious, 3 when AboveSerious; redirection to the
                     // compensation text does not change this.
-                    if (infri.Infrikind == InfringementKind.Serious)
+                    if (infri.Infrikind == InfringementKind.serious)
                     {
                         return 5;
                     }
@@ -523,14 +523,14 @@ namespace TachoPlus.fleet.Police
             switch (iNumber)
             {
 
-                case InfringementNumber.I561_06_Art6_p2:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
                     // The TimeSpan hours specifiers give only the hours part below a day, so
                     // weekly totals print their whole hours from 13 and 14 and only their minutes
                     // from 4 and 5. For example, 58 h 30 min prints 58 and 30, where %h would give
                     // 10.
                     text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d} il conducente del veicolo sopra indicato guidava per complessive ore {13:0} e min.{4:mm} superando così di ore {14:0} e min.{5:mm}, la durata del periodo di guida settimanale prescritto dal Reg. (CE) 561/06 Art. 6 p.2. \nNella circostanza veniva accertato che rispetto al limite massimo settimanale, l’eccesso è pari al {6:0}%.";
                     break;
-                case InfringementNumber.I561_06_Art6_p3:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                     text = "Nel corso dei viaggi delle due settimane consecutive dal {2:d} al {3:d} il conducente del veicolo sopra indicato guidava per complessive ore {13:0} e min.{4:mm} superando così di ore {14:0} e min.{5:mm}, la durata del periodo di guida bisettimanale prescritto dal Reg. (CE) 561/06 Art. 6 p.3. \nNella circostanza veniva accertato che rispetto al limite massimo in due settimane, l’eccesso è pari al {6:0}%.";
                     break;
                 case InfringementNumber.I561_06_Art6_p5a:
@@ -550,13 +550,13 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art6_p1:
                 case InfringementNumber.I561_06_Art6_p1b1:
                 case InfringementNumber.I561_06_Art6_p1b2:
-                case InfringementNumber.I561_06_Art6_p1b1b2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                     // "%h" prints the hours component alone, which is enough here because a daily
                     // driving time and its excess stay under 24 hours.
                     text = "Il conducente del veicolo sopra indicato nel corso del viaggio del giorno {0:d} guidava per complessive ore {4:%h} e min.{4:mm} superando così di ore {5:%h} e min.{5:mm}, la durata del periodo di guida prescritto dal l Reg. (CE) 561/06 Art. 6 p.1, pari per quel giorno, a ore {9:0}. \nNella circostanza veniva accertato che rispetto al limite massimo giornaliero, l’eccesso è pari al {6:0}%.";
                     break;
                 case InfringementNumber.I561_06_Art8_p2:
-                case InfringementNumber.I561_06_Art8_p4:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                     // The minimum becomes 11 h for Art8_p2, or when the occurrence count arriving
                     // in fistBreak is above 3, matching the base chosen by the Infringement
                     // overload.
@@ -582,7 +582,7 @@ namespace TachoPlus.fleet.Police
                     // because the totals can exceed a day.
                     text = "Il Conducente del veicolo sopra indicato guidava per giorni {12:0} senza compensare le due riposo settimanale ridotto in trasporto merci. In particolare si accertava una compensazione di {13:0} ore e min.{4:mm} che, rispetto al compensazione sul 45 ore prescritti dal regolamento (CE) 561/06 Art. 8a comma 6 e 6b è risultato inferiore di ore {14:0} e min.{5:mm}, con riduzione della compensazione del {6:0}%";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B31:
+                case InfringementNumber.I38_Driver_Card_unauthorized_withdrawal_before_the_end_daily_working_period:
                     text = "Il conducente del veicolo sopra indicato guidava per giorni {12:0}, ha un ritiro non autorizzato della carta prima della fine del periodo lavorativo giornaliero, ore prescritti dal regolamento (CE) 165/2014 Art. 34";
                     break;
                 case InfringementNumber.I234_07_Art5:
@@ -592,22 +592,22 @@ namespace TachoPlus.fleet.Police
                     // TimeSpan custom format; an unescaped colon would make the format invalid.
                     text = "In qualità di datore di lavoro, non consentiva al lavoratore di effettuare un riposo intermedio di almeno 30 minuti effettuando attività lavorativa per più di 6 ore consecutive (ovvero di almeno 45 minuti se l’attività lavorativa effettuata supera le 9 ore). All’atto del controllo risultava che l’operatore in data {0:d} effettuava attività lavorativa dalle {0:HH:mm} fino alle ore {1:HH:mm} per complessive ore {4:hh\\:mm} privo di riposo intermedio sufficiente.";
                     break;
-                case InfringementNumber.I561_06_Art8_p8a:
+                case InfringementNumber.I36_Night_worktime_exceeded:
                     text = "In qualità di datore di lavoro, impiegava il lavoratore per una attività lavorativa svolta in orario notturno, per un complessivo lavoro giornaliero superiore alle dieci ore per ciascun periodo di ventiquattro ore. All’atto del controllo risultava che l’operatore in data {0:d} effettuava attività lavorativa dalle {0:HH:mm} fino alle ore {1:HH:mm} per complessive ore {4:hh\\:mm} privo di riposo intermedio sufficiente.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B0:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
                     text = "Il conducente del veicolo sopra indicato, munito di apparecchio di controllo del tipo tachigrafo digitale, il giorno {0:d} circolava omettendo, nell’apparecchio, il simbolo del paese di inizio del suo periodo di lavoro giornaliero.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B1:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
                     text = "Il conducente del veicolo sopra indicato, munito di apparecchio di controllo del tipo tachigrafo digitale, il giorno {0:d} circolava omettendo, nell’apparecchio, il simbolo del paese di fine del suo periodo di lavoro giornaliero.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B9ter:
+                case InfringementNumber.I24_Country_entry_different_from_gps_position:
                     text = "Il conducente del veicolo sopra indicato, munito di apparecchio di controllo del tipo tachigrafo digitale, il giorno {0:d} circolava con errato inserimento manuale nel dispositivo del simbolo del paese di inizio e o fine avendo, il tachigrafo, un posizionatore satellitare GNSS.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B27c:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
                     text = "Il conducente del veicolo sopra indicato, munito di apparecchio di controllo del tipo tachigrafo digitale, il giorno {0:d} circolava omettendo, durante l’inserimento della carta conducente nel tachigrafo, le indicazioni dell’attività compiuta lontano dal veicolo.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B27d:
+                case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version:
                     text = "Il conducente del veicolo sopra indicato nel corso del viaggio del giorno {0:d} munito di apparecchio di controllo del tipo tachigrafo digitale circolava omettendo le indicazioni dell’attività compiuta prima dell’inserimento della carta (dall’ultima estrazione).";
                     break;
                 case InfringementNumber.I561_06_Art8a_6_6b:
@@ -620,7 +620,7 @@ namespace TachoPlus.fleet.Police
                     // because perc is a string.
                     text = "In qualità di datore di lavoro faceva superare al lavoratore, la durata di lavoro settimanale del {6:0.0}%. L’interessato viene diffidato a regolarizzare entro 30 giorni le inosservanze comunque materialmente sanabili, nel qual caso è ammesso ad estinguere le relative sanzioni col minimo edittale.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B24:
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                     text = "Il conducente del veicolo sopra indicato, munito di apparecchio di controllo del tipo tachigrafo digitale, il giorno {0:d} circolava omettendo, nell’apparecchio, il simbolo del paese in cui entra dopo aver attraversato la frontiera di uno stato membro.";
                     break;
                 // An unknown number still falls into the default branch below, so the result is
@@ -634,14 +634,14 @@ namespace TachoPlus.fleet.Police
             // checked range.
             switch (iNumber)
             {
-                case InfringementNumber.I561_06_Art6_p2:
-                case InfringementNumber.I561_06_Art6_p3:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                     text += " L’infrazione è emersa dai dati del tachigrafo digitale dei giorni dal {2:d} a {3:d} che vengono stampati e allegati al verbale.";
                     break;
-                case InfringementNumber.I561_06_Art8_p4:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                     text += " L’infrazione è emersa dai dati del tachigrafo digitale del giorno {0:d} che vengono stampati e allegati al verbale.";
                     break;
-                case InfringementNumber.I561_06_Art6_p1b1b2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                     text += " L’infrazione è emersa dai dati del tachigrafo digitale dei giorni {0:d} che vengono stampati e allegati al verbale.";
                     break;
                 case InfringementNumber.I561_06_Art8a_p6_p6b:
@@ -656,12 +656,12 @@ namespace TachoPlus.fleet.Police
                     // sheets as well as digital data.
                     text += " L’infrazione è emersa dall’esame dei fogli di registrazione o dei dati del tachigrafo digitale dei giorni della settimana dal {2:d} al {3:d} che vengono ritirati e allegati al verbale.";
                     break;
-                case InfringementNumber.I561_06_Annex1B_App1B9ter:
-                case InfringementNumber.I561_06_Annex1B_App1B0:
-                case InfringementNumber.I561_06_Annex1B_App1B1:
-                case InfringementNumber.I561_06_Annex1B_App1B27c:
-                case InfringementNumber.I561_06_Annex1B_App1B27d:
-                case InfringementNumber.I561_06_Annex1B_App1B24:
+                case InfringementNumber.I24_Country_entry_different_from_gps_position:
+                case InfringementNumber.I31_Country_entry_shift_start_missing:
+                case InfringementNumber.I32_Country_entry_shift_end_missing:
+                case InfringementNumber.I34_Manual_tachograph_entry_missing:
+                case InfringementNumber.I35_Manual_tachograph_entry_missing_possible_old_TG_version:
+                case InfringementNumber.I43_Missing_Border_Crossing_Place_Entry:
                     text += " L’infrazione è emersa dai dati del tachigrafo digitale del giorno {0:d} che vengono stampati e allegati al verbale.";
                     break;
                 default:

@@ -91,7 +91,7 @@ public class TaskSyncSettingsControl : UserControl
 				List<User> adminUsers = new UserLoader(MainProperties.ConnectionString).GetAdminUsers();
 				// With no stored row, defaults are created for the first admin user and saved at
 				// once, so later loads find them. First() throws when there are no admin users.
-				Settings = TasksParamsForSyncRules.GetDefaulTasksParamsForSync(MainProperties.ToCommonProperties(Laws.AllLaws).GSettings, adminUsers.First().IxUser);
+				Settings = TasksParamsForSyncRules.GetDefaulTasksParamsForSync(MainProperties.ToCommonProperties(Laws.None).GSettings, adminUsers.First().IxUser);
 				_tasksParamsForSyncLoader.Save(Settings);
 			}
 		}
@@ -99,7 +99,7 @@ public class TaskSyncSettingsControl : UserControl
 		{
 			// Without a connection string, defaults are built for the current user and are not
 			// saved here.
-			Settings = TasksParamsForSyncRules.GetDefaulTasksParamsForSync(MainProperties.ToCommonProperties(Laws.AllLaws).GSettings, MainProperties.UserId);
+			Settings = TasksParamsForSyncRules.GetDefaulTasksParamsForSync(MainProperties.ToCommonProperties(Laws.None).GSettings, MainProperties.UserId);
 		}
 	}
 
@@ -136,7 +136,7 @@ public class TaskSyncSettingsControl : UserControl
 		Settings.TasksParamsObj.ShowVehicleCalibration = checkBox_vehicleCalibration.Checked;
 		Settings.TasksParamsObj.ShowVehicleArchiveGaps = checkBox_vehicleGaps.Checked;
 		// This runs after all flags are copied, so it sees the new choices, and before Save.
-		TasksParamsForSyncRules.InitOptions(MainProperties.ToCommonProperties(Laws.AllLaws).GSettings, Settings.TasksParamsObj, MainProperties.UserId, true, "1=1");
+		TasksParamsForSyncRules.InitOptions(MainProperties.ToCommonProperties(Laws.None).GSettings, Settings.TasksParamsObj, MainProperties.UserId, true, "1=1");
 		_tasksParamsForSyncLoader.Save(Settings);
 	}
 

@@ -109,7 +109,7 @@ namespace DradeVik.Tplus.Entities
 
         public int EventsourceId => EventsourceIdentity?.Id ?? -1;
 
-        public NationNumeric EventSourceCountryOfEstablishment => EventsourceIdentity?.CountryOfEstablishment ?? NationNumeric.Undefined;
+        public NationNumeric EventSourceCountryOfEstablishment => EventsourceIdentity?.CountryOfEstablishment ?? NationNumeric.UNK;
 
         public VehicleTypes EventSourceVehicleType => EventsourceIdentity?.EventSource.VType ?? VehicleTypes.Truck;
 

@@ -368,8 +368,8 @@ namespace DradeVik.Tplus.Entities
 
 	        if (result != null)
 	        {
-	            if (result == GaltaFen.DataContract.TachoGroups.NationNumeric.NotOrSubsequentlyAuthenticated ||
-	                result == GaltaFen.DataContract.TachoGroups.NationNumeric.Unknown)
+	            if (result == GaltaFen.DataContract.TachoGroups.NationNumeric.UNK2 ||
+	                result == GaltaFen.DataContract.TachoGroups.NationNumeric.UNK)
 	            {
 	                return true;
 	            }

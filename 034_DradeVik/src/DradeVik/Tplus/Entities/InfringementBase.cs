@@ -35,7 +35,7 @@ namespace DradeVik.Tplus.Entities
         [DataMember]
         public GaltaFen.DataContract.Infringements.InfringementType Type { get; set; }
 
-        public bool IsDummy => Type == GaltaFen.DataContract.Infringements.InfringementType.Unknown;
+        public bool IsDummy => Type == GaltaFen.DataContract.Infringements.InfringementType.Dummy;
 
         [DataMember]
         public GaltaFen.DataContract.Infringements.InfringementNumber Number { get; set; }
@@ -129,7 +129,7 @@ namespace DradeVik.Tplus.Entities
         {
             if (eve?.EventSource?.CurrentIdentification != null &&
                 eve.EventSource?.CurrentIdentification.CountryOfEstablishment                  != 0 &&
-                eve.EventSource?.CurrentIdentification.CountryOfEstablishment                  != GaltaFen.DataContract.TachoGroups.NationNumeric.Unknown)
+                eve.EventSource?.CurrentIdentification.CountryOfEstablishment                  != GaltaFen.DataContract.TachoGroups.NationNumeric.UNK)
             {
                 EventSourceId    = eve.EventSource.CurrentIdentification.Id;
                 EventSourceIdObj = eve.EventSource.CurrentIdentification;

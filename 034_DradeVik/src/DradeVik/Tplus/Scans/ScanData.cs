@@ -46,7 +46,7 @@ namespace DradeVik.Tplus.Scans
         /// <summary>
         /// Starts as NotVerfified until a caller sets another state.
         /// </summary>
-        public ValidationStates ValidationState = ValidationStates.NotVerfified;
+        public ValidationStates ValidationState = ValidationStates.NotVerified;
         public string AuthorityKid = null, AuthorityKidNation = null;
 
         private long defaultGroup = 1;

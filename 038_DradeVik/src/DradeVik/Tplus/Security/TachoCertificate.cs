@@ -201,7 +201,7 @@ namespace DradeVik.Tplus.Security
 			// A valid result starts with 0x6A (top bit clear), so toByteArray adds no sign byte
 			// and the length is exactly 128.
 			if (msg.Length != 128 || msg[0] != 0x6A || msg[127] != 0xBC) 
-				return ValidationStates.SignatureNotValid;
+				return ValidationStates.DataVerifyFailed;
 
 			// The 128-byte message is 1 header + 106 content + 20 SHA-1 + 1 trailer. The content
 			// is 106 recovered + 58 remainder = 164 bytes.
@@ -217,10 +217,10 @@ namespace DradeVik.Tplus.Security
 			byte[] computedHash = TachoCryptoProvider.ComputeHash(tmp);
 			for(int i=0;i<computedHash.Length;i++)
 				if (computedHash[i] != hash[i])
-					return ValidationStates.HashNotOk;
+					return ValidationStates.DataVerifyFailed;
 
 			if (!pkc.AddKey(certContent))
-				return ValidationStates.Ok;
+				return ValidationStates.Valid;
 
 			//now validate whatever we can
 			unresolvedCAs.Remove(this);
@@ -244,12 +244,12 @@ namespace DradeVik.Tplus.Security
 			if (trsa.VerifyData(sign, data, offset, count))
 			{
 				log.Info2("Succesfully verified Data ({0} - {1}) using public Key ID:{2}", offset.ToString("X"), count.ToString("X"), certContent.CertificateHolderReference.KIDVal );
-				return ValidationStates.Ok;
+				return ValidationStates.Valid;
 			}
 			else 
 			{
 				log.Warning("Failed Data ({0} - {1}) verification using public Key ID:{2}", offset.ToString("X"), count.ToString("X"), certContent.CertificateHolderReference.KIDVal);
-				return ValidationStates.DataSignatureNotValid;
+				return ValidationStates.DataVerifyFailed;
 			}
 		}
 
@@ -257,7 +257,7 @@ namespace DradeVik.Tplus.Security
 		{
 			// Relies on ValidationStates ordering, where values below Ok are failures. The
 			// provider is then created once and cached.
-			if (status < ValidationStates.Ok)
+			if (status < ValidationStates.Valid)
 			{
 				log.Warning("can not initialize RSACryptoServiceProvider, Certificate is not Valid");
 				return false;

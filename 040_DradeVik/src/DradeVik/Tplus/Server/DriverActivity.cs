@@ -898,7 +898,7 @@ namespace DradeVik.Tplus.Server
                     // Once activity has been found, the scan stops at the first event whose minute
                     // starts after the previous checked event. Only same-minute events can still
                     // turn the result back to a pause.
-                    if (retval == ActivityDetailFlags.ContainsSmallBreaks)
+                    if (retval == ActivityDetailFlags.ShortPause)
                     {
                         if (i_event.DateTime.AddSeconds(-i_event.DateTime.Second) > check_last_event.DateTime)
                         {
@@ -922,7 +922,7 @@ namespace DradeVik.Tplus.Server
                     }
                     else
                     {
-                        retval = ActivityDetailFlags.ContainsSmallBreaks;
+                        retval = ActivityDetailFlags.ShortPause;
                     }
                     // A pause recorded by an insert/withdrawal event ends the look-ahead as a real
                     // pause.
@@ -933,7 +933,7 @@ namespace DradeVik.Tplus.Server
                     }
                     check_last_event = i_event;
                 }
-                if ((retval == ActivityDetailFlags.ContainsSmallBreaks) && containts_service_event == true)
+                if ((retval == ActivityDetailFlags.ShortPause) && containts_service_event == true)
                 {
                     retval = ActivityDetailFlags.DriveFromService;
                 }
@@ -960,7 +960,7 @@ namespace DradeVik.Tplus.Server
             switch (act)
             {
                 case ActivitiesType.Drive:
-                    detailflag = ActivityDetailFlags.ContainsDrive;
+                    detailflag = ActivityDetailFlags.Drive;
                     _drive += diff;
                     if (startEvent.IsVehicleExternal)
                     {
@@ -968,7 +968,7 @@ namespace DradeVik.Tplus.Server
                     }
                     break;
                 case ActivitiesType.Work:
-                    detailflag = ActivityDetailFlags.ContainsWork;
+                    detailflag = ActivityDetailFlags.Work;
                     _work += diff;
                     if (startEvent.IsVehicleExternal)
                     {
@@ -976,7 +976,7 @@ namespace DradeVik.Tplus.Server
                     }
                     break;
                 case ActivitiesType.Standby:
-                    detailflag = ActivityDetailFlags.ContainsStandby;
+                    detailflag = ActivityDetailFlags.Standby;
                     _standby += diff;
                     if (startEvent.IsVehicleExternal)
                     {
@@ -1006,7 +1006,7 @@ namespace DradeVik.Tplus.Server
                             {
                                 startEvent.EventSubType = EventSubtypes.TimestampMultipleCardUsageWithinTimaSpecialframe;
                             }
-                            detailflag = ActivityDetailFlags.ContainsTima;
+                            detailflag = ActivityDetailFlags.TimaWork;
 
                             _timaWork += diff;
                             _work += diff; //  = timastamp
@@ -1032,7 +1032,7 @@ namespace DradeVik.Tplus.Server
 
             if (startEvent.IsVehicleExternal)
             {
-                detailflag |= ActivityDetailFlags.ContainsExternal;
+                detailflag |= ActivityDetailFlags.External;
             }
             // Detail flags and `_lastAction` only change for spans of at least one whole minute.
             if (diff > 0) // evtl. Aenderung es Bools muss in die Tabelle eingetragen werden.
@@ -1040,15 +1040,15 @@ namespace DradeVik.Tplus.Server
                 // Going from activity to no activity starts a short-pause check. Going from no
                 // activity to activity clears the short-pause state, so a day never starts with
                 // short work.
-                if ((_lastAction & (ActivityDetailFlags.ContainsDrive | ActivityDetailFlags.ContainsStandby | ActivityDetailFlags.ContainsWork | ActivityDetailFlags.ContainsTima)) > 0
-                    && (detailflag & (ActivityDetailFlags.ContainsDrive | ActivityDetailFlags.ContainsStandby | ActivityDetailFlags.ContainsWork | ActivityDetailFlags.ContainsTima)) == 0)
+                if ((_lastAction & (ActivityDetailFlags.Drive | ActivityDetailFlags.Standby | ActivityDetailFlags.Work | ActivityDetailFlags.TimaWork)) > 0
+                    && (detailflag & (ActivityDetailFlags.Drive | ActivityDetailFlags.Standby | ActivityDetailFlags.Work | ActivityDetailFlags.TimaWork)) == 0)
                 {
                     // Kurzpause evtl. bestaetigen
                     detailflag |= ActivityDetailFlags.ContainsExternalBegin;
                     _shortPauseFlag = CheckShortPause(startEvent);
                 }
-                else if ((_lastAction & (ActivityDetailFlags.ContainsDrive | ActivityDetailFlags.ContainsStandby | ActivityDetailFlags.ContainsWork | ActivityDetailFlags.ContainsTima)) == 0
-                    && (detailflag & (ActivityDetailFlags.ContainsDrive | ActivityDetailFlags.ContainsStandby | ActivityDetailFlags.ContainsWork | ActivityDetailFlags.ContainsTima)) > 0)
+                else if ((_lastAction & (ActivityDetailFlags.Drive | ActivityDetailFlags.Standby | ActivityDetailFlags.Work | ActivityDetailFlags.TimaWork)) == 0
+                    && (detailflag & (ActivityDetailFlags.Drive | ActivityDetailFlags.Standby | ActivityDetailFlags.Work | ActivityDetailFlags.TimaWork)) > 0)
                 {
                     // Beginnend eine Arbeit
                     detailflag |= ActivityDetailFlags.ContainsExternalBegin;
@@ -1060,7 +1060,7 @@ namespace DradeVik.Tplus.Server
             }
 
             // Zaehlen
-            if (_shortPauseFlag == ActivityDetailFlags.ContainsSmallBreaks)
+            if (_shortPauseFlag == ActivityDetailFlags.ShortPause)
             {
                 _shortPause += diff;
                 if (startEvent.IsVehicleExternal)

@@ -1434,7 +1434,7 @@ namespace DradeVik.Tplus.Server
 			";
 
 
-            GaltaFen.DataContract.TachoGroups.NationNumeric driverCountry = GaltaFen.DataContract.TachoGroups.NationNumeric.Unknown;
+            GaltaFen.DataContract.TachoGroups.NationNumeric driverCountry = GaltaFen.DataContract.TachoGroups.NationNumeric.UNK;
             using (SqlCommand cmdFindDriverAndGetStampsAndCountries = new SqlCommand(sql, conn))
             {
                 cmdFindDriverAndGetStampsAndCountries.Parameters.AddWithValue("@driverid", driverId);

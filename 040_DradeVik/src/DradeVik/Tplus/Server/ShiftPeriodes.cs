@@ -497,8 +497,8 @@ namespace DradeVik.Tplus.Server
             if( eve.HasPositionInfo
                 && driverCountry != null
                 && eve.EventSourceVehicleType == VehicleTypes.PASSENGER
-                && eve.EventSourceCountryOfEstablishment != NationNumeric.None
-                && eve.EventSourceCountryOfEstablishment != NationNumeric.Europe
+                && eve.EventSourceCountryOfEstablishment != NationNumeric.UNK
+                && eve.EventSourceCountryOfEstablishment != NationNumeric.EUR
                 && eve.EventSourceCountryOfEstablishment != NationNumeric.America )
             {
                 if( string.IsNullOrEmpty( eve.MapsCountriesId ) )
@@ -903,7 +903,7 @@ namespace DradeVik.Tplus.Server
 
         private void AddCorrectionDetail( DriverDayShiftBase correction, short duration, ActivityDetailFlags flag )
         {
-            bool isExternal = ( flag & ActivityDetailFlags.IsExternal ) == ActivityDetailFlags.IsExternal;
+            bool isExternal = ( flag & ActivityDetailFlags.External ) == ActivityDetailFlags.External;
 
             if( ( flag & ActivityDetailFlags.Drive ) == ActivityDetailFlags.Drive )
             {
@@ -947,7 +947,7 @@ namespace DradeVik.Tplus.Server
 
             // Tima time counts both as Tima and as work; together with ShortPause it also counts
             // as Tima short work.
-            if( ( flag & ActivityDetailFlags.IsTima ) == ActivityDetailFlags.IsTima )
+            if( ( flag & ActivityDetailFlags.TimaWork ) == ActivityDetailFlags.TimaWork )
             {
                 correction.MtTima += duration;
                 correction.MtWork += duration;

@@ -37,7 +37,7 @@ namespace TPlus.Wrapper.Calendar
         {
             // None is handled like WorkAbsenceComment, so it removes the work absence comments in
             // the range rather than every category.
-            if (supplementTypeParams.SupplementsCategoryType == SupplementsCategory.WorkAbsenceComment || supplementTypeParams.SupplementsCategoryType == SupplementsCategory.None)
+            if (supplementTypeParams.SupplementsCategoryType == SupplementsCategory.WorkAbsenceComment || supplementTypeParams.SupplementsCategoryType == SupplementsCategory.SupplementUndefined)
             {
                 _driverSupplements.deleteWorkAbsenceCommentFromTo(supplementTypeParams.DriverId, supplementTypeParams.FromDate, supplementTypeParams.ToDate);
             }

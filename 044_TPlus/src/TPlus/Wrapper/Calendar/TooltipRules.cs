@@ -377,7 +377,7 @@ namespace TPlus.Wrapper.Calendar
                     {
                         if (supplement.Id > 0)
                         {
-                            if (supplement.Type == SupplementsCategory.Work)
+                            if (supplement.Type == SupplementsCategory.SupplementWork)
                             {
                                 // The TimeSpan is rounded to whole minutes before formatting, so
                                 // 90.5 minutes shows as the time for 90 minutes (Math.Round rounds
@@ -386,7 +386,7 @@ namespace TPlus.Wrapper.Calendar
                                     $"{EntityRow.ToHHMM((int)Math.Round(supplement.WorkTime.TotalMinutes))} {supplement.WorkString} [{supplement.WorkShort}]" +
                                     Environment.NewLine);
                             }
-                            else if (supplement.Type == SupplementsCategory.Absence)
+                            else if (supplement.Type == SupplementsCategory.SupplementAbcence)
                             {
                                 toolTipTxt.Append(
                                     $"{EntityRow.ToHHMM((int)Math.Round(supplement.AbsenceTime.TotalMinutes))} {supplement.AbsenceString} [{supplement.AbsenceShort}]" +

@@ -49,7 +49,7 @@ namespace TPlus.Wrapper.DayGraphics
             }
             // E0 details carry no usable activity, so the activity enum of the traffic activity
             // decides instead.
-            if (detail == ActivityDetailFlags.E0)
+            if (detail == ActivityDetailFlags.Undefined)
             {
                 return FromTrafficActivityEnum(trafficActivity.Activity);
             }
@@ -63,17 +63,17 @@ namespace TPlus.Wrapper.DayGraphics
             // the mapping; combinations not listed become NotSet.
             switch (activity & ActivityDetailMask)
             {
-                case ActivityDetailFlags.DRIVE:
+                case ActivityDetailFlags.Drive:
                     return BarGraphActivityType.DRIVE;
-                case ActivityDetailFlags.STANDBY:
+                case ActivityDetailFlags.Standby:
                     return BarGraphActivityType.STANDBY;
-                case ActivityDetailFlags.WORK:
+                case ActivityDetailFlags.Work:
                     return BarGraphActivityType.WORK;
-                case ActivityDetailFlags.WORKSHORTPAUSE:
+                case ActivityDetailFlags.ShortPause:
                     return BarGraphActivityType.SHORTPAUSE;
-                case ActivityDetailFlags.WORKSHORTPAUSETIMA:
+                case ActivityDetailFlags.TimaShortPause:
                     return BarGraphActivityType.WorkshortBreak;
-                case ActivityDetailFlags.TIMA:
+                case ActivityDetailFlags.TimaWork:
                     return BarGraphActivityType.OTHERWORKTIME;
                 default:
                     return BarGraphActivityType.NotSet;
@@ -569,22 +569,22 @@ namespace TPlus.Wrapper.DayGraphics
                     // count as work follows the law settings.
                     switch (activity.ActivityDetailFlag & ActivityDetailMask)
                     {
-                        case ActivityDetailFlags.DRIVE:
+                        case ActivityDetailFlags.Drive:
                             type = BarGraphActivityType.DRIVE;
                             break;
-                        case ActivityDetailFlags.WORK:
+                        case ActivityDetailFlags.Work:
                             type = isManuellChange ? BarGraphActivityType.WORKManual : BarGraphActivityType.WORK;
                             break;
-                        case ActivityDetailFlags.STANDBY:
+                        case ActivityDetailFlags.Standby:
                             type = isManuellChange ? BarGraphActivityType.StandByManual : BarGraphActivityType.STANDBY;
                             break;
-                        case ActivityDetailFlags.WORKSHORTPAUSE:
+                        case ActivityDetailFlags.ShortPause:
                             type = law.ShortPauseIsLawWork ? (isManuellChange ? BarGraphActivityType.workingtimeinbreakManual : BarGraphActivityType.workingtimeinbreak) : (isManuellChange ? BarGraphActivityType.SHORTPAUSEManual : BarGraphActivityType.SHORTPAUSE);
                             break;
-                        case ActivityDetailFlags.TIMA:
+                        case ActivityDetailFlags.TimaWork:
                             type = law.TimaIsWorkLaw ? BarGraphActivityType.OTHERWORKTIME : BarGraphActivityType.BREAK;
                             break;
-                        case ActivityDetailFlags.WORKSHORTPAUSETIMA:
+                        case ActivityDetailFlags.TimaShortPause:
                             type = (law.ShortPauseIsLawWork && law.TimaIsWorkLaw)
                                 ? BarGraphActivityType.WorkshortBreak
                                 : BarGraphActivityType.SHORTPAUSE;
@@ -700,16 +700,16 @@ namespace TPlus.Wrapper.DayGraphics
                 BarGraphActivityType type;
                 switch (fActivity.ActivityDetailFlag & ActivityDetailMask)
                 {
-                    case ActivityDetailFlags.DRIVE:
+                    case ActivityDetailFlags.Drive:
                         type = BarGraphActivityType.DRIVE;
                         break;
-                    case ActivityDetailFlags.WORK:
+                    case ActivityDetailFlags.Work:
                         type = BarGraphActivityType.WORK;
                         break;
-                    case ActivityDetailFlags.STANDBY:
+                    case ActivityDetailFlags.Standby:
                         type = BarGraphActivityType.STANDBY;
                         break;
-                    case ActivityDetailFlags.TIMA:
+                    case ActivityDetailFlags.TimaWork:
                          type = BarGraphActivityType.OTHERWORKTIME;
                         break;
                     default:
@@ -742,16 +742,16 @@ namespace TPlus.Wrapper.DayGraphics
             BarGraphActivityType type;
             switch (fActivity.ActivityDetailFlag & ActivityDetailMask)
             {
-                case ActivityDetailFlags.DRIVE:
+                case ActivityDetailFlags.Drive:
                     type = BarGraphActivityType.DRIVE;
                     break;
-                case ActivityDetailFlags.WORK:
+                case ActivityDetailFlags.Work:
                     type = BarGraphActivityType.WORK;
                     break;
-                case ActivityDetailFlags.STANDBY:
+                case ActivityDetailFlags.Standby:
                     type = BarGraphActivityType.STANDBY;
                     break;
-                case ActivityDetailFlags.TIMA:
+                case ActivityDetailFlags.TimaWork:
                     type = BarGraphActivityType.OTHERWORKTIME;
                     break;
                 default:
@@ -1250,23 +1250,23 @@ namespace TPlus.Wrapper.DayGraphics
             string validationText;
             switch (validationState)
             {
-                case ValidationStates.NotSet:
+                case ValidationStates.NotVerified:
                     validationText = TextResources.GetText(1418, "Nicht geprüft");
                     break;
-                case ValidationStates.SignatureTestNoKey:
+                case ValidationStates.NoPublicKey:
                     validationText = TextResources.GetText(1419, "Nicht geprüft, kein öffentlicher Schlüssel zu Zertifikat vorhanden");
                     break;
-                case ValidationStates.SignatureTestNoQualifiedKeyType:
+                case ValidationStates.NotSupported:
                     validationText = TextResources.GetText(1420, "Nicht geprüft, Zertifikattyp nicht unterstützt");
                     break;
-                case ValidationStates.SignatureTestNoValidDCC:
-                case ValidationStates.SignatureTestNoValidDTC:
+                case ValidationStates.PublicKeyImportFailed:
+                case ValidationStates.PublicKeyDescriptionNotExport:
                     validationText = TextResources.GetText(1421, "Nicht geprüft, Zertifikat oder Schlüssel ungültig");
                     break;
-                case ValidationStates.SignatureTestNoValidUntil:
+                case ValidationStates.Elapsed:
                     validationText = TextResources.GetText(1422, "Nicht geprüft, Gültigkeitsdauer des Zertifikats abgelaufen");
                     break;
-                case ValidationStates.SignatureFail:
+                case ValidationStates.DataVerifyFailed:
                     validationText = TextResources.GetText(73, "Fehler in Daten oder Signatur") + " ";
 
                     // The range of failed signatures is only appended when rules are given.
@@ -1277,18 +1277,18 @@ namespace TPlus.Wrapper.DayGraphics
                                           rules.lastSigFail.ToShortDateString() + " " + rules.lastSigFail.ToString("HH:mm");
                     }
                     break;
-                case ValidationStates.OK_Certificate_SignatureChecked:
-                case ValidationStates.OK_SignatureChecked:
+                case ValidationStates.SignatureOk:
+                case ValidationStates.Valid:
                     validationText = TextResources.GetText(6297, "Daten gültig, Signatur geprüft.");
                     break;
-                case ValidationStates.CalibrationSignatureFail:
+                case ValidationStates.ValidWarning:
                     validationText = TextResources.GetText(9232, "Daten gültig, Signatur für technische Daten ungülltig.");
                     break;
-                case ValidationStates.OK_SignatureCheckedWithMissingData:
+                case ValidationStates.ValidWithSkippedData:
                     validationText = TextResources.GetText(8067, "Daten gültig, Signatur geprüft mit Fehlende daten.");
                     break;
                 default:
-                    validationText = ValidationStates.SignatureTestNoQualifiedKeyType.ToString();
+                    validationText = ValidationStates.NotSupported.ToString();
                     break;
             }
             // A signature test key note is added to any state.
@@ -1648,11 +1648,11 @@ namespace TPlus.Wrapper.DayGraphics
             string icon = "Warning";
             switch (infringement.Type)
             {
-                case InfringementType.BreakInInterruption:
-                case InfringementType.WorkingTimeInterruption:
+                case InfringementType.DailyInfringement:
+                case InfringementType.WeeklyInfringement:
                     icon = "Warning";
                     break;
-                case InfringementType.SpeedLimit:
+                case InfringementType.SpeedInfringement:
                     if (!isSpeedOf)
                     {
                         icon = "InfringmentSpeed";
@@ -1662,7 +1662,7 @@ namespace TPlus.Wrapper.DayGraphics
                         icon = "skip";
                     }
                     break;
-                case InfringementType.Manipulation:
+                case InfringementType.ManipulationIndications:
                     if (!isManipulationOff)
                     {
                         icon = "TechnicalFault";
@@ -1672,7 +1672,7 @@ namespace TPlus.Wrapper.DayGraphics
                         icon = "skip";
                     }
                     break;
-                case InfringementType.TachographProblem:
+                case InfringementType.Technical:
                     if (!isTechnicalOff)
                     {
                         icon = "TechnicalFault";

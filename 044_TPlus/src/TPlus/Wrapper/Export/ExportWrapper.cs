@@ -82,8 +82,8 @@ namespace TPlus.Wrapper.Export
                             {
                                 Data = rr.Data,
                                 FileName = scanData.GetExportName(countrySpec),
-                                Prefix = reference.ValidationState < ValidationStates.SignatureChecked ? "NoSig_" : "",
-                                IsNoSig = reference.ValidationState < ValidationStates.SignatureChecked,
+                                Prefix = reference.ValidationState < ValidationStates.Valid ? "NoSig_" : "",
+                                IsNoSig = reference.ValidationState < ValidationStates.Valid,
                                 FileFolder = scanData.GetEntityName(),
                                 IxReference = rr.Ix_reference,
                                 RefType = rr.Reftype,
@@ -175,7 +175,7 @@ namespace TPlus.Wrapper.Export
         {
             var tmpFileNameTemplate = fileName.Substring(0, 11) + "time" + fileName.Substring(15); //(time placeholder)
             var endTime = fileName.Substring(fileName.IndexOf('_', 4) + 1, 4);
-            if (type == ReferenceTypes.VEHICLE_UNIT_ACT || type == ReferenceTypes.VEHICLE_UNIT_DATA
+            if (type == ReferenceTypes.VEHICLE_UNIT_ACT || type == ReferenceTypes.VehicleUnit
                 || countrySpec == CountrySpec.Belarus || countrySpec ==  CountrySpec.Lithuania
                 || countrySpec == CountrySpec.Kazakhstan)
             {

@@ -80,19 +80,19 @@ namespace TPlus.Wrapper.Infringement
 
                 // Only numbered infringements count, and no-activity, segment-rest and
                 // combined-rest-minus entries are left out. Severity weights are 90, 30, 10 and 1.
-                if (infr.Number != InfringementNumber.NONE
+                if (infr.Number != InfringementNumber.I0_NoInfri
                     && infr.Type != InfringementType.IS_NoActivity && infr.Type != InfringementType.IS_SegmentRest && infr.Type != InfringementType.CombinedRestTimeMinus) {
 
-                    if (infr.SeverityClass == InfringementSeverity.severity4) {
+                    if (infr.SeverityClass == InfringementSeverity.MSI) {
                         detail.NumberMSI++;
                         detail.RiskValue += 90;
-                    } else if (infr.SeverityClass == InfringementSeverity.severity3) {
+                    } else if (infr.SeverityClass == InfringementSeverity.VSI) {
                         detail.NumberVSI++;
                         detail.RiskValue += 30;
-                    } else if (infr.SeverityClass == InfringementSeverity.severity2) {
+                    } else if (infr.SeverityClass == InfringementSeverity.SI) {
                         detail.NumberSI++;
                         detail.RiskValue += 10;
-                    } else if (infr.SeverityClass == InfringementSeverity.severity1) {
+                    } else if (infr.SeverityClass == InfringementSeverity.MI) {
                         detail.NumberMI++;
                         detail.RiskValue += 1;
                     }
@@ -219,27 +219,27 @@ namespace TPlus.Wrapper.Infringement
                     // Only numbered infringements count, and no-activity, segment-rest and
                     // combined-rest-minus entries are left out. Unlisted severity classes still
                     // raise NumberOfInfractions but add no risk.
-                    if (infr.Number != InfringementNumber.NONE
+                    if (infr.Number != InfringementNumber.I0_NoInfri
                         && infr.Type != InfringementType.IS_NoActivity && infr.Type != InfringementType.IS_SegmentRest && infr.Type != InfringementType.CombinedRestTimeMinus) {
 
                         float riskValue = 0f;
 
-                        if (infr.SeverityClass == InfringementSeverity.severity4) {
+                        if (infr.SeverityClass == InfringementSeverity.MSI) {
                             detail.NumberMSI++;
                             actualRiskPeriod.NbMSI++;
                             riskValue = value * 90;
 
-                        } else if (infr.SeverityClass == InfringementSeverity.severity3) {
+                        } else if (infr.SeverityClass == InfringementSeverity.VSI) {
                             detail.NumberVSI++;
                             actualRiskPeriod.NbVSI++;
                             riskValue = value * 30;
 
-                        } else if (infr.SeverityClass == InfringementSeverity.severity2) {
+                        } else if (infr.SeverityClass == InfringementSeverity.SI) {
                             detail.NumberSI++;
                             actualRiskPeriod.NbSI++;
                             riskValue = value * 10;
 
-                        } else if (infr.SeverityClass == InfringementSeverity.severity1) {
+                        } else if (infr.SeverityClass == InfringementSeverity.MI) {
                             detail.NumberMI++;
                             actualRiskPeriod.NbMI++;
                             riskValue = value * 1;

@@ -626,7 +626,7 @@ namespace TPlus.Wrapper.Infringement
             {
                 var illustrated = GetNewInfringementIllustrated(fromDay, sequenceId++, headerValues, mirrorDataInfo, lawSettings);
                 illustrated.SetSeverityClassPrognosisLine(
-                    InfractionTexts.InfringementSeverityText(InfringementSeverity.Moderate), infringementCollectionTotals.TotalMI);
+                    InfractionTexts.InfringementSeverityText(InfringementSeverity.MI), infringementCollectionTotals.TotalMI);
                 infringements.Add(illustrated);
             }
 
@@ -634,7 +634,7 @@ namespace TPlus.Wrapper.Infringement
             {
                 var illustrated = GetNewInfringementIllustrated(fromDay, sequenceId++, headerValues, mirrorDataInfo, lawSettings);
                 illustrated.SetSeverityClassPrognosisLine(
-                    InfractionTexts.InfringementSeverityText(InfringementSeverity.Serious), infringementCollectionTotals.TotalSI);
+                    InfractionTexts.InfringementSeverityText(InfringementSeverity.SI), infringementCollectionTotals.TotalSI);
                 infringements.Add(illustrated);
             }
 
@@ -642,7 +642,7 @@ namespace TPlus.Wrapper.Infringement
             {
                 var illustrated = GetNewInfringementIllustrated(fromDay, sequenceId++, headerValues, mirrorDataInfo, lawSettings);
                 illustrated.SetSeverityClassPrognosisLine(
-                    InfractionTexts.InfringementSeverityText(InfringementSeverity.VerySerious), infringementCollectionTotals.TotalVSI);
+                    InfractionTexts.InfringementSeverityText(InfringementSeverity.VSI), infringementCollectionTotals.TotalVSI);
                 infringements.Add(illustrated);
             }
 

@@ -481,8 +481,8 @@ ORDER BY
             {
                 if (webJobAction.ActionType == ActionType.AdHoc || webJobAction.ActionType == ActionType.AutoScheduledReport)
                 {
-                    if (webJobAction.ReportType == ReportType.Internal_Analyse ||
-                        webJobAction.ReportType == ReportType.Internal_Archiv ||
+                    if (webJobAction.ReportType == ReportType.AnalyseView ||
+                        webJobAction.ReportType == ReportType.ArchiveView ||
                         webJobAction.ReportType == ReportType.Driver_Card_Offences_Translate)
                     {
                         // The three views are checked in turn. If more than one is set, the later
@@ -490,7 +490,7 @@ ORDER BY
                         // the archive view.
                         if (webJobAction.ReportInternalAnalyseView != null)
                         {
-                            webJobAction.ReportType = ReportType.Internal_Analyse;
+                            webJobAction.ReportType = ReportType.AnalyseView;
                             webJobAction.ReportInternalAnalyseView.ConnectionString = connectionString;
                             webJobAction.ReportInternalAnalyseView.CustomerDatabaseId = customerDatabaseId;
                             webJobAction.ReportInternalAnalyseView.OriginSource = OriginSource.ReportWebApp;
@@ -507,7 +507,7 @@ ORDER BY
                     
                         if (webJobAction.ReportInternalArchivView != null)
                         {
-                            webJobAction.ReportType = ReportType.Internal_Archiv;
+                            webJobAction.ReportType = ReportType.ArchiveView;
                             webJobAction.ReportInternalArchivView.ConnectionString = connectionString;
                             webJobAction.ReportInternalArchivView.CustomerDatabaseId = customerDatabaseId;
                             webJobAction.ReportInternalArchivView.OriginSource = OriginSource.ReportWebApp;
@@ -523,7 +523,7 @@ ORDER BY
                         if (webJobAction.ReportTrp != null)
                         {
                             // A Trp report is stored under the Internal_Archiv report type.
-                            webJobAction.ReportType = ReportType.Internal_Archiv;
+                            webJobAction.ReportType = ReportType.ArchiveView;
                             webJobAction.ReportTrp.ConnectionString = connectionString;
                             webJobAction.ReportTrp.CustomerDatabaseId = customerDatabaseId;
                             webJobAction.ReportTrp.OriginSource = OriginSource.ReportWebApp;

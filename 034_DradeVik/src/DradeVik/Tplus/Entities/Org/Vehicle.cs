@@ -157,7 +157,7 @@ namespace DradeVik.Tplus.Entities.Org
 
                 // Registrations from outside the EEC or of unknown nation leave the country empty
                 // instead of storing a meaningless value.
-                if (nation == NationNumeric.NoEEC || nation == NationNumeric.Unknown)
+                if (nation == NationNumeric.WLD || nation == NationNumeric.UNK)
                 {
                     return;
                 }
@@ -333,10 +333,10 @@ namespace DradeVik.Tplus.Entities.Org
             switch (newType)
             {
                 case TachographTypes.DigitalTacho:
-                    _eventSource.Type = EventSourceTypes.Einheit;
+                    _eventSource.Type = EventSourceTypes.Vehicle;
                     break;
                 case TachographTypes.AnalogTacho:
-                    _eventSource.Type = EventSourceTypes.Schreibkassette;
+                    _eventSource.Type = EventSourceTypes.AnalogTacho;
                     break;
             }
 
@@ -668,7 +668,7 @@ namespace DradeVik.Tplus.Entities.Org
         {
             if (registrationNumber == null || registrationNumber.Length == 0)
             {
-                return NationNumeric.Unknown;
+                return NationNumeric.UNK;
             }
             // The first registration byte is taken as the nation code; the rest of the array is
             // the number itself.

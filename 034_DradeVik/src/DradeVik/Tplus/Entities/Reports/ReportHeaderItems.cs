@@ -51,7 +51,7 @@ namespace DradeVik.Tplus.Entities.Reports
         private static IEnumerable<ReportHeader> GetReportHeadersTPR(CustomerSubscription customerSubscription)
         {
             List<ReportHeader> reportHeaders = new List<ReportHeader>();
-            var rt = ReportType.TachographKernel;
+            var rt = ReportType.TPR;
 
             reportHeaders.Add(new ReportHeader {Name = TextResources.GetText(2747, "Zeiten/Spesen"), Number = 1, Type = rt, VehDriver = 0});
             reportHeaders.Add(new ReportHeader {Name = TextResources.GetText(3222, "Fahrerdetails"), Number = 2, Type = rt, VehDriver = 0});
@@ -157,7 +157,7 @@ namespace DradeVik.Tplus.Entities.Reports
                         reportHeaders.Add(rpt);
                         break;
 
-                    case (int)ViewModes.DriversExpertView:
+                    case (int)ViewModes.ExpertInfringementReport:
                         // Shown if special reports are requested or the subscription has Expert
                         // enabled. A null subscription counts as not enabled.
                         if (withSpecialReports || (customerSubscription != null && customerSubscription.Expert))
@@ -167,7 +167,7 @@ namespace DradeVik.Tplus.Entities.Reports
                         }
                         break;
 
-                    case (int)ViewModes.AutoReport:
+                    case (int)ViewModes.IxneTia_21:
                         // AutoReport is gated on the subscription's AutoReport flag, not Expert.
                         if (withSpecialReports || (customerSubscription != null && customerSubscription.AutoReport))
                         {
@@ -175,7 +175,7 @@ namespace DradeVik.Tplus.Entities.Reports
                         }
                         break;
 
-                    case (int)ViewModes.CalendarView:
+                    case (int)ViewModes.Standard_PDF_22:
                         // The calendar view entry is shown only when special reports are
                         // requested. No subscription flag enables it.
                         if (withSpecialReports)
@@ -219,7 +219,7 @@ namespace DradeVik.Tplus.Entities.Reports
                         rpt = new ReportHeader {Name = TextResources.GetText(5800, "Übersicht Fahrer"), Number = view, Type = rt, VehDriver = 0};
                         reportHeaders.Add(rpt);
                         break;
-                    case (int)ArchiveViewModes.DriverTaskList:
+                    case (int)ArchiveViewModes.TodoList:
                         // The task list is the only archive entry with VehDriver 2. This places it
                         // after the driver (0) and vehicle (1) entries once GetReportHeaders sorts
                         // the list.
@@ -274,7 +274,7 @@ namespace DradeVik.Tplus.Entities.Reports
             {
                 exports = new[] { exportNr };
             }
-            var rt = (ReportType.ExportView);
+            var rt = (ReportType.Export);
 
             foreach (int export in exports)
             {

@@ -46,7 +46,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 			log.Debug2("Checking Signature for FID: "+fid.ToString("X"));
 			
 			// Starts as Rejected, so a missing signature or certificate leaves the file rejected.
-			signatureValidationState=ValidationStates.Rejected;
+			signatureValidationState=ValidationStates.Invalid;
 			CardSignatureNode signatureNode=(CardSignatureNode)GetNodeAtTypePath("CardSignatureNode");
 			if(signatureNode==null)
 			{

@@ -39,9 +39,9 @@ namespace DradeVik.Tplus.Reader.DBAdapter
 
             // Per-file state stamped onto events while they are read. Nodes update it as
             // signatures are checked.
-            currentValidationState = ValidationStates.UNCHECKED;
+            currentValidationState = ValidationStates.NotVerified;
             // The overall state starts as INVALID and changes only through the setter.
-            validationState = ValidationStates.INVALID;
+            validationState = ValidationStates.Invalid;
 
             this.cardAuthorityKID = "none";
             this.nationAuthorityKID = "none";
@@ -68,7 +68,7 @@ namespace DradeVik.Tplus.Reader.DBAdapter
             currentEventSource = new EventSource();
             currentEventSource.Matric = new byte[1] { 0x3f };
             currentEventSource.Name = "Undefined";
-            currentEventSource.Type = EventSourceTypes.None;
+            currentEventSource.Type = EventSourceTypes.Unknown;
         }
 
         public ValidationStates ValidationState

@@ -17,7 +17,7 @@ namespace Melrilin.Server.DBEntities.SqlLoaders
         /// </summary>
         public static readonly IList<SupplementsCategory> ValueSupplementCategories = new[]
                                                                                         {
-                                                                                            SupplementsCategory.Expense, 
+                                                                                            SupplementsCategory.SupplementExpence, 
                                                                                             SupplementsCategory.Waiting
                                                                                         };
 

@@ -187,11 +187,6 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         Others = 0xF4,
 
         // Other names the tree uses for the members above.
-        Undefined = Unknown,
-        None = Unknown,
-        DigitalTacho = Vehicle,
-        Einheit = Vehicle,
-        Schreibkassette = AnalogTacho,
 
         // Names the tree uses that have no counterpart above: members of their own.
         Driver = 7,

@@ -92,7 +92,7 @@ namespace DradeVik.TPlus.Wrapper.Parser
                             // Driver data older than the last event is still accepted; every other
                             // reference type, vehicle data included, is rejected as beyond the
                             // archiving limit.
-                            if (fileInformation.ScanData.ReferenceData.Type != ReferenceTypes.Fahrer)
+                            if (fileInformation.ScanData.ReferenceData.Type != ReferenceTypes.DriverCard)
                             {
                                 fileInformation.HasError = true;
                                 fileInformation.ErrorMessage = "Imported data is too old - it exceeds archiving limitation.";
@@ -111,11 +111,11 @@ namespace DradeVik.TPlus.Wrapper.Parser
                 try
                 {
                     // DefaultGroup für die Referenz
-                    if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.Fahrer)
+                    if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
                     {
                         scanData.DefaultGroup = defaultDriverGroupId;
                     }
-                    else if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.Fahrzeug)
+                    else if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
                     {
                         scanData.DefaultGroup = defaultVehicleGroupId;
                     }
@@ -454,7 +454,7 @@ namespace DradeVik.TPlus.Wrapper.Parser
                     // matching the reference type.
                     @event.ActuatorIdentity = null;
                     @event.EventsourceIdentity = null;
-                    if (scanData.ReferenceData.Type == ReferenceTypes.Fahrer)
+                    if (scanData.ReferenceData.Type == ReferenceTypes.DriverCard)
                     {
                         @event.ActuatorIdentity = scanData.Events?.GetEvent(0)?.ActuatorIdentity;
                     }

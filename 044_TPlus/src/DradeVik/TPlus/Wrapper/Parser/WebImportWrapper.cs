@@ -163,18 +163,18 @@ namespace DradeVik.TPlus.Wrapper.Parser
                     {
                         // A driver file whose first driver has no positive IxDriver is returned
                         // here before any import log row is written.
-                        if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.Driver &&
+                        if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.DriverCard &&
                             fileInformation.ScanData.Drivers?.Count > 0 && fileInformation.ScanData.Drivers[0].IxDriver <= 0)
                             return fileInformation;
 
-                        if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.Vehicle)
+                        if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
                         {
                             // Same for a vehicle file with no positive IxVehicle; a null
                             // CurrentVehicle makes the comparison false, so that file goes on.
                             if (fileInformation.ScanData.CurrentVehicle?.IxVehicle <= 0)
                                 return fileInformation;
                         }
-                        else if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.Driver)
+                        else if (fileInformation.ScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
                         {
                             // Only driver files with events and a last date after 1 January 1990
                             // refresh saldos or get reports; older dates count as empty.
@@ -184,7 +184,7 @@ namespace DradeVik.TPlus.Wrapper.Parser
                                 if (licenseBlocked)
                                 {
                                     // update current day's saldo. License allows current month/year saldos only
-                                    new SupplementTypeWrapper(_settingsWrapperForFileImport.LoadCommonProperties(null, Laws.Undefined))
+                                    new SupplementTypeWrapper(_settingsWrapperForFileImport.LoadCommonProperties(null, Laws.None))
                                     .UpdateDBDriverListSaldo(new long[] { fileInformation.ScanData.Drivers[0].IxDriver } );
                                 }
                                 else
