@@ -164,7 +164,7 @@ public class DSCDataset
     private EventSubtypes[] _typs = new EventSubtypes[] {EventSubtypes.TimingTachoBegin,EventSubtypes.TimingTachoEnd,
             EventSubtypes.TimingTachoEndSpecial,EventSubtypes.TimingTachoBeginSpecial,EventSubtypes.CardActivityChangeDT_Begin,
             EventSubtypes.CardActivityChangeDT_End,EventSubtypes.CardActivityChangeGT_Begin,EventSubtypes.CardActivityChangeGT_End,
-            EventSubtypes.NONE,EventSubtypes.CardActivityChangeBT_Begin,
+            EventSubtypes.NoOperation,EventSubtypes.CardActivityChangeBT_Begin,
             EventSubtypes.CardActivityChangeBT_End,EventSubtypes.CardActivityChangeLT_Begin,EventSubtypes.CardActivityChangeLT_End,
             EventSubtypes.CardSlotInsert,EventSubtypes.CardSlotRemove,EventSubtypes.DC_CardActivityChangeEnd,
             EventSubtypes.DC_CardActivityChangeBegin,EventSubtypes.DC_CardActivityChangeDT_Begin,EventSubtypes.DC_CardActivityChangeDT_End,
@@ -362,7 +362,7 @@ public class DSCDataset
         {
             // Driver events that come from the DC_ subtypes count as decentral FMS entry (DToK,
             // 22) instead of driver card.
-            case EventTypes.K1_Fahrer:
+            case EventTypes.DriverCard:
                 if (eve.EventSubType.Equals(EventSubtypes.DC_CardActivityChangeDT_End) ||
                     eve.EventSubType.Equals(EventSubtypes.DC_CardActivityChangeDT_Begin) ||
                     eve.EventSubType.Equals(EventSubtypes.DC_CardActivityChangeEnd) ||
@@ -371,7 +371,7 @@ public class DSCDataset
                 else
                     this.DSCEventType = DSCEvTypes.Fahrerkarte;
                 break;
-            case EventTypes.K2_Fahrzeug: this.DSCEventType = DSCEvTypes.Massenspeicher; break;
+            case EventTypes.Vehicle: this.DSCEventType = DSCEvTypes.Massenspeicher; break;
             case EventTypes.K3_Werkstatt: this.DSCEventType = DSCEvTypes.Tachoscheibe; break;
             case EventTypes.K16_Ereignis: this.DSCEventType = DSCEvTypes.Korrektur; break;
             default: this.DSCEventType = DSCEvTypes.Undefiniert; break;

@@ -47,62 +47,62 @@ public class FormPersonal : Form
 		_event = new Event();
 		_event.DateTime = datum.AddHours(6).AddMinutes(55);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.DrivingState;
+		_event.EventSubType = EventSubtypes.DriverDrive;
 		_event.Comment = "Event 1";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(7).AddMinutes(37);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.AvailableState;
+		_event.EventSubType = EventSubtypes.DriverStandby;
 		_event.Comment = "Event 3";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(8).AddMinutes(4);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.DrivingState;
+		_event.EventSubType = EventSubtypes.DriverDrive;
 		_event.Comment = "Event 4";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(9).AddMinutes(2);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.BreakState;
+		_event.EventSubType = EventSubtypes.DriverPause;
 		_event.Comment = "Event 5";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(9).AddMinutes(12);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.DrivingState;
+		_event.EventSubType = EventSubtypes.DriverDrive;
 		_event.Comment = "Event 6";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(18).AddMinutes(15);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.WorkingState;
+		_event.EventSubType = EventSubtypes.DriverWork;
 		_event.Comment = "Event 7";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(21).AddMinutes(34);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.DrivingState;
+		_event.EventSubType = EventSubtypes.DriverDrive;
 		_event.Comment = "Event 8";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(23).AddMinutes(45);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.WorkingState;
+		_event.EventSubType = EventSubtypes.DriverWork;
 		_event.Comment = "Event 9";
 		_events.Add(_event);
 		datum = datum.AddDays(1);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(1).AddMinutes(5);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.AvailableState;
+		_event.EventSubType = EventSubtypes.DriverStandby;
 		_event.Comment = "Event 10";
 		_events.Add(_event);
 		_event = new Event();
 		_event.DateTime = datum.AddHours(2).AddMinutes(5);
 		_event.EventType = EventTypes.DriverActivityChange;
-		_event.EventSubType = EventSubtypes.BreakState;
+		_event.EventSubType = EventSubtypes.DriverPause;
 		_event.Comment = "Event 11";
 		_events.Add(_event);
 
@@ -1890,8 +1890,8 @@ public class FormPersonal : Form
 					_illustrator._cardAuthorityKID = _currentScanData.AuthorityKid;
 					_illustrator._nationAuthorityKID = _currentScanData.AuthorityKidNation;
 
-					_events.SetFilter( EventTypes.New, EventSubtypes.DrivingState,
-						EventSubtypes.WorkingState, EventSubtypes.AvailableState, EventSubtypes.BreakState );
+					_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive,
+						EventSubtypes.DriverWork, EventSubtypes.DriverStandby, EventSubtypes.DriverPause );
 					_events._fromDate = DateTime.MinValue;
 					_events._toDate = DateTime.MaxValue;
 					_events.MoveFirst();
@@ -2650,8 +2650,8 @@ public class FormPersonal : Form
 		// power-down events are never removed.
 		if( startDTime == endDTime )
 		{
-			_events.SetFilter( EventTypes.New, EventSubtypes.DrivingState, EventSubtypes.WorkingState, EventSubtypes.AvailableState,
-				EventSubtypes.BreakState, EventSubtypes.DrivingStateTeam, EventSubtypes.AvailableStateTeam, EventSubtypes.WorkingStateTeam);
+			_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby,
+				EventSubtypes.DriverPause, EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.TeamWork);
 			_events._fromDate = startDTime.Date.ToUniversalTime();
 			_events._toDate = _events._fromDate.AddDays( 1 );
 
@@ -2733,8 +2733,8 @@ public class FormPersonal : Form
 			return;
 		}
 
-		_events.SetFilter( EventTypes.New, EventSubtypes.DrivingState, EventSubtypes.WorkingState, EventSubtypes.AvailableState,
-			EventSubtypes.BreakState, EventSubtypes.DrivingStateTeam, EventSubtypes.AvailableStateTeam, EventSubtypes.WorkingStateTeam);
+		_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby,
+			EventSubtypes.DriverPause, EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.TeamWork);
 
 		// _fromDate and _toDate are narrowed to a single instant here, while the loop below checks
 		// the range itself.
@@ -2779,11 +2779,11 @@ public class FormPersonal : Form
 			return;
 		}
 
-		EventSubtypes[] drive = { EventSubtypes.BreakState, EventSubtypes.AvailableState, EventSubtypes.WorkingState, EventSubtypes.DrivingState,
-			EventSubtypes.WorkingStateCoDriver, EventSubtypes.BreakStateCoDriver, EventSubtypes.DrivingStateCoDriver,
-			EventSubtypes.AvailableStateCoDriver, EventSubtypes.WorkingStateTeam, EventSubtypes.BreakStateTeam,
-			EventSubtypes.DrivingStateTeam, EventSubtypes.AvailableStateTeam, EventSubtypes.WorkingStateTeamCoDriver,
-			EventSubtypes.BreakStateTeamCoDriver, EventSubtypes.DrivingStateTeamCoDriver, EventSubtypes.AvailableStateTeamCoDriver,
+		EventSubtypes[] drive = { EventSubtypes.DriverPause, EventSubtypes.DriverStandby, EventSubtypes.DriverWork, EventSubtypes.DriverDrive,
+			EventSubtypes.CoDriverWork, EventSubtypes.CoDriverPause, EventSubtypes.CoDriverDrive,
+			EventSubtypes.CoDriverStandby, EventSubtypes.TeamWork, EventSubtypes.TeamPause,
+			EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.CoDriverTeamWork,
+			EventSubtypes.CoDriverTeamPause, EventSubtypes.CoDriverTeamDrive, EventSubtypes.CoDriverTeamStandby,
 			EventSubtypes.DriverCardWithdrawal};
 
 		EventsCollectionFilter filter = _events.Filter;
@@ -2860,11 +2860,11 @@ public class FormPersonal : Form
 		{
 			Event _event;
 
-			EventSubtypes[] drive = { EventSubtypes.BreakState, EventSubtypes.AvailableState, EventSubtypes.WorkingState, EventSubtypes.DrivingState,
-										EventSubtypes.WorkingStateCoDriver, EventSubtypes.BreakStateCoDriver, EventSubtypes.DrivingStateCoDriver,
-										EventSubtypes.AvailableStateCoDriver, EventSubtypes.WorkingStateTeam, EventSubtypes.BreakStateTeam,
-										EventSubtypes.DrivingStateTeam, EventSubtypes.AvailableStateTeam, EventSubtypes.WorkingStateTeamCoDriver,
-										EventSubtypes.BreakStateTeamCoDriver, EventSubtypes.DrivingStateTeamCoDriver, EventSubtypes.AvailableStateTeamCoDriver,
+			EventSubtypes[] drive = { EventSubtypes.DriverPause, EventSubtypes.DriverStandby, EventSubtypes.DriverWork, EventSubtypes.DriverDrive,
+										EventSubtypes.CoDriverWork, EventSubtypes.CoDriverPause, EventSubtypes.CoDriverDrive,
+										EventSubtypes.CoDriverStandby, EventSubtypes.TeamWork, EventSubtypes.TeamPause,
+										EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.CoDriverTeamWork,
+										EventSubtypes.CoDriverTeamPause, EventSubtypes.CoDriverTeamDrive, EventSubtypes.CoDriverTeamStandby,
 										EventSubtypes.DriverCardWithdrawal};
 
 			EventsCollectionFilter filter = _events.Filter;
@@ -2891,7 +2891,7 @@ public class FormPersonal : Form
 			{
 				if( checkEvent.DateTime == _cAnfang.ToUniversalTime() )
 				{
-					if( ( checkEvent.EventSubType == EventSubtypes.DrivingState || checkEvent.EventSubType == EventSubtypes.DrivingStateTeam )
+					if( ( checkEvent.EventSubType == EventSubtypes.DriverDrive || checkEvent.EventSubType == EventSubtypes.TeamDrive )
 						&& checkEvent.EventType != EventTypes.ManualActivityChangesFaultData &&
 						MessageBox.Show( TextResources.GetText(2194, "Fahrt Ereignisse ändern ?"), TextResources.GetText( 312, "Achtung !" ),
 						MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation ) == DialogResult.No )
@@ -2901,7 +2901,7 @@ public class FormPersonal : Form
 				}
 				else if( previousnextEvent != null )
 				{
-					if( previousnextEvent.EventSubType == EventSubtypes.DrivingState || previousnextEvent.EventSubType == EventSubtypes.DrivingStateTeam )
+					if( previousnextEvent.EventSubType == EventSubtypes.DriverDrive || previousnextEvent.EventSubType == EventSubtypes.TeamDrive )
 					{
 						if( previousnextEvent.EventType != EventTypes.ManualActivityChangesFaultData &&
 							MessageBox.Show( TextResources.GetText(2194, "Fahrt Ereignisse ändern ?"), TextResources.GetText( 312, "Achtung !" ),
@@ -2970,12 +2970,12 @@ public class FormPersonal : Form
 					// The activity after the range is the one that was running before it. If that
 					// was a break or a withdrawal, or if no event existed before, the activity
 					// after the range is a break.
-					if(previousEvent != null && previousEvent.EventSubType != EventSubtypes.BreakState && previousEvent.EventSubType != EventSubtypes.BreakStateCoDriver &&
+					if(previousEvent != null && previousEvent.EventSubType != EventSubtypes.DriverPause && previousEvent.EventSubType != EventSubtypes.CoDriverPause &&
 						previousEvent.EventSubType != EventSubtypes.DriverCardWithdrawal &&
 						checkEvent != null && checkEvent.DateTime != _cAnfang.ToUniversalTime())
 						_event.EventSubType = previousEvent.EventSubType;
 					else
-						_event.EventSubType = EventSubtypes.BreakState;
+						_event.EventSubType = EventSubtypes.DriverPause;
 
 					_events.Insert( _event );
 
@@ -2994,15 +2994,15 @@ public class FormPersonal : Form
 
 	private void bt_pause_Click( object sender, EventArgs e )
 	{
-		setActivity(EventSubtypes.BreakState);
+		setActivity(EventSubtypes.DriverPause);
 	}
 
 	private void bt_work_Click( object sender, EventArgs e )
 	{
 		if(_teamEvent)
-			setActivity(EventSubtypes.WorkingStateTeam);
+			setActivity(EventSubtypes.TeamWork);
 		else
-			setActivity(EventSubtypes.WorkingState);
+			setActivity(EventSubtypes.DriverWork);
 	}
 
 	private void bt_deleteEv_Click( object sender, EventArgs e )
@@ -3013,8 +3013,8 @@ public class FormPersonal : Form
 		// Same point-deletion rule as DeleteManualCorrection, applied to the current selection.
 		if( _cAnfang == _cEnde )
 		{
-			_events.SetFilter( EventTypes.New, EventSubtypes.DrivingState, EventSubtypes.WorkingState, EventSubtypes.AvailableState,
-				EventSubtypes.BreakState, EventSubtypes.DrivingStateTeam, EventSubtypes.AvailableStateTeam, EventSubtypes.WorkingStateTeam);
+			_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby,
+				EventSubtypes.DriverPause, EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.TeamWork);
 			_events._fromDate = _cAnfang.Date.ToUniversalTime();
 			_events._toDate = _events._fromDate.AddDays( 1 );
 
@@ -3090,8 +3090,8 @@ public class FormPersonal : Form
 		}
 
 		// Ausgehend von einer Maus-Selektion der Zeit wird der Bereich von Ereignissen gelöscht
-		_events.SetFilter( EventTypes.New, EventSubtypes.DrivingState, EventSubtypes.WorkingState, EventSubtypes.AvailableState,
-			EventSubtypes.BreakState, EventSubtypes.DrivingStateTeam, EventSubtypes.AvailableStateTeam, EventSubtypes.WorkingStateTeam);
+		_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby,
+			EventSubtypes.DriverPause, EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.TeamWork);
 		_events._fromDate = _cAnfang.ToUniversalTime();
 		_events._toDate = _cAnfang.ToUniversalTime();
 
@@ -3120,7 +3120,7 @@ public class FormPersonal : Form
 
 	private void comboBox_Remarks_Leave( object sender, EventArgs e )
 	{
-		_events.SetFilter( EventTypes.New, EventSubtypes.DrivingState, EventSubtypes.WorkingState, EventSubtypes.AvailableState, EventSubtypes.BreakState);
+		_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby, EventSubtypes.DriverPause);
 		_events._fromDate = DateTime.MinValue;
 		_events._toDate = DateTime.MaxValue;
 
@@ -3707,18 +3707,18 @@ public class FormPersonal : Form
 				// withdrawal event is added at its time.
 				int nNr = _events.Count-1;
 				Event _event1 = _events.GetEvent( nNr );
-				while( _event1 != null && !( _event1.EventSubType == EventSubtypes.DrivingState || _event1.EventSubType == EventSubtypes.WorkingState || _event1.EventSubType == EventSubtypes.AvailableState ||
-					_event1.EventSubType == EventSubtypes.BreakState || _event1.EventSubType == EventSubtypes.DrivingStateTeam || _event1.EventSubType == EventSubtypes.WorkingStateTeam ||
-					_event1.EventSubType == EventSubtypes.AvailableStateTeam || _event1.EventSubType == EventSubtypes.BreakStateTeam || _event1.EventSubType == EventSubtypes.DrivingStateCoDriver ||
-					_event1.EventSubType == EventSubtypes.WorkingStateCoDriver || _event1.EventSubType == EventSubtypes.AvailableStateCoDriver ||
-					_event1.EventSubType == EventSubtypes.BreakStateCoDriver) )
+				while( _event1 != null && !( _event1.EventSubType == EventSubtypes.DriverDrive || _event1.EventSubType == EventSubtypes.DriverWork || _event1.EventSubType == EventSubtypes.DriverStandby ||
+					_event1.EventSubType == EventSubtypes.DriverPause || _event1.EventSubType == EventSubtypes.TeamDrive || _event1.EventSubType == EventSubtypes.TeamWork ||
+					_event1.EventSubType == EventSubtypes.TeamStandby || _event1.EventSubType == EventSubtypes.TeamPause || _event1.EventSubType == EventSubtypes.CoDriverDrive ||
+					_event1.EventSubType == EventSubtypes.CoDriverWork || _event1.EventSubType == EventSubtypes.CoDriverStandby ||
+					_event1.EventSubType == EventSubtypes.CoDriverPause) )
 				{
 					_event1 = _events.GetEvent( nNr-- );
 				}
 
 				if( _event1 != null )
 				{
-					if(_event1.EventSubType != EventSubtypes.BreakState || _event1.EventSubType != EventSubtypes.BreakStateTeam || _event1.EventSubType != EventSubtypes.BreakStateCoDriver)
+					if(_event1.EventSubType != EventSubtypes.DriverPause || _event1.EventSubType != EventSubtypes.TeamPause || _event1.EventSubType != EventSubtypes.CoDriverPause)
 					{
 						DateTime datum = _event1.DateTime;
 						Event _newEvent = new Event();
@@ -4285,17 +4285,17 @@ public class FormPersonal : Form
     private void bt_standby_Click(object sender, EventArgs e)
     {
         if (_teamEvent)
-            setActivity(EventSubtypes.AvailableStateTeam);
+            setActivity(EventSubtypes.TeamStandby);
         else
-            setActivity(EventSubtypes.AvailableState);
+            setActivity(EventSubtypes.DriverStandby);
     }
 
     private void bt_drive_Click(object sender, EventArgs e)
     {
         if (_teamEvent)
-            setActivity(EventSubtypes.DrivingStateTeam);
+            setActivity(EventSubtypes.TeamDrive);
         else
-            setActivity(EventSubtypes.DrivingState);
+            setActivity(EventSubtypes.DriverDrive);
     }
 
 	private void FormPersonal_Validated( object sender, EventArgs e )

@@ -41,7 +41,7 @@ namespace TachoPlus.Infringements {
 			DateTime dateFromLastWeek = dateLastWeek.AddDays(-7);
 			// Sums driving over the seven days before that week; the end is one day before
 			// dateLastWeek.
-			var lastWeekTime = Duration(traficActivityCollection, TraficActivity.enumActivity.drive, dateFromLastWeek, dateLastWeek.AddDays(-1), false, timeZoneInfo);
+			var lastWeekTime = Duration(traficActivityCollection, TraficActivity.enumActivity.Drive, dateFromLastWeek, dateLastWeek.AddDays(-1), false, timeZoneInfo);
 			return lastWeekTime;
 		}
 
@@ -82,7 +82,7 @@ namespace TachoPlus.Infringements {
 				case TraficActivity.enumActivity.available:
 					act.Work += duration;
 					break;
-				case TraficActivity.enumActivity.drive:
+				case TraficActivity.enumActivity.Drive:
 				case TraficActivity.enumActivity.driveInsecure:
 					hasDrive = true;
 					// Drive is reset once, at the first driving activity, so an earlier value is
@@ -95,7 +95,7 @@ namespace TachoPlus.Infringements {
 						act.OutDrive += duration;
 					act.Drive += duration;
 					break;
-				case TraficActivity.enumActivity.standby:
+				case TraficActivity.enumActivity.Standby:
 				case TraficActivity.enumActivity.driversingle:
 					act.Standby += duration;
 					break;
@@ -209,7 +209,7 @@ namespace TachoPlus.Infringements {
 			TimeSpan biggestContiniousWork = TimeSpan.Zero;
 			foreach (TraficActivity trafic in traficActivityCollection) {
 				if (trafic.EndUtc >= fromUtc && trafic.StartUtc < toUtc) {
-					if (trafic.Activity == TraficActivity.enumActivity.drive || trafic.Activity == TraficActivity.enumActivity.available) {
+					if (trafic.Activity == TraficActivity.enumActivity.Drive || trafic.Activity == TraficActivity.enumActivity.available) {
 						if (trafic.StartUtc < fromUtc && trafic.EndUtc > toUtc)
 							duration += toUtc - fromUtc;
 						else if (trafic.StartUtc < fromUtc)
@@ -273,7 +273,7 @@ namespace TachoPlus.Infringements {
 			DateTime dayPrev = DateTime.MinValue;
 			to = to.AddDays(1);
 			foreach (TraficActivity trafic in traficActivityCollection) {
-				if ((trafic.Activity == TraficActivity.enumActivity.drive || trafic.Activity == TraficActivity.enumActivity.available || trafic.Activity == TraficActivity.enumActivity.standby)) {
+				if ((trafic.Activity == TraficActivity.enumActivity.Drive || trafic.Activity == TraficActivity.enumActivity.available || trafic.Activity == TraficActivity.enumActivity.Standby)) {
 					if (trafic.End > from && trafic.End < to)
 						if (trafic.End.Date > dayPrev.Date) {
 							cnt++;

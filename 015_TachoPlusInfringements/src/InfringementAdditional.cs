@@ -39,7 +39,7 @@ namespace TachoPlus.Infringements
             var infringementAdditionalList = new List<InfringementAdditional>();
             foreach (Event item in events)
             {
-                if (item.EventType == EventTypes.Manual && (ManualEventTypes)item.EventSubType == ManualEventTypes.InfringementSave && !item.Value.Contains("DELETED-MANUALINFRACTION"))
+                if (item.EventType == EventTypes.TachoMan && (ManualEventTypes)item.EventSubType == ManualEventTypes.InfringementSave && !item.Value.Contains("DELETED-MANUALINFRACTION"))
                 {
                     var additionalInfringement = GetInfringementAdditional(item, showUtc, timeZoneInfo);
                     infringementAdditionalList.Add(additionalInfringement);

@@ -226,13 +226,13 @@ namespace TachoPlus.Infringements
                             if (!_lawSettings.IsChArv1Law() || _lawSettings.ARV1MultipleReducedWR)
                             {
                                 RestTime newWeekRestComp = weekRestReduced.Clone();
-                                if (weekRestReduced.itype == RestTime.RestType.split_rest)
+                                if (weekRestReduced.itype == RestTime.RestType.ISplited)
                                 {
                                     // For a split rest, the weekly rest starts after the first
                                     // interruption. Only the uninterrupted tail counts.
                                     newWeekRestComp.Start = weekRestReduced.Interuption1End;
                                 }
-                                newWeekRestComp.itype = RestTime.RestType.weekly_comp;
+                                newWeekRestComp.itype = RestTime.RestType.IReducedCompensated;
                                 DriversRestTimes[weekRestReduced.index].UsedforWeeklyRest = DriversRestTimes[weekRestReduced.index].TotalDuration;
 
                                 AddWeeklyRest(out startOfWorkWeek, out lastWeeklyRest, out ix_rest, newWeekRestComp);
@@ -259,7 +259,7 @@ namespace TachoPlus.Infringements
                                     //One big weekly rest interpreted as reduced weekly rest
                                     newWeekRestComp.itype = RestTime.RestType.weekly_failed_ARV1;
                                 }
-                                if (weekRestMax.itype == RestTime.RestType.split_rest)
+                                if (weekRestMax.itype == RestTime.RestType.ISplited)
                                 {
                                     newWeekRestComp.Start = newWeekRestComp.Interuption1End;
                                 }
@@ -312,7 +312,7 @@ namespace TachoPlus.Infringements
                 for (int ixWeeklyRest = 0; ixWeeklyRest < weeklyRests.Count; ixWeeklyRest++)
                 {
                     RestTime newWeekRestWithCompensatetDelayedOrdinaryRest = weeklyRests.Get(ixWeeklyRest);
-                    if (newWeekRestWithCompensatetDelayedOrdinaryRest.itype == RestTime.RestType.weekly_comp ||
+                    if (newWeekRestWithCompensatetDelayedOrdinaryRest.itype == RestTime.RestType.IReducedCompensated ||
                         newWeekRestWithCompensatetDelayedOrdinaryRest.itype == RestTime.RestType.weekly_delayed)
                     {
                         CalculateCompensation(driversRestTimes, weekRestsInWeeks, newWeekRestWithCompensatetDelayedOrdinaryRest, parameters);
@@ -355,7 +355,7 @@ namespace TachoPlus.Infringements
                     RestTime newWeekRest = weekRestMax.Clone();
                     weekRestMax.MappedWeeklyRest = newWeekRest;
 
-                    if (weekRestMax.itype == RestTime.RestType.split_rest)
+                    if (weekRestMax.itype == RestTime.RestType.ISplited)
                     {
                         newWeekRest.Start = weekRestMax.Interuption1End;
                     }
@@ -435,14 +435,14 @@ namespace TachoPlus.Infringements
                 bool isOrdinaryWeekRest = weekRestDelayed.TotalDuration >= _params.WeekRestOrdinary;
 
                 RestTime newWeekRest = weekRestDelayed.Clone();
-                if (weekRestDelayed.itype == RestTime.RestType.split_rest)
+                if (weekRestDelayed.itype == RestTime.RestType.ISplited)
                 {
                     newWeekRest.Start = weekRestDelayed.Interuption1End;
                 }
 
                 if (isOrdinaryWeekRest)
                 {
-                    newWeekRest.itype = RestTime.RestType.weekly_ordinary_delayed;
+                    newWeekRest.itype = RestTime.RestType.IDelayedOrdinary;
                     weekRestDelayed.UsedforWeeklyRest = _params.WeekRestOrdinary;
                 }
                 else
@@ -509,12 +509,12 @@ namespace TachoPlus.Infringements
                 if (validInternationalWithOrdinaryAndReducedWeeklyRest != null && validInternationalWithOrdinaryAndReducedWeeklyRest.TotalDuration >= _params.WeekRestReduced + _params.WeekRestOrdinary)
                 {
                     RestTime newWeekRestIntReducedFirst = validInternationalWithOrdinaryAndReducedWeeklyRest.Clone();
-                    if (validInternationalWithOrdinaryAndReducedWeeklyRest.itype == RestTime.RestType.split_rest)
+                    if (validInternationalWithOrdinaryAndReducedWeeklyRest.itype == RestTime.RestType.ISplited)
                     {
                         newWeekRestIntReducedFirst.Start = validInternationalWithOrdinaryAndReducedWeeklyRest.Interuption1End;
                     }
 
-                    newWeekRestIntReducedFirst.itype = RestTime.RestType.weekly_international_ordinary;
+                    newWeekRestIntReducedFirst.itype = RestTime.RestType.IBusRestInternational;
 
                     // A rest below twice the ordinary rest, for example under 90 h with a 45 h
                     // ordinary rest, counts as reduced first plus ordinary, which
@@ -562,7 +562,7 @@ namespace TachoPlus.Infringements
                     }
 
                     RestTime newWeekRestIntFirst = validInternational.Clone();
-                    if (validInternational.itype == RestTime.RestType.split_rest)
+                    if (validInternational.itype == RestTime.RestType.ISplited)
                     {
                         newWeekRestIntFirst.Start = validInternational.Interuption1End;
                     }
@@ -616,11 +616,11 @@ namespace TachoPlus.Infringements
                 else
                 {
                     RestTime newWeekRestComp = previousBigerWeekRestReduced.Clone();
-                    if (newWeekRestComp.itype == RestTime.RestType.split_rest)
+                    if (newWeekRestComp.itype == RestTime.RestType.ISplited)
                     {
                         newWeekRestComp.Start = newWeekRestComp.Interuption1End;
                     }
-                    newWeekRestComp.itype = RestTime.RestType.weekly_comp;
+                    newWeekRestComp.itype = RestTime.RestType.IReducedCompensated;
                     previousBigerWeekRestReduced.MappedWeeklyRest = newWeekRestComp;
                     previousBigerWeekRestReduced.UsedforWeeklyRest = previousBigerWeekRestReduced.TotalDuration;
 
@@ -634,11 +634,11 @@ namespace TachoPlus.Infringements
 
 
             RestTime newWeekRest = weekRestReducer.Clone();
-            if (newWeekRest.itype == RestTime.RestType.split_rest)
+            if (newWeekRest.itype == RestTime.RestType.ISplited)
             {
                 newWeekRest.Start = newWeekRest.Interuption1End;
             }
-            newWeekRest.itype = RestTime.RestType.weekly_comp;
+            newWeekRest.itype = RestTime.RestType.IReducedCompensated;
             weekRestReducer.UsedforWeeklyRest = weekRestReducer.TotalDuration;
 
             // A reduced weekly rest is accepted only if the previous weekly rest was ordinary, or
@@ -663,12 +663,12 @@ namespace TachoPlus.Infringements
             RestTime newWeekRestWithOrdinaryRest = weekRestOrdinary.Clone();
             weekRestOrdinary.MappedWeeklyRest = newWeekRestWithOrdinaryRest;
 
-            if (weekRestOrdinary.itype == RestTime.RestType.split_rest)
+            if (weekRestOrdinary.itype == RestTime.RestType.ISplited)
             {
                 newWeekRestWithOrdinaryRest.Start = weekRestOrdinary.Interuption1End;
             }
 
-            newWeekRestWithOrdinaryRest.itype = RestTime.RestType.ordinary_rest;
+            newWeekRestWithOrdinaryRest.itype = RestTime.RestType.IOrdinary;
 
             WeeklyRests.Add(newWeekRestWithOrdinaryRest);
             weekRestOrdinary.UsedforWeeklyRest = _params.WeekRestOrdinary;
@@ -686,7 +686,7 @@ namespace TachoPlus.Infringements
                     RestTime newWeekRest = weekRestMax.Clone();
                     weekRestMax.MappedWeeklyRest = newWeekRest;
 
-                    if (weekRestMax.itype == RestTime.RestType.split_rest)
+                    if (weekRestMax.itype == RestTime.RestType.ISplited)
                     {
                         newWeekRest.Start = weekRestMax.Interuption1End;
                     }
@@ -930,7 +930,7 @@ namespace TachoPlus.Infringements
         static private DateTime GetStartOfWeeklyRest(RestTime aRest)
         {
             DateTime restStartTime;
-            if (aRest.itype == RestTime.RestType.split_rest)
+            if (aRest.itype == RestTime.RestType.ISplited)
             {
                 if (aRest.Interuption1End > DateTime.MinValue)
                 {
@@ -978,8 +978,8 @@ namespace TachoPlus.Infringements
 
             if (foundCompensation)
             {
-                firstReducedRest.itype = RestTime.RestType.weekly_international_reduced_first_compensated;
-                secondReducedRest.itype = RestTime.RestType.weekly_international_reduced_second_compensated;
+                firstReducedRest.itype = RestTime.RestType.IFirstReducedInternationalCompensated;
+                secondReducedRest.itype = RestTime.RestType.ISecondReducedInternationalCompensated;
             }
         }
 
@@ -995,7 +995,7 @@ namespace TachoPlus.Infringements
                         // The second rest must start within 7 days after the first one ends.
                         if (weeklyRests[ixx].Start > firstReducedRest.End.AddDays(7))
                             break;
-                        if (weeklyRests[ixx].itype == RestTime.RestType.weekly_international_reduced_second || weeklyRests[ixx].itype == RestTime.RestType.weekly_international_reduced_second_compensated)
+                        if (weeklyRests[ixx].itype == RestTime.RestType.weekly_international_reduced_second || weeklyRests[ixx].itype == RestTime.RestType.ISecondReducedInternationalCompensated)
                         {
                             secondReducedRest = weeklyRests[ixx];
                             break;
@@ -1071,7 +1071,7 @@ namespace TachoPlus.Infringements
                 {
                     // Any weekly rest that is not international and reduced breaks a candidate
                     // pair, so the pair search starts over.
-                    if (!weeklyRest.IsInternational || (weeklyRest.itype != RestTime.RestType.weekly_comp && weeklyRest.itype != RestTime.RestType.weekly_compensation_valid &&
+                    if (!weeklyRest.IsInternational || (weeklyRest.itype != RestTime.RestType.IReducedCompensated && weeklyRest.itype != RestTime.RestType.weekly_compensation_valid &&
                                                         (weeklyRest.itype != RestTime.RestType.weekly_failed_ARV1 || (lawSettings.IsChArv1Law() && lawSettings.ARV1MultipleReducedWR))))
                     {
                         idTempReducedInt = null;
@@ -1080,7 +1080,7 @@ namespace TachoPlus.Infringements
 
                     if (idTempReducedInt == null)
                     {
-                        if (weeklyRest.itype == RestTime.RestType.weekly_comp || weeklyRest.itype == RestTime.RestType.weekly_compensation_valid)
+                        if (weeklyRest.itype == RestTime.RestType.IReducedCompensated || weeklyRest.itype == RestTime.RestType.weekly_compensation_valid)
                         {
                             idTempReducedInt = ii;
                             continue;
@@ -1089,7 +1089,7 @@ namespace TachoPlus.Infringements
 
                     if (idTempReducedInt != null)
                     {
-                        if (weeklyRest.itype == RestTime.RestType.weekly_comp || weeklyRest.itype == RestTime.RestType.weekly_failed_ARV1)
+                        if (weeklyRest.itype == RestTime.RestType.IReducedCompensated || weeklyRest.itype == RestTime.RestType.weekly_failed_ARV1)
                         {
                             // A pair needs two directly consecutive weekly rests with ordinary
                             // weekly rests around them. At the list edges the two rests on the
@@ -1241,7 +1241,7 @@ namespace TachoPlus.Infringements
                         // compensating rest. Later code that reads it gets that index.
                         currentWeeklyRest.index = ixRest;
 
-                        if (currentWeeklyRest.itype == RestTime.RestType.weekly_comp)
+                        if (currentWeeklyRest.itype == RestTime.RestType.IReducedCompensated)
                         {
                             currentWeeklyRest.itype = RestTime.RestType.weekly_compensation_valid;
                             aRest.UsedForCompensation += overtimeOfWeeklyRest;
@@ -1280,7 +1280,7 @@ namespace TachoPlus.Infringements
                     }
                     else
                     {
-                        currentWeeklyRest.itype = RestTime.RestType.weekly_comp;
+                        currentWeeklyRest.itype = RestTime.RestType.IReducedCompensated;
                     }
 
                     return currentWeeklyRest.UsedForCompensation;
@@ -1304,7 +1304,7 @@ namespace TachoPlus.Infringements
             }
             else
             {
-                if (aRest.itype == RestTime.RestType.split_rest)
+                if (aRest.itype == RestTime.RestType.ISplited)
                 {
                     weekRestARV2 = TimeSpan.FromHours(32);
                 }
@@ -1330,13 +1330,13 @@ namespace TachoPlus.Infringements
 
             if (rest.UsedforWeeklyRest <= TimeSpan.Zero)
             {
-                if (rest.itype == RestTime.RestType.split_rest)
+                if (rest.itype == RestTime.RestType.ISplited)
                 {
                     // For a split rest only the part after the first interruption is available.
                     // Example: if that part is 9 h and PeriodeBreakShort is 9 h, nothing is left.
                     availableTime = rest.End - rest.Interuption1End - parms.PeriodeBreakShort;
                 }
-                else if (rest.itype == RestTime.RestType.ordinary_rest || rest.itype == RestTime.RestType.weekly_ordinary_delayed)
+                else if (rest.itype == RestTime.RestType.IOrdinary || rest.itype == RestTime.RestType.IDelayedOrdinary)
                 {
                     availableTime = availableTime - parms.PeriodeBreakShort;
                 }
@@ -1383,7 +1383,7 @@ namespace TachoPlus.Infringements
 
             while (g != null)
             {
-                if (g.IsManualActivity && g.EventType == EventTypes.ManualActivity)
+                if (g.IsManualActivity && g.EventType == EventTypes.TachoMan)
                 {
                     // ignore manual inserted activities, wo Nachtpausen
                     g = events.GetNext();
@@ -1410,7 +1410,7 @@ namespace TachoPlus.Infringements
 
                 if (g.EventSubType == EventSubtypes.BorderCrossingWithLocation ||
                     g.EventSubType == EventSubtypes.BorderCrossingWithoutLocation ||
-                    g.EventSubType == EventSubtypes.LoadUnload ||
+                    g.EventSubType == EventSubtypes.LoadUnloadOperation ||
                     g.EventSubType == EventSubtypes.LoadUnloadWithoutLocation
                     )
                 {
@@ -1555,7 +1555,7 @@ namespace TachoPlus.Infringements
                         {
                             if (sumOfPauses + currentRest.TotalDuration.TotalMinutes >= _params.PeriodeBreakSplitedTotal.TotalMinutes)
                             {
-                                currentRest.itype = RestTime.RestType.split_rest;
+                                currentRest.itype = RestTime.RestType.ISplited;
                                 currentRest.NumberOfShortRestsInWeek = noOfShortDaysInCurrentWeek;
                                 isSplitRest = true;
                             }
@@ -1576,13 +1576,13 @@ namespace TachoPlus.Infringements
                     }
                     else if (currentRest.TotalDuration < _params.PeriodeBreakOrdinary)
                     {
-                        currentRest.itype = RestTime.RestType.reduced_rest;
+                        currentRest.itype = RestTime.RestType.Ishort;
 
                         currentRest.NumberOfShortRestsInWeek = ++noOfShortDaysInCurrentWeek;
                     }
                     else
                     {
-                        currentRest.itype = RestTime.RestType.ordinary_rest;
+                        currentRest.itype = RestTime.RestType.IOrdinary;
                         currentRest.NumberOfShortRestsInWeek = noOfShortDaysInCurrentWeek;
                     }
 
@@ -1610,7 +1610,7 @@ namespace TachoPlus.Infringements
                                 inf.PeriStart = inf.DrivingPeriStart = currentRest.dayStart;
                             }
                         }
-                        else if (currentRest.itype == RestTime.RestType.reduced_rest && currentRest.NumberOfShortRestsInWeek >= 4)
+                        else if (currentRest.itype == RestTime.RestType.Ishort && currentRest.NumberOfShortRestsInWeek >= 4)
                         {
                             inf = new Infringement(InfringementType.less, InfringementNumber.I5_Too_many_short_weekly_rests, currentRest.Start,
                                                       currentRest.End, currentRest.TotalDuration, currentRest.NumberOfShortRestsInWeek);
@@ -1710,7 +1710,7 @@ namespace TachoPlus.Infringements
                             inf.Number = InfringementNumber.I5_Too_many_short_weekly_rests;
                         }
                     }
-                    else if (rest.itype == RestTime.RestType.reduced_rest && rest.NumberOfShortRestsInWeek >= 4)
+                    else if (rest.itype == RestTime.RestType.Ishort && rest.NumberOfShortRestsInWeek >= 4)
                     {
                         inf = new Infringement(InfringementType.less, InfringementNumber.I5_Too_many_short_weekly_rests, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
                         inf.ExactPoint = rest.dayStart.AddHours(24);
@@ -1820,7 +1820,7 @@ namespace TachoPlus.Infringements
                         {
                             WeekRestInWeek wow =  AddNewWeekRestInWeek(weekRestsInWeeks, assignedRest, actualWeek);
 
-                            isSecondReducedWeek = assignedRest.itype == RestTime.RestType.ordinary_rest;
+                            isSecondReducedWeek = assignedRest.itype == RestTime.RestType.IOrdinary;
 
                             // A rest of at least 90 h that reaches into the next week is kept for
                             // that week as well.
@@ -1862,7 +1862,7 @@ namespace TachoPlus.Infringements
                             if (assignedRest.End > actualWeek && assignedRest.Start <= actualWeek.AddDays(7))
                             {
                                 wow.Rest = assignedRest;
-                                isSecondReducedWeek = assignedRest.itype == RestTime.RestType.ordinary_rest;
+                                isSecondReducedWeek = assignedRest.itype == RestTime.RestType.IOrdinary;
 
                                 if (assignedRest.TotalDuration.TotalHours < 90 || assignedRest.End < actualWeek.AddDays(7))
                                 {
@@ -1953,11 +1953,11 @@ namespace TachoPlus.Infringements
                 WeekRestInWeek currentWeekRestInWeek = weekRestsInWeeks[ixWeek];
                 if (currentWeekRestInWeek.Rest != null && presWeekRestInWeek.Rest != null)
                 {
-                    if (presWeekRestInWeek.Rest.itype == RestTime.RestType.weekly_compensation_valid || presWeekRestInWeek.Rest.itype == RestTime.RestType.weekly_comp)
+                    if (presWeekRestInWeek.Rest.itype == RestTime.RestType.weekly_compensation_valid || presWeekRestInWeek.Rest.itype == RestTime.RestType.IReducedCompensated)
                     {
                         // Any non-ordinary weekly rest in the week after a reduced one is marked
                         // as a failed second reduced rest.
-                        if (currentWeekRestInWeek.Rest.itype != RestTime.RestType.ordinary_rest &&
+                        if (currentWeekRestInWeek.Rest.itype != RestTime.RestType.IOrdinary &&
                             currentWeekRestInWeek.Rest.itype != RestTime.RestType.daily &&
                             currentWeekRestInWeek.Rest.itype != RestTime.RestType.reduced_for_single_weekly_rest &&
                             currentWeekRestInWeek.Rest.itype != RestTime.RestType.weekly_international_first &&
@@ -1967,7 +1967,7 @@ namespace TachoPlus.Infringements
                         }
                     }
 
-                    if (currentWeekRestInWeek.Rest.itype == RestTime.RestType.daily && presWeekRestInWeek.Rest.itype == RestTime.RestType.ordinary_rest)
+                    if (currentWeekRestInWeek.Rest.itype == RestTime.RestType.daily && presWeekRestInWeek.Rest.itype == RestTime.RestType.IOrdinary)
                     {
                         // mark that weekly rest before was ORDINARY
                         currentWeekRestInWeek.Rest.WeekBeforeWasOrdinaryWeekRest = true;
@@ -1981,7 +1981,7 @@ namespace TachoPlus.Infringements
                     if (currentWeekRestInWeek.Rest.TotalDuration.TotalHours > 90)
                     {
                         //must be ordnary week rest for more than 90 hours
-                        currentWeekRestInWeek.Rest.itype = RestTime.RestType.ordinary_rest;
+                        currentWeekRestInWeek.Rest.itype = RestTime.RestType.IOrdinary;
                     }
                 }
 
@@ -2007,12 +2007,12 @@ namespace TachoPlus.Infringements
                 RestTime wRest;
                 wRest = this.WeeklyRests.Get(ii);
 
-                if (wRest.itype == RestTime.RestType.ordinary_rest ||
+                if (wRest.itype == RestTime.RestType.IOrdinary ||
                     wRest.itype == RestTime.RestType.weekly_compensation_valid ||
-                    wRest.itype == RestTime.RestType.weekly_international_reduced_first_compensated ||
-                    wRest.itype == RestTime.RestType.weekly_international_reduced_second_compensated ||
+                    wRest.itype == RestTime.RestType.IFirstReducedInternationalCompensated ||
+                    wRest.itype == RestTime.RestType.ISecondReducedInternationalCompensated ||
                     wRest.itype == RestTime.RestType.weekly_international_reduced_first ||
-                    wRest.itype == RestTime.RestType.weekly_international_ordinary ||
+                    wRest.itype == RestTime.RestType.IBusRestInternational ||
                     wRest.itype == RestTime.RestType.weekly_international_reduced_first_2ordinary)
                 {
                     continue;
@@ -2086,7 +2086,7 @@ namespace TachoPlus.Infringements
                         infA.WrfortnightEnd = this.WeeklyRests.Get(ii + 1).Start;
                     }
 
-                    if (wRest.itype == RestTime.RestType.weekly_comp)
+                    if (wRest.itype == RestTime.RestType.IReducedCompensated)
                     {
                         infA.Overtime2 = _params.WeekRestReduced;
                         infA.Overtime3 = _params.WeekRestOrdinary - wRest.TotalDuration;
@@ -2119,7 +2119,7 @@ namespace TachoPlus.Infringements
                         infA.Overtime3 = compensation;
                     }
                     else if (wRest.itype == RestTime.RestType.daily ||
-                        wRest.itype == RestTime.RestType.weekly_ordinary_delayed ||
+                        wRest.itype == RestTime.RestType.IDelayedOrdinary ||
                         wRest.itype == RestTime.RestType.weekly_delayed ||
                         wRest.itype == RestTime.RestType.weekly_ordinary)
                     {
@@ -2170,17 +2170,17 @@ namespace TachoPlus.Infringements
 
                         if (wRest.itype == RestTime.RestType.weekly_delayed ||
                             wRest.itype == RestTime.RestType.weekly_ordinary ||
-                            wRest.itype == RestTime.RestType.weekly_ordinary_delayed)
+                            wRest.itype == RestTime.RestType.IDelayedOrdinary)
                         {
                             infA.AdditionalText = "Delayed";
                         }
 
-                        if (wRest.itype == RestTime.RestType.weekly_ordinary_delayed && !this._lawSettings.AllowMultipleWeeklyRestsInfractionsInAWeek)
+                        if (wRest.itype == RestTime.RestType.IDelayedOrdinary && !this._lawSettings.AllowMultipleWeeklyRestsInfractionsInAWeek)
                         {
                             continue;
                         }
 
-                        if (wRest.itype == RestTime.RestType.weekly_ordinary_delayed)
+                        if (wRest.itype == RestTime.RestType.IDelayedOrdinary)
                         {
                             infA.BlindOutBase = true;
                             infA.OverrideBlindOut(true);
@@ -2229,7 +2229,7 @@ namespace TachoPlus.Infringements
                         {
                             aRest = this.DriversRestTimes.Get(ixPrevious);
 
-                            if (aRest.NettoInRangeDuration < TimeSpan.FromHours(11) && aRest.itype != RestTime.RestType.split_rest)
+                            if (aRest.NettoInRangeDuration < TimeSpan.FromHours(11) && aRest.itype != RestTime.RestType.ISplited)
                             {
                                 numberShortDaysInWeek++;
                             }
@@ -2824,7 +2824,7 @@ namespace TachoPlus.Infringements
                         search = true;
                     }
 
-                    if (ev.EventSubType == EventSubtypes.LoadUnload || ev.EventSubType == EventSubtypes.LoadUnloadWithoutLocation)
+                    if (ev.EventSubType == EventSubtypes.LoadUnloadOperation || ev.EventSubType == EventSubtypes.LoadUnloadWithoutLocation)
                     {
                         search = true;
                     }
@@ -2843,7 +2843,7 @@ namespace TachoPlus.Infringements
                         lastFFStart = ev.DateTime;
                         eventStart = ev;
                     }
-                    if (searchFF && ev.EventSubType == EventSubtypes.FerryTrainEnd)
+                    if (searchFF && ev.EventSubType == EventSubtypes.FerryTrainPassageEnd)
                     {
                         endFound = true;
                         break;

@@ -464,7 +464,7 @@ namespace TachoPlus.Infringements
                         {
                             sbTxt.AppendFormat(", {0}", string.Format(TextResources.GetText(5113, "kompensiert vom {0} bis {1}", StartKomp.ToDisplaytime(false, timeZoneInfo).ToString("ddd dd.MM HH:mm"), EndKomp.ToDisplaytime(false, timeZoneInfo).ToString("HH:mm"))));
                         }
-                        if (rt.itype == RestTime.RestType.WeeklyReducedRestNotCompensated || rt.itype == RestTime.RestType.WeeklySplitRest_late)
+                        if (rt.itype == RestTime.RestType.IReducedNotCompensated || rt.itype == RestTime.RestType.WeeklySplitRest_late)
                         {
                             sbTxt.AppendFormat(", {0}", string.Format(TextResources.GetText(5114, "nicht vollständig kompensiert vom {0} bis {1}", StartKomp.ToDisplaytime(false, timeZoneInfo).ToString("ddd dd.MM HH:mm"), EndKomp.ToDisplaytime(false, timeZoneInfo).ToString("HH:mm"))));
                         }
@@ -510,7 +510,7 @@ namespace TachoPlus.Infringements
             {
                 myText = TextResources.GetText(4895, "Reduzierte Wochen-Ruhezeit"); //"Reduzierte Wochen-Ruhezeit";
             }
-            else if (rt.itype == RestTime.RestType.WeeklyReducedRestNotCompensated)
+            else if (rt.itype == RestTime.RestType.IReducedNotCompensated)
             {
                 myText = TextResources.GetText(4896, "Reduzierte Wochen-Ruhezeit, nicht vollständig kompensiert");
             }
@@ -522,11 +522,11 @@ namespace TachoPlus.Infringements
             {
                 myText = TextResources.GetText(8477, "Zweite reduzierte Wochen-Ruhezeit ausserhalb der Niederlassung");
             }
-            else if (rt.itype == RestTime.RestType.FirstReducedRestOutOfBaseNotCompesated)
+            else if (rt.itype == RestTime.RestType.IFirstReducedInternationalNotCompensated)
             {
                 myText = TextResources.GetText(8205, "Erste reduzierte Wochen-Ruhezeit ausserhalb der Niederlassung, nicht vollständig kompensiert");
             }
-            else if (rt.itype == RestTime.RestType.SecondReducedRestOutOfBaseNotCompesated)
+            else if (rt.itype == RestTime.RestType.ISecondReducedInternationalNotCompensated)
             {
                 myText = TextResources.GetText(8206, "Zweite reduzierte Wochen-Ruhezeit ausserhalb der Niederlassung, nicht vollständig kompensiert");
             }
@@ -570,19 +570,19 @@ namespace TachoPlus.Infringements
             {
                 myText = TextResources.GetText(8244, "Ungenügende Wochenruhezeit, zweite reduzierte in zwei aufeinanderfolgenden Wochen");
             }
-            else if (rt.itype == RestTime.RestType.WeeklyRestInternatinallyOrdinary)
+            else if (rt.itype == RestTime.RestType.IBusRestInternational)
             {
                 myText = TextResources.GetText(5577, "Wochenruhezeit im Internationalen Gelegenheitsverkehr"); //"Wochenruhezeit IGV";
             }
-            else if (rt.itype == RestTime.RestType.WeeklyRestInternatinallyReduced)
+            else if (rt.itype == RestTime.RestType.IBusRestInternationalReduced)
             {
                 myText = TextResources.GetText(5578, "Wochenruhezeit im Internationalen Gelegenheitsverkehr reduziert"); //"Wochenruhezeit IGV reduziert";
             }
-            else if (rt.itype == RestTime.RestType.WeeklyRestInternatinallyNotComplete)
+            else if (rt.itype == RestTime.RestType.IBusRestIntFailed)
             {
                 myText = TextResources.GetText(5877, "Zu kurze Wochenruhezeit im Internationalen Gelegenheitsverkehr"); //"Zu kurze Wochenruhezeit im Internationalen Gelegenheitsverkehr";
             }
-            else if (rt.itype == RestTime.RestType.WeeklyRestInternatinallyLate)
+            else if (rt.itype == RestTime.RestType.IBusRestIntLate)
             {
                 myText = TextResources.GetText(5878, "Verspätete Wochenruhezeit im Internationalen Gelegenheitsverkehr");//"Verspätete Wochenruhezeit im Internationalen Gelegenheitsverkehr";
             }
@@ -618,7 +618,7 @@ namespace TachoPlus.Infringements
                     // second one, so both shortfalls are added up. For example, with a 45h rule,
                     // 24h and 25h give 21h + 20h = 41h. If no second rest is found, a full
                     // WeekBreakOrdinary is added.
-                    if (rt.itype == RestTime.RestType.FirstReducedRestOutOfBase || rt.itype == RestTime.RestType.FirstReducedRestOutOfBaseNotCompesated)
+                    if (rt.itype == RestTime.RestType.FirstReducedRestOutOfBase || rt.itype == RestTime.RestType.IFirstReducedInternationalNotCompensated)
                     {
                         var secondOutOfBase = LawInterpretation.GetSecondInternationalReducedRestFollowingFirst(weekRests, rt);
                         needsToBeCompensated += lawSettings.WeekBreakOrdinary - (secondOutOfBase ==null ? TimeSpan.Zero : secondOutOfBase.TotalDuration);

@@ -197,7 +197,7 @@ namespace TachoPlus.Parser
                     var tree = GetTreeRoot();
 
                     if (tree == null
-                        || tree.GetMissingRequiredNodes(ref missing) != DradeVik.Tplus.Entities.MissNodeResult.RequiredMissing)
+                        || tree.GetMissingRequiredNodes(ref missing) != DradeVik.Tplus.Entities.MissNodeResult.MissRequired)
                     {
                         IsTreeRootValid = true;
                         bufferWasCut = true;

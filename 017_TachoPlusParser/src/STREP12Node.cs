@@ -114,12 +114,12 @@ namespace TachoPlus.Parser
             for (int i = 0; i < 240; i++)
             {
                 var speedAtOffset = this.SpeedPre.Buffer[this.SpeedPre.Start + i];
-                var speedInfo = new SpeedInfo(this.HighResTriggerType == HighResTriggerTypes.AccGt3mps2 ? SpeedInfoType.HighResPreEventSpeedHighAcc : SpeedInfoType.HighResPreEventSpeedLowAcc, ((System.DateTime)this.HighResTriggerTime).AddMilliseconds(-60000 + i * 250), speedAtOffset);
+                var speedInfo = new SpeedInfo(this.HighResTriggerType == HighResTriggerTypes.AccGt3mps2 ? SpeedInfoType.HiResSpeedAccPre : SpeedInfoType.HiResSpeedZeroPre, ((System.DateTime)this.HighResTriggerTime).AddMilliseconds(-60000 + i * 250), speedAtOffset);
                 buffer.Speeds.Add(speedInfo);
             }
 
             // The trigger sample is looked up in SpeedPre's buffer using SpeedPost's offset.
-            var triggerSpeedInfo = new SpeedInfo(this.HighResTriggerType == HighResTriggerTypes.AccGt3mps2 ? SpeedInfoType.HighResSpeedHighAcc : SpeedInfoType.HighResSpeedLowAcc, this.HighResTriggerTime, this.SpeedPre.Buffer[this.SpeedPost.Start]);
+            var triggerSpeedInfo = new SpeedInfo(this.HighResTriggerType == HighResTriggerTypes.AccGt3mps2 ? SpeedInfoType.HiResSpeedAcc : SpeedInfoType.HiResSpeedZero, this.HighResTriggerTime, this.SpeedPre.Buffer[this.SpeedPost.Start]);
             buffer.Speeds.Add(triggerSpeedInfo);
 
             // Post index 0 is already emitted as the trigger sample, so this loop starts at 1 and
@@ -127,7 +127,7 @@ namespace TachoPlus.Parser
             for (int i = 1; i < 240; i++)
             {
                 var speedAtOffset = this.SpeedPost.Buffer[this.SpeedPost.Start + i];
-                var speedInfo = new SpeedInfo(this.HighResTriggerType == HighResTriggerTypes.AccGt3mps2 ? SpeedInfoType.HighResPostEventSpeedHighAcc : SpeedInfoType.HighResPostEventSpeedLowAcc, ((System.DateTime)this.HighResTriggerTime).AddMilliseconds(i * 250), speedAtOffset);
+                var speedInfo = new SpeedInfo(this.HighResTriggerType == HighResTriggerTypes.AccGt3mps2 ? SpeedInfoType.HiResSpeedAccPost : SpeedInfoType.HiResSpeedZeroPost, ((System.DateTime)this.HighResTriggerTime).AddMilliseconds(i * 250), speedAtOffset);
                 buffer.Speeds.Add(speedInfo);
             }
         }

@@ -735,7 +735,7 @@ namespace TachoPlus.Parser
                 sb.Append(TextResources.GetText(0, "Betroffene Datei:") + Environment.NewLine + filename);
                 if (!string.IsNullOrEmpty(MissNodeList))
                 {
-                    sb.Append(Environment.NewLine + (MissNodeState >= MissNodeResult.Setting ? TextResources.GetText(5738, "Fehlende gesetzlich vorgeschriebene Datenblöcke:") : TextResources.GetText(6488, "Fehlen folgende empfohlene Datenblöcke:")) + Environment.NewLine + TranslateMissedNodes(MissNodeList) + Environment.NewLine + Environment.NewLine
+                    sb.Append(Environment.NewLine + (MissNodeState >= MissNodeResult.MissRequired ? TextResources.GetText(5738, "Fehlende gesetzlich vorgeschriebene Datenblöcke:") : TextResources.GetText(6488, "Fehlen folgende empfohlene Datenblöcke:")) + Environment.NewLine + TranslateMissedNodes(MissNodeList) + Environment.NewLine + Environment.NewLine
                         + TextResources.GetText(0, "Für eine vollständige und eindeutige Datenhaltung müssen diese Blöcke ebenfalls heruntergeladen werden. Durch das Speichern dieser Daten, werden Änderungen in der Datenbank vorgenommen. Die Änderungen können anschliessend nicht mehr rückgägnig gemacht werden."));
                 }
                 // Missing calibration blocks, in any generation variant, get an extra warning,

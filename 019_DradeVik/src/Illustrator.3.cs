@@ -498,8 +498,8 @@ public partial class Illustrator : IDisposable
 
         if (eve.EventSubType != EventSubtypes.SoftwareUpgrade
             && eve.EventSubType != EventSubtypes.GlobalTimeAdjustment
-            && eve.EventSubType != EventSubtypes.TimeAdjustmentOldTime
-            && eve.EventSubType != EventSubtypes.TimeAdjustmentNewTime
+            && eve.EventSubType != EventSubtypes.VuTimeAdjustmentDataOldTime
+            && eve.EventSubType != EventSubtypes.VuTimeAdjustmentDataNewTime
             && eve.EventSubType != EventSubtypes.CardTypeDriver
             && eve.EventSubType != EventSubtypes.CardTypeCompany)
         {

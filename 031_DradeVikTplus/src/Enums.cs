@@ -237,7 +237,6 @@ namespace DradeVik.Tplus
         Reserved_for_future_use_0E = 0x0e,
         Reserved_for_future_use_0F = 0x0f,
 
-
         // VU related security breach attempt(error) events
         // Description:
         // the EventFaultRecordPurpose is "7" (“Event or fault currently active”) beginTime=endTime=time 
@@ -330,59 +329,6 @@ namespace DradeVik.Tplus
         Reserved_for_future_use_4E = 0x4e,
         Reserved_for_future_use_4F = 0x4f,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        AuthenticationErrorGNSSReceiver = Reserved_for_future_use_1A,
-        AuthenticationFaultCardTC = Tachograph_card_authentication_failure,
-        CardInsertionWhileDriving = Insertion_of_a_non_valid_card,
-        CardInsertionWhileDriving2 = Card_insertion_while_driving,
-        CardInsertionWithCardOutOfScope = Card_conflict,
-        CommunicationErrorTelematicDevice = Reserved_for_future_use_0C,
-        DataConflictVehicleMotion = Reserved_for_future_use_0A,
-        DataDistanceAndSpeeds = Motion_data_error,
-        DisplayFaultVU = VU_display_fault,
-        DistanceSaveIntegrityError = Sensor_stored_data_integrity_error,
-        DownloadingFaultVU = VU_downloading_fault,
-        DriverCardFault = Card_faults_no_further_details,
-        DrivingWithoutAppropriateCard = Driving_without_an_appropriate_card,
-        ExpiryCertificatGNSSReceiver = Reserved_for_future_use_1B,
-        ExpiryCertificatGNSSReceiver2 = Reserved_for_future_use_1C,
-        ExternalGNSS = Reserved_for_future_use_37,
-        FailedAuthenitcationOfMovementSensor = Sensor_authentication_failure,
-        FailedAuthenticationVuDM = Motion_sensor_authentication_failure,
-        FEInternalFaultCondition = VU_internal_fault,
-        GNSSAnomaly = Reserved_for_future_use_0F,
-        GNSSReceiverCommunicationIssue = Reserved_for_future_use_0E,
-        GNSTimeConflicitVsVUTime = Reserved_for_future_use_0B,
-        HardwareManipulationMD = Sensor_hardware_sabotage,
-        HardwareManipulationVU = Hardware_sabotage,
-        IntegrityVeryfingCD = Card_data_input_integrity_error,
-        IntegrityVeryfingSavedData = Stored_user_data_integrity_error,
-        IntelligentSystemInterface = Reserved_for_future_use_39,
-        InternalMDTransferError = Sensor_Internal_data_transfer_error,
-        InternalVUTransferError = Internal_data_transfer_error,
-        IntGNSSReceiver = Reserved_for_future_use_36,
-        LastCardSessionNotCorrectlyClosed = Last_card_session_not_correctly_closed,
-        MissOfGNSSReceiverPositionData = Reserved_for_future_use_0D,
-        MotionDataError = Motion_data_error,
-        NoFurtherDetails = General_events_no_details,
-        NoFurtherDetails2 = Vehicle_unit_related_security_breach_attempt_events_No_further_details,
-        NoFurtherDetails3 = Sensor_related_security_breach_attempt_events_no_further_details,
-        NoFurtherDetails4 = VU_faults_no_further_details,
-        NoFurtherDetails5 = Card_faults_no_further_details,
-        NoFurtherDetails6 = Reserved_for_future_use_3B,
-        OverlapOfCardTime = Time_overlap,
-        OverSpeeding = Over_speeding,
-        PowerSupplyInterruption = Power_supply_interruption,
-        PrinterFaultsVU = VU_printer_fault,
-        SensorFault = VU_Sensor_fault,
-        SensorInternalFault = Reserved_for_future_use_3A,
-        TampigDetectionEmbded = Reserved_for_future_use_19,
-        TelematicDevice = Reserved_for_future_use_38,
-        UnauthorizedVuDM = Unauthorised_change_of_motion_sensor,
-        UnlawfulAccess = Sensor_unauthorised_case_opening,
-        UnlawfulAccessToVU = Unauthorised_case_opening,
-        vu_events_and_fault_type_power_supply_interruptions = Power_supply_interruption,
-
         // Names the tree uses that have no counterpart above: members of their own.
         CardEvents = 80,
         Insurance = 81
@@ -401,16 +347,6 @@ namespace DradeVik.Tplus
         One_of_the_5_most_serious_events_over_the_last_365_days = 5,
         The_first_event_or_fault_having_occurred_after_the_last_calibration = 6,
         An_active_or_on_going_event_or_fault = 7,
-
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        ActiveOrContinuing = An_active_or_on_going_event_or_fault,
-        FirstAfterLastCalibration = The_first_event_or_fault_having_occurred_after_the_last_calibration,
-        LastOfTheLast = The_last_event_for_one_of_the_last_10_days_of_occurrence,
-        LastTen = One_of_the_10_most_recent_or_last_events_or_faults,
-        LongestFive = One_of_the_5_longest_events_over_the_last_365_days,
-        LongestOfTheLast = The_longest_event_for_one_of_the_last_10_days_of_occurrence,
-        MostSeriousFive = One_of_the_5_most_serious_events_over_the_last_365_days,
-        MostSeriousOfLastTen = The_most_serious_event_for_one_of_the_last_10_days_of_occurrence
     }
 
     /// <summary>

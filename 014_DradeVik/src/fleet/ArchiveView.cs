@@ -59,7 +59,7 @@ namespace fleet
 			if (fh.DialogResult==DialogResult.OK && fh.NewEvents.Count>0)
 			{
 				EventsCollection ec = fh.NewEvents;
-				ec.SetFilter(EventTypes.None, new EventSubtypes[1]);
+				ec.SetFilter(EventTypes.NoOperation, new EventSubtypes[1]);
 				// The date limits are opened fully so no new event is filtered out before storing.
 				fh.NewEvents._fromDate = DateTime.MinValue;
 				fh.NewEvents._toDate = DateTime.MaxValue;

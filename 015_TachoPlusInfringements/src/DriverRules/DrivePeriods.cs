@@ -482,13 +482,13 @@ namespace TachoPlus.Infringements.DriverRules
                     calcValues.hasFerryTrainPassage = false;
                 }
 
-                if (currentEvent.EventSubType == EventSubtypes.OutOfScopeBegin)
+                if (currentEvent.EventSubType == EventSubtypes.ControlDeviceNotRequiredBegin)
                 {
                     calcValues.hasOutOfScopeEvent = true;
                     calcValues.scopeIsOut = true;
                 }
 
-                if (currentEvent.EventSubType == EventSubtypes.OutOfScopeEnd)
+                if (currentEvent.EventSubType == EventSubtypes.ControlDeviceNotRequiredEnd)
                 {
                     calcValues.hasOutOfScopeEvent = true;
                     calcValues.scopeIsOut = false;
@@ -756,14 +756,14 @@ namespace TachoPlus.Infringements.DriverRules
                 {
                     break;
                 }
-                if (driv.Activity == TraficActivity.enumActivity.drive)
+                if (driv.Activity == TraficActivity.enumActivity.Drive)
                 {
                     if (!driv.OutOfScope || calcValues.LawSettings.IgnoreOutOfScopeTreatment)
                     {
                         totalDriveTime = totalDriveTime + driv.Duration;
                     }
                 }
-                if (driv.Activity == TraficActivity.enumActivity.pause)
+                if (driv.Activity == TraficActivity.enumActivity.Paus)
                 {
                     var pause = driv.Duration;
                     if (driverIsAllowedExtraTimeToDriveHome
@@ -832,7 +832,7 @@ namespace TachoPlus.Infringements.DriverRules
                 {
                     break;
                 }
-                if (driv.Activity == TraficActivity.enumActivity.drive)
+                if (driv.Activity == TraficActivity.enumActivity.Drive)
                 {
                     if (!driv.OutOfScope || calcValues.LawSettings.IgnoreOutOfScopeTreatment)
                     {
@@ -1018,7 +1018,7 @@ namespace TachoPlus.Infringements.DriverRules
             for (int i = 0; i < simplifiedActivities.Count; i++)
             {
                 var trafActivity = simplifiedActivities.Get(i);
-                if (trafActivity.Activity == TraficActivity.enumActivity.simplifiedPause && driveTime > TimeSpan.Zero)
+                if (trafActivity.Activity == TraficActivity.enumActivity.SimplifiedPause && driveTime > TimeSpan.Zero)
                 {
                     if (trafActivity.Duration >= TimeSpan.FromMinutes(30))
                     {
@@ -1059,7 +1059,7 @@ namespace TachoPlus.Infringements.DriverRules
                         pauseMinutesText += trafActivity.Duration.TotalMinutes.ToString();
                     }
                 }
-                else if (trafActivity.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                else if (trafActivity.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                 {
                     driveTime += trafActivity.Duration;
                     if (driveTime >= TimeSpan.FromMinutes(270))
@@ -1137,12 +1137,12 @@ namespace TachoPlus.Infringements.DriverRules
             for (int i = 0; i < simplifiedActivities.Count - 1; i++)
             {
                 var trafActivity = simplifiedActivities.Get(i);
-                if (trafActivity.Activity == TraficActivity.enumActivity.simplifiedPause
+                if (trafActivity.Activity == TraficActivity.enumActivity.SimplifiedPause
                     && trafActivity.Duration >= calcValues.LawSettings.MinimalDrivePause)
                 {
                     totalPausOver15minutes += trafActivity.Duration;
                 }
-                else if (trafActivity.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                else if (trafActivity.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                 {
                     driveUntilPauseMoreThanSevenAndAHalfHours += trafActivity.Duration;
                 }
@@ -1178,7 +1178,7 @@ namespace TachoPlus.Infringements.DriverRules
             while (i < simplifiedActivities.Count)
             {
                 var trafActivity = simplifiedActivities.Get(i);
-                if (trafActivity.Activity == TraficActivity.enumActivity.simplifiedPause)
+                if (trafActivity.Activity == TraficActivity.enumActivity.SimplifiedPause)
                 {
                     if (lastCheckedFromIndex == i && i < simplifiedActivities.Count - 1)
                     {
@@ -1215,7 +1215,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 endOfSimpPeriodTime = trafActivity.StartUtc;
                             }
 
-                            driveTime = DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.drive, lastSmalPaus.StartUtc, endOfSimpPeriodTime);
+                            driveTime = DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.Drive, lastSmalPaus.StartUtc, endOfSimpPeriodTime);
                             Infringement retInfriContDri = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause,
                                                 endOfDrivingTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo), endOfSimpPeriodTime.ToDisplaytime(calcValues.DisplayUTC, calcValues.TimeZoneInfo), driveTime,0);
                             retInfriContDri.DrivingPeriStart = lastSmalPaus.Start;
@@ -1234,7 +1234,7 @@ namespace TachoPlus.Infringements.DriverRules
                             // The sequence start block is mutated in place: it is marked unknown,
                             // cut at the current pause and stored as a used 4.5 h period. Later
                             // reads of that list element see the changed values.
-                            lastSmalPaus.Activity = TraficActivity.enumActivity.unknown;
+                            lastSmalPaus.Activity = TraficActivity.enumActivity.None;
                             lastSmalPaus.EndUtc = trafActivity.StartUtc;
                             calcValues.usedFourAndAHalfPeriods.Add(lastSmalPaus);
                             driveTime = TimeSpan.Zero;
@@ -1258,12 +1258,12 @@ namespace TachoPlus.Infringements.DriverRules
                             for (int j = lastCheckedFromIndex; j <= lastMinusIndex; j++)
                             {
                                 TraficActivity workTime = simplifiedActivities.Get(j);
-                                if (workTime.Activity == TraficActivity.enumActivity.simplifiedPause && workTime.Duration >= calcValues.LawSettings.SmalPause)
+                                if (workTime.Activity == TraficActivity.enumActivity.SimplifiedPause && workTime.Duration >= calcValues.LawSettings.SmalPause)
                                 {
                                     totalPausTimeSmalPaus += workTime.Duration;
                                     PausMinus2h = j;
                                 }
-                                else if (workTime.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                                else if (workTime.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                                 {
                                     driveTimeUntilPause += workTime.Duration;
                                 }
@@ -1300,7 +1300,7 @@ namespace TachoPlus.Infringements.DriverRules
                                     lastCheckedFromIndex = PausMinus2h + 1;
                                 }
 
-                                usedPeriod.Activity = TraficActivity.enumActivity.pause;
+                                usedPeriod.Activity = TraficActivity.enumActivity.Paus;
                                 calcValues.usedFourAndAHalfPeriods.Add(usedPeriod);
                                 driveTime = TimeSpan.Zero;
                                 lastMinusIndex = -1;
@@ -1331,7 +1331,7 @@ namespace TachoPlus.Infringements.DriverRules
                             {
                                 usedPeriod.EndUtc = trafActivity.EndUtc;
                             }
-                            usedPeriod.Activity = TraficActivity.enumActivity.pause;
+                            usedPeriod.Activity = TraficActivity.enumActivity.Paus;
                             calcValues.usedFourAndAHalfPeriods.Add(usedPeriod);
                             lastMinusIndex = -1;
                             driveTime = TimeSpan.Zero;
@@ -1369,7 +1369,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 {
                                     endOfSimpPeriodTime = trafActivity.Start;
                                 }
-                                driveTime = DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.drive, startOfDrive.Start, endOfSimpPeriodTime, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
+                                driveTime = DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Drive, startOfDrive.Start, endOfSimpPeriodTime, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                                 Infringement retInfriContDri = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I7_Too_much_drive_without_pause,
                                                        endOfDrivingTime, endOfSimpPeriodTime, driveTime,0);
                                 retInfriContDri.DrivingPeriStart = startOfDrive.Start;
@@ -1385,7 +1385,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 retInfriContDri.setInuryValue(calcValues.LawSettings);
                                 calcValues.CalcDefinition.SetInfringementAmount(retInfriContDri);
                                 infrCont.Add(retInfriContDri);
-                                startOfDrive.Activity = TraficActivity.enumActivity.unknown;
+                                startOfDrive.Activity = TraficActivity.enumActivity.None;
                                 startOfDrive.EndUtc = trafActivity.StartUtc;
                                 calcValues.usedFourAndAHalfPeriods.Add(startOfDrive);
                                 driveTime = TimeSpan.Zero;
@@ -1408,7 +1408,7 @@ namespace TachoPlus.Infringements.DriverRules
                         i++;
                     }
                 }
-                else if (trafActivity.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                else if (trafActivity.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                 {
                     driveTime = driveTime + trafActivity.Duration;
                     if (driveTime > calcValues.LawSettings.DrivetimeWithoutPause && lastMinusIndex == -1)
@@ -1447,46 +1447,46 @@ namespace TachoPlus.Infringements.DriverRules
                 }
                 if (driv.StartUtc >= peri.StartUtc && driv.StartUtc < peri.EndUtc)
                 {
-                    if (driv.Activity == TraficActivity.enumActivity.drive
+                    if (driv.Activity == TraficActivity.enumActivity.Drive
                         && (!driv.OutOfScope || calcValues.LawSettings.IgnoreOutOfScopeTreatment))
                     {
                         // Out-of-scope drive is excluded here unless IgnoreOutOfScopeTreatment is
                         // set, so it falls into the work branch. Such drive then breaks a pause
                         // run instead of extending a drive run.
-                        if (newTrafAct.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                        if (newTrafAct.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                         {
                             newTrafAct.EndUtc = driv.EndUtc;
                         }
                         else
                         {
-                            if (newTrafAct.Activity != TraficActivity.enumActivity.unknown)
+                            if (newTrafAct.Activity != TraficActivity.enumActivity.None)
                             {
                                 newTrafAct.EndUtc = driv.StartUtc;
                                 simplifiedActivities.Add(newTrafAct);
                             }
                             newTrafAct = new TraficActivity(calcValues.DisplayUTC, calcValues.TimeZoneInfo);
-                            newTrafAct.Activity = TraficActivity.enumActivity.simplifiedDrive;
+                            newTrafAct.Activity = TraficActivity.enumActivity.SimplifiedDrive;
                             newTrafAct.StartUtc = driv.StartUtc;
                             newTrafAct.EndUtc = driv.EndUtc;
                         }
                     }
-                    else if (driv.Activity == TraficActivity.enumActivity.pause
+                    else if (driv.Activity == TraficActivity.enumActivity.Paus
                             || (driv.Activity == TraficActivity.enumActivity.wzb && (calcValues.LawSettings.Law != Laws.AETR || driv.End > new DateTime(2011, 10, 1)))
-                            || (driv.Activity == TraficActivity.enumActivity.work && !calcValues.LawSettings.ARV2OptionDrivepauseWithoutWork && (calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr)))
+                            || (driv.Activity == TraficActivity.enumActivity.Work && !calcValues.LawSettings.ARV2OptionDrivepauseWithoutWork && (calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr)))
                     {
-                        if (newTrafAct.Activity == TraficActivity.enumActivity.simplifiedPause)
+                        if (newTrafAct.Activity == TraficActivity.enumActivity.SimplifiedPause)
                         {
                             newTrafAct.EndUtc = driv.EndUtc;
                         }
                         else
                         {
-                            if (newTrafAct.Activity != TraficActivity.enumActivity.unknown)
+                            if (newTrafAct.Activity != TraficActivity.enumActivity.None)
                             {
                                 newTrafAct.EndUtc = driv.StartUtc;
                                 simplifiedActivities.Add(newTrafAct);
                             }
                             newTrafAct = new TraficActivity(calcValues.DisplayUTC, calcValues.TimeZoneInfo);
-                            newTrafAct.Activity = TraficActivity.enumActivity.simplifiedPause;
+                            newTrafAct.Activity = TraficActivity.enumActivity.SimplifiedPause;
                             newTrafAct.StartUtc = driv.StartUtc;
                             newTrafAct.EndUtc = driv.EndUtc;
                         }
@@ -1499,7 +1499,7 @@ namespace TachoPlus.Infringements.DriverRules
                         }
                         else
                         {
-                            if (newTrafAct.Activity != TraficActivity.enumActivity.unknown)
+                            if (newTrafAct.Activity != TraficActivity.enumActivity.None)
                             {
                                 newTrafAct.EndUtc = driv.StartUtc;
                                 simplifiedActivities.Add(newTrafAct);
@@ -1517,10 +1517,10 @@ namespace TachoPlus.Infringements.DriverRules
             // reach a pause, so without this the drive at the end of the period would never be
             // judged. The ±3m variant loops to Count - 1 so that this added pause is not counted
             // as a real break.
-            if (newTrafAct.Activity != TraficActivity.enumActivity.unknown)
+            if (newTrafAct.Activity != TraficActivity.enumActivity.None)
             {
                 simplifiedActivities.Add(newTrafAct);
-                TraficActivity lastPaus = new TraficActivity(TraficActivity.enumActivity.simplifiedPause, newTrafAct.EndUtc, newTrafAct.EndUtc.Add(new TimeSpan(0, 47, 0)), calcValues.DisplayUTC, calcValues.TimeZoneInfo);
+                TraficActivity lastPaus = new TraficActivity(TraficActivity.enumActivity.SimplifiedPause, newTrafAct.EndUtc, newTrafAct.EndUtc.Add(new TimeSpan(0, 47, 0)), calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                 simplifiedActivities.Add(lastPaus);
             }
             return simplifiedActivities;
@@ -1528,8 +1528,8 @@ namespace TachoPlus.Infringements.DriverRules
 
         private static double VerificationDailyWorkTime(DrivePeriodValues calcValues, TraficActivity peri)
         {
-            double totalWorkTime = (DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.work, peri.StartUtc, peri.EndUtc)
-                                    + DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.drive, peri.StartUtc, peri.EndUtc)).TotalHours;
+            double totalWorkTime = (DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.Work, peri.StartUtc, peri.EndUtc)
+                                    + DurationCalculation.DurationUtc(calcValues.drive, TraficActivity.enumActivity.Drive, peri.StartUtc, peri.EndUtc)).TotalHours;
 
             #region update totalWorkTime - driver or codriver
             // For these laws a co-driver's wzb time counts as work.
@@ -1623,7 +1623,7 @@ namespace TachoPlus.Infringements.DriverRules
                         // The break rule applies only when work minus pauses in the work period
                         // equals WorkUntilBreak exactly, and the following pause is under 1 h but
                         // not zero.
-                        if ((workPeri.WorkDuration - DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.pause, workPeri.Start, workPeri.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo)) == calcValues.LawSettings.WorkUntilBreak)
+                        if ((workPeri.WorkDuration - DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Paus, workPeri.Start, workPeri.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo)) == calcValues.LawSettings.WorkUntilBreak)
                         {
                             if (newTrafAct.Duration.TotalHours < 1 && newTrafAct.Duration.TotalHours != 0)
                             {
@@ -1643,7 +1643,7 @@ namespace TachoPlus.Infringements.DriverRules
                         }
                         foreach (WorkPeriode workPer in workPeriode)
                         {
-                            TimeSpan totalWorkTimeTemp = DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.work, workPer.Start, workPer.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo) + DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.wzb, workPer.Start, workPer.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
+                            TimeSpan totalWorkTimeTemp = DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Work, workPer.Start, workPer.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo) + DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.wzb, workPer.Start, workPer.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                             if (totalWorkTimeTemp > calcValues.LawSettings.WorkUntilBreak)
                             {
                                 var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, totalWorkTimeTemp,0);
@@ -1749,7 +1749,7 @@ namespace TachoPlus.Infringements.DriverRules
                     if (totalTimeOfPauseMin20Min.TotalHours > 5.5 /* 5 Std 30 Min.*/)
                     {
                         var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPeriMin20Min.Start, workPeriMin20Min.End, totalTimeOfPauseMin20Min,0);
-                        retInfriDT.Over = (float)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.pause, workPeriMin20Min.Start, workPeriMin20Min.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo).TotalMinutes;
+                        retInfriDT.Over = (float)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Paus, workPeriMin20Min.Start, workPeriMin20Min.End, calcValues.DisplayUTC, calcValues.TimeZoneInfo).TotalMinutes;
                         if (totalWorkTime > 9)
                         {
                             retInfriDT.Overtime3 = new TimeSpan(0, CountryChangeTimeToleranceMinutes, 0);
@@ -1801,7 +1801,7 @@ namespace TachoPlus.Infringements.DriverRules
                             if (workPer.WorkDuration > calcValues.LawSettings.WorkUntilBreak)
                             {
                                 var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, workPer.WorkDuration,0);
-                                retInfriDT.Over = (float)(int)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.pause, peri.Start, peri.End, false, calcValues.TimeZoneInfo).TotalMinutes;
+                                retInfriDT.Over = (float)(int)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Paus, peri.Start, peri.End, false, calcValues.TimeZoneInfo).TotalMinutes;
                                 retInfriDT.Overtime2 = calcValues.LawSettings.WorkUntilBreak;
                                 retInfriDT.Overtime3 = calcValues.LawSettings.WorkBreakTime1;
                                 retInfriDT.Overtime4 = TimeSpan.FromHours(totalWorkTime);
@@ -2397,14 +2397,14 @@ namespace TachoPlus.Infringements.DriverRules
                 // at the first drive block.
                 if (ignorePauseAtBeginning)
                 {
-                    if (simplTrafAct.Activity == TraficActivity.enumActivity.simplifiedWork || simplTrafAct.Activity == TraficActivity.enumActivity.simplifiedPause)
+                    if (simplTrafAct.Activity == TraficActivity.enumActivity.simplifiedWork || simplTrafAct.Activity == TraficActivity.enumActivity.SimplifiedPause)
                     {
                         savedStartIndex = i + 1;
                         continue;
                     }
                 }
                 ignorePauseAtBeginning = false;
-                if (simplTrafAct.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                if (simplTrafAct.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                 {
                     totalDriveTimeAfterNewActivity2 += simplTrafAct.Duration;
                     // ExactPoint is where the limit was crossed, counting back from the end of the
@@ -2415,7 +2415,7 @@ namespace TachoPlus.Infringements.DriverRules
                         exactPointOfExcessDriveTime = simplifiedActivities.Get(i).End - totalDriveTimeAfterNewActivity2 + calcValues.LawSettings.DrivetimeWithoutPause;
                     }
                 }
-                else if (simplTrafAct.Activity == TraficActivity.enumActivity.simplifiedPause)
+                else if (simplTrafAct.Activity == TraficActivity.enumActivity.SimplifiedPause)
                 {
                     // A pause of at least DrivePause closes the sequence on its own. Once a first
                     // pause of at least SmalPause has been seen, a later pause of at least
@@ -2438,7 +2438,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                     if (newActivity2 != null)
                     {
-                        TraficActivity usedPeriod = new TraficActivity(TraficActivity.enumActivity.pause, simplifiedActivities.Get(savedStartIndex).StartUtc, simplTrafAct.StartUtc, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
+                        TraficActivity usedPeriod = new TraficActivity(TraficActivity.enumActivity.Paus, simplifiedActivities.Get(savedStartIndex).StartUtc, simplTrafAct.StartUtc, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                         if (totalDriveTimeAfterNewActivity2 > calcValues.LawSettings.DrivetimeWithoutPause)
                         {
                             List<TraficActivity> threeBiggestSimplifiedPauses = ThreeBiggestSimplifiedPauses(simplifiedActivities, calcValues, savedStartIndex, i);
@@ -2464,7 +2464,7 @@ namespace TachoPlus.Infringements.DriverRules
                             infriDriving.Over = (float)calcValues.LawSettings.DrivetimeWithoutPause.TotalHours;
                             // A used period that carries an infringement is marked unknown; one
                             // without an excess stays a pause.
-                            usedPeriod.Activity = TraficActivity.enumActivity.unknown;
+                            usedPeriod.Activity = TraficActivity.enumActivity.None;
                         }
                         calcValues.usedFourAndAHalfPeriods.Add(usedPeriod);
                         i++;
@@ -2505,14 +2505,14 @@ namespace TachoPlus.Infringements.DriverRules
                 savedWorkTime = simplifiedActivities.Get(i);
                 if (ignorePauseAtBeginning)
                 {
-                    if (savedWorkTime.Activity == TraficActivity.enumActivity.simplifiedWork || savedWorkTime.Activity == TraficActivity.enumActivity.simplifiedPause)
+                    if (savedWorkTime.Activity == TraficActivity.enumActivity.simplifiedWork || savedWorkTime.Activity == TraficActivity.enumActivity.SimplifiedPause)
                     {
                         searchIndexStart = i + 1;
                         continue;
                     }
                 }
                 ignorePauseAtBeginning = false;
-                if (savedWorkTime.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                if (savedWorkTime.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                 {
                     totalDriveTimeAfterNewActivity2 += savedWorkTime.Duration;
                     if (exactPointOfExcessDriveTime == DateTime.MinValue && totalDriveTimeAfterNewActivity2 > calcValues.LawSettings.DrivetimeWithoutPause)
@@ -2520,7 +2520,7 @@ namespace TachoPlus.Infringements.DriverRules
                         exactPointOfExcessDriveTime = simplifiedActivities.Get(i).End - totalDriveTimeAfterNewActivity2 + calcValues.LawSettings.DrivetimeWithoutPause;
                     }
                 }
-                if (savedWorkTime.Activity == TraficActivity.enumActivity.simplifiedPause)
+                if (savedWorkTime.Activity == TraficActivity.enumActivity.SimplifiedPause)
                 {
                     // Unlike the strict method, once the limit is exceeded only a BigPause closes
                     // the sequence. Before the limit, pauses only move the candidate restart
@@ -2564,7 +2564,7 @@ namespace TachoPlus.Infringements.DriverRules
                         // drive.
                         if (workTimeToAddBeforAndAfter != null) // Neu
                         {
-                            usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.drive,
+                            usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.Drive,
                                 simplifiedActivities.Get(searchIndexStart).StartUtc, workTimeToAddBeforAndAfter.StartUtc, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                             nIndex = (savedIndexStart + 1);
                         }
@@ -2588,7 +2588,7 @@ namespace TachoPlus.Infringements.DriverRules
                             infriDriving.MaxRestDuration = infriDriving.restTimes.DefaultIfEmpty().Max(x => x?.Duration);
                             infriDriving.Over = (float)calcValues.LawSettings.DrivetimeWithoutPause.TotalHours;
 
-                            usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.unknown,
+                            usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.None,
                                 simplifiedActivities.Get(searchIndexStart).StartUtc, savedWorkTime.StartUtc, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                             nIndex = i + 1;
                         }
@@ -2626,7 +2626,7 @@ namespace TachoPlus.Infringements.DriverRules
                 infriDriving.restTimes = AllSimplifiedPauses(simplifiedActivities, searchIndexStart, i, 10, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                 infriDriving.MaxRestDuration = infriDriving.restTimes.DefaultIfEmpty().Max(x => x?.Duration);
                 infriDriving.Over = (float)calcValues.LawSettings.DrivetimeWithoutPause.TotalHours;
-                usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.unknown,
+                usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.None,
                     simplifiedActivities.Get(searchIndexStart).StartUtc, savedWorkTime.StartUtc, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                 calcValues.usedFourAndAHalfPeriods.Add(usedPauseWithoutWork);
                 nIndex = -1;
@@ -2634,7 +2634,7 @@ namespace TachoPlus.Infringements.DriverRules
             }
             if (workTimeToAddBeforAndAfter != null) // Neu
             {
-                usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.drive,
+                usedPauseWithoutWork = new TraficActivity(TraficActivity.enumActivity.Drive,
                     simplifiedActivities.Get(searchIndexStart).StartUtc, workTimeToAddBeforAndAfter.StartUtc, calcValues.DisplayUTC, calcValues.TimeZoneInfo);
                 calcValues.usedFourAndAHalfPeriods.Add(usedPauseWithoutWork);
                 nIndex = savedIndexStart + 1;
@@ -2652,14 +2652,14 @@ namespace TachoPlus.Infringements.DriverRules
             List<TraficActivity> retTraficActivity = new List<TraficActivity>();
             // Starts with three zero-length placeholder pauses, so Get(0), Get(1) and Get(2)
             // always exist even when the range holds fewer than three pauses.
-            retTraficActivity.Add(new TraficActivity(TraficActivity.enumActivity.simplifiedPause, DateTime.MinValue, DateTime.MinValue, calcValues.DisplayUTC, calcValues.TimeZoneInfo));
-            retTraficActivity.Add(new TraficActivity(TraficActivity.enumActivity.simplifiedPause, DateTime.MinValue, DateTime.MinValue, calcValues.DisplayUTC, calcValues.TimeZoneInfo));
-            retTraficActivity.Add(new TraficActivity(TraficActivity.enumActivity.simplifiedPause, DateTime.MinValue, DateTime.MinValue, calcValues.DisplayUTC, calcValues.TimeZoneInfo));
+            retTraficActivity.Add(new TraficActivity(TraficActivity.enumActivity.SimplifiedPause, DateTime.MinValue, DateTime.MinValue, calcValues.DisplayUTC, calcValues.TimeZoneInfo));
+            retTraficActivity.Add(new TraficActivity(TraficActivity.enumActivity.SimplifiedPause, DateTime.MinValue, DateTime.MinValue, calcValues.DisplayUTC, calcValues.TimeZoneInfo));
+            retTraficActivity.Add(new TraficActivity(TraficActivity.enumActivity.SimplifiedPause, DateTime.MinValue, DateTime.MinValue, calcValues.DisplayUTC, calcValues.TimeZoneInfo));
             TimeSpan totalDriveTimeToLastPaus = TimeSpan.Zero;
             for (int i = start; i <= end; i++)
             {
                 var getTrafAct = trafColect.Get(i);
-                if (getTrafAct.Activity == TraficActivity.enumActivity.simplifiedPause)
+                if (getTrafAct.Activity == TraficActivity.enumActivity.SimplifiedPause)
                 {
                     if (retTraficActivity[0].Duration < getTrafAct.Duration)
                     {
@@ -2677,7 +2677,7 @@ namespace TachoPlus.Infringements.DriverRules
                         retTraficActivity[2] = getTrafAct;
                     }
                 }
-                else if (getTrafAct.Activity == TraficActivity.enumActivity.simplifiedDrive)
+                else if (getTrafAct.Activity == TraficActivity.enumActivity.SimplifiedDrive)
                 {
                     totalDriveTimeToLastPaus += getTrafAct.Duration;
                     // Stops once cumulated drive passes the no-pause limit. Pauses taken after
@@ -2742,7 +2742,7 @@ namespace TachoPlus.Infringements.DriverRules
             for (int i = start; i <= end - 1; i++)
             {
                 var trafAct = trafCollect.Get(i);
-                if (trafAct.Activity == TraficActivity.enumActivity.simplifiedPause &&
+                if (trafAct.Activity == TraficActivity.enumActivity.SimplifiedPause &&
                     trafAct.Duration.TotalMinutes >= minMinute)
                 {
                     pauses.Add(new TraficActivity(trafAct.Activity, trafAct.StartUtc, trafAct.EndUtc, displayUTC, timeZoneInfo));

@@ -1780,7 +1780,7 @@ namespace TachoPlus.Infringements.DriverRules
             for (int i = 0; i < events.Count; i++)
             {
                 var eve = events[i];
-                if (!includeDriverCardEvents && eve.EventType == EventTypes.Diver)
+                if (!includeDriverCardEvents && eve.EventType == EventTypes.DriverCard)
                 {
                     continue;
                 }
@@ -1790,7 +1790,7 @@ namespace TachoPlus.Infringements.DriverRules
                     continue;
                 }
 
-                if (eve.EventType == EventTypes.Card)
+                if (eve.EventType == EventTypes.DriverCard)
                 {
                     // Card events go to the analog set only when they are out-of-range insertions
                     // or withdrawals or carry a team flag; other card events are dropped.
@@ -2153,7 +2153,7 @@ namespace TachoPlus.Infringements.DriverRules
                         }
                     }
                 }
-                else if (lastEvent.EventType == EventTypes.Diver && !lastEvent.IsCoDriverActivity && lastEvent.IsRemovedActivity)
+                else if (lastEvent.EventType == EventTypes.DriverCard && !lastEvent.IsCoDriverActivity && lastEvent.IsRemovedActivity)
                 {
                     if (newActivePeriod != null && newActivePeriod.TerminateActivity(lastEvent))
                     {
@@ -2366,7 +2366,7 @@ namespace TachoPlus.Infringements.DriverRules
                     {
                         // A driver card activity from a different driver ends the current period;
                         // co-driver card insertions do not split the driver slot.
-                        if (eve.EventType == EventTypes.Diver && !periodActivity.IsSameDriverActuator(eve.ActuatorIdentity, eve.ActuatorName))
+                        if (eve.EventType == EventTypes.DriverCard && !periodActivity.IsSameDriverActuator(eve.ActuatorIdentity, eve.ActuatorName))
                         {
                             if (periodActivity.TerminateActivity(eve))
                             {
@@ -2613,7 +2613,7 @@ namespace TachoPlus.Infringements.DriverRules
                         this.scheduler.weeklyDriveDone = weekTime;
                         this.scheduler.weeklyDriveRest = TimeSpan.FromHours(56) - this.scheduler.weeklyDriveDone;
                         var standbyTime = DurationCalculation.Duration(this.DriveActivities, TraficActivity.enumActivity.Standby, calcStart, calcStart.AddDays(7), this.DisplayUTC, this.TimeZoneInfo);
-                        standbyTime += DurationCalculation.Duration(this.DriveActivities, TraficActivity.enumActivity.Availability, calcStart, calcStart.AddDays(7), this.DisplayUTC, this.TimeZoneInfo);
+                        standbyTime += DurationCalculation.Duration(this.DriveActivities, TraficActivity.enumActivity.Standby, calcStart, calcStart.AddDays(7), this.DisplayUTC, this.TimeZoneInfo);
                         this.scheduler.weeklyStandbyDone = standbyTime;
                     }
                     else
@@ -2723,7 +2723,7 @@ namespace TachoPlus.Infringements.DriverRules
                             {
                                 // Pauses shorter than SmalPause are added to working time. Longer
                                 // pauses interrupt the sum without resetting it.
-                                if (activity.Activity == TraficActivity.enumActivity.Drive || activity.Activity == TraficActivity.enumActivity.Work || (activity.Activity == TraficActivity.enumActivity.Pause && activity.Duration < this._lawSettings.SmalPause))
+                                if (activity.Activity == TraficActivity.enumActivity.Drive || activity.Activity == TraficActivity.enumActivity.Work || (activity.Activity == TraficActivity.enumActivity.Paus && activity.Duration < this._lawSettings.SmalPause))
                                 {
                                     sum += activity.Duration;
                                     if (sum > this._lawSettings.WorkTimeWeekly)
@@ -2884,7 +2884,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                 // The first non-pause activity opens the first work week. Activities before
                 // infringementsStart are skipped so the earlier week does not start too soon.
-                if (workWeek.StartUtc == DateTime.MinValue && activity.Activity != TraficActivity.enumActivity.Pause)
+                if (workWeek.StartUtc == DateTime.MinValue && activity.Activity != TraficActivity.enumActivity.Paus)
                 {
                     workWeek.StartUtc = activity.StartUtc;
                 }
@@ -2892,7 +2892,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // A pause of at least WeekBreakShort closes the current work week at its start and
                 // opens the next at its end. A pause before any work only moves the first week's
                 // start.
-                if (activity.Activity == TraficActivity.enumActivity.Pause && activity.Duration >= this._lawSettings.WeekBreakShort)
+                if (activity.Activity == TraficActivity.enumActivity.Paus && activity.Duration >= this._lawSettings.WeekBreakShort)
                 {
                     weeklyRestActivities.Add(new TraficActivity(this.DisplayUTC, this.TimeZoneInfo) { StartUtc = activity.StartUtc, EndUtc = activity.EndUtc });
                     if (workWeek.StartUtc == DateTime.MinValue)
@@ -2982,7 +2982,7 @@ namespace TachoPlus.Infringements.DriverRules
                         // rest.
                         foreach (var activity in this.DriveActivities)
                         {
-                            if (activity.StartUtc > previousRestEnd && activity.Activity == TraficActivity.enumActivity.Pause && activity.Duration > longestPause)
+                            if (activity.StartUtc > previousRestEnd && activity.Activity == TraficActivity.enumActivity.Paus && activity.Duration > longestPause)
                             {
                                 longestPause = activity.Duration;
                                 longestPauseStart = activity.Start;
@@ -3397,7 +3397,7 @@ namespace TachoPlus.Infringements.DriverRules
                 totalWorkTime = totalWorkTime + standByTime;
             }
 
-            pause = this.DurationUtc(TraficActivity.enumActivity.Pause, activity.StartUtc, activity.EndUtc);
+            pause = this.DurationUtc(TraficActivity.enumActivity.Paus, activity.StartUtc, activity.EndUtc);
         }
 
         /// <summary>
@@ -3464,7 +3464,7 @@ namespace TachoPlus.Infringements.DriverRules
                             break;
                         }
 
-                    case EventSubtypes.DiskFault:
+                    case EventSubtypes.DiskFaultMessage:
                         this.Infringements.Add(this.GetDiskFaultMessageInfringement(ev));
                         break;
 
@@ -3500,9 +3500,9 @@ namespace TachoPlus.Infringements.DriverRules
             // These codes are classed as manipulation indications; all other codes as technical
             // defects.
             if (faultType.HasValue
-                && (faultType.Value == EventFaultType.CardInsertionWhileDriving
-                    || faultType.Value == EventFaultType.LastCardSessionNotCorrectlyClosed
-                    || faultType.Value == EventFaultType.MotionDataError
+                && (faultType.Value == EventFaultType.Insertion_of_a_non_valid_card
+                    || faultType.Value == EventFaultType.Last_card_session_not_correctly_closed
+                    || faultType.Value == EventFaultType.Motion_data_error
                     || ((int)faultType.Value >= 16 && (int)faultType.Value <= 47)))
             {
                 infri = new Infringement(InfringementType.ManipulationIndications, InfringementNumber.ManipulationIndication, eventTime, eventTime);

@@ -93,8 +93,8 @@ namespace TachoPlus.Infringements.DriverRules
             List<TraficActivity> updateDrivenIndicator = new List<TraficActivity>();
             bool __IF_DRIVEN = false;
 
-            TraficActivity.enumActivity lastActiv = TraficActivity.enumActivity.Unkown;
-            TraficActivity.enumActivity activ = TraficActivity.enumActivity.ActPause;
+            TraficActivity.enumActivity lastActiv = TraficActivity.enumActivity.None;
+            TraficActivity.enumActivity activ = TraficActivity.enumActivity.Paus;
             
             DateTime lastActionTimeUtc = DateTime.MinValue;
 
@@ -103,7 +103,7 @@ namespace TachoPlus.Infringements.DriverRules
             if (events != null)
             {
                 if (events.OutOfScopeStart != null)
-                    lastOutOfScopeAct = new TraficActivity(TraficActivity.enumActivity.Unkown, (DateTime)events.OutOfScopeStart, DateTime.MaxValue, true, DisplayUtc, TimeZoneInfo);
+                    lastOutOfScopeAct = new TraficActivity(TraficActivity.enumActivity.None, (DateTime)events.OutOfScopeStart, DateTime.MaxValue, true, DisplayUtc, TimeZoneInfo);
             }
             
             DateTime lastOutOfScopeStartUtc = DateTime.MinValue;
@@ -135,7 +135,7 @@ namespace TachoPlus.Infringements.DriverRules
                 if (validationStart != null)
                     SetValidationState((DateTime)validationStart, (DateTime)validationEnd, eve);
                 
-                if (forVuView && eve.EventType == EventTypes.TypeDriverCard && eve.IsNoCardActivity)
+                if (forVuView && eve.EventType == EventTypes.DriverCard && eve.IsNoCardActivity)
                     continue;
 
                 if (eve.IsDatastandards || eve.EventSubType == EventSubtypes.VUSummary)
@@ -144,7 +144,7 @@ namespace TachoPlus.Infringements.DriverRules
                 CalcOutOfScope(ref lastOutOfScopeAct, ref lastOutOfScopeStartUtc, ref lastOutOfScopeEndUtc, ref lastOutOfScopeBreakEventUtc, eve);
                 CalcOverlap(ref lastOverlapAct, eve);
 
-                if (eve.EventType == EventTypes.TypeVU && eve.IsCardInsert)
+                if (eve.EventType == EventTypes.Vehicle && eve.IsCardInsert)
                     lastVUInsert = eve;
                 else if (forVuView && eve.IsSlot1ActivityBreaking
                     || !forVuView && (eve.IsKnownDriverActivityBreaking || eve.IsTimaStamp))
@@ -154,7 +154,7 @@ namespace TachoPlus.Infringements.DriverRules
                         // In the VU view, manual driver card entries at exactly 00:00 are skipped.
                         if (eve.DateTime.Hour == 0)
                         {
-                            if (eve.DateTime.Minute == 0 && eve.EventType == EventTypes.TypeDriverCard && eve.IsManualActivity)
+                            if (eve.DateTime.Minute == 0 && eve.EventType == EventTypes.DriverCard && eve.IsManualActivity)
                                 continue;
                         }
                     }
@@ -199,7 +199,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                     // Pauses before the first real activity are not recorded unless they are Tima
                     // work, so the list starts with the first activity.
-                    if (activ == TraficActivity.enumActivity.ActPause && lastActiv == TraficActivity.enumActivity.Unkown && !isTimaWork)
+                    if (activ == TraficActivity.enumActivity.Paus && lastActiv == TraficActivity.enumActivity.None && !isTimaWork)
                     {
                         lastEve = eve;
                         continue;
@@ -234,11 +234,11 @@ namespace TachoPlus.Infringements.DriverRules
                                 TraficActivity lastDrive = Drive[Drive.Count - 2];
 
                                 // Wurde auf dem Vortag ein Lenken angefangen?
-                                __IF_DRIVEN |= lastDrive.Activity == TraficActivity.enumActivity.ActDrive;
+                                __IF_DRIVEN |= lastDrive.Activity == TraficActivity.enumActivity.Drive;
                                 
                                 if (lastDrive.Activity == TraficActivity.enumActivity.SilentTimaPeriod)
                                 {
-                                    lastDrive.Activity = TraficActivity.enumActivity.ActPause;
+                                    lastDrive.Activity = TraficActivity.enumActivity.Paus;
                                     updateDrivenIndicator.Add(lastDrive);
                                 }
 
@@ -247,10 +247,10 @@ namespace TachoPlus.Infringements.DriverRules
                                 {
                                     // dan noch ggf. die Zeiten zurückschreiben
                                     foreach (TraficActivity act in updateDrivenIndicator)
-                                        act.Activity = __IF_DRIVEN ? TraficActivity.enumActivity.ActOther : TraficActivity.enumActivity.ActPause;
+                                        act.Activity = __IF_DRIVEN ? TraficActivity.enumActivity.ActOther : TraficActivity.enumActivity.Paus;
                                     
                                     updateDrivenIndicator.Clear();
-                                    __IF_DRIVEN = lastDrive.Activity == TraficActivity.enumActivity.ActDrive;
+                                    __IF_DRIVEN = lastDrive.Activity == TraficActivity.enumActivity.Drive;
                                 }
                             }
                         }
@@ -275,7 +275,7 @@ namespace TachoPlus.Infringements.DriverRules
             // counted. If no activity was ever closed, lastActionTimeUtc is still
             // DateTime.MinValue and the pause starts there.
             lastAct.EndUtc = lastActionTimeUtc.AddHours(70);
-            lastAct.Activity = TraficActivity.enumActivity.ActPause;
+            lastAct.Activity = TraficActivity.enumActivity.Paus;
             // The trailing pause counts as out of scope only while a scope period is still open at
             // the end.
             lastAct.OutOfScope = (lastOutOfScopeAct != null);
@@ -331,7 +331,7 @@ namespace TachoPlus.Infringements.DriverRules
             // Only events inside [validationStart, validationEnd) are checked, and only driver
             // card and VU events count.
             if (eve.DateTime >= validationStart && eve.DateTime < validationEnd)
-			    if (eve.EventType == EventTypes.TypeDriverCard || eve.EventType == EventTypes.TypeVU)
+			    if (eve.EventType == EventTypes.DriverCard || eve.EventType == EventTypes.Vehicle)
                     {
                         SiganturFailure = ValidationStatesUtils.GetValidationState(SiganturFailure, eve.ValidationState);
                         if (eve.ValidationState == ValidationStates.DataVerifyFailed)
@@ -364,7 +364,7 @@ namespace TachoPlus.Infringements.DriverRules
             {
                 if (lastTeamPeriod == null) 
                 {
-                    lastTeamPeriod = new TraficActivity(TraficActivity.enumActivity.ActTeam, eve.DateTime, DateTime.MaxValue, DisplayUtc, TimeZoneInfo);
+                    lastTeamPeriod = new TraficActivity(TraficActivity.enumActivity.TeamDriver, eve.DateTime, DateTime.MaxValue, DisplayUtc, TimeZoneInfo);
                     isTeamActivity = true;
                 }
             } 
@@ -375,7 +375,7 @@ namespace TachoPlus.Infringements.DriverRules
                 {   
                     if (lastTeamPeriod == null)
                     {
-                        lastTeamPeriod = new TraficActivity(TraficActivity.enumActivity.Unkown, lastTeamPeriodEnd, TimeUtils.ToDisplaytime(eve.DateTime, DisplayUtc, TimeZoneInfo), lastOutOfScopeAct != null, DisplayUtc, TimeZoneInfo);
+                        lastTeamPeriod = new TraficActivity(TraficActivity.enumActivity.None, lastTeamPeriodEnd, TimeUtils.ToDisplaytime(eve.DateTime, DisplayUtc, TimeZoneInfo), lastOutOfScopeAct != null, DisplayUtc, TimeZoneInfo);
                     }
                     else
                     {
@@ -414,7 +414,7 @@ namespace TachoPlus.Infringements.DriverRules
                     if (lastEve.IsInsertedActivity && lastEve.EventType != EventTypes.TypeCardWithdraw && 
                         (lastEve.IsWork || lastEve.IsStandby || lastEve.IsDrive))
                     {
-                        if (eve.EventType == EventTypes.TypeVU)
+                        if (eve.EventType == EventTypes.Vehicle)
                         {
                             if (eve.DateTime > lastEve.DateTime.AddMinutes(1))
                             {
@@ -431,7 +431,7 @@ namespace TachoPlus.Infringements.DriverRules
                             }
                         }
                     }
-                    if (eve.EventType == EventTypes.TypeDriverCard)
+                    if (eve.EventType == EventTypes.DriverCard)
                     {
                         addedEvents.Clear();
                     }
@@ -516,7 +516,7 @@ namespace TachoPlus.Infringements.DriverRules
 
 			// An explicit end closes and stores the open scope period. Without one, only the break
 			// marker and the end time are reset.
-			if (eve.EventSubType == EventSubtypes.OutOfScopeEnd
+			if (eve.EventSubType == EventSubtypes.ControlDeviceNotRequiredEnd
                 || eve.EventSubType == EventSubtypes.RussianVuDetail && eve.DateTime.AddMinutes(1).TimeOfDay.Minutes > 1)
 			{
 				if (_lastOutOfScopeAct != null)
@@ -534,7 +534,7 @@ namespace TachoPlus.Infringements.DriverRules
 			if (eve.EventSubType == EventSubtypes.TransferringData)
             {
                 if (_lastOutOfScopeAct == null)
-                    _lastOutOfScopeAct = new TraficActivity(TraficActivity.enumActivity.Unkown, eve.DateTime, DateTime.MaxValue, true, DisplayUtc, TimeZoneInfo);
+                    _lastOutOfScopeAct = new TraficActivity(TraficActivity.enumActivity.None, eve.DateTime, DateTime.MaxValue, true, DisplayUtc, TimeZoneInfo);
                 _lastOutOfScopeStartUtc = eve.DateTime;
                 _lastOutOfScopeEndUtc = DateTime.MaxValue;
             }
@@ -549,7 +549,7 @@ namespace TachoPlus.Infringements.DriverRules
                         _lastOutOfScopeAct.EndUtc = eve.DateTime;
                     else
                     {
-                        _lastOutOfScopeAct = new TraficActivity(TraficActivity.enumActivity.Unkown, _lastOutOfScopeBreakEventUtc, eve.DateTime, DisplayUtc, TimeZoneInfo);
+                        _lastOutOfScopeAct = new TraficActivity(TraficActivity.enumActivity.None, _lastOutOfScopeBreakEventUtc, eve.DateTime, DisplayUtc, TimeZoneInfo);
                         _lastOutOfScopeStartUtc = _lastOutOfScopeBreakEventUtc;
                         foreach (TraficActivity tsA in Drive)
                         {
@@ -637,9 +637,9 @@ namespace TachoPlus.Infringements.DriverRules
             // Tima aktiv dann DRIVE -> PAUSE -> STANNBY
             if (Tima.ActionFlags.AnyFlagSet((ActivityDetailFlags)lastEve.Activity, ActivityDetailFlags.TimaWork) && eve.IsPause)
             {
-                activ = TraficActivity.enumActivity.ActPause;
+                activ = TraficActivity.enumActivity.Paus;
             }
-            else if (activ == TraficActivity.enumActivity.ActPause && eve.IsWork && eve.IsKnownDriverActivity)
+            else if (activ == TraficActivity.enumActivity.Paus && eve.IsWork && eve.IsKnownDriverActivity)
             {
                 activ = TraficActivity.enumActivity.ActOther;
             }
@@ -666,13 +666,13 @@ namespace TachoPlus.Infringements.DriverRules
                     if (lawSettings.OptionPeriodeBreakMidnight)
                     {
                         if (action.StartUtc.Date != action.EndUtc.Date)
-                            actual.Activity = TraficActivity.enumActivity.ActPause;
+                            actual.Activity = TraficActivity.enumActivity.Paus;
                     }
                     else
-                        actual.Activity = TraficActivity.enumActivity.ActPause;
+                        actual.Activity = TraficActivity.enumActivity.Paus;
                 }
 
-                if (lastAct != null && actual.Activity == TraficActivity.enumActivity.ActPause && lastAct.Activity == TraficActivity.enumActivity.ActPause)
+                if (lastAct != null && actual.Activity == TraficActivity.enumActivity.Paus && lastAct.Activity == TraficActivity.enumActivity.Paus)
                 {
                     lastAct.EndUtc = actual.EndUtc;
                     // The merged entry is removed and the index steps back, so the next element is
@@ -733,15 +733,15 @@ namespace TachoPlus.Infringements.DriverRules
                     if (!forVuView && !lawSettings.IgnoreOutOfScopeTreatment)
                     {
                         // aber bei wartezeiten (aus dem Ausland) darf nicht gestrichen werden
-                        if (action.Activity == TraficActivity.enumActivity.ActDrive)
+                        if (action.Activity == TraficActivity.enumActivity.Drive)
                             action.Activity = TraficActivity.enumActivity.ActOther;
-                        if (action.Activity == TraficActivity.enumActivity.ActTeam)
+                        if (action.Activity == TraficActivity.enumActivity.TeamDriver)
                             action.Activity = TraficActivity.enumActivity.ActOther;
                     }
                     Drive.Add(action);
 
                     action = new TraficActivity(action) {
-                        Activity = TraficActivity.ActivityOf(lastEve, TraficActivity.enumActivity.ActDrive, forVuView),
+                        Activity = TraficActivity.ActivityOf(lastEve, TraficActivity.enumActivity.Drive, forVuView),
                         StartUtc = lastOutOfScopeEndUtc.AddSeconds(-lastOutOfScopeEndUtc.Second),
                         EndUtc = eve.DateTime,
                         OutOfScope = false
@@ -770,9 +770,9 @@ namespace TachoPlus.Infringements.DriverRules
                 if (action.OutOfScope && !forVuView && !lawSettings.IgnoreOutOfScopeTreatment)
                 {
                     // aber bei wartezeiten (aus dem Ausland) darf nicht gestrichen werden
-                    if (action.Activity == TraficActivity.enumActivity.ActDrive)
+                    if (action.Activity == TraficActivity.enumActivity.Drive)
                         action.Activity = TraficActivity.enumActivity.ActOther;
-                    if (action.Activity == TraficActivity.enumActivity.ActTeam)
+                    if (action.Activity == TraficActivity.enumActivity.TeamDriver)
                         action.Activity = TraficActivity.enumActivity.ActOther;
                 }
             }
@@ -783,21 +783,21 @@ namespace TachoPlus.Infringements.DriverRules
                     TaxiVehicle = true;
                 // A taxi period outside the scope is always treated as a pause.
                 if (lastEve.EventSource.VType == VehicleTypes.Taxi && action.OutOfScope)
-                    action.Activity = TraficActivity.enumActivity.ActPause;
+                    action.Activity = TraficActivity.enumActivity.Paus;
             }
 
             // Periods shorter than one minute and periods of unknown activity are dropped. The
             // returned end time still moves forward, so the dropped time is absorbed by the next
             // period.
-            if (action.Activity != TraficActivity.enumActivity.Unkown && action.Duration >= new TimeSpan(0, 1, 0))
+            if (action.Activity != TraficActivity.enumActivity.None && action.Duration >= new TimeSpan(0, 1, 0))
             {
                 TraficActivity lastTra = null;
                 if (Drive.Count > 0)
                     lastTra = Drive.Get(Drive.Count - 1, null);
 
                 // ist die letze Unterbchnung eine Dienstpause? Dann ggf. in andere WZ umwandeln, wenn es dem Gesetz entspricht
-                if (Drive.Count > 0 && lawSettings.ShortPauseIsLawWork && lastTra.Activity == TraficActivity.enumActivity.ActPause &&
-                    lastTra.EventType != EventTypes.TypeCardWithdraw && action.Activity != TraficActivity.enumActivity.ActPause && lastTra.Duration < TimeSpan.FromMinutes(15))
+                if (Drive.Count > 0 && lawSettings.ShortPauseIsLawWork && lastTra.Activity == TraficActivity.enumActivity.Paus &&
+                    lastTra.EventType != EventTypes.TypeCardWithdraw && action.Activity != TraficActivity.enumActivity.Paus && lastTra.Duration < TimeSpan.FromMinutes(15))
                 {
                     // umwandeln in WZ da durch die Vorschrift diese Umwandlung aufgehoben wird
                     if ((lastTra.StartEvent != null && lastTra.StartEvent.IsTimaActivity) || action.TimaWork)
@@ -835,9 +835,9 @@ namespace TachoPlus.Infringements.DriverRules
             // Card withdrawals are never filtered, so every mode still sees card removals.
             if (eventFillerMode != EventFillerMode.AllEvents && eve.EventType != EventTypes.TypeCardWithdraw)
             {
-                if (eventFillerMode == EventFillerMode.OnlyDriverCardEvents && eve.EventType != EventTypes.TypeDriverCard)
+                if (eventFillerMode == EventFillerMode.OnlyDriverCardEvents && eve.EventType != EventTypes.DriverCard)
                     return true;
-                if (eventFillerMode == EventFillerMode.OnlyVehicleEvents && eve.EventType != EventTypes.TypeVU)
+                if (eventFillerMode == EventFillerMode.OnlyVehicleEvents && eve.EventType != EventTypes.Vehicle)
                     return true;
             }
             return false;

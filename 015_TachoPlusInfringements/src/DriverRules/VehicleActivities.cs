@@ -24,7 +24,7 @@ namespace TachoPlus.Infringements.DriverRules
             for (eve = events.MoveFirst(DateTime.MinValue); eve != null; eve = events.GetNext())
             {
                 // With honorDriverCadEvents false, DriverCad events are excluded completely.
-                if (honorDriverCadEvents || eve.EventType != EventTypes.DriverCad)
+                if (honorDriverCadEvents || eve.EventType != EventTypes.DriverCard)
                 {
                     previousEve = AddActivity(previousEve, eve, activityInfos);
                 }
@@ -96,8 +96,8 @@ namespace TachoPlus.Infringements.DriverRules
             // manual card entries at exactly midnight, and repeats of the previous subtype at the
             // same time or from the same actuator and type.
             if (eve.IsSlot2 ||
-                ((eve.EventType == EventTypes.DriverCad && ((eve.IsNoCardActivity || eve.IsIgnoredManualActivity) && !eve.IsPause)) ||
-                ((eve.DateTime.Hour == 0 && (eve.DateTime.Minute == 0 && eve.EventType == EventTypes.DriverCad && eve.IsManualActivity))) ||
+                ((eve.EventType == EventTypes.DriverCard && ((eve.IsNoCardActivity || eve.IsIgnoredManualActivity) && !eve.IsPause)) ||
+                ((eve.DateTime.Hour == 0 && (eve.DateTime.Minute == 0 && eve.EventType == EventTypes.DriverCard && eve.IsManualActivity))) ||
                 ((previousEve != null && eve.IsNotNull && eve.EventSubType == previousEve.EventSubType && eve.DateTime == previousEve.DateTime && !eve.IsManualActivity) ||
                 (previousEve != null && eve.IsNotNull && eve.EventSubType == previousEve.EventSubType && eve.EventType == previousEve.EventType && eve.ActuatorId == previousEve.ActuatorId && !eve.IsManualActivity))))
             {

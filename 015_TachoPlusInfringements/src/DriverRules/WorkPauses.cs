@@ -45,7 +45,7 @@ namespace TachoPlus.Infringements.DriverRules
 
                 switch (activity.Activity)
                 {
-                    case TraficActivity.enumActivity.Pause:
+                    case TraficActivity.enumActivity.Paus:
                         bool isShortPause = false;
                         if (isShortPauseAsWork)
                         {
@@ -68,7 +68,7 @@ namespace TachoPlus.Infringements.DriverRules
                         // The state turns to Pause only once the total reaches minWorkPause;
                         // partial breaks before that stay inside the current work stretch.
                         if (sumPause >= minWorkPause)
-                            currentActivity = TraficActivity.enumActivity.Pause;
+                            currentActivity = TraficActivity.enumActivity.Paus;
                         break;
 
                     case TraficActivity.enumActivity.Rest:
@@ -78,8 +78,8 @@ namespace TachoPlus.Infringements.DriverRules
                         // currentActivity.
                         currentActivity = TraficActivity.enumActivity.Rest;
                         break;
-                    case TraficActivity.enumActivity.Availability:
-                    case TraficActivity.enumActivity.Unknown:
+                    case TraficActivity.enumActivity.Standby:
+                    case TraficActivity.enumActivity.None:
                         currentActivity = activity.Activity;
 
                         CalcActivityStandBy(lawSettings, minWorkPause, minPartialPause, activity, ref currentActivity, ref sumWork, ref sumPause);                      
@@ -92,7 +92,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // of the activity that caused the change.
                 if (currentActivity != previousActivity)
                 {
-                    if (previousActivity == TraficActivity.enumActivity.Pause)
+                    if (previousActivity == TraficActivity.enumActivity.Paus)
                     {
                         // The running break total resets only when a break is actually recorded;
                         // otherwise it carries over.
@@ -112,7 +112,7 @@ namespace TachoPlus.Infringements.DriverRules
             // read nothing its fields are used while it is still null.
             if (start.StartUtc < peri.EndUtc)
             {
-                if (previousActivity == TraficActivity.enumActivity.Pause)
+                if (previousActivity == TraficActivity.enumActivity.Paus)
                 {
                     sumPause = AddPauseActivity(minWorkPause, timeZoneInfo, activity, start, sumPauses, sumPause, displayUTC);
                 }
@@ -168,7 +168,7 @@ namespace TachoPlus.Infringements.DriverRules
                 if (lawSettings.Law == Laws.France_CE_561_2006 || lawSettings.Law == Laws.France_CE_3821_85 || lawSettings.Law == Laws.France_EU_165_2014)
                 {
                     //En France, on prend en compte la disponibilité
-                    work += DurationCalculation.Duration(activities, TraficActivity.enumActivity.Availability, workData.Start, workData.End, displayUTC, timeZoneInfo) + DurationCalculation.Duration(activities, TraficActivity.enumActivity.Unknown, workData.Start, workData.End, displayUTC, timeZoneInfo);
+                    work += DurationCalculation.Duration(activities, TraficActivity.enumActivity.Standby, workData.Start, workData.End, displayUTC, timeZoneInfo) + DurationCalculation.Duration(activities, TraficActivity.enumActivity.None, workData.Start, workData.End, displayUTC, timeZoneInfo);
                 }
                 // Strict comparison, so on a tie the earlier stretch stays as badWork.
                 if (work > workMax)
@@ -191,7 +191,7 @@ namespace TachoPlus.Infringements.DriverRules
         {
             if (sumPause >= minWorkPause)
             {
-                TraficActivity pausedata = new TraficActivity(TraficActivity.enumActivity.Pause,
+                TraficActivity pausedata = new TraficActivity(TraficActivity.enumActivity.Paus,
                         previousActivity.StartUtc, currentActivity.StartUtc,displayUTC, timeZoneInfo);
 
                 pauses.Add(pausedata);
@@ -210,41 +210,41 @@ namespace TachoPlus.Infringements.DriverRules
             if (lawSettings.Law == Laws.France_CE_561_2006 || lawSettings.Law == Laws.France_CE_3821_85 || lawSettings.Law == Laws.France_EU_165_2014)
             {
                 //EN France, Disponibilité compte comme de l'activité
-                if (currentActivity.Activity == TraficActivity.enumActivity.Availability)
+                if (currentActivity.Activity == TraficActivity.enumActivity.Standby)
                 {
                     sumWork += currentActivity.Duration;
                     Activity = TraficActivity.enumActivity.Rest;
                 }
                 //Et il faut compter des pauses et du repos
-                if (currentActivity.Activity == TraficActivity.enumActivity.Unknown)
+                if (currentActivity.Activity == TraficActivity.enumActivity.None)
                 {
                     if (currentActivity.Duration >= minPartialPause)
                         sumPause += currentActivity.Duration;
 
                     if (sumPause >= minWorkPause)
-                        Activity = TraficActivity.enumActivity.Pause;
+                        Activity = TraficActivity.enumActivity.Paus;
                 }
             }
             else if (lawSettings.Law != Laws.France_BIT_2016)
             {
                 //on différencie en fonction du type d'événement
-                if (currentActivity.Activity == TraficActivity.enumActivity.Availability
-                 || currentActivity.Activity == TraficActivity.enumActivity.Unknown)
+                if (currentActivity.Activity == TraficActivity.enumActivity.Standby
+                 || currentActivity.Activity == TraficActivity.enumActivity.None)
                 {
 
                     // Elsewhere, only availability, waiting and rest subtypes, or
                     // availability-mode events, count toward a break. Other Availability or
                     // Unknown activities keep their own state and add to neither total.
-                    if (currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.Disponibilité
+                    if (currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.DriverStandby
                         || currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.Attente
-                        || currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.Repos
+                        || currentActivity.StartEvent.EventSubType == GaltaFen.DataContract.TachoGroups.EventSubtypes.DriverPause
                         || currentActivity.StartEvent.EventType == EventTypes.AvailabilityMode)
                     {
                         if (currentActivity.Duration >= minPartialPause)
                             sumPause += currentActivity.Duration;
 
                         if (sumPause >= minWorkPause)
-                            Activity = TraficActivity.enumActivity.Pause;
+                            Activity = TraficActivity.enumActivity.Paus;
                     }
                 }
             }

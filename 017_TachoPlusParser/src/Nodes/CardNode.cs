@@ -335,7 +335,7 @@ public class CardNode : BsNode
     /// </summary>
     public MissNodeResult GetMissingRequiredNodes(ref string miss, DataStructureVersion gen)
     {
-        var rsl = MissNodeResult.OK;
+        var rsl = MissNodeResult.Ok;
 
         if (miss == null)
             miss = "";
@@ -344,7 +344,7 @@ public class CardNode : BsNode
 
         if (!TestExist<EF0501ApplicationIdentificationNode>("Application_Information", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (appIdNode != null)
@@ -358,17 +358,17 @@ public class CardNode : BsNode
         
         if (gen >= DataStructureVersion.V2_0 && !TestExist<EFC101CardSignCertificate>("CardSignCertificate", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (!TestExist<EFC108CACertificate>("CA_Certificate", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (!TestExist<EF0520IdentificationNode>("Identification", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
         
         if (appIdNode != null )
@@ -381,55 +381,55 @@ public class CardNode : BsNode
 
         if (!TestExist<EF0502EventsDataNode>("Events_Data", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (!TestExist<EF0503FaultsDataNode>("Faults_Data", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (!TestExist<EF0504DriverActivityDataNode>("Driver_Activity_Data", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
 
         if (!TestExist<EF0505VehiclesUsedNode>("Vehicles_Used", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (!TestExist<EF0506PlacesDriverNode>("Places", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
         
         if (!TestExist<EF0508ControlActivityDataNode>("Control_Activity_Data", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (!TestExist<EF0522SpecificConditionsNode>("Specific Conditions", ref miss, false))
         {
-            rsl = MissNodeResult.ERROR;
+            rsl = MissNodeResult.Error;
         }
 
         if (gen >= DataStructureVersion.V2_0)
         {
             if (!TestExist<EFC101CardSignCertificate>("CardSignCertificate", ref miss, false))
             {
-                rsl = MissNodeResult.ERROR;
+                rsl = MissNodeResult.Error;
             }
             
             if (!TestExist<EF0523VehicleUnitsUsedNode>("VehicleUnits_Used", ref miss, false))
             {
-                rsl = MissNodeResult.ERROR;
+                rsl = MissNodeResult.Error;
             }
 
             if (!TestExist<EF0524GNSSPlacesNode>("GNSS Places", ref miss, false))
             {
-                rsl = MissNodeResult.ERROR;
+                rsl = MissNodeResult.Error;
             }
         }
 

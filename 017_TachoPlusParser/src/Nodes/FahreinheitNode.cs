@@ -373,27 +373,27 @@ namespace TachoPlus.Parser.Nodes
 
         public MissNodeResult GetMissingRequiredNodes(ref string miss)
         {
-            var error = MissNodeResult.WarnOnly;
+            var error = MissNodeResult.Warn;
             miss = miss ?? "";
 
             if (TrepX2List.Count == 0 && !ParseError && IsSFile())
             {
                 if (!this.TestExist<ITrepX1>("Overview", ref miss, false))
                 {
-                    error = MissNodeResult.ParseError;
+                    error = MissNodeResult.MissMandatory;
                 }
                 else
                 {
 
                     log.Info("Siemens manufacturer specific File");
-                    error = MissNodeResult.IsSfile;
+                    error = MissNodeResult.SFile;
                 }
                 return error;
             }
 
             if (!this.TestExist<ITrepX5>("Technical Data", ref miss, true))
             {
-                error = Gen == DataStructureVersion.Gen2Version1 ? MissNodeResult.ParseError : MissNodeResult.Error;
+                error = Gen == DataStructureVersion.Gen2Version1 ? MissNodeResult.MissMandatory : MissNodeResult.Error;
             }
 
             if (!this.TestExist<ITrepX3>("Events and Faults", ref miss, true))
@@ -403,12 +403,12 @@ namespace TachoPlus.Parser.Nodes
 
             if (!this.TestExist<ITrepX2>("Activities", ref miss, false))
             {
-                error = MissNodeResult.ParseError;
+                error = MissNodeResult.MissMandatory;
             }
 
             if (!this.TestExist<ITrepX1>("Overview", ref miss, false))
             {
-                error = MissNodeResult.ParseError;
+                error = MissNodeResult.MissMandatory;
             }
 
             return error;

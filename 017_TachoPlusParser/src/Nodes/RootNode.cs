@@ -141,8 +141,8 @@ namespace TachoPlus.Parser.Nodes
 		/// <returns>MissNodeResult</returns>
 		public MissNodeResult GetMissingRequiredNodes(ref string miss)
 		{
-			var result1 = MissNodeResult.OK;
-			var result2 = MissNodeResult.OK;
+			var result1 = MissNodeResult.Ok;
+			var result2 = MissNodeResult.Ok;
 
 			miss = "";
 			if (this.VuNode != null)

@@ -339,7 +339,7 @@ namespace ControlCenter
             }
 
             //***** Lenker *****
-            TimeSpan d_drive = Rules.Duration(TraficActivity.enumActivity.DRIVING, day, day.AddDays(1));
+            TimeSpan d_drive = Rules.Duration(TraficActivity.enumActivity.Drive, day, day.AddDays(1));
 
             if (d_drive > TimeSpan.Zero)
             {
@@ -353,11 +353,11 @@ namespace ControlCenter
             var w = (int)graph.MeasureString("00:00", nFont).Width;
 
             //***** Bereitschaft *****
-            var dStanby = Rules.Duration(TraficActivity.enumActivity.STANDBY, day, day.AddDays(1));
+            var dStanby = Rules.Duration(TraficActivity.enumActivity.Standby, day, day.AddDays(1));
             // The extra time from DriveActivities counts toward work. When present it is also
             // appended in parentheses after the work total, so the figure shown includes it.
             var dIndiWork = DurationCalculation.TimaDurationUtc(Rules.DriveActivities, day, day.AddDays(1));
-            var dWork = Rules.Duration(TraficActivity.enumActivity.WORK, day, day.AddDays(1)) + dIndiWork;
+            var dWork = Rules.Duration(TraficActivity.enumActivity.Work, day, day.AddDays(1)) + dIndiWork;
             if (dWork > TimeSpan.Zero)
             {
                 var sWork = dWork.FormatTimeSpan();

@@ -526,7 +526,7 @@ namespace TachoPlus
 							command2.Actuator.CurrentIdentification.Identification = lastActivity.ActuatorIdentification;
 							command2.DateTime = speed.StartTime;
 							command2.EventType = EventTypes.DriverCardWithdrawal;
-							command2.EventSubType = EventSubtypes.DriverCard | EventSubtypes.Drive;
+							command2.EventSubType = EventSubtypes.DriverCard | EventSubtypes.DriverDrive;
 							command2.Comment = TextResources.GetText(9079, "Ereignis mit Geschwindigkeit auf Fahrt gesetzt");
 							_events.Add(command2);
 							// Also adds a Break event at the same instant when the speedList entry
@@ -538,7 +538,7 @@ namespace TachoPlus
 								command2.Actuator.CurrentIdentification.Identification = lastActivity.ActuatorIdentification;
 								command2.DateTime = speed.StartTime;
 								command2.EventType = EventTypes.DriverCardWithdrawal;
-								command2.EventSubType = EventSubtypes.Break;
+								command2.EventSubType = EventSubtypes.DriverPause;
 								command2.Comment = TextResources.GetText(9079, "Ereignis mit Geschwindigkeit auf Fahrt gesetzt");
 								_events.Add(command2);
 							}
@@ -547,7 +547,7 @@ namespace TachoPlus
 						else {
 							// A preceding correction event is retyped to driving in place instead
 							// of adding a new one.
-							lastActivity.EventSubType = EventSubtypes.DriverCard | EventSubtypes.Drive;
+							lastActivity.EventSubType = EventSubtypes.DriverCard | EventSubtypes.DriverDrive;
 						}
 						break;
 					}
@@ -630,7 +630,7 @@ namespace TachoPlus
 		}
 		private void bt_pause_Click(object sender, EventArgs e)
 		{
-			setActivity(EventSubtypes.Break);
+			setActivity(EventSubtypes.DriverPause);
 
 		}
 		/// <summary>
@@ -642,7 +642,7 @@ namespace TachoPlus
 				setActivity(EventSubtypes.Additional);
 			}
 			else {
-				setActivity(EventSubtypes.Work);
+				setActivity(EventSubtypes.DriverWork);
 			}
 		}
 	}

@@ -79,8 +79,8 @@ namespace DradeVik.Tplus.Data
 			{
 				// Edata is decoded as a lock record only for the lock and unlock subtypes; for any
 				// other subtype, or when Edata is null, the result is null.
-				if (this.Edata != null && (this.Subtype == EventSubtypes.VuCompanyLocksRecord ||
-					this.Subtype == EventSubtypes.VuCompanyUnLocksRecord))
+				if (this.Edata != null && (this.Subtype == EventSubtypes.VuCompanyLockIn ||
+					this.Subtype == EventSubtypes.VuCompanyLockOut))
 					return new VuCompanyLocksRecord(new BsBufferItem(this.Edata));
 				else
 					return null;

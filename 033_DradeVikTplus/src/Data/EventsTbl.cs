@@ -168,7 +168,7 @@ namespace DradeVik.Tplus.Data
             // Self assignments write the column once, replacing DBNull with the typed default.
             row.Edatetime = row.Edatetime;
             row.Etype = (short)EventTypes.VirtualPredefined;
-            row.Esubtype = (short)EventSubtypes.None;
+            row.Esubtype = (short)EventSubtypes.NoOperation;
             // Empty strings make the insert command skip the value and comment rows.
             row.Evalue = "";
             row.Comment = "";

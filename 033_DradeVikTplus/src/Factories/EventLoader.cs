@@ -166,7 +166,7 @@ namespace DradeVik.Tplus.Factories
                 var ev = events[i];
                 // The high byte is the subtype group; every subtype whose high byte matches
                 // Activity counts, and the last match wins.
-                if (((ushort)ev.EventSubType & 0xFF00) == (ushort)EventSubtypes.Activity)
+                if (((ushort)ev.EventSubType & 0xFF00) == (ushort)EventSubtypes.DriverPause)
                     lastActivityIdx = i;
 
                 // Events that already have an id are collected for update, in their order in the
@@ -345,7 +345,7 @@ namespace DradeVik.Tplus.Factories
                     declare @ix bigint
                     set @ix = (select top(1) ix_event from t_events e
                     inner join t_references r on r.ix_reference = e.reference and r.lastdtime = e.edatetime
-                    where (e.esubtype & 0xFF00) = {(int)EventSubtypes.Activity} 
+                    where (e.esubtype & 0xFF00) = {(int)EventSubtypes.DriverPause} 
                     and e.etype = {(int)EventTypes.CardEvent} 
                     and e.actuatorid = @actuatorid
                     and e.edatetime >= @from
@@ -757,9 +757,9 @@ namespace DradeVik.Tplus.Factories
                 end
             "
                 , (int)EventSubtypes.VehicleLastUse
-                , (int)EventSubtypes.ActivityAvailability, (int)EventSubtypes.ActivityWork, (int)EventSubtypes.ActivityDrive
-                , (int)EventSubtypes.ActivityAvailabilityCoDriver, (int)EventSubtypes.ActivityWorkCoDriver
-                , (int)EventSubtypes.ActivityDriveCoDriver
+                , (int)EventSubtypes.DriverStandby, (int)EventSubtypes.DriverWork, (int)EventSubtypes.DriverDrive
+                , (int)EventSubtypes.CoDriverStandby, (int)EventSubtypes.CoDriverWork
+                , (int)EventSubtypes.CoDriverDrive
                 , cond, cond, cond);
 
             var sqlc = new SqlCommand(sql, connection, (SqlTransaction)transaction);
@@ -1143,7 +1143,7 @@ namespace DradeVik.Tplus.Factories
             , Event startEvent, DateTime eTo, bool forVehicle, long modifiyUserId, string modifyComment)
         {
             //is the VU out_of_scope?
-            bool isOutOfScope = startEvent.EventSubType == EventSubtypes.OutOfScopeStart;
+            bool isOutOfScope = startEvent.EventSubType == EventSubtypes.ControlDeviceNotRequiredBegin;
             // VuOutOfScope cannot be turned into a manual period here.
             if (startEvent.EventSubType == EventSubtypes.VuOutOfScope)
                 throw new NotSupportedException("unsupported event subtype");
@@ -1170,12 +1170,12 @@ namespace DradeVik.Tplus.Factories
                 // An out-of-scope period is simply a start and an end event.
                 if (isOutOfScope)
                 {
-                    eventsToInsert.Add(CloneStartEventAt(eTo, EventSubtypes.OutOfScopeEnd));
+                    eventsToInsert.Add(CloneStartEventAt(eTo, EventSubtypes.ControlDeviceNotRequiredEnd));
                 }
                 else
                 {
                     var eventToContinue = ShallowClone(startEvent);
-                    eventToContinue.EventSubType = EventSubtypes.Activity;
+                    eventToContinue.EventSubType = EventSubtypes.DriverPause;
                     eventToContinue.DateTime = eTo;
 
                     // read to daterange end
@@ -1188,12 +1188,12 @@ namespace DradeVik.Tplus.Factories
                     if (currentEvents.Count == 0)
                     {
                         eventToContinue.EventSubType = EventActivityAt(id, eTo, wrapper.Connection,
-                                wrapper.Transaction, forVehicle) ?? EventSubtypes.Activity;
+                                wrapper.Transaction, forVehicle) ?? EventSubtypes.DriverPause;
 
                         // last activity before daterange end inserted a vulast before, continue activity "Other"
                         if (eventToContinue.EventSubType == EventSubtypes.VehicleLastUse
                             || eventToContinue.EventSubType == EventSubtypes.CardWithdrawalSlot1)
-                            eventToContinue.EventSubType = EventSubtypes.Activity;
+                            eventToContinue.EventSubType = EventSubtypes.DriverPause;
                     }
                     else if (currentEvents[currentEvents.Count - 1].DateTime == eTo)
                         eventToContinue = null;
@@ -2045,20 +2045,20 @@ namespace DradeVik.Tplus.Factories
 
             sql = sql + EventSortString(true);
 
-            var maxSubtype = (int)EventSubtypes.ActivityValueMask;
+            var maxSubtype = (int)EventSubtypes.MaxActivity;
             if (forVehicle)
-                maxSubtype = (int)EventSubtypes.VehicleActivityValueMask;
+                maxSubtype = (int)EventSubtypes.MaxActivity;
             using (var cmd = new SqlCommand(sql, conn, tran))
             {
                 cmd.CommandTimeout = 600;
                 cmd.Parameters.AddWithValue("@id", id);
                 cmd.Parameters.AddWithValue("@edatetime", atDate);
-                cmd.Parameters.AddWithValue("@minsubtype", (int)EventSubtypes.Activity);
+                cmd.Parameters.AddWithValue("@minsubtype", (int)EventSubtypes.DriverPause);
                 cmd.Parameters.AddWithValue("@maxsubtype", maxSubtype);
                 cmd.Parameters.AddWithValue("@CardWithdrawalSlot1", (int)EventSubtypes.CardWithdrawalSlot1);
                 cmd.Parameters.AddWithValue("@VehicleLastUse", (int)EventSubtypes.VehicleLastUse);
                 // No row means the default subtype Activity.
-                return (EventSubtypes)cmd.ExecuteScalar().Def((short)EventSubtypes.Activity);
+                return (EventSubtypes)cmd.ExecuteScalar().Def((short)EventSubtypes.DriverPause);
             }
         }
 
@@ -2084,7 +2084,7 @@ namespace DradeVik.Tplus.Factories
             else
                 addcond = @" where actuator_id in  (select id from t_actuators_ids where actuator = @id)";
 
-            addcond += $@" and esubtype >= {(int)EventSubtypes.Activity} and esubtype <= {(int)EventSubtypes.ActivityValueMask}";
+            addcond += $@" and esubtype >= {(int)EventSubtypes.DriverPause} and esubtype <= {(int)EventSubtypes.MaxActivity}";
             // Bounds at or beyond 1970 and 2100 are treated as open and left out of the query, the
             // same way Retrieve treats them when adding parameters.
             if (eFrom > new DateTime(1970, 1, 1))
@@ -2165,7 +2165,7 @@ namespace DradeVik.Tplus.Factories
         {
             string cond
                 = @" where eventsource_id in (select id from t_evntsources_ids where eventsource = " + ix_vehicle.ToString() + ") ";
-            if (etype != EventTypes.Unknown)
+            if (etype != EventTypes.Undefined)
                 cond += @" and etype = " + ((short)etype).ToString();
             // An empty array adds no subtype filter.
             if (esubtypes.Length == 1)
@@ -2198,7 +2198,7 @@ namespace DradeVik.Tplus.Factories
         {
             string cond
                 = @" where eventsource_id in (select id from t_evntsources_ids where eventsource = " + ix_vehicle.ToString() + ") ";
-            if (etype != EventTypes.Unknown)
+            if (etype != EventTypes.Undefined)
                 cond += @" and etype = " + ((short)etype).ToString();
             if (esubtype != EventSubtypes.Unknown)
                 cond += @" and esubtype = " + ((short)esubtype).ToString();

@@ -94,12 +94,12 @@ namespace TachoPlus.Fleet {
 				if(events.GetActual().DateTime!=anfang.ToUniversalTime()) {
 					// Everything except Fahrer and Beifahrer entries is removed. After Remove the
 					// loop does not call GetNext.
-					if(events.GetActual().EventType!=EventTypes.Fahrer && 
+					if(events.GetActual().EventType!=EventTypes.DriverCard && 
 						events.GetActual().EventType!=EventTypes.Beifahrer) 
 					{
 						events.Remove();
 					} else {
-						if(events.GetActual().EventType==EventTypes.Fahrer) {
+						if(events.GetActual().EventType==EventTypes.DriverCard) {
 							// Matches a UTC time of exactly midnight through the current culture's
 							// default DateTime string. This depends on that format ending in
 							// HH:mm:ss.

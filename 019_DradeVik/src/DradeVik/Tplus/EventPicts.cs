@@ -46,10 +46,10 @@ namespace DradeVik.Tplus
 				case EventTypes.EVT_DISC_BINARY:
 					res = global::Resources.ImageLists.DiscChart;
 					break;
-                case EventTypes.EVT_DISC:
+                case EventTypes.TachoDisc:
 					res = global::Resources.ImageLists.DiscChart;
 					break;
-				case EventTypes.EVT_VEHICLEUNIT:
+				case EventTypes.Vehicle:
 					res = global::Resources.ImageLists.VehicleUnit;
 					break;
                 case EventTypes.EVT_INPUTERRORS:
@@ -140,12 +140,12 @@ namespace DradeVik.Tplus
 						res = global::Resources.ImageLists.VehicleEnd;
 						break;
 
-					case EventSubtypes.CARD_INSERT:
-					case EventSubtypes.CARD_INSERT_SLOT2:
+					case EventSubtypes.CardInsertionSlot1:
+					case EventSubtypes.CardInsertionSlot2:
 						res = global::Resources.ImageLists.Card;
 						break;
-					case EventSubtypes.CARD_WITHDRAW:
-					case EventSubtypes.CARD_WITHDRAW_SLOT2:
+					case EventSubtypes.CardWithdrawalSlot1:
+					case EventSubtypes.CardWithdrawalSlot2:
 						res = global::Resources.ImageLists.CardEnd;
 						break;
 					// All four technical fault levels show the same warning picture.
@@ -172,10 +172,10 @@ namespace DradeVik.Tplus
 					case EventSubtypes.OUT_ENTRY:
 						res = global::Resources.ImageLists.OutEnd;
 						break;
-					case EventSubtypes.FERRY_START:
+					case EventSubtypes.FerryTrainPassageBegin:
 						res = global::Resources.ImageLists.Schiff;
 						break;
-					case EventSubtypes.FERRY_END:
+					case EventSubtypes.FerryTrainPassageEnd:
 						res = global::Resources.ImageLists.SchiffEnd;
 						break;
 					case EventSubtypes.MANUAL_FERRY_START:
@@ -202,7 +202,7 @@ namespace DradeVik.Tplus
                     case EventSubtypes.SYS_POWERSUPPLY_INTERRUPT:
 						res = global::Resources.ImageLists.PlaceEntry;	
 						break;
-					case EventSubtypes.BORDER_CROSSING:
+					case EventSubtypes.BorderCrossing:
 						res = global::Resources.ImageLists.BorderCrossing;
 						break;
 					case EventSubtypes.VU_LOAD_UNLOAD:
@@ -211,10 +211,10 @@ namespace DradeVik.Tplus
                     case EventSubtypes.CARD_FUEL:
 						res = global::Resources.ImageLists.FuelData;
 						break;
-                    case EventSubtypes.PRI_STAMP:
+                    case EventSubtypes.TimaStamp:
 						res = global::Resources.ImageLists.TimaStamp;
 						break;
-                    case EventSubtypes.PRI_DELETED:
+                    case EventSubtypes.TimaDeletedStamp:
 						res = global::Resources.ImageLists.TimaDeletedStamp;
 						break;
 				}

@@ -105,7 +105,7 @@ namespace Illustration.Illustrator
                 }
 
                 // skip undefined
-                if (evCurrent.EventSubType== EventSubtypes.Undefined || (evCurrent.EventSubType == EventSubtypes.None) || (ignoreDriverCardEventTypes && evCurrent.EventType == EventTypes.DriverCardEvent)
+                if (evCurrent.EventSubType== EventSubtypes.NoOperation || (evCurrent.EventSubType == EventSubtypes.NoOperation) || (ignoreDriverCardEventTypes && evCurrent.EventType == EventTypes.DriverCardEvent)
               || (ignoreVehicleEventTypes && evCurrent.EventType == EventTypes.VehicleUnitEvent))
                 {
                     // Undefined or None subtypes, and event types the caller ignores, move both
@@ -254,7 +254,7 @@ namespace Illustration.Illustrator
                                      || evCurrent.EventType == EventTypes.CompanyLock
                                 )
                                 date = evCurrent.EventSource.CurrentIdentification.VehicleIdentificationNumber;
-                            else if (evCurrent.EventType == EventTypes.HandCorrection)
+                            else if (evCurrent.EventType == EventTypes.ManualCorrection)
                                 date = TextResources.GetText(9034, "Handkorrektur");
                             else
                                 date = TextResources.GetText(4674, "Unbekannt");
@@ -281,12 +281,12 @@ namespace Illustration.Illustrator
                     // Profile subtypes print a two-row table in place of the comment text. That is
                     // why they advance the position by an extra half line on top of the normal
                     // line.
-                    if (evCurrent.EventSubType == EventSubtypes.TachographCard_Speed_Profile)
+                    if (evCurrent.EventSubType == EventSubtypes.SvaSpeedProfile)
                     {
                         this.DrawCommentSvaRevolutionProfile(graph, shift, tab4a, evCurrent);
                         pos.Y += (int)(1.5 * nFont.Height);
                     }
-                    else if (evCurrent.EventSubType == EventSubtypes.TachographCard_Revolution_Profile)
+                    else if (evCurrent.EventSubType == EventSubtypes.SvaRevolutionProfile)
                     {
                         this.DrawCommentSvaSpeedProfile(graph, shift, tab4a, evCurrent);
                         pos.Y += (int)(1.5 * nFont.Height);
@@ -648,9 +648,9 @@ namespace Illustration.Illustrator
 
                 // Everything except hand corrections and power supply interruptions with a defined
                 // subtype is passed over without counting a row.
-                if (ev.EventType != EventTypes.HandCorrection
+                if (ev.EventType != EventTypes.ManualCorrection
                         && ev.EventType != EventTypes.PowerSupplyInterruption
-                    || ev.EventSubType == EventSubtypes.Undefined || ev.EventSubType == EventSubtypes.None)
+                    || ev.EventSubType == EventSubtypes.NoOperation || ev.EventSubType == EventSubtypes.NoOperation)
                 {
                     ev = events.GetNext();
                     continue;

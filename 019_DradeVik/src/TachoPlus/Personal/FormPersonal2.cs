@@ -521,7 +521,7 @@ namespace TachoPlus.Personal
 						driveTime = _dRoules.DurationUtc(TraficActivity.enumActivity.Drive, ta.StartUtc, ta.EndUtc);
 					driveTime += _dRoules.DurationUtc(TraficActivity.enumActivity.LinkedDriveButAllowedWorkTime, ta.StartUtc, ta.EndUtc);
 					TimeSpan
-						pausTime = _dRoules.DurationUtc(TraficActivity.enumActivity.Break, ta.StartUtc, ta.EndUtc);
+						pausTime = _dRoules.DurationUtc(TraficActivity.enumActivity.Paus, ta.StartUtc, ta.EndUtc);
 
 					rdtc.DriveTillPause = driveTime;
 				}

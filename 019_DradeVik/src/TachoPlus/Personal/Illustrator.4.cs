@@ -403,9 +403,9 @@ namespace TachoPlus.Personal
 
                 // An automatic card insert right after a manual, data-standards or subtype 30976
                 // open bar is skipped, so it does not close that bar.
-                if (eve.EventType != EventTypes.Manual && (int)eve.EventSubType == (int)EventSubtypes.CardInsert && LastBarGraphEvent != null)
+                if (eve.EventType != EventTypes.TachoMan && (int)eve.EventSubType == (int)EventSubtypes.CardInsert && LastBarGraphEvent != null)
                 {
-                    if (LastBarGraphEvent.EventType == EventTypes.Manual
+                    if (LastBarGraphEvent.EventType == EventTypes.TachoMan
                             || LastBarGraphEvent.IsManualActivity
                             || LastBarGraphEvent.IsDatastandards
                             || (int)LastBarGraphEvent.EventSubType == 30976)
@@ -499,7 +499,7 @@ namespace TachoPlus.Personal
                             picture = Resources.ImageLists.Chart;
                         }
                         break;
-                    case EventSubtypes.FerryBegin:
+                    case EventSubtypes.FerryTrainPassageBegin:
                         // When ferries are hidden, the picture is still set but not drawn. The
                         // event is still consumed, because lastNecessary stays true.
                         if (!ShowFerry)
@@ -509,7 +509,7 @@ namespace TachoPlus.Personal
                         picture = Resources.ImageLists.Schiff;
                         break;
 
-                    case EventSubtypes.FerryEnd:
+                    case EventSubtypes.FerryTrainPassageEnd:
                         if (!ShowFerry)
                         {
                             necessary = false;
@@ -531,7 +531,7 @@ namespace TachoPlus.Personal
                         picture = Resources.ImageLists.ManualFerryDelete;
                         break;
                     case EventSubtypes.CertifiedOutBegin:
-                        if (eve.EventType == EventTypes.Manual)
+                        if (eve.EventType == EventTypes.TachoMan)
                         {
                             picture = Resources.ImageLists.ManualOutBegin;
                         }
@@ -542,7 +542,7 @@ namespace TachoPlus.Personal
                         break;
 
                     case EventSubtypes.CertifiedOutEnd:
-                        if (eve.EventType == EventTypes.Manual)
+                        if (eve.EventType == EventTypes.TachoMan)
                         {
                             picture = Resources.ImageLists.ManualOutEnd;
                         }
@@ -554,19 +554,19 @@ namespace TachoPlus.Personal
                     case EventSubtypes.RegisterMidnight:
                         picture = Resources.ImageLists.RegisterMidnight;
                         break;
-                    case EventSubtypes.RegisterFollow:
+                    case EventSubtypes.RegisterMidnightFollow:
                         picture = Resources.ImageLists.RegisterFollow;
                         break;
-                    case EventSubtypes.DeleteRegisterMidnight:
+                    case EventSubtypes.UnregisterMidnight:
                         picture = Resources.ImageLists.UnregMidnight;
                         break;
-                    case EventSubtypes.DeleteRegisterFollow:
+                    case EventSubtypes.UnregisterMidnightFollow:
                         picture = Resources.ImageLists.UnregFollow;
                         break;
                     case EventSubtypes.VusIsMissing:
                         picture = Resources.ImageLists.FuelData;
                         break;
-                    case EventSubtypes.TimaStampDelete:
+                    case EventSubtypes.TimaDeletedStamp:
                         picture = Resources.ImageLists.TimaDeletedStamp;
                         break;
                     // Departure checks are drawn here with a hover spot. Clearing picture skips
@@ -764,8 +764,8 @@ namespace TachoPlus.Personal
                     // is scaled.
                     graphics.DrawImage(Resources.ImageLists.DiscChart, begin - 2, loc.Location.Y);
                     break;
-                case EventTypes.Manual:
-                case EventTypes.Correction:
+                case EventTypes.TachoMan:
+                case EventTypes.ManualCorrection:
                     if (hideHandCorrectionSymbolInGraphic == false)
                         DrawImageWithScaleFactor(graphics, Resources.ImageLists.Hand, begin - 2, loc.Location.Y);
                     break;

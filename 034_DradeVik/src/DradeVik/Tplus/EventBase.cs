@@ -50,16 +50,16 @@ namespace DradeVik.Tplus
             switch (eventSubtype)
             {
                 case EventSubtypes.NoCardWork:
-                    t = EventSubtypes.ActivityWork;
+                    t = EventSubtypes.DriverWork;
                     break;
                 case EventSubtypes.NoCardPause:
-                    t = EventSubtypes.ActivityPause;
+                    t = EventSubtypes.DriverPause;
                     break;
                 case EventSubtypes.NoCardDrive:
-                    t = EventSubtypes.ActivityDrive;
+                    t = EventSubtypes.DriverDrive;
                     break;
                 case EventSubtypes.NoCardStandby:
-                    t = EventSubtypes.ActivityStandby;
+                    t = EventSubtypes.DriverStandby;
                     break;
             }
 
@@ -92,13 +92,13 @@ namespace DradeVik.Tplus
 
 
         public static bool IsNotManualCorrectionType(EventTypes type)
-        { return (type != EventTypes.ManualCorrection_06); }
+        { return (type != EventTypes.ManualCorrection); }
 
         /// <summary>
         /// Allow insert only for Vehicles
         /// </summary>
         public static bool IsVehicleType(EventTypes type)
-        { return (type == EventTypes.Vehicle_02); }
+        { return (type == EventTypes.Vehicle); }
 
         public bool IsActivity
         {
@@ -233,7 +233,7 @@ namespace DradeVik.Tplus
         {
             return subtype == EventSubtypes.IgnoredManualWork ||
                         subtype == EventSubtypes.IgnoredManualDrive ||
-                        subtype == EventSubtypes.IgnoredManualAvailable;
+                        subtype == EventSubtypes.IgnoredManualStandby;
         }
 
         public bool IsTeamActivity
@@ -473,8 +473,8 @@ namespace DradeVik.Tplus
         /// </summary>
         public static bool IsFerrySubTpye(EventSubtypes subtype)
         {
-            return (subtype == EventSubtypes.FerryOrTrainCrossingBegin) ||
-                    (subtype == EventSubtypes.FerryOrTrainCrossingEnd) ||
+            return (subtype == EventSubtypes.FerryTrainPassageBegin) ||
+                    (subtype == EventSubtypes.FerryTrainPassageEnd) ||
                     (subtype == EventSubtypes.RemovedScheduleFerryOrTrain) ||
                     (subtype == EventSubtypes.RemovedTeamScheduleFerryOrTrain);
         }
@@ -507,7 +507,7 @@ namespace DradeVik.Tplus
                 (subtype == EventSubtypes.EndDailyWork) ||
                 (subtype == EventSubtypes.StartDailyWorkOutsideScope) ||
                 (subtype == EventSubtypes.EndDailyWorkOutsideScope) ||
-                (subtype == EventSubtypes.AccumulatedDrivingPosition) ||
+                (subtype == EventSubtypes.GNSSAccumulatedDriving) ||
                 (subtype == EventSubtypes.StartDailyWorkFerryOrTrain) ||
                 (subtype == EventSubtypes.EndDailyWorkFerryOrTrain));
         }
@@ -667,8 +667,8 @@ namespace DradeVik.Tplus
                 (subtype == EventSubtypes.BorderCrossing) ||
                 (subtype == EventSubtypes.RemovedScheduleFerryOrTrain) ||
                 (subtype == EventSubtypes.RemovedTeamScheduleFerryOrTrain) ||
-                (subtype == EventSubtypes.FerryOrTrainCrossingBegin) ||
-                (subtype == EventSubtypes.FerryOrTrainCrossingEnd) ||
+                (subtype == EventSubtypes.FerryTrainPassageBegin) ||
+                (subtype == EventSubtypes.FerryTrainPassageEnd) ||
                 (subtype == EventSubtypes.Scope) ||
                 (subtype == EventSubtypes.ScopeCorrected) ||
                 (subtype == EventSubtypes.DatastandardEmail) ||
@@ -689,7 +689,7 @@ namespace DradeVik.Tplus
                 (subtype == EventSubtypes.TimaVuHandicapWork) ||
                 (subtype == EventSubtypes.TimaVuHandicapResume) ||
                 (subtype == EventSubtypes.TimaCorrection) ||
-                (subtype == EventSubtypes.AccumulatedDrivingPosition) ||
+                (subtype == EventSubtypes.GNSSAccumulatedDriving) ||
                 (subtype == EventSubtypes.SpecialConditions) ||
                 (subtype == EventSubtypes.StartDailyWorkOutsideScope) ||
                 (subtype == EventSubtypes.EndDailyWorkOutsideScope) ||
@@ -717,7 +717,7 @@ namespace DradeVik.Tplus
             // hold it second. Example: "120;D(x)" on a non-vehicle event gives "D".
             string countryCode = null;
             string[] regionInfo = eventValue?.Split(';');
-            int countryCodeIndex = eventType == EventTypes.Vehicle_02 ? 0 : 1;
+            int countryCodeIndex = eventType == EventTypes.Vehicle ? 0 : 1;
 
             // Returns null if eventValue is null or has too few parts. A trailing "km;" returns an
             // empty string.

@@ -711,7 +711,7 @@ namespace Tplus.Reader
                     vuDownLoad = Event.CreateDeep();
                     vuDownLoad.ValidationState = vuNode.TrepX1.SignatureValidationState;
                     vuDownLoad.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-                    vuDownLoad.EventSubType = EventSubtypes.VU_DOWNLOAD;
+                    vuDownLoad.EventSubType = EventSubtypes.VuDownloadActivity;
                     vuDownLoad.DateTime = vuNode.TrepX1.VuDownloadActivityData.DownloadingTime;
                     vuDownLoad.Value =  vuNode.TrepX1.VuDownloadActivityData.CompanyCardNumber + ";";
                     vuDownLoad.Value += vuNode.TrepX1.VuDownloadActivityData.CompanyOrWorkshopName;
@@ -726,7 +726,7 @@ namespace Tplus.Reader
                     vuDownLoad = Event.CreateDeep();
                     vuDownLoad.ValidationState = vuNode.TrepX1.SignatureValidationState;
                     vuDownLoad.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-                    vuDownLoad.EventSubType = EventSubtypes.VU_CONTROL;
+                    vuDownLoad.EventSubType = EventSubtypes.VuControlActivity;
                     vuDownLoad.DateTime = rec.ControlTime;
                     vuDownLoad.Value = ((int)rec.ControlType) + ";";
                     vuDownLoad.Value += rec.ControlCardNumber?.ToString() + ";";
@@ -754,7 +754,7 @@ namespace Tplus.Reader
                         vuDownLoad = Event.CreateDeep();
                         vuDownLoad.ValidationState = vuNode.TrepX1.SignatureValidationState;
                         vuDownLoad.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-                        vuDownLoad.EventSubType = EventSubtypes.LOCKIN;
+                        vuDownLoad.EventSubType = EventSubtypes.VuCompanyLockIn;
                         vuDownLoad.DateTime = tLockIn;
                         vuDownLoad.Value = rec.CompanyCardNumber?.ToString() + ";";
                         vuDownLoad.Value += rec.CompanyName + ";";
@@ -772,7 +772,7 @@ namespace Tplus.Reader
                         vuDownLoad = Event.CreateDeep();
                         vuDownLoad.ValidationState = vuNode.TrepX1.SignatureValidationState;
                         vuDownLoad.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-                        vuDownLoad.EventSubType = EventSubtypes.LOCKOUT;
+                        vuDownLoad.EventSubType = EventSubtypes.VuCompanyLockOut;
                         vuDownLoad.DateTime = tLockOut;
                         vuDownLoad.Value = rec.CompanyCardNumber?.ToString() + ";";
                         vuDownLoad.Value += rec.CompanyName + ";";
@@ -821,8 +821,8 @@ namespace Tplus.Reader
                 events.Add(vuOverspeeding);
             }
 
-            CreateFaultRecordEvents(trepx3, scanData, events, actuatorsLog, trepx3.VuFaultRecordList, EventSubtypes.VU_FAULT);
-            CreateFaultRecordEvents(trepx3, scanData, events, actuatorsLog, trepx3.VuEventRecordList, EventSubtypes.VU_EVENT);
+            CreateFaultRecordEvents(trepx3, scanData, events, actuatorsLog, trepx3.VuFaultRecordList, EventSubtypes.VuFaultDataBegin);
+            CreateFaultRecordEvents(trepx3, scanData, events, actuatorsLog, trepx3.VuEventRecordList, EventSubtypes.VuEventDataBegin);
         }
 
         private void CreateFaultRecordEvents(ITrepX3 trepx3, ScanData scanData, EventsCollection events, ActuatorsLog actuatorsLog, List<VuFaultRecord> faultRecordList, EventSubtypes eventSubtype)
@@ -892,7 +892,7 @@ namespace Tplus.Reader
                 Event vuCalib = Event.CreateDeep();
                 vuCalib.ValidationState = trepx5.SignatureValidationState;
                 vuCalib.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-                vuCalib.EventSubType = EventSubtypes.VU_CALIB;
+                vuCalib.EventSubType = EventSubtypes.VuCalibrationRecord;
                 vuCalib.DateTime = trepx5.SensorPaired.SensorPairingDateFirst;
                 vuCalib.Value += "SP;";
                 vuCalib.Value += trepx5.SensorPaired.SensorApprovalNumber + ";";
@@ -905,7 +905,7 @@ namespace Tplus.Reader
                 // the extra evaluation
                 string vivalues = GetTrepX5VehicleAdditionalInformation(trepx5);
                 Event vuCalibEx = vuCalib.Clone();
-                vuCalibEx.EventSubType = EventSubtypes.VU_CALIB_EX;
+                vuCalibEx.EventSubType = EventSubtypes.VuCalibrationRecordExtended;
                 vuCalibEx.Value += vivalues;
                 // Vehicle calibration and extra events are copied to every known vehicle, so each
                 // one carries the VU data.
@@ -936,7 +936,7 @@ namespace Tplus.Reader
             Event vuCalib = Event.CreateDeep();
             vuCalib.ValidationState = trepx5.SignatureValidationState;
             vuCalib.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-            vuCalib.EventSubType = EventSubtypes.VU_CALIB_EX;
+            vuCalib.EventSubType = EventSubtypes.VuCalibrationRecordExtended;
             vuCalib.DateTime = (DateTime)trepx5.VuIdentification.VuSoftwareIdentification.VuSoftInstallationDate;
             vuCalib.Value += "VI;";
             vuCalib.Value += trepx5.VuIdentification.VuManufacturerName + ";";
@@ -993,7 +993,7 @@ namespace Tplus.Reader
 
                     ev = Event.CreateDeep();
                     ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Extended;
-                    ev.EventSubType = EventSubtypes.VU_SPEEDPROFILE;
+                    ev.EventSubType = EventSubtypes.SvaSpeedProfile;
                     ev.DateTime = record.CardInsertionTime;
                     ev.Value = record.Csv;
                     ev.ValidationState = ValidationStates.NotVerified;
@@ -1011,7 +1011,7 @@ namespace Tplus.Reader
 
                     ev = Event.CreateDeep();
                     ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Extended;
-                    ev.EventSubType = EventSubtypes.VU_REVOLUTION;
+                    ev.EventSubType = EventSubtypes.SvaRevolutionProfile;
                     ev.DateTime = record.CardInsertionTime;
                     ev.Value = record.Csv;
                     ev.ValidationState = ValidationStates.NotVerified;
@@ -1201,7 +1201,7 @@ namespace Tplus.Reader
                 }
 
                 Event evE = ev.Clone();
-                evE.EventSubType = EventSubtypes.VU_CALIB_EX;
+                evE.EventSubType = EventSubtypes.VuCalibrationRecordExtended;
                 evE.Value += String.Format(";{0};{1}", calibRec.CalibrationRecord.GetCalibrationDateTime(), vivalues);
                 events.Add(evE);
 
@@ -1213,7 +1213,7 @@ namespace Tplus.Reader
                     if (diff > new TimeSpan(0, 10, 0) || diff < new TimeSpan(0, -10, 0))
                     {
                         Event evt = evE.Clone();
-                        evt.EventSubType = EventSubtypes.VU_CALIB_EX_TIME;
+                        evt.EventSubType = EventSubtypes.VuCalibrationNewAdjustedTime;
                         evt.DateTime = calibRec.CalibrationRecord.NewTimeValue;
                         events.Add(evt);
                     }
@@ -1230,7 +1230,7 @@ namespace Tplus.Reader
             Event ev = Event.CreateDeep();
             ev.ValidationState = validS;
             ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
-            ev.EventSubType = EventSubtypes.VU_CALIB;
+            ev.EventSubType = EventSubtypes.VuCalibrationRecord;
             ev.DateTime = calibrationRecord.CalibrationRecord.GetCalibrationDateTime().AddMilliseconds(miliSec);
             licencePlate = calibrationRecord.CalibrationRecord.VehicleRegistrationIdentification.ToString();
             ev.Value = GetCalibrationRecordValue(calibrationRecord, licencePlate);
@@ -1418,7 +1418,7 @@ namespace Tplus.Reader
                 SetEventSourceInEventForVehicleData(vuLoadUnload, scanData, null);
                 vuLoadUnload.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Technical;
                 vuLoadUnload.ValidationState = dataNode.SignatureValidationState;
-                vuLoadUnload.EventSubType = EventSubtypes.EVENTLOADUNLOAD;
+                vuLoadUnload.EventSubType = EventSubtypes.LoadUnloadOperation;
                 vuLoadUnload.ActuatorIdentity = GetActuatorsIdFromActuatorLog(actuatorsLog, vuLoadUnload.DateTime);
                 vuLoadUnload.LoadUnloadOperation = new EventLoadUnloadOperation()
                 {
@@ -1947,7 +1947,7 @@ namespace Tplus.Reader
                 Event evControlCard = Event.CreateDeep();
                 evControlCard.ValidationState = controlActivityNode.SignatureValidationState;
                 evControlCard.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity;
-                evControlCard.EventSubType = EventSubtypes.CONTROLLCARDINSERT;
+                evControlCard.EventSubType = EventSubtypes.ControlActivity;
                 evControlCard.DateTime = controlActivityNode.CardControlActivityDataRecord.ControlTime;
                 evControlCard.Value = ((int)controlActivityNode.CardControlActivityDataRecord.ControlType) + ";";
                 evControlCard.Value += controlActivityNode.CardControlActivityDataRecord.ControlCardNumber + ";";
@@ -2091,7 +2091,7 @@ namespace Tplus.Reader
             {
                 DateTime d = (DateTime)currentRecord.RecordDate;
                 Event evDayDistance = GetEvent(d.AddDays(1).AddMinutes(-1), driverActDataNode.SignatureValidationState,
-                    DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity, EventSubtypes.DAYDISTANCE);
+                    DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity, EventSubtypes.DayDistance);
 
                 // The last record is stamped at its final activity change, or at midnight when it
                 // has none, and typed LASTDAYDISTANCE so a partial day is marked as such.
@@ -2439,7 +2439,7 @@ namespace Tplus.Reader
             {
                 if (!rec.IsEmpty)
                 {
-                    Event ev = GetEvent(rec.TimeStamp, loadUnloadOperationsNode.SignatureValidationState, DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity, EventSubtypes.EVENTLOADUNLOAD);
+                    Event ev = GetEvent(rec.TimeStamp, loadUnloadOperationsNode.SignatureValidationState, DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity, EventSubtypes.LoadUnloadOperation);
                     ev.LoadUnloadOperation = new EventLoadUnloadOperation()
                     {
                         OperationType = rec.OperationType,
@@ -2490,7 +2490,7 @@ namespace Tplus.Reader
             {
                 if (!rec.IsEmpty)
                 {
-                    Event ev = GetEvent(rec.TimeStamp, loadTypeEntriesNode.SignatureValidationState, DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity, EventSubtypes.EVENTLOADTYPE);
+                    Event ev = GetEvent(rec.TimeStamp, loadTypeEntriesNode.SignatureValidationState, DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity, EventSubtypes.LoadTypeEntry);
                     ev.LoadTypeEntry = new EventLoadTypeEntry()
                     {
                         LoadTypeEntered = rec.LoadTypeEntered,

@@ -629,7 +629,7 @@ namespace DradeVik.Tplus.Illustrator
 			int j;
 
 			// Drive periods are shaded only when the first event is not from a vehicle unit.
-			if (events.GetEvent(0) != null && events.GetEvent(0).EventType != EventTypes.VU)
+			if (events.GetEvent(0) != null && events.GetEvent(0).EventType != EventTypes.Vehicle)
 			{
 				TraficActivityCollection periodActivities = Roules.DisplayDrivePeriods(day);
 				foreach (TraficActivity periodActivity in periodActivities)
@@ -2221,7 +2221,7 @@ namespace DradeVik.Tplus.Illustrator
 				{
 					// When a police-control licence is active, card events are left out of report
 					// 5, both as the running activity and as drawn events.
-					if (!Licenceing.IsPoliceControl || eve.EventType != EventTypes.Card || report != 5)
+					if (!Licenceing.IsPoliceControl || eve.EventType != EventTypes.DriverCard || report != 5)
 					{
 						LastBarGraphEvent = eve;
 					}
@@ -2230,7 +2230,7 @@ namespace DradeVik.Tplus.Illustrator
 			}
 			while (eve != null)
 			{
-				if (!Licenceing.IsPoliceControl || eve.EventType != EventTypes.Card || report != 5)
+				if (!Licenceing.IsPoliceControl || eve.EventType != EventTypes.DriverCard || report != 5)
 				{
 					BarGraphEvent(Zf, eve, day, report);
 				}
@@ -2254,13 +2254,13 @@ namespace DradeVik.Tplus.Illustrator
 		{
 			// Overlap state lives in fields, so it carries over between calls and across days. The
 			// end event records how long the overlap lasted, so the hint text can show it.
-			if (eve != null && eve.EventSubType == EventSubtypes.TimeOverlapEnd)
+			if (eve != null && eve.EventSubType == EventSubtypes.TachoTimeOverlapEnd)
 			{
 				_isOverlapping = false;
 				_isMarkerSet = false;
 				_overlapDuration = eve.DateTime - _overlapStart;
 			}
-			else if (eve != null && eve.EventSubType == EventSubtypes.TimeOverlap)
+			else if (eve != null && eve.EventSubType == EventSubtypes.TachoTimeOverlapBegin)
 			{
 				_isOverlapping = true;
 				_overlapStart = eve.DateTime;
@@ -2274,7 +2274,7 @@ namespace DradeVik.Tplus.Illustrator
 
 			// Card events inside the vehicle-unit time range are dropped, so that range shows only
 			// the vehicle-unit record and not two bars on top of each other.
-			if (eve != null && eve.EventType == EventTypes.Card && eve.DateTime <= Roules.LastVuEvent && eve.DateTime >= Roules.FirstVuEvent)
+			if (eve != null && eve.EventType == EventTypes.DriverCard && eve.DateTime <= Roules.LastVuEvent && eve.DateTime >= Roules.FirstVuEvent)
 			{
 				return;
 			}
@@ -2287,7 +2287,7 @@ namespace DradeVik.Tplus.Illustrator
 				&& eve.EventSubType != EventSubtypes.ManualDrive 
 				&& eve.EventSubType != EventSubtypes.ManualWork 
 				&& eve.EventSubType != EventSubtypes.ManualStandby 
-				&& eve.EventSubType != EventSubtypes.ManualPaus)
+				&& eve.EventSubType != EventSubtypes.ManualPause)
 			{
 				return;
 			}
@@ -2297,7 +2297,7 @@ namespace DradeVik.Tplus.Illustrator
 			{
 				if (LastBarGraphEvent.EventSubType == EventSubtypes.ManualWork ||
 					LastBarGraphEvent.EventSubType == EventSubtypes.ManualDrive ||
-					LastBarGraphEvent.EventSubType == EventSubtypes.ManualPaus ||
+					LastBarGraphEvent.EventSubType == EventSubtypes.ManualPause ||
 					LastBarGraphEvent.EventSubType == EventSubtypes.ManualStandby ||
 					LastBarGraphEvent.EventSubType == EventSubtypes.TimeAtAbout00MovingDown ||
 					LastBarGraphEvent.EventSubType == EventSubtypes.TimeAtAbout00MovingUp ||
@@ -2309,14 +2309,14 @@ namespace DradeVik.Tplus.Illustrator
 			}
 			if (eve != null)
 			{
-				if (eve.EventSubType == EventSubtypes.NoCardPaus || 
+				if (eve.EventSubType == EventSubtypes.NoCardPause || 
 					eve.EventSubType == EventSubtypes.NoCardStandby || 
 					eve.EventSubType == EventSubtypes.NoCardWork || 
 					eve.EventSubType == EventSubtypes.NoCardDrive)
 				{
 					// No-card activities that follow vehicle-unit data, other than a pause, are
 					// hidden. The vehicle-unit activity already covers that span.
-					if (LastBarGraphEvent != null && LastBarGraphEvent.EventType == EventTypes.VuData && LastBarGraphEvent.EventSubType != EventSubtypes.Paus)
+					if (LastBarGraphEvent != null && LastBarGraphEvent.EventType == EventTypes.VuData && LastBarGraphEvent.EventSubType != EventSubtypes.DriverPause)
 					{
 						return;
 					}
@@ -2328,7 +2328,7 @@ namespace DradeVik.Tplus.Illustrator
 				// running activity, so the next segment starts without a colour from before.
 				if (LastBarGraphEvent.EventSubType == EventSubtypes.TimeAtAbout24MovingDown ||
 					LastBarGraphEvent.EventSubType == EventSubtypes.TimeAtAbout24MovingUp ||
-					LastBarGraphEvent.EventSubType == EventSubtypes.TimeOverlapEnd)
+					LastBarGraphEvent.EventSubType == EventSubtypes.TachoTimeOverlapEnd)
 				{
 					LastBarGraphEvent = null;
 				}
@@ -2362,13 +2362,13 @@ namespace DradeVik.Tplus.Illustrator
 					case EventSubtypes.FerryTrainOutBegin :
 						picto = (int) Pictos.Schiff;
 						break;
-					case EventSubtypes.OutOfScopeBegin :
+					case EventSubtypes.ControlDeviceNotRequiredBegin :
 						if (Settings.GetParam("OutOfScope_view" + report, true))
 						{
 							picto = (int) Pictos.OutBegin;
 						}
 						break;
-					case EventSubtypes.OutOfScopeEnd :
+					case EventSubtypes.ControlDeviceNotRequiredEnd :
 						if (Settings.GetParam("OutOfScope_view" + report, true))
 						{
 							picto = (int) Pictos.OutEnd;
@@ -2438,10 +2438,10 @@ namespace DradeVik.Tplus.Illustrator
 				{
 					switch (eve.EventType)
 					{
-						case EventTypes.Card :
+						case EventTypes.DriverCard :
 							Zf.DrawImage(imageList.Images[(int) Pictos.Card], start - 2, pos.Location.Y);
 							break;
-						case EventTypes.VU :
+						case EventTypes.Vehicle :
 							Zf.DrawImage(imageList.Images[(int) Pictos.VehicleUnit], start - 2, pos.Location.Y);
 							break;
 						case EventTypes.VuData :
@@ -2468,42 +2468,42 @@ namespace DradeVik.Tplus.Illustrator
 			{
 				switch (LastBarGraphEvent.EventSubType)
 				{
-					case EventSubtypes.Paus :
-					case EventSubtypes.TeamPaus :
-					case EventSubtypes.ManualPaus :
+					case EventSubtypes.DriverPause :
+					case EventSubtypes.TeamPause :
+					case EventSubtypes.ManualPause :
 						brushBar = _brushPause;
 						break;
-					case EventSubtypes.Standby :
+					case EventSubtypes.DriverStandby :
 					case EventSubtypes.TeamStandby :
 					case EventSubtypes.ManualStandby :
 						brushBar = _brushStandby;
 						break;
-					case EventSubtypes.Work :
+					case EventSubtypes.DriverWork :
 					case EventSubtypes.TeamWork :
 					case EventSubtypes.ManualWork :
 						brushBar = _brushWork;
 						break;
-					case EventSubtypes.Drive :
+					case EventSubtypes.DriverDrive :
 					case EventSubtypes.TeamDrive :
 					case EventSubtypes.ManualDrive :
 						brushBar = _brushDrive;
 						break;
-					case EventSubtypes.NoCardPaus :
+					case EventSubtypes.NoCardPause :
 						brushBar = _brushPause;
 						break;
 					case EventSubtypes.NoCardStandby :
 						// A no-card activity is hatched only when it comes from the vehicle unit.
 						// From any other source it counts as a pause and ends up as a gap.
-						brushBar = LastBarGraphEvent.EventType == EventTypes.VU ? _brushNoCardStandby : _brushPause;
+						brushBar = LastBarGraphEvent.EventType == EventTypes.Vehicle ? _brushNoCardStandby : _brushPause;
 						break;
 					case EventSubtypes.NoCardWork :
-						brushBar = LastBarGraphEvent.EventType == EventTypes.VU ? _brushNoCardWork : _brushPause;
+						brushBar = LastBarGraphEvent.EventType == EventTypes.Vehicle ? _brushNoCardWork : _brushPause;
 						break;
 					case EventSubtypes.NoCardDrive :
-						brushBar = LastBarGraphEvent.EventType == EventTypes.VU ? _brushNoCardDrive : _brushPause;
+						brushBar = LastBarGraphEvent.EventType == EventTypes.Vehicle ? _brushNoCardDrive : _brushPause;
 						break;
-					case EventSubtypes.TimeOverlap :
-					case EventSubtypes.TimeOverlapEnd :
+					case EventSubtypes.TachoTimeOverlapBegin :
+					case EventSubtypes.TachoTimeOverlapEnd :
 						brushBar = _brushOverlapGraph;
 						break;
 					case EventSubtypes.PlusKeyEquipmentOff :
@@ -2531,36 +2531,36 @@ namespace DradeVik.Tplus.Illustrator
 						{
 							switch (eve.EventSubType)
 							{
-								case EventSubtypes.Drive :
+								case EventSubtypes.DriverDrive :
 								case EventSubtypes.TeamDrive :
 								case EventSubtypes.ManualDrive :
 									brushBar = _brushDrive;
 									break;
-								case EventSubtypes.Work :
+								case EventSubtypes.DriverWork :
 								case EventSubtypes.TeamWork :
 								case EventSubtypes.ManualWork :
 									brushBar = _brushWork;
 									break;
-								case EventSubtypes.Standby :
+								case EventSubtypes.DriverStandby :
 								case EventSubtypes.TeamStandby :
 								case EventSubtypes.ManualStandby :
 									brushBar = _brushStandby;
 									break;
-								case EventSubtypes.Paus :
-								case EventSubtypes.TeamPaus :
-								case EventSubtypes.ManualPaus :
+								case EventSubtypes.DriverPause :
+								case EventSubtypes.TeamPause :
+								case EventSubtypes.ManualPause :
 									brushBar = _brushPause;
 									break;
 								case EventSubtypes.NoCardDrive :
-									brushBar = LastBarGraphEvent.EventType == EventTypes.VU ? _brushNoCardDrive : _brushPause;
+									brushBar = LastBarGraphEvent.EventType == EventTypes.Vehicle ? _brushNoCardDrive : _brushPause;
 									break;
 								case EventSubtypes.NoCardStandby :
-									brushBar = LastBarGraphEvent.EventType == EventTypes.VU ? _brushNoCardStandby : _brushPause;
+									brushBar = LastBarGraphEvent.EventType == EventTypes.Vehicle ? _brushNoCardStandby : _brushPause;
 									break;
 								case EventSubtypes.NoCardWork :
-									brushBar = LastBarGraphEvent.EventType == EventTypes.VU ? _brushNoCardWork : _brushPause;
+									brushBar = LastBarGraphEvent.EventType == EventTypes.Vehicle ? _brushNoCardWork : _brushPause;
 									break;
-								case EventSubtypes.NoCardPaus :
+								case EventSubtypes.NoCardPause :
 									brushBar = _brushPause;
 									break;
 								case EventSubtypes.PlusKeyEquipmentOff :
@@ -2587,25 +2587,25 @@ namespace DradeVik.Tplus.Illustrator
 				Brush brushMark = _brushForeGround;
 				switch (eve.EventSubType)
 				{
-					case EventSubtypes.Paus :
-					case EventSubtypes.NoCardPaus :
-					case EventSubtypes.TeamPaus :
-					case EventSubtypes.ManualPaus :
+					case EventSubtypes.DriverPause :
+					case EventSubtypes.NoCardPause :
+					case EventSubtypes.TeamPause :
+					case EventSubtypes.ManualPause :
 						brushMark = _brushPause;
 						break;
-					case EventSubtypes.Standby :
+					case EventSubtypes.DriverStandby :
 					case EventSubtypes.NoCardStandby :
 					case EventSubtypes.TeamStandby :
 					case EventSubtypes.ManualStandby :
 						brushMark = _brushStandby;
 						break;
-					case EventSubtypes.Work :
+					case EventSubtypes.DriverWork :
 					case EventSubtypes.NoCardWork :
 					case EventSubtypes.TeamWork :
 					case EventSubtypes.ManualWork :
 						brushMark = _brushWork;
 						break;
-					case EventSubtypes.Drive :
+					case EventSubtypes.DriverDrive :
 					case EventSubtypes.TeamDrive :
 						brushMark = _brushDrive;
 						break;
@@ -2613,7 +2613,7 @@ namespace DradeVik.Tplus.Illustrator
 					// vehicle-unit event, otherwise it is drawn in the pause colour.
 					case EventSubtypes.NoCardDrive :
 					case EventSubtypes.ManualDrive :
-						if (LastBarGraphEvent != null && LastBarGraphEvent.EventType == EventTypes.VU)
+						if (LastBarGraphEvent != null && LastBarGraphEvent.EventType == EventTypes.Vehicle)
 						{
 							brushMark = _brushNoCardDrive;
 						}
@@ -2622,8 +2622,8 @@ namespace DradeVik.Tplus.Illustrator
 							brushMark = _brushPause;
 						}
 						break;
-					case EventSubtypes.TimeOverlap :
-					case EventSubtypes.TimeOverlapEnd :
+					case EventSubtypes.TachoTimeOverlapBegin :
+					case EventSubtypes.TachoTimeOverlapEnd :
 						brushMark = _brushOverlapGraph;
 						break;
 				}
@@ -2656,10 +2656,10 @@ namespace DradeVik.Tplus.Illustrator
 				{
 					switch (eve.EventType)
 					{
-						case EventTypes.Card :
+						case EventTypes.DriverCard :
 							Zf.DrawImage(imageList.Images[(int) Pictos.Card], end - 7, pos.Location.Y);
 							break;
-						case EventTypes.VU :
+						case EventTypes.Vehicle :
 							Zf.DrawImage(imageList.Images[(int) Pictos.VehicleUnit], end - 7, pos.Location.Y);
 							break;
 						case EventTypes.VuData :
@@ -2860,7 +2860,7 @@ namespace DradeVik.Tplus.Illustrator
 					break;
 				}
 				if (events_entry.DateTime > dDay
-					&& events_entry.EventType == EventTypes.VU
+					&& events_entry.EventType == EventTypes.Vehicle
 					&& events_entry.EventSubType == EventSubtypes.Unknown0x7101
 					)
 				{
@@ -3415,7 +3415,7 @@ namespace DradeVik.Tplus.Illustrator
 
 			// No type or subtype filter, so every event of the day is counted toward the row
 			// index.
-			events.SetFilter(EventTypes.Unknown, new EventSubtypes[1]);
+			events.SetFilter(EventTypes.Undefined, new EventSubtypes[1]);
 			events._fromDate = day.ToUniversalTime();
 			events._toDate = day.AddDays(1).ToUniversalTime();
 			Event lastEvent;
@@ -3438,7 +3438,7 @@ namespace DradeVik.Tplus.Illustrator
 					continue;
 				}
 				// With driver events suppressed, card events are skipped and do not count as rows.
-				if (_event.EventType == EventTypes.Card && supressDriverEvents != false)
+				if (_event.EventType == EventTypes.DriverCard && supressDriverEvents != false)
 				{
 					_event = events.GetNext();
 					continue;
@@ -3452,7 +3452,7 @@ namespace DradeVik.Tplus.Illustrator
 					// order.
 					switch(_event.EventType)
 					{
-						case EventTypes.Card :
+						case EventTypes.DriverCard :
 							y2 = 1;
 							break;
 						case EventTypes.VuData :
@@ -3461,7 +3461,7 @@ namespace DradeVik.Tplus.Illustrator
 						case EventTypes.VuSensorData :
 							y2 = 2;
 							break;
-						case EventTypes.VU :
+						case EventTypes.Vehicle :
 							y2 = 8;
 							break;
 						case EventTypes.VuOut :
@@ -3474,32 +3474,32 @@ namespace DradeVik.Tplus.Illustrator
 
 					switch (_event.EventSubType)
 					{
-						case EventSubtypes.Drive :
+						case EventSubtypes.DriverDrive :
 						case EventSubtypes.NoCardDrive :
 						case EventSubtypes.TeamDrive :
 						case EventSubtypes.ManualDrive :
-						case EventSubtypes.CoTeamDrive :
+						case EventSubtypes.CoDriverTeamDrive :
 							y = 4;
 							break;
-						case EventSubtypes.Work :
+						case EventSubtypes.DriverWork :
 						case EventSubtypes.NoCardWork :
 						case EventSubtypes.TeamWork :
 						case EventSubtypes.ManualWork :
-						case EventSubtypes.CoTeamWork :
+						case EventSubtypes.CoDriverTeamWork :
 							y = 5;
 							break;
-						case EventSubtypes.Standby :
+						case EventSubtypes.DriverStandby :
 						case EventSubtypes.NoCardStandby :
 						case EventSubtypes.TeamStandby :
 						case EventSubtypes.ManualStandby :
-						case EventSubtypes.CoTeamStandby :
+						case EventSubtypes.CoDriverTeamStandby :
 							y = 6;
 							break;
-						case EventSubtypes.Paus :
-						case EventSubtypes.NoCardPaus :
-						case EventSubtypes.TeamPaus :
-						case EventSubtypes.ManualPaus :
-						case EventSubtypes.CoTeamPaus :
+						case EventSubtypes.DriverPause :
+						case EventSubtypes.NoCardPause :
+						case EventSubtypes.TeamPause :
+						case EventSubtypes.ManualPause :
+						case EventSubtypes.CoDriverTeamPause :
 							y = 7;
 							break;
 						case EventSubtypes.PlusKeyEquipmentOn : 
@@ -3508,22 +3508,22 @@ namespace DradeVik.Tplus.Illustrator
 						case EventSubtypes.PlusKeyEquipmentOff : 
 							y = 10;
 							break;
-						case EventSubtypes.CardInsertDriver1      : 
-						case EventSubtypes.CardInsertDriver2      : 
+						case EventSubtypes.CardInsertionSlot1      : 
+						case EventSubtypes.CardInsertionSlot2      : 
 							y = 1;
 							break;
-						case EventSubtypes.CardWithdrawalDriver1  : 
-						case EventSubtypes.CardWithdrawalDriver2  : 
+						case EventSubtypes.CardWithdrawalSlot1  : 
+						case EventSubtypes.CardWithdrawalSlot2  : 
 							y = 11;
 							break;
-						case EventSubtypes.TimeOverlap :
-						case EventSubtypes.TimeOverlapEnd :
+						case EventSubtypes.TachoTimeOverlapBegin :
+						case EventSubtypes.TachoTimeOverlapEnd :
 							y = 28;
 							break;
-						case EventSubtypes.OutOfScopeBegin : 
+						case EventSubtypes.ControlDeviceNotRequiredBegin : 
 							y = 15;
 							break;
-						case EventSubtypes.OutOfScopeEnd : 
+						case EventSubtypes.ControlDeviceNotRequiredEnd : 
 							y = 16;
 							break;
 						case EventSubtypes.FerryTrainOutBegin : 
@@ -3552,8 +3552,8 @@ namespace DradeVik.Tplus.Illustrator
 							break;
 					}
 					text = String.Format("{0:d} {1:HH:mm}", _event.DateTime.ToLocalTime(), _event.DateTime.ToLocalTime());
-					if (_event.EventSubType == EventSubtypes.TimeOverlap ||
-            _event.EventSubType == EventSubtypes.TimeOverlapEnd)
+					if (_event.EventSubType == EventSubtypes.TachoTimeOverlapBegin ||
+            _event.EventSubType == EventSubtypes.TachoTimeOverlapEnd)
 					{
 						// The foreground brush field itself is replaced. Later rows keep the new
 						// colour until an overlap end sets it back to _lastBrush.
@@ -3561,19 +3561,19 @@ namespace DradeVik.Tplus.Illustrator
 					}
 					graph.DrawString(text, nFont, _brushForeGround, pos.X, pos.Y);
 					text = "";
-					if (_event.EventSubType == EventSubtypes.Work)
+					if (_event.EventSubType == EventSubtypes.DriverWork)
 					{
 						text = TextResources.GetText(80,"Arbeit");
 					}
-					else if (_event.EventSubType == EventSubtypes.Drive)
+					else if (_event.EventSubType == EventSubtypes.DriverDrive)
 					{
 						text = TextResources.GetText(100,"Fahrt");
 					}
-					else if (_event.EventSubType == EventSubtypes.Standby) 
+					else if (_event.EventSubType == EventSubtypes.DriverStandby) 
 					{
 						text = TextResources.GetText(101,"Bereitschaft");
 					}
-					else if (_event.EventSubType == EventSubtypes.Paus)
+					else if (_event.EventSubType == EventSubtypes.DriverPause)
 					{
 						text = TextResources.GetText(102,"Pause");
 					}
@@ -3589,39 +3589,39 @@ namespace DradeVik.Tplus.Illustrator
 					{
 						text = TextResources.GetText(804,"Team-Bereitschaft");
 					}
-					else if (_event.EventSubType == EventSubtypes.TeamPaus)
+					else if (_event.EventSubType == EventSubtypes.TeamPause)
 					{
 						text = TextResources.GetText(805,"Team-Pause");
 					}
-					else if( _event.EventSubType == EventSubtypes.CoDrive)
+					else if( _event.EventSubType == EventSubtypes.CoDriverDrive)
 					{
 						text = TextResources.GetText(103,"Beifahrer Fahrt");
 					}
-					else if (_event.EventSubType == EventSubtypes.CoWork)
+					else if (_event.EventSubType == EventSubtypes.CoDriverWork)
 					{
 						text = TextResources.GetText(104,"Beifahrer Arbeit");
 					}
-					else if (_event.EventSubType == EventSubtypes.CoStandby)
+					else if (_event.EventSubType == EventSubtypes.CoDriverStandby)
 					{
 						text = TextResources.GetText(105,"Beifahrer Bereitschaft");
 					}
-					else if (_event.EventSubType == EventSubtypes.CoPaus)
+					else if (_event.EventSubType == EventSubtypes.CoDriverPause)
 					{
 						text = TextResources.GetText(106,"Beifahrer Pause");
 					}
-          else if (_event.EventSubType == EventSubtypes.CoTeamDrive)
+          else if (_event.EventSubType == EventSubtypes.CoDriverTeamDrive)
 					{
 						text = TextResources.GetText(2725,"Beifahrer Team-Drive");
 					}
-          else if (_event.EventSubType == EventSubtypes.CoTeamWork)
+          else if (_event.EventSubType == EventSubtypes.CoDriverTeamWork)
 					{
 						text = TextResources.GetText(2726,"Beifahrer Team-Arbeit");
 					}
-          else if (_event.EventSubType == EventSubtypes.CoTeamStandby)
+          else if (_event.EventSubType == EventSubtypes.CoDriverTeamStandby)
 					{
 						text = TextResources.GetText(2727,"Beifahrer Team-Bereitschaft");
 					}
-          else if (_event.EventSubType == EventSubtypes.CoTeamPaus)
+          else if (_event.EventSubType == EventSubtypes.CoDriverTeamPause)
 					{
 						text = TextResources.GetText(2728,"Beifahrer Team-Pause");
 					}
@@ -3637,23 +3637,23 @@ namespace DradeVik.Tplus.Illustrator
 					{
 						text = TextResources.GetText(109,"Bereitschaft o.K.");
 					}
-					else if (_event.EventSubType == EventSubtypes.NoCardPaus)
+					else if (_event.EventSubType == EventSubtypes.NoCardPause)
 					{
 						text = TextResources.GetText(110,"Pause ohne Karte");
 					}
-					else if (_event.EventSubType == EventSubtypes.NoCardCoDrive)
+					else if (_event.EventSubType == EventSubtypes.CoDriverNoCardDrive)
 					{
 						text = TextResources.GetText(111,"Beifahrer Fahrt o.K.");
 					}
-					else if (_event.EventSubType == EventSubtypes.NoCardCoWork)
+					else if (_event.EventSubType == EventSubtypes.CoDriverNoCardWork)
 					{
 						text = TextResources.GetText(112,"Beifahrer Arbeit o.K.");
 					}
-					else if (_event.EventSubType == EventSubtypes.NoCardCoStandby)
+					else if (_event.EventSubType == EventSubtypes.CoDriverNoCardStandby)
 					{
 						text = TextResources.GetText(113,"Beifahrer Bereitschaft o.K.");
 					}
-					else if (_event.EventSubType == EventSubtypes.NoCardCoPaus)
+					else if (_event.EventSubType == EventSubtypes.CoDriverNoCardPause)
 					{
 						text = TextResources.GetText(114,"Beifahrer Pause o.K.");
 					}
@@ -3661,7 +3661,7 @@ namespace DradeVik.Tplus.Illustrator
 					{
 						text = TextResources.GetText(884,"Handeing. Fahrt");
 					}
-					else if (_event.EventSubType == EventSubtypes.ManualPaus)
+					else if (_event.EventSubType == EventSubtypes.ManualPause)
 					{
 						text = TextResources.GetText(885,"Handeing. Pause");
 					}
@@ -3681,19 +3681,19 @@ namespace DradeVik.Tplus.Illustrator
 					{
 						text = TextResources.GetText(116,"Fahrzeug Ende");
 					}
-					else if (_event.EventSubType == EventSubtypes.CardInsertDriver1)
+					else if (_event.EventSubType == EventSubtypes.CardInsertionSlot1)
 					{
 						text = TextResources.GetText(117,"Karte Anmelden Leser 1");
 					}
-					else if (_event.EventSubType == EventSubtypes.CardInsertDriver2)
+					else if (_event.EventSubType == EventSubtypes.CardInsertionSlot2)
 					{
 						text = TextResources.GetText(118,"Karte Anmelden Leser 2");
 					}
-					else if (_event.EventSubType == EventSubtypes.CardWithdrawalDriver1)
+					else if (_event.EventSubType == EventSubtypes.CardWithdrawalSlot1)
 					{
 						text = TextResources.GetText(119,"Karte Abmelden Leser 1");
 					}
-					else if (_event.EventSubType == EventSubtypes.CardWithdrawalDriver2)
+					else if (_event.EventSubType == EventSubtypes.CardWithdrawalSlot2)
 					{
 						text = TextResources.GetText(120,"Karte Abmelden Leser 2");
 					}
@@ -3733,11 +3733,11 @@ namespace DradeVik.Tplus.Illustrator
 					{
 						text = TextResources.GetText(2294,"Fahrzeug Fehlermeldung");
 					}
-          else if (_event.EventSubType == EventSubtypes.TimeOverlap)
+          else if (_event.EventSubType == EventSubtypes.TachoTimeOverlapBegin)
           {
             text = TextResources.GetText(1945, "Zeitüberlappung Beginn");
           }
-          else if (_event.EventSubType == EventSubtypes.TimeOverlapEnd)
+          else if (_event.EventSubType == EventSubtypes.TachoTimeOverlapEnd)
           {
             text = TextResources.GetText(1946,"Zeitüberlappung Ende");
           }
@@ -3761,11 +3761,11 @@ namespace DradeVik.Tplus.Illustrator
           {
             text = TextResources.GetText(1769, "Ende Mitternacht Folgetag");
           }
-          else if (_event.EventSubType == EventSubtypes.OutOfScopeBegin)
+          else if (_event.EventSubType == EventSubtypes.ControlDeviceNotRequiredBegin)
           {
             text = TextResources.GetText(1582, "Kontrollgerät nicht erforderlich Anfang");
           }
-          else if (_event.EventSubType == EventSubtypes.OutOfScopeEnd)
+          else if (_event.EventSubType == EventSubtypes.ControlDeviceNotRequiredEnd)
           {
             text = TextResources.GetText(1583, "Kontrollgerät nicht erforderlich Ende");
           }
@@ -3787,8 +3787,8 @@ namespace DradeVik.Tplus.Illustrator
 						graph.DrawImage(imageList.Images[y], pos.X + 110, pos.Location.Y, 12, 12);
 					}
 
-					if (_event.EventSubType == EventSubtypes.TimeOverlap ||
-            _event.EventSubType == EventSubtypes.TimeOverlapEnd)
+					if (_event.EventSubType == EventSubtypes.TachoTimeOverlapBegin ||
+            _event.EventSubType == EventSubtypes.TachoTimeOverlapEnd)
 					{
 						_brushForeGround = _brushOverlapLimiter;
 						graph.DrawString(text, nFont, _brushOverlapLimiter, pos.X + 130, pos.Y);
@@ -3799,21 +3799,21 @@ namespace DradeVik.Tplus.Illustrator
 					{
 						graph.DrawString(text, nFont, _brushForeGround, pos.X + 130, pos.Y);
 					}
-					if (_event.EventSubType == EventSubtypes.Paus || 
-						_event.EventSubType == EventSubtypes.Work || 
-						_event.EventSubType == EventSubtypes.Standby || 
-						_event.EventSubType == EventSubtypes.Drive || 
-						_event.EventSubType == EventSubtypes.TeamPaus || 
+					if (_event.EventSubType == EventSubtypes.DriverPause || 
+						_event.EventSubType == EventSubtypes.DriverWork || 
+						_event.EventSubType == EventSubtypes.DriverStandby || 
+						_event.EventSubType == EventSubtypes.DriverDrive || 
+						_event.EventSubType == EventSubtypes.TeamPause || 
 						_event.EventSubType == EventSubtypes.TeamWork || 
 						_event.EventSubType == EventSubtypes.TeamStandby || 
 						_event.EventSubType == EventSubtypes.TeamDrive || 
 						_event.EventSubType == EventSubtypes.NoCardWork || 
 						_event.EventSubType == EventSubtypes.NoCardDrive || 
-						_event.EventSubType == EventSubtypes.NoCardPaus || 
+						_event.EventSubType == EventSubtypes.NoCardPause || 
 						_event.EventSubType == EventSubtypes.NoCardStandby || 
 						_event.EventSubType == EventSubtypes.ManualWork || 
 						_event.EventSubType == EventSubtypes.ManualDrive || 
-						_event.EventSubType == EventSubtypes.ManualPaus || 
+						_event.EventSubType == EventSubtypes.ManualPause || 
 						_event.EventSubType == EventSubtypes.ManualStandby)
 					{
 						// For activity rows the duration is the time until the next activity
@@ -3822,31 +3822,31 @@ namespace DradeVik.Tplus.Illustrator
 						{
 							Event _event2 = events.GetEvent(k);
 							Event _event3 = events.GetEvent(k+1);
-							if (_event2.EventSubType == EventSubtypes.Paus || 
-								_event2.EventSubType == EventSubtypes.Work || 
-								_event2.EventSubType == EventSubtypes.Standby || 
-								_event2.EventSubType == EventSubtypes.Drive || 
-								_event2.EventSubType == EventSubtypes.TeamPaus || 
+							if (_event2.EventSubType == EventSubtypes.DriverPause || 
+								_event2.EventSubType == EventSubtypes.DriverWork || 
+								_event2.EventSubType == EventSubtypes.DriverStandby || 
+								_event2.EventSubType == EventSubtypes.DriverDrive || 
+								_event2.EventSubType == EventSubtypes.TeamPause || 
 								_event2.EventSubType == EventSubtypes.TeamWork || 
 								_event2.EventSubType == EventSubtypes.TeamStandby || 
 								_event2.EventSubType == EventSubtypes.TeamDrive || 
 								_event2.EventSubType == EventSubtypes.NoCardWork || 
 								_event2.EventSubType == EventSubtypes.NoCardDrive || 
-								_event2.EventSubType == EventSubtypes.NoCardPaus || 
+								_event2.EventSubType == EventSubtypes.NoCardPause || 
 								_event2.EventSubType == EventSubtypes.NoCardStandby || 
 								_event2.EventSubType == EventSubtypes.ManualWork || 
 								_event2.EventSubType == EventSubtypes.ManualDrive || 
-								_event2.EventSubType == EventSubtypes.ManualPaus || 
+								_event2.EventSubType == EventSubtypes.ManualPause || 
 								_event2.EventSubType == EventSubtypes.ManualStandby
 								)
 							{
 								if (_event.EventSubType == EventSubtypes.NoCardWork || 
 									_event.EventSubType == EventSubtypes.NoCardDrive || 
-									_event.EventSubType == EventSubtypes.NoCardPaus || 
+									_event.EventSubType == EventSubtypes.NoCardPause || 
 									_event.EventSubType == EventSubtypes.NoCardStandby || 
 									_event.EventSubType == EventSubtypes.ManualWork || 
 									_event.EventSubType == EventSubtypes.ManualDrive || 
-									_event.EventSubType == EventSubtypes.ManualPaus || 
+									_event.EventSubType == EventSubtypes.ManualPause || 
 									_event.EventSubType == EventSubtypes.ManualStandby)
 								{
 									if (_event.DateTime.ToString().EndsWith("00:00:00"))
@@ -3858,7 +3858,7 @@ namespace DradeVik.Tplus.Illustrator
 										if (_event.EventSubType == EventSubtypes.ManualWork || 
 											_event.EventSubType == EventSubtypes.ManualDrive || 
 											_event.EventSubType == EventSubtypes.ManualStandby || 
-											_event.EventSubType == EventSubtypes.ManualPaus)
+											_event.EventSubType == EventSubtypes.ManualPause)
 										{
 											// A manual entry followed by vehicle end uses the
 											// event after it (skipping a place end) as its end.
@@ -3911,8 +3911,8 @@ namespace DradeVik.Tplus.Illustrator
 					// A vehicle start or card insert stores the start odometer for the distance
 					// shown at the matching end.
 					if (_event.EventSubType == EventSubtypes.PlusKeyEquipmentOn || 
-						_event.EventSubType == EventSubtypes.CardInsertDriver1 ||
-						_event.EventSubType == EventSubtypes.CardInsertDriver2)
+						_event.EventSubType == EventSubtypes.CardInsertionSlot1 ||
+						_event.EventSubType == EventSubtypes.CardInsertionSlot2)
 					{
 						try
 						{
@@ -3935,8 +3935,8 @@ namespace DradeVik.Tplus.Illustrator
 							pos.X + 440, pos.Y);
 					}
 					else if (_event.EventSubType == EventSubtypes.PlusKeyEquipmentOff ||
-						_event.EventSubType == EventSubtypes.CardWithdrawalDriver1 ||
-						_event.EventSubType == EventSubtypes.CardWithdrawalDriver2)
+						_event.EventSubType == EventSubtypes.CardWithdrawalSlot1 ||
+						_event.EventSubType == EventSubtypes.CardWithdrawalSlot2)
 					{
 						try
 						{
@@ -4002,7 +4002,7 @@ namespace DradeVik.Tplus.Illustrator
 						graph.DrawString(_event.Value, nFont, _brushForeGround, 
 							pos.X + 440, pos.Y);
 					}
-					else if (_event.EventSubType == EventSubtypes.TimeOverlapEnd)
+					else if (_event.EventSubType == EventSubtypes.TachoTimeOverlapEnd)
 					{
 						_brushForeGround = _lastBrush;
 					}
@@ -4038,30 +4038,30 @@ namespace DradeVik.Tplus.Illustrator
 							_event.EventSubType != EventSubtypes.TimeAtAbout00MovingUp && 
 							_event.EventSubType != EventSubtypes.TimeAtAbout24MovingDown && 
 							_event.EventSubType != EventSubtypes.TimeAtAbout24MovingUp && 
-							_event.EventSubType != EventSubtypes.OutOfScopeBegin && 
-							_event.EventSubType != EventSubtypes.OutOfScopeEnd && 
+							_event.EventSubType != EventSubtypes.ControlDeviceNotRequiredBegin && 
+							_event.EventSubType != EventSubtypes.ControlDeviceNotRequiredEnd && 
 							_event.EventSubType != EventSubtypes.Signature && 
 							_event.EventSubType != EventSubtypes.MulOutBegin && 
 							_event.EventSubType != EventSubtypes.MulOutEnd && 
 							_event.EventSubType != EventSubtypes.VuOverspeedEnd && 
 							_event.EventSubType != EventSubtypes.FerryTrainOutBegin && 
-							_event.EventSubType != EventSubtypes.Paus && 
-							_event.EventSubType != EventSubtypes.Work && 
-							_event.EventSubType != EventSubtypes.Standby && 
-							_event.EventSubType != EventSubtypes.Drive && 
-							_event.EventSubType != EventSubtypes.TeamPaus && 
+							_event.EventSubType != EventSubtypes.DriverPause && 
+							_event.EventSubType != EventSubtypes.DriverWork && 
+							_event.EventSubType != EventSubtypes.DriverStandby && 
+							_event.EventSubType != EventSubtypes.DriverDrive && 
+							_event.EventSubType != EventSubtypes.TeamPause && 
 							_event.EventSubType != EventSubtypes.TeamWork && 
 							_event.EventSubType != EventSubtypes.TeamStandby && 
 							_event.EventSubType != EventSubtypes.TeamDrive && 
 							_event.EventSubType != EventSubtypes.NoCardWork && 
 							_event.EventSubType != EventSubtypes.NoCardDrive && 
-							_event.EventSubType != EventSubtypes.NoCardPaus && 
+							_event.EventSubType != EventSubtypes.NoCardPause && 
 							_event.EventSubType != EventSubtypes.NoCardStandby && 
 							_event.EventSubType != EventSubtypes.ManualWork && 
 							_event.EventSubType != EventSubtypes.ManualDrive && 
-							_event.EventSubType != EventSubtypes.ManualPaus && 
+							_event.EventSubType != EventSubtypes.ManualPause && 
 							_event.EventSubType != EventSubtypes.ManualStandby && 
-              _event.EventSubType != EventSubtypes.TimeOverlap
+              _event.EventSubType != EventSubtypes.TachoTimeOverlapBegin
 							)
 						{
 							// Other events show their value fields, except the last, followed by
@@ -4121,7 +4121,7 @@ namespace DradeVik.Tplus.Illustrator
 			Event _event;
 			int i = 0;
 
-			events.SetFilter(EventTypes.Unknown, new EventSubtypes[0]);
+			events.SetFilter(EventTypes.Undefined, new EventSubtypes[0]);
 			events._fromDate = day.ToUniversalTime();
 			events._toDate   = day.AddDays(1).ToUniversalTime();
 			Event lastEvent = null;
@@ -4150,16 +4150,16 @@ namespace DradeVik.Tplus.Illustrator
 					int y2 = -1;
 					switch(_event.EventSubType)
 					{
-						case EventSubtypes.Paus : 
+						case EventSubtypes.DriverPause : 
 							y2 = 7;
 							break;
-						case EventSubtypes.Standby : 
+						case EventSubtypes.DriverStandby : 
 							y2 = 6;
 							break;
-						case EventSubtypes.Work : 
+						case EventSubtypes.DriverWork : 
 							y2 = 5;
 							break;
-						case EventSubtypes.Drive : 
+						case EventSubtypes.DriverDrive : 
 							y2 = 4;
 							break;
 						case EventSubtypes.TeamStandby : 
@@ -4182,13 +4182,13 @@ namespace DradeVik.Tplus.Illustrator
 					string value = "";
 					switch(_event.EventSubType)
 					{
-						case EventSubtypes.Drive : 
+						case EventSubtypes.DriverDrive : 
 							value = TextResources.GetText(100,"Fahrt");
 							break;
-						case EventSubtypes.Work : 
+						case EventSubtypes.DriverWork : 
 							value = TextResources.GetText(80,"Arbeit");
 							break;
-						case EventSubtypes.Standby : 
+						case EventSubtypes.DriverStandby : 
 							value = TextResources.GetText(101,"Bereitschaft");
 							break;
 						case EventSubtypes.TeamDrive : 
@@ -4200,7 +4200,7 @@ namespace DradeVik.Tplus.Illustrator
 						case EventSubtypes.TeamStandby : 
 							value = TextResources.GetText(804,"Team-Bereitschaft");
 							break;
-						case EventSubtypes.Paus : 
+						case EventSubtypes.DriverPause : 
 							value = TextResources.GetText(102,"Pause");
 							break;
 						case EventSubtypes.PlusKeyEquipmentOn : 
@@ -4245,10 +4245,10 @@ namespace DradeVik.Tplus.Illustrator
 						graph.DrawImage(imageList.Images[y2], pos.X + 100, pos.Location.Y, 12, 12);
 					}
 
-					if (_event.EventSubType == EventSubtypes.Paus || 
-						_event.EventSubType == EventSubtypes.Work || 
-						_event.EventSubType == EventSubtypes.Standby || 
-						_event.EventSubType == EventSubtypes.Drive || 
+					if (_event.EventSubType == EventSubtypes.DriverPause || 
+						_event.EventSubType == EventSubtypes.DriverWork || 
+						_event.EventSubType == EventSubtypes.DriverStandby || 
+						_event.EventSubType == EventSubtypes.DriverDrive || 
 						_event.EventSubType == EventSubtypes.TeamWork || 
 						_event.EventSubType == EventSubtypes.TeamStandby || 
 						_event.EventSubType == EventSubtypes.TeamDrive
@@ -4259,10 +4259,10 @@ namespace DradeVik.Tplus.Illustrator
 						for (int j1=events.Index+1; j1<events.Count; j1++)
 						{
 							Event _event2 = events.GetEvent(j1);
-							if (_event2.EventSubType == EventSubtypes.Paus || 
-								_event2.EventSubType == EventSubtypes.Work || 
-								_event2.EventSubType == EventSubtypes.Standby || 
-								_event2.EventSubType == EventSubtypes.Drive || 
+							if (_event2.EventSubType == EventSubtypes.DriverPause || 
+								_event2.EventSubType == EventSubtypes.DriverWork || 
+								_event2.EventSubType == EventSubtypes.DriverStandby || 
+								_event2.EventSubType == EventSubtypes.DriverDrive || 
 								_event2.EventSubType == EventSubtypes.TeamWork || 
 								_event2.EventSubType == EventSubtypes.TeamStandby || 
 								_event2.EventSubType == EventSubtypes.TeamDrive || 

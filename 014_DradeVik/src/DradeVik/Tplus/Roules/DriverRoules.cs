@@ -298,9 +298,9 @@ namespace DradeVik.Tplus.Roules {
 			TraficActivity.enumActivity before = TraficActivity.enumActivity.Paus;
 			TraficActivity.enumActivity change = TraficActivity.enumActivity.None;
 			Event eventStart = new Event();
-			eventStart.EventType = EventTypes.NoType;
+			eventStart.EventType = EventTypes.NoOperation;
 			Event eventLast = new Event();
-			eventLast.EventType = EventTypes.NoType;
+			eventLast.EventType = EventTypes.NoOperation;
 			DateTime lastLastShow = DateTime.MinValue;
 			int eventCount = 0;
 			TraficActivity outOfScope = null;
@@ -312,7 +312,7 @@ namespace DradeVik.Tplus.Roules {
 			_lastVuEvent = DateTime.MinValue;
 			if (vehicleBeforeDriverCard) {
 				foreach (Event eve in _events) {
-					if (eve.EventType == EventTypes.VehicleUnit
+					if (eve.EventType == EventTypes.Vehicle
 						&& eve.EventSubType != EventSubtypes.ApiMaxSpeedOvershootUTC
 						&& eve.EventSubType != EventSubtypes.ApiExtendedSpeedLimitWarningStart
 						&& eve.EventSubType != EventSubtypes.ApiExtendedSpeedLimitWarningStop
@@ -326,7 +326,7 @@ namespace DradeVik.Tplus.Roules {
 						&& eve.EventSubType != EventSubtypes.ApiCardValidationStatusEnd
 						&& eve.EventSubType != EventSubtypes.CardInsert
 						&& eve.EventSubType != EventSubtypes.CardInsertBack
-						&& eve.EventSubType != EventSubtypes.DriverActivityPause) {
+						&& eve.EventSubType != EventSubtypes.DriverPause) {
 						// The first and last vehicle-unit times ignore speed, position, technical,
 						// card-insert and pause subtypes. Only the remaining unit records define
 						// the window used for skipping vehicle events.
@@ -340,7 +340,7 @@ namespace DradeVik.Tplus.Roules {
 			firstSigFail = DateTime.MaxValue;
 			lastSigFail = DateTime.MinValue;
 			foreach (Event eve in _events) {
-				if (eve.EventType == EventTypes.Vehicle || eve.EventType == EventTypes.VehicleUnit) {
+				if (eve.EventType == EventTypes.Vehicle || eve.EventType == EventTypes.Vehicle) {
 					// SiganturFailure keeps the lowest validation state seen on vehicle and unit
 					// events. The first and last failure times cover only events below Ok. If
 					// nothing fails, firstSigFail stays MaxValue and lastSigFail stays MinValue.
@@ -408,15 +408,15 @@ namespace DradeVik.Tplus.Roules {
 						teamOpen = false;
 					}
 				}
-				if (eve.EventSubType == EventSubtypes.DriverActivityDrive
-					|| eve.EventSubType == EventSubtypes.DriverActivityWork
-					|| eve.EventSubType == EventSubtypes.DriverActivityStandby
-					|| eve.EventSubType == EventSubtypes.DriverActivityPause
+				if (eve.EventSubType == EventSubtypes.DriverDrive
+					|| eve.EventSubType == EventSubtypes.DriverWork
+					|| eve.EventSubType == EventSubtypes.DriverStandby
+					|| eve.EventSubType == EventSubtypes.DriverPause
 					|| eve.EventSubType == EventSubtypes.PassiveCardDrive
 					|| eve.EventSubType == EventSubtypes.LocalWorkIn
 					|| eve.EventSubType == EventSubtypes.SwpSlave
 					|| eve.EventSubType == EventSubtypes.PassiveCard
-					|| (eventStart.EventType != EventTypes.Driver
+					|| (eventStart.EventType != EventTypes.DriverCard
 						&& (eve.EventSubType == EventSubtypes.OutDriving
 						|| eve.EventSubType == EventSubtypes.OutStandby
 						|| eve.EventSubType == EventSubtypes.OutWork
@@ -432,24 +432,24 @@ namespace DradeVik.Tplus.Roules {
 					|| eve.EventSubType == EventSubtypes.EventDriveEnd
 					|| eve.EventSubType == EventSubtypes.CardNotInsert) {
 					switch (eve.EventSubType) {
-						case EventSubtypes.DriverActivityDrive:
+						case EventSubtypes.DriverDrive:
 						case EventSubtypes.PassiveCardDrive:
 						case EventSubtypes.ManualDrive:
 							before = TraficActivity.enumActivity.Drive;
 							break;
-						case EventSubtypes.DriverActivityWork:
+						case EventSubtypes.DriverWork:
 						case EventSubtypes.LocalWorkIn:
 						case EventSubtypes.OutWorkTeam:
 						case EventSubtypes.ManualWork:
 							before = TraficActivity.enumActivity.Work;
 							break;
-						case EventSubtypes.DriverActivityStandby:
+						case EventSubtypes.DriverStandby:
 						case EventSubtypes.SwpSlave:
 						case EventSubtypes.OutStandbyTeam:
 						case EventSubtypes.ManualStandby:
 							before = TraficActivity.enumActivity.Standby;
 							break;
-						case EventSubtypes.DriverActivityPause:
+						case EventSubtypes.DriverPause:
 						case EventSubtypes.PassiveCard:
 							before = TraficActivity.enumActivity.Paus;
 							break;
@@ -476,19 +476,19 @@ namespace DradeVik.Tplus.Roules {
 						// For Out* subtypes, the activity is taken as given only from a vehicle
 						// unit. From any other source it counts as rest.
 						case EventSubtypes.OutDriving:
-							if (eve.EventType == EventTypes.VehicleUnit)
+							if (eve.EventType == EventTypes.Vehicle)
 								before = TraficActivity.enumActivity.Drive;
 							else
 								before = TraficActivity.enumActivity.Paus;
 							break;
 						case EventSubtypes.OutWork:
-							if (eve.EventType == EventTypes.VehicleUnit)
+							if (eve.EventType == EventTypes.Vehicle)
 								before = TraficActivity.enumActivity.Work;
 							else
 								before = TraficActivity.enumActivity.Paus;
 							break;
 						case EventSubtypes.OutStandby:
-							if (eve.EventType == EventTypes.VehicleUnit)
+							if (eve.EventType == EventTypes.Vehicle)
 								before = TraficActivity.enumActivity.Standby;
 							else
 								before = TraficActivity.enumActivity.Paus;
@@ -504,7 +504,7 @@ namespace DradeVik.Tplus.Roules {
 						// after it, replaces the pending start without closing a segment.
 						// Zero-length or one-second fragments never become activities.
 						if (eventLast.DateTime == eve.DateTime || eventLast.DateTime.AddSeconds(1) == eve.DateTime) {
-							if (eve.EventType == EventTypes.RawCard) {
+							if (eve.EventType == EventTypes.DriverCard) {
 								change = before;
 								eventStart = eve;
 								continue;
@@ -833,7 +833,7 @@ namespace DradeVik.Tplus.Roules {
 						if (!LicenceUtils.Licenceing.IsPoliceControl) {
 							if (eve.EventType == EventTypes.Vehicle)
 								vehicle.Add(eve);
-							else if (eve.EventType == EventTypes.Driver)
+							else if (eve.EventType == EventTypes.DriverCard)
 								card.Add(eve);
 						}
 						break;
@@ -846,10 +846,10 @@ namespace DradeVik.Tplus.Roules {
 						break;
 				}
 				switch (eve.EventSubType) {
-					case EventSubtypes.DriverActivityPause:
-					case EventSubtypes.DriverActivityStandby:
-					case EventSubtypes.DriverActivityWork:
-					case EventSubtypes.DriverActivityDrive:
+					case EventSubtypes.DriverPause:
+					case EventSubtypes.DriverStandby:
+					case EventSubtypes.DriverWork:
+					case EventSubtypes.DriverDrive:
 					case EventSubtypes.PassiveCard:
 					case EventSubtypes.SwpSlave:
 					case EventSubtypes.LocalWorkIn:
@@ -907,7 +907,7 @@ namespace DradeVik.Tplus.Roules {
 			EventsCollectionFilter old = _events.Filter;
 			// The filter is widened to all types so the team scan sees every event. It is restored
 			// before return.
-			_events.SetFilter(EventTypes.NoType, new EventSubtypes[1]);
+			_events.SetFilter(EventTypes.NoOperation, new EventSubtypes[1]);
 			PeriodActivity lastPeriod = null;
 			foreach (PeriodActivity p in _drivers) {
 				// Only slot 0 and slot 1 periods with distance driven take part in the overlap and
@@ -1156,7 +1156,7 @@ namespace DradeVik.Tplus.Roules {
 				if (period.Start >= infringementsStart && period.Start < infringementsEnd.Date.AddDays(1)) {
 					EventsCollectionFilter filter = _events.Filter;
 					_events.ResetFilter();
-					_events.SetFilter(EventTypes.NoType);
+					_events.SetFilter(EventTypes.NoOperation);
 					_events.MoveFirst(period.Start.ToUniversalTime());
 					Event actualEvent = _events.GetActual();
 					while (actualEvent != null && actualEvent.DateTime <= period.End.ToUniversalTime()) {
@@ -1176,7 +1176,7 @@ namespace DradeVik.Tplus.Roules {
 									afterTeam = true;
 									outOfScopeOpen = false;
 									break;
-								case EventSubtypes.DriverActivityDrive:
+								case EventSubtypes.DriverDrive:
 									noKmOverlap = true;
 									break;
 								case EventSubtypes.PassiveCardDrive:
@@ -1184,8 +1184,8 @@ namespace DradeVik.Tplus.Roules {
 									break;
 							}
 						}
-						if (actualEvent.EventType == EventTypes.Driver || actualEvent.EventType == EventTypes.RawCard) {
-							if (actualEvent.EventSubType == EventSubtypes.DriverActivityDrive || actualEvent.EventSubType == EventSubtypes.PassiveCardDrive)
+						if (actualEvent.EventType == EventTypes.DriverCard || actualEvent.EventType == EventTypes.DriverCard) {
+							if (actualEvent.EventSubType == EventSubtypes.DriverDrive || actualEvent.EventSubType == EventSubtypes.PassiveCardDrive)
 								noKmOverlap = true;
 						}
 						actualEvent = _events.GetNext();
@@ -2020,7 +2020,7 @@ namespace DradeVik.Tplus.Roules {
 					TraficActivity activity1 = new TraficActivity();
 					TraficActivity aTest = new TraficActivity();
 					TraficActivity aTest2 = new TraficActivity();
-					_events.SetFilter(EventTypes.NoType);
+					_events.SetFilter(EventTypes.NoOperation);
 					_events.MoveFirst(period.Start);
 					Event actEve = _events.GetActual();
 					Event prevEve = _events.GetPrevious();
@@ -2029,7 +2029,7 @@ namespace DradeVik.Tplus.Roules {
 
 					while (actEve != null && actEve.DateTime <= period.End.ToUniversalTime()) {
 						if (prevEve != null) {
-							if (prevEve.EventType == EventTypes.Vehicle || prevEve.EventType == EventTypes.Driver || prevEve.EventType == EventTypes.RawCard) {
+							if (prevEve.EventType == EventTypes.Vehicle || prevEve.EventType == EventTypes.DriverCard || prevEve.EventType == EventTypes.DriverCard) {
 								// A passive or slave card drive inside the period makes it team
 								// driving. Without one, teamDrive is cleared below.
 								if (prevEve.EventSubType == EventSubtypes.PassiveCardDrive || prevEve.EventSubType == EventSubtypes.SwpSlave) {
@@ -2039,7 +2039,7 @@ namespace DradeVik.Tplus.Roules {
 								// After the first hour, drive, work or standby intervals longer
 								// than 15 minutes are taken as single manning.
 								if ((actEve.DateTime >= period.Start.AddHours(1).ToUniversalTime() && prevEve.DateTime <= period.Start.AddHours(1).ToUniversalTime()) || prevEve.DateTime >= period.Start.AddHours(1).ToUniversalTime()) {
-									if (prevEve.EventSubType == EventSubtypes.DriverActivityStandby || prevEve.EventSubType == EventSubtypes.DriverActivityWork || prevEve.EventSubType == EventSubtypes.DriverActivityDrive) {
+									if (prevEve.EventSubType == EventSubtypes.DriverStandby || prevEve.EventSubType == EventSubtypes.DriverWork || prevEve.EventSubType == EventSubtypes.DriverDrive) {
 										TimeSpan spannetTime;
 										if (actEve.DateTime >= period.Start.AddHours(1).ToUniversalTime() && prevEve.DateTime <= period.Start.AddHours(1).ToUniversalTime())
 											spannetTime = (actEve.DateTime - period.Start.AddHours(1).ToUniversalTime());

@@ -454,7 +454,7 @@ namespace DradeVik.Tplus.Scan
                         tEvent = new Event();
                         tEvent.EventType = EventTypes.CompanyCard;
                         tEvent.DateTime = activityNode.CompanyActivityRecord.CompanyActivityTime;
-                        EventSubtypes me = EventSubtypes.None;
+                        EventSubtypes me = EventSubtypes.NoOperation;
                         switch (activityNode.CompanyActivityRecord.CompanyActivityType)
                         {
                             case CompanyActivityType.LoadingOfData:
@@ -522,7 +522,7 @@ namespace DradeVik.Tplus.Scan
                 vehicle.Odometer = Math.Max(trepNode.OdometerValueMidnight, vehicle.Odometer);
                 lastRecordEvent = VUActivities(ref events, trepNode, vehicle, ref drivers, ref actuatorsLog);
                 tEvent = new Event();
-                tEvent.EventType = EventTypes.VehicleUnit;
+                tEvent.EventType = EventTypes.Vehicle;
                 tEvent.EventSubType = (EventSubtypes)(ushort)0x5101;
                 tEvent.Value = trepNode.OdometerValueMidnight.ToString();
                 tEvent.ValidationState = trepNode.SignatureValidationState;
@@ -560,7 +560,7 @@ namespace DradeVik.Tplus.Scan
                 while (detailedSpeedNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x7101;
                     tEvent.DateTime = detailedSpeedNode.SpeedBlockBeginDate;
                     tEvent.Value = detailedSpeedNode.Csv;
@@ -584,7 +584,7 @@ namespace DradeVik.Tplus.Scan
                 while (overSpeedNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x6400;
                     tEvent.DateTime = overSpeedNode.VuOverSpeedingEventRecord.FaultBeginTime;
                     tEvent.Value = overSpeedNode.VuOverSpeedingEventRecord.ToCSV();
@@ -607,7 +607,7 @@ namespace DradeVik.Tplus.Scan
                 while (faultNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x6200;
                     tEvent.DateTime = faultNode.VuFaultRecordVal.FaultBeginTime;
                     tEvent.Value = ((int)faultNode.VuFaultRecordVal.FaultType) + ";" + faultNode.VuFaultRecordVal.FaultType;
@@ -630,7 +630,7 @@ namespace DradeVik.Tplus.Scan
                 while (otherNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x6100;
                     tEvent.DateTime = otherNode.VuEventRecordVal.FaultBeginTime;
                     tEvent.Value = ((int)otherNode.VuEventRecordVal.FaultType) + ";";
@@ -655,7 +655,7 @@ namespace DradeVik.Tplus.Scan
             if (sNode != null)
             {
                 tEvent = new Event();
-                tEvent.EventType = EventTypes.VehicleUnit;
+                tEvent.EventType = EventTypes.Vehicle;
                 tEvent.EventSubType = (EventSubtypes)(ushort)0x7401;
                 tEvent.DateTime = sNode.VuIdentificationVal.VuSoftwareIdentificationVal.VuSoftInstallationDate;
                 tEvent.Value += "VI;";
@@ -672,7 +672,7 @@ namespace DradeVik.Tplus.Scan
                 events.Add(tEvent);
 
                 tEvent = new Event();
-                tEvent.EventType = EventTypes.VehicleUnit;
+                tEvent.EventType = EventTypes.Vehicle;
                 tEvent.EventSubType = (EventSubtypes)(ushort)0x7401;
                 tEvent.DateTime = sNode.SensorPairedVal.SensorPairingDateFirst;
                 tEvent.Value += "SP;";
@@ -696,7 +696,7 @@ namespace DradeVik.Tplus.Scan
                 while (calibNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x7401;
                     // Calibration records can share the same old time value. Each one is shifted
                     // 100 ms further, so the third record gets +200 ms and they sort in record
@@ -742,7 +742,7 @@ namespace DradeVik.Tplus.Scan
                 {
 
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x4601;
                     tEvent.DateTime = oneTreop2.VuDownloadActivityDataVal.DownloadingTime;
                     tEvent.Value = oneTreop2.VuDownloadActivityDataVal.CompanyCardNumber.ToString() + ";";
@@ -759,7 +759,7 @@ namespace DradeVik.Tplus.Scan
                 while (vControlNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x4801;
                     tEvent.DateTime = vControlNode.VuControlActivityRecordVal.ControlTime;
                     tEvent.Value = ((int)vControlNode.VuControlActivityRecordVal.ControlTypeVal) + ";";
@@ -787,7 +787,7 @@ namespace DradeVik.Tplus.Scan
                 while (vCompanyLockNode != null)
                 {
                     tEvent = new Event();
-                    tEvent.EventType = EventTypes.VehicleUnit;
+                    tEvent.EventType = EventTypes.Vehicle;
                     tEvent.EventSubType = (EventSubtypes)(ushort)0x4701;
                     tEvent.DateTime = vCompanyLockNode.VuCompanyLocksRecordVal.LockInTime;
                     tEvent.Value = vCompanyLockNode.VuCompanyLocksRecordVal.CompanyCardNumber.ToString() + ";";
@@ -805,7 +805,7 @@ namespace DradeVik.Tplus.Scan
                     if (vCompanyLockNode.VuCompanyLocksRecordVal.LockOutTime.Year < 2106)
                     {
                         tEvent = new Event();
-                        tEvent.EventType = EventTypes.VehicleUnit;
+                        tEvent.EventType = EventTypes.Vehicle;
                         tEvent.EventSubType = (EventSubtypes)(ushort)0x4702;
                         tEvent.DateTime = vCompanyLockNode.VuCompanyLocksRecordVal.LockOutTime;
                         tEvent.Value = vCompanyLockNode.VuCompanyLocksRecordVal.CompanyCardNumber.ToString() + ";";
@@ -892,7 +892,7 @@ namespace DradeVik.Tplus.Scan
 
                 tacho = new Event();
                 tacho.EventSource = vehicle.EventSource;
-                tacho.EventType = EventTypes.VehicleUnit;
+                tacho.EventType = EventTypes.Vehicle;
                 tacho.DateTime = ciNode.VuCardIWRecordVal.CardInseritionTime;
                 tacho.Value = ciNode.VuCardIWRecordVal.VehicleOdometerValueAtInsertion + "";
                 tacho.ValidationState = dataNode.SignatureValidationState;
@@ -919,7 +919,7 @@ namespace DradeVik.Tplus.Scan
 
                 Event tachoOut = new Event();
                 tachoOut.EventSource = vehicle.EventSource;
-                tachoOut.EventType = EventTypes.VehicleUnit;
+                tachoOut.EventType = EventTypes.Vehicle;
                 tachoOut.DateTime = ciNode.VuCardIWRecordVal.CardWithdrawalTime;
                 tachoOut.Value = ciNode.VuCardIWRecordVal.VehicleOdometerValueAtWithdrawal + "";
                 tachoOut.ValidationState = dataNode.SignatureValidationState;
@@ -972,7 +972,7 @@ namespace DradeVik.Tplus.Scan
                 while (scNode != null && scNode.SpecificCondition.SpecificConditionType > 0)
                 {
                     tacho = BuildSpecificCondition(scNode);
-                    tacho.EventType = EventTypes.VehicleUnit;
+                    tacho.EventType = EventTypes.Vehicle;
                     tacho.EventSource = vehicle.EventSource;
                     tacho.Actuator = actuatorsLog[tacho.DateTime];
 
@@ -993,7 +993,7 @@ namespace DradeVik.Tplus.Scan
                 {
                     tacho = new Event();
                     tacho.EventSource = vehicle.EventSource;
-                    tacho.EventType = EventTypes.VehicleUnit;
+                    tacho.EventType = EventTypes.Vehicle;
                     tacho.ValidationState = dataNode.SignatureValidationState;
                     tacho.EventSubType = GetSubType(infoNode.Info);
                     // Activity times are offsets from midnight of the record's date.
@@ -1031,7 +1031,7 @@ namespace DradeVik.Tplus.Scan
             {
                 tacho = new Event();
                 tacho.EventSource = vehicle.EventSource;
-                tacho.EventType = EventTypes.VehicleUnit;
+                tacho.EventType = EventTypes.Vehicle;
                 tacho.ValidationState = dataNode.SignatureValidationState;
                 tacho.EventSubType = EventSubtypes.SelectorPositionStart; // INSERT
                 tacho.DateTime = placeNode.Place.EntryTime;
@@ -1209,7 +1209,7 @@ namespace DradeVik.Tplus.Scan
                                    (PlacesNode.Place.DailyWorkPeriodRegion.ToString().Equals("None") ? "" : " (" + PlacesNode.Place.DailyWorkPeriodRegion + ")");
                     Event TachoEvent = new Event();
                     TachoEvent.DateTime = PlacesNode.Place.EntryTime;
-                    TachoEvent.EventType = EventTypes.Card;
+                    TachoEvent.EventType = EventTypes.DriverCard;
                     // The subtype is 0x600 plus the entry type value. For example, entry type 1
                     // gives 0x601.
                     TachoEvent.EventSubType = (EventSubtypes)(ushort)(0x600 + (int)PlacesNode.Place.EntryTypeDailyWorkPeriod);
@@ -1245,7 +1245,7 @@ namespace DradeVik.Tplus.Scan
                 while (scNode != null && scNode.SpecificCondition.SpecificConditionType > 0)
                 {
                     Event tEvent = this.BuildSpecificCondition(scNode);
-                    tEvent.EventType = EventTypes.Card;
+                    tEvent.EventType = EventTypes.DriverCard;
                     tEvent.Actuator = actuator;
                     // Conditions dated in the future are still added, but no vehicle is looked up
                     // for them.
@@ -1293,7 +1293,7 @@ namespace DradeVik.Tplus.Scan
                         {
                             TachoEvent.DateTime = EventsNode.Fault.FaultEndTime;
                         }
-                        TachoEvent.EventType = EventTypes.Card;
+                        TachoEvent.EventType = EventTypes.DriverCard;
                         TachoEvent.EventSubType = (EventSubtypes)(ushort)0x23C1;
                         TachoEvent.Value = "";
                         veh = vehicles[TachoEvent.DateTime];
@@ -1312,7 +1312,7 @@ namespace DradeVik.Tplus.Scan
                         {
                             TachoEvent.DateTime = EventsNode.Fault.FaultBeginTime;
                         }
-                        TachoEvent.EventType = EventTypes.Card;
+                        TachoEvent.EventType = EventTypes.DriverCard;
                         TachoEvent.EventSubType = (EventSubtypes)(ushort)0x23C0;
                         TachoEvent.Value = "";
                         veh = vehicles[TachoEvent.DateTime];
@@ -1392,7 +1392,7 @@ namespace DradeVik.Tplus.Scan
                         activityEvent.ValidationState = driverActDataNode.SignatureValidationState;
                         activityEvent.DateTime =
                             recordDate.Add(aiNode.Info.Time);
-                        activityEvent.EventType = EventTypes.Card;
+                        activityEvent.EventType = EventTypes.DriverCard;
                         activityEvent.EventSubType = GetSubType(aiNode.Info);
                         // Several changes can share the same minute on a card. Each repeat is
                         // pushed one second later so the events keep distinct, ordered times.
@@ -1502,7 +1502,7 @@ namespace DradeVik.Tplus.Scan
 
                                 TachoEvent = new Event();
                                 TachoEvent.DateTime = VehicleNode.Vehicle.VehicleFirstUse;
-                                TachoEvent.EventType = EventTypes.Card;
+                                TachoEvent.EventType = EventTypes.DriverCard;
                                 // Each kept vehicle yields a first-use event with the start
                                 // odometer (0x0500) and a last-use event with the end odometer
                                 // (0x0501).
@@ -1513,7 +1513,7 @@ namespace DradeVik.Tplus.Scan
 
                                 TachoEvent = new Event();
                                 TachoEvent.DateTime = VehicleNode.Vehicle.VehicleLastUse;
-                                TachoEvent.EventType = EventTypes.Card;
+                                TachoEvent.EventType = EventTypes.DriverCard;
                                 TachoEvent.EventSubType = (EventSubtypes)(ushort)0x0501;
                                 TachoEvent.Value = VehicleNode.Vehicle.VehicleOdometerEnd.ToString();
                                 TachoEvent.EventSource = veh.EventSource;

@@ -180,7 +180,7 @@ namespace DradeVik.Tplus.Migration
                                 // PAUSE or ERROR line does not move the odometer start.
                                 if (startDate == DateTime.MinValue)
                                     startDate = evt.DateTime;
-                                evt.EventSubType = TachoGroups.EventSubtypes.DRIVER_DRIVING;
+                                evt.EventSubType = TachoGroups.EventSubtypes.DriverDrive;
                                 if (directionChange == 1)
                                     evt.EventSubType = evt.EventSubType | TachoGroups.EventSubtypes.Divider3;
                                 break;
@@ -189,7 +189,7 @@ namespace DradeVik.Tplus.Migration
                                 if (startDate == DateTime.MinValue)//First Date
                                     startDate = evt.DateTime;
 
-                                evt.EventSubType = TachoGroups.EventSubtypes.DRIVER_OTHERWORK;
+                                evt.EventSubType = TachoGroups.EventSubtypes.DriverWork;
                                 if (directionChange == 1)
                                     evt.EventSubType = evt.EventSubType | TachoGroups.EventSubtypes.Divider3;
                                 break;
@@ -198,13 +198,13 @@ namespace DradeVik.Tplus.Migration
                                 if (startDate == DateTime.MinValue)//First Date
                                     startDate = evt.DateTime;
 
-                                evt.EventSubType = TachoGroups.EventSubtypes.DRIVER_AVAILABLE;
+                                evt.EventSubType = TachoGroups.EventSubtypes.DriverStandby;
                                 if (directionChange == 1)
                                     evt.EventSubType = evt.EventSubType | TachoGroups.EventSubtypes.Divider3;
                                 break;
 
                             case "PAUSE":
-                                evt.EventSubType = TachoGroups.EventSubtypes.DRIVER_BREAK;
+                                evt.EventSubType = TachoGroups.EventSubtypes.DriverPause;
                                 if (directionChange == 1)
                                     evt.EventSubType = evt.EventSubType | TachoGroups.EventSubtypes.Divider3;
                                 break;

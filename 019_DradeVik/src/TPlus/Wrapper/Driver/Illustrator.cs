@@ -149,7 +149,7 @@ namespace TPlus.Wrapper.Driver
             ViewModes report)
         {
             driveTime =
-                Rules.Duration(TraficActivity.enumActivity.Driving, day, day.AddDays(1.0));
+                Rules.Duration(TraficActivity.enumActivity.Drive, day, day.AddDays(1.0));
             workTime =
                 Rules.Duration(TraficActivity.enumActivity.Work, day, day.AddDays(1.0));
             standbyTime =
@@ -492,7 +492,7 @@ namespace TPlus.Wrapper.Driver
                     DrawWeek(graphObj, $"{p.End:HH:mm}{(p.End > day.AddDays(1) ? "*" : "")}", wFont, color, wc);
 
                 //driving
-                var driveTime = Rules.DurationUtc(TraficActivity.enumActivity.Driving, p.StartUtc, p.EndUtc);
+                var driveTime = Rules.DurationUtc(TraficActivity.enumActivity.Drive, p.StartUtc, p.EndUtc);
                 // Shift driving goes in column 4, separate from the day's driving in column 5
                 // drawn by PeriodsStartingOnDayDriveTime.
                 wc = _weekColumns[4];

@@ -116,7 +116,7 @@ namespace TplusPersonal.Exporting.DSC
                     // Only for Massenspeicher events, Value is read as three semicolon parts: the
                     // first is the place, the third the odometer; the limit of 3 keeps further
                     // semicolons inside the third part.
-                    if (eve.EventType == Enums.EventTypes.Massenspeicher) {
+                    if (eve.EventType == Enums.EventTypes.Vehicle) {
                         PlaceBegin = getFieldString(eve.Value.Split(new char[] { ';' }, 3)[0], 5, null, fillAlign.alignLeft);
                         OdoMeter = eve.Value.Split(new char[] { ';' }, 3)[2].ToString();
                     }
@@ -161,7 +161,7 @@ namespace TplusPersonal.Exporting.DSC
             // For Massenspeicher the name comes from the actuator's Name, split at its first
             // space: the part before is the surname, the rest the first name, e.g. "Muster Hans"
             // gives "Muster" and "Hans".
-            if (eve.EventType == Enums.EventTypes.Massenspeicher) {
+            if (eve.EventType == Enums.EventTypes.Vehicle) {
                 if (eve.Actuator != null && eve.Actuator.IdentityNumberStr != "UNK") {
                     DriverFirstName = getFieldString(eve.Actuator.Name.Substring(eve.Actuator.Name.IndexOf(' ') + 1), 30, null, fillAlign.alignLeft);
                     DriverName = getFieldString(eve.Actuator.Name.Substring(0, eve.Actuator.Name.IndexOf(' ')), 30, null, fillAlign.alignLeft);
@@ -228,7 +228,7 @@ namespace TplusPersonal.Exporting.DSC
                 VehicleRegistration = unkVehicle ? "UNK-Fzg" : "nicht verfügbar";
 
             // TachoID gets the whole vName, including any bracketed part, cut to 20 characters.
-            if (eve.EventType == Enums.EventTypes.Massenspeicher)
+            if (eve.EventType == Enums.EventTypes.Vehicle)
                 TachoID = vName;
             else
                 TachoID = null;
@@ -237,16 +237,16 @@ namespace TplusPersonal.Exporting.DSC
         private void InitDscEventType(Event eve) {
             switch (eve.EventType) {
                 // Manual driver-card entries get the origin DToK instead of Fahrerkarte.
-                case Enums.EventTypes.Fahrerkarte:
+                case Enums.EventTypes.DriverCard:
                     if (eve.IsManualActivity)
                         DSCEventType = DSCEvTypes.DToK;
                     else
                         DSCEventType = DSCEvTypes.Fahrerkarte;
                     break;
-                case Enums.EventTypes.Massenspeicher:
+                case Enums.EventTypes.Vehicle:
                     DSCEventType = DSCEvTypes.Massenspeicher;
                     break;
-                case Enums.EventTypes.Tachoscheibe:
+                case Enums.EventTypes.TachoDisc:
                     DSCEventType = DSCEvTypes.Tachoscheibe;
                     break;
                 case Enums.EventTypes.Ummeldung:
@@ -299,10 +299,10 @@ namespace TplusPersonal.Exporting.DSC
                     case EventSubtypes.T_EINLOGGEN_V2_MN_Folgetag:
                         DSCEventSubType = DSCEvSubTypes.AbmeldungMitternachtFolgetag;
                         break;
-                    case EventSubtypes.OUTOFSCOPEBEGIN:
+                    case EventSubtypes.ControlDeviceNotRequiredBegin:
                         DSCEventSubType = DSCEvSubTypes.OutOfScopeBegin;
                         break;
-                    case EventSubtypes.OUTOFSCOPEEND:
+                    case EventSubtypes.ControlDeviceNotRequiredEnd:
                         DSCEventSubType = DSCEvSubTypes.OutOfScopeEnd;
                         break;
                     case EventSubtypes.ODOEVENT:

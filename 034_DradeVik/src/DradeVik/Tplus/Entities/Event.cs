@@ -44,7 +44,7 @@ namespace DradeVik.Tplus.Entities
         /// <summary>
         /// Ids left at -1 stand for no event source and no actuator.
         /// </summary>
-        public static Event CreateDeep(DateTime dateTime, EventSubtypes subtype = EventSubtypes.Undefined, EventTypes type = EventTypes.Undefined, int eventsourceId = -1,
+        public static Event CreateDeep(DateTime dateTime, EventSubtypes subtype = EventSubtypes.NoOperation, EventTypes type = EventTypes.Undefined, int eventsourceId = -1,
             long ixEvent = -1, int actuatorId = -1)
         {
             var rv = CreateDeep(ixEvent);
@@ -459,11 +459,11 @@ namespace DradeVik.Tplus.Entities
                     break;
 
                 case EventSubtypes.DriverCardFaultBegin:
-                    faultType = EventTexts.EventFaultText(EventFaultType.DriverCardFault);
+                    faultType = EventTexts.EventFaultText(EventFaultType.Card_faults_no_further_details);
                     rv = TextResources.GetText(1641, "Beginn");
                     break;
                 case EventSubtypes.DriverCardFaultEnd:
-                    faultType = EventTexts.EventFaultText(EventFaultType.DriverCardFault);
+                    faultType = EventTexts.EventFaultText(EventFaultType.Card_faults_no_further_details);
                     rv = TextResources.GetText(648, "Ende");
                     break;
 

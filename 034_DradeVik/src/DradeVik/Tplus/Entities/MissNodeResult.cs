@@ -13,14 +13,5 @@ namespace DradeVik.Tplus.Entities
         MissRequired = 20,
         Error = 30,
         MissMandatory = 31,
-
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        ERROR = Error,
-        IsSfile = SFile,
-        OK = Ok,
-        ParseError = MissMandatory,
-        RequiredMissing = MissRequired,
-        Setting = MissRequired,
-        WarnOnly = Warn
     }
 }

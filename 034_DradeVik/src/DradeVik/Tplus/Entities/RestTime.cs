@@ -154,23 +154,6 @@ namespace DradeVik.Tplus.Entities
             IFirstReducedInternationalCompensated = 21,
             ISecondReducedInternationalCompensated = 22,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        FirstReducedRestOutOfBaseNotCompesated = IFirstReducedInternationalNotCompensated,
-        ordinary_rest = IOrdinary,
-        reduced_rest = Ishort,
-        SecondReducedRestOutOfBaseNotCompesated = ISecondReducedInternationalNotCompensated,
-        split_rest = ISplited,
-        weekly_comp = IReducedCompensated,
-        weekly_international_ordinary = IBusRestInternational,
-        weekly_international_reduced_first_compensated = IFirstReducedInternationalCompensated,
-        weekly_international_reduced_second_compensated = ISecondReducedInternationalCompensated,
-        weekly_ordinary_delayed = IDelayedOrdinary,
-        WeeklyReducedRestNotCompensated = IReducedNotCompensated,
-        WeeklyRestInternatinallyLate = IBusRestIntLate,
-        WeeklyRestInternatinallyNotComplete = IBusRestIntFailed,
-        WeeklyRestInternatinallyOrdinary = IBusRestInternational,
-        WeeklyRestInternatinallyReduced = IBusRestInternationalReduced,
-
         // Names the tree uses that have no counterpart above: members of their own.
         daily = 23,
         DailyRest = 24,

@@ -36,14 +36,6 @@ namespace DradeVik.Tplus.Entities
         /// </summary>
         Speed = SpeedExtended + SpeedSigned,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        HighResPostEventSpeedHighAcc = HiResSpeedAccPost,
-        HighResPostEventSpeedLowAcc = HiResSpeedZeroPost,
-        HighResPreEventSpeedHighAcc = HiResSpeedAccPre,
-        HighResPreEventSpeedLowAcc = HiResSpeedZeroPre,
-        HighResSpeedHighAcc = HiResSpeedAcc,
-        HighResSpeedLowAcc = HiResSpeedZero,
-
         // Names the tree uses that have no counterpart above: members of their own.
         DataFromSourceId = 3,
         DownloadVehicleSpeed = 4,

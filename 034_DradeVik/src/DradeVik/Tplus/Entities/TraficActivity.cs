@@ -21,7 +21,7 @@ namespace DradeVik.Tplus.Entities
 		/// <summary>
 		/// None means no override, so EventType falls back to StartEvent.
 		/// </summary>
-		private EventTypes _overrideEventType = EventTypes.None;
+		private EventTypes _overrideEventType = EventTypes.NoOperation;
 		public bool TimaWork = false;
 		public enum enumActivity
 		{
@@ -37,29 +37,6 @@ namespace DradeVik.Tplus.Entities
 			TimeOverlap = 11, //special for week free time
 			TeamDriver = 12,
 			TimaShortPause = 14,
-
-			// Other names the tree uses for the members above (joined by their texts and uses).
-			ActDrive = Drive,
-			ActPause = Paus,
-			ActTeam = TeamDriver,
-			Availability = Standby,
-			Break = Paus,
-			drive = Drive,
-			Driving = Drive,
-			DRIVING = Drive,
-			eArbeit = Work,
-			pause = Paus,
-			Pause = Paus,
-			simplifiedDrive = SimplifiedDrive,
-			simplifiedPause = SimplifiedPause,
-			standby = Standby,
-			STANDBY = Standby,
-			StilleZeit = SilentTimaPeriod,
-			unknown = None,
-			Unknown = None,
-			Unkown = None,
-			work = Work,
-			WORK = Work,
 
 			// Names the tree uses that have no counterpart above: members of their own.
 			ActOther = 15,
@@ -147,12 +124,12 @@ namespace DradeVik.Tplus.Entities
 		{
 			get
 			{
-				if (_overrideEventType != EventTypes.None)
+				if (_overrideEventType != EventTypes.NoOperation)
 					return _overrideEventType;
 				if (StartEvent != null)
 					return StartEvent.EventType;
 				else
-					return EventTypes.None;
+					return EventTypes.NoOperation;
 			}
 			set { _overrideEventType = value; }
 		}

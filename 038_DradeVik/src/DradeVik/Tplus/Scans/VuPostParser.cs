@@ -180,7 +180,7 @@ namespace DradeVik.Tplus.Scans
                 }
                 timeActivityList.Sort((x, y) => x.CurrentDateTime.DateValue.CompareTo(y.CurrentDateTime.DateValue));
                 int? lastInserted = null;
-                var faultList = vuNode?.TrepX3?.VuEventRecordList?.FindAll(x => x.FaultType == EventFaultType.vu_events_and_fault_type_power_supply_interruptions);
+                var faultList = vuNode?.TrepX3?.VuEventRecordList?.FindAll(x => x.FaultType == EventFaultType.Power_supply_interruption);
                 
                 if(timeActivityList.Count > 0)
                 {

@@ -281,7 +281,7 @@ namespace DradeVik.Tplus.Server
                 // end or a ferry crossing all count as rest; lastPause.Start tracks where the
                 // latest rest began.
                 if( eveActual.IsPause ||
-                    ( eveActual.IsRemovedActivity && !eveActual.IsManualActivity && eveActual.EventType != EventTypes.Manual_Input ) ||
+                    ( eveActual.IsRemovedActivity && !eveActual.IsManualActivity && eveActual.EventType != EventTypes.TachoMan ) ||
                     eveActual.IsActivityEnding( true ) ||
                     eveActual.EventSubType == EventSubtypes.FERRY_CROSSING )
                 {
@@ -539,7 +539,7 @@ namespace DradeVik.Tplus.Server
             shiftEvent        = false;
 
             if( eve.DateTime.Second == lastEve.DateTime.Second &&
-                eve.EventType == EventTypes.Manual_Entry && lastEve.EventType != EventTypes.Manual_Entry )
+                eve.EventType == EventTypes.TachoMan && lastEve.EventType != EventTypes.TachoMan )
             {
                 shiftEvent = true;
             }

@@ -88,9 +88,9 @@ namespace TPlus.Wrapper.DayGraphics
                 case TraficActivity.enumActivity.eAktivity:
                 case TraficActivity.enumActivity.StadtverkehrOderMenschlicheMuskelkraft:
                     return BarGraphActivityType.DRIVE;
-                case TraficActivity.enumActivity.eArbeit:
+                case TraficActivity.enumActivity.Work:
                     return BarGraphActivityType.WORK;
-                case TraficActivity.enumActivity.StilleZeit:
+                case TraficActivity.enumActivity.SilentTimaPeriod:
                 case TraficActivity.enumActivity.BereitschaftImRoller:
                     return BarGraphActivityType.STANDBY;
                 case TraficActivity.enumActivity.eRuhezeit45:
@@ -128,7 +128,7 @@ namespace TPlus.Wrapper.DayGraphics
             switch (trafficActivity.Activity)
             {
                 // Arbeit
-                case TraficActivity.enumActivity.eArbeit:
+                case TraficActivity.enumActivity.Work:
                     resultColor = greenArgb;
                     break;
                 // Lenken
@@ -137,7 +137,7 @@ namespace TPlus.Wrapper.DayGraphics
                     resultColor = redArgb;
                     break;
                 // Bereitschaft
-                case TraficActivity.enumActivity.StilleZeit:
+                case TraficActivity.enumActivity.SilentTimaPeriod:
                 case TraficActivity.enumActivity.BereitschaftImRoller:
                     resultColor = peruArgb;
                     break;
@@ -799,8 +799,8 @@ namespace TPlus.Wrapper.DayGraphics
                         var e = new DayEvents
                         {
                             Start = firstEvent.DateTime.AddMinutes(1),
-                            EventSubType = EventSubtypes.None.ToString(),
-                            EventType = EventTypes.Unknown.ToString(),
+                            EventSubType = EventSubtypes.NoOperation.ToString(),
+                            EventType = EventTypes.Undefined.ToString(),
                             End = evnt.DateTime.AddMinutes(1)
                         };
                         result.Add(e);
@@ -838,8 +838,8 @@ namespace TPlus.Wrapper.DayGraphics
                         var e = new DayData
                         {
                             Start = firstData.End.AddMinutes(1),
-                            EventSubType = EventSubtypes.None.ToString(),
-                            EventType = EventTypes.Unknown.ToString(),
+                            EventSubType = EventSubtypes.NoOperation.ToString(),
+                            EventType = EventTypes.Undefined.ToString(),
                             End = data.Start.AddMinutes(1)
                         };
                         result.Add(e);
@@ -932,7 +932,7 @@ namespace TPlus.Wrapper.DayGraphics
             // The first event serves as a fallback first event only when it has a subtype and
             // starts before the day in UTC; otherwise none is assumed until the loop finds one.
             DradeVik.Tplus.Entities.Event firstEventOfDay = eventsCollection[0];
-            if (firstEventOfDay.EventSubType == EventSubtypes.None)
+            if (firstEventOfDay.EventSubType == EventSubtypes.NoOperation)
             {
                 firstEventOfDay = null;
             }
@@ -953,7 +953,7 @@ namespace TPlus.Wrapper.DayGraphics
             string lastaddtocountrycode = "";
             foreach (var evnt in eventsCollection)
             {
-                if (evnt.EventSubType != EventSubtypes.None)
+                if (evnt.EventSubType != EventSubtypes.NoOperation)
                 {
                     var start = DateTime.SpecifyKind(evnt.DateTime, DateTimeKind.Utc);
                 
@@ -1076,7 +1076,7 @@ namespace TPlus.Wrapper.DayGraphics
                             }
                         }
                     }
-                    else if (subType == EventSubtypes.LoadingUnloadingOperation)
+                    else if (subType == EventSubtypes.LoadUnloadOperation)
                     {
                         additionalText = evnt.LoadUnloadOperation.OperationType.ToString();
                     }

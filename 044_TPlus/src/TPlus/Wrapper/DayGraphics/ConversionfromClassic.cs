@@ -56,100 +56,100 @@ namespace TPlus.Wrapper.DayGraphics
 		{
 			string retVal = "";
 			switch (subtype) {
-				case EventSubtypes.Driving:
+				case EventSubtypes.DriverDrive:
 					retVal = TextResources.GetText (100, "Fahrt");
 					break;
-				case EventSubtypes.Work:
+				case EventSubtypes.DriverWork:
 					retVal = TextResources.GetText (80, "Arbeit");
 					break;
-				case EventSubtypes.Available:
+				case EventSubtypes.DriverStandby:
 					retVal = TextResources.GetText (101, "Bereitschaft");
 					break;
-				case EventSubtypes.Break:
+				case EventSubtypes.DriverPause:
 					retVal = TextResources.GetText (102, "Pause");
 					break;
-				case EventSubtypes.TeamDriving:
+				case EventSubtypes.TeamDrive:
 					retVal = TextResources.GetText (802, "Team-Fahrt");
 					break;
 				case EventSubtypes.TeamWork:
 					retVal = TextResources.GetText (803, "Team-Arbeit");
 					break;
-				case EventSubtypes.TeamAvailable:
+				case EventSubtypes.TeamStandby:
 					retVal = TextResources.GetText (804, "Team-Bereitschaft");
 					break;
-				case EventSubtypes.TeamBreak:
+				case EventSubtypes.TeamPause:
 					retVal = TextResources.GetText (805, "Team-Pause");
 					break;
-				case EventSubtypes.CoDriverDriving:
+				case EventSubtypes.CoDriverDrive:
 					retVal = TextResources.GetText (103, "Beifahrer Fahrt");
 					break;
 				case EventSubtypes.CoDriverWork:
 					retVal = TextResources.GetText (104, "Beifahrer Arbeit");
 					break;
-				case EventSubtypes.CoDriverAvailable:
+				case EventSubtypes.CoDriverStandby:
 					retVal = TextResources.GetText (4251, "Beifahrer Bereitsch.");
 					break;
-				case EventSubtypes.CoDriverBreak:
+				case EventSubtypes.CoDriverPause:
 					retVal = TextResources.GetText (106, "Beifahrer Pause");
 					break;
-				case EventSubtypes.CoDriverTeamDriving:
+				case EventSubtypes.CoDriverTeamDrive:
 					retVal = TextResources.GetText (4252, "Beifahrer Team-Fahrt");
 					break;
 				case EventSubtypes.CoDriverTeamWork:
 					retVal = TextResources.GetText (2726, "Beifahrer Team-Arbeit");
 					break;
-				case EventSubtypes.CoDriverTeamAvailable:
+				case EventSubtypes.CoDriverTeamStandby:
 					retVal = TextResources.GetText (4253, "Beif. Team-Bereitsch.");
 					break;
-				case EventSubtypes.CoDriverTeamBreak:
+				case EventSubtypes.CoDriverTeamPause:
 					retVal = TextResources.GetText (2728, "Beifahrer Team-Pause");
 					break;
-				case EventSubtypes.DrivingWithoutCard:
+				case EventSubtypes.NoCardDrive:
 					retVal = TextResources.GetText (107, "Fahrt ohne Karte");
 					break;
-				case EventSubtypes.WorkWithoutCard:
+				case EventSubtypes.NoCardWork:
 					retVal = TextResources.GetText (108, "Arbeit ohne Karte");
 					break;
-				case EventSubtypes.AvailableWithoutCard:
+				case EventSubtypes.NoCardStandby:
 					retVal = TextResources.GetText (109, "Bereitschaft o.K.");
 					break;
-				case EventSubtypes.BreakWithoutCard:
+				case EventSubtypes.NoCardPause:
 					retVal = TextResources.GetText (110, "Pause ohne Karte");
 					break;
-				case EventSubtypes.CoDriverDrivingWithoutCard:
+				case EventSubtypes.CoDriverNoCardDrive:
 					retVal = TextResources.GetText (111, "Beifahrer Fahrt o.K.");
 					break;
-				case EventSubtypes.CoDriverWorkWithoutCard:
+				case EventSubtypes.CoDriverNoCardWork:
 					retVal = TextResources.GetText (112, "Beifahrer Arbeit o.K.");
 					break;
-				case EventSubtypes.CoDriverAvailableWithoutCard:
+				case EventSubtypes.CoDriverNoCardStandby:
 					retVal = TextResources.GetText (113, "Beif. Bereitsch. o.K.");
 					break;
-				case EventSubtypes.CoDriverBreakWithoutCard:
+				case EventSubtypes.CoDriverNoCardPause:
 					retVal = TextResources.GetText (114, "Beifahrer Pause o.K.");
 					break;
-				case EventSubtypes.ManualDriving:
+				case EventSubtypes.ManualDrive:
 					retVal = TextResources.GetText (884, "Handeing. Fahrt");
 					break;
-				case EventSubtypes.ManualBreak:
+				case EventSubtypes.ManualPause:
 					retVal = TextResources.GetText (885, "Handeing. Pause");
 					break;
-				case EventSubtypes.ManualAvailable:
+				case EventSubtypes.ManualStandby:
 					retVal = TextResources.GetText (886, "Hde. Bereitschaft");
 					break;
 				case EventSubtypes.ManualWork:
 					retVal = TextResources.GetText (887, "Handeing. Arbeit");
 					break;
-				case EventSubtypes.ManualCoDriverDriving:
+				case EventSubtypes.CoDriverManualDrive:
 					retVal = TextResources.GetText (4294, "Beif. Hde. Fahrt");
 					break;
-				case EventSubtypes.ManualCoDriverBreak:
+				case EventSubtypes.CoDriverManualPause:
 					retVal = TextResources.GetText (4295, "Beif. Hde. Pause");
 					break;
-				case EventSubtypes.ManualCoDriverAvailable:
+				case EventSubtypes.CoDriverManualStandby:
 					retVal = TextResources.GetText (4296, "Beif. Hde. Bereitsch.");
 					break;
-				case EventSubtypes.ManualCoDriverWork:
+				case EventSubtypes.CoDriverManualWork:
 					retVal = TextResources.GetText (4297, "Beif. Hde. Arbeit");
 					break;
 				case EventSubtypes.DayDistance:
@@ -158,25 +158,25 @@ namespace TPlus.Wrapper.DayGraphics
 				case EventSubtypes.VuOdometerUncomplete:
 					retVal = TextResources.GetText (7714, "Teilweise Km Stand");
 					break;
-				case EventSubtypes.VehicleBegin:
+				case EventSubtypes.VehicleFirstUse:
 					retVal = TextResources.GetText (115, "Fahrzeug Beginn");
 					break;
-				case EventSubtypes.VehicleEnd:
+				case EventSubtypes.VehicleLastUse:
 					retVal = TextResources.GetText (116, "Fahrzeug Ende");
 					break;
 				case EventSubtypes.VehicleEndWithoutChanging:
 					retVal = TextResources.GetText (6351, "Fahrzeug Ende ohne Fahrzeugwechsel");
 					break;
-				case EventSubtypes.CardInserted1:
+				case EventSubtypes.CardInsertionSlot1:
 					retVal = TextResources.GetText (117, "Karte Anmelden Leser 1");
 					break;
-				case EventSubtypes.CardInserted2:
+				case EventSubtypes.CardInsertionSlot2:
 					retVal = TextResources.GetText (118, "Karte Anmelden Leser 2");
 					break;
-				case EventSubtypes.CardWithdrawn1:
+				case EventSubtypes.CardWithdrawalSlot1:
 					retVal = TextResources.GetText (119, "Karte Abmelden Leser 1");
 					break;
-				case EventSubtypes.CardWithdrawn2:
+				case EventSubtypes.CardWithdrawalSlot2:
 					retVal = TextResources.GetText (120, "Karte Abmelden Leser 2");
 					break;
 
@@ -204,7 +204,7 @@ namespace TPlus.Wrapper.DayGraphics
 				case EventSubtypes.VuGNSS:
 					retVal = TextResources.GetText (7715, "GNSS-Position");
 					break;
-				case EventSubtypes.VuBorderCrossing:
+				case EventSubtypes.BorderCrossing:
 					retVal = TextResources.GetText (9085, "Autom. Grenzübertritt");
 					break;
 				case EventSubtypes.VuLoading:
@@ -254,16 +254,16 @@ namespace TPlus.Wrapper.DayGraphics
 				case EventSubtypes.EndMidnightNextDay:
 					retVal = TextResources.GetText (1769, "Ende Mitternacht Folgetag");
 					break;
-				case EventSubtypes.TachoOutOfScopeBegin:
+				case EventSubtypes.ControlDeviceNotRequiredBegin:
 					retVal = TextResources.GetText (1582, "Kontrollgerät nicht erforderlich Anfang");
 					break;
-				case EventSubtypes.TachoOutOfScopeEnd:
+				case EventSubtypes.ControlDeviceNotRequiredEnd:
 					retVal = TextResources.GetText (1583, "Kontrollgerät nicht erforderlich Ende");
 					break;
-				case EventSubtypes.FerryTrainBegin:
+				case EventSubtypes.FerryTrainPassageBegin:
 					retVal = TextResources.GetText (1584, "Fährueberfahrt oder Zugfahrt");
 					break;
-				case EventSubtypes.FerryTrainEnd:
+				case EventSubtypes.FerryTrainPassageEnd:
 					retVal = TextResources.GetText (7717, "Fährueberfahrt oder Zugfahrt Ende");
 					break;
 				case EventSubtypes.FerryTrainManualBegin:
@@ -318,10 +318,10 @@ namespace TPlus.Wrapper.DayGraphics
 				case EventSubtypes.CardVuEntryStart:
 					retVal = TextResources.GetText (5604, "Herstellerspezifische Eingangsdaten");
 					break;
-				case EventSubtypes.VuSpeedProfile:
+				case EventSubtypes.SvaSpeedProfile:
 					retVal = TextResources.GetText (5605, "Herstellerspezifisches Geschwindigkeitsprofil");
 					break;
-				case EventSubtypes.VuEngineSpeedProfile:
+				case EventSubtypes.SvaRevolutionProfile:
 					retVal = TextResources.GetText (7255, "Herstellerspezifisches Motordrehzahlprofil");
 					break;
 				case EventSubtypes.VuTREP16:
@@ -371,8 +371,8 @@ namespace TPlus.Wrapper.DayGraphics
 			// or values[4], without a length check.
 			string[] values = currentEv.Value.Split(sep);
 			if((int)currentEv.EventSubType == 1280 ||
-				currentEv.EventSubType == EventSubtypes.CardInserted1 || 
-				currentEv.EventSubType == EventSubtypes.CardInserted2 )
+				currentEv.EventSubType == EventSubtypes.CardInsertionSlot1 || 
+				currentEv.EventSubType == EventSubtypes.CardInsertionSlot2 )
 			{
 				if(currentEv.VuCardIWRecord != null)
 				{
@@ -402,8 +402,8 @@ namespace TPlus.Wrapper.DayGraphics
 							TimeUtils.ConvertUtcToUserTime(currentEv.VuCardIWRecord.PreviousVehicleCardWithdrawalTime, timezoneInfo));
 			}
 			else if((int)currentEv.EventSubType == 1281 ||
-				currentEv.EventSubType == EventSubtypes.CardWithdrawn1 || 
-				currentEv.EventSubType == EventSubtypes.CardWithdrawn2)
+				currentEv.EventSubType == EventSubtypes.CardWithdrawalSlot1 || 
+				currentEv.EventSubType == EventSubtypes.CardWithdrawalSlot2)
 			{
 				long kmStandBegin;
 				if(!long.TryParse(values[0], out kmStandBegin))
@@ -412,7 +412,7 @@ namespace TPlus.Wrapper.DayGraphics
 				string overlapping = null;
 				if(values.Length > 1)
 				{
-					if(currentEv.EventSubType == EventSubtypes.CardWithdrawn1 || currentEv.EventSubType == EventSubtypes.CardWithdrawn2 )
+					if(currentEv.EventSubType == EventSubtypes.CardWithdrawalSlot1 || currentEv.EventSubType == EventSubtypes.CardWithdrawalSlot2 )
 					{
 						DateTime date;
 						// Only card withdrawals carry a timestamp in the second field. It is

@@ -93,7 +93,7 @@ namespace TPlus.Wrapper.Export
 
                         // A NONE subtype, such as an ignored no-card event, lets the next event
                         // replace the current one instead of closing a period.
-                        if (lastEvent == null || currentSubType == null || currentSubType == EventSubtypes.NONE)
+                        if (lastEvent == null || currentSubType == null || currentSubType == EventSubtypes.NoOperation)
                         {
                             lastEvent = currentEvent;
                             currentSubType = actualEventSubtype;
@@ -108,7 +108,7 @@ namespace TPlus.Wrapper.Export
                                 // period carries on without being emitted.
                                 if (IsShortPauseWork(currentSubType, shortPauseIsWork, lastEventStart, actualEventEnd, shortPauseDuration))
                                 {
-                                    currentSubType = sumConsecutiveEventSubTypes != null ? EventSubtypes.DRIVE : EventSubtypes.WORK;
+                                    currentSubType = sumConsecutiveEventSubTypes != null ? EventSubtypes.DriverDrive : EventSubtypes.DriverWork;
                                     if (currentSubType.Value == actualEventSubtype)
                                     {
                                         continue;
@@ -141,7 +141,7 @@ namespace TPlus.Wrapper.Export
                     {
                         if (IsShortPauseWork(currentSubType, shortPauseIsWork, previousEventTime, endDateTime, shortPauseDuration))
                         {
-                            currentSubType = sumConsecutiveEventSubTypes != null ? EventSubtypes.DRIVE : EventSubtypes.WORK;
+                            currentSubType = sumConsecutiveEventSubTypes != null ? EventSubtypes.DriverDrive : EventSubtypes.DriverWork;
                         }
 
                         AddEvent(driverId, groupConsecutiveSameTypeEvents, listEventsToExport, currentSubType,
@@ -154,7 +154,7 @@ namespace TPlus.Wrapper.Export
         private static bool IsShortPauseWork(EventSubtypes? currentSubType, bool shortPauseIsWork, DateTime? lastEventStart, DateTime lastEventEnd,
             TimeSpan shortPauseDuration)
         {
-            return currentSubType == EventSubtypes.PAUSE && shortPauseIsWork && (lastEventEnd - lastEventStart.Value) < shortPauseDuration;
+            return currentSubType == EventSubtypes.DriverPause && shortPauseIsWork && (lastEventEnd - lastEventStart.Value) < shortPauseDuration;
         }
 
         private static void AddEvent(long driverId, bool groupConsecutiveSameTypeEvents, List<EventExport> listEventsToExport, EventSubtypes? currentSubType, DateTime? startDateTime, DateTime endDateTime)
@@ -201,35 +201,35 @@ namespace TPlus.Wrapper.Export
         /// </summary>
         private static EventSubtypes GetEventSubType(Event currentEvent, EventSubtypes[] sumConsecutiveEventSubTypes, bool ignoreNoCardEvents)
         {
-            EventSubtypes result = EventSubtypes.NONE;
+            EventSubtypes result = EventSubtypes.NoOperation;
 
             if (currentEvent.IsNoCardActivity)
             {
-                result = ignoreNoCardEvents ? EventSubtypes.NONE : EventSubtypes.PAUSE;
+                result = ignoreNoCardEvents ? EventSubtypes.NoOperation : EventSubtypes.DriverPause;
             }
             else if (currentEvent.IsPause)
             {
-                result = EventSubtypes.PAUSE;
+                result = EventSubtypes.DriverPause;
             }
             else if (currentEvent.IsWork)
             {
-                result = EventSubtypes.WORK;
+                result = EventSubtypes.DriverWork;
             }
             else if (currentEvent.IsDrive)
             {
-                result = EventSubtypes.DRIVE;
+                result = EventSubtypes.DriverDrive;
             }
             else if (currentEvent.IsStandby)
             {
-                result = EventSubtypes.AVAILABILITY;
+                result = EventSubtypes.DriverStandby;
             }
 
             // Every subtype listed for summing is reported as DRIVE, so they merge into one
             // period. NONE and PAUSE are never summed.
-            if (sumConsecutiveEventSubTypes != null && result != EventSubtypes.NONE && result != EventSubtypes.PAUSE
+            if (sumConsecutiveEventSubTypes != null && result != EventSubtypes.NoOperation && result != EventSubtypes.DriverPause
                 && sumConsecutiveEventSubTypes.Contains(result))
             {
-                result = EventSubtypes.DRIVE;
+                result = EventSubtypes.DriverDrive;
             }
             return result;
         }

@@ -425,7 +425,7 @@ namespace DradeVik.Tplus.Entities.Collections
                 // Matches by substring, so a Value that only contains the marker also counts.
                 // GetManualCorrections uses an exact comparison for the same marker.
                 if (!tplusEvent.IsNotNull
-                    && tplusEvent.EventType == EventTypes.ManualModification
+                    && tplusEvent.EventType == EventTypes.ManualCorrection
                     && tplusEvent.EventSubType == ManualModificationEngraceableEvent.TextInfo
                     && tplusEvent.Value.Contains("DELETED-MANUALINFRACTION"))
                 {
@@ -596,7 +596,7 @@ namespace DradeVik.Tplus.Entities.Collections
             foreach (var tplusEvent in this)
             {
                 if (!tplusEvent.IsNotNull
-                    && tplusEvent.EventType == EventTypes.ManualModification
+                    && tplusEvent.EventType == EventTypes.ManualCorrection
                     && tplusEvent.Value != "DUMMY"
                     && tplusEvent.Value != "DELETED-MANUALINFRACTION")
                 {

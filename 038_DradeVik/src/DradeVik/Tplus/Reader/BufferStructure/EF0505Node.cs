@@ -182,8 +182,8 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 					eve.ValidationState=list.CurrentValidationState;
 					eve.Comment="start "+msg;
 					eve.Reference=new ReferenceData();
-					eve.EventType= EventTypes.Card;
-					eve.EventSubType=EventSubtypes.VehicleBegin;
+					eve.EventType= EventTypes.DriverCard;
+					eve.EventSubType=EventSubtypes.VehicleFirstUse;
 					eve.Value=vehicle.VehicleOdometerBegin.ToString();
 					
 					revnt1=new  ReaderEvent(eve);
@@ -201,8 +201,8 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 					eve.ValidationState=list.CurrentValidationState;
 					eve.Comment="end "+msg;
 					eve.Reference=new ReferenceData();
-					eve.EventType= EventTypes.Card;
-					eve.EventSubType=EventSubtypes.VehicleEnd;
+					eve.EventType= EventTypes.DriverCard;
+					eve.EventSubType=EventSubtypes.VehicleLastUse;
 					eve.Value=vehicle.VehicleOdometerEnd.ToString();
 					
 					revnt2=new  ReaderEvent(eve);

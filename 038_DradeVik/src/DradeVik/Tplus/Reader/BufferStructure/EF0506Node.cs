@@ -104,7 +104,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 				eve.ValidationState=list.CurrentValidationState;
 				eve.Comment=msg;
 				eve.Reference=new ReferenceData();
-				eve.EventType= EventTypes.Card;
+				eve.EventType= EventTypes.DriverCard;
 				// The subtype is PlaceBegin offset by the entry type, so the EventSubtypes values
 				// must stay in the same order as the entry types.
 				eve.EventSubType=(EventSubtypes)((int)EventSubtypes.PlaceBegin+(int)place.EntryTypeDailyWorkPeriod);

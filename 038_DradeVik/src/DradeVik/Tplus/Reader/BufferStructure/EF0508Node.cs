@@ -45,7 +45,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 				+this.cardControlActivityDataRecord.ControlDownloadPeriodBegin+" - "
 				+this.cardControlActivityDataRecord.ControlDownloadPeriodEnd;
 			eve.Reference=new ReferenceData();
-			eve.EventType= EventTypes.Card;
+			eve.EventType= EventTypes.DriverCard;
 			eve.EventSubType=EventSubtypes.CardConrol;
 			eve.Value=((byte)cardControlActivityDataRecord.ControlType).ToString();
 			

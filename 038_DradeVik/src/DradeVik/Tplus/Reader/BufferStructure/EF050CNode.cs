@@ -106,7 +106,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             sDBEvent.EventType = EventTypes.ControlActivity;
             // Flag combination. Neither flag alone matches the insertion or withdrawal cases in
             // DBBuffer, so this event does not change the current actors.
-            sDBEvent.EventSubType = EventSubtypes.ControlCardInsertion | EventSubtypes.PeriodIndividual;
+            sDBEvent.EventSubType = EventSubtypes.ControlActivity | EventSubtypes.PeriodIndividual;
             // Stores the control type as its numeric byte value in decimal text, for example "3",
             // rather than its name.
             sDBEvent.Value = ((byte)cardControlActivityDataRecord.ControlType).ToString();

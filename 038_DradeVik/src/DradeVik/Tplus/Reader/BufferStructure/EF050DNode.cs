@@ -97,7 +97,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 
             sDBEvent.EventType = EventTypes.CompanyActivity;
             // Combined flags, so this event is passed over by the actor switch in DBBuffer.
-            sDBEvent.EventSubType = EventSubtypes.CompanyActivityCardInsertion | EventSubtypes.PeriodIndividual;
+            sDBEvent.EventSubType = EventSubtypes.CompanyActivity | EventSubtypes.PeriodIndividual;
             sDBEvent.Value = ((byte)companyActivityRecord.CompanyActivityType).ToString();
 
             revnt = new ReaderEvent(sDBEvent);

@@ -69,7 +69,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 				eve.ValidationState=list.CurrentValidationState;
 				eve.Comment=eventSubType.ToString()+" "+fault.FaultType;
 				eve.Reference=new ReferenceData();
-				eve.EventType= EventTypes.Card;
+				eve.EventType= EventTypes.DriverCard;
 				eve.EventSubType=eventSubType;
 				eve.Value=fault.ToCSV();
 				

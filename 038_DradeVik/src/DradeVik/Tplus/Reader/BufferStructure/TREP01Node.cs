@@ -243,7 +243,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             ev.Comment = "start of downloadable Period";
             ev.Reference = new ReferenceData();
             ev.EventType = EventTypes.Download;
-            ev.EventSubType = EventSubtypes.DownloadablePeriodStart;
+            ev.EventSubType = EventSubtypes.VuMinDownloadablePeriod;
             ev.Value = "-";
             revnt = new ReaderEvent(ev);
             list.EventList.Add(revnt);
@@ -255,7 +255,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             ev.Comment = "end of downloadable Period";
             ev.Reference = new ReferenceData();
             ev.EventType = EventTypes.Download;
-            ev.EventSubType = EventSubtypes.DownloadablePeriodEnd;
+            ev.EventSubType = EventSubtypes.VuMaxDownloadablePeriod;
             ev.Value = "-";
             revnt = new ReaderEvent(ev);
             list.EventList.Add(revnt);

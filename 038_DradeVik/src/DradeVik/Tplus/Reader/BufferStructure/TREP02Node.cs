@@ -185,7 +185,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             ev.Comment = this.odometerValueMidnight.ToString();
             ev.Reference = new ReferenceData();
             ev.EventType = EventTypes.Download;
-            ev.EventSubType = EventSubtypes.OdometerValueMidnight;
+            ev.EventSubType = EventSubtypes.VuOdometerValueAtMidnight;
             ev.Value = this.odometerValueMidnight.ToString();
             revnt = new ReaderEvent(ev);
             list.EventList.Add(revnt);

@@ -50,7 +50,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Comment = this.place.ToString();
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
+            evnt.EventType = EventTypes.DriverCard;
             // The subtype is 0x0600 plus the entry type. For example, entry type 1 gives 0x0601.
             // The sum is truncated to 16 bits by the ushort cast.
             evnt.EventSubType = (EventSubtypes)(ushort)(0x0600 + this.place.EntryTypeDailyWorkPeriod);
@@ -134,7 +134,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Comment = EventSubtypes.CONTROL_ACTIVITY_OVERSPEED + " " + this.vuOverSpeedingControlData.ToString();
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
+            evnt.EventType = EventTypes.DriverCard;
 
             evnt.EventSubType = EventSubtypes.CONTROL_ACTIVITY_OVERSPEED;
             // The value holds the control data in CSV form, and the comment holds the readable
@@ -182,7 +182,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Comment = EventSubtypes.DEVICE_MALFUNCTION_FAULT + " " + this.vuFaultRecord.FaultType;
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
+            evnt.EventType = EventTypes.DriverCard;
             evnt.EventSubType = EventSubtypes.DEVICE_MALFUNCTION_FAULT;
             evnt.Value = this.vuFaultRecord.ToCSV();
             this.revnt1 = new ReaderEvent(evnt);
@@ -225,7 +225,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Comment = EventSubtypes.DRIVING_WITHOUT_RIGHT + " " + this.vuEventRecord.FaultType;
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
+            evnt.EventType = EventTypes.DriverCard;
             evnt.EventSubType = EventSubtypes.DRIVING_WITHOUT_RIGHT;
             evnt.Value = this.vuEventRecord.ToCSV();
             this.revnt1 = new ReaderEvent(evnt);
@@ -266,7 +266,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Comment = this.vuOverSpeedingEventRecord.ToString();
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
+            evnt.EventType = EventTypes.DriverCard;
             evnt.EventSubType = EventSubtypes.OVERSPEED;
             evnt.Value = this.vuOverSpeedingEventRecord.ToCSV();
             this.revnt1 = new ReaderEvent(evnt);
@@ -323,10 +323,10 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.EventSource = new EventSource();
             evnt.DateTime = (DateTime)this.oldTimeValue;
             evnt.ValidationState = list.CurrentValidationState;
-            evnt.Comment = EventSubtypes.TIME_OF_SAVING_EQUIPMENT_TIME_DATE + " newTime:" + this.NewTimeValue.ToString();
+            evnt.Comment = EventSubtypes.VuTimeAdjustmentDataOldTime + " newTime:" + this.NewTimeValue.ToString();
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
-            evnt.EventSubType = EventSubtypes.TIME_OF_SAVING_EQUIPMENT_TIME_DATE;
+            evnt.EventType = EventTypes.DriverCard;
+            evnt.EventSubType = EventSubtypes.VuTimeAdjustmentDataOldTime;
             evnt.Value = this.newTimeValue.ToCSV();
             this.revnt1 = new ReaderEvent(evnt);
             list.EventList.Add(this.revnt1);
@@ -336,10 +336,10 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt2.EventSource = new EventSource();
             evnt2.DateTime = (DateTime)this.newTimeValue;
             evnt2.ValidationState = list.CurrentValidationState;
-            evnt2.Comment = EventSubtypes.TIME_OF_SAVING_NEW_TIME_DATE + " oldTime:" + this.OldTimeValue.ToString();
+            evnt2.Comment = EventSubtypes.VuTimeAdjustmentDataNewTime + " oldTime:" + this.OldTimeValue.ToString();
             evnt2.Reference = new ReferenceData();
-            evnt2.EventType = EventTypes.DRIVER;
-            evnt2.EventSubType = EventSubtypes.TIME_OF_SAVING_NEW_TIME_DATE;
+            evnt2.EventType = EventTypes.DriverCard;
+            evnt2.EventSubType = EventSubtypes.VuTimeAdjustmentDataNewTime;
             evnt2.Value = this.oldTimeValue.ToCSV();
             this.revnt2 = new ReaderEvent(evnt2);
             list.EventList.Add(this.revnt2);
@@ -486,8 +486,8 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.DateTime = this.speedBlockBeginDate;
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
-            evnt.EventSubType = EventSubtypes.DETAILED_SPEED;
+            evnt.EventType = EventTypes.DriverCard;
+            evnt.EventSubType = EventSubtypes.VuDetailedSpeedBlockRecord;
             // The value is the Csv string, while the comment holds the readable per-second speeds.
             evnt.Value = this.Csv;
             evnt.Comment = this.speedsPerSecond.ToString();
@@ -578,7 +578,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             evnt.ValidationState = list.CurrentValidationState;
             evnt.Comment = vuCalibrationRecord.CalibrationPurposeVal.ToString();
             evnt.Reference = new ReferenceData();
-            evnt.EventType = EventTypes.DRIVER;
+            evnt.EventType = EventTypes.DriverCard;
             evnt.EventSubType = EventSubtypes.SETTING_CLOCK;
             // The value is the calibration purpose as its numeric byte, while the comment gives
             // its readable form.

@@ -78,7 +78,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             ev.DateTime = vuCompanyLocksRecord.LockInTime;
             ev.Comment = "Company Lock In" ;
             ev.EventType = EventTypes.Download;
-            ev.EventSubType = EventSubtypes.CompanyLockIn;
+            ev.EventSubType = EventSubtypes.VuCompanyLockIn;
             // The record's position number as a string, e.g. "1" for the first lock.
             ev.Value =name;
             revnt1 = new ReaderEvent(ev);
@@ -92,7 +92,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             ev.DateTime = vuCompanyLocksRecord.LockOutTime;
             ev.Comment = "Company Lock Out";
             ev.EventType = EventTypes.Download;
-            ev.EventSubType = EventSubtypes.CompanyLockOut;
+            ev.EventSubType = EventSubtypes.VuCompanyLockOut;
             ev.Value =name;
 
             revnt2 = new ReaderEvent(ev);

@@ -59,8 +59,8 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 			eve.ValidationState=list.CurrentValidationState;
 			eve.Comment=this.workshopCardCalibrationRecord.CalibrationPurposeVal.ToString();
 			eve.Reference=new ReferenceData();
-			eve.EventType=EventTypes.Card;
-			eve.EventSubType=EventSubtypes.CardCalibration;
+			eve.EventType=EventTypes.DriverCard;
+			eve.EventSubType=EventSubtypes.WorkshopCardCalibrationRecord;
 			// The event value is the calibration purpose as a number; the comment holds its text.
 			eve.Value=( (byte)this.workshopCardCalibrationRecord.CalibrationPurposeVal).ToString();
 			

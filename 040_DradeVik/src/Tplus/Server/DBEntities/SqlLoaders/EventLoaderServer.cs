@@ -19,35 +19,35 @@ namespace Tplus.Server.DBEntities.SqlLoaders
         /// <summary>
         /// Error-corrected events are excluded from every event query here.
         /// </summary>
-        private static readonly string EXCLUDEEVENTTYPES = ((ushort) EventTypes.ErrorCorrected).ToString();
+        private static readonly string EXCLUDEEVENTTYPES = ((ushort) EventTypes.AutomaticCorrection).ToString();
         /// <summary>
         /// Variant that also drops vehicle events, used where only card and manual data should
         /// count.
         /// </summary>
-        private static readonly string EXCLUDEEVENTTYPESNOVEHICLE = ((ushort) EventTypes.ErrorCorrected).ToString() + "," + ((ushort)EventTypes.Vehicle).ToString();
+        private static readonly string EXCLUDEEVENTTYPESNOVEHICLE = ((ushort) EventTypes.AutomaticCorrection).ToString() + "," + ((ushort)EventTypes.Vehicle).ToString();
 
         /// <summary>
         /// Comma list of subtype numbers put straight into IN clauses; adding a subtype here widens
         /// every event load and change check.
         /// </summary>
-        private static readonly string ACTIVITYEVENTS = ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityDrive).ToString() + ","
+        private static readonly string ACTIVITYEVENTS = ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.DriverDrive).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryDrive).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityFerryDrive).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryDriveFerry).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ManualDriveFerry).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityWork).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.DriverWork).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryWork).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityFerryWork).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryWorkFerry).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ManualWorkFerry).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ManualWork).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityStandby).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.DriverStandby).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryStandby).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityFerryStandby).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryStandbyFerry).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ManualStandby).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ManualStandbyFerry).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPause).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.DriverPause).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryPause).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityFerryPause).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityPreviousCountryPauseFerry).ToString() + ","
@@ -69,10 +69,10 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.CardInsertionSlot2).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityChange).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ActivityDeletedStamp).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.OutOfScopeBegin).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.OutOfScopeEnd).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.FerryTrainCrossingBegin).ToString() + ","
-                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.FerryTrainCrossingEnd).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ControlDeviceNotRequiredBegin).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.ControlDeviceNotRequiredEnd).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.FerryTrainPassageBegin).ToString() + ","
+                                                + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.FerryTrainPassageEnd).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.OtherConditionBegin).ToString() + ","
                                                 + ((ushort)GaltaFen.DataContract.TachoGroups.EventSubtypes.OtherConditionEnd).ToString();
 
@@ -712,7 +712,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                 if (end > maxPureShiftDate && lastev != null && lastev.DateTime == maxPureShiftDate &&
                     !DradeVik.Tplus.EventBase.IsKnownDriverActivityEndingSubType(lastev.EventSubType))
                 {
-                    Event e = Event.CreateDeep(maxPureShiftDate.AddMinutes(5), EventSubtypes.ActivityPause, EventTypes.Tima, -1, -1, -1);
+                    Event e = Event.CreateDeep(maxPureShiftDate.AddMinutes(5), EventSubtypes.DriverPause, EventTypes.Tima, -1, -1, -1);
                     events_end.Add(e);
                 }
 
@@ -968,7 +968,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                     break;
                 }
 
-                if (driverEvent.EventType == EventTypes.Card
+                if (driverEvent.EventType == EventTypes.DriverCard
                     && driverEvent.ActuatorId == actuatorId
                     && driverEvent.IsManualActivity)
                 {
@@ -1028,7 +1028,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
             {
                 var driverEvent = events[i];
                 //skip not set actuator identification
-                if (driverEvent.EventType == EventTypes.Card
+                if (driverEvent.EventType == EventTypes.DriverCard
                     && driverEvent.ActuatorId > 0
                     && driverEvent.ActuatorId != orderedActuatorIdList[lastActuatorListIndex].Id)
                 {
