@@ -132,9 +132,9 @@ namespace TachoPlus.Infringements
                 }
 
 
-                if (_countryId == InfringementCountry.Deutschland)
+                if (_countryId == InfringementCountry.Germany)
                     SetFineGermany(infri);
-                else if (_countryId == InfringementCountry.Italien)
+                else if (_countryId == InfringementCountry.Italy)
                     SetFineItaly(infri);
                 else if (_countryId == InfringementCountry.Portugal || tarifName == TarifCatalog.Portugal.ToString() || tarifName == TarifCatalog.Croatia.ToString())
                     SetFine(infri);

@@ -70,7 +70,7 @@ namespace TachoPlus.Infringements
         case InfringementCountry.Russland:
         case InfringementCountry.OldRussland:
         case InfringementCountry.Luxemburg:
-        case InfringementCountry.Holland:
+        case InfringementCountry.Netherlands:
         case InfringementCountry.Poland:
         case InfringementCountry.Lithuania:
         case InfringementCountry.Latvia:

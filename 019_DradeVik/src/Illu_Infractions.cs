@@ -326,7 +326,7 @@ public partial class Illu_Infractions
     {
         _zf.Y += 3f * _scaleFactor;
         /* legende */
-        if (_countryId == InfringementCountry.de && !compact)
+        if (_countryId == InfringementCountry.Germany && !compact)
         {
             if (printing)
             {
@@ -498,7 +498,7 @@ public partial class Illu_Infractions
         }
 
         // Relies on the enum order: only countries declared after es get the fine column.
-        if (_countryId > InfringementCountry.es)
+        if (_countryId > InfringementCountry.Spain)
         {
             _zf.Y = startLine;
 
@@ -506,7 +506,7 @@ public partial class Illu_Infractions
             _zf.Y += _nFont.Height * 0.2f;
             string s = this.FormatAmount(infringementCollectionTotals.TotalAmount.Min, isWithDecimals);
 
-            if (_countryId == InfringementCountry.gb || _countryId == InfringementCountry.nl)
+            if (_countryId == InfringementCountry.gb || _countryId == InfringementCountry.Netherlands)
             {
                 s = this.FormatAmount(infringementCollectionTotals.TotalAmount.Min,isWithDecimals);
             }
@@ -514,14 +514,14 @@ public partial class Illu_Infractions
             // The minimum, or driver, amount is right-aligned at tab10 + 50; the maximum, or
             // company, amount at tab10 + 130.
             _graph.DrawString(s, _bFont, Brushes.Black, _zf.X + tab10 + 50 - _graph.MeasureString(s, _bFont).Width, _zf.Y);
-            if (_countryId == InfringementCountry.gb || _countryId == InfringementCountry.nl)
+            if (_countryId == InfringementCountry.gb || _countryId == InfringementCountry.Netherlands)
             {
                 s = this.FormatAmount(infringementCollectionTotals.TotalAmount.Max,isWithDecimals);
                 _graph.DrawString(s, _bFont, Brushes.Black, _zf.X + tab10 + 130 - _graph.MeasureString(s, _bFont).Width, _zf.Y);
             }
 
 
-            if (_countryId == InfringementCountry.de)
+            if (_countryId == InfringementCountry.Germany)
             {
                 s = this.FormatAmount(infringementCollectionTotals.TotalAmount.Max, isWithDecimals);
                 _graph.DrawString(s, _bFont, Brushes.Black, _zf.X + tab10 + 130 - _graph.MeasureString(s, _bFont).Width, _zf.Y);
@@ -714,7 +714,7 @@ public partial class Illu_Infractions
                 }
             }
 
-            if (_countryId > DradeVik.Tplus.Common.Infringement.InfringementCountry.es)
+            if (_countryId > DradeVik.Tplus.Common.Infringement.InfringementCountry.Spain)
             {
                 // Overwritten on each row, so the caller's flag ends up holding the last row's
                 // value, which then formats the grand totals.
@@ -722,7 +722,7 @@ public partial class Illu_Infractions
                 string s = FormatAmount(tSumI.TotalDriver, isWithDecimals);
 
                 _graph.DrawString(s, _bFont, Brushes.Black, _zf.X + tab10 + 50 - _graph.MeasureString(s, _bFont).Width, (int)_zf.Y);
-                if (_countryId == InfringementCountry.de)
+                if (_countryId == InfringementCountry.Germany)
                 {
                     // In Germany the company amount is shown only when it differs from the driver
                     // amount.
@@ -734,7 +734,7 @@ public partial class Illu_Infractions
                 }
 
                 // Britain and the Netherlands always show the company amount, without decimals.
-                if (_countryId == InfringementCountry.gb || _countryId == InfringementCountry.nl)
+                if (_countryId == InfringementCountry.gb || _countryId == InfringementCountry.Netherlands)
                 {
                     s = FormatAmount(tSumI.TotalCompany, false);
                     _graph.DrawString(s, _bFont, Brushes.Black, _zf.X + tab10 + 130 - _graph.MeasureString(s, _bFont).Width, _zf.Y);

@@ -580,9 +580,6 @@ namespace GaltaFen.DataContract.Infringements
         [EnumMember]
         DriverNote = 14,
 
-        // Other names the tree uses for the members above (joined by their texts and uses); without
-        // EnumMember, so each value keeps serializing under the name above.
-
         // Names the tree uses that have no counterpart above: members of their own.
         [EnumMember] AOT_DailyWork = 15,
         [EnumMember] Break = 16,

@@ -26,14 +26,6 @@ namespace DradeVik.Tplus.Common.Infringement
         Croatia = 15,
         Sweden = 16,
 
-        // Other names the tree uses for the members above.
-        es = Spain,
-        de = Germany,
-        Deutschland = Germany,
-        Italien = Italy,
-        nl = Netherlands,
-        Holland = Netherlands,
-
         // Names the tree uses that have no catalogue above: members of their own.
         EC = 17,
         gb = 18,

@@ -140,7 +140,7 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
 
     /// <summary>
     /// Kind of an event source. The first values are those of the legacy DradeVik.Tplus.EventSourceTypes
-    /// (stored in t_evntsources), under the names the current code uses; the older names are aliases.
+    /// (stored in t_evntsources), under the names the current code uses; callers of the older names point here.
     /// </summary>
     public enum EventSourceTypes : ushort
     {
@@ -152,8 +152,6 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         ScannerSystem = 5,
         TimeRecodSystem = 6,
         Others = 0xF4,
-
-        // Other names the tree uses for the members above.
 
         // Names the tree uses that have no counterpart above: members of their own.
         Driver = 7,
