@@ -94,14 +94,14 @@ namespace TachoPlus.Tests
             TachographCertificate card = Parse(Certificate(EquipmentType.DRIVER_CARD_SIGNATURE, MscaReference, CardReference, CardKey, MscaKey.Private, Start.AddMonths(12)));
             byte[] data = Encoding.ASCII.GetBytes("EF 0501 card identification");
 
-            Assert.Equal(ValidationStates.Ok, new TachographCryptography().CheckSelfSignedCertificate(root, out _));
-            Assert.Equal(ValidationStates.Ok, msca.Verify(root, out _));
-            Assert.Equal(ValidationStates.Ok, card.Verify(msca, out _));
-            Assert.Equal(ValidationStates.Ok, card.Status);
+            Assert.Equal(ValidationStates.Valid, new TachographCryptography().CheckSelfSignedCertificate(root, out _));
+            Assert.Equal(ValidationStates.Valid, msca.Verify(root, out _));
+            Assert.Equal(ValidationStates.Valid, card.Verify(msca, out _));
+            Assert.Equal(ValidationStates.Valid, card.Status);
             var signature = new TachographCertificateSignature(Sign(data, CardKey.Private));
-            Assert.Equal(ValidationStates.Ok, card.VerifyData(data, 0, data.Length, signature));
+            Assert.Equal(ValidationStates.Valid, card.VerifyData(data, 0, data.Length, signature));
             data[0] ^= 1;
-            Assert.Equal(ValidationStates.MacMismatch, card.VerifyData(data, 0, data.Length, signature));
+            Assert.Equal(ValidationStates.DataVerifyFailed, card.VerifyData(data, 0, data.Length, signature));
         }
 
         [Fact]
@@ -112,10 +112,10 @@ namespace TachoPlus.Tests
             tampered[chr + 4] ^= 0x02; // key serial number 01 -> 03, signature unchanged
             TachographCertificate card = Parse(Certificate(EquipmentType.DRIVER_CARD_SIGNATURE, MscaReference, CardReference, CardKey, MscaKey.Private, Start.AddMonths(12)));
 
-            Assert.Equal(ValidationStates.Nok, Parse(tampered).Verify(Parse(Root), out string text));
+            Assert.Equal(ValidationStates.Invalid, Parse(tampered).Verify(Parse(Root), out string text));
             Assert.Contains("signature is invalid", text);
             // A card certificate checked against the root: wrong reference and wrong signer type.
-            Assert.Equal(ValidationStates.Nok, card.Verify(Parse(Root), out text));
+            Assert.Equal(ValidationStates.Invalid, card.Verify(Parse(Root), out text));
             Assert.Contains("authority reference does not equal", text);
             Assert.Contains("signer authorisation does not match", text);
         }
@@ -167,8 +167,8 @@ namespace TachoPlus.Tests
 
             Assert.Equal(ValidationStates.OkKeyAdded, certificate.Status);
             Assert.Equal((ulong)0x000012340125010F, (ulong)certificate.CertContent.CertificateHolderReference.KIDVal);
-            Assert.Equal(ValidationStates.Ok, certificate.VerifyData(signature, data, 0, data.Length));
-            Assert.Equal(ValidationStates.DataSignatureNotValid, certificate.VerifyData(signature, data, 1, data.Length - 1));
+            Assert.Equal(ValidationStates.Valid, certificate.VerifyData(signature, data, 0, data.Length));
+            Assert.Equal(ValidationStates.DataVerifyFailed, certificate.VerifyData(signature, data, 1, data.Length - 1));
             // No key for the CA: the status the parser shows, and no data check.
             Assert.Equal(ValidationStates.NoPublicKey, unknownCa.Status);
             Assert.Equal(ValidationStates.NoPublicKey, unknownCa.VerifyData(signature, data, 0, data.Length));

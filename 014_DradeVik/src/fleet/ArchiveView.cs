@@ -59,13 +59,13 @@ namespace fleet
 			if (fh.DialogResult==DialogResult.OK && fh.NewEvents.Count>0)
 			{
 				EventsCollection ec = fh.NewEvents;
-				ec.SetFilter(EventTypes.None, new EventSubtypes[1]);
+				ec.SetFilter(EventTypes.NoOperation, new EventSubtypes[1]);
 				// The date limits are opened fully so no new event is filtered out before storing.
 				fh.NewEvents._fromDate = DateTime.MinValue;
 				fh.NewEvents._toDate = DateTime.MaxValue;
 				
 				ReferenceData rd=new ReferenceData();
-				rd.Type=ReferenceTypes.Manual;
+				rd.Type=ReferenceTypes.ManualCorrection;
 				rd.Data=new byte[0];
 				rd.Organisation=MainApp.Organisation;
 				rd.FirstDateTime=fh.NewEvents[0].DateTime;

@@ -319,7 +319,7 @@ namespace TachoPlus.Parser.Nodes
                     var node21 = (this.TrepX1 as TREP21Node);
                     if (node21 != null)
                     {
-                        identification = new VehicleRegistrationIdentification(NationNumeric.Undefined, node21.VehicleRegistrationNumber);
+                        identification = new VehicleRegistrationIdentification(NationNumeric.UNK, node21.VehicleRegistrationNumber);
                     }
                     else
                     {
@@ -373,27 +373,27 @@ namespace TachoPlus.Parser.Nodes
 
         public MissNodeResult GetMissingRequiredNodes(ref string miss)
         {
-            var error = MissNodeResult.WarnOnly;
+            var error = MissNodeResult.Warn;
             miss = miss ?? "";
 
             if (TrepX2List.Count == 0 && !ParseError && IsSFile())
             {
                 if (!this.TestExist<ITrepX1>("Overview", ref miss, false))
                 {
-                    error = MissNodeResult.ParseError;
+                    error = MissNodeResult.MissMandatory;
                 }
                 else
                 {
 
                     log.Info("Siemens manufacturer specific File");
-                    error = MissNodeResult.IsSfile;
+                    error = MissNodeResult.SFile;
                 }
                 return error;
             }
 
             if (!this.TestExist<ITrepX5>("Technical Data", ref miss, true))
             {
-                error = Gen == DataStructureVersion.Gen2Version1 ? MissNodeResult.ParseError : MissNodeResult.Error;
+                error = Gen == DataStructureVersion.Gen2Version1 ? MissNodeResult.MissMandatory : MissNodeResult.Error;
             }
 
             if (!this.TestExist<ITrepX3>("Events and Faults", ref miss, true))
@@ -403,12 +403,12 @@ namespace TachoPlus.Parser.Nodes
 
             if (!this.TestExist<ITrepX2>("Activities", ref miss, false))
             {
-                error = MissNodeResult.ParseError;
+                error = MissNodeResult.MissMandatory;
             }
 
             if (!this.TestExist<ITrepX1>("Overview", ref miss, false))
             {
-                error = MissNodeResult.ParseError;
+                error = MissNodeResult.MissMandatory;
             }
 
             return error;
@@ -448,8 +448,8 @@ namespace TachoPlus.Parser.Nodes
             {
                 if (TrepX1.MemberStateLastCertificate.IsTestCertificate())
                 {
-                    TrepX1.MemberStateLastCertificate.Status = ValidationStates.TestCertificate;
-                    this.GlobalCertificateValidationStatus = ValidationStates.TestCertificate;
+                    TrepX1.MemberStateLastCertificate.Status = ValidationStates.ValidTest;
+                    this.GlobalCertificateValidationStatus = ValidationStates.ValidTest;
                 }
             }
         }

@@ -46,10 +46,10 @@ namespace DradeVik.Tplus
 				case EventTypes.EVT_DISC_BINARY:
 					res = global::Resources.ImageLists.DiscChart;
 					break;
-                case EventTypes.EVT_DISC:
+                case EventTypes.TachoDisc:
 					res = global::Resources.ImageLists.DiscChart;
 					break;
-				case EventTypes.EVT_VEHICLEUNIT:
+				case EventTypes.Vehicle:
 					res = global::Resources.ImageLists.VehicleUnit;
 					break;
                 case EventTypes.EVT_INPUTERRORS:
@@ -140,12 +140,12 @@ namespace DradeVik.Tplus
 						res = global::Resources.ImageLists.VehicleEnd;
 						break;
 
-					case EventSubtypes.CARD_INSERT:
-					case EventSubtypes.CARD_INSERT_SLOT2:
+					case EventSubtypes.CardInsertionSlot1:
+					case EventSubtypes.CardInsertionSlot2:
 						res = global::Resources.ImageLists.Card;
 						break;
-					case EventSubtypes.CARD_WITHDRAW:
-					case EventSubtypes.CARD_WITHDRAW_SLOT2:
+					case EventSubtypes.CardWithdrawalSlot1:
+					case EventSubtypes.CardWithdrawalSlot2:
 						res = global::Resources.ImageLists.CardEnd;
 						break;
 					// All four technical fault levels show the same warning picture.
@@ -172,10 +172,10 @@ namespace DradeVik.Tplus
 					case EventSubtypes.OUT_ENTRY:
 						res = global::Resources.ImageLists.OutEnd;
 						break;
-					case EventSubtypes.FERRY_START:
+					case EventSubtypes.FerryTrainPassageBegin:
 						res = global::Resources.ImageLists.Schiff;
 						break;
-					case EventSubtypes.FERRY_END:
+					case EventSubtypes.FerryTrainPassageEnd:
 						res = global::Resources.ImageLists.SchiffEnd;
 						break;
 					case EventSubtypes.MANUAL_FERRY_START:
@@ -202,7 +202,7 @@ namespace DradeVik.Tplus
                     case EventSubtypes.SYS_POWERSUPPLY_INTERRUPT:
 						res = global::Resources.ImageLists.PlaceEntry;	
 						break;
-					case EventSubtypes.BORDER_CROSSING:
+					case EventSubtypes.BorderCrossing:
 						res = global::Resources.ImageLists.BorderCrossing;
 						break;
 					case EventSubtypes.VU_LOAD_UNLOAD:
@@ -211,10 +211,10 @@ namespace DradeVik.Tplus
                     case EventSubtypes.CARD_FUEL:
 						res = global::Resources.ImageLists.FuelData;
 						break;
-                    case EventSubtypes.PRI_STAMP:
+                    case EventSubtypes.TimaStamp:
 						res = global::Resources.ImageLists.TimaStamp;
 						break;
-                    case EventSubtypes.PRI_DELETED:
+                    case EventSubtypes.TimaDeletedStamp:
 						res = global::Resources.ImageLists.TimaDeletedStamp;
 						break;
 				}
@@ -228,15 +228,15 @@ namespace DradeVik.Tplus
 			Bitmap res = global::Resources.ImageLists.Warning;
 
 			switch (type) {
-				case InfringementType.DL:
-				case InfringementType.TimeOut:
+				case InfringementType.DailyInfringement:
+				case InfringementType.WeeklyInfringement:
                     res = global::Resources.ImageLists.Warning;
 					break;
 
                 // Each of the three flags switches off only its own type, which then returns null
                 // instead of a picture. For example, Speed with isSpeedOf true gives null, while
                 // Speed with only isManipulationOff true still gives InfringmentSpeed.
-                case InfringementType.Speed:
+                case InfringementType.SpeedInfringement:
 					if (!isSpeedOf)
 					{
 						res = global::Resources.ImageLists.InfringmentSpeed;
@@ -249,7 +249,7 @@ namespace DradeVik.Tplus
 
                 // Manipulation and Technic share the TechnicalFault picture, so the icon alone
                 // does not tell them apart.
-                case InfringementType.Manipulation:
+                case InfringementType.ManipulationIndications:
 					if (!isManipulationOff) 
 					{
 						res = global::Resources.ImageLists.TechnicalFault;
@@ -260,7 +260,7 @@ namespace DradeVik.Tplus
 					}
 					break;
 
-                case InfringementType.Technic:
+                case InfringementType.Technical:
 					if (!isTechnicalOff) 
 					{
 						res = global::Resources.ImageLists.TechnicalFault;

@@ -219,7 +219,7 @@ namespace DradeVik.Tplus.Entities.Org
         public string CurrentCardIDNation
         {
             // An UNDEFINED nation shows as empty text, and a missing identification yields null.
-            get { return (CurrentIdentification?.Nation == NationNumeric.Undefined) ? "": CurrentIdentification?.Nation.ToString(); }
+            get { return (CurrentIdentification?.Nation == NationNumeric.UNK) ? "": CurrentIdentification?.Nation.ToString(); }
         }
         public string CurrentCardIdStr
         {

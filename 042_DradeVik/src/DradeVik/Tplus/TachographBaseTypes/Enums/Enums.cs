@@ -34,39 +34,6 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         EhFleetFuhrPark = 11,
         Undefined = 99,
 
-        // Other names the tree uses for the members above (joined by their texts and uses).
-        Card = DriverCard,
-        Correction = ManualCorrection,
-        Diver = DriverCard,
-        DRIVER = DriverCard,
-        Driver = DriverCard,
-        DriverCad = DriverCard,
-        ErrorCorrected = AutomaticCorrection,
-        EVT_DISC = TachoDisc,
-        EVT_VEHICLEUNIT = Vehicle,
-        Fahrer = DriverCard,
-        Fahrerkarte = DriverCard,
-        HandCorrection = ManualCorrection,
-        K1_Fahrer = DriverCard,
-        K2_Fahrzeug = Vehicle,
-        Manual = TachoMan,
-        Manual_Entry = TachoMan,
-        Manual_Input = TachoMan,
-        ManualActivity = TachoMan,
-        ManualCorrection_06 = ManualCorrection,
-        ManualModification = ManualCorrection,
-        Massenspeicher = Vehicle,
-        None = NoOperation,
-        NoType = NoOperation,
-        RawCard = DriverCard,
-        Tachoscheibe = TachoDisc,
-        TypeDriverCard = DriverCard,
-        TypeVU = Vehicle,
-        Unknown = Undefined,
-        Vehicle_02 = Vehicle,
-        VehicleUnit = Vehicle,
-        VU = Vehicle,
-
         // Names the tree uses that have no counterpart above: members of their own.
         Activity = 100,
         ActivityChange = 101,
@@ -173,7 +140,7 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
 
     /// <summary>
     /// Kind of an event source. The first values are those of the legacy DradeVik.Tplus.EventSourceTypes
-    /// (stored in t_evntsources), under the names the current code uses; the older names are aliases.
+    /// (stored in t_evntsources), under the names the current code uses; callers of the older names point here.
     /// </summary>
     public enum EventSourceTypes : ushort
     {
@@ -185,13 +152,6 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         ScannerSystem = 5,
         TimeRecodSystem = 6,
         Others = 0xF4,
-
-        // Other names the tree uses for the members above.
-        Undefined = Unknown,
-        None = Unknown,
-        DigitalTacho = Vehicle,
-        Einheit = Vehicle,
-        Schreibkassette = AnalogTacho,
 
         // Names the tree uses that have no counterpart above: members of their own.
         Driver = 7,
