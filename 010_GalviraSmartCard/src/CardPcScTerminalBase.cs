@@ -444,7 +444,7 @@ namespace Galvira.SmartCard
         /// </summary>
         private CardResponseAPDU _Transmit(CardCommandAPDU aCommandAPDU)
         {
-            Trace.WriteLine(aCommandAPDU.ToString());
+            System.Diagnostics.Trace.WriteLine(aCommandAPDU.ToString());
 
             // transmit the command
             byte[] vbRecvBuffer;
@@ -456,7 +456,7 @@ namespace Galvira.SmartCard
             CardResponseAPDU aResponseAPDU = CardResponseAPDU.ParseBytes(vbRecvBuffer);
             // ParseBytes may return null, and callers dereference the result without checking it.
             if (null != aResponseAPDU)
-                Trace.WriteLine(aResponseAPDU.ToString());
+                System.Diagnostics.Trace.WriteLine(aResponseAPDU.ToString());
 
             return aResponseAPDU;
         }

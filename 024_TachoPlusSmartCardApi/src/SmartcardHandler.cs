@@ -5,6 +5,10 @@
  */
 namespace TachoPlus.SmartCardApi
 {
+   public delegate void SmartcardEventHandler(object sender, SmartcardEventArgs e);
+
+   public delegate void SmartcardNewCardEventHandler(object sender, SmartcardEventArgs e);
+
    public class SmartcardHandler
    {
       static readonly SmartcardHandler theOneHandler = new SmartcardHandler();

@@ -4,6 +4,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+namespace DradeVik.Tplus.Scard;
+
 /// <summary>
 /// Writes trace lines only when a Trace folder exists next to the application base directory; this
 /// is checked once.

@@ -1,6 +1,6 @@
 using System;
 
-namespace DradeVik.Tplus.Scard {
+namespace TachoPlus.SmartCardApi {
   /// <summary>
   /// The DLL command is the member name with underscores changed to commas, so these names must
   /// match the command strings exactly.
@@ -187,6 +187,10 @@ namespace DradeVik.Tplus.Scard {
     Apps_KVK_Ort,
     Apps_KVK_Gultigkeit,
     Apps_KVK_CheckSumme,
+    // Added for the PC/SC API (024) and its callers, which name these; the PC/SC server only logs command texts.
+    SCARD_LEDCTRL,
+    CmdInitDriverAuto,
+    CmdStopAllTasks,
   }
   
   
@@ -206,6 +210,13 @@ namespace DradeVik.Tplus.Scard {
       DeviceList=300,
       DeviceSearch=301,
       TaskList=310,
-      CardInfo=320
+      CardInfo=320,
+      // Names the program (019's ScanForm) tests, joined by meaning to the states the PC/SC server reports:
+      // a new card is acquired and Active (SmartcardHandler's NewCard event fires on Active), after a
+      // removal it is back to Wait, an unusable card is an Error; reading in progress is Progress.
+      EventNew = Active,
+      EventRemove = Wait,
+      EventError = Error,
+      EventReadCard = Progress,
   }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 
 using DradeVik.Tplus.Logger;
+using TachoPlus.SmartCardApi;
 
 namespace DradeVik.Tplus.Scard
 {

@@ -1,4 +1,5 @@
 using System;
+using TachoPlus.SmartCardApi;
 
 namespace DradeVik.Tplus.Scard
 {

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using TachoPlus.SmartCardApi;
 
 namespace DradeVik.Tplus.Scard
 {

@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using DradeVik.Tplus.Logger;
+using TachoPlus.SmartCardApi;
 
 namespace DradeVik.Tplus.Scard
 {
