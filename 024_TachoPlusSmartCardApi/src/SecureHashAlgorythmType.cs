@@ -15,7 +15,8 @@ namespace TachoPlus.SmartCardApi
         SHA1,       ///< SHA 1
         SHA256,     ///< SHA 256
         SHA384,     ///< SHA 384
-        SHA512      ///< SHA 512
+        SHA512,     ///< SHA 512
+        None = NONE ///< the name 038's ScardAdapter uses
     }
 
     /// <summary>
