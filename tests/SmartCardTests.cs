@@ -104,6 +104,19 @@ namespace TachoPlus.Tests
             Assert.Null(CardResponseAPDU.ParseBytes(Hex("90")));
         }
 
+        [Fact]
+        public void PinControl_Format2Block_AndReaderVerifyCommand()
+        {
+            var verify = new CardCommandAPDU(0x00, 0x20, 0x00, 0x81, Hex("FF FF FF FF FF FF FF FF"));
+            var pin = new CardPinControl(verify, CardPinEncoding.Format2PinBlock, 0);
+            Assert.Equal(Hex("00 20 00 81 08 24 12 34 FF FF FF FF FF"), pin.BuildCardCommandAPDU("1234").GenerateBytes());
+            Assert.Null(pin.BuildCardCommandAPDU("12"));   // format 2 takes 4 to 12 digits
+
+            // CT-BCS PERFORM VERIFICATION for the reader's keypad: tag 52 with control byte, PIN position, template.
+            Assert.Equal(Hex("20 18 01 00 11 52 0F 02 06 00 20 00 81 08 FF FF FF FF FF FF FF FF"),
+                pin.BuildTerminalCommandAPDU(0, null, 0).GenerateBytes());
+        }
+
         [Theory]
         [InlineData(256, SecureHashAlgorythmType.SHA256)]
         [InlineData(384, SecureHashAlgorythmType.SHA384)]
