@@ -187,7 +187,8 @@ namespace TachoPlus.SmartCardApi {
     Apps_KVK_Ort,
     Apps_KVK_Gultigkeit,
     Apps_KVK_CheckSumme,
-    // Added for the PC/SC API (024) and its callers, which name these; the PC/SC server only logs command texts.
+    // Added for the PC/SC API (024) and its callers, which name these. 024 sends APDU bytes only: its Cmd logs a
+    // command text, and a text without APDU bytes reaches no reader function.
     SCARD_LEDCTRL,
     CmdInitDriverAuto,
     CmdStopAllTasks,
