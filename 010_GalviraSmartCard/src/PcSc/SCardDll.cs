@@ -78,7 +78,7 @@ namespace Galvira.SmartCard.PcSc
         internal static extern int SCardCancel(IntPtr hContext);
 
         [DllImport(DLL, EntryPoint = "SCardListReadersW", CharSet = CharSet.Unicode)]
-        internal static extern int SCardListReaders(IntPtr hContext, string mszGroups, char[] mszReaders, ref int pcchReaders);
+        internal static extern int SCardListReaders(IntPtr hContext, string mszGroups, [Out] char[] mszReaders, ref int pcchReaders);
 
         [DllImport(DLL, EntryPoint = "SCardGetStatusChangeW", CharSet = CharSet.Unicode)]
         internal static extern int SCardGetStatusChange(IntPtr hContext, int dwTimeout, [In, Out] SCARD_READERSTATE[] rgReaderStates, int cReaders);
@@ -93,7 +93,7 @@ namespace Galvira.SmartCard.PcSc
         internal static extern int SCardDisconnect(IntPtr hCard, int dwDisposition);
 
         [DllImport(DLL, EntryPoint = "SCardStatusW", CharSet = CharSet.Unicode)]
-        internal static extern int SCardStatus(IntPtr hCard, char[] szReaderName, ref int pcchReaderLen, out int pdwState, out int pdwProtocol, byte[] pbAtr, ref int pcbAtrLen);
+        internal static extern int SCardStatus(IntPtr hCard, [Out] char[] szReaderName, ref int pcchReaderLen, out int pdwState, out int pdwProtocol, byte[] pbAtr, ref int pcbAtrLen);
 
         [DllImport(DLL)]
         internal static extern int SCardTransmit(IntPtr hCard, ref SCARD_IO_REQUEST pioSendPci, byte[] pbSendBuffer, int cbSendLength, IntPtr pioRecvPci, byte[] pbRecvBuffer, ref int pcbRecvLength);
