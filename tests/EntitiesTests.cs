@@ -207,8 +207,9 @@ namespace TachoPlus.Tests
         [Fact]
         public void SettledValidationStatesKeepErrorsBelowValidAndAnErrorWinsOverValidStates()
         {
-            var merged = ValidationStatesUtils.GetValidationState(ValidationStates.Valid, ValidationStates.SignatureOk);
-            Assert.Equal(ValidationStates.SignatureOk, merged);
+            // SignatureOk is the lowest good state (the parser's threshold), so Valid wins over it.
+            var merged = ValidationStatesUtils.GetValidationState(ValidationStates.SignatureOk, ValidationStates.Valid);
+            Assert.Equal(ValidationStates.Valid, merged);
             merged = ValidationStatesUtils.GetValidationState(merged, ValidationStates.NoPublicKey);
             Assert.Equal(ValidationStates.NoPublicKey, merged);
             merged = ValidationStatesUtils.GetValidationState(merged, ValidationStates.OK_SignatureCheckedWithMissingData);

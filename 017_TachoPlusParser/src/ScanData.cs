@@ -17,6 +17,8 @@ using GaltaFen.DataContract;
 using GaltaFen.DataContract.TachoGroups;
 using DradeVik.Resources;
 using DradeVik.Tplus.Exceptions;
+using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
+using Driver = DradeVik.Tplus.Entities.Org.Driver;
 
 namespace TachoPlus.Parser
 {
@@ -411,7 +413,7 @@ namespace TachoPlus.Parser
             return RemoveInvalidChars(name, replacementChar);
         }
 
-        public void AddIgnoredDataNode(TachographBaseTypes.Enums.TREPID trepId, DateTime? day, IgnoredDataReason reason)
+        public void AddIgnoredDataNode(DradeVik.Tplus.TachographBaseTypes.Enums.TREPID trepId, DateTime? day, IgnoredDataReason reason)
         {
             ReferenceIgnoredData iData = new ReferenceIgnoredData();
             iData.NodeId = (int)trepId;

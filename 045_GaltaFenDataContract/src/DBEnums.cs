@@ -286,9 +286,9 @@ namespace GaltaFen.DataContract
 
         /// <summary>
         /// Not a state of its own: the boundary below which a state is an error (see
-        /// ValidationStatesUtils); Valid and every state above it are not errors.
+        /// ValidationStatesUtils); SignatureOk, Valid and every state above them are not errors.
         /// </summary>
-        warning = Valid,
+        warning = SignatureOk,
 
         // Other names the tree uses for the members above (joined by their texts and uses).
         CalibrationSignatureFail = ValidWarning,
@@ -313,7 +313,7 @@ namespace GaltaFen.DataContract
         NotChecked = NotVerified,
         NotProcessed = NotResolved,
         NotSet = NotVerified,
-        NotValidated = NotVerified,
+        NotValidated = SignatureOk,
         NotVerfified = NotVerified,
         Ok = Valid,
         OK_Certificate_SignatureChecked = SignatureOk,
@@ -339,15 +339,19 @@ namespace GaltaFen.DataContract
         Warning = ValidWarning,
 
         // Names the tree uses that have no counterpart above: members of their own.
-        // Error states sit below Valid (0x0010), usable ones above it, as ValidationStatesUtils reads them.
-        Card = 0x0022,
-        CERTIFICATE_OUT_OF_LOCATION = 0x001C,
+        // Error states sit below SignatureOk (0x000F), usable ones at it and above, as ValidationStatesUtils reads them.
+        // The parser's thresholds: a state below them is a failed signature or certificate
+        // (TrepBsNode "< Card", CardNode ">= CERTIFICATE_OUT_OF_LOCATION", DataParser "< OK_from_tacho"),
+        // and a scan starts at NotValidated, between the errors and Valid (ScanData "< NotValidated" = error).
+        Card = SignatureOk,
+        CERTIFICATE_OUT_OF_LOCATION = SignatureOk,
         CertificateError = 0x000A,
         Corrected = 0x0016,
         DataErasedViaCommand = 0x001F,
         DoesNotRequireCertificate = 0x0012,
         ExponentNotOdd = 0x000D,
-        HubDataSetNotFoundInHubDB = 0x000F,
+        // A usable state with a warning (044 CheckIfDataHasWarnings: warning, unlike the error check).
+        HubDataSetNotFoundInHubDB = 0x0023,
         InvalidSequence = 0x000C,
         NoCertificate = 0x000B,
         NoPublicKey = 0x0006,
@@ -355,12 +359,13 @@ namespace GaltaFen.DataContract
         NotificationNecessary = 0x001E,
         NotSignedWithEquipment = 0x0014,
         NoValidityInformation = 0x0013,
-        OK_from_tacho = 0x0021,
+        OK_from_tacho = SignatureOk,
         OKCA = 0x001A,
         OkKeyAdded = 0x001B,
         PublicKeyDescriptionNotExport = 0x0008,
         PublicKeyImportFailed = 0x0007,
-        SignatureOk = 0x0018,
+        // The lowest good state: a verifier's Ok (= Valid) passes FidBsNode's "< SignatureOk", every error fails it.
+        SignatureOk = 0x000F,
         ValidNoSignature = 0x0011,
         WorkShopCrossDomain = 0x001D
     }

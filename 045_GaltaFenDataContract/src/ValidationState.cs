@@ -27,7 +27,7 @@ namespace GaltaFen.DataContract
         /// values only replace a non-error current state, with the higher value winning. Once the
         /// current state is an error, no non-error input changes it.
         /// </summary>
-        public static ValidationStates GetValidationState(ValidationStates currentState, ValidationStates validationState)
+        public static ValidationStates GetValidationState(this ValidationStates currentState, ValidationStates validationState)
         {
             if(validationState < ValidationStates.warning) //Error
             {

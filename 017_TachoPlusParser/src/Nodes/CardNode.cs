@@ -7,7 +7,6 @@ using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using System;
 using System.Collections.Generic;
-using Tplus.Common;
 using TachoPlus.Parser.Nodes.EF;
 using TachoPlus.Security;
 using TachoPlus.Security.Gen2;

@@ -10,7 +10,6 @@ using GaltaFen.DataContract;
 using TachoPlus.Parser.Nodes.EF;
 using TachoPlus.Parser.Nodes.TREP;
 using TachoPlus.Security;
-using Tplus.Logger;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Security.Gen1;
 

@@ -15,6 +15,7 @@ using System;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
 using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
+using CardNumber = TachoPlus.Parser.CardNumber;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {

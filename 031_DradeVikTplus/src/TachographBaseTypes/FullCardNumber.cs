@@ -1,64 +1,17 @@
 /*
- * CardNumber (16 bytes, IA5), FullCardNumber (Annex 1B/1C, 18 bytes): cardType (EquipmentType,
- * 1 byte), cardIssuingMemberState (NationNumeric, 1 byte), cardNumber (16 bytes).
+ * FullCardNumber (Annex 1B/1C, 18 bytes): cardType (EquipmentType,
+ * 1 byte), cardIssuingMemberState (NationNumeric, 1 byte), cardNumber (16 bytes, the parser's
+ * TachoPlus.Parser.CardNumber in 017's BsContainer.cs).
  * FullCardNumberAndGeneration (Gen2, 19 bytes) adds the card generation byte (1 = Gen1, 2 = Gen2);
  * Gen1 data has no such byte. A card number of all zeros (or 0xFF) stands for "no card".
  */
 using System.Linq;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
+using CardNumber = TachoPlus.Parser.CardNumber;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {
-    /// <summary>
-    /// The 16 characters of a card number. Driver cards: 14 characters of driver identification,
-    /// then the replacement and renewal indexes; other cards: 13 characters of owner identification,
-    /// the consecutive, replacement and renewal indexes. Both read as 13 + 1 + 1 + 1 here, so
-    /// DriverIdentification (owner identification plus consecutive index) is the 14 characters
-    /// either way.
-    /// </summary>
-    public class CardNumber
-    {
-        private readonly BsBufferItem thisItem;
-
-        public IA5_STRING OwnerIdentification { get; }
-        public IA5_STRING CardConsecutiveIndex { get; }
-        public IA5_STRING CardReplacementIndex { get; }
-        public IA5_STRING CardRenewalIndex { get; }
-
-        public CardNumber(IBsBuffer b)
-        {
-            thisItem = new BsBufferItem(b);
-            OwnerIdentification = new IA5_STRING(b, 13);
-            CardConsecutiveIndex = new IA5_STRING(b, 1);
-            CardReplacementIndex = new IA5_STRING(b, 1);
-            CardRenewalIndex = new IA5_STRING(b, 1);
-            thisItem.SetEndPos(b.Pos);
-        }
-
-        public byte[] Native => thisItem.Native;
-
-        public int Length => thisItem.Length;
-
-        public string DriverIdentification => (string)OwnerIdentification + (string)CardConsecutiveIndex;
-
-        public string ToCSV()
-        {
-            return string.Join(";", OwnerIdentification.ToCSV(), CardConsecutiveIndex.ToCSV(),
-                CardReplacementIndex.ToCSV(), CardRenewalIndex.ToCSV());
-        }
-
-        public override string ToString()
-        {
-            return (string)OwnerIdentification + (string)CardConsecutiveIndex + (string)CardReplacementIndex + (string)CardRenewalIndex;
-        }
-
-        public static implicit operator string(CardNumber number)
-        {
-            return number?.ToString();
-        }
-    }
-
     public class FullCardNumber
     {
         public const int SIZE = 18;

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;
 using Nation = GaltaFen.DataContract.TachoGroups.NationNumeric;
+using CardNumber = TachoPlus.Parser.CardNumber;
 
 namespace DradeVik.Tplus.TachographBaseTypes
 {

@@ -1,8 +1,5 @@
 using DradeVik.Commons;
 using DradeVik.Tplus;
-using DradeVik.Tplus.ApplicationBasics.Exceptions;
-using DradeVik.Tplus.CommonBasics;
-using DradeVik.Tplus.CryptoBasics.Exceptions;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using System;
@@ -314,7 +311,7 @@ namespace TachoPlus.Parser.Nodes.EF
         protected override bool AddNodeDetails(ScanData buffer)
         {
             log.Debug2(": storing ReferenceTypes");
-            buffer.ReferenceData.Type = ApplicationIdentification.TypeOfTachographCardId;
+            buffer.ReferenceData.Type = (GaltaFen.DataContract.ReferenceTypes)ApplicationIdentification.TypeOfTachographCardId;
             buffer.Generation = ApplicationIdentification.CardStructure;
             return VerifySignature(buffer);
         }

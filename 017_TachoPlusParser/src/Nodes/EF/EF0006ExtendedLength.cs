@@ -7,7 +7,6 @@ using TachoPlus.Security.Gen2;
 
 using GaltaFen.DataContract;
 
-using static TachoPlus.Parser.Nodes.EF.EF0005VehicleIdentificationNumberNode;
 using static TachoPlus.Parser.Nodes.EF.EF0523VehicleUnitsUsedNode;
 
 namespace TachoPlus.Parser.Nodes.EF {

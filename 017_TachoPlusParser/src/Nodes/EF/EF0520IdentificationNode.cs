@@ -1,3 +1,4 @@
+using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;

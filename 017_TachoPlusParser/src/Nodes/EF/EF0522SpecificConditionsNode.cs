@@ -1,5 +1,6 @@
 using DradeVik.Tplus;
 using DradeVik.Tplus.TachographBaseTypes;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
 using System.Collections.Generic;
 
 namespace TachoPlus.Parser.Nodes.EF

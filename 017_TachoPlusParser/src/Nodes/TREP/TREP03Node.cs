@@ -1,7 +1,6 @@
 using DradeVik.Tplus;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
-using DradeVik.Tplus.TachographBaseTypes.Extensions;
 using System.Collections.Generic;
 using GaltaFen.DataContract;
 

@@ -1,5 +1,3 @@
-using DradeVik.Commons.Logger;
-using DradeVik.Tplus.CommonUtil;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using System.Collections.Generic;

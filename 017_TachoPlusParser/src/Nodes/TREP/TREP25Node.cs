@@ -1,8 +1,8 @@
 using DradeVik.Tplus;
+using Enums = DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.TachographBaseTypes;
 using System;
 using TachoPlus.Parser.Nodes;
-using TachoPlus.Parser.Util;
 using GaltaFen.DataContract;
 
 namespace TachoPlus.Parser.Nodes.TREP

@@ -1,9 +1,9 @@
 using DradeVik.Tplus.TachographBaseTypes;
+using Enums = DradeVik.Tplus.TachographBaseTypes.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using TachoPlus.Parser.Nodes;
-using TachoPlus.Parser.Util;
 using TachoPlus.Security.Gen2;
 using GaltaFen.DataContract;
 

@@ -1,9 +1,9 @@
 using System;
+using Enums = DradeVik.Tplus.TachographBaseTypes.Enums;
 using System.Collections.Generic;
 using DradeVik.Tplus.TachographBaseTypes;
 using GaltaFen.DataContract;
 using TachoPlus.Parser.Nodes;
-using TachoPlus.Parser.Util;
 
 namespace TachoPlus.Parser.Nodes.TREP
 {

@@ -16,6 +16,13 @@ namespace TachoPlus.Parser.Nodes.TREP {
   /// record, and this class verifies them.
   /// </summary>
   public class TrepBsNode : BsNode {
+    // The TREP byte after 0x76 that heads each Gen1 block (TREPID.TREPX1..TREPX5).
+    protected const uint TREP_OverviewNode = 0x01;
+    protected const uint TREP_ActivitiesNode = 0x02;
+    protected const uint TREP_EventsAndFaultsNode = 0x03;
+    protected const uint TREP_DetailedSpeedNode = 0x04;
+    protected const uint TREP_TechnicalDataNode = 0x05;
+
     private OCTET_STRING _signature;
     private SignatureRecordArray _signatureRecordArray;
 

@@ -74,6 +74,10 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         CardSignCertificate = 0xC101,
         CA_Certificate = 0xC108,
         CardCA_Certificate = 0xC108,
-        LinkCertificate = 0xC109
+        LinkCertificate = 0xC109,
+        // Added for the parser's CardNode: the headers of downloads saved by a download key (DLC, 54 bytes,
+        // its file starts 00 00) and of Spanish .TGD files (starts 76 02), as 038's reader tells them apart.
+        DLC = 0x0000,
+        TGD = 0x7602
     }
 }

@@ -40,6 +40,9 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         TREP_32h = 0x32,
         TREP33 = 0x33,
         TREP34 = 0x34,
-        TREP35 = 0x35
+        TREP35 = 0x35,
+        // Added for FahreinheitNode, which ends the block loop on it: no TREP of the regulation; 0xFF as
+        // erased memory reads, after the last block.
+        EOF = 0xFF
     }
 }

@@ -12,7 +12,11 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         MotionSensor = 7,
         DrvLicenseCheck = 8,
         Others = 244,
-        UndefinedActuator = 255
+        UndefinedActuator = 255,
+        // Added for the parser (017 ScanData's placeholder actuator; EF0520 for a card of a locked
+        // unknown holder, reference type UnknownLocked): Undefined is UndefinedActuator, UnknownLocked the next free number.
+        Undefined = UndefinedActuator,
+        UnknownLocked = 9
     }
 
     /// <summary>
