@@ -352,6 +352,24 @@ namespace TachoPlus.Parser
             return addPostParsingSuccess;
         }
 
+        /// <summary>
+        /// Runs the post-parsing (node details and signature checks) for a caller that only wants the
+        /// tree, as the tree viewer does; the ScanData is dropped. With throwOnError false an error of the
+        /// post-parsing gives false, so the tree can still be shown.
+        /// </summary>
+        public bool AddPostParsingDetails(bool throwOnError)
+        {
+            try
+            {
+                ScanData scanData;
+                return AddPostParsingDetails(out scanData);
+            }
+            catch (Exception) when (!throwOnError)
+            {
+                return false;
+            }
+        }
+
         public static IEnumerable<BsNode> GetFidNodesInvalid(BsNode root)
         {
             // States from NotProcessed to DoesNotRequireCertificate, inclusive, count as an

@@ -348,7 +348,9 @@ namespace GaltaFen.DataContract
         CertificateError = 0x000A,
         Corrected = 0x0016,
         DataErasedViaCommand = 0x001F,
-        DoesNotRequireCertificate = 0x0012,
+        // Only the upper end of the parser's invalid-signature range (DataParser.GetFidNodesInvalid: NotProcessed to
+        // DoesNotRequireCertificate inclusive): the highest error state, below SignatureOk.
+        DoesNotRequireCertificate = NOT_LOGGED_IN,
         ExponentNotOdd = 0x000D,
         // A usable state with a warning (044 CheckIfDataHasWarnings: warning, unlike the error check).
         HubDataSetNotFoundInHubDB = 0x0023,

@@ -32,6 +32,9 @@ namespace GaltaFen.DataContract.Settings
         public bool IncludeEventsWithoutVehicleUsedEntry { get; set; }
         [DataMember]
         public bool CreateOldVehiclesAsActive { get; set; }
+        // Set by the tree viewer (018); no parser code reads it.
+        [DataMember]
+        public bool ReadOnlyGen1 { get; set; }
 
         /// <summary>
         /// Sets the defaults an unconfigured caller gets. Members not assigned here keep the bool
