@@ -311,7 +311,7 @@ namespace TachoPlus.Parser
 
                 // Damaged signatures are counted only below OK_from_tacho and only when saving
                 // damaged files is allowed.
-                if (scanData.ValidationState < ValidationStates.OK_from_tacho 
+                if (scanData.ValidationState < ValidationStates.SignatureOk 
                     && ParserSettings.AllowSavingDamagedFiles)
                 {
                     var nodes = GetNodesWithInvalidSignature(_treeroot).ToList();
@@ -352,20 +352,38 @@ namespace TachoPlus.Parser
             return addPostParsingSuccess;
         }
 
+        /// <summary>
+        /// Runs the post-parsing (node details and signature checks) for a caller that only wants the
+        /// tree, as the tree viewer does; the ScanData is dropped. With throwOnError false an error of the
+        /// post-parsing gives false, so the tree can still be shown.
+        /// </summary>
+        public bool AddPostParsingDetails(bool throwOnError)
+        {
+            try
+            {
+                ScanData scanData;
+                return AddPostParsingDetails(out scanData);
+            }
+            catch (Exception) when (!throwOnError)
+            {
+                return false;
+            }
+        }
+
         public static IEnumerable<BsNode> GetFidNodesInvalid(BsNode root)
         {
             // States from NotProcessed to DoesNotRequireCertificate, inclusive, count as an
             // invalid signature.
             return root.GetNodeAndDescendants().Where(
                 x => x is FidBsNode && ((FidBsNode)x).SignatureValidationState >= GaltaFen.DataContract.ValidationStates.NotResolved 
-                && ((FidBsNode)x).SignatureValidationState <= GaltaFen.DataContract.ValidationStates.DoesNotRequireCertificate);
+                && ((FidBsNode)x).SignatureValidationState <= GaltaFen.DataContract.ValidationStates.NOT_LOGGED_IN);
         }
 
         public static IEnumerable<BsNode> GetTrepNodesInvalid(BsNode root)
         {
             return root.GetNodeAndDescendants().Where(
                 x => x is TrepBsNode && ((TrepBsNode)x).SignatureValidationState >= GaltaFen.DataContract.ValidationStates.NotResolved 
-                && ((TrepBsNode)x).SignatureValidationState <= GaltaFen.DataContract.ValidationStates.DoesNotRequireCertificate);
+                && ((TrepBsNode)x).SignatureValidationState <= GaltaFen.DataContract.ValidationStates.NOT_LOGGED_IN);
         }
 
 

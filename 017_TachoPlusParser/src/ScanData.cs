@@ -17,6 +17,8 @@ using GaltaFen.DataContract;
 using GaltaFen.DataContract.TachoGroups;
 using DradeVik.Resources;
 using DradeVik.Tplus.Exceptions;
+using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
+using Driver = DradeVik.Tplus.Entities.Org.Driver;
 
 namespace TachoPlus.Parser
 {
@@ -227,7 +229,7 @@ namespace TachoPlus.Parser
             ReferenceData.FirstDateTime = DateTime.MaxValue;
             ReferenceData.LastDateTime = DateTime.MinValue;
             ReferenceData.Techdata = null;
-            ReferenceData.ValidationState = ValidationStates.NotVerified;
+            ReferenceData.ValidationState = ValidationStates.SignatureOk;
             CurrentActuator = Actuator.CreateDeep(-1);
             CurrentActuator.CurrentIdentification.Identification = new byte[] { 0x3f };
             CurrentActuator.CurrentIdentification.Name = "Undefined";
@@ -411,7 +413,7 @@ namespace TachoPlus.Parser
             return RemoveInvalidChars(name, replacementChar);
         }
 
-        public void AddIgnoredDataNode(TachographBaseTypes.Enums.TREPID trepId, DateTime? day, IgnoredDataReason reason)
+        public void AddIgnoredDataNode(DradeVik.Tplus.TachographBaseTypes.Enums.TREPID trepId, DateTime? day, IgnoredDataReason reason)
         {
             ReferenceIgnoredData iData = new ReferenceIgnoredData();
             iData.NodeId = (int)trepId;
@@ -697,7 +699,7 @@ namespace TachoPlus.Parser
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             // Die Signaturprüfung ist auch ein indikator der vom Standard verlangten Validität der Daten
-            if (ValidationState < ValidationStates.NotVerified || ValidationState == ValidationStates.DataErasedViaCommand)
+            if (ValidationState < ValidationStates.SignatureOk || ValidationState == ValidationStates.DataErasedViaCommand)
             {
                 sb.AppendLine(TextResources.GetText(7813, "Signaturprüfung nicht bestanden."));
                 RootNode rn = RootNode as RootNode;

@@ -260,22 +260,17 @@ namespace GaltaFen.DataContract
         /// </summary>
         ValidWithSkippedData = 0x0020,
 
-        /// <summary>
-        /// Not a state of its own: the boundary below which a state is an error (see
-        /// ValidationStatesUtils); Valid and every state above it are not errors.
-        /// </summary>
-        warning = Valid,
 
         // Names the tree uses that have no counterpart above: members of their own.
-        // Error states sit below Valid (0x0010), usable ones above it, as ValidationStatesUtils reads them.
-        Card = 0x0022,
-        CERTIFICATE_OUT_OF_LOCATION = 0x001C,
+        // Error states sit below SignatureOk (0x000F), usable ones at it and above, as ValidationStatesUtils reads them.
+        // The parser's thresholds (TrepBsNode, CardNode, DataParser) and a scan's starting state (ScanData) are SignatureOk:
+        // below it is a failed signature or certificate.
         CertificateError = 0x000A,
         Corrected = 0x0016,
         DataErasedViaCommand = 0x001F,
-        DoesNotRequireCertificate = 0x0012,
         ExponentNotOdd = 0x000D,
-        HubDataSetNotFoundInHubDB = 0x000F,
+        // A usable state with a warning (044 CheckIfDataHasWarnings: warning, unlike the error check).
+        HubDataSetNotFoundInHubDB = 0x0023,
         InvalidSequence = 0x000C,
         NoCertificate = 0x000B,
         NoPublicKey = 0x0006,
@@ -283,12 +278,12 @@ namespace GaltaFen.DataContract
         NotificationNecessary = 0x001E,
         NotSignedWithEquipment = 0x0014,
         NoValidityInformation = 0x0013,
-        OK_from_tacho = 0x0021,
         OKCA = 0x001A,
         OkKeyAdded = 0x001B,
         PublicKeyDescriptionNotExport = 0x0008,
         PublicKeyImportFailed = 0x0007,
-        SignatureOk = 0x0018,
+        // The lowest good state: a verifier's Ok (= Valid) passes FidBsNode's "< SignatureOk", every error fails it.
+        SignatureOk = 0x000F,
         ValidNoSignature = 0x0011,
         WorkShopCrossDomain = 0x001D
     }

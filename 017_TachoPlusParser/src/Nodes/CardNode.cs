@@ -7,7 +7,6 @@ using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using System;
 using System.Collections.Generic;
-using Tplus.Common;
 using TachoPlus.Parser.Nodes.EF;
 using TachoPlus.Security;
 using TachoPlus.Security.Gen2;
@@ -465,7 +464,7 @@ public class CardNode : BsNode
 
         string errorDescription;
         var caValidation = caCertificate.Verify(caAuthCertificate, out errorDescription);
-        if (caValidation >= ValidationStates.CERTIFICATE_OUT_OF_LOCATION)
+        if (caValidation >= ValidationStates.SignatureOk)
         {
             GlobalCertificateValidationStatus = caValidation;
         }
@@ -486,7 +485,7 @@ public class CardNode : BsNode
             }
         }
 
-        if (GlobalCertificateValidationStatus >= ValidationStates.CERTIFICATE_OUT_OF_LOCATION)
+        if (GlobalCertificateValidationStatus >= ValidationStates.SignatureOk)
         {
             var MAValidation = GetCardMaCertificateValidation(Gen2, caCertificate, out errorDescription);
 
@@ -502,7 +501,7 @@ public class CardNode : BsNode
             GetCardMaCertificateValidation(Gen2, caCertificate, out errorDescription);
         }
 
-        if (GlobalCertificateValidationStatus >= ValidationStates.CERTIFICATE_OUT_OF_LOCATION)
+        if (GlobalCertificateValidationStatus >= ValidationStates.SignatureOk)
         {
             var cardSignNode = Gen2.GetChildNode<EFC101CardSignCertificate>();
             TachographCertificate cardSignCertificate = cardSignNode?.GetChildNode<CertificateNode>().CertificateContentGen2;
