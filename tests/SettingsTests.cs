@@ -3,6 +3,7 @@ using System.IO;
 using System.Data;
 using System.Data.SqlTypes;
 using DradeVik.Commons;
+using DradeVik.Tplus;
 using DradeVik.GlobalSetting;
 using DradeVik.Tplus.Application;
 using DradeVik.Tplus.CommonProperties;

@@ -1,4 +1,3 @@
-using DradeVik.RealTimeUpdater;
 using System.Data;
 using System.Data.SqlClient;
 

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
+using DradeVik.Commons;
 
 namespace DradeVik.Commons
 {
@@ -18,7 +19,12 @@ namespace DradeVik.Commons
     /// Receives the column ordinal, so a typical argument is reader.GetInt32.
     /// </summary>
     public delegate T Conversion<T>(int ordinal);
+}
 
+// The extensions sit in DradeVik.Tplus: the data-layer callers (033 and the tools over it) are in
+// DradeVik.Tplus.* or import DradeVik.Tplus, none imports a namespace of their own for them.
+namespace DradeVik.Tplus
+{
     public static class DataReaderExtensions
     {
         /// <summary>

@@ -3,9 +3,7 @@ using System.Data;
 using DradeVik.Tplus.Common;
 using SqlConnection = System.Data.SqlClient.SqlConnection;
 using DradeVik.Tplus.TachographBaseTypes;
-using DradeVik.Tplus.TachographBaseTypes.ConsolidatedData;
 using DradeVik.Tplus;
-using DradeVik.Tplus.Infringement;
 using DradeVik.Tplus.Data;
 using System.Text;
 using Common = DradeVik.Tplus.Common;
@@ -22,7 +20,6 @@ using TachoPlus.Infringements;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Dss;
 using TachoPlus.Parser;
-using TachoPlus.Parser.BaseTypes;
 
 namespace DradeVik.Tplus.Data
 {

@@ -7,13 +7,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using DradeVik.Resources;
 using DradeVik.Tplus.CommonProperties;
-using DradeVik.Tplus.Emitter;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.Utils;
-using DradeVik.Tplus.Messages;
 using TachoPlus.Properties;
 using GaltaFen.DataContract.Calendar;
-using DradeVik.ExtensionMethods;
 using Tplus.Server.DBEntities.SqlLoaders;
 
 namespace DradeVik.Tplus.Data

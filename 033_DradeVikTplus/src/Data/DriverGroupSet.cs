@@ -4,14 +4,9 @@ namespace DradeVik.Tplus.Data
 	using System.Data;
 	using System.Data.SqlClient;
     using System.Collections.Generic;
-	using DradeVik.Commons.Data;
 	using DradeVik.Tplus.Entities.Org;
-	using DradeVik.Tplus.Entities.Org.Joins;
-	using TachoPlus.Server;
-    using DradeVik.Tplus.Entities.Org.Combo;
     using System.Linq;
     using System.Threading.Tasks;
-    using DradeVik.Tplus.Entities.Common;
 
     #region DriverGroup
 

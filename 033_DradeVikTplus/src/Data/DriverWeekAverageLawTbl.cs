@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
-using DradeVik.TPlus.Common.Entity;
-using DradeVik.TPlus.Common.Infringements;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Server;

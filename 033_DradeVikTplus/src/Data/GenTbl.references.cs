@@ -27,7 +27,7 @@ namespace DradeVik.Tplus.Data
 		}
 		public ReferenceRow FindItem(long ix_reference)
 		{
-			return base.FindItem(ix_reference);
+			return base.FindItem(new object[] { ix_reference });
 		}
 
 		public override ReferenceRow NewItem()
@@ -48,7 +48,7 @@ result.Ix_reference = result.Ix_reference;result.Reftype = result.Reftype;result
 		{
 			// Only this constructor loads DbCodepage. With the other constructors it stays 0 for
 			// SourceName.
-			DbCodepage = Dss.DssBase.LoadDbCodepage(sqlc);
+			DbCodepage = Dss.DssBase.LoadDbCodepage(sqlc, null);
 		}
 
 		public static ReferencesTbl RetreiveDriverRefInfoOfDay(SqlConnection sqlc,long driverId, DateTime ofDay, bool withData )

@@ -1,5 +1,4 @@
 using System;
-using GaltaFen.DataContract.Search;
 using System.Reflection;
 using System.Reflection.Emit;
 

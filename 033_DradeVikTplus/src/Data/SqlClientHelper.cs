@@ -5,7 +5,6 @@ namespace DradeVik.Tplus.Data {
     using System.Data.SqlClient;
     using System.Diagnostics;
     using System.Threading;
-    using DradeVik.Commons.Data;
 
 
 

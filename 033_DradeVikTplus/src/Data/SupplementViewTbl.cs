@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 
 namespace DradeVik.Tplus.Data
 {
+    using Resources = DradeVik.Resources; // TextResources (004), not this assembly's DradeVik.Tplus.Resources
     public class SupplementViewTbl : EntityReadonlyTable<SupplementViewRow>
     {
         /// <summary>
@@ -252,7 +253,7 @@ namespace DradeVik.Tplus.Data
 
             foreach (string item in timeVars)
             {
-                result += StringToDouble(item) ?? (double)0;
+                result += StringToDouble(item, false) ?? (double)0;
             }
 
             return result;

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using TachoPlus.Parser;
 using DradeVik.Tplus.TachographBaseTypes;
 using System.Collections.Generic;
-using DradeVik.Tplus.TachographBaseTypes.ConsolidatedData;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using TachoPlus.Infringements;
 

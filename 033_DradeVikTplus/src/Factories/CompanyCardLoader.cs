@@ -8,25 +8,17 @@ using System.Threading.Tasks;
 using TachoPlus.Parser;
 using TachoPlus.Infringements;
 using Tplus.Server;
-using TachoPlus.Utils;
 using GaltaFen.DataContract;
 using DradeVik.Tplus;
-using DradeVik.Tplus.BLL;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 
-using Tplus.Common.Utils;
-using Tplus.Common.ExceptionManagement;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Factories;
-using Tplus.Common;
 using DradeVik.Tplus.TachographBaseTypes;
 
-using DVO.Infringements;
 using Tplus.Entities;
-using Tplus.Parser.Utils;
-using Tplus.Properties;
 
 namespace DradeVik.Tplus.Factories
 {

@@ -387,7 +387,7 @@ FROM t_control_card_activity t
                 ,ControlCardId = reader.GetFieldValue<string>("ControlCardId")
                 ,VehicleIdentificationId = reader.GetFieldValue<string>("VehicleIdentificationId")
                 ,CardNumber = reader.GetFieldValue<string>("CardNumber")
-                ,ControlType = (ControlType)reader.GetFieldValue<byte>("ControlType")
+                ,ControlType = (GaltaFen.DataContract.TachographBaseTypes.Enums.ControlType)reader.GetFieldValue<byte>("ControlType")
                 ,ControlTime = reader.GetFieldValue<DateTime>("ControlTime")
                 ,ControlDownloadPeriodBegin = reader.GetFieldValue<DateTime>("ControlDownloadPeriodBegin")
                 ,ControlDownloadPeriodEnd = reader.GetFieldValue<DateTime>("ControlDownloadPeriodEnd")

@@ -550,7 +550,7 @@ namespace DradeVik.Tplus.Factories
                         case DocumentPropertyType.Boolean:
                             sqlc.Parameters.AddWithValue("@" + documentTypeValue.ColumnName, documentTypeValue.BoolValue);
                             break;
-                        case DocumentPropertyType.Integer:
+                        case DocumentPropertyType.Int:
                             sqlc.Parameters.AddWithValue("@" + documentTypeValue.ColumnName, documentTypeValue.IntValue);
                             break;
                         // Date values keep only the calendar date; for example 2020-05-17 14:30 is
@@ -567,7 +567,7 @@ namespace DradeVik.Tplus.Factories
                         case DocumentPropertyType.DateTime:
                             sqlc.Parameters.AddWithValue("@" + documentTypeValue.ColumnName, documentTypeValue.DateTimeValue.Value.ToUniversalTime());
                             break;
-                        case DocumentPropertyType.Real:
+                        case DocumentPropertyType.Double:
                             sqlc.Parameters.AddWithValue("@" + documentTypeValue.ColumnName, documentTypeValue.DoubleValue);
                             break;
                     }
@@ -664,7 +664,7 @@ namespace DradeVik.Tplus.Factories
             , long entityKey
             , long documentGroupId = 0
             , bool withExpirationOnly = false
-            , DocumentInternalType internalType = DocumentInternalType.Normal
+            , DocumentInternalType internalType = DocumentInternalType.None
             , bool includeInternal = false
             , bool excludeNonInternal = false)
         {
@@ -756,10 +756,10 @@ namespace DradeVik.Tplus.Factories
             // Without it, ordinary documents (internal_type 0) are returned as well. The enum
             // values are written into the SQL as integers, for example "(1,2)". If every requested
             // type is Normal, no internal_type filter is added.
-            if (includeInternal && internalTypes.Any(x => x != DocumentInternalType.Normal) && excludeNonInternal)
+            if (includeInternal && internalTypes.Any(x => x != DocumentInternalType.None) && excludeNonInternal)
                 sql += $" AND t_documents.internal_type in ({string.Join(",", internalTypes.Select(x => (int)x))})";
 
-            if (includeInternal && internalTypes.Any(x => x != DocumentInternalType.Normal) && !excludeNonInternal)
+            if (includeInternal && internalTypes.Any(x => x != DocumentInternalType.None) && !excludeNonInternal)
                 sql += $" AND (t_documents.internal_type in ({string.Join(",", internalTypes.Select(x => (int)x))}) OR t_documents.internal_type = 0)";
 
             var documents = new List<Document>();

@@ -1,4 +1,3 @@
-using DradeVik.Tplus.DbQuery;
 using DradeVik.Tplus.Dss;
 using DradeVik.Tplus.Server;
 using System;

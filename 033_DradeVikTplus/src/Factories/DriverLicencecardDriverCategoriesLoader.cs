@@ -7,7 +7,6 @@ using System.Data.SqlTypes;
 using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 
-using DradeVik.Commons.Data;
 using DradeVik.Data;
 
 namespace DradeVik.Tplus.Factories

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using GaltaFen.DataContract;
 using DradeVik.Tplus.Utils;
-using DradeVik.Commons.Data;
 using DradeVik.Data;
 namespace DradeVik.Tplus.Factories
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
-using DradeVik.Common.Database_handling.SqlReader_Extension;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
 using GaltaFen.DataContract.TachoGroups;
@@ -173,8 +172,8 @@ namespace DradeVik.Tplus.Factories
                 SurName = reader.GetFieldValue<string>("surname"),
                 DateBirth = reader.GetFieldValue<DateTime?>("date_b"),
                 PersonalID = reader.GetFieldValue<string>("id_personal"),
-                StartDate = reader.GetFieldValue<DateTime?>("date_start"),
-                EndDate = reader.GetFieldValue<DateTime?>("date_end"),
+                StartDate = reader.GetFieldValue<DateTime>("date_start", new DateTime(1753, 1, 1)),
+                EndDate = reader.GetFieldValue<DateTime>("date_end", DateTime.MaxValue),
                 Groupid = reader.GetFieldValue<long>("groupid"),
                 Phone = reader.GetFieldValue<string>("phone"),
                 Mobile = reader.GetFieldValue<string>("mobile"),
@@ -186,14 +185,14 @@ namespace DradeVik.Tplus.Factories
                 Comment = reader.GetFieldValue<string>("comment"),
                 IsActive = reader.GetFieldValue<bool>("is_activ"),
                 SelfDriver = reader.GetFieldValue<bool>("selfDriver"),
-                StartCalculation = reader.GetFieldValue<DateTime?>("start_calculation"),
+                StartCalculation = reader.GetFieldValue<DateTime>("start_calculation", new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1)),
                 TargetSeconds = reader.GetFieldValue<double>("target_time"),
                 SaldoInternSeconds = reader.GetFieldValue<double>("saldo_intern"),
                 SaldoLawSeconds = reader.GetFieldValue<double>("saldo_law"),
                 SaldoVacationSeconds = reader.GetFieldValue<double>("saldo_vacation"),
                 Drvlicnr = reader.GetFieldValue<string>("drvlicnr"),
                 Drvlicissuer = reader.GetFieldValue<string>("drvlicissuer"),
-                Drvlicexpiry = reader.GetFieldValue<DateTime?>("drvlicexpiry"),
+                Drvlicexpiry = reader.GetFieldValue<DateTime>("drvlicexpiry", Driver.DrvLicExpiryDefaultValue),
                 UniqueId = reader.GetFieldValue<Guid?>("UniqueId"),
                 CountryOfEstablishment= (NationNumeric?)reader.GetFieldValue<byte?>("country_establishment")
             };

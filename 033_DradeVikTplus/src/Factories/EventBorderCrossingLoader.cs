@@ -1,4 +1,3 @@
-using DradeVik.Common.Database_handling.SqlReader_Extension;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,13 +1,11 @@
 using AsyncBridge;
 using DradeVik.Data;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.Data.Extensions;
 using DradeVik.Tplus.Dss;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
-using DradeVik.Util;
 using System;
 using System.Collections.Generic;
 using System.Data;

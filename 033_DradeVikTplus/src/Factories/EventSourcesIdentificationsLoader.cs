@@ -11,9 +11,6 @@ using DradeVik.Tplus.Data;
 
 using static GaltaFen.DataContract.Utils.EnumUtils;
 
-using VehicleData = GaltaFen.DataContract.Management.VehicleRelated
-    .Data;
-using GaltaFen.DataContract.Management.VehicleRelated;
 using GaltaFen.DataContract.Utils;
 using System.Data;
 using static DradeVik.Tplus.Entities.Org.Vehicle;

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using DradeVik.Data;
 using GaltaFen.DataContract.Notification;
-using Tplus.Common.Extensions;
 
 namespace DradeVik.Tplus.Factories
 {

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using DradeVik.Commons;
 using DradeVik.Data;
 using DradeVik.Tplus.CommonProperties;
-using DradeVik.Tplus.Connections;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.StoredProcedures;
 using DradeVik.Tplus.Utils;

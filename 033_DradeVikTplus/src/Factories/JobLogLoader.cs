@@ -1,11 +1,11 @@
 using DradeVik.Data;
-using DradeVik.Data.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using GaltaFen.DataContract.Job;
+using Enums = GaltaFen.DataContract.Job.Enums;
 
 namespace DradeVik.Tplus.Factories
 {

@@ -44,7 +44,7 @@ namespace DradeVik.Tplus.Factories
             //if no comment provided, use default
             if (string.IsNullOrWhiteSpace(comment))
             {
-                comment = (ActionResultStatus.PROCESSED).GetDescription();
+                comment = (ActionResultStatus.Generated).GetDescription();
             }
 
             // Inserts a new row for a new id. For an existing id it changes only the comment,

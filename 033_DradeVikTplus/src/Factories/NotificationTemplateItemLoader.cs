@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using DradeVik.Data;
 using GaltaFen.DataContract.Notification;
 using GaltaFen.DataContract.Notification.Enums;
-using Tplus.Common.Extensions;
 
 namespace DradeVik.Tplus.Factories
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using GaltaFen.DataContract.Helpers;
 using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Factories

@@ -6,10 +6,7 @@ using DradeVik.Tplus.Entities.Org;
 using System.Data.SqlClient;
 using System.Data;
 using DradeVik.Tplus.Credentials;
-using DradeVik.Tplus.Enums;
 using AsyncBridge;
-using DradeVik.Tplus.Log;
-using DradeVik.Tplus.Enums.UploadData;
 using System.Runtime.CompilerServices;
 
 namespace DradeVik.Tplus.Factories

@@ -5,12 +5,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using DradeVik.Tplus.Extensions;
 using DradeVik.Tplus.Dss;
-using TachoPlusWebApp.Repositories;
-using TachoPlusWebApp.Models.Utils;
-using TachoPlusWebApp.DataObjects;
-using Tplus.DSS.Core;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
 

@@ -4,9 +4,7 @@ using DradeVik.Tplus.Credentials;
 using System.Data.SqlClient;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities.Org;
-using DradeVik.Tplus.Completion;
 using DradeVik.Tplus.Commons;
-using DradeVik.Tplus.EF;
 namespace DradeVik.Tplus.Queries
 {
     public class CompanyCardItem

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Data;
-using DradeVik.Tplus.Tables;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
-using DradeVik.Common.Exceptions;
 
 namespace DradeVik.Tplus.Queries
 {

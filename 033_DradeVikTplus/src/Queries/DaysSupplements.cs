@@ -7,7 +7,6 @@ using DradeVik.Tplus.Data;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections;
-using GaltaFen.DataContract._Extensions;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;

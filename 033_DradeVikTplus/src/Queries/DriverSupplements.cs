@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using DradeVik.Tplus.CommonProperties;
 using Tplus.Server.DBEntities.SqlLoaders;
-using DradeVik.Tplus.DSManagement;
 using GaltaFen.DataContract.TachoGroups;
 using GaltaFen.DataContract.Calendar;
 using DradeVik.Tplus.Factories;

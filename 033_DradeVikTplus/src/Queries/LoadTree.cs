@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using DradeVik.Tplus;
-using DradeVik.Tplus.BsBuffer;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.SqlBuilder;
 using DradeVik.Tplus.TachographBaseTypes;

@@ -1,4 +1,3 @@
-using DradeVik.Tplus.Data.Orgnaization;
 using DradeVik.Tplus.Entities.Org;
 using System;
 using System.Data;

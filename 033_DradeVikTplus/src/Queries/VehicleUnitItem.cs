@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 
 using DradeVik.Resources;
 using DradeVik.Data;
-using DradeVik.Commons.Collections;
 
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.TachographBaseTypes;

@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using DradeVik.Resources;
-using DradeVik.Commons.Collections;
 using DradeVik.Data;
 
 using DradeVik.Tplus.Utils;

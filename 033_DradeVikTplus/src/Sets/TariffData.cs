@@ -1,12 +1,9 @@
-using DradeVik.Commons.Cg;
 using DradeVik.Data;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using TachoPlus.DataContract;
-using TachoPlus.Parser.TPCommReport;
 using GaltaFen.DataContract;
 
 namespace DradeVik.Tplus.Sets

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using TachoPlus.Parser.TPCommReport;
 using GaltaFen.DataContract;
 
 namespace DradeVik.Tplus.Sets

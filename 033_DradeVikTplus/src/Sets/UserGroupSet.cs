@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Web;
 
-using DradeVik.Tplus.Tables;
 using DradeVik.Tplus.Entities;
 
 namespace DradeVik.Tplus.Sets

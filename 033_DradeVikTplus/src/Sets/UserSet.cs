@@ -6,9 +6,7 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Web;
 
-using DradeVik.Tplus.Tables;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Entities.Exceptions;
 using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 using DradeVik.Data;

@@ -1,7 +1,5 @@
 using System.Data.SqlClient;
-using DradeVik.Commons.DataContracts;
 using Telematics;
-using static Telematics.Metrics;
 
 namespace DradeVik.Tplus.Tima
 {

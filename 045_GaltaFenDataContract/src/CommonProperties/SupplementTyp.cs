@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using GaltaFen.DataContract.Calendar;
 
-namespace GaltaFen.DataContract.CommonProperties
+namespace GaltaFen.DataContract.Calendar
 {
     /// <summary>
     /// One supplement type row; the constants name its database columns and its length limits.

@@ -49,7 +49,9 @@ namespace GaltaFen.DataContract.Report.Enums
         ExcelOpenXml,
         WordOpenXml,
         Csv,
-        CsvRaw
+        CsvRaw,
+        // No output type chosen (JobResultSet.Store's default); stored as -1, apart from the real types.
+        Undefined = -1
     }
 
     public enum ExportTypes
