@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using Tplus.Utils;
+using Tplus.Framework.Server;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Common.Tima;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.SqlDbUtils;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachoGroups;
 
