@@ -1,0 +1,62 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Text;
+using DradeVik.Data;
+using DradeVik.Tplus.Data;
+using DradeVik.Tplus.Dss;
+using DradeVik.Tplus.Factories;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    public class DataLayerTests
+    {
+        [Fact]
+        public void DocumentContent_CompressesAndEncrypts_AndComesBackTheSame()
+        {
+            byte[] content = Encoding.UTF8.GetBytes(string.Concat(Enumerable.Repeat("Fahrerkarte DE 1234; ", 200)));
+
+            byte[] compressed = DocumentLoader.Compress(content);
+            byte[] stored = DocumentLoader.EncryptFile(compressed, "secret");
+
+            Assert.True(compressed.Length < content.Length / 10);
+            Assert.NotEqual(compressed, stored);
+            Assert.Equal(content, DocumentLoader.Decompress(DocumentLoader.DecryptFile(stored, "secret")));
+        }
+
+        [Fact]
+        public void Decompress_RejectsDataThatIsNotRawDeflate()
+        {
+            Assert.ThrowsAny<Exception>(() => DocumentLoader.Decompress(new byte[] { 0xFF, 0xFF, 0xFF, 0xFF }));
+        }
+
+        [Fact]
+        public void InCondition_NamesOneBigintParameterPerId()
+        {
+            var parameters = Util.GetInConditionParameters(new long[] { 17, 42 }, "ixDriver");
+
+            Assert.Equal("@ixDriver0,@ixDriver1", Util.InConditionValueNames(parameters));
+            Assert.All(parameters, p => Assert.Equal(SqlDbType.BigInt, p.SqlDbType));
+            Assert.Equal(new object[] { 17L, 42L }, parameters.Select(p => p.Value).ToArray());
+        }
+
+        private enum Flag : short { A = 1 }
+
+        [Fact]
+        public void TypeConvertor_MapsNullablesAndEnumsToTheirUnderlyingType()
+        {
+            Assert.Equal(DbType.DateTime, TypeConvertor.ToDbType(typeof(DateTime?)));
+            Assert.Equal(DbType.Int16, TypeConvertor.ToDbType(typeof(Flag?)));
+            Assert.Null(TypeConvertor.ToDbType(typeof(Version)));
+        }
+
+        [Fact]
+        public void CutToExpectedDate_ClampsToTheExpectedRange()
+        {
+            Assert.Equal(new DateTime(1900, 1, 1), DssBase.CutToExpectedDate(new DateTime(1800, 5, 5)));
+            Assert.Equal(DssBase.MaxDataExpected, DssBase.CutToExpectedDate(DateTime.MaxValue));
+            Assert.Equal(new DateTime(2020, 2, 29), DssBase.CutToExpectedDate(new DateTime(2020, 2, 29)));
+        }
+    }
+}
