@@ -52,6 +52,18 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void DefaultLicenceCategories_AreSystemEntries_WithPngIconsFromTheResources()
+        {
+            var categories = LicencecardDriverCategoryLoader.GetDefaultCategoriesList();
+
+            Assert.Equal(categories.Count, categories.Select(c => c.Name).Distinct().Count());
+            Assert.All(categories, c => Assert.True(c.IsSystem));
+            var icons = categories.Where(c => c.Icon != null).Select(c => c.Icon).ToList();
+            Assert.Equal(17, icons.Count); // code "12" has no icon
+            Assert.All(icons, icon => Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, icon.Take(4).ToArray()));
+        }
+
+        [Fact]
         public void CutToExpectedDate_ClampsToTheExpectedRange()
         {
             Assert.Equal(new DateTime(1900, 1, 1), DssBase.CutToExpectedDate(new DateTime(1800, 5, 5)));
