@@ -1,5 +1,8 @@
+using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Threading.Tasks;
+using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Dss;
 using DradeVik.Tplus.Factories;
 
@@ -44,6 +47,38 @@ namespace DradeVik.Tplus
         {
             using (SqlConnection connection = GetSqlConnection())
                 return LoaderHelpers.AllocateIds(table, count, connection, null);
+        }
+
+        /// <summary>
+        /// Gives the user toUserId the group links (t_user_group) of fromUserId, those to the groups in
+        /// userGroups (the groups the acting login may alter; null: all of them), in one transaction.
+        /// </summary>
+        public async Task CloneUserGroup(long fromUserId, long toUserId, long[] userGroups)
+        {
+            using (SqlConnectionWrapper wrapper = CreateSqlConnectionWrapper(IsolationLevel.ReadCommitted))
+            using (SqlCommand command = new SqlCommand(null, wrapper.Connection, wrapper.Transaction))
+            {
+                string condition = "userid = @fromUserId";
+                if (userGroups != null)
+                {
+                    if (userGroups.Length == 0) return;
+                    condition += " and groupid in (" + Util.FillInConditionParameters(command, userGroups, "groupid") + ")";
+                }
+                command.Parameters.AddWithValue("@fromUserId", fromUserId);
+                command.CommandText = "select count(*) from t_user_group where " + condition;
+                long count = Convert.ToInt64(await command.ExecuteScalarAsync().ConfigureAwait(false));
+                if (count == 0) return;
+
+                long firstId = LoaderHelpers.AllocateIds(AllocateIdTable.TUserGroup, count, wrapper.Connection, wrapper.Transaction);
+                command.CommandText = @"
+                    insert into t_user_group (ix_user_group, userid, groupid)
+                    select @firstId - 1 + row_number() over (order by ix_user_group), @toUserId, groupid
+                    from t_user_group where " + condition;
+                command.Parameters.AddWithValue("@firstId", firstId);
+                command.Parameters.AddWithValue("@toUserId", toUserId);
+                await command.ExecuteNonQueryAsync().ConfigureAwait(false);
+                wrapper.CommitAndClose();
+            }
         }
     }
 }

@@ -31,7 +31,7 @@ namespace DradeVik.Tplus.Factories
             User user;
             using (var wrapper = new SqlConnectionWrapper(this.ConnectionString))
             {
-                user = await this.RetrieveById(ixUser, wrapper.Connection, null);
+                user = await RetrieveById(ixUser, wrapper.Connection, null);
             }
             return user;
         }
@@ -44,7 +44,7 @@ namespace DradeVik.Tplus.Factories
             User user;
             using (var wrapper = new SqlConnectionWrapper(this.ConnectionString))
             {
-                user = await this.RetrieveByLogin(login, wrapper.Connection, null);
+                user = await RetrieveByLogin(login, wrapper.Connection, null);
             }
             return user;
         }
@@ -95,7 +95,7 @@ namespace DradeVik.Tplus.Factories
             {
                 using (var w = AsyncHelper.Wait)
                 {
-                    w.Run(this.RetrieveById(ixUser, wrapper.Connection, null), r => user = r);
+                    w.Run(RetrieveById(ixUser, wrapper.Connection, null), r => user = r);
                 }
             }
             return user;
@@ -123,7 +123,7 @@ namespace DradeVik.Tplus.Factories
             {
                 using (var w = AsyncHelper.Wait)
                 {
-                    w.Run(GetAllUsersByRole((long)UserRoles.Admin, wrapper.Connection), r => listAdminUsers = r);
+                    w.Run(GetAllUsersByRole((long)Role.Admin, wrapper.Connection), r => listAdminUsers = r);
                 }
 
             }

@@ -154,6 +154,11 @@ namespace DradeVik.Tplus.Entities.Org
 
 		public string Email { get; set; }
 
+		// t_users.last_changed_by / last_changed_on (UserLoader); as on Driver.
+		public long? LastChangedBy { get; set; }
+
+		public DateTime? LastChangedOn { get; set; }
+
 		public User Clone()
 		{
 			// The copy starts as new with key -1. Login and name get a tick suffix so they do not
