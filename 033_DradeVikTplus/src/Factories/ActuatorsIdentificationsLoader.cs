@@ -110,7 +110,7 @@ namespace DradeVik.Tplus.Factories
 
         public static ActuatorsIdentifications RetreiveCurrentIdentificationOf(long ixActuator, SqlConnection conn, IDbTransaction tran = null)
         {
-            List<ActuatorsIdentifications> aIDs = RetreiveIdentificationsOfActuator(ixActuator, ReferenceTypesFilters.None, conn, tran);
+            List<ActuatorsIdentifications> aIDs = RetreiveIdentificationsOfActuator(ixActuator, ReferenceTypesFilters.All, conn, tran);
 
             if (aIDs.Count < 1)
                 return ActuatorsIdentifications.CreateDeep((Actuator)null);
@@ -129,7 +129,7 @@ namespace DradeVik.Tplus.Factories
 
         public static async Task<ActuatorsIdentifications> RetreiveCurrentIdentificationOfAsync(long ixActuator, SqlConnection conn, IDbTransaction tran = null)
         {
-            List<ActuatorsIdentifications> actIds = await RetreiveIdentificationsOfActuatorAsync(ixActuator, ReferenceTypesFilters.None, conn, tran);
+            List<ActuatorsIdentifications> actIds = await RetreiveIdentificationsOfActuatorAsync(ixActuator, ReferenceTypesFilters.All, conn, tran);
 
             if (actIds.Count < 1)
                 return ActuatorsIdentifications.CreateDeep((Actuator)null);
@@ -146,7 +146,7 @@ namespace DradeVik.Tplus.Factories
 
             // Card and Expired both exclude the four placeholder prefixes, and this branch wins
             // over any placeholder flags also set, so Card | Dummy returns cards only.
-            if (filter.HasFlag(ReferenceTypesFilters.Card) || filter.HasFlag(ReferenceTypesFilters.Expired))
+            if (filter.HasFlag(ReferenceTypesFilters.DRIVERCARD) || filter.HasFlag(ReferenceTypesFilters.Expired))
             {
                 // The prefixes are compared on their first four characters only, so 'CTIC' here
                 // covers the 'CTICS%' rows matched by VUMembership below.
@@ -155,14 +155,14 @@ namespace DradeVik.Tplus.Factories
                 if (filter.HasFlag(ReferenceTypesFilters.Expired))
                     sb.AppendLine($" AND YEAR(t_actuators_ids.validuntil) < {SqlDateTime.MaxValue.Value.Year}");
             }
-            else if (filter != ReferenceTypesFilters.None)
+            else if (filter != ReferenceTypesFilters.All)
             {
                 // Each selected placeholder kind adds an "or" term and the trailing "1=0" closes
                 // the chain, so the generated SQL stays valid however many flags are set.
                 sb.AppendLine(" and ( ");
-                if (filter.HasFlag(ReferenceTypesFilters.Dummy)) sb.AppendLine(" ix_identification like 'DUMMY%' or");
-                if (filter.HasFlag(ReferenceTypesFilters.Tach)) sb.AppendLine(" ix_identification like 'TACHO%' or");
-                if (filter.HasFlag(ReferenceTypesFilters.Time)) sb.AppendLine(" ix_identification like 'TIME%' or");
+                if (filter.HasFlag(ReferenceTypesFilters.DUMMY)) sb.AppendLine(" ix_identification like 'DUMMY%' or");
+                if (filter.HasFlag(ReferenceTypesFilters.TACHO)) sb.AppendLine(" ix_identification like 'TACHO%' or");
+                if (filter.HasFlag(ReferenceTypesFilters.TIME)) sb.AppendLine(" ix_identification like 'TIME%' or");
                 if (filter.HasFlag(ReferenceTypesFilters.VUMembership)) sb.AppendLine(" ix_identification like 'CTICS%' or");
                 sb.AppendLine(" 1=0) ");
             }

@@ -60,5 +60,9 @@ namespace DradeVik.Tplus
         DRIVERCARD = 0x08,
         DRIVERCARDCONTROL = 0x10,
         OTHERS = 0x20,
+        // Filters of ActuatorsIdentificationsLoader (033) with no older name: identifications whose
+        // validity has ended, and the 'CTICS' (VU membership) identifications.
+        Expired = 0x40,
+        VUMembership = 0x80,
     }
 }

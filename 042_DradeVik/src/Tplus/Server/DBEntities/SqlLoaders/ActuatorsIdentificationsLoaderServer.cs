@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using Tplus.Utils;
-using Tplus.Framework.Server;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Common.Tima;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.SqlDbUtils;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.TachoGroups;
 
@@ -308,7 +305,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
             List<ActuatorsIdentifications> ordactuatorIdentificationsList = new List<ActuatorsIdentifications>();
             foreach (ActuatorsIdentifications actuatorIdentification in actuatorIdentificationsDictionary.Values)
             {
-                if (actuatorIdentification.IsTachoDisc() || actuatorIdentification.IsTIMA())
+                if (actuatorIdentification.IsTachoDisc || actuatorIdentification.IsTIMA)
                     continue;
                 ordactuatorIdentificationsList.Add(actuatorIdentification);
             }
