@@ -1,10 +1,9 @@
 using System;
-using TachoSync.Enumerations;
 using System.Collections.Generic;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
-using DradeVik.Commons.Extensions;
+using eSlotIdent = DradeVik.Tplus.Entities.SlotTypes;
 
 namespace TachoPlus.Infringements {
 

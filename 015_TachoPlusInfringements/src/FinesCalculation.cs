@@ -118,17 +118,17 @@ namespace TachoPlus.Infringements
                     infri.Number == InfringementNumber.Art31g)
                 {
                     infri.Amount.Driver = 0;
-                    infri.Amount.Company = infri.InfriAmount;
+                    infri.Amount.Company = (float)infri.InfriAmount;
                 }
                 else if ((int)infri.Number >= 31 && (int)infri.Number <= 35)
                 {
-                    infri.Amount.Driver = infri.InfriAmount;
+                    infri.Amount.Driver = (float)infri.InfriAmount;
                     infri.Amount.Company = 0;
                 }
                 else
                 {
-                    infri.Amount.Driver = infri.InfriAmount;
-                    infri.Amount.Company = infri.InfriAmount * 3;
+                    infri.Amount.Driver = (float)infri.InfriAmount;
+                    infri.Amount.Company = (float)(infri.InfriAmount * 3);
                 }
 
 
@@ -267,9 +267,18 @@ namespace TachoPlus.Infringements
 
         private static void SetFineItaly(InfringementBaseWithFines infri)
         {
-            infri.Amount.Driver = infri.InfriAmount;
+            infri.Amount.Driver = (float)infri.InfriAmount;
             if (InfringementItalyIsNight(infri))
                 infri.Amount.Driver = (float)Math.Round(infri.InfriAmount * (double)1.3333333, 2);
+        }
+
+        /// <summary>
+        /// Italian fines rise by a third for an infringement committed at night, between 22:00 and
+        /// 07:00 (the factor SetFineItaly applies); the start of the infringement decides.
+        /// </summary>
+        private static bool InfringementItalyIsNight(InfringementBaseWithFines infri)
+        {
+            return infri.Start.Hour >= 22 || infri.Start.Hour < 7;
         }
 
         public static double GetInfringmentsPercent(int infractionIndex, IList<Infringement> listInfringements, double currentAmount)

@@ -1,22 +1,9 @@
-using DradeVik.Drawing;
-using DradeVik.Generic;
 using DradeVik.Resources;
-using DradeVik.Tplus.Communication.Client;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
 using System;
 using GaltaFen.DataContract;
-using GaltaFen.DataContract.Drivers;
-using GaltaFen.DataContract.Filtering;
-using GaltaFen.DataContract.Helper;
-using GaltaFen.DataContract.Holidays;
 using GaltaFen.DataContract.Infringements;
-using GaltaFen.DataContract.RI.Abstractions;
-using GaltaFen.DataContract.RI.DriverCardRealtime;
-using GaltaFen.DataContract.RI.System;
-using GaltaFen.DataContract.RI.VehicleUnitRealtime;
-using GaltaFen.DataContract.Shifts;
-using GaltaFen.DataContract.Vehicles;
 
 namespace TachoPlus.Infringements
 {

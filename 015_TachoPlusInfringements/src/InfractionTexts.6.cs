@@ -1,6 +1,5 @@
 using GaltaFen.DataContract.Infringements;
 using DradeVik.Resources;
-using DradeVik.Utility;
 using GaltaFen.DataContract;
 
 namespace TachoPlus.Infringements

@@ -1,10 +1,7 @@
 using System.Drawing;
 
-using Tplus.Common;
-using Tplus.Data;
 using GaltaFen.DataContract.Infringements;
 using DradeVik.Resources;
-using Tplus.Base;
 
 namespace TachoPlus.Infringements {
   public static partial class InfractionTexts {

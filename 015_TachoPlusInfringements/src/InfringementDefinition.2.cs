@@ -10,7 +10,7 @@ namespace TachoPlus.Infringements
     /// Maps a detected tachograph breach to a fine amount and a TB code, based on its
     /// InfringementNumber and on how far the measured time lies beyond the legal limit.
     /// </summary>
-    public class InfringementDefinition
+    public partial class InfringementDefinition
     {
         /// <summary>
         /// Svenska böter fastställda bestämmelse om vilotid.

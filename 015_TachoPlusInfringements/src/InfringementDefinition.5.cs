@@ -3,7 +3,7 @@ using GaltaFen.DataContract.Infringements;
 
 namespace TachoPlus.Infringements
 {
-    public class InfringementDefinition
+    public partial class InfringementDefinition
     {
         public static int Belgium(InfringementBaseWithFines infri)
         {

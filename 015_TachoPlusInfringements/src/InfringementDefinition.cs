@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TachoPlus.Infringements;
-using DradeVik.Globalization;
 using DradeVik.GlobalSetting;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Common.Infringement;

@@ -1,10 +1,6 @@
-using GaltaFen.DataContract.Drivers;
 using GaltaFen.DataContract.Infringements;
 
-using GaltaFen.DataContract.Tachospread;
-using TPlusShared.TachographActivities;
  
-using GaltaFen.DataContract.VehicleUnit;
 
 namespace TachoPlus.Infringements
 {

@@ -109,7 +109,7 @@ namespace TachoPlus.Infringements
 
         public void CalcDriverRestTimes(DateTime from, DateTime to, bool isPoliceControlIxvoVia, bool isForVehicleView = false)
         {
-            List<RestTime> restTimes = DriverRestsCalculation.CalcDriverRestTimes(_events, _params, _pauses, _ferryTrains, from, to, DateTime.MinValue, DriverCountry, ref _firstNoPauseEvent, isPoliceControlIxvoVia, isForVehicleView);
+            List<RestTime> restTimes = DriverRestsCalculation.CalcDriverRestTimes(_events, _params, _pauses, _ferryTrains, from, to, DateTime.MinValue, DriverCountry, out _firstNoPauseEvent, isPoliceControlIxvoVia, isForVehicleView);
             DriversRestTimes = new RestTimeCollection();
             DriversRestTimes.AddRange(restTimes);
 
@@ -805,11 +805,11 @@ namespace TachoPlus.Infringements
                             {
                                 if ((nextRest.Start - aRest.End).TotalMinutes <= 60)
                                 {
-                                    if ((aRest.Interuption1End - aRest.Interuption1Start +
-                                        aRest.Interuption2End - aRest.Interuption2Start +
-                                            nextRest.Interuption1End - nextRest.Interuption1Start +
-                                            nextRest.Start - aRest.End +
-                                            nextRest.Interuption2End - nextRest.Interuption2Start)
+                                    if (((aRest.Interuption1End - aRest.Interuption1Start) +
+                                        (aRest.Interuption2End - aRest.Interuption2Start) +
+                                            (nextRest.Interuption1End - nextRest.Interuption1Start) +
+                                            (nextRest.Start - aRest.End) +
+                                            (nextRest.Interuption2End - nextRest.Interuption2Start))
                                         .TotalHours < 1)
                                     {
                                         if (aRest.Interuption1Start.Ticks == 0)

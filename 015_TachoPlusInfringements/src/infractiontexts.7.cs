@@ -8,7 +8,7 @@ namespace TachoPlus.Infringements
   /// state of its own; only the ARV2 record-sheet branch changes the LawSettings it is given, and
   /// it puts the change back.
   /// </summary>
-  public static class InfractionTexts
+  public static partial class InfractionTexts
   {
 
 

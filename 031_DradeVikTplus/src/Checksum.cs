@@ -5,6 +5,8 @@
  * same bytes therefore give the same value whichever entry point is used. A missing file yields 0,
  * and no state is kept between calls.
  */
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -114,6 +116,19 @@ namespace DradeVik.Tplus
       // Final inversion with all ones. For an empty array the loop is skipped and the result is
       // MaxValue ^ MaxValue = 0, the same value that Crc64 returns for a missing file.
       return crc ^ ulong.MaxValue;
+    }
+
+    /// <summary>
+    /// One checksum over several: the CRC64 of their bytes in order, so the order counts.
+    /// </summary>
+    public static ulong CombineCrc64Checksums(IEnumerable<ulong> checksums)
+    {
+      List<byte> data = new List<byte>();
+      foreach (ulong checksum in checksums)
+      {
+        data.AddRange(BitConverter.GetBytes(checksum));
+      }
+      return data.ToArray().Crc64Checksum();
     }
 
     /// <summary>

@@ -8,10 +8,9 @@ using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using TachoPlus.Licensing;
-using TachoPlus.Server;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
-using DurationCalculation = TachoPlus.Infringements.DriverRules.DurationCalculation;
+using DurationCalculation = TachoPlus.Infringements.DurationCalculation;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;
 

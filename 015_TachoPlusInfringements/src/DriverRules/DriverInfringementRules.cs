@@ -24,6 +24,7 @@ namespace TachoPlus.Infringements.DriverRules
     using GaltaFen.DataContract.TachoGroups;
 
     using static DradeVik.Tplus.ListExtensions;
+    using Driver = DradeVik.Tplus.Entities.Org.Driver;
 
     #endregion using
 
@@ -782,7 +783,7 @@ namespace TachoPlus.Infringements.DriverRules
                 // Range bounds are converted to UTC for the interpreter, and the end is extended
                 // by a day to include the whole last day. Results are converted back to display
                 // time.
-                this.LawInterpreter.AddWeeklyRestInfringements(infringements, checkInfringementsStart.ToUtctime(this.DisplayUTC, this.TimeZoneInfo), checkInfringementsEnd.AddDays(1).ToUtctime(this.DisplayUTC, this.TimeZoneInfo), Periods.Get(Periods.Count - 1)?.End ?? null);
+                this.LawInterpreter.AddWeeklyRestInfringements(infringements, checkInfringementsStart.ToUtctime(this.DisplayUTC, this.TimeZoneInfo), checkInfringementsEnd.AddDays(1).ToUtctime(this.DisplayUTC, this.TimeZoneInfo), Periods.Get(Periods.Count - 1)?.End ?? DateTime.MaxValue);
 
                 foreach (var infri in infringements)
                 {

@@ -1,7 +1,7 @@
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using System;
-using TachoPlus.Infringements.DrivePeriods;
+using static TachoPlus.Infringements.DriverRules.DrivePeriods;
 using GaltaFen.DataContract.Infringements;
 
 namespace TachoPlus.Infringements.DriverRules

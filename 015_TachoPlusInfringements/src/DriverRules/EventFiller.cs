@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Common;
+using Tima = DradeVik.Tplus.Common.Tima;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;

@@ -7,7 +7,7 @@ using DradeVik.Tplus.Utils;
 using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using TachoPlus.Infringements.DrivePeriods;
+using static TachoPlus.Infringements.DriverRules.DrivePeriods;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 

@@ -175,6 +175,8 @@ namespace DradeVik.Tplus.CommonProperties
             public bool CalculateImpreciseGeoLocationsOnSave { get { return _s.CalculateImpreciseGeoLocationsOnSave; } set { _s.CalculateImpreciseGeoLocationsOnSave = value; } }
             public int GetDriverBackgroundArbgColor(int index) => _s.GetDriverBackgroundArbgColor(index);
             public bool ShowTechdata { get { return Get("showTechdata", false); } set { Set("showTechdata", value); } }
+            /// <summary> Applies the mobility package rules regardless of their start dates (LawSettings).</summary>
+            public bool MobilitypackStartDisableDateCheck { get { return Get("mobilitypackStartDisableDateCheck", false); } set { Set("mobilitypackStartDisableDateCheck", value); } }
         }
 
         public class SectionPaneView : SettingsSection

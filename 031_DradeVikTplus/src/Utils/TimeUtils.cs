@@ -315,7 +315,7 @@ namespace DradeVik.Tplus.Utils
         /// <param name="t">t time value</param>
         /// <param name="timeZoneInfo">timezone</param>
         /// <returns></returns>
-        public static DateTime ConvertUtcToUserTime(DateTime t, TimeZoneInfo timeZoneInfo = null)
+        public static DateTime ConvertUtcToUserTime(this DateTime t, TimeZoneInfo timeZoneInfo = null)
         {
             return ToDisplaytime(t, false, timeZoneInfo);
         }
@@ -326,7 +326,7 @@ namespace DradeVik.Tplus.Utils
         /// <param name="t">t time value</param>
         /// <param name="timeZoneInfo">timezone</param>
         /// <returns></returns>
-        public static DateTime ConvertUserToUtcTime(DateTime t, TimeZoneInfo timeZoneInfo = null)
+        public static DateTime ConvertUserToUtcTime(this DateTime t, TimeZoneInfo timeZoneInfo = null)
         {
             return ToUtctime(t, false, timeZoneInfo);
         }
@@ -338,7 +338,7 @@ namespace DradeVik.Tplus.Utils
         /// <param name="showUtc"></param>
         /// <param name="timeZoneInfo"></param>
         /// <returns></returns>
-        public static DateTime ToDisplaytime(DateTime t, bool showUtc, TimeZoneInfo timeZoneInfo = null)
+        public static DateTime ToDisplaytime(this DateTime t, bool showUtc, TimeZoneInfo timeZoneInfo = null)
         {
             if (showUtc)
             {
@@ -364,7 +364,7 @@ namespace DradeVik.Tplus.Utils
 /// <param name="showUtc"></param>
 /// <param name="timeZoneInfo"></param>
 /// <returns></returns>
-        public static DateTime ToUtctime(DateTime t, bool showUtc, TimeZoneInfo timeZoneInfo = null)
+        public static DateTime ToUtctime(this DateTime t, bool showUtc, TimeZoneInfo timeZoneInfo = null)
         {
             if (showUtc)
             {

@@ -6,7 +6,7 @@ namespace DradeVik.Tplus.Utils
 {
     public static class TplusConverter
     {
-        public static string FormatTimeSpan(TimeSpan duration, bool doubleDigit = false)
+        public static string FormatTimeSpan(this TimeSpan duration, bool doubleDigit = false)
         {
             string sign = string.Empty;
             if (duration == TimeSpan.MinValue)

@@ -1,10 +1,14 @@
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using global::Tplus.Server.CommonInfringments;
+#if TPLUS_SQLSERVER // the SQL Server CLR assembly's own entities; the client build (015's engine) runs on 034's
 using global::Tplus.SQLServer;
 using global::Tplus.SQLServer.Entities;
 using global::Tplus.SQLServer.Entities.Collections;
 using global::Tplus.SQLServer.Functions;
+#else
+using DradeVik.Tplus.Entities.Collections;
+#endif
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -12,9 +16,7 @@ using System.Data.SqlTypes;
 using System.Diagnostics;
 using Microsoft.SqlServer.Server;
 using DradeVik.Tplus.Data;
-using GaltaFen.DataContract.ActivityDetails;
 using GaltaFen.DataContract.Infringements;
-using GaltaFen.DataContract.Period;
 using GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Server
@@ -78,6 +80,7 @@ namespace DradeVik.Tplus.Server
             _conn = conn;
         }
 
+#if TPLUS_SQLSERVER // see BuildShift
         internal void Calculate(DateTime start, DateTime end, DBTimeZone _dbtz, long _actuator, Driver_day_activity_detailsTbl _activities, bool isOfScopeStart)
         {
             // berechnet die Fahrer - Tagesschichtgrenzen
@@ -86,6 +89,7 @@ namespace DradeVik.Tplus.Server
             // bildet die Linien, wann der Fahrer einen Tag beginnt / endet
             ShiftItems = BuildShift(_dbtz, start.AddDays(-1), end.AddDays(1), _activities);
         }
+#endif
 
         internal List<EventElement> BuildDrivePeriods(DateTime from, DateTime to, DateTime firstDayStart, bool isPoliceControlIxvoVia = false)
         {
@@ -402,6 +406,7 @@ namespace DradeVik.Tplus.Server
             return SkipEvent;
         }
 
+#if TPLUS_SQLSERVER // the day shifts stored in t_driver_day_shifts: the SQL Server CLR assembly's own (DBTimeZone, t_driver_day_activity_details)
         private List<DriverDayShiftItem> BuildShift(DBTimeZone dbtz, DateTime from, DateTime to, Driver_day_activity_detailsTbl activities)
         {
             ShiftItems = new List<DriverDayShiftItem>(DriverRestTimes.Count * 2);
@@ -701,5 +706,6 @@ namespace DradeVik.Tplus.Server
                 }
             }
         }
+#endif
     }
 }

@@ -3,19 +3,18 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using DradeVik.Resources;
-using DradeVik.Melrilin;
-using DradeVik.Melrilin.CommonProperties;
-using DradeVik.Melrilin.Common.Infringement;
-using DradeVik.Melrilin.Utils;
-using DradeVik.Melrilin.Utils.KellermannCompareNetObjects;
+using DradeVik.Tplus;
+using DradeVik.Tplus.CommonProperties;
+using DradeVik.Tplus.Common.Infringement;
+using DradeVik.Tplus.Utils;
+using DradeVik.Tplus.Utils.KellermannCompareNetObjects;
 using GaltaFen.DataContract.Infringements;
 using System.Linq;
-using DradeVik.MelriLin.Common.Infringements;
-using DradeVik.Melrilin.Common;
-using PriveRex.Licensing;
-using PriveRex.Infringements.DriverRules;
+using DradeVik.Tplus.Common;
+using TachoPlus.Licensing;
+using TachoPlus.Infringements.DriverRules;
 
-namespace PriveRex.Infringements {
+namespace TachoPlus.Infringements {
     /// <summary>
     /// This class should contain all legal driver work and driver rest time rules that are independent
     /// from the concrete driver.
@@ -572,20 +571,20 @@ namespace PriveRex.Infringements {
             BorderCrossingToleranceTimeAfterAccumultedDrivingEvent = TimeSpan.FromMinutes(_settings.PaneOptionsReportLaw.BorderCrossingToleranceTimeAfterAccumultedDrivingEvent);
             BorderCrossingBreakMinimumTime = TimeSpan.FromMinutes(_settings.PaneOptionsReportLaw.BorderCrossingBreakMinimumTime);
 
-            this.PeriodeBreak = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawDrivebreak.DrivePeriodBreaktime);
-            this.PeriodeBreakW = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.WorkHours);
-            this.WorkTimeDay = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.DailyWorkHoursToCheck);
+            this.PeriodeBreak = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawDrivebreak.DrivePeriodBreaktime);
+            this.PeriodeBreakW = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.WorkHours);
+            this.WorkTimeDay = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.DailyWorkHoursToCheck);
             this.MinimalDrivePause = TimeSpan.FromMinutes(this._settings.PaneOptionsLawDrivebreak.MinimalDrivePause);
-            this.NightShiftStartTime = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUStart);
-            this.NightShiftStopTime = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUEnd);
+            this.NightShiftStartTime = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUStart);
+            this.NightShiftStopTime = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUEnd);
             this.CheckNightwork2002_15 = this._settings.PaneOptionsLawWorktime.Nightwork2002_15;
-            this.NightworkEU_maxHours = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUMaxHours);
-            this.NightworkEU_minHours = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUMinHours);
+            this.NightworkEU_maxHours = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUMaxHours);
+            this.NightworkEU_minHours = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.NightworkEUMinHours);
             this.Nightwork_continous = this._settings.PaneOptionsLawWorktime.NightworkContinous;
             this.OptionPeriodeBreakWork = this._settings.PaneOptionsLawWorktime.DoDrivePeriodCorrection;
             this.OptionPeriodeBreakMidnight = this._settings.PaneOptionsLawWorktime.OnlyThruMidnight;
             this.IgnoreOutOfScopeTreatment = this._settings.PaneInfringements.IgnoreOUTforInfractions;
-            this.TarifCountry = this._settings.PaneInfringements.Country_idx;
+            this.TarifCountry = (InfringementCountry)this._settings.PaneInfringements.Country_idx;
             this.TimaIsWorkLaw = this._settings.PaneInfringements.TimaIsWorkLaw;
             this.EuLawWeekAverageSpan = this._settings.PaneInfringements.EuLawWeekAverageSpan;
             this.AllowMultipleWeeklyRestsInfractionsInAWeek = this._settings.PaneInfringements.AllowMultipleWeeklyRestsInfractionsInAWeek;
@@ -666,7 +665,7 @@ namespace PriveRex.Infringements {
                 this.WorkTimeWeekly = TimeSpan.FromHours(60);
                 // DailyWorkHoursToCheck is parsed again here. The value is the same as the one
                 // read earlier, so WorkTimeDay is unchanged for this group.
-                this.WorkTimeDay = MelrilinConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.DailyWorkHoursToCheck);
+                this.WorkTimeDay = TplusConverter.ParseTimeSpan(this._settings.PaneOptionsLawWorktime.DailyWorkHoursToCheck);
                 this.WorkUntilBreak = TimeSpan.FromHours(6);
                 this.WorkBreakTime2 = this.WorkBreakTime1 = TimeSpan.FromMinutes(15);
                 this.PausWorkTime1 = TimeSpan.FromHours(6);
@@ -706,20 +705,20 @@ namespace PriveRex.Infringements {
             // has no value.
             if (this._lawExtendedWork4002) {
                 if (this.Law == Laws.ARVInItaly) {
-                    this.WorkTimeWeekly = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeWeek(1, "60:00"));
-                    this.WorkTimeDay = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeDay(1, "10:00"));
-                    this.WorkUntilBreak = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimePause(1, "6:00"));
-                    this.WorkBreakTime2 = this.WorkBreakTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWorkPause(1, "0:15"));
-                    this.PausWorkTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime1(1, "6:00"));
-                    this.MinPausTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime1(1, "0:30"));
-                    this.PausWorkTime2 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime2(1, "9:00"));
-                    this.MinPausTime2 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime2(1, "0:45"));
-                    this.PausWorkTime3 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime3(1, "0:00"));
-                    this.MinPausTime3 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(1, "1:00"));
+                    this.WorkTimeWeekly = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeWeek(1, "60:00"));
+                    this.WorkTimeDay = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeDay(1, "10:00"));
+                    this.WorkUntilBreak = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimePause(1, "6:00"));
+                    this.WorkBreakTime2 = this.WorkBreakTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWorkPause(1, "0:15"));
+                    this.PausWorkTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime1(1, "6:00"));
+                    this.MinPausTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime1(1, "0:30"));
+                    this.PausWorkTime2 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime2(1, "9:00"));
+                    this.MinPausTime2 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime2(1, "0:45"));
+                    this.PausWorkTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime3(1, "0:00"));
+                    this.MinPausTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(1, "1:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(1, false))
-                        this.WeekBreakOrdinary = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(1, "45:00"));
+                        this.WeekBreakOrdinary = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(1, "45:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(1, false))
-                        this.WeekBreakShort = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(1, "24:00"));
+                        this.WeekBreakShort = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(1, "24:00"));
                     // A limit whose check box is off is set to TimeSpan.Zero. Zero therefore
                     // stands for "do not check" for these members, and a pause threshold is
                     // cleared together with its work time.
@@ -731,20 +730,20 @@ namespace PriveRex.Infringements {
                     if (!this._settings.SpecificWorkLaw.GetCheckMinPauseTime3(1, false)) { this.MinPausTime3 = this.PausWorkTime3 = TimeSpan.Zero; }
                 }
                 else if (this.Law == Laws.ARVInPortugal) {
-                    this.WorkTimeWeekly = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeWeek(2, "60:00"));
-                    this.WorkTimeDay = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeDay(2, "10:00"));
-                    this.WorkUntilBreak = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimePause(2, "6:00"));
-                    this.WorkBreakTime2 = this.WorkBreakTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWorkPause(2, "0:15"));
-                    this.PausWorkTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime1(2, "6:00"));
-                    this.MinPausTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime1(2, "0:30"));
-                    this.PausWorkTime2 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime2(2, "9:00"));
-                    this.MinPausTime2 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime2(2, "0:45"));
-                    this.PausWorkTime3 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime3(2, "0:00"));
-                    this.MinPausTime3 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(2, "1:00"));
+                    this.WorkTimeWeekly = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeWeek(2, "60:00"));
+                    this.WorkTimeDay = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeDay(2, "10:00"));
+                    this.WorkUntilBreak = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimePause(2, "6:00"));
+                    this.WorkBreakTime2 = this.WorkBreakTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWorkPause(2, "0:15"));
+                    this.PausWorkTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime1(2, "6:00"));
+                    this.MinPausTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime1(2, "0:30"));
+                    this.PausWorkTime2 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime2(2, "9:00"));
+                    this.MinPausTime2 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime2(2, "0:45"));
+                    this.PausWorkTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime3(2, "0:00"));
+                    this.MinPausTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(2, "1:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(2, false))
-                        this.WeekBreakOrdinary = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(2, "45:00"));
+                        this.WeekBreakOrdinary = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(2, "45:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(2, false))
-                        this.WeekBreakShort = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(2, "24:00"));
+                        this.WeekBreakShort = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(2, "24:00"));
                     // Same rule for section 2: when a check is off, its limit becomes zero.
                     if (!this._settings.SpecificWorkLaw.GetCheckWorktimeDay(2, false)) { this.WorkTimeDay = TimeSpan.Zero; }
                     if (!this._settings.SpecificWorkLaw.GetCheckWorkTimeWeek(2, false)) { this.WorkTimeWeekly = TimeSpan.Zero; }
@@ -754,20 +753,20 @@ namespace PriveRex.Infringements {
                     if (!this._settings.SpecificWorkLaw.GetCheckMinPauseTime3(2, false)) { this.MinPausTime3 = this.PausWorkTime3 = TimeSpan.Zero; }
                 }
                 else if (this.Law == Laws.ARVInSpain) {
-                    this.WorkTimeWeekly = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeWeek(3, "60:00"));
-                    this.WorkTimeDay = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeDay(3, "10:00"));
-                    this.WorkUntilBreak = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimePause(3, "6:00"));
-                    this.WorkBreakTime2 = this.WorkBreakTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWorkPause(3, "0:15"));
-                    this.PausWorkTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime1(3, "6:00"));
-                    this.MinPausTime1 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime1(3, "0:30"));
-                    this.PausWorkTime2 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime2(3, "9:00"));
-                    this.MinPausTime2 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime2(3, "0:45"));
-                    this.PausWorkTime3 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime3(3, "0:00"));
-                    this.MinPausTime3 = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(3, "1:00"));
+                    this.WorkTimeWeekly = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeWeek(3, "60:00"));
+                    this.WorkTimeDay = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimeDay(3, "10:00"));
+                    this.WorkUntilBreak = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetWorkTimePause(3, "6:00"));
+                    this.WorkBreakTime2 = this.WorkBreakTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWorkPause(3, "0:15"));
+                    this.PausWorkTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime1(3, "6:00"));
+                    this.MinPausTime1 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime1(3, "0:30"));
+                    this.PausWorkTime2 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime2(3, "9:00"));
+                    this.MinPausTime2 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime2(3, "0:45"));
+                    this.PausWorkTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetPausWorkTime3(3, "0:00"));
+                    this.MinPausTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(3, "1:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(3, false))
-                        this.WeekBreakOrdinary = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(3, "45:00"));
+                        this.WeekBreakOrdinary = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(3, "45:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(3, false))
-                        this.WeekBreakShort = MelrilinConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(3, "24:00"));
+                        this.WeekBreakShort = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(3, "24:00"));
                     // Same rule for section 3: when a check is off, its limit becomes zero.
                     if (!this._settings.SpecificWorkLaw.GetCheckWorktimeDay(3, false)) { this.WorkTimeDay = TimeSpan.Zero; }
                     if (!this._settings.SpecificWorkLaw.GetCheckWorkTimeWeek(3, false)) { this.WorkTimeWeekly = TimeSpan.Zero; }
@@ -812,10 +811,10 @@ namespace PriveRex.Infringements {
                 //idx indizes are computed from this order, but we do not have an already filtered list
 
                 //Can happen, when a different project has Laws that are not in this project
-                if(!DradeVik.Melrilin.CompilationFlags.IsObrebex && DefaultLawId >= (int)Laws.EGLawRoadTransport) {
+                if(!DradeVik.Tplus.CompilationFlags.IsObrebex && DefaultLawId >= (int)Laws.EGLawRoadTransport) {
                     DefaultLawId += 3;
                 }
-                if(DradeVik.Melrilin.CompilationFlags.IsIxvoVia && DefaultLawId >= (int)Laws.ARV2InSwitzerland) {
+                if(DradeVik.Tplus.CompilationFlags.IsIxvoVia && DefaultLawId >= (int)Laws.ARV2InSwitzerland) {
                     DefaultLawId++;
                 }
                 DefaultLawId++; //Ignore NoLaw!
@@ -824,7 +823,7 @@ namespace PriveRex.Infringements {
             // Zero, negative and undefined ids never reach the caller as a cast. They fall back to
             // ARV1InSwitzerland in Obrebex builds and to EGLawRoadTransport in all other builds.
             if(DefaultLawId <= 0 || !Enum.IsDefined(typeof(Laws), DefaultLawId)) {
-                if(DradeVik.Melrilin.CompilationFlags.IsObrebex)
+                if(DradeVik.Tplus.CompilationFlags.IsObrebex)
                     return Laws.ARV1InSwitzerland;
                 return Laws.EGLawRoadTransport;
             }
@@ -889,7 +888,7 @@ namespace PriveRex.Infringements {
         #endregion
 
         public override string ToString() {
-            return LawsText.GetLawName(Law);
+            return InfractionTexts.LawText(Law, _settings);
         }
 
         #region [Obsolet] Kommt jetzt aus Settings

@@ -42,7 +42,9 @@ namespace DradeVik.Tplus.Utils.KellermannCompareNetObjects
             None = 0,
             LogAppend = 1,
             ShowIfDiffs = 2,
-            ShowAlways = 4
+            ShowAlways = 4,
+            // Appended to the log file and shown when there are differences (015's reference round-trip checks).
+            Both = LogAppend | ShowIfDiffs
         }
 
         internal static string VerboseResult(KellermanSoftware.CompareNetObjects.ComparisonResult result, string header = null)

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
 using DradeVik.Resources;
-using DradeVik.Commons.Extensions;
-using DradeVik.Tplus.Infraction;
 using DradeVik.Tplus.CommonProperties;
 
 using TPlusDC  = GaltaFen.DataContract;

@@ -10,6 +10,8 @@ namespace DradeVik.Tplus.Entities
         Inserted = 2,
         Driver = 3,
         CoDriver = 4,
+        // A vehicle unit period with the card in use in both slots (015's usage periods: above Driver).
+        Both = 5,
     }
 
     [Flags]

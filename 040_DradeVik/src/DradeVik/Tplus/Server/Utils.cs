@@ -5,7 +5,6 @@ using Microsoft.SqlServer.Server;
 using System.Data;
 using System.Data.SqlClient;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.Data.Drivers;
 
 namespace DradeVik.Tplus.Server
 {

@@ -6,7 +6,11 @@ using System.Data.SqlTypes;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Interfaces;
 using DradeVik.Tplus.Server;
+#if TPLUS_SQLSERVER // the SQL Server CLR assembly's own entities; the client build (015's engine) runs on 034's
 using Tplus.SQLServer.Entities.Collections;
+#else
+using DradeVik.Tplus.Entities.Collections;
+#endif
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 
