@@ -76,16 +76,16 @@ namespace TachoPlus.Infringements
         {
             switch (Number)
             {
-                case InfringementNumber.ART_4_4:
-                case InfringementNumber.ART_8_3:
-                case InfringementNumber.ART_8_4:
-                case InfringementNumber.ART_7_2:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
+                case InfringementNumber.I6_Daily_rest_insufficient:
+                case InfringementNumber.I7_Too_much_drive_without_pause:
                 case InfringementNumber.ART_8_6:
                     return DrivingPeriStart;
-                case InfringementNumber.ART_4_2:
-                case InfringementNumber.ART_4_3:
-                case InfringementNumber.ART_10_1:
-                case InfringementNumber.ART_10_2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                 case InfringementNumber.ART_13:
                 case InfringementNumber.ART_14_SPECIAL_RULES:
                 case InfringementNumber.ART_15_TR_WR_DAY:
@@ -106,16 +106,16 @@ namespace TachoPlus.Infringements
         {
             switch (Number)
             {
-                case InfringementNumber.ART_8_3:
-                case InfringementNumber.ART_8_4:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                 case InfringementNumber.ART_8_6:
                     // The daily rest articles cover one day from the period start, e.g. a period
                     // starting 06:00 ends 06:00 the next day.
                     return PeriStart.AddDays(1);
-                case InfringementNumber.ART_4_2:
-                case InfringementNumber.ART_4_3:
-                case InfringementNumber.ART_10_1:
-                case InfringementNumber.ART_10_2:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                 case InfringementNumber.ART_13:
                 case InfringementNumber.ART_14_SPECIAL_RULES:
                 case InfringementNumber.CAS_DSTD_3:
@@ -167,14 +167,14 @@ namespace TachoPlus.Infringements
                 case InfringementNumber.ART_3_2:
                     InjuryValue = Overtime;
                     break;
-                case InfringementNumber.ART_4_2:
-                case InfringementNumber.ART_4_3:
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                 case InfringementNumber.MODELEX_DRIVE_PAUSE_55:
                 case InfringementNumber.MODELEX_DRIVE_PAUSE_45:
                     // Over is taken as hours, e.g. Overtime 10h30 with Over 9 gives 1h30.
                     InjuryValue = Overtime - TimeSpan.FromHours(Over);
                     break;
-                case InfringementNumber.ART_4_4:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                     // Shortfall of the break against the required pause, never below zero: a 30
                     // min break against 45 min gives 15 min.
                     InjuryValue = lawsettings.DrivePause - Overtime;
@@ -183,16 +183,16 @@ namespace TachoPlus.Infringements
                         InjuryValue = TimeSpan.Zero;
                     }
                     break;
-                case InfringementNumber.ART_7_2:
+                case InfringementNumber.I7_Too_much_drive_without_pause:
                     InjuryValue = Overtime - lawsettings.DrivetimeWithoutPause;
                     break;
-                case InfringementNumber.ART_8_3:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                     InjuryValue = lawsettings.RecreationOrdinary - Overtime;
                     // A negative shortfall means the rest exceeds the limit; it is then set to a
                     // flat 11 hours instead of a negative value.
                     InjuryValue = (InjuryValue < TimeSpan.Zero) ? TimeSpan.FromHours(11) : InjuryValue;
                     break;
-                case InfringementNumber.ART_8_4:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                 case InfringementNumber.ART_8_6:
                     // From the fourth occurrence on, the shortfall is measured against the
                     // ordinary rest instead of the reduced one.
@@ -210,10 +210,10 @@ namespace TachoPlus.Infringements
                 case InfringementNumber.ART_8_5:
                     InjuryValue = Overtime - Overtime2;
                     break;
-                case InfringementNumber.ART_10_1:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
                     InjuryValue = Overtime - lawsettings.DriveTimeWeekly;
                     break;
-                case InfringementNumber.ART_10_2:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                     // Under both Spanish law settings the weekly working time is the limit instead
                     // of the two-week driving time.
                     if (lawsettings.Law == Laws.ESP || lawsettings.Law == Laws.ESP_2015)

@@ -190,7 +190,7 @@ namespace TachoPlus.Infringements
                             // The failed ARV2 rest is relabelled daily in the driver's rest list.
                             // Its clone becomes the weekly rest entry, so the two objects are
                             // linked through MappedWeeklyRest.
-                            weekRestARV2Failed.itype = RestTime.RestType.daily;
+                            weekRestARV2Failed.itype = RestTime.RestType.Iminimal;
                             RestTime newWeekRestARV2 = weekRestARV2Failed.Clone();
                             weekRestARV2Failed.MappedWeeklyRest = newWeekRestARV2;
 
@@ -203,7 +203,7 @@ namespace TachoPlus.Infringements
 
                         if (weekRestMax != null)
                         {
-                            weekRestMax.itype = RestTime.RestType.daily;
+                            weekRestMax.itype = RestTime.RestType.Iminimal;
                             RestTime newWeekRestMax = weekRestMax.Clone();
                             weekRestMax.MappedWeeklyRest = newWeekRestMax;
 
@@ -250,7 +250,7 @@ namespace TachoPlus.Infringements
                             if (weekRestMax.UnsplitedDuration.TotalHours >= 18)
                             {
                                 RestTime newWeekRestComp = weekRestMax.Clone();
-                                newWeekRestComp.itype = RestTime.RestType.daily;
+                                newWeekRestComp.itype = RestTime.RestType.Iminimal;
                                 // Under single-reduced ARV1, a rest of 24 hours or more that is
                                 // not ordinary is typed weekly_failed_ARV1 instead of daily, so it
                                 // is reported as a second reduced rest.
@@ -360,7 +360,7 @@ namespace TachoPlus.Infringements
                         newWeekRest.Start = weekRestMax.Interuption1End;
                     }
 
-                    newWeekRest.itype = RestTime.RestType.daily;
+                    newWeekRest.itype = RestTime.RestType.Iminimal;
                     if (_lawSettings.IsChArv1Law())
                     {
                         //change back to reduced weekly rest if previous rest was a weekly rest
@@ -392,7 +392,7 @@ namespace TachoPlus.Infringements
             // driverRestIndex keeps the scan position, so the same rests are tried again for the
             // next week.
             RestTime fautlyWeekRest = new RestTime(startOfWeek + _params.WeekMaxDuration, startOfWeek + _params.WeekMaxDuration);
-            fautlyWeekRest.itype = RestTime.RestType.daily;
+            fautlyWeekRest.itype = RestTime.RestType.Iminimal;
 
             AddWeeklyRest(out startOfWeek, out lastWeeklyRest, out ix_rest, fautlyWeekRest, driverRestIndex);
 
@@ -691,7 +691,7 @@ namespace TachoPlus.Infringements
                         newWeekRest.Start = weekRestMax.Interuption1End;
                     }
 
-                    newWeekRest.itype = RestTime.RestType.daily;
+                    newWeekRest.itype = RestTime.RestType.Iminimal;
 
                     WeeklyRests.Add(newWeekRest);
                     weekRestMax.UsedforWeeklyRest = _params.WeekRestReduced;
@@ -709,7 +709,7 @@ namespace TachoPlus.Infringements
                 {
                     RestTime newWeekRestARV2 = weekRestARV2Failed.Clone();
                     weekRestARV2Failed.MappedWeeklyRest = newWeekRestARV2;
-                    newWeekRestARV2.itype = RestTime.RestType.daily;
+                    newWeekRestARV2.itype = RestTime.RestType.Iminimal;
                     WeeklyRests.Add(newWeekRestARV2.Clone());
                     lastWeeklyRest = newWeekRestARV2;
                     startOfWeek = newWeekRestARV2.End;
@@ -718,7 +718,7 @@ namespace TachoPlus.Infringements
                 else
                 {
                     RestTime fautlyWeekRest = new RestTime(startOfWeek + _params.WeekMaxDuration, startOfWeek + _params.WeekMaxDuration);
-                    fautlyWeekRest.itype = RestTime.RestType.daily;
+                    fautlyWeekRest.itype = RestTime.RestType.Iminimal;
                     WeeklyRests.Add(fautlyWeekRest.Clone());
                     lastWeeklyRest = fautlyWeekRest;
                     startOfWeek = fautlyWeekRest.End;
@@ -1274,7 +1274,7 @@ namespace TachoPlus.Infringements
                 {
                     currentWeeklyRest.UsedForCompensation = overtimeOfWeeklyRest - minAvailableTimeAfterRest;
 
-                    if (currentWeeklyRest.itype == RestTime.RestType.daily)
+                    if (currentWeeklyRest.itype == RestTime.RestType.Iminimal)
                     {
                         currentWeeklyRest.itype = RestTime.RestType.weekly_delayed_2;
                     }
@@ -1563,14 +1563,14 @@ namespace TachoPlus.Infringements
 
                         if (!isSplitRest)
                         {
-                            currentRest.itype = RestTime.RestType.daily;
+                            currentRest.itype = RestTime.RestType.Iminimal;
 
                             currentRest.NumberOfShortRestsInWeek = ++noOfShortDaysInCurrentWeek;
                         }
                     }
                     else if (currentRest.TotalDuration < _params.PeriodeBreakShort)
                     {
-                        currentRest.itype = RestTime.RestType.daily;
+                        currentRest.itype = RestTime.RestType.Iminimal;
 
                         currentRest.NumberOfShortRestsInWeek = ++noOfShortDaysInCurrentWeek;
                     }
@@ -1592,7 +1592,7 @@ namespace TachoPlus.Infringements
                         (currentRest.Start < to && currentRest.End > to) ||
                         currentRest.Start >= from && currentRest.End <= to)
                     {
-                        if (currentRest.itype == RestTime.RestType.daily)
+                        if (currentRest.itype == RestTime.RestType.Iminimal)
                         {
                             if (currentRest.End < currentRest.Start)
                             {
@@ -1684,7 +1684,7 @@ namespace TachoPlus.Infringements
                     (rest.Start < to && rest.End > to) ||
                     rest.Start >= from && rest.End <= to)
                 {
-                    if (rest.itype == RestTime.RestType.daily)
+                    if (rest.itype == RestTime.RestType.Iminimal)
                     {
                         inf = new Infringement(InfringementType.less, InfringementNumber.DailyRest, rest.Start, rest.End, rest.NettoInRangeDuration, rest.NumberOfShortRestsInWeek);
                         inf.ExactPoint = rest.dayStart.AddHours(24);
@@ -1789,7 +1789,7 @@ namespace TachoPlus.Infringements
 
                 // A substitute rest is put into its own week first, and the normal assignment then
                 // continues with the next weekly rest.
-                if (assignedRest.itype == RestTime.RestType.daily || assignedRest.itype == RestTime.RestType.reduced_for_single_weekly_rest || assignedRest.itype == RestTime.RestType.weekly_international_first)
+                if (assignedRest.itype == RestTime.RestType.Iminimal || assignedRest.itype == RestTime.RestType.reduced_for_single_weekly_rest || assignedRest.itype == RestTime.RestType.weekly_international_first)
                 {
                     if (assignedRest.End >= actualWeek && assignedRest.Start < actualWeek.AddDays(7))
                     {
@@ -1832,7 +1832,7 @@ namespace TachoPlus.Infringements
                                     break;
                                 }
                                 assignedRest = weeklyRests[ixRest];
-                                if (assignedRest.itype == RestTime.RestType.daily ||
+                                if (assignedRest.itype == RestTime.RestType.Iminimal ||
                                     assignedRest.itype == RestTime.RestType.weekly_failed_ARV1 ||
                                     assignedRest.itype == RestTime.RestType.reduced_for_single_weekly_rest ||
                                     assignedRest.itype == RestTime.RestType.weekly_international_first)
@@ -1958,7 +1958,7 @@ namespace TachoPlus.Infringements
                         // Any non-ordinary weekly rest in the week after a reduced one is marked
                         // as a failed second reduced rest.
                         if (currentWeekRestInWeek.Rest.itype != RestTime.RestType.ordinary_rest &&
-                            currentWeekRestInWeek.Rest.itype != RestTime.RestType.daily &&
+                            currentWeekRestInWeek.Rest.itype != RestTime.RestType.Iminimal &&
                             currentWeekRestInWeek.Rest.itype != RestTime.RestType.reduced_for_single_weekly_rest &&
                             currentWeekRestInWeek.Rest.itype != RestTime.RestType.weekly_international_first &&
                             presWeekRestInWeek.Weekdate != currentWeekRestInWeek.Weekdate)
@@ -1967,7 +1967,7 @@ namespace TachoPlus.Infringements
                         }
                     }
 
-                    if (currentWeekRestInWeek.Rest.itype == RestTime.RestType.daily && presWeekRestInWeek.Rest.itype == RestTime.RestType.ordinary_rest)
+                    if (currentWeekRestInWeek.Rest.itype == RestTime.RestType.Iminimal && presWeekRestInWeek.Rest.itype == RestTime.RestType.ordinary_rest)
                     {
                         // mark that weekly rest before was ORDINARY
                         currentWeekRestInWeek.Rest.WeekBeforeWasOrdinaryWeekRest = true;
@@ -2118,7 +2118,7 @@ namespace TachoPlus.Infringements
                         }
                         infA.Overtime3 = compensation;
                     }
-                    else if (wRest.itype == RestTime.RestType.daily ||
+                    else if (wRest.itype == RestTime.RestType.Iminimal ||
                         wRest.itype == RestTime.RestType.weekly_ordinary_delayed ||
                         wRest.itype == RestTime.RestType.weekly_delayed ||
                         wRest.itype == RestTime.RestType.weekly_ordinary)

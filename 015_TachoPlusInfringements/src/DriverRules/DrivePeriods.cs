@@ -948,7 +948,7 @@ namespace TachoPlus.Infringements.DriverRules
 
             switch (calcValues.LawSettings.Law)
             {
-                case Laws.EU: // issue 2242 : EU drivebreak calc also with default setting
+                case Laws.EU_561_2006: // issue 2242 : EU drivebreak calc also with default setting
                 case Laws.Aetr:
                 case Laws.EU_GB:
                 case Laws.EcEu:
@@ -1575,7 +1575,7 @@ namespace TachoPlus.Infringements.DriverRules
             // check week time in day prescribes pause
             if (calcValues.LawSettings.Law == Laws.GoodsEU
                 || (calcValues.LawSettings.integrateWorkTimeValidation
-                    && (calcValues.LawSettings.Law == Laws.EU || calcValues.LawSettings.Law == Laws.EcEu || calcValues.LawSettings.Law == Laws.EuPayrollVerif)
+                    && (calcValues.LawSettings.Law == Laws.EU_561_2006 || calcValues.LawSettings.Law == Laws.EcEu || calcValues.LawSettings.Law == Laws.EuPayrollVerif)
                     || ((calcValues.LawSettings.Law == Laws.FrancePayrollVerification || calcValues.LawSettings.Law == Laws.Aetr || calcValues.LawSettings.Law == Laws.Ard || calcValues.LawSettings.Law == Laws.ChangeAetrAr) && !calcValues.driverIsSelfdriver
                         || (calcValues.LawSettings.Law == Laws.ChangeEuDe || calcValues.LawSettings.Law == Laws.ContinuousDriveEuropeLuxembourg || calcValues.LawSettings.Law == Laws.ContinuousDriveSwitzerlandEuropeLuxembourg || calcValues.LawSettings.Law == Laws.ContinuousDriveSwitzerlandGermany)
                         )

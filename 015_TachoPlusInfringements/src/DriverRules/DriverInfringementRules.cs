@@ -1791,10 +1791,10 @@ namespace TachoPlus.Infringements.DriverRules
                     continue;
                 }
 
-                if (eve.EventType == EventTypes.Card)
+                if (eve.EventType == EventTypes.TachoDisc)
                 {
-                    // Card events go to the analog set only when they are out-of-range insertions
-                    // or withdrawals or carry a team flag; other card events are dropped.
+                    // Disc events go to the analog set only when they are out-of-range insertions
+                    // or withdrawals or carry a team flag; other disc events are dropped.
                     if (eve.EventSubType == EventSubtypes.CardInsertionStart_OutOfRange || eve.EventSubType == EventSubtypes.CardWithdrawal_OutOfRange || eve.IsTeamActivity)
                     {
                         analogEvents.Add(eve);

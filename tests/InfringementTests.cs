@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DradeVik.Tplus.CommonProperties;
+using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.Entities.Collections;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
+using GaltaFen.DataContract.Infringements;
+using GaltaFen.DataContract.TachoGroups;
+using TachoPlus.Infringements;
+using TachoPlus.Infringements.DriverRules;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace TachoPlus.Tests
+{
+    /// <summary>
+    /// The infringement engine (015) as 044's InfringementPersist runs it: a DriverInfringementRules,
+    /// ComputeInfris over a driver's events with the LawSettings of the settings, then the texts
+    /// (InfractionTexts) and the fines the engine set (InfringementDefinition).
+    /// </summary>
+    public class InfringementTests
+    {
+        private readonly ITestOutputHelper _out;
+        public InfringementTests(ITestOutputHelper output) { _out = output; }
+
+        private static readonly DateTime Monday = new DateTime(2024, 3, 4, 0, 0, 0, DateTimeKind.Utc);
+        private static readonly double[] Normal = { 4, 0.75, 4 };          // 8 h driving, 45 min break
+        private static readonly double[] TenHours = { 4.5, 0.75, 4.5, 0.75, 1 }; // an extended (10 h) day
+
+        // The settings list counts the tariffs without Italy 2007 (option 4001 off): 13 is Portugal, 14 Croatia.
+        private const int Portugal = 13, Croatia = 14;
+
+        private static Event Ev(DateTime time, EventSubtypes subtype)
+        {
+            var e = Event.CreateDeep();
+            e.DateTime = time;
+            e.EventType = EventTypes.DriverCard;
+            e.EventSubType = subtype;
+            return e;
+        }
+
+        /// <summary> Days of (day from Monday, start hour, drive/break/drive … hours); each day ends in a pause.</summary>
+        private static EventsCollection Days(params (double day, double start, double[] blocks)[] days)
+        {
+            var events = new EventsCollection();
+            foreach (var d in days)
+            {
+                var t = Monday.AddDays(d.day).AddHours(d.start);
+                for (int i = 0; i < d.blocks.Length; i++)
+                {
+                    events.Add(Ev(t, i % 2 == 0 ? EventSubtypes.DriverDrive : EventSubtypes.DriverPause));
+                    t = t.AddHours(d.blocks[i]);
+                }
+                events.Add(Ev(t, EventSubtypes.DriverPause));
+            }
+            events.Sort();
+            return events;
+        }
+
+        private (DriverInfringementRules rules, LawSettings law) Compute(EventsCollection events, int country = Portugal, Laws lawId = Laws.EU_561_2006, int days = 7)
+        {
+            var settings = new CommonSettings();
+            settings.PaneInfringements.Country_idx = country;
+            var law = new LawSettings(settings, lawId);
+            var rules = new DriverInfringementRules();
+            rules.ComputeInfris(events, Monday, Monday.AddDays(days), false, -1, false, law, null, true, TimeZoneInfo.Utc);
+            foreach (var i in rules.Infringements)
+                _out.WriteLine($"{i.Number} {i.Start:dd HH:mm}-{i.End:dd HH:mm} injury {i.InjuryValue} {i.Amount.Min}-{i.Amount.Max} {i.TBNumber} | {InfractionTexts.TitleText(law, i.Number)}");
+            return (rules, law);
+        }
+
+        private static Infringement[] Of(DriverInfringementRules rules, InfringementNumber number)
+        {
+            return rules.Infringements.Where(i => i.Number == number).ToArray();
+        }
+
+        [Fact]
+        public void AWeekUnderEu561GivesTheDrivingBreakAndRestInfringementsWithTextsAndFines()
+        {
+            // Monday 06:00: 4.5 h driving, 45 min break, 6 h driving (10.5 h, 6 h without a break) until 17:15;
+            // Tuesday starts at 01:15 after a daily rest of 8 h; the rest of the week is within the rules.
+            var events = Days((0, 6, new[] { 4.5, 0.75, 6 }), (1, 1.25, new[] { 4.0, 1, 4 }), (2, 6, Normal), (3, 6, Normal), (4, 6, Normal));
+            events.Add(Ev(Monday.AddHours(5.9), EventSubtypes.CardInsert));
+            events.Add(Ev(Monday.AddHours(17.5), EventSubtypes.CardWithdraw));
+            events.Sort();
+            var (rules, law) = Compute(events);
+
+            var daily = Of(rules, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests).Single();
+            Assert.Equal(TimeSpan.FromMinutes(30), daily.InjuryValue);      // 10.5 h against 10 h
+            Assert.Equal(204, daily.Amount.Min);
+            Assert.Equal(918, daily.Amount.Max);
+            Assert.Equal("Artº18 Nº1 a)", daily.TBNumber);
+            Assert.Contains("561/2006", InfractionTexts.ArticleText(daily, law));
+
+            var continuous = Of(rules, InfringementNumber.I7_Too_much_drive_without_pause).Single();
+            Assert.Equal(Monday.AddHours(11.25), continuous.Start);
+            Assert.Equal(TimeSpan.FromHours(1.5), continuous.InjuryValue);  // 6 h against 4.5 h
+            Assert.Equal("Artº19 Nº1 c)", continuous.TBNumber);
+
+            var rest = Of(rules, InfringementNumber.I6_Daily_rest_insufficient).Single();
+            Assert.Equal(Monday.AddHours(17.25), rest.Start);
+            Assert.Equal(TimeSpan.FromHours(1), rest.InjuryValue);         // 8 h against the reduced 9 h
+            Assert.Equal(612, rest.Amount.Min);
+            Assert.All(new[] { daily, continuous, rest }, i => Assert.False(string.IsNullOrEmpty(InfractionTexts.TitleText(law, i.Number))));
+            Assert.DoesNotContain(rules.Infringements, i => i.Start >= Monday.AddDays(2) && i.Type != InfringementType.Shiftbook);
+
+            // The card's usage period on Monday carries the driving in it.
+            var usage = rules.UsagePeriods.Single(p => p.StartUtc.Date == Monday);
+            Assert.Equal(TimeSpan.FromHours(10.5), usage.Drive);
+        }
+
+        [Fact]
+        public void OnlyTheThirdExtendedDayOfAWeekIsAnInfringementAndMondayStartsANewCount()
+        {
+            var (sameWeek, _) = Compute(Days((0, 6, TenHours), (1, 6, TenHours), (2, 6, TenHours), (3, 6, Normal)));
+            var third = Of(sameWeek, InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests).Single();
+            Assert.Equal(Monday.AddDays(2).Date, third.Start.Date);
+            Assert.Equal(TimeSpan.FromHours(1), third.InjuryValue);        // 10 h against 9 h
+            Assert.Empty(Of(sameWeek, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests));
+
+            // Friday, Saturday and the next Monday: two in the first week, one in the next.
+            var (overWeekEnd, _) = Compute(Days((4, 6, TenHours), (5, 6, TenHours), (7, 6, TenHours)), days: 10);
+            Assert.Empty(Of(overWeekEnd, InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests));
+        }
+
+        [Fact]
+        public void ABreakSplitInto15Then30MinutesCountsBut30Then15DoesNot()
+        {
+            var (rules, _) = Compute(Days((0, 6, new[] { 2, 0.25, 2.5, 0.5, 4 }), (1, 6, new[] { 2, 0.5, 2.5, 0.25, 4 })));
+            var continuous = Of(rules, InfringementNumber.I7_Too_much_drive_without_pause).Single();
+            Assert.Equal(Monday.AddDays(1).AddHours(6), continuous.Start);
+            Assert.Equal(TimeSpan.FromHours(4), continuous.InjuryValue);   // 8.5 h counted as one stretch
+        }
+
+        [Fact]
+        public void AnotherCountrysTariffPricesTheSameInfringementByItsOwnRules()
+        {
+            var week = Days((0, 6, new[] { 4.5, 0.75, 6 }));
+            var (portugal, lawPt) = Compute(week);
+            var (croatia, lawHr) = Compute(week, Croatia);
+            Assert.Equal("Portugal", lawPt.CurrentInfringementDefinition.GetTariffName());
+            Assert.Equal("Croatia", lawHr.CurrentInfringementDefinition.GetTariffName());
+            var pt = Of(portugal, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests).Single();
+            var hr = Of(croatia, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests).Single();
+            Assert.Equal(pt.InjuryValue, hr.InjuryValue);
+            Assert.NotEqual(pt.TBNumber, hr.TBNumber);
+            Assert.True(hr.Amount.Max > 0);
+
+            // The built-in catalogue lists the tariffs the settings offer (Italy 2007 only with option 4001), Sweden last.
+            var names = lawPt.CurrentInfringementDefinition.GetTariffList();
+            Assert.Equal(15, names.Count);
+            Assert.Equal("Sweden", names.Last());
+            Assert.DoesNotContain("Italy_DDL_27_06_2007", names);
+        }
+    }
+}
