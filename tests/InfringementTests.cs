@@ -134,6 +134,20 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void TheSwissArv2LawAllowsNineHoursADayWhereEu561AllowsTen()
+        {
+            var day = Days((0, 6, new[] { 4.5, 0.75, 4, 0.75, 1 }));   // 9.5 h driving
+            var (eu, _) = Compute(day);
+            Assert.Empty(Of(eu, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests));
+
+            var (ch, law) = Compute(day, lawId: Laws.CH_ARV2_98);
+            var daily = Of(ch, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests).Single();
+            Assert.Equal(TimeSpan.FromMinutes(30), daily.InjuryValue);
+            Assert.Contains("ARV 2", InfractionTexts.ArticleText(daily, law));
+            Assert.Equal(Laws.EU_561_2006, LawSettings.GetDefaultLaw(new CommonSettings()));
+        }
+
+        [Fact]
         public void AnotherCountrysTariffPricesTheSameInfringementByItsOwnRules()
         {
             var week = Days((0, 6, new[] { 4.5, 0.75, 6 }));

@@ -117,7 +117,7 @@ namespace TachoPlus.Infringements {
             if (!_settings.Default.MobilitypackStartDisableDateCheck) {
                 // ARV1InSwitzerland has its own start dates. Every other law, including the other
                 // Swiss laws, uses the second pair.
-                if (Law == Laws.ARV1InSwitzerland) {
+                if (Law == Laws.CH_ARV1_2011) {
                     this.MobilitypackBorderCrossingStart = new DateTime(2022, 2, 2);
                     this.MobilitypackStart = new DateTime(2022, 1, 1);
                 }
@@ -438,7 +438,7 @@ namespace TachoPlus.Infringements {
 
         public static bool IsEUWeekAverageOfKnownLaw(Laws law) {
             switch(law) {
-                case Laws.EGLawRoadTransport:
+                case Laws.EU_561_2006:
                 case Laws.ARVInGermany:
                 case Laws.ARVInItaly:
                 case Laws.ARVInSpain:
@@ -467,7 +467,7 @@ namespace TachoPlus.Infringements {
         /// This is the EU set plus ARV1InSwitzerland. The other Swiss laws are not included.
         /// </summary>
         public static bool IsWeekAverageOfKnownLaw(Laws law) {
-            if(law == Laws.ARV1InSwitzerland)
+            if(law == Laws.CH_ARV1_2011)
                 return true;
             return IsEUWeekAverageOfKnownLaw(law);
         }
@@ -500,18 +500,18 @@ namespace TachoPlus.Infringements {
                 throw new ArgumentNullException("Global settings reference required");
             if(law == Laws.NoLaw)
                 law = LawSettings.GetDefaultLaw(settings);
-            return law == Laws.ARV1InSwitzerland || law == Laws.RoadSafetyLawWorkTimes;
+            return law == Laws.CH_ARV1_2011 || law == Laws.CH_ARV1_95;
         }
 
         /// <summary>
         /// This covers every Swiss variant: both ARV1 laws and both ARV2 laws.
         /// </summary>
         public static bool IsChLaw(Laws law) {
-            return law == Laws.ARV1InSwitzerland || law == Laws.RoadSafetyLawWorkTimes || IsCHArv2Law(law);
+            return law == Laws.CH_ARV1_2011 || law == Laws.CH_ARV1_95 || IsCHArv2Law(law);
         }
 
         public static bool IsCHArv2Law(Laws law) {
-            return law == Laws.ARV2InSwitzerland || law == Laws.Springer_CHARV2;
+            return law == Laws.CH_ARV2_98 || law == Laws.Springer_CHARV2;
         }
 
         private bool _lawExtendedWork4002;
@@ -596,10 +596,10 @@ namespace TachoPlus.Infringements {
             // Standby counts as law work only under RoadSafetyLawWorkTimes, ARV2InSwitzerland and
             // Springer_CHARV2, and then only if standby counts as work at all. Every other law
             // gets false.
-            this.StandbyIsLawWork = this.Law == Laws.RoadSafetyLawWorkTimes || this.Law == Laws.ARV2InSwitzerland || this.Law == Laws.Springer_CHARV2 ? this.StandbyIsWork : false;
+            this.StandbyIsLawWork = this.Law == Laws.CH_ARV1_95 || this.Law == Laws.CH_ARV2_98 || this.Law == Laws.Springer_CHARV2 ? this.StandbyIsWork : false;
             // Multiple reduced weekly rests apply only to ARV1InSwitzerland. For every other law
             // this is false regardless of the option.
-            this.ARV1MultipleReducedWR = this.Law == Laws.ARV1InSwitzerland ? this._settings.PaneInfringements.ARV1doubleReducedWR : false;
+            this.ARV1MultipleReducedWR = this.Law == Laws.CH_ARV1_2011 ? this._settings.PaneInfringements.ARV1doubleReducedWR : false;
 
             ARV2OptionPause40minAllowed = _settings.PaneInfringements.ARV2_40minPauseAllowed;
             ARV2OptionDrivepauseWithoutWork = _settings.PaneInfringements.ARV2_DrivepauseWithoutWork;
@@ -657,7 +657,7 @@ namespace TachoPlus.Infringements {
             // This law group shares a 9 h team and first split rest, a 60 h weekly work time, 6 h
             // of work before a break, and two stepped pause thresholds: 30 min after 6 h of work
             // and 45 min after 9 h.
-            if (this.Law == Laws.ARVInPoland || this.Law == Laws.EGLawRoadTransport || this.Law == Laws.ARVInGermany || this.Law == Laws.ARVInNorway || this.Law == Laws.ARV1InSwitzerland || this.Law == Laws.ARVInTheNetherlands || this.Law == Laws.ARVInSlovenia || this.Law == Laws.ARVInItaly || this.Law == Laws.ARVInPortugal || this.Law == Laws.ARVInSpain) {
+            if (this.Law == Laws.ARVInPoland || this.Law == Laws.EU_561_2006 || this.Law == Laws.ARVInGermany || this.Law == Laws.ARVInNorway || this.Law == Laws.CH_ARV1_2011 || this.Law == Laws.ARVInTheNetherlands || this.Law == Laws.ARVInSlovenia || this.Law == Laws.ARVInItaly || this.Law == Laws.ARVInPortugal || this.Law == Laws.ARVInSpain) {
                 this.RecreationTeam = TimeSpan.FromHours(9);
                 this.RecreationSplited1 = TimeSpan.FromHours(9);
                 this.RecreationSplited2 = TimeSpan.FromHours(3);
@@ -675,7 +675,7 @@ namespace TachoPlus.Infringements {
                 this.PausWorkTime3 = TimeSpan.FromHours(0);
                 this.MinPausTime3 = TimeSpan.FromMinutes(0);
             }
-            else if (this.Law == Laws.ARV2InSwitzerland || this.Law == Laws.Springer_CHARV2) {
+            else if (this.Law == Laws.CH_ARV2_98 || this.Law == Laws.Springer_CHARV2) {
                 this.PeriodeDriveTimeOrdinary = TimeSpan.FromHours(9);
                 this.PeriodeDriveTimeMax = TimeSpan.FromHours(9);
                 this.DrivePause = TimeSpan.FromMinutes(30);
@@ -811,10 +811,10 @@ namespace TachoPlus.Infringements {
                 //idx indizes are computed from this order, but we do not have an already filtered list
 
                 //Can happen, when a different project has Laws that are not in this project
-                if(!DradeVik.Tplus.CompilationFlags.IsObrebex && DefaultLawId >= (int)Laws.EGLawRoadTransport) {
+                if(!DradeVik.Tplus.CompilationFlags.IsObrebex && DefaultLawId >= (int)Laws.EU_561_2006) {
                     DefaultLawId += 3;
                 }
-                if(DradeVik.Tplus.CompilationFlags.IsIxvoVia && DefaultLawId >= (int)Laws.ARV2InSwitzerland) {
+                if(DradeVik.Tplus.CompilationFlags.IsIxvoVia && DefaultLawId >= (int)Laws.CH_ARV2_98) {
                     DefaultLawId++;
                 }
                 DefaultLawId++; //Ignore NoLaw!
@@ -824,8 +824,8 @@ namespace TachoPlus.Infringements {
             // ARV1InSwitzerland in Obrebex builds and to EGLawRoadTransport in all other builds.
             if(DefaultLawId <= 0 || !Enum.IsDefined(typeof(Laws), DefaultLawId)) {
                 if(DradeVik.Tplus.CompilationFlags.IsObrebex)
-                    return Laws.ARV1InSwitzerland;
-                return Laws.EGLawRoadTransport;
+                    return Laws.CH_ARV1_2011;
+                return Laws.EU_561_2006;
             }
             else {
                 return (Laws)DefaultLawId;
