@@ -102,7 +102,12 @@ namespace TachoPlus.Tests
             Assert.Equal(Monday.AddHours(17.25), rest.Start);
             Assert.Equal(TimeSpan.FromHours(1), rest.InjuryValue);         // 8 h against the reduced 9 h
             Assert.Equal(612, rest.Amount.Min);
-            Assert.All(new[] { daily, continuous, rest }, i => Assert.False(string.IsNullOrEmpty(InfractionTexts.TitleText(law, i.Number))));
+            // Driving is work too: 10.5 h against the 10 h of directive 2002/15.
+            var work = Of(rules, InfringementNumber.I19_Work_time_in_day_exceeded).Single();
+            Assert.Equal(TimeSpan.FromHours(10.5), work.Overtime);
+            Assert.Contains("2002/15", InfractionTexts.ArticleText(work, law));
+
+            Assert.All(new[] { daily, continuous, rest, work }, i => Assert.False(string.IsNullOrEmpty(InfractionTexts.TitleText(law, i.Number))));
             Assert.DoesNotContain(rules.Infringements, i => i.Start >= Monday.AddDays(2) && i.Type != InfringementType.Shiftbook);
 
             // The card's usage period on Monday carries the driving in it.
