@@ -8,10 +8,9 @@ using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using TachoPlus.Licensing;
-using TachoPlus.Server;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
-using DurationCalculation = TachoPlus.Infringements.DriverRules.DurationCalculation;
+using DurationCalculation = TachoPlus.Infringements.DurationCalculation;
 using Newtonsoft.Json;
 using System.Runtime.Serialization;
 
@@ -949,7 +948,7 @@ namespace TachoPlus.Infringements.DriverRules
 
             switch (calcValues.LawSettings.Law)
             {
-                case Laws.EU: // issue 2242 : EU drivebreak calc also with default setting
+                case Laws.EU_561_2006: // issue 2242 : EU drivebreak calc also with default setting
                 case Laws.AETR:
                 case Laws.EU_GB:
                 case Laws.EcEu:
