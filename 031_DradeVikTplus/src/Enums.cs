@@ -426,7 +426,13 @@ namespace DradeVik.Tplus
         Activation = 1,
         FirstInstallation = 2,
         Installation = 3,
-        PeriodicCalibration = 4
+        PeriodicCalibration = 4,
+        // Purposes the reader (038 Scanner) also names, with no code of their own above: values of their own
+        // in the manufacturer-specific range.
+        seal = 0x80,
+        faultRepair = 0x81,
+        otherReason = 0x82,
+        afterFault = 0x83
     }
 
     /// <summary>
@@ -520,6 +526,8 @@ namespace DradeVik.Tplus
     {
         Out_of_scope_Begin = 1,
         Out_of_scope_End = 2,
-        Ferry_or_train_crossing = 3
+        Ferry_or_train_crossing = 3,
+        // The end of a ferry/train crossing (Gen2), which the reader (038 Scanner) reads apart from its begin.
+        Ferry_or_train_crossing_End = 4
     }
 }

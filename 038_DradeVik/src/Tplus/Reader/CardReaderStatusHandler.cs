@@ -1,5 +1,4 @@
 using System.Collections.Concurrent;
-using DradeVik.Commons.Util;
 using DradeVik.Tplus.Entities;
 using TachoPlus.Licensing;
 using TachoPlus.SmartCardApi;

@@ -1,8 +1,5 @@
 using System;
-using TachoPlus.SmartCardApi.Tool.Contract.Recorder;
-using GaltaFen.DataContract.Downloaded;
 using TachoPlus.Parser;
-using GaltaFen.DataContract.Const;
 using GaltaFen.DataContract.Settings;
 using System.IO;
 using System.Globalization;

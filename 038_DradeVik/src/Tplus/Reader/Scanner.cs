@@ -1,9 +1,4 @@
-using DradeVik.Commons.NetStd.Extensions;
 using DradeVik.Resources;
-using DradeVik.Reader.ExceptionsAndLogging;
-using DradeVik.Reader.Helpers;
-using DradeVik.Reader.Validator;
-using DradeVik.Tplus.Card.Utils;
 using DradeVik.Tplus.TachographBaseTypes;
 
 using System;
@@ -14,7 +9,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 
-using DradeVik.Common.Utils;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Exceptions;
 using DradeVik.Tplus.Entities;
@@ -23,16 +17,13 @@ using PlaceRecord = DradeVik.Tplus.TachographBaseTypes.PlaceRecord;
 using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
 using Driver = DradeVik.Tplus.Entities.Org.Driver;
 using ActuatorTypes = DradeVik.Tplus.TachographBaseTypes.Enums.ActuatorTypes;
-using ActivitiySlot = DradeVik.Tplus.TachographBaseTypes.Enums.ActivitiySlot;
+using ActivitiySlot = DradeVik.Tplus.ActivitiySlot;
+using TachographBaseTypes = DradeVik.Tplus.TachographBaseTypes;
 using ByteArrayComparer = DradeVik.Tplus.Utils.ByteArrayComparer;
 using TachoPlus.Parser;
 using TachoPlus.Parser.Nodes;
 using TachoPlus.Parser.Nodes.EF;
 using TachoPlus.Parser.Nodes.TREP;
-using TachoPlus.Parser.Utils;
-using TachoPlus.SmartCardAPILib.PCSC;
-using TachoPlus.SmartCardAPILib.ReadCard;
-using TachoPlus.Security.TokenValidation;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Settings;
 using GaltaFen.DataContract.TachoGroups;
@@ -81,7 +72,7 @@ namespace Tplus.Reader
             if (bufferReplaced)
                 scanData.UncutBuffer = origBuffer;
 
-            if (parser.ParserSettings.ThrowExceptionIfRequiredNodesAreMissing && scanData.MissNodeState >= TreeNodeBase.MissNodeState.Any)
+            if (parser.ParserSettings.ThrowExceptionIfRequiredNodesAreMissing && scanData.MissNodeState >= MissNodeResult.MissRequired)
             {
                 throw new IncompleteData(TextResources.GetText(5738, "Fehlende gesetzlich vorgeschriebene Datenblöcke:") + "\n" + TachoPlus.Parser.ScanData.TranslateMissedNodes(scanData.MissNodeList), parser.Buffer);
             }
@@ -289,7 +280,7 @@ namespace Tplus.Reader
             Vehicle v = Vehicle.CreateDeep();
             v.SetNewRegistrationNumber(Encoding.Default.GetBytes("UNK"));
             v.EventSource.Name = "UNK";
-            v.SetTachographType(TachographTypes.Digital);
+            v.SetTachographType(TachographTypes.DigitalTacho);
             v.Odometer = 0;
             v.Labelling = v.EventSource.Name;
             v.StartDate = SqlDateTime.MinValue.Value;
@@ -683,7 +674,7 @@ namespace Tplus.Reader
                     TachographBaseTypes.Enums.TREPID trepid = scanData.Generation == DradeVik.Tplus.TachographBaseTypes.Enums.DataStructureVersion.Version1
                         ? TachographBaseTypes.Enums.TREPID.TREP_04h
                         : TachographBaseTypes.Enums.TREPID.TREP_24h;
-                    scanData.AddIgnoredDataNode(trepid);
+                    scanData.AddIgnoredDataNode(trepid, null, IgnoredDataReason.InvalidSignature);
                 }
             }
 
@@ -1027,7 +1018,7 @@ namespace Tplus.Reader
                 {
                     ev = Event.CreateDeep();
                     ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Extended;
-                    ev.EventSubType = record.HighResTriggerType == HighResTriggerTypes.SuddenAccelerationHighRpm
+                    ev.EventSubType = record.HighResTriggerType == HighResTriggerTypes.AccGt3mps2
                         ? EventSubtypes.VU_SUDDENSPEEDUP_PRE
                         : EventSubtypes.VU_SUDDENSLOWDOWN_PRE;
                     // The pre-trigger event is placed one minute before the trigger, and the
@@ -1042,7 +1033,7 @@ namespace Tplus.Reader
 
                     ev = Event.CreateDeep();
                     ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Extended;
-                    ev.EventSubType = record.HighResTriggerType == HighResTriggerTypes.SuddenAccelerationHighRpm
+                    ev.EventSubType = record.HighResTriggerType == HighResTriggerTypes.AccGt3mps2
                         ? EventSubtypes.VU_SUDDENSPEEDUP_POST
                         : EventSubtypes.VU_SUDDENSLOWDOWN_POST;
                     ev.DateTime = record.HighResTriggerTime;
@@ -1134,11 +1125,11 @@ namespace Tplus.Reader
                     Vehicle calibrationVehicle = GetVehicleCalibration(calibRec.CalibrationRecord, scanData.Vehicles);
                     Vehicle vehicle = GetVehicleFromCalibrationRecord(currentVehicle, calibrationVehicle, calibRec, licencePlate);
 
-                    if (calibRec.CalibrationPurpose == DradeVik.Tplus.TachographBaseTypes.Enums.CalibrationPurpose.seal
-                        || calibRec.CalibrationPurpose == DradeVik.Tplus.TachographBaseTypes.Enums.CalibrationPurpose.faultRepair
-                        || calibRec.CalibrationPurpose == DradeVik.Tplus.TachographBaseTypes.Enums.CalibrationPurpose.otherReason
-                        || calibRec.CalibrationPurpose == DradeVik.Tplus.TachographBaseTypes.Enums.CalibrationPurpose.afterFault
-                        || calibRec.CalibrationPurpose == DradeVik.Tplus.TachographBaseTypes.Enums.CalibrationPurpose.activation)
+                    if (calibRec.CalibrationPurpose == DradeVik.Tplus.CalibrationPurpose.seal
+                        || calibRec.CalibrationPurpose == DradeVik.Tplus.CalibrationPurpose.faultRepair
+                        || calibRec.CalibrationPurpose == DradeVik.Tplus.CalibrationPurpose.otherReason
+                        || calibRec.CalibrationPurpose == DradeVik.Tplus.CalibrationPurpose.afterFault
+                        || calibRec.CalibrationPurpose == DradeVik.Tplus.CalibrationPurpose.Activation)
                     {
                         scanData.AddVehicleToUsagePeriods(vehicle, calibRec.CalibrationRecord.GetCalibrationDateTime());
                     }
@@ -1262,7 +1253,7 @@ namespace Tplus.Reader
                     currentVehicle = Vehicle.CreateDeep();
                     currentVehicle.SetNewRegistrationNumber(calibrationRecord.CalibrationRecord.VehicleRegistrationIdentification.Native);
                     currentVehicle.SetCountryOfEstablishmentFromRegistration();
-                    currentVehicle.SetTachographType(TachographTypes.Digital);
+                    currentVehicle.SetTachographType(TachographTypes.DigitalTacho);
                     currentVehicle.EventSource.CurrentIdentification.LastCollectionDateTime = null;
                     currentVehicle.Labelling = currentVehicle.EventSource.Name = identification;
                 }
@@ -1392,7 +1383,7 @@ namespace Tplus.Reader
                     break;
             }
 
-            scanData.AddIgnoredDataNode(trepId, trep2Item.CurrentDateTime.DateValue);
+            scanData.AddIgnoredDataNode(trepId, trep2Item.CurrentDateTime.DateValue, IgnoredDataReason.InvalidSignature);
         }
 
         private void AddVuActivities2(EventsCollection events, ITrepX2 dataNode, ScanData scanData, ActuatorsLog actuatorsLog, ActuatorsLog actuatorsCoDriverLog)
@@ -1499,7 +1490,7 @@ namespace Tplus.Reader
                 DetectOverlappingOfNextCardInsert(dataNode.VuCardIWRecordList, i, evWithDrawCard);
 
                 // Store card start and end time in actuatorsLog
-                if (insertWithdraw.CardSlotNumber == CardSlotNumber.SecondSlot)
+                if (insertWithdraw.CardSlotNumber == CardSlotNumber.CoDriverSlot)
                 {
                     evInsertCard.EventSubType = EventSubtypes.INSCARD2;
                     evWithDrawCard.EventSubType = EventSubtypes.WDCARD2;
@@ -1620,7 +1611,7 @@ namespace Tplus.Reader
                 ev.ValidationState = dataNode.SignatureValidationState;
                 ev.EventSubType = GetSubType(activChange);
 
-                if (activChange.Slot == ActivitiySlot.DRIVER)
+                if (activChange.Slot == ActivitiySlot.Driver)
                 {
                     // Two driver-slot changes with the same timestamp are pushed apart by one
                     // second, so they keep distinct times and stay in order.
@@ -1667,14 +1658,14 @@ namespace Tplus.Reader
                 ev.ValidationState = dataNode.SignatureValidationState;
                 switch (placeEntry.Place.EntryTypeDailyWorkPeriod)
                 {
-                    case DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.Begin:
-                    case DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.StartBetweenWorkPeriods:
-                    case DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.EntryInOtherEu_EECcountry:
+                    case DradeVik.Tplus.EntryTypeDailyWorkPeriod.Begin_related_time_card_insertion_time_or_time_of_entry:
+                    case DradeVik.Tplus.EntryTypeDailyWorkPeriod.Begin_related_time_manually_entered_start_time:
+                    case DradeVik.Tplus.EntryTypeDailyWorkPeriod.Begin_related_time_assumed_by_VU:
                         ev.EventSubType = EventSubtypes.DRIVERENTRYTIME;
                         break;
-                    case DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.End:
-                    case DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.EndBetweenWorkPeriods:
-                    case DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.ExitOtherEu_EEC:
+                    case DradeVik.Tplus.EntryTypeDailyWorkPeriod.End_related_time_card_withdrawal_time_or_time_of_entry:
+                    case DradeVik.Tplus.EntryTypeDailyWorkPeriod.End_related_time_manually_entered_end_of_work_period:
+                    case DradeVik.Tplus.EntryTypeDailyWorkPeriod.End_related_time_assumed_by_VU:
                         ev.EventSubType = EventSubtypes.DRIVEREXITTIME;
                         break;
                 }
@@ -1755,7 +1746,7 @@ namespace Tplus.Reader
 
             jointEvents.Sort((x, y) => x.DateTime.CompareTo(y.DateTime));
 
-            scanData.SetEvents(jointEvents, lastDateCanBeModified: lastDateIsDefault);
+            scanData.SetEvents(jointEvents, calcDateLast: lastDateIsDefault);
             scanData.Vehicles = vehiclesGen1;
         }
 
@@ -1942,7 +1933,7 @@ namespace Tplus.Reader
         private void GetDriverControlActivityData(ScanData scanData, EF0508ControlActivityDataNode controlActivityNode, Actuator actuator, VehiclesCollection vehicles, EventsCollection events)
         {
             // A null node also passes this test. The ControlTime access below would then throw.
-            if (controlActivityNode?.CardControlActivityDataRecord.ControlType != DradeVik.Tplus.TachographBaseTypes.Enums.ControlType.NoControl)
+            if (controlActivityNode?.CardControlActivityDataRecord.ControlType != GaltaFen.DataContract.TachographBaseTypes.Enums.ControlType.None)
             {
                 Event evControlCard = Event.CreateDeep();
                 evControlCard.ValidationState = controlActivityNode.SignatureValidationState;
@@ -2129,7 +2120,7 @@ namespace Tplus.Reader
                 ev.DateTime = pw.EntryTime;
                 ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Activity;
                 // The subtype is PLACE offset by the entry type value.
-                ev.EventSubType = (EventSubtypes)(EventSubtypes.PLACE + (int)pw.EntryTypeDailyWorkPeriod);
+                ev.EventSubType = (EventSubtypes)((int)EventSubtypes.PLACE + (int)pw.EntryTypeDailyWorkPeriod);
                 ev.Value = value;
 
                 VehiclesCollection.GetVehicleMode getVehicleMode = GetVehicleMode(pw);
@@ -2158,13 +2149,13 @@ namespace Tplus.Reader
             // attach to the next one.
             return placeEntry.EntryTypeDailyWorkPeriod switch
             {
-                DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.Begin
-                or DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.StartBetweenWorkPeriods
-                or DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.EntryInOtherEu_EECcountry => VehiclesCollection.GetVehicleMode.Previous,
-                DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.End
-                or DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.EndBetweenWorkPeriods
-                or DradeVik.Tplus.TachographBaseTypes.Enums.EntryTypeDailyWorkPeriod.ExitOtherEu_EEC => VehiclesCollection.GetVehicleMode.Next,
-                _ => VehiclesCollection.GetVehicleMode.Next,
+                DradeVik.Tplus.EntryTypeDailyWorkPeriod.Begin_related_time_card_insertion_time_or_time_of_entry
+                or DradeVik.Tplus.EntryTypeDailyWorkPeriod.Begin_related_time_manually_entered_start_time
+                or DradeVik.Tplus.EntryTypeDailyWorkPeriod.Begin_related_time_assumed_by_VU => VehiclesCollection.GetVehicleMode.PreviousVehicle,
+                DradeVik.Tplus.EntryTypeDailyWorkPeriod.End_related_time_card_withdrawal_time_or_time_of_entry
+                or DradeVik.Tplus.EntryTypeDailyWorkPeriod.End_related_time_manually_entered_end_of_work_period
+                or DradeVik.Tplus.EntryTypeDailyWorkPeriod.End_related_time_assumed_by_VU => VehiclesCollection.GetVehicleMode.NextVehicle,
+                _ => VehiclesCollection.GetVehicleMode.NextVehicle,
             };
         }
 
@@ -2176,7 +2167,7 @@ namespace Tplus.Reader
             {
                 var rec = evc[i];
 
-                if (rec.FaultType == DradeVik.Tplus.TachographBaseTypes.Enums.EventFaultType.Insurance)
+                if (rec.FaultType == DradeVik.Tplus.EventFaultType.Power_supply_interruption)
                 {
                     // For an insurance fault with a missing end or begin time, the other time is
                     // used, so both the power-down and recover events are always produced.
@@ -2297,13 +2288,13 @@ namespace Tplus.Reader
                     var loadTypeEntryForVehicleFirstUse = GetLoadTypeEntryForVehicleFirstUse(nodeLoadTypeEntries, rec.VehicleFirstUse);
                     if (loadTypeEntryForVehicleFirstUse != null)
                     {
-                        if (loadTypeEntryForVehicleFirstUse.LoadTypeEntered == GaltaFen.DataContract.TachographBaseTypes.Enums.LoadType.LoadTypeEntered_LastKnownLoad)
+                        if (loadTypeEntryForVehicleFirstUse.LoadTypeEntered == GaltaFen.DataContract.TachographBaseTypes.Enums.LoadType.Goods)
                         {
-                            vehicle.VehicleType = VehicleTypes.LADEN;
+                            vehicle.VehicleType = VehicleTypes.Truck;
                         }
-                        else if (loadTypeEntryForVehicleFirstUse.LoadTypeEntered == GaltaFen.DataContract.TachographBaseTypes.Enums.LoadType.LoadTypeEntered_NoLoad)
+                        else if (loadTypeEntryForVehicleFirstUse.LoadTypeEntered == GaltaFen.DataContract.TachographBaseTypes.Enums.LoadType.Passengers)
                         {
-                            vehicle.VehicleType = VehicleTypes.UNLADEN;
+                            vehicle.VehicleType = VehicleTypes.Bus;
                         }
                     }
 
@@ -2370,10 +2361,10 @@ namespace Tplus.Reader
             vehicle.EventSource.CurrentIdentification.VehicleIdentificationNumber = identificationNumber;
             if (vehicle.CountryOfEstablishment != null)
             {
-                vehicle.EventSource.CurrentIdentification.CountryOfEstablishment = (byte)vehicle.CountryOfEstablishment;
+                vehicle.EventSource.CurrentIdentification.CountryOfEstablishment = (NationNumeric)vehicle.CountryOfEstablishment;
             }
 
-            vehicle.SetTachographType(TachographTypes.Digital);
+            vehicle.SetTachographType(TachographTypes.DigitalTacho);
             // A "? " prefix marks labels that come from card data, unless a licence flag or the
             // personal build turns this off.
             if (!LicenceFlags.IsPoliceControl && !LicenceFlags.CreateVehicleDriversWithoutQuestionMark && !CompilationFlags.IsPersonal)
@@ -2525,14 +2516,14 @@ namespace Tplus.Reader
                             EventSubtypes subType = 0;
                             switch (rec.CompanyActivityType)
                             {
-                                case DradeVik.Tplus.CompanyActivityType.Download:
-                                case DradeVik.Tplus.CompanyActivityType.DownloadRequest:
+                                case DradeVik.Tplus.CompanyActivityType.DardDownloading:
+                                case DradeVik.Tplus.CompanyActivityType.VuDownloading:
                                     subType = EventSubtypes.DOWNLOADCARDFORCMPCOMP;
                                     break;
-                                case DradeVik.Tplus.CompanyActivityType.LockIn:
+                                case DradeVik.Tplus.CompanyActivityType.VuLockIn:
                                     subType = EventSubtypes.LOCKINSTACMP;
                                     break;
-                                case DradeVik.Tplus.CompanyActivityType.LockOut:
+                                case DradeVik.Tplus.CompanyActivityType.VuLockOut:
                                     subType = EventSubtypes.LOCKOUTSTACMP;
                                     break;
                             }
@@ -2666,19 +2657,19 @@ namespace Tplus.Reader
         private Event BuildSpecificCondition(SpecificConditionRecord specNode)
         {
             var eve = Event.CreateDeep();
-            if (SpecificConditionType.ControlBegin == specNode.SpecificConditionType)
+            if (SpecificConditionType.Out_of_scope_Begin == specNode.SpecificConditionType)
             {
                 eve.EventSubType = EventSubtypes.RESTRICTEDCONTROL_CARD;
             }
-            else if (SpecificConditionType.ControlEnd == specNode.SpecificConditionType)
+            else if (SpecificConditionType.Out_of_scope_End == specNode.SpecificConditionType)
             {
                 eve.EventSubType = EventSubtypes.RESTRICTEDCONTROL_VU;
             }
-            else if (SpecificConditionType.EnteringFerryTrainBegin == specNode.SpecificConditionType)
+            else if (SpecificConditionType.Ferry_or_train_crossing == specNode.SpecificConditionType)
             {
                 eve.EventSubType = EventSubtypes.FERRYTRAIN;
             }
-            else if (SpecificConditionType.EnteringFerryTrainEnd == specNode.SpecificConditionType)
+            else if (SpecificConditionType.Ferry_or_train_crossing_End == specNode.SpecificConditionType)
             {
                 eve.EventSubType = EventSubtypes.FERRYTRAIN_VU;
             }
@@ -2725,7 +2716,7 @@ namespace Tplus.Reader
         /// <param name="eventSourcesDictionnary"></param>
         /// <param name="getVehicleMode"></param>
         /// <returns></returns>
-        private bool SetEventSourceInEvent(Event evnt, VehiclesCollection vehicles, EventSourcesDictionary eventSourcesDictionnary, VehiclesCollection.GetVehicleMode getVehicleMode = VehiclesCollection.GetVehicleMode.Next)
+        private bool SetEventSourceInEvent(Event evnt, VehiclesCollection vehicles, EventSourcesDictionary eventSourcesDictionnary, VehiclesCollection.GetVehicleMode getVehicleMode = VehiclesCollection.GetVehicleMode.NextVehicle)
         {
             var vehicle = vehicles.GetVehicle(evnt.DateTime, getVehicleMode);
             return SetEventSourceInEvent(evnt, vehicle?.EventSource, eventSourcesDictionnary);

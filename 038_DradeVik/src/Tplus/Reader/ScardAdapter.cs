@@ -798,16 +798,16 @@ namespace Tplus.Reader
             // read special data on card type
             switch (identification.ApplicationIdentification.TypeOfTachographCardId)
             {
-                case EquipmentType.T_CARD_COMPANY:
+                case EquipmentType.CompanyCard:
                     return ProcessCompanyCard(DataStructureVersion.Gen1, SecureHashAlgorythmType.None, ref cardStep);
 
-                case EquipmentType.T_CARD_CONTROL:
+                case EquipmentType.ControlCard:
                     return ProcessControlCard(DataStructureVersion.Gen1, SecureHashAlgorythmType.None, ref cardStep);
 
-                case EquipmentType.T_CARD_DRIVER:
+                case EquipmentType.DriverCard:
                     return ProcessDriverCard(DataStructureVersion.Gen1, SecureHashAlgorythmType.None, ref cardStep);
 
-                case EquipmentType.T_CARD_WORKSHOP:                    
+                case EquipmentType.WorkshopCard:                    
                     return ProcessWorkshopCard(DataStructureVersion.Gen1, SecureHashAlgorythmType.None, ref cardStep);
             }
             // An unknown card type returns false, so this generation counts as not processed.
@@ -924,8 +924,8 @@ namespace Tplus.Reader
 
             // The sign certificate is read only for driver and workshop cards. Control and company
             // cards skip it and go straight to the link certificate.
-            if (identification.ApplicationIdentification.TypeOfTachographCardId == EquipmentType.T_CARD_DRIVER ||
-               identification.ApplicationIdentification.TypeOfTachographCardId == EquipmentType.T_CARD_WORKSHOP)
+            if (identification.ApplicationIdentification.TypeOfTachographCardId == EquipmentType.DriverCard ||
+               identification.ApplicationIdentification.TypeOfTachographCardId == EquipmentType.WorkshopCard)
             {
                 if (OnCardReadStep != null) OnCardReadStep(cardStep++, "\nReading CardSignCertificate Gen2...\n");
                 if (!ReadCertificateGen2IntoCard(this._card, FID.CardSignCertificate, identification.Gen, out _))
@@ -941,16 +941,16 @@ namespace Tplus.Reader
             // read special data on card type
             switch (identification.ApplicationIdentification.TypeOfTachographCardId)
             {
-                case EquipmentType.T_CARD_COMPANY:
+                case EquipmentType.CompanyCard:
                     return ProcessCompanyCard(identification.Gen, resultingShaType, ref cardStep);
 
-                case EquipmentType.T_CARD_CONTROL:
+                case EquipmentType.ControlCard:
                     return ProcessControlCard(identification.Gen, resultingShaType, ref cardStep);
 
-                case EquipmentType.T_CARD_DRIVER:
+                case EquipmentType.DriverCard:
                     return ProcessDriverCard(identification.Gen, resultingShaType, ref cardStep);
 
-                case EquipmentType.T_CARD_WORKSHOP:
+                case EquipmentType.WorkshopCard:
                     return ProcessWorkshopCard(identification.Gen, resultingShaType, ref cardStep);
             }
             return false;
@@ -977,7 +977,7 @@ namespace Tplus.Reader
                 var gen2Certificate = TachographCertificate.GetInstance(rawCertificate, out int certificateByteSize);
                 certificateAlgorithmSize = gen2Certificate.GetBitLength();
 
-                SmartcardClient.WriteFidHeaderAndDataToBuffer(card.Buffer, rawCertificate, (ushort)fid, (byte)gen, certificateByteSize);
+                SmartcardClient.WriteFidHeaderAndDataToBuffer(card.Buffer, rawCertificate, (ushort)fid, gen != DataStructureVersion.Gen1, certificateByteSize);
             }
             catch (Exception ex)
             {
@@ -1333,7 +1333,7 @@ namespace Tplus.Reader
             try
             {
                 int size = cardclient.ReadFileSigned(fid, cardclient.Buffer, minsize, maxsize, 
-                    skipSignatureComputation, (byte)gen, shaType, true, rawDataStream);
+                    skipSignatureComputation, gen != DataStructureVersion.Gen1, shaType, true, rawDataStream);
                 
                 log?.Info2("Loaded FID {0,4:X} returned size {1}", fid, size);
                 return true;

@@ -1,5 +1,4 @@
 using DradeVik.Tplus.Logger;
-using DradeVik.Tplus.Parser;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using Tplus.VUSerial;
 using System;

@@ -3,7 +3,6 @@ using System;
 using DradeVik.Tplus.Logger;
 using TachoPlus.SmartCardApi;
 using TachoPlus.Parser;
-using DradeVik.Tplus.Parser;
 
 namespace Tplus.Reader
 {

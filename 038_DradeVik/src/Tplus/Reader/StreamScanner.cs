@@ -1,4 +1,3 @@
-using DradeVik.Tplus.Parser;
 using System;
 using System.IO;
 using TachoPlus.Parser;
