@@ -118,7 +118,21 @@ namespace Tplus.VUSerial
         STrep19 = 0x19,
         STrep1A = 0x1A,
         STrep1B = 0x1B,
-        STrep1C = 0x1C
+        STrep1C = 0x1C,
+        // Codes the reader (038 SerialAdapter) lists among those it never downloads; no TRTP of the
+        // regulation stands for them: values of their own, never sent by the reader.
+        IdReq = 0x40,
+        OperationalDataRequestI = 0x41,
+        OperationalPhase1DataRequest = 0x42,
+        OperationalPhase2DataRequest = 0x43,
+        OperationalPhase3DataRequest = 0x44,
+        VuVersionReq = 0x45,
+        UserDataRequestI = 0x46,
+        GNSSPlaceFileRecord = 0x47,
+        DevicePairedCard = 0x48,
+        GNSSPlaceCardRecord = 0x49,
+        DevicePairingInfoFilesV2Card = 0x4A,
+        Gen2V2Request = 0x4B
     }
 
     public enum VULinkStatus
@@ -155,7 +169,17 @@ namespace Tplus.VUSerial
         NrRequestOutofRange = 0x31,
         NrUploadNotAccepted = 0x50,
         NrResponsePending = 0x78,
-        NrDataNotAvailable = 0xFA
+        NrDataNotAvailable = 0xFA,
+        // Errors the reader (038 SerialAdapter) tells apart with no counterpart above; VULink sets none of
+        // them. Values of their own, above Warn (logged as errors), outside the NRCs the test suite names.
+        Unexpected = 0xE0,
+        InvalidMessagesCountInBuffer = 0xE1,
+        Break = 0xE2,
+        DataTransmitFailed = 0xE3,
+        OtherAnswer = 0xE4,
+        SecondWriteFeedbackFailed = 0xE5,
+        Error = 0xE6,
+        NoData = 0xE7
     }
 
     public class VULink : IVULink

@@ -215,7 +215,7 @@ namespace Tplus.Reader
                 DataParser parser = new DataParser(sourceBuffer, pset);
                 DTCOScanner scanner = new DTCOScanner();
                 ScanData scanData = scanner.ParseData(parser);
-                name = scanData.GetExportName();
+                name = scanData.GetExportName(ScanData.CountrySpec.TachoPlus);
             }
             catch {
                 string pAfter = FileUtils.GetSafeFilename(OverviewData.VehicleId, "_");
@@ -305,7 +305,7 @@ namespace Tplus.Reader
 
             // The card is read before any unit block; a request that holds only the card ends here
             // without touching the unit.
-            if (trtps.Contains(Trtp.DriverCard))
+            if (trtps.Contains(Trtp.CardDownload))
             {
                 driverCardDownloaded = GetCard();
                 if (trtps.Count == 1)
@@ -339,7 +339,7 @@ namespace Tplus.Reader
             {
                 overViewSuccessfulDownloaded = GetOverview(out le, overviewTrtp);
                 if (overViewSuccessfulDownloaded) break;
-                if (le == LinkError.TRTPNotSupported || le == LinkError.ConditionsNotCorrect)
+                if (le == LinkError.NrSubfunctionNotSupported || le == LinkError.NrConditionsOrSequenceError)
                 {
                     Server.Gen = DataStructureVersion.Gen1;
                     overviewTrtp = Trtp.Overview;
@@ -375,36 +375,36 @@ namespace Tplus.Reader
                     case Trtp.ActivitiesGen2V2:
                         buffersSuccessful = GetActivities(fromDate, toDate, completeDownload);
                         break;
-                    case Trtp.Calibration:
-                    case Trtp.ElementInfo:
-                    case Trtp.VuDetail:
-                    case Trtp.CalibrationGen2:
-                    case Trtp.ElementInfoGen2:
-                    case Trtp.VuDetailsGen2:
-                    case Trtp.CalibrationGen2V2:
-                    case Trtp.ElementListGen2V2:
+                    case Trtp.TechnicalData:
+                    case Trtp.DetailedSpeed:
+                    case Trtp.EventFaults:
+                    case Trtp.TechnicalDataGen2:
+                    case Trtp.DetailedSpeedGen2:
+                    case Trtp.EventFaultsGen2:
+                    case Trtp.TechnicalDataGen2V2:
+                    case Trtp.EventFaultsGen2V2:
                         buffersSuccessful = getTrtp(trtp, _mainBuffer, out le);
                         break;
-                    case Trtp.VehicleRegSTGen2V1:
-                    case Trtp.EventsGen2V1:
-                    case Trtp.FaultsGen2V1:
-                    case Trtp.SpeedSTGen2V1:
-                    case Trtp.OverviewSTGen2V1:
-                    case Trtp.VehicleRegstGen2V2:
-                    case Trtp.EventsGen2V2:
-                    case Trtp.FaultsGen2V2:
-                    case Trtp.SpeedSTGen2V2:
-                    case Trtp.OverviewSTGen2V2:
-                    case Trtp.DevicePairedVU:
-                    case Trtp.DevicePairingInfoFilesV2:
+                    case Trtp.STrep11:
+                    case Trtp.STrep12:
+                    case Trtp.STrep13:
+                    case Trtp.STrep14:
+                    case Trtp.STrep15:
+                    case Trtp.STrep16:
+                    case Trtp.STrep17:
+                    case Trtp.STrep18:
+                    case Trtp.STrep19:
+                    case Trtp.STrep1A:
+                    case Trtp.STrep1B:
+                    case Trtp.STrep1C:
                         // Failures of S-file blocks do not stop the run or change the result.
                         getTrtp(trtp, _sfileBuffer, out le); // ignore the error
                         break;
                     // These codes are either read elsewhere or are request types, so they are
                     // skipped here.
                     case Trtp.Overview:
-                    case Trtp.DriverCard:
-                    case Trtp.Tachograph:
+                    case Trtp.CardDownload:
+                    case Trtp.DownloadInterfaceVersion:
                     case Trtp.IdReq:
                     case Trtp.OperationalDataRequestI:
                     case Trtp.OperationalPhase1DataRequest:
@@ -432,7 +432,7 @@ namespace Tplus.Reader
         {
             bool buffersSuccessful;
             // the drivercard
-            buffersSuccessful = getTrtp(Trtp.DriverCard, _driverCardBuffer,out LinkError linkError);
+            buffersSuccessful = getTrtp(Trtp.CardDownload, _driverCardBuffer,out LinkError linkError);
             if (!buffersSuccessful)
             {
                 return buffersSuccessful;
@@ -442,8 +442,8 @@ namespace Tplus.Reader
             DTCOScanner scanner = new DTCOScanner();
             ScanData cardScanData = scanner.ParseData(parser);
             // This first call's result is discarded; the name is taken from the second call.
-            cardScanData.GetExportName();
-            this._cardFilename = cardScanData.GetExportName();
+            cardScanData.GetExportName(ScanData.CountrySpec.TachoPlus);
+            this._cardFilename = cardScanData.GetExportName(ScanData.CountrySpec.TachoPlus);
             DriverCardInfoData = new DriverCardInfo(cardScanData.BufferName);
             DriverCardInfoData.CardDataRange = cardScanData.GetDateRange();
             this._log.Info("Card " + DriverCardInfoData.CardDriverName+ " Acivity Data Range: " + DriverCardInfoData.CardDataRange);
@@ -461,7 +461,7 @@ namespace Tplus.Reader
             // test if we can get 2.1 version
             using (MemoryStream x = new MemoryStream())
             {
-                bool buffersSuccessful = getTrtp(Trtp.Tachograph, x, out linkError);
+                bool buffersSuccessful = getTrtp(Trtp.DownloadInterfaceVersion, x, out linkError);
                 if (!buffersSuccessful)
                 {
                     return false;
@@ -494,28 +494,28 @@ namespace Tplus.Reader
                 buffer.Seek(s, SeekOrigin.Begin);
                 switch (Server.Link.LastError)
                 {
-                    case LinkError.AnswerTimeout:
-                    case LinkError.ErrorAnswer:
-                    case LinkError.ErrorUnknowReason:
+                    case LinkError.ReadTimeout:
+                    case LinkError.NrGeneralReject:
+                    case LinkError.Internal:
                     case LinkError.Unexpected:
                     case LinkError.InvalidMessagesCountInBuffer:
                     case LinkError.Break:
                     case LinkError.DataTransmitFailed:
-                    case LinkError.ErrorInData:
+                    case LinkError.CRCError:
                     case LinkError.OtherAnswer:
-                    case LinkError.ErrorCommunication:
+                    case LinkError.SerialPortError:
                     case LinkError.SecondWriteFeedbackFailed:
                     case LinkError.Error:
-                    case LinkError.HeaderParsing:
+                    case LinkError.ResponseHeaderError:
                         type = ProgressEventType.Error;
                         break;
-                    case LinkError.NoDataAvailable:
+                    case LinkError.NrDataNotAvailable:
                     case LinkError.NoData:
-                    case LinkError.TRTPNotSupported:
+                    case LinkError.NrSubfunctionNotSupported:
                         type = ProgressEventType.Unavailable;
                         break;
 
-                    case LinkError.NotAccepted:
+                    case LinkError.NrUploadNotAccepted:
                         type = ProgressEventType.NotAccepted;
                         break;
 
@@ -576,7 +576,7 @@ namespace Tplus.Reader
                 if (fillCount < 1)
                 {
                     _mainBuffer.Seek(startPos, SeekOrigin.Begin);
-                    if (Server.Link.LastError == LinkError.NoDataAvailable)
+                    if (Server.Link.LastError == LinkError.NrDataNotAvailable)
                     {
                         // signalize noData and continue
                         var noEvt = new ProgressEventArgs(ProgressEventType.NoData, Trtp.Activities, currDate);
@@ -671,77 +671,77 @@ namespace Tplus.Reader
                             source = Trtp.ActivitiesGen2;
                         }
                         break;
-                    case Trtp.Calibration:
+                    case Trtp.TechnicalData:
                         if (gen == DataStructureVersion.Gen2)
                         {
-                            source = Trtp.CalibrationGen2;
+                            source = Trtp.TechnicalDataGen2;
                         }
                         else if (gen == DataStructureVersion.Gen2V2)
                         {
-                            source = Trtp.CalibrationGen2V2;
+                            source = Trtp.TechnicalDataGen2V2;
                         }
                         break;
-                    case Trtp.CalibrationGen2:
+                    case Trtp.TechnicalDataGen2:
                         if (gen == DataStructureVersion.Gen1)
                         {
-                            source = Trtp.Calibration;
+                            source = Trtp.TechnicalData;
                         }
                         else if (gen == DataStructureVersion.Gen2V2)
                         {
-                            source = Trtp.CalibrationGen2V2;
+                            source = Trtp.TechnicalDataGen2V2;
                         }
                         break;
-                    case Trtp.CalibrationGen2V2:
+                    case Trtp.TechnicalDataGen2V2:
                         if (gen == DataStructureVersion.Gen1)
                         {
-                            source = Trtp.Calibration;
+                            source = Trtp.TechnicalData;
                         }
                         else if (gen == DataStructureVersion.Gen2)
                         {
-                            source = Trtp.CalibrationGen2;
+                            source = Trtp.TechnicalDataGen2;
                         }
                         break;
-                    case Trtp.ElementInfo:
+                    case Trtp.DetailedSpeed:
                         if (gen != DataStructureVersion.Gen1)
                         {
-                            source = Trtp.ElementInfoGen2;
+                            source = Trtp.DetailedSpeedGen2;
                         }
                         break;
                     // This case always maps back to the Gen1 code, whatever the generation.
-                    case Trtp.ElementInfoGen2:
-                        source = Trtp.ElementInfo;
+                    case Trtp.DetailedSpeedGen2:
+                        source = Trtp.DetailedSpeed;
                         break;
-                    case Trtp.VuDetail:
+                    case Trtp.EventFaults:
                         if (gen == DataStructureVersion.Gen2)
                         {
-                            source = Trtp.VuDetailsGen2;
+                            source = Trtp.EventFaultsGen2;
                         }
                         else if (gen == DataStructureVersion.Gen2V2)
                         {
-                            source = Trtp.ElementListGen2V2;
+                            source = Trtp.EventFaultsGen2V2;
                         }
                         break;
-                    case Trtp.VuDetailsGen2:
+                    case Trtp.EventFaultsGen2:
                         if (gen == DataStructureVersion.Gen1)
                         {
-                            source = Trtp.VuDetail;
+                            source = Trtp.EventFaults;
                         }
                         else if (gen == DataStructureVersion.Gen2V2)
                         {
-                            source = Trtp.ElementListGen2V2;
+                            source = Trtp.EventFaultsGen2V2;
                         }
                         break;
-                    case Trtp.ElementListGen2V2:
+                    case Trtp.EventFaultsGen2V2:
                         if (gen == DataStructureVersion.Gen1)
                         {
-                            source = Trtp.VuDetail;
+                            source = Trtp.EventFaults;
                         }
                         else if (gen == DataStructureVersion.Gen2)
                         {
-                            source = Trtp.VuDetailsGen2;
+                            source = Trtp.EventFaultsGen2;
                         }
                         break;
-                    case Trtp.DriverCard:
+                    case Trtp.CardDownload:
                         break;
                     case Trtp.Gen2V2Request:
                         break;
