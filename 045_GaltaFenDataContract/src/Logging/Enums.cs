@@ -32,7 +32,9 @@ namespace GaltaFen.DataContract.Logging
         DBMaintenance = 17,
         Settings = 18,
         Police = 19,
-        TIMA = 20
+        TIMA = 20,
+        // A change to a user account by the user (023's FormLogin: password changed).
+        User = 21
     }
 
     /// <summary>

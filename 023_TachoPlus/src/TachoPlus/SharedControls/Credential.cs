@@ -262,7 +262,7 @@ namespace TachoPlus.SharedControls
             if (MainProperties.GSetting.PaneLog.LogUserLoginLogout)
             {
                 await new Logger(TextResources.GetText(581, "Benutzer"), MainProperties.ConnectionString, Environment.UserName)
-                    .Log(id, userName, null, null, null, null, null, null, LogTypes.Logout);
+                    .Log(id, userName, null, null, null, null, null, null, LogTypes.LogOut);
             }
 
             _text = TextResources.GetText(1032, "Nicht eingeloggt");
@@ -537,7 +537,7 @@ namespace TachoPlus.SharedControls
                 using (var bridge = AsyncBridge.AsyncHelper.Wait)
                 {
                     bridge.Run(new Logger(TextResources.GetText(581, "Benutzer"), MainProperties.ConnectionString, Environment.UserName)
-                        .Log(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null, LogTypes.Login));
+                        .Log(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null, LogTypes.LogIn));
                 }
             }
         }

@@ -10,6 +10,7 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Utils;
+using Driver = DradeVik.Tplus.Entities.Org.Driver;
 
 namespace TachoPlus.SharedControls
 {

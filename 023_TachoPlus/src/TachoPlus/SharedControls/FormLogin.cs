@@ -469,7 +469,7 @@ namespace TachoPlus.SharedControls
             this.checkBoxRunAsAdmin.AutoSize = true;
             this.checkBoxRunAsAdmin.BackColor = System.Drawing.Color.Transparent;
             this.checkBoxRunAsAdmin.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.checkBoxRunAsAdmin.Image = global::TachoPlus.SharedControls.Properties.Resources.UAC1_25x25;
+            this.checkBoxRunAsAdmin.Image = global::TachoPlus.SharedControls.SharedControlsResources.UAC1_25x25;
             this.checkBoxRunAsAdmin.Location = new System.Drawing.Point(356, 7);
             this.checkBoxRunAsAdmin.Name = "checkBoxRunAsAdmin";
             this.checkBoxRunAsAdmin.Size = new System.Drawing.Size(31, 31);
@@ -624,7 +624,7 @@ namespace TachoPlus.SharedControls
                         using (var asyncBridge = AsyncHelper.Wait)
                         {
                             asyncBridge.Run(logger.Log(MainProperties.UserId, MainProperties.UserName,
-                                null, null, null, null, null, null, LogTypes.User, LogLevel.Low, LogAction.UserChange, TextResources.GetText(8662, "Passwort geändert")));
+                                null, null, null, null, null, null, LogTypes.User, LogLevel.Info, LogAction.Update, TextResources.GetText(8662, "Passwort geändert")));
                         }
                     }
 

@@ -9,6 +9,7 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Utils;
+using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
 
 namespace TachoPlus.SharedControls
 {

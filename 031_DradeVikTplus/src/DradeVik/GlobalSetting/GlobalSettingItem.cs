@@ -33,6 +33,8 @@ namespace DradeVik.GlobalSetting
         // a service configuration under Global_HieplerService, and the default card archive path.
         String = Global,
         General = Global,
+        // the settings of the user's group (Fleet: loaded after the user's own at login, 023's Credential).
+        Group = 5,
     }
 
     /// <summary>

@@ -79,7 +79,7 @@ namespace DradeVik.GlobalSetting
         /// User id recorded per kind by LoadFromDatabase; -1 means none has been recorded, which
         /// SaveAll counts as a failed database save for that kind.
         /// </summary>
-        private long[] _saveUserID = new long[5];
+        private long[] _saveUserID = new long[6];
         /// <summary>
         /// Dirty flag per kind, set by the setters and deletes and cleared by the save methods once
         /// that kind has been handled.

@@ -1,15 +1,9 @@
 using DradeVik;
-using DradeVik.Helper;
-using DradeVik.Helper.CustomForms.Node;
 using DradeVik.Resources;
-using DradeVik.Helper.CustomForms;
-using DradeVik.Logging;
-using DradeVik.Resources.CustomControls;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Credentials;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Factories;
-using DradeVik.Tplus.Json;
 using DradeVik.Windows;
 using DradeVik.Windows.Forms;
 using System;

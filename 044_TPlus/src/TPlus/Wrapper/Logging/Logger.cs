@@ -155,6 +155,14 @@ namespace TPlus.Wrapper.Logging
             await _logLoader.CreateLogEntry(logEntity);
         }
 
+        /// <summary>
+        /// Writes an entry whose type says all (a login or a logout): level Info, no action, no comment.
+        /// </summary>
+        public async Task Log(long? loggedByUserId, string loggedByUsername, long? affectedDriverId, long? affectedVehicleId, long? affectedUserId, long? affectedGroupId, string affectedEntityName, EntityType? affectedEntityType, LogTypes type)
+        {
+            await Log(loggedByUserId, loggedByUsername, affectedDriverId, affectedVehicleId, affectedUserId, affectedGroupId, affectedEntityName, affectedEntityType, type, LogLevel.Info, LogAction.None, (string)null);
+        }
+
         public async Task LogDriver(long? loggedByUserId, string loggedByUsername, long affectedDriverId, string affectedDriverName, LogTypes type, LogLevel level, LogAction action, string comment)
         {
             await Log(loggedByUserId, loggedByUsername, affectedDriverId, null, null, null, affectedDriverName, EntityType.Driver, type, level, action, comment);
