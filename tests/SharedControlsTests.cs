@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+using DradeVik.Tplus.Credentials;
+using DradeVik.Tplus.Entities.Org;
+using DradeVik.Windows.Forms;
+using DradeVik.Windows.Forms.Controls;
+using GaltaFen.DataContract.TachoGroups;
+using TachoPlus.Parser;
+using TachoPlus.SharedControls.Settings;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    [Collection("WinForms")]
+    public class SharedControlsTests
+    {
+        private static ExtendedNightDriveRulesSettings NightRules(TimeSpan start, TimeSpan end) => new ExtendedNightDriveRulesSettings
+        {
+            IsActive = true,
+            RuleDayStartTime = start,
+            RuleDayEndTime = end,
+            MininumShiftDurationBetweenRulePeriod = TimeSpan.FromHours(7),
+            CheckVehicleNeedsToBeDrivenInTeam = true,
+            CardChangeTolerance = TimeSpan.FromMinutes(10),
+            CheckDriverNeedsToChange = true,
+            MaxDriveTimeBeforeDriverNeedsToChange = TimeSpan.FromHours(4.5),
+            MaxDriveTimeBeforeDriverNeedsToChangeTolerance = TimeSpan.FromMinutes(15),
+            MaxDriveTimeBeforeDriverNeedsToChangeSeriousInfringement = TimeSpan.FromMinutes(30),
+            CheckMaxTeamShiftTime = false,
+            MaxTeamShiftTime = TimeSpan.FromHours(10),
+            MaxTeamShiftTimeTolerance = TimeSpan.FromMinutes(5),
+            MaxTeamShiftTimeSeriousInfringement = TimeSpan.FromMinutes(20),
+        };
+
+        [Fact]
+        public void NightDriveRulesControlGivesBackTheSettingsItShowsAndRefusesAnEmptyWindow()
+        {
+            using (var control = new ExtendedNightDriveRulesSettingsControl())
+            {
+                var settings = NightRules(TimeSpan.FromHours(22), TimeSpan.FromHours(6));
+                control.SetExtendedNightDriveRulesSettings(settings);
+
+                var read = control.GetExtendedNightDriveRulesSettings(out string errors);
+
+                Assert.Equal("", errors);
+                Assert.Same(settings, read);
+                Assert.Equal(TimeSpan.FromHours(22), read.RuleDayStartTime);
+                Assert.Equal(TimeSpan.FromHours(6), read.RuleDayEndTime);
+                Assert.Equal(TimeSpan.FromHours(4.5), read.MaxDriveTimeBeforeDriverNeedsToChange);
+                Assert.Equal(TimeSpan.FromMinutes(30), read.MaxDriveTimeBeforeDriverNeedsToChangeSeriousInfringement);
+                Assert.False(read.CheckMaxTeamShiftTime);
+
+                // Start equal to end leaves a window of no length: refused, settings untouched.
+                var empty = NightRules(TimeSpan.FromHours(8), TimeSpan.FromHours(8));
+                control.SetExtendedNightDriveRulesSettings(empty);
+                Assert.Null(control.GetExtendedNightDriveRulesSettings(out errors));
+                Assert.Contains("Regelstart", errors);
+            }
+        }
+
+        [Fact]
+        public void FileStatusFormCountsTheFilesFiltersTheFailedOnesAndClosesItself()
+        {
+            var files = new List<FileInformation>
+            {
+                new FileInformation { FilePath = "/tmp/a.ddd" },
+                new FileInformation { FilePath = "/tmp/b.ddd" },
+            };
+            using (var form = new FormFileToParseStatus())
+            {
+                form.Show();
+                form.SetFileList(files);
+                Assert.Equal("0 / 2", form.lblFileCountStatus.Text);
+
+                files[0].HasError = false;
+                form.AddUpdateFileStatus(files[0]);
+                Assert.Equal("1 / 2", form.lblFileCountStatus.Text);
+
+                // A file not in the list yet is added to it and gets its row.
+                var late = new FileInformation { FilePath = "/tmp/c.ddd", HasError = true, ErrorMessage = "bad" };
+                form.AddUpdateFileStatus(late);
+                Assert.Equal(3, files.Count);
+                Assert.EndsWith("/ 3", form.lblFileCountStatus.Text);
+
+                var grid = Find<ObjectListView>(form);
+                Assert.Equal(3, grid.Items.Count);
+                Find<CheckBox>(form).Checked = true;
+                Assert.Equal(new[] { "c.ddd" }, grid.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+                // Auto close: the countdown starts at once and closes the form after about 3 s.
+                var closing = new FormFileToParseStatus();
+                closing.Show();
+                closing.SetFileList(new List<FileInformation>());
+                closing.StartClosingTimer();
+                var watch = Stopwatch.StartNew();
+                while (!closing.IsDisposed && watch.ElapsedMilliseconds < 8000)
+                    Application.DoEvents();
+                Assert.True(closing.IsDisposed);
+                Assert.InRange(watch.ElapsedMilliseconds, 2000, 8000);
+            }
+        }
+
+        private static T Find<T>(Control parent) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T t) return t;
+                var inner = Find<T>(c);
+                if (inner != null) return inner;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void PasswordPolicyChecksComplexityAndExpiry()
+        {
+            var policy = new PasswordPolicy { MinLength = 8, RequireUpperCase = true, RequireDigit = true, ExpirationDays = 90, WarningDays = 10 };
+
+            Assert.True(policy.IsPasswordValid("Abcdefg1"));
+            Assert.False(policy.IsPasswordValid("Abcdef1"));   // too short
+            Assert.False(policy.IsPasswordValid("abcdefg1"));  // no upper case letter
+            Assert.False(policy.IsPasswordValid("Abcdefgh"));  // no digit
+            Assert.Equal(3, policy.GetPasswordComplexityText().Split('\n').Length);
+
+            var user = new User { LastPasswordChange = DateTime.Now.Date.AddDays(-85) };
+            Assert.False(policy.IsPasswordExpired(user, out bool warn, out int days));
+            Assert.True(warn);
+            Assert.Equal(5, days);
+
+            user.LastPasswordChange = DateTime.Now.Date.AddDays(-90);
+            Assert.True(policy.IsPasswordExpired(user, out warn, out days));
+
+            // Without an expiry the age of the password does not matter.
+            Assert.False(new PasswordPolicy().IsPasswordExpired(user, out warn, out days));
+            Assert.False(warn);
+        }
+    }
+}
