@@ -9,6 +9,8 @@ using DradeVik.Windows.Forms;
 using DradeVik.Windows.Forms.Controls;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Parser;
+using DradeVik.Tplus;
+using TachoPlus.SharedControls.MasterDataExtendedSearch;
 using TachoPlus.SharedControls.Settings;
 using Xunit;
 
@@ -136,6 +138,40 @@ namespace TachoPlus.Tests
             // Without an expiry the age of the password does not matter.
             Assert.False(new PasswordPolicy().IsPasswordExpired(user, out warn, out days));
             Assert.False(warn);
+        }
+
+        [Fact]
+        public void SearchRowOffersTheOperatorsAndValuesOfTheChosenPropertysType()
+        {
+            var conditions = new List<ISearchCondition>
+            {
+                new SearchCondition<string> { PropertyText = "Kennzeichen", DBColumn = "id_plate", ContainsBytes = true },
+                new SearchCondition<TachographTypes> { PropertyText = "Tachographentyp", DBColumn = "tachograph_type" },
+            };
+            using (var row = new SearchControlRow(SearchType.Vehicles, new List<SearchControlRow>(), conditions, new List<User>()))
+            {
+                // A byte column is searched by pattern only.
+                Assert.Equal(new[] { "LIKE", "NOT LIKE", "IS NULL" }, Operators(row));
+
+                Find<ComboBoxEx>(row, c => c.DataSource != null).SelectedIndex = 1;
+                Assert.Equal(new[] { "=", "!=", "IS NULL" }, Operators(row));
+                var values = Find<ComboBoxEx>(row, c => c.DataSource == null && c.Items.Count == 3 && (c.Items[0] as ComboBoxItem)?.Key is int);
+                Assert.Equal(new object[] { 0, 1, 2 }, values.Items.Cast<ComboBoxItem>().Select(i => i.Key).OrderBy(k => (int)k));
+            }
+        }
+
+        private static string[] Operators(SearchControlRow row) =>
+            Find<ComboBoxEx>(row, c => c.Items.Count > 0 && (c.Items[0] as ComboBoxItem)?.Key is string).Items.Cast<ComboBoxItem>().Select(i => (string)i.Key).ToArray();
+
+        private static T Find<T>(Control parent, Func<T, bool> match) where T : Control
+        {
+            foreach (Control c in parent.Controls)
+            {
+                if (c is T t && match(t)) return t;
+                var inner = Find(c, match);
+                if (inner != null) return inner;
+            }
+            return null;
         }
     }
 }

@@ -42,7 +42,9 @@ namespace GaltaFen.DataContract
         Driver,
         Vehicle,
         Group,
-        User
+        User,
+        // The company itself, owner of company-wide documents and document groups (023's extended search).
+        Company
     }
 
     /// <summary>

@@ -372,7 +372,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                 foreach (var items in documentTypes) {
                     foreach (var item in items.Value) {
                         switch (item.Type) {
-                            case DocumentPropertyType.BOOL:
+                            case DocumentPropertyType.Boolean:
                                 conditionDocumentType.SubConditions.Add(new SearchCondition<Boolean>() {
                                     SubConditionNeededOperator = "=",
                                     DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_type_values].bool_value",
@@ -380,7 +380,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                                     SubConditionNeededParentValue = item.DocumentTypeId
                                 });
                                 break;
-                            case DocumentPropertyType.STRING:
+                            case DocumentPropertyType.String:
                                 conditionDocumentType.SubConditions.Add(new SearchCondition<String>() {
                                     SubConditionNeededOperator = "=",
                                     DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_type_values].string_value",
@@ -390,7 +390,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                                 break;
                             // Local date values are converted to UTC and then cut to the date. In
                             // a zone ahead of UTC, local midnight becomes the previous UTC day.
-                            case DocumentPropertyType.DATETIME_UTC_LOCAL:
+                            case DocumentPropertyType.Date:
                                 conditionDocumentType.SubConditions.Add(new SearchCondition<DateTime>() {
                                     SubConditionNeededOperator = "=",
                                     DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_type_values].datetime_value",
@@ -400,7 +400,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                                 });
                                 break;
                             // UTC values keep their time part after conversion.
-                            case DocumentPropertyType.DATETIME_UTC:
+                            case DocumentPropertyType.DateTime:
                                 conditionDocumentType.SubConditions.Add(new SearchCondition<DateTime>() {
                                     SubConditionNeededOperator = "=",
                                     DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_type_values].datetime_value",
@@ -409,7 +409,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                                     ValueCalcualtion = v => v.ToUniversalTime()
                                 });
                                 break;
-                            case DocumentPropertyType.INT:
+                            case DocumentPropertyType.Int:
                                 conditionDocumentType.SubConditions.Add(new SearchCondition<Int32>() {
                                     SubConditionNeededOperator = "=",
                                     DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_type_values].int_value",
@@ -417,7 +417,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                                     SubConditionNeededParentValue = item.DocumentTypeId
                                 });
                                 break;
-                            case DocumentPropertyType.DOUBLE:
+                            case DocumentPropertyType.Double:
                                 conditionDocumentType.SubConditions.Add(new SearchCondition<double>() {
                                     SubConditionNeededOperator = "=",
                                     DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_type_values].double_value",

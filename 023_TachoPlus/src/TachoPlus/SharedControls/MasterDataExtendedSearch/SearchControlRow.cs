@@ -355,13 +355,13 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 {
                     switch (tmpType)
                     {
-                        case TachographTypes.Digital:
+                        case TachographTypes.DigitalTacho:
                             this.comboBoxEx_Value.Items.Add(new ComboBoxItem(1, TextResources.GetText(1171, "digital")));
                             break;
-                        case TachographTypes.Analog:
+                        case TachographTypes.AnalogTacho:
                             this.comboBoxEx_Value.Items.Add(new ComboBoxItem(2, TextResources.GetText(1172, "analog")));
                             break;
-                        case TachographTypes.Unknown:
+                        case TachographTypes.Undefined:
                             this.comboBoxEx_Value.Items.Add(new ComboBoxItem(0, TextResources.GetText(1170, "unbekannt")));
                             break;
                         default:
@@ -384,7 +384,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 {
                     switch (tmpType)
                     {
-                        case VehicleTypes.Lorry:
+                        case VehicleTypes.Truck:
                             this.comboBoxEx_Value.Items.Add(new ComboBoxItem(0, TextResources.GetText(4087, "LKW (Gütertransport)")));
                             break;
                         case VehicleTypes.Taxi:
@@ -393,7 +393,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                         case VehicleTypes.Bus:
                             this.comboBoxEx_Value.Items.Add(new ComboBoxItem(1, TextResources.GetText(4088, "Bus (Gelegenheitsverkehr)")));
                             break;
-                        case VehicleTypes.LinerBus:
+                        case VehicleTypes.Coach:
                             this.comboBoxEx_Value.Items.Add(new ComboBoxItem(2, TextResources.GetText(4089, "Linienbus")));
                             break;
                         default:
