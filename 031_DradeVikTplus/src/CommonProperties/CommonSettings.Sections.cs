@@ -222,7 +222,7 @@ namespace DradeVik.Tplus.CommonProperties
             public void ReloadUserTimeZone() => _s.ReloadUserTimeZone();
         }
 
-        public class SectionPaneSmtp : SettingsSection
+        public class SectionPaneSmtp : SettingsSection, ISmtpSettings
         {
             public SectionPaneSmtp(CommonSettings settings) : base(settings, "pane_smtp", STypes.UserGlobal) { }
 
@@ -234,13 +234,25 @@ namespace DradeVik.Tplus.CommonProperties
             public string MailSender { get { return Get("mailSender", ""); } set { Set("mailSender", value); } }
             public string Recipients { get { return Get("recipients", ""); } set { Set("recipients", value); } }
             public int Recipients_defIdx { get { return Get("recipients_defIdx", 0); } set { Set("recipients_defIdx", value); } }
+            public bool UseNTLM { get { return Get("useNTLM", false); } set { Set("useNTLM", value); } }
+            public bool ProxyBypass { get { return Get("proxyBypass", false); } set { Set("proxyBypass", value); } }
+            public bool UseSSLConnection { get { return Get("useSSLConnection", false); } set { Set("useSSLConnection", value); } }
         }
 
-        public class SectionPaneSmtpGlobal : SettingsSection
+        /// <summary> The SMTP server of all users (the same options as pane_smtp, in the global section).</summary>
+        public class SectionPaneSmtpGlobal : SettingsSection, ISmtpSettings
         {
             public SectionPaneSmtpGlobal(CommonSettings settings) : base(settings, "Global_Smtp", STypes.Global) { }
 
+            public string Host { get { return Get("host", ""); } set { Set("host", value); } }
+            public int Port { get { return Get("port", 25); } set { Set("port", value); } }
+            public bool NeedAuthentication { get { return Get("needAuthentication", false); } set { Set("needAuthentication", value); } }
+            public bool UseNTLM { get { return Get("useNTLM", false); } set { Set("useNTLM", value); } }
+            public string User { get { return Get("user", ""); } set { Set("user", value); } }
+            public string Password { get { return Get("password", ""); } set { Set("password", value); } }
             public string MailSender { get { return Get("mailSender", ""); } set { Set("mailSender", value); } }
+            public bool ProxyBypass { get { return Get("proxyBypass", false); } set { Set("proxyBypass", value); } }
+            public bool UseSSLConnection { get { return Get("useSSLConnection", false); } set { Set("useSSLConnection", value); } }
         }
 
         public class SectionPaneErrorReport : SettingsSection

@@ -51,6 +51,10 @@ namespace GaltaFen.DataContract.DayGraphics
         ManualShortPause = 20,
         ManualShortPauseAsWork = 21,
         CardOverlap = 40,
+        /// <summary> A manual entry of unknown activity (044 ConversionRules: dark blue, 40 % high).</summary>
+        ManualUnknown = 41,
+        /// <summary> Out of scope (TraficActivity "BB"; 044 ConversionRules: orange).</summary>
+        OutOfScope = 42,
     }
 
     /// <summary>

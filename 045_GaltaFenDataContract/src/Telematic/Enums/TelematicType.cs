@@ -36,5 +36,9 @@ namespace GaltaFen.DataContract.Telematic.Enums
         /// provider kinds.
         /// </summary>
         SettingGeoTabV2,
+        /// <summary> Export of data to Avilo (044's TelematicTypeConvertor keeps it out of the offered types).</summary>
+        AviloExport,
+        /// <summary> Export of the configured groups' data to Modulon (044's TelematicWrapper, TelematicsModulonExportEntities); SettingModulon is the import.</summary>
+        ModulonExport,
     }
 }

@@ -59,6 +59,8 @@ namespace DradeVik.Tplus.Entities
         /// <summary> The driver looked up for the summaries (DisplayDriversSummary).</summary>
         public Driver Driver { get; set; }
         public EventSourcesIdentifications VehicleIdentity { get; set; }
+        /// <summary> The event that opened the period (a card insertion, an inserted activity, a day split); null for a gap.</summary>
+        public Event RefEvent { get; set; }
 
         public bool ShowUtc { get; private set; }
         public TimeZoneInfo TimeZoneInfo { get; private set; }
@@ -76,6 +78,7 @@ namespace DradeVik.Tplus.Entities
         {
             ShowUtc = showUtc;
             TimeZoneInfo = timeZoneInfo;
+            RefEvent = eve;
             StartUtc = eve.DateTime;
             EndUtc = eve.DateTime;
             DriverActuator = eve.ActuatorIdentity;
@@ -301,6 +304,7 @@ namespace DradeVik.Tplus.Entities
                 DriverActuator = DriverActuator,
                 Driver = Driver,
                 VehicleIdentity = VehicleIdentity,
+                RefEvent = RefEvent,
                 _defaultDriverName = _defaultDriverName,
                 KmAnfang = KmEnde >= 0 ? KmEnde : KmAnfang,
                 KmStartUtc = KmEnde >= 0 ? EndUtc : KmStartUtc
@@ -434,6 +438,7 @@ namespace DradeVik.Tplus.Entities
             target.DriverActuator = DriverActuator;
             target.Driver = Driver;
             target.VehicleIdentity = VehicleIdentity;
+            target.RefEvent = RefEvent;
         }
     }
 }

@@ -6,8 +6,6 @@ using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.TimaSecurity;
-using DradeVik.Tplus.Drivers;
 using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities.Org;

@@ -6,7 +6,6 @@ using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.CommonProperties;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.Drivers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,7 +174,7 @@ namespace TPlus.Wrapper.Calendar
         /// Note that parms may be modified here: the demo window and date order are adjusted before
         /// loading.
         /// </summary>
-        public List<DaySummary> GetDaySummary(CalendarParams parms, bool showUtc, bool triggerDriverCalc, string lang, string timeZoneInfoId, DradeVik.Tplus.Drivers.UpdateInfo infoHandler = null)
+        public List<DaySummary> GetDaySummary(CalendarParams parms, bool showUtc, bool triggerDriverCalc, string lang, string timeZoneInfoId, UpdateInfo infoHandler = null)
         {
             if (parms.IsDemo)
             {

@@ -17,7 +17,6 @@ using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.Sets;
-using DradeVik.Tplus.Utility;
 using Tplus.Server.DBEntities.SqlLoaders;
 using TPlus.Wrapper.Settings;
 using GaltaFen.DataContract.TachoGroups;

@@ -1,4 +1,3 @@
-using DradeVik.Tplus.TachoCalendar;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,9 +12,7 @@ using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.CommonProperties;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.DomainService;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Parser;
 
 namespace TPlus.Wrapper.Calendar
 {

@@ -45,7 +45,7 @@ namespace TPlus.Wrapper.DayGraphics
             // A missing activity, start event or detail gives NotSet.
             if (detail == null)
             {
-                return BarGraphActivityType.NotSet;
+                return BarGraphActivityType.None;
             }
             // E0 details carry no usable activity, so the activity enum of the traffic activity
             // decides instead.
@@ -64,19 +64,19 @@ namespace TPlus.Wrapper.DayGraphics
             switch (activity & ActivityDetailMask)
             {
                 case ActivityDetailFlags.Drive:
-                    return BarGraphActivityType.DRIVE;
+                    return BarGraphActivityType.Drive;
                 case ActivityDetailFlags.Standby:
-                    return BarGraphActivityType.STANDBY;
+                    return BarGraphActivityType.Standby;
                 case ActivityDetailFlags.Work:
-                    return BarGraphActivityType.WORK;
+                    return BarGraphActivityType.Work;
                 case ActivityDetailFlags.ShortPause:
-                    return BarGraphActivityType.SHORTPAUSE;
+                    return BarGraphActivityType.ShortPause;
                 case ActivityDetailFlags.TimaShortPause:
-                    return BarGraphActivityType.WorkshortBreak;
+                    return BarGraphActivityType.ShortPauseAsTimaWork;
                 case ActivityDetailFlags.TimaWork:
-                    return BarGraphActivityType.OTHERWORKTIME;
+                    return BarGraphActivityType.TimaWork;
                 default:
-                    return BarGraphActivityType.NotSet;
+                    return BarGraphActivityType.None;
             }
         }
 
@@ -87,20 +87,20 @@ namespace TPlus.Wrapper.DayGraphics
             {
                 case TraficActivity.enumActivity.eAktivity:
                 case TraficActivity.enumActivity.StadtverkehrOderMenschlicheMuskelkraft:
-                    return BarGraphActivityType.DRIVE;
+                    return BarGraphActivityType.Drive;
                 case TraficActivity.enumActivity.Work:
-                    return BarGraphActivityType.WORK;
+                    return BarGraphActivityType.Work;
                 case TraficActivity.enumActivity.SilentTimaPeriod:
                 case TraficActivity.enumActivity.BereitschaftImRoller:
-                    return BarGraphActivityType.STANDBY;
+                    return BarGraphActivityType.Standby;
                 case TraficActivity.enumActivity.eRuhezeit45:
                 case TraficActivity.enumActivity.eRuhezeit96:
-                    return BarGraphActivityType.BREAK;
+                    return BarGraphActivityType.Pause;
                 case TraficActivity.enumActivity.BB:
-                    return BarGraphActivityType.OutofScope;
+                    return BarGraphActivityType.OutOfScope;
                 case TraficActivity.enumActivity.Sonstiges:
                 default:
-                    return BarGraphActivityType.NotSet;
+                    return BarGraphActivityType.None;
             }
         }
 
@@ -156,7 +156,7 @@ namespace TPlus.Wrapper.DayGraphics
             var transparentArgb = Color.Transparent.ToArgb();
 
             // NotSet is always transparent, whatever the schema.
-            if (dayDataType == BarGraphActivityType.NotSet)
+            if (dayDataType == BarGraphActivityType.None)
             {
                 return transparentArgb;
             }
@@ -172,34 +172,34 @@ namespace TPlus.Wrapper.DayGraphics
 
             switch (dayDataType)
             {
-                case BarGraphActivityType.NotSet:
+                case BarGraphActivityType.None:
                     return transparentArgb;
-                case BarGraphActivityType.BREAK:
-                case BarGraphActivityType.SHORTPAUSE:
+                case BarGraphActivityType.Pause:
+                case BarGraphActivityType.ShortPause:
                     {
                         // Breaks are only filled when asked for; otherwise they stay transparent
                         // so the day background shows.
                         return (fillBreaks ? blueArgb : transparentArgb);
                     }
-                case BarGraphActivityType.UNKNOWNManual:
-                case BarGraphActivityType.SHORTPAUSEManual:
+                case BarGraphActivityType.ManualUnknown:
+                case BarGraphActivityType.ManualShortPause:
                     return schemaDarkBlueArgb;
-                case BarGraphActivityType.WORK:
-                case BarGraphActivityType.workingtimeinbreak:
-                case BarGraphActivityType.WORKManual:
-                case BarGraphActivityType.workingtimeinbreakManual:
+                case BarGraphActivityType.Work:
+                case BarGraphActivityType.ShortPauseAsWork:
+                case BarGraphActivityType.ManualWork:
+                case BarGraphActivityType.ManualShortPauseAsWork:
                     return greenArgb;
-                case BarGraphActivityType.DRIVE:
+                case BarGraphActivityType.Drive:
                     return redArgb;
-                case BarGraphActivityType.STANDBY:
-                case BarGraphActivityType.StandByManual:
+                case BarGraphActivityType.Standby:
+                case BarGraphActivityType.ManualStandby:
                     return peruArgb;
-                case BarGraphActivityType.OTHERWORKTIME:
-                case BarGraphActivityType.WorkshortBreak:
+                case BarGraphActivityType.TimaWork:
+                case BarGraphActivityType.ShortPauseAsTimaWork:
                     return lawnGreenArgb;
-                case BarGraphActivityType.INTERRUPTION:
+                case BarGraphActivityType.NotDocumentedPause:
                     return yellowArgb;
-                case BarGraphActivityType.OutofScope:
+                case BarGraphActivityType.OutOfScope:
                     return orangeArgb;
                 default:
                     return transparentArgb;
@@ -221,25 +221,25 @@ namespace TPlus.Wrapper.DayGraphics
 
             switch (dayDataType)
             {
-                case BarGraphActivityType.NotSet:
+                case BarGraphActivityType.None:
                     return relativHeight0;
-                case BarGraphActivityType.BREAK:
-                case BarGraphActivityType.DRIVE:
-                case BarGraphActivityType.WORK:
-                case BarGraphActivityType.STANDBY:
-                case BarGraphActivityType.OTHERWORKTIME:
+                case BarGraphActivityType.Pause:
+                case BarGraphActivityType.Drive:
+                case BarGraphActivityType.Work:
+                case BarGraphActivityType.Standby:
+                case BarGraphActivityType.TimaWork:
                     return fullHeight;
-                case BarGraphActivityType.SHORTPAUSE:
-                case BarGraphActivityType.workingtimeinbreak:
-                case BarGraphActivityType.WorkshortBreak:
+                case BarGraphActivityType.ShortPause:
+                case BarGraphActivityType.ShortPauseAsWork:
+                case BarGraphActivityType.ShortPauseAsTimaWork:
                     return halfHeight;
-                case BarGraphActivityType.SHORTPAUSEManual:
-                case BarGraphActivityType.workingtimeinbreakManual:
+                case BarGraphActivityType.ManualShortPause:
+                case BarGraphActivityType.ManualShortPauseAsWork:
                     return lowesHeight;
-                case BarGraphActivityType.INTERRUPTION:
-                case BarGraphActivityType.UNKNOWNManual:
-                case BarGraphActivityType.WORKManual:
-                case BarGraphActivityType.StandByManual:
+                case BarGraphActivityType.NotDocumentedPause:
+                case BarGraphActivityType.ManualUnknown:
+                case BarGraphActivityType.ManualWork:
+                case BarGraphActivityType.ManualStandby:
                     return lowerHeight;
                 default:
                     return fullHeight;
@@ -474,7 +474,7 @@ namespace TPlus.Wrapper.DayGraphics
                     EndKm = sourceperiod.KmEnde,
                     End = end,
                     EndUtc = TimeUtils.ToUtctime(end, settings.PaneView.ShowUtc, settings.PaneUser.UserTimeZone),
-                    IdentityText = typeofObject == DriverVehicle.V ? "" : (sourceperiod.DriverActuator?.IdentificationFormattedString ?? ""),
+                    IdentityText = typeofObject == DriverVehicle.Vehicle ? "" : (sourceperiod.DriverActuator?.IdentificationFormattedString ?? ""),
                     EventType = sourceperiod.RefEvent.EventType.ToString(),
                     EventSubType = sourceperiod.RefEvent.EventSubType.ToString(),
 
@@ -547,7 +547,7 @@ namespace TPlus.Wrapper.DayGraphics
                 }
                 bool isManuell = activity.SourceEventType == EventTypes.ManualActuator;
                 bool isManuellChange = EventBase.IsManualActivitySubType(activity.SourceEventSubType);
-                bool isInShift = (activity.ShiftInfo & DriverDayShiftItem.InfoFlags.OutOfScope) == 0;
+                bool isInShift = (activity.ShiftInfo & DriverDayShiftItem.InfoFlags.HasOutOfScope) == 0;
                 // An activity counts as no-card only when it is not manual; such activities show
                 // as a hatched interruption.
                 bool isNoCard = !isManuellChange && !isManuell &&
@@ -561,7 +561,7 @@ namespace TPlus.Wrapper.DayGraphics
 
                 if (isNoCard)
                 {
-                    type = BarGraphActivityType.INTERRUPTION;
+                    type = BarGraphActivityType.NotDocumentedPause;
                 }
                 else
                 {
@@ -570,27 +570,27 @@ namespace TPlus.Wrapper.DayGraphics
                     switch (activity.ActivityDetailFlag & ActivityDetailMask)
                     {
                         case ActivityDetailFlags.Drive:
-                            type = BarGraphActivityType.DRIVE;
+                            type = BarGraphActivityType.Drive;
                             break;
                         case ActivityDetailFlags.Work:
-                            type = isManuellChange ? BarGraphActivityType.WORKManual : BarGraphActivityType.WORK;
+                            type = isManuellChange ? BarGraphActivityType.ManualWork : BarGraphActivityType.Work;
                             break;
                         case ActivityDetailFlags.Standby:
-                            type = isManuellChange ? BarGraphActivityType.StandByManual : BarGraphActivityType.STANDBY;
+                            type = isManuellChange ? BarGraphActivityType.ManualStandby : BarGraphActivityType.Standby;
                             break;
                         case ActivityDetailFlags.ShortPause:
-                            type = law.ShortPauseIsLawWork ? (isManuellChange ? BarGraphActivityType.workingtimeinbreakManual : BarGraphActivityType.workingtimeinbreak) : (isManuellChange ? BarGraphActivityType.SHORTPAUSEManual : BarGraphActivityType.SHORTPAUSE);
+                            type = law.ShortPauseIsLawWork ? (isManuellChange ? BarGraphActivityType.ManualShortPauseAsWork : BarGraphActivityType.ShortPauseAsWork) : (isManuellChange ? BarGraphActivityType.ManualShortPause : BarGraphActivityType.ShortPause);
                             break;
                         case ActivityDetailFlags.TimaWork:
-                            type = law.TimaIsWorkLaw ? BarGraphActivityType.OTHERWORKTIME : BarGraphActivityType.BREAK;
+                            type = law.TimaIsWorkLaw ? BarGraphActivityType.TimaWork : BarGraphActivityType.Pause;
                             break;
                         case ActivityDetailFlags.TimaShortPause:
                             type = (law.ShortPauseIsLawWork && law.TimaIsWorkLaw)
-                                ? BarGraphActivityType.WorkshortBreak
-                                : BarGraphActivityType.SHORTPAUSE;
+                                ? BarGraphActivityType.ShortPauseAsTimaWork
+                                : BarGraphActivityType.ShortPause;
                             break;
                         default:
-                            type = isManuellChange ? BarGraphActivityType.UNKNOWNManual : BarGraphActivityType.BREAK;
+                            type = isManuellChange ? BarGraphActivityType.ManualUnknown : BarGraphActivityType.Pause;
                             break;
                     }
                 }
@@ -611,11 +611,11 @@ namespace TPlus.Wrapper.DayGraphics
 
                     // An interruption with negative duration is marked NotSet and so drawn
                     // transparent.
-                    if (lastItem.ActivityType == BarGraphActivityType.INTERRUPTION)
+                    if (lastItem.ActivityType == BarGraphActivityType.NotDocumentedPause)
                     {
                         if (lastItem.Duration.TotalMinutes < 0)
                         {
-                            lastItem.ActivityType = BarGraphActivityType.NotSet;
+                            lastItem.ActivityType = BarGraphActivityType.None;
                         }
                     }
                     
@@ -655,11 +655,11 @@ namespace TPlus.Wrapper.DayGraphics
             // before being added.
             if (lastItem != null)
             {
-                if (lastItem.ActivityType == BarGraphActivityType.INTERRUPTION)
+                if (lastItem.ActivityType == BarGraphActivityType.NotDocumentedPause)
                 {
                     if (lastItem.Duration.TotalMinutes < 0)
                     {
-                        lastItem.ActivityType = BarGraphActivityType.NotSet;
+                        lastItem.ActivityType = BarGraphActivityType.None;
                     }
                 }
 
@@ -701,19 +701,19 @@ namespace TPlus.Wrapper.DayGraphics
                 switch (fActivity.ActivityDetailFlag & ActivityDetailMask)
                 {
                     case ActivityDetailFlags.Drive:
-                        type = BarGraphActivityType.DRIVE;
+                        type = BarGraphActivityType.Drive;
                         break;
                     case ActivityDetailFlags.Work:
-                        type = BarGraphActivityType.WORK;
+                        type = BarGraphActivityType.Work;
                         break;
                     case ActivityDetailFlags.Standby:
-                        type = BarGraphActivityType.STANDBY;
+                        type = BarGraphActivityType.Standby;
                         break;
                     case ActivityDetailFlags.TimaWork:
-                         type = BarGraphActivityType.OTHERWORKTIME;
+                         type = BarGraphActivityType.TimaWork;
                         break;
                     default:
-                        type = BarGraphActivityType.BREAK;
+                        type = BarGraphActivityType.Pause;
                         break;
                 }
                 result.Add(new DayData
@@ -743,19 +743,19 @@ namespace TPlus.Wrapper.DayGraphics
             switch (fActivity.ActivityDetailFlag & ActivityDetailMask)
             {
                 case ActivityDetailFlags.Drive:
-                    type = BarGraphActivityType.DRIVE;
+                    type = BarGraphActivityType.Drive;
                     break;
                 case ActivityDetailFlags.Work:
-                    type = BarGraphActivityType.WORK;
+                    type = BarGraphActivityType.Work;
                     break;
                 case ActivityDetailFlags.Standby:
-                    type = BarGraphActivityType.STANDBY;
+                    type = BarGraphActivityType.Standby;
                     break;
                 case ActivityDetailFlags.TimaWork:
-                    type = BarGraphActivityType.OTHERWORKTIME;
+                    type = BarGraphActivityType.TimaWork;
                     break;
                 default:
-                    type = BarGraphActivityType.BREAK;
+                    type = BarGraphActivityType.Pause;
                     break;
             }
             return new DayData
@@ -926,7 +926,7 @@ namespace TPlus.Wrapper.DayGraphics
             bool showUtc = settings.PaneView.ShowUtc;
             TimeZoneInfo timezone = settings.PaneUser.UserTimeZone;
             bool isSchemaRGB = settings.PaneView.SchemaRGBB;
-            bool isDriverGraphic = typeOfObject == DriverVehicle.D;
+            bool isDriverGraphic = typeOfObject == DriverVehicle.Driver;
 
             DateTime ofDayUTC = TimeUtils.ToUtctime(ofDay, showUtc, timezone);
             // The first event serves as a fallback first event only when it has a subtype and
@@ -1134,7 +1134,7 @@ namespace TPlus.Wrapper.DayGraphics
                     // Card insertion activities with an end before 1970 have no usable end and are
                     // left out of the day events; they may still have been added to places or
                     // manual lists above.
-                    if (true == evnt.IsActivity && ((typeOfObject == DriverVehicle.D && DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.CardCardInsert == evnt.EventType) || (typeOfObject == DriverVehicle.V && DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.VehicleInsertCard == evnt.EventType)) &&
+                    if (true == evnt.IsActivity && ((typeOfObject == DriverVehicle.Driver && DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.CardCardInsert == evnt.EventType) || (typeOfObject == DriverVehicle.Vehicle && DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.VehicleInsertCard == evnt.EventType)) &&
                         evnt.ActivityEnd < new DateTime(1970, 1, 1))
                     {
                         continue;
@@ -1520,7 +1520,7 @@ namespace TPlus.Wrapper.DayGraphics
                 {
                     if (data.End > ofDay || data.Start == ofDay)
                     {
-                        if (data.ActivityType == BarGraphActivityType.INTERRUPTION)
+                        if (data.ActivityType == BarGraphActivityType.NotDocumentedPause)
                         {
                             result.Add(data);
                         }
@@ -1603,7 +1603,7 @@ namespace TPlus.Wrapper.DayGraphics
             return result;
         }
 
-        public static List<DayInfringement> ConvertInfringements(List<Infringement> infringements, LawSettings lawsetting, DateTime ofDay, CommonSettings _gSettings)
+        public static List<DayInfringement> ConvertInfringements(List<TachoPlus.Infringements.Infringement> infringements, LawSettings lawsetting, DateTime ofDay, CommonSettings _gSettings)
         {
             var result = new List<DayInfringement>();
             var isTechnicalOff = _gSettings.PaneOptionsReportLaw.InfReportTechnicalOff;
@@ -1638,7 +1638,7 @@ namespace TPlus.Wrapper.DayGraphics
             }
             return result;
         }
-        private static string ConvertInfringementsIcon(Infringement infringement, bool isTechnicalOff, bool isSpeedOf, bool isManipulationOff)
+        private static string ConvertInfringementsIcon(TachoPlus.Infringements.Infringement infringement, bool isTechnicalOff, bool isSpeedOf, bool isManipulationOff)
         {
             //[1,2..Unterbrechung]
             //[4..Überschreitung Geschwindigkeit]

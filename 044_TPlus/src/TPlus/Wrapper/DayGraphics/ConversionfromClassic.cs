@@ -34,13 +34,13 @@ namespace TPlus.Wrapper.DayGraphics
 		{
 			string retVal = ""; 
 			switch (operationType){
-				case GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType.LoadSelectedGoods:
+				case GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType.Load:
 					retVal = TextResources.GetText(9082, "Beladen");
 					break;
-				case GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType.UnloadSelectedGoods:
+				case GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType.Unload:
 					retVal = TextResources.GetText(9083, "Entladen");
 				break;
-				case GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType.LoadUnloadSelectedGoods:
+				case GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType.LoadAndUnload:
 					retVal = TextResources.GetText(9059, "Be- Entladen");
 				break;
 			}

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
-using Tplus.Server.DbMaintenance;
 using TachoPlus.DbConfigLib;
 using TachoPlus.DbConfigLib.DbTdocuments;
 using TachoPlus.DbUpgrader;

@@ -60,7 +60,7 @@ namespace TPlus.Wrapper.Email
                 SMTPHost = smtpHost,
                 SMTPPort = smtpPort,
                 Proxy = null,
-                AuthenticationType = needsAuthentication ? needsSsl ? MailCredential.SMTPAuthenticationType.AuthSSL : MailCredential.SMTPAuthenticationType.Auth : MailCredential.SMTPAuthenticationType.None,
+                AuthenticationType = needsAuthentication ? needsSsl ? MailCredential.SMTPAuthenticationType.SSL : MailCredential.SMTPAuthenticationType.Default : MailCredential.SMTPAuthenticationType.None,
                 UseSSLConnection = needsSsl,
             };
         }
@@ -99,12 +99,12 @@ namespace TPlus.Wrapper.Email
             var authenticationType = MailCredential.SMTPAuthenticationType.None;
             if (settings.NeedAuthentication)
             {
-                authenticationType = MailCredential.SMTPAuthenticationType.Auth;
+                authenticationType = MailCredential.SMTPAuthenticationType.Default;
             }
             // NTLM is checked last, so it wins over plain authentication when both flags are set.
             if (settings.UseNTLM)
             {
-                authenticationType = MailCredential.SMTPAuthenticationType.Ntlm;
+                authenticationType = MailCredential.SMTPAuthenticationType.NTLM;
             }
             return authenticationType;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
+using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Export;
 using GaltaFen.DataContract.TachoGroups;

@@ -14,8 +14,6 @@ using System.Data.SqlClient;
 using DradeVik.Tplus.Data;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract.Calendar;
-using GaltaFen.DataContract.Infringements.Driver;
-using TachoPlus.Logger;
 
 namespace TPlus.Wrapper.Infringement
 {

@@ -19,7 +19,7 @@ namespace TPlus.Wrapper.Telematic
             {
                 switch (value)
                 {
-                    case TelematicType.None:
+                    case TelematicType.Unknown:
                     case TelematicType.AviloExport:
                         //do not add this telematic type to telematic types list
                         continue;

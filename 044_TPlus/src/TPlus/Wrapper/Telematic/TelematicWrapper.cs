@@ -4,7 +4,6 @@ using System.Linq;
 using DradeVik.Tplus.Factories;
 using GaltaFen.DataContract.Telematic;
 using Newtonsoft.Json;
-using DradeVik.Tplus.DataHelpers;
 using GaltaFen.DataContract.TachoGroups;
 using GaltaFen.DataContract.Telematic.Enums;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using DradeVik.Crypto;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;

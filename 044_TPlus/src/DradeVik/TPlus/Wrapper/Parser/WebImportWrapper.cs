@@ -16,7 +16,6 @@ using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.Utils;
-using DradeVik.Tplus.Utils.FileManager;
 using TachoPlus.Infringements;
 using TachoPlus.Parser;
 using TPlus.Wrapper.Calendar;
