@@ -11,7 +11,7 @@ namespace TPlus.Wrapper.Email
     public static class EmailSettings
     {
 
-        public static EmailAccount GetEmailAccountFromSettings(DradeVik.Tplus.CommonProperties.CommonProperties properties, bool useGlobalSettings)
+        public static EmailAccount GetEmailAccountFromSettings(DradeVik.Tplus.CommonProperties.CommonProperties properties, bool useGlobalSettings = false)
         {
             MailCredential mailCredential = GetEmailCredentialFromSettings(properties, useGlobalSettings);
             EmailAddress emailAddress = GetEmailAddress(useGlobalSettings ? properties.GSettings.PaneSmtpGlobal.MailSender : properties.GSettings.PaneSmtp.MailSender);
