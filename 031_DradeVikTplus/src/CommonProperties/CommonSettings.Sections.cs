@@ -163,6 +163,7 @@ namespace DradeVik.Tplus.CommonProperties
         public SectionInstantViewOptions InstantViewOptions => new SectionInstantViewOptions(this);
         public SectionExportImportGroup ExportImportGroup => new SectionExportImportGroup(this);
         public SectionNotes Notes => new SectionNotes(this);
+        public SectionInfringementCategorySelection InfringementCategorySelection => new SectionInfringementCategorySelection(this);
         public SectionMain Main => new SectionMain(this);
         public SectionGlobalHieplerService Global_HieplerService => new SectionGlobalHieplerService(this);
         public SectionExtendedNightDriveRulesSettings ExtendedNightDriveRulesSettings => new SectionExtendedNightDriveRulesSettings(this);
@@ -785,6 +786,17 @@ namespace DradeVik.Tplus.CommonProperties
             public SectionNotes(CommonSettings settings) : base(settings, "pane_notes", STypes.UserGlobal) { }
 
             public int LastNoteType { get { return Get("lastNoteType", 0); } set { Set("lastNoteType", value); } }
+        }
+
+        /// <summary>
+        /// The infringement categories chosen for a report: the report names its own settings section,
+        /// one item per LawCategory name (044's InfringementTypesSelection).
+        /// </summary>
+        public class SectionInfringementCategorySelection : SettingsSection
+        {
+            public SectionInfringementCategorySelection(CommonSettings settings) : base(settings, "", STypes.UserGlobal) { }
+
+            public T GetGeneric<T>(string section, string name, T defaultValue) { return GetObject(section, name, defaultValue); }
         }
 
         public class SectionMain : SettingsSection
