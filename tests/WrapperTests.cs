@@ -10,6 +10,7 @@ using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Infringements;
@@ -170,6 +171,29 @@ namespace TachoPlus.Tests
             // Monday has no period that started in the 30 hours before it.
             Assert.Null(ConversionfromClassic.ComputeResttime(rules, Monday, TimeZoneInfo.Utc));
             Assert.Null(ConversionfromClassic.ComputeResttime(null, Monday, TimeZoneInfo.Utc));
+        }
+        private static DriverDayActivityInfo Activity(int startMinute, int minutes, ActivityDetailFlags flag, EventSubtypes subtype)
+        {
+            return new DriverDayActivityInfo { StartDay = Monday, StartMinute = startMinute, DurationMinutes = minutes, ActivityDetailFlag = flag,
+                SourceEventSubType = subtype, SourceEventType = EventTypes.DriverCard, ShiftInfo = DriverDayShiftItem.InfoFlags.None };
+        }
+
+        [Fact]
+        public void TheDayBarJoinsEqualActivitiesAndDrawsTimeWithoutCardAsAHatchedUndocumentedPause()
+        {
+            var bars = ConversionRules.ConvertDriverDayActivityDetails(new List<DriverDayActivityInfo> {
+                    Activity(360, 120, ActivityDetailFlags.Drive, EventSubtypes.DriverDrive),
+                    Activity(480, 60, ActivityDetailFlags.Work, EventSubtypes.DriverWork),
+                    Activity(540, 30, ActivityDetailFlags.Work, EventSubtypes.DriverWork),
+                    Activity(570, 30, ActivityDetailFlags.Work, EventSubtypes.CardWithdraw) },
+                Monday, new LawSettings(new CommonSettings(), Laws.EU_561_2006), true, true, TimeZoneInfo.Utc);
+
+            Assert.Equal(new[] { BarGraphActivityType.Drive, BarGraphActivityType.Work, BarGraphActivityType.NotDocumentedPause }, bars.Select(b => b.ActivityType).ToArray());
+            Assert.Equal(TimeSpan.FromMinutes(90), bars[1].Duration);                // 08:00-09:30 as one bar
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), bars[0].ArgbColor);
+            Assert.True(bars[2].IsHashed);
+            Assert.Equal(40, bars[2].RelativeHeight);
+            Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), bars[2].ArgbColor);
         }
     }
 }
