@@ -2,11 +2,8 @@ using System;
 using System.Xml;
 using System.Windows.Forms;
 
-using DradeVik.Rcs;
 using DradeVik.Tplus;
 
-namespace TachoPlus.Fleet
-{
 	/// <summary>
 	/// Einstellungen für Mailversand.
 	/// </summary>
@@ -81,7 +78,7 @@ namespace TachoPlus.Fleet
 		{
 			// SetXmlSource has to run before any GetParam call, since every value below is read
 			// from this document.
-			System.IO.Stream s = DradeVik.Tplus.SettingsStore.Load(MainApp.Product.DefaultSettings);
+			System.IO.Stream s = DradeVik.Tplus.SettingsStore.Load(TachoPlus.Properties.FleetProperties.Product.DefaultSettings);
 			XmlDocument doc = new XmlDocument();
 			doc.Load(s);
 			s.Close();
@@ -477,7 +474,7 @@ namespace TachoPlus.Fleet
 			textBox_newRecipient.Text = "";
 			try
 			{
-				DradeVik.Tplus.Transfer.EmailAddress.Parse(str);
+				new DradeVik.Tplus.Entities.EmailAddress(str);
 			}
 			catch (System.Exception x)
 			{
@@ -563,7 +560,7 @@ namespace TachoPlus.Fleet
 
 			try
 			{
-				DradeVik.Tplus.Transfer.EmailAddress.Parse(userName);
+				new DradeVik.Tplus.Entities.EmailAddress(userName);
 			}
 			catch (System.Exception x)
 			{
@@ -586,4 +583,3 @@ namespace TachoPlus.Fleet
 			}
 		}
 	}
-}

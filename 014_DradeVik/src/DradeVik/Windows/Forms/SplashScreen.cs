@@ -30,7 +30,7 @@ namespace DradeVik.Windows.Forms
 		{
             // In silent mode VisibleChanged hides the form again, because showing it sets Visible
             // back to true.
-            if (MainApp.SilentMode)
+            if (TachoPlus.Properties.FleetProperties.SilentMode)
                 this.Visible = false;
 
 			InitializeComponent();
@@ -135,7 +135,7 @@ namespace DradeVik.Windows.Forms
 
         private void SplashScreen_VisibleChanged(object sender, System.EventArgs e)
         {
-            if (MainApp.SilentMode)
+            if (TachoPlus.Properties.FleetProperties.SilentMode)
                 this.Visible = false;
         }
 
