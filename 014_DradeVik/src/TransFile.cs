@@ -8,10 +8,10 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Exceptions;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Entities.Enumerations;
-using DradeVik.Tplus.Scan;
-using DradeVik.Tplus.Reader;
-using DradeVik.Tplus.Scans;
+using Tplus.Reader;
+using TachoPlus.Parser;
+using GaltaFen.DataContract.Settings;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Resources;
 using System.Windows.Forms;
 
@@ -214,8 +214,8 @@ public class TransFile
                     // actuator and motiveValue, only the
                     // outgoing LockOut events contain this
                     //  information
-                    e.Actuator = tmpEvent.Actuator;
-                    e.EventSource = tmpEvent.EventSource;
+                    e.ActuatorIdentity = tmpEvent.ActuatorIdentity;
+                    e.EventsourceIdentity = tmpEvent.EventsourceIdentity;
 
                     byte[] b = this.transform(e);
                     byte[] w = DradeVik.Crypto.StreamCipher.Encode(this._ctx, b, DradeVik.Crypto.StreamCipher.ENCRYPT);
@@ -273,7 +273,7 @@ public class TransFile
     /// <returns></returns>
     private bool checkFolderStructure()
     {
-        String strPath = MainApp.CardArchiveDir.FullName;
+        String strPath = TachoPlus.MainApp.CardArchiveDir.FullName;
         String strSubPath = System.DateTime.Today.Year.ToString();
 
         try
@@ -341,17 +341,16 @@ public class TransFile
     }
 
     /// <summary>
-    /// Same as ParseFile(), but coping the data scanned from the wrkshop card
-    /// into the ScanData field
+    /// Same as ParseFile(), but parsing with the given parser settings (null: the parser's
+    /// defaults)
     /// </summary>
     /// <param name="filepath">
     /// The path of the file to read
     /// </param>
-    /// <param name="dataScannedHandler">
-    /// Event handler for the event occuring in the Scanner class when a workshop card has beed
-    /// completely scanned
+    /// <param name="parserSettings">
+    /// Settings of the parser (damaged files, cutting at an error, required blocks)
     /// </param>
-    public void ParseFile(string filepath, DataScanned dataScannedHandler)
+    public void ParseFile(string filepath, ParserSettings parserSettings)
     {
         if (filepath == "")
             return;
@@ -420,26 +419,18 @@ public class TransFile
             f.Position = 0; // reset stream to first position; there are no correction events
 
 
-        DradeVik.Tplus.Reader.Parser p = new DradeVik.Tplus.Reader.Parser();
-
         DTCOScanner dtcos = new DTCOScanner();
         dtcos.OnDataScanned += new DataScanned(scanner_OnDataScanned);
 
-        if (dataScannedHandler != null)
-            dtcos.OnDataScanned += dataScannedHandler;
-
         try
         {
-            DateTime dateTime = dtcos.ParseFileCollectionDate(new FileInfo(filepath));
-            dtcos.ReadStream(p, f, dateTime);
+            DateTime dateTime = DTCOScanner.ParseFileCollectionDate(new FileInfo(filepath));
+            dtcos.ParseData(new DataParser(f, parserSettings), dateTime);
         }
         finally
         {
             f.Close();
         }
-
-        if (dataScannedHandler != null)
-            dtcos.OnDataScanned -= dataScannedHandler;
 
         // restore reference to events of more than ca 11 Months old
         if ((this.events == null) && (this.CorrectionEvents.Count > 0))
@@ -447,10 +438,10 @@ public class TransFile
 
         foreach (Event ev in this.CorrectionEvents)
         {
-            ev.Actuator = ScanData.Events.GetEvent(0).Actuator;
+            ev.ActuatorIdentity = ScanData.Events.GetEvent(0).ActuatorIdentity;
             try
             {
-                ev.EventSource = ScanData.Vehicles[ev.DateTime].EventSource;
+                ev.EventsourceIdentity = ScanData.Vehicles[ev.DateTime].EventSource.CurrentIdentification;
             }
             catch (Exception) { /* no Vehicle found */ }
             this.events.Add(ev);
@@ -505,10 +496,10 @@ public class TransFile
         {
             string buffer = System.Text.Encoding.Unicode.GetString(data, 0, data.Length);
 
-            DradeVik.Tplus.Entities.Event tmp = new Event();
+            DradeVik.Tplus.Entities.Event tmp = Event.CreateDeep();
 
-            tmp.EventType = (DradeVik.Tplus.EventTypes)(ushort)Convert.ToInt32(buffer.Substring(0, 3));
-            tmp.EventSubType = (DradeVik.Tplus.EventSubtypes)(ushort)Convert.ToInt32(buffer.Substring(3, 5));
+            tmp.EventType = (EventTypes)(ushort)Convert.ToInt32(buffer.Substring(0, 3));
+            tmp.EventSubType = (GaltaFen.DataContract.TachoGroups.EventSubtypes)(ushort)Convert.ToInt32(buffer.Substring(3, 5));
 
             string dt = buffer.Substring(8, 16);
             
@@ -516,13 +507,13 @@ public class TransFile
 
             try
             {
-                tmp.EventSourceName = buffer.Substring(24, 20).TrimEnd(' ');
+                tmp.EventsourceIdentity.EventSource.Name = buffer.Substring(24, 20).TrimEnd(' ');
             }
             catch (Exception) { }
 
             try
             {
-                tmp.EventSource.Matric = System.Text.Encoding.ASCII.GetBytes(buffer.Substring(44, 20).TrimEnd(new char[] { ' ' }));
+                tmp.EventsourceIdentity.Identification = System.Text.Encoding.ASCII.GetBytes(buffer.Substring(44, 20).TrimEnd(new char[] { ' ' }));
             }
             catch (Exception) { }
 
