@@ -8,11 +8,10 @@ using System.IO;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Exceptions;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
 
 using Scripting;
 
-namespace TachoPlus.Fleet
-{
 	/// <summary>
 	/// Dialog that finds a download key or takes a user-chosen drive, sorts its card files into
 	/// &lt;archive&gt;\&lt;year&gt;\drivers and \vehicles, then shows a transfer report.
@@ -74,14 +73,14 @@ namespace TachoPlus.Fleet
         private bool initPaths()
         {
             string year = System.DateTime.Today.Year.ToString();
-            _driverDir = MainApp.CardArchiveDir.FullName + "\\" + year + "\\drivers"; 
-            _vehicleDir = MainApp.CardArchiveDir.FullName + "\\" + year + "\\vehicles";
+            _driverDir = TachoPlus.MainApp.CardArchiveDir.FullName + "\\" + year + "\\drivers"; 
+            _vehicleDir = TachoPlus.MainApp.CardArchiveDir.FullName + "\\" + year + "\\vehicles";
 
             // Not inside a try, so a failure to create the archive root leaves the constructor as
             // an exception.
-            if (!fso.FolderExists(MainApp.CardArchiveDir.FullName))
+            if (!fso.FolderExists(TachoPlus.MainApp.CardArchiveDir.FullName))
             {
-                fso.CreateFolder(MainApp.CardArchiveDir.FullName);
+                fso.CreateFolder(TachoPlus.MainApp.CardArchiveDir.FullName);
             }
             if ((!fso.FolderExists(_driverDir)) 
                 || (!fso.FolderExists(_vehicleDir)))
@@ -121,9 +120,9 @@ namespace TachoPlus.Fleet
         {
            try
            {
-               if (!fso.FolderExists(MainApp.CardArchiveDir.FullName + "\\" + year))
+               if (!fso.FolderExists(TachoPlus.MainApp.CardArchiveDir.FullName + "\\" + year))
                {
-                   fso.CreateFolder(MainApp.CardArchiveDir.FullName + "\\" + year);
+                   fso.CreateFolder(TachoPlus.MainApp.CardArchiveDir.FullName + "\\" + year);
                }
                if (!fso.FolderExists(_driverDir))
                {
@@ -522,7 +521,7 @@ namespace TachoPlus.Fleet
                     driverString = driverString + " " + transFile.ScanData.Drivers[0].FirstName;
                     // Keyed by full source path. Only the part before ';' is used later to name
                     // the folder.
-                    driverFiles.Add(this._stickFiles[i], driverString + ";" + transFile.ScanData.ExportName);
+                    driverFiles.Add(this._stickFiles[i], driverString + ";" + transFile.ScanData.GetExportName(TachoPlus.Parser.ScanData.CountrySpec.TachoPlus));
                     this.progress_status.Increment(1);
                     Application.DoEvents();
                 }
@@ -532,7 +531,7 @@ namespace TachoPlus.Fleet
                     // report.
                     if (transFile.matricString != null)
                     {
-                        vehicleFiles.Add(this._stickFiles[i], transFile.matricString + ";" + transFile.ScanData.ExportName);
+                        vehicleFiles.Add(this._stickFiles[i], transFile.matricString + ";" + transFile.ScanData.GetExportName(TachoPlus.Parser.ScanData.CountrySpec.TachoPlus));
                     }
                     this.progress_status.Increment(1);
                     Application.DoEvents();
@@ -551,7 +550,7 @@ namespace TachoPlus.Fleet
                                   + maxValue;
             string protocol = TextResources.GetText(1877, "Downloadkey Übertragung startet")
                               + "...." + "\n"
-                              + "Übertrage Dateien nach: " + MainApp.CardArchiveDir.FullName + "\n" 
+                              + "Übertrage Dateien nach: " + TachoPlus.MainApp.CardArchiveDir.FullName + "\n" 
                               + "-------------------------------------------------------------------------------------------------------------" + "\n";
             Application.DoEvents();
             while(driverFilesEnumerator.MoveNext())
@@ -818,4 +817,3 @@ namespace TachoPlus.Fleet
             }
         }
 	}
-}

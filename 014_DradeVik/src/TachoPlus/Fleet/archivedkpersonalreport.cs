@@ -4,8 +4,6 @@ using System.Windows.Forms;
 
 using DradeVik.Resources;
 
-namespace TachoPlus.Fleet
-{
 	/// <summary>
 	/// Read-only window that shows the transfer protocol built by ArchiveDKPersonal.
 	/// </summary>
@@ -99,4 +97,3 @@ namespace TachoPlus.Fleet
             this.DialogResult = DialogResult.OK;
         }
     }
-}
