@@ -21,14 +21,14 @@ namespace TachoPlus.Tests
             string subKey = @"Software\DradeVik\TachoPlus.Tests\" + Guid.NewGuid().ToString("N");
             try
             {
-                RegistryUtils.WriteValue(RegistryRootKeys.CurrentUser, subKey, "fIndex", 3, false);
+                RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "fIndex", 3, false);
                 RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "lCardID", 12345, true);
-                Assert.Equal(3, (int)RegistryUtils.ReadValue(RegistryRootKeys.CURRENTUSER, subKey, "fIndex", 0));
-                Assert.Equal("12345", RegistryUtils.ReadValue(RegistryRootKeys.CURRENT_USER, subKey, "lCardID", ""));
+                Assert.Equal(3, (int)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "fIndex", 0));
+                Assert.Equal("12345", RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "lCardID", ""));
 
-                RegistryUtils.DeleteValue(RegistryRootKeys.CurrentUser, subKey, "lCardID");
-                Assert.Equal("-", RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, subKey, "lCardID", "-"));
-                Assert.Equal("-", RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, subKey + @"\none", "x", "-"));
+                RegistryUtils.DeleteValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "lCardID");
+                Assert.Equal("-", RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey, "lCardID", "-"));
+                Assert.Equal("-", RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, subKey + @"\none", "x", "-"));
             }
             finally
             {

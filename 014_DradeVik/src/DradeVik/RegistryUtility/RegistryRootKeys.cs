@@ -12,13 +12,6 @@ namespace DradeVik.Tplus.Utils
         HKEY_DYN_DATA,
         HKEY_LOCAL_MACHINE,
         HKEY_PERFORMANCE_DATA,
-        HKEY_USERS,
-        // The other spellings the callers use name the same roots.
-        CurrentUser = HKEY_CURRENT_USER,
-        CURRENT_USER = HKEY_CURRENT_USER,
-        CURRENTUSER = HKEY_CURRENT_USER,
-        LocalMachine = HKEY_LOCAL_MACHINE,
-        LOCAL_MACHINE = HKEY_LOCAL_MACHINE,
-        LOCALMACHINE = HKEY_LOCAL_MACHINE
+        HKEY_USERS
     }
 }

@@ -173,6 +173,37 @@ using DradeVik.Tplus;
 			}
 		}
 
+		/// <summary>
+		/// Writes the entered values back under the ids loadSettings reads (the password encrypted,
+		/// the recipients ';'-separated without the default mark, the default by its index) and
+		/// stores the settings file.
+		/// </summary>
+		public void Save()
+		{
+			DradeVik.Tplus.Settings.SetParam("host", textBox_host.Text);
+			DradeVik.Tplus.Settings.SetParam("proxy", textBox_proxy.Text);
+			DradeVik.Tplus.Settings.SetParam("port", textBox_port.Text);
+			DradeVik.Tplus.Settings.SetParam("user", textBox_user.Text);
+			DradeVik.Tplus.Settings.SetParam("password", _crypter.encryptString(textBox_password.Text));
+			DradeVik.Tplus.Settings.SetParam("needAuthentication", checkBox_needAuthentication.Checked.ToString());
+			DradeVik.Tplus.Settings.SetParam("proxyBypass", checkBox_proxyBypass.Checked.ToString());
+			DradeVik.Tplus.Settings.SetParam("useNTLM", checkBox_useNTLM.Checked.ToString());
+			DradeVik.Tplus.Settings.SetParam("useProxy", checkBox_useProxy.Checked.ToString());
+
+			string recipients = "";
+			int defIdx = 0;
+			foreach(ListViewItem item in listView_recipients.Items)
+			{
+				if (item.Tag != null && item.Tag.Equals("default"))
+					defIdx = item.Index;
+				recipients += item.Text.Replace(" (" + DradeVik.Resources.TextResources.GetText(1979, "Standard") + ")", "") + ";";
+			}
+			DradeVik.Tplus.Settings.SetParam("recipients", recipients);
+			DradeVik.Tplus.Settings.SetParam("recipients_defIdx", defIdx.ToString());
+
+			DradeVik.Tplus.SettingsStore.Store(DradeVik.Tplus.Settings.GetXmlSource().InnerXml);
+		}
+
 		#region Vom Designer generierter Code
 		/// <summary> 
 		/// Erforderliche Methode für die Designerunterstützung. 

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using DradeVik.Crypto;
+using DradeVik.Tplus;
+using DradeVik.Tplus.Apps;
+using TachoPlus.Properties;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    /// <summary>
+    /// The classes of the older Fleet edition (014) that the program uses.
+    /// </summary>
+    public class FleetClassesTests
+    {
+        private static byte[] Hex(string hex) =>
+            Enumerable.Range(0, hex.Length / 2).Select(i => Convert.ToByte(hex.Substring(i * 2, 2), 16)).ToArray();
+
+        [Fact]
+        public void StreamCipherIsAesCfbAndGoesOnAcrossPieces()
+        {
+            // AES-128 in CFB with a zero key and IV: the known cipher text of 32 zero bytes.
+            IBlockCipher cipher = new DradeVik.Crypto.Aes();
+            byte[] key = new byte[cipher.KeySizesInBytes()[0]];
+            byte[] iv = new byte[cipher.BlockSizeInBytes()];
+            byte[] encrypted = StreamCipher.Encode(StreamCipher.MakeStreamCtx(cipher, key, iv), new byte[32], StreamCipher.ENCRYPT);
+            Assert.Equal(Hex("66e94bd4ef8a2c3b884cfa59ca342b2ef795bd4a52e29ed713d313fa20e98dbc"), encrypted);
+
+            // Decrypted in other pieces on one context (as the .FTF file: events, then the rest).
+            StreamCtx ctx = StreamCipher.MakeStreamCtx(cipher, key, iv);
+            byte[] first = StreamCipher.Encode(ctx, encrypted.Take(5).ToArray(), StreamCipher.DECRYPT);
+            byte[] rest = StreamCipher.Encode(ctx, encrypted.Skip(5).ToArray(), StreamCipher.DECRYPT);
+            Assert.Equal(new byte[32], first.Concat(rest).ToArray());
+        }
+
+        private class TestApplication : IApplication
+        {
+            public Form MainForm => null;
+            public string ApplicationName => "TachoPlus.Tests";
+            public string DefaultSettings =>
+                "<config><section id=\"pane_smtp\"><item id=\"host\">smtp.example.test</item>" +
+                "<item id=\"recipients\">a@example.test;b@example.test</item><item id=\"recipients_defIdx\">1</item></section></config>";
+            public int[] LicenceTypes => new[] { 11, 12 };
+        }
+
+        [Fact]
+        public void MailSettingsSavesWhatItLoadedWithoutTheDefaultMark()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "TachoPlus.Tests." + Guid.NewGuid().ToString("N"));
+            FleetProperties.Product = new TestApplication();
+            SettingsStore.StartupDir = dir;
+            try
+            {
+                using (var control = new MailSettings())
+                {
+                    control.Save();
+                }
+
+                var stored = new XmlDocument();
+                stored.Load(Path.Combine(dir, "conf", "settings.xml"));
+                Assert.Equal("smtp.example.test", stored.SelectSingleNode("//item[@id='host']").InnerText);
+                Assert.Equal("a@example.test;b@example.test;", stored.SelectSingleNode("//item[@id='recipients']").InnerText);
+                Assert.Equal("1", stored.SelectSingleNode("//item[@id='recipients_defIdx']").InnerText);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
