@@ -36,6 +36,17 @@ namespace TachoPlus.Tests
             Assert.Equal(new byte[32], first.Concat(rest).ToArray());
         }
 
+        [Fact]
+        public void DaySupplementTakesEachRemarkOnce()
+        {
+            var supplement = new DradeVik.Tplus.Entities.DaySupplement();
+            supplement.AddCommentOnce(null);
+            supplement.AddCommentOnce("Schulung");
+            supplement.AddCommentOnce("Schulung");
+            supplement.AddCommentOnce("Werkstatt");
+            Assert.Equal("Schulung; Werkstatt", supplement.Comment);
+        }
+
         private class TestApplication : IApplication
         {
             public Form MainForm => null;
