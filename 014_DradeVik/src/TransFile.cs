@@ -481,7 +481,8 @@ public class TransFile
         tmp += (eve.Value + "                          ").Substring(0, 20);
         tmp += (eve.Comment + "                                                                                                     ").Substring(0, 100);
 
-        return System.Text.Encoding.Unicode.GetBytes(tmp);
+        // a stored event takes 384 bytes (192 characters), the size ParseFile reads per event
+        return System.Text.Encoding.Unicode.GetBytes(tmp.PadRight(192));
     }
 
 
