@@ -47,6 +47,24 @@ namespace TachoPlus.Tests
             Assert.Equal("Schulung; Werkstatt", supplement.Comment);
         }
 
+        [Fact]
+        public void SplashStaysHiddenInSilentMode()
+        {
+            FleetProperties.SilentMode = true;
+            try
+            {
+                using (var splash = new DradeVik.Windows.Forms.SplashScreen())
+                {
+                    splash.Show();
+                    Assert.False(splash.Visible);
+                }
+            }
+            finally
+            {
+                FleetProperties.SilentMode = false;
+            }
+        }
+
         private class TestApplication : IApplication
         {
             public Form MainForm => null;
