@@ -2,11 +2,8 @@ using System;
 using System.Xml;
 using System.Windows.Forms;
 
-using DradeVik.Rcs;
 using DradeVik.Tplus;
 
-namespace TachoPlus.Fleet
-{
 	/// <summary>
 	/// Einstellungen für Mailversand.
 	/// </summary>
@@ -81,7 +78,7 @@ namespace TachoPlus.Fleet
 		{
 			// SetXmlSource has to run before any GetParam call, since every value below is read
 			// from this document.
-			System.IO.Stream s = DradeVik.Tplus.SettingsStore.Load(MainApp.Product.DefaultSettings);
+			System.IO.Stream s = DradeVik.Tplus.SettingsStore.Load(TachoPlus.Properties.FleetProperties.Product.DefaultSettings);
 			XmlDocument doc = new XmlDocument();
 			doc.Load(s);
 			s.Close();
@@ -174,6 +171,37 @@ namespace TachoPlus.Fleet
 					listView_recipients.Items[defIdx].Text += " (" + DradeVik.Resources.TextResources.GetText(1979, "Standard") + ")";
 				}
 			}
+		}
+
+		/// <summary>
+		/// Writes the entered values back under the ids loadSettings reads (the password encrypted,
+		/// the recipients ';'-separated without the default mark, the default by its index) and
+		/// stores the settings file.
+		/// </summary>
+		public void Save()
+		{
+			DradeVik.Tplus.Settings.SetParam("host", textBox_host.Text);
+			DradeVik.Tplus.Settings.SetParam("proxy", textBox_proxy.Text);
+			DradeVik.Tplus.Settings.SetParam("port", textBox_port.Text);
+			DradeVik.Tplus.Settings.SetParam("user", textBox_user.Text);
+			DradeVik.Tplus.Settings.SetParam("password", _crypter.encryptString(textBox_password.Text));
+			DradeVik.Tplus.Settings.SetParam("needAuthentication", checkBox_needAuthentication.Checked.ToString());
+			DradeVik.Tplus.Settings.SetParam("proxyBypass", checkBox_proxyBypass.Checked.ToString());
+			DradeVik.Tplus.Settings.SetParam("useNTLM", checkBox_useNTLM.Checked.ToString());
+			DradeVik.Tplus.Settings.SetParam("useProxy", checkBox_useProxy.Checked.ToString());
+
+			string recipients = "";
+			int defIdx = 0;
+			foreach(ListViewItem item in listView_recipients.Items)
+			{
+				if (item.Tag != null && item.Tag.Equals("default"))
+					defIdx = item.Index;
+				recipients += item.Text.Replace(" (" + DradeVik.Resources.TextResources.GetText(1979, "Standard") + ")", "") + ";";
+			}
+			DradeVik.Tplus.Settings.SetParam("recipients", recipients);
+			DradeVik.Tplus.Settings.SetParam("recipients_defIdx", defIdx.ToString());
+
+			DradeVik.Tplus.SettingsStore.Store(DradeVik.Tplus.Settings.GetXmlSource().InnerXml);
 		}
 
 		#region Vom Designer generierter Code
@@ -477,7 +505,7 @@ namespace TachoPlus.Fleet
 			textBox_newRecipient.Text = "";
 			try
 			{
-				DradeVik.Tplus.Transfer.EmailAddress.Parse(str);
+				new DradeVik.Tplus.Entities.EmailAddress(str);
 			}
 			catch (System.Exception x)
 			{
@@ -563,7 +591,7 @@ namespace TachoPlus.Fleet
 
 			try
 			{
-				DradeVik.Tplus.Transfer.EmailAddress.Parse(userName);
+				new DradeVik.Tplus.Entities.EmailAddress(userName);
 			}
 			catch (System.Exception x)
 			{
@@ -586,4 +614,3 @@ namespace TachoPlus.Fleet
 			}
 		}
 	}
-}
