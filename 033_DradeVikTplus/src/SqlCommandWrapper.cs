@@ -26,6 +26,14 @@ namespace DradeVik.Tplus
         {
             Init(commandText);
         }
+        /// <summary>
+        /// On an open connection without a transaction: one of the given isolation level is begun
+        /// (and committed by CommitAndClose).
+        /// </summary>
+        public SqlCommandWrapper(string commandText, SqlConnection connection, IsolationLevel level)
+            : this(commandText, connection, null, level)
+        {
+        }
 
         private void Init(string commandText)
         {

@@ -356,7 +356,7 @@ namespace DradeVik.Tplus.Utils
         /// Null counts as empty, and delim is inserted only between two non-empty parts, so the
         /// list builders below can start from "" without a leading comma.
         /// </summary>
-        public static string DelimJoin(string a, string b, string delim)
+        public static string DelimJoin(this string a, string b, string delim)
         {
             if (a == null) a = "";
             if (b == null) b = "";
@@ -368,6 +368,17 @@ namespace DradeVik.Tplus.Utils
                 return a + delim + b;
             else
                 return a + b;
+        }
+
+        /// <summary>
+        /// Joins the parts with delim between them, skipping null and empty parts as DelimJoin above.
+        /// </summary>
+        public static string DelimJoin(string delim, params string[] parts)
+        {
+            string ret = "";
+            foreach (string part in parts)
+                ret = DelimJoin(ret, part, delim);
+            return ret;
         }
 
         /// <summary>
@@ -552,6 +563,16 @@ namespace DradeVik.Tplus.Utils
             if (int.TryParse(serverversion.Substring(0, serverversion.IndexOf('.')), out major) && major >= 10)
                 return true;
             return false;
+        }
+
+        /// <summary>
+        /// The shortest distance to a border (uf_DistanceToBorder of the maps database) needs SQL
+        /// Server 2012 (major version 11) or later; parsed as in HasSqlServerGeometrySupport.
+        /// </summary>
+        public static bool HasSqlServerSupportForCalculationToBorder(string serverVersion)
+        {
+            int major;
+            return int.TryParse(serverVersion.Substring(0, serverVersion.IndexOf('.')), out major) && major >= 11;
         }
 
         public static string GetOperation(Comparison comp)

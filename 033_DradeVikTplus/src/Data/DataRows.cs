@@ -9,7 +9,6 @@ using System.Text;
 using Common = DradeVik.Tplus.Common;
 using TachographBaseTypes = DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.Common.Tima;
-using ConsolidatedData = DradeVik.Tplus.TachographBaseTypes.ConsolidatedData;
 using Enums = DradeVik.Tplus.TachographBaseTypes.Enums;
 using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
 using System.Collections.Generic;
@@ -78,7 +77,7 @@ namespace DradeVik.Tplus.Data
 				// other subtype, or when Edata is null, the result is null.
 				if (this.Edata != null && (this.Subtype == EventSubtypes.VuCompanyLockIn ||
 					this.Subtype == EventSubtypes.VuCompanyLockOut))
-					return new VuCompanyLocksRecord(new BsBufferItem(this.Edata));
+					return new VuCompanyLocksRecord(new BsBufferItem(this.Edata), (TachographBaseTypes.Enums.DataStructureVersion)Generation);
 				else
 					return null;
 			}
@@ -121,7 +120,7 @@ namespace DradeVik.Tplus.Data
 		/// <summary>
 		/// cond is passed unchanged as the filter on t_evntsources_ids; it is not checked here.
 		/// </summary>
-		public VehicleDaySummaryTbl(SqlConnection sqlc, string cond) : base(sqlc, "t_evntsources_ids", cond) { }
+		public VehicleDaySummaryTbl(SqlConnection sqlc, string cond) : base(sqlc, "t_evntsources_ids", cond, "") { }
 
 		public VehicleDaySummaryTbl(SqlConnection sqlc, string vehicles, DateTime start, DateTime end, bool showUtc) : base(new DataTable())
 		{
@@ -329,9 +328,9 @@ namespace DradeVik.Tplus.Data
 
 		public LockLevelTypes Lock{ get { return (LockLevelTypes)Enum_lock; } }
 		/// <summary>
-		/// Only the exact CompanyLock level counts; other lock levels return false.
+		/// Only the exact Locked level (the unit in company lock mode) counts; other lock levels return false.
 		/// </summary>
-		public bool IsCompanyLocked { get { return Lock == LockLevelTypes.CompanyLock; } }
+		public bool IsCompanyLocked { get { return Lock == LockLevelTypes.Locked; } }
 		public bool HasDrive { get{ return (Activity &  ActivityInfo.Drive) ==  ActivityInfo.Drive; } }
 		public bool HasStandby { get { return (Activity &  ActivityInfo.Standby) ==  ActivityInfo.Standby; } }
 		public bool HasWork { get{ return (Activity &  ActivityInfo.Work) ==  ActivityInfo.Work; } }

@@ -137,8 +137,8 @@ namespace DradeVik.Tplus.Data
         public DateTime VuManufacturingDate { get { return LoadTechdata() ? _vui.VuManufacturingDate : DateTime.MinValue; } }
         public string VuPartNumber { get { return LoadTechdata() ? _vui.VuPartNumber.ToString() : ""; } }
         public string VuSerial { get { return LoadTechdata() ? _vui.VuSerialNumber.ToString() : ""; } }
-        public BusEnums.ManufacturerCode VuSerialManufacturerCode { get { return LoadTechdata() ? _vui.VuSerialNumber.ManufacturerCode : default(BusEnums.ManufacturerCode); } }
-        public string VuSerialMonthYear { get { return LoadTechdata() ? _vui.VuSerialNumber.MonthYear : ""; } }
+        public BusEnums.ManufacturerCode VuSerialManufacturerCode { get { return LoadTechdata() ? (BusEnums.ManufacturerCode)_vui.VuSerialNumber.ManufacturerCode : default(BusEnums.ManufacturerCode); } }
+        public string VuSerialMonthYear { get { return LoadTechdata() ? _vui.VuSerialNumber.MonthYear.ToString("0000") : ""; } }
         /// <summary>
         /// The conditional yields either the record's serial number or 0, and the result is cast to
         /// uint. A missing blob therefore reads as serial 0.
@@ -150,8 +150,8 @@ namespace DradeVik.Tplus.Data
         public string SensorApprovalNumber { get { return LoadTechdata() ? _sp.SensorApprovalNumber.ToString() : ""; } }
         public DateTime SensorPairingDateFirst { get { return LoadTechdata() ? _sp.SensorPairingDateFirst : DateTime.MinValue; } }
         public string SensorSerial { get { return LoadTechdata() ? _sp.SensorSerialNumber.ToString() : ""; } }
-        public BusEnums.ManufacturerCode SensorSerialManufacturerCode { get { return LoadTechdata() ? _sp.SensorSerialNumber.ManufacturerCode : default(BusEnums.ManufacturerCode); } }
-        public string SensorSerialMonthYear { get { return LoadTechdata() ? _sp.SensorSerialNumber.MonthYear : ""; } }
+        public BusEnums.ManufacturerCode SensorSerialManufacturerCode { get { return LoadTechdata() ? (BusEnums.ManufacturerCode)_sp.SensorSerialNumber.ManufacturerCode : default(BusEnums.ManufacturerCode); } }
+        public string SensorSerialMonthYear { get { return LoadTechdata() ? _sp.SensorSerialNumber.MonthYear.ToString("0000") : ""; } }
         public uint SensorSerialNumber { get { return (uint)(LoadTechdata() ? _sp.SensorSerialNumber.SerialNumber : 0); } }
     }
 
@@ -405,8 +405,8 @@ namespace DradeVik.Tplus.Data
                 switch ( GapChange ) 
                 {
                     case GapChangeType.GapStart:
-                    case GapChangeType.AfterCloseDefaultMode:
-                    case GapChangeType.AfterCloseUserMode:
+                    case GapChangeType.DataStart:
+                    case GapChangeType.StateStart:
                         return true;
                     default:
                         return false;
@@ -418,8 +418,8 @@ namespace DradeVik.Tplus.Data
                 switch ( GapChange ) 
                 {
                     case GapChangeType.GapEnd:
-                    case GapChangeType.BeforeCloseDefaultMode:
-                    case GapChangeType.BeforeCloseUserMode:
+                    case GapChangeType.DataEnd:
+                    case GapChangeType.StateEnd:
                         return true;
                     default:
                         return false;

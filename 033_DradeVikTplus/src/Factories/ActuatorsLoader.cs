@@ -341,8 +341,8 @@ namespace DradeVik.Tplus.Factories
 
             act.IxActuator = (long)reader.GetValue(reader.GetOrdinal("ix_actuator"));
             short? atype = LoaderHelpers.Def<short?>(reader.GetValue(reader.GetOrdinal("atype")), null);
-            // A null atype column maps to Unknown instead of failing the cast.
-            act.Type = atype.HasValue ? (Tplus.TachographBaseTypes.Enums.ActuatorTypes)(ushort)atype.Value : Tplus.TachographBaseTypes.Enums.ActuatorTypes.Unknown;
+            // A null atype column maps to UndefinedActuator instead of failing the cast.
+            act.Type = atype.HasValue ? (Tplus.TachographBaseTypes.Enums.ActuatorTypes)(ushort)atype.Value : Tplus.TachographBaseTypes.Enums.ActuatorTypes.UndefinedActuator;
             // IsNotNull is derived from the index: a row read with a negative ix_actuator still
             // counts as not existing.
             act.IsNotNull = (act.IxActuator >= 0);

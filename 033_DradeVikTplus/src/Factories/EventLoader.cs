@@ -113,7 +113,7 @@ namespace DradeVik.Tplus.Factories
 
 
             // The parse state is changed in memory before the update that writes it.
-            scanData.ReferenceData.ParseState = DBParsedStates.CleanEventsParsed;
+            scanData.ReferenceData.ParseState = DBParsedStates.Parsed;
             //parse state is sunchronized and needed to use the open transaction
             const string refUpdateSql = @"UPDATE t_references SET [lastdtime] = @lastdtime, [parse_state] = @parse_state
 									where [ix_reference] = @ix_reference
@@ -1329,7 +1329,7 @@ namespace DradeVik.Tplus.Factories
 
                 // The ids are bound as parameters; the same parameter list is reused in every
                 // statement below.
-                string idswhere = cmd.FillInConditionParameters(ids, "ix_event");
+                string idswhere = Util.FillInConditionParameters(cmd, ids, "ix_event");
 
                 // Child rows are deleted before the base row so no detail row is left pointing at
                 // a missing event.

@@ -241,7 +241,7 @@ namespace DradeVik.Tplus.Factories
 
             // The vehicle row shares its key with the event source, matching the join in the
             // select statements.
-            Vehicle vehicle = await DataStoreService.RetrieveVehicleByPkAsync(eventSource.IxEventSource, connection, transaction).ConfigureAwait(false);
+            DradeVik.Tplus.Entities.Org.Vehicle vehicle = await DataStoreService.RetrieveVehicleByPkAsync(eventSource.IxEventSource, connection, transaction).ConfigureAwait(false);
             vehicle.IdentificationNumber = eventSource.CurrentIdentification.IdentificationStr;
             vehicle.Labelling = vehicleRegistrationId.ToString();
             await DataStoreService.StoreVehicleAsync(vehicle, false, connection, transaction);

@@ -752,7 +752,7 @@ namespace DradeVik.Tplus.Factories
         /// stored under the hash of the driver's current law settings are counted, so results
         /// calculated with other settings are not included.
         /// </summary>
-        public static List<InfractionSummary> RetreiveInfractionSummary(CommonProperties properties, string drivers, DateTime infrisFrom, DateTime infrisTo, CancellationToken cancellationToken)
+        public static List<InfractionSummary> RetreiveInfractionSummary(CommonProperties.CommonProperties properties, string drivers, DateTime infrisFrom, DateTime infrisTo, CancellationToken cancellationToken)
         {
             var sqllaws = CrateCurrentLawHashTableScript(properties.GSettings);
             // Cancellation is checked before the query, and then before each row. A cancelled call

@@ -203,7 +203,7 @@ namespace DradeVik.Tplus.Factories
             return ret;
         }
 
-        internal static T Def<T>(object val, T def = default(T))
+        internal static T Def<T>(this object val, T def = default(T))
         {
             // Both null and DBNull give the default. Any other value is cast directly, so a type
             // mismatch throws InvalidCastException.

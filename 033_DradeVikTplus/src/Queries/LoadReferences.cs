@@ -90,8 +90,8 @@ namespace DradeVik.Tplus.Queries
                 // The reftype filter uses FaultsActivitySpeedEvents, not VuITSConsent, because the
                 // consent records are read out of that download's parsed data.
                 cmd.Parameters.AddWithValue("@reftype", (byte)ReferenceTypes.FaultsActivitySpeedEvents);
-                // Only rows at or above SIGNATURE_AP_VALID pass, since the filter is >=.
-                cmd.Parameters.AddWithValue("@validationState", (short)ValidationStateTypes.SIGNATURE_AP_VALID);
+                // Only rows at or above SignatureOk pass, since the filter is >=.
+                cmd.Parameters.AddWithValue("@validationState", (short)ValidationStates.SignatureOk);
                 cmd.CommandTimeout = 300;
 
                 using (SqlDataReader reader = cmd.ExecuteReader())
@@ -220,7 +220,7 @@ namespace DradeVik.Tplus.Queries
 
                 ) tmp where RankA = 1
               
-                ", (int)EventType.FunctionCodeChanged, string.Join(",", esubtypes.Cast<ushort>()), (int)ReferenceTypes.FaultsActivitySpeedEvents, (int)ValidationStateTypes.SIGNATURE_AP_VALID, string.Join(",", vehicleIds));
+                ", (int)EventTypes.FunctionCodeChanged, string.Join(",", esubtypes.Cast<ushort>()), (int)ReferenceTypes.FaultsActivitySpeedEvents, (int)ValidationStates.SignatureOk, string.Join(",", vehicleIds));
 
             List<EntityReferenceData> list = new List<EntityReferenceData>();
 

@@ -155,7 +155,7 @@ namespace DradeVik.Tplus.Sets
                 // Weekdays is a bit mask in which bit 0 is unused and bits 1 to 5 are set, giving
                 // 62.
                 Weekdays.DefaultValue = 62; // Mo,Di,Mi,Do,Fr
-                Activity.DefaultValue = TachoGroups.ActivityMap.All;
+                Activity.DefaultValue = GaltaFen.DataContract.TachoGroups.ActivityMap.All;
                 Factor.DefaultValue = 1;
                 Label.DefaultValue = "";
                 FromMinute.DefaultValue = 0;

@@ -139,7 +139,9 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         WorkshopCardEvent = 197,
         WorkShopCardLockIn = 198,
         EV = 199,
-        POWER = 200
+        POWER = 200,
+        // 033 LoadReferences.GetVehicleLatestReferenceData: the event type of the calibration records (VuCalibrationRecord(Extended)) it ranks a vehicle's downloads by.
+        FunctionCodeChanged = 201
     }
 
     /// <summary>
