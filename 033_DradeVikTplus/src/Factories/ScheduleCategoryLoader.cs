@@ -70,12 +70,12 @@ namespace DradeVik.Tplus.Factories
         {
             string sqlCmd;
             var isInsert = false;
-            // New rows always get type Any, written into the SQL as a literal number; the @type
+            // New rows always get type UserCreatedType, written into the SQL as a literal number; the @type
             // parameter added in AddValues is not used by either statement.
             if (entity.Id <= 0)
             {
                 sqlCmd = string.Format(@"insert into {0} ({1}, {2}, {3}) output INSERTED.id
-                        values  (@{4}, @{5}, {6})", TableName, nameof(entity.Name), "colorasrgb", "type", nameof(entity.Name), "colorasrgb", (int)TaskCategoryType.Any);
+                        values  (@{4}, @{5}, {6})", TableName, nameof(entity.Name), "colorasrgb", "type", nameof(entity.Name), "colorasrgb", (int)TaskCategoryType.UserCreatedType);
                 isInsert = true;
             }
             else
@@ -193,7 +193,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(1979, "Standard"),
                 IsSystem = true,
-                Type = TaskCategoryType.Standard,
+                Type = TaskCategoryType.Default,
                 ColorAsRgb = -855310,
             });
 
@@ -201,7 +201,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7378, "Fahrer Archivierungslücke"),
                 IsSystem = true,
-                Type = TaskCategoryType.DriverCard,
+                Type = TaskCategoryType.DriverDataGap,
                 ColorAsRgb = -5126699,
             });
 
@@ -209,7 +209,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7379, "Ablauf Fahrerkarte"),
                 IsSystem = true,
-                Type = TaskCategoryType.ExpiredDriverCard,
+                Type = TaskCategoryType.DriverCardExpiring,
                 ColorAsRgb = -3348762,
             });
 
@@ -219,7 +219,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7380, "Fahrzeug Archivierungslücke"),
                 IsSystem = true,
-                Type = TaskCategoryType.Vehicle,
+                Type = TaskCategoryType.VehicleDataGap,
                 ColorAsRgb = -5126699,
             });
 
@@ -227,7 +227,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7381, "Ablauf Fahrzeugkalibrierung"),
                 IsSystem = true,
-                Type = TaskCategoryType.ExpiredVehicleCalibration,
+                Type = TaskCategoryType.VehicleCalibrationExpired,
                 ColorAsRgb = -2303802,
             });
 
@@ -237,7 +237,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = isObrebexVersion ? DradeVik.Resources.TextResources.GetText(7515, "CZV-Warnung") : DradeVik.Resources.TextResources.GetText(7382, "BKFQ-Warnung"),
                 IsSystem = true,
-                Type = TaskCategoryType.InfringementsBkfq,
+                Type = TaskCategoryType.DriverQualificationWarning,
                 ColorAsRgb = -1183524,
             });
 
@@ -246,7 +246,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7383, "Ablauf Unternehmenskarte"),
                 IsSystem = true,
-                Type = TaskCategoryType.ExpiredCompanyCards,
+                Type = TaskCategoryType.CompanyCardExpired,
                 ColorAsRgb = -3348762,
             });
 
@@ -254,7 +254,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7384, "Fahrerkarten Archivierung"),
                 IsSystem = true,
-                Type = TaskCategoryType.DriverData,
+                Type = TaskCategoryType.DriverNextCollection,
                 ColorAsRgb = -72292,
             });
 
@@ -262,7 +262,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(7385, "Fahrzeugdaten Archivierung"),
                 IsSystem = true,
-                Type = TaskCategoryType.VehicleData,
+                Type = TaskCategoryType.VehicleNextCollection,
                 ColorAsRgb = -72292,
             });
 
@@ -270,7 +270,7 @@ namespace DradeVik.Tplus.Factories
             {
                 Name = DradeVik.Resources.TextResources.GetText(5950, "Ablauf Führerschein"),
                 IsSystem = true,
-                Type = TaskCategoryType.ExpiredDriverLicence,
+                Type = TaskCategoryType.DriverLicenceCardExpiring,
                 ColorAsRgb = -3348762,
             });
 
@@ -297,7 +297,7 @@ namespace DradeVik.Tplus.Factories
 
         /// <summary>
         /// Adds is_system and type only when is_system is missing. The second batch always sets
-        /// every row to type Any and not system, which also resets seeded system categories if it
+        /// every row to type UserCreatedType and not system, which also resets seeded system categories if it
         /// runs after CreateSystemCategories.
         /// </summary>
         public static void UpdateTable_2_15_22(SqlCommand sqlCmd)
@@ -311,7 +311,7 @@ namespace DradeVik.Tplus.Factories
                         Alter table t_schedule_categories ADD [is_system] [bit] NULL;
                         Alter table t_schedule_categories ADD [type] [int] NULL;
 
-                        ALTER TABLE t_schedule_categories ADD  CONSTRAINT [DF_t_schedule_categories_type]  DEFAULT ((" + ((int)TaskCategoryType.Any) + @")) FOR [type];
+                        ALTER TABLE t_schedule_categories ADD  CONSTRAINT [DF_t_schedule_categories_type]  DEFAULT ((" + ((int)TaskCategoryType.UserCreatedType) + @")) FOR [type];
                         ALTER TABLE [t_schedule_categories] ADD  CONSTRAINT [DF_t_schedule_categories_is_system]  DEFAULT ((0)) FOR [is_system];
                     end
                 end
@@ -323,7 +323,7 @@ namespace DradeVik.Tplus.Factories
             // The columns must be filled before they are made not null, or the ALTER fails on rows
             // already present; this batch also fails when the table does not exist.
             cmd = @" 
-                update t_schedule_categories set [type] = " + ((int)TaskCategoryType.Any) + @", is_system = 0;                
+                update t_schedule_categories set [type] = " + ((int)TaskCategoryType.UserCreatedType) + @", is_system = 0;                
                  
                 ALTER TABLE t_schedule_categories ALTER COLUMN [is_system] bit NOT NULL;
                 ALTER TABLE t_schedule_categories ALTER COLUMN [type] INTEGER NOT NULL;

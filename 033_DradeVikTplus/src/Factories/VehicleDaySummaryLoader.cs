@@ -65,7 +65,7 @@ namespace DradeVik.Tplus.Factories {
                 // downward for descending. With ascending order, Jan 30 to Feb 2 gives Jan 30–31 →
                 // 1 and Feb 1–2 → 2.
                 if(date.Month != current) {
-                    sort += parms.Orderby == DateOrdering.Ascending ? 1 : -1;
+                    sort += parms.Orderby == DateOrdering.DateIncrement ? 1 : -1;
                     current = date.Month;
                 }
                 DateTime fromutc = date.ToUtctime(showUtc, calendarTimeZone);
@@ -302,19 +302,19 @@ namespace DradeVik.Tplus.Factories {
 		        ");
             // Only the last sort key, date_d, is reversed. Months are already reversed through the
             // negative month_sort, and vehicles stay in list order.
-            if (parms.Orderby == DateOrdering.Descending) sqlBuilder.Append(@"  desc
+            if (parms.Orderby == DateOrdering.DateDecrement) sqlBuilder.Append(@"  desc
                 ");
             return sqlBuilder.ToString();
         }
 
         /// <summary>
-        /// Maps a nullable bit column to three states. NULL gives Unkwnon, which applies to
+        /// Maps a nullable bit column to three states. NULL gives Unknown, which applies to
         /// hasscheduledtasks since it has no default.
         /// </summary>
         private static IconState GetIconState(string name, SqlDataReader reader) {
             int ix = reader.GetOrdinal(name);
-            if (reader.IsDBNull(ix)) return IconState.Unkwnon;
-            return reader.GetFieldValue<bool>(ix) ? IconState.Present : IconState.Absent;
+            if (reader.IsDBNull(ix)) return IconState.Unknown;
+            return reader.GetFieldValue<bool>(ix) ? IconState.Visible : IconState.Hidden;
         }
 
     }
