@@ -423,7 +423,7 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM GroupParentCTE WHERE parent = @parentId) 
 				EntityFilter baseGroup = groups.FirstOrDefault(x => x.Key == 0);
 				if (baseGroup == null)
 				{
-					baseGroup = new EntityFilter(0, allName, " 1=1 ", EntityType.Groups);
+					baseGroup = new EntityFilter(0, allName, " 1=1 ", EntityType.Group);
 					baseGroup.SqlCondition = " 1=1 ";
 					groups.Insert(0, baseGroup);
 				}
@@ -434,7 +434,7 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM GroupParentCTE WHERE parent = @parentId) 
 			// always get one item that matches nothing.
 			if (groups.Count == 0)
 			{
-				var gf = new EntityFilter(0, "-", "0=1", EntityType.Groups);
+				var gf = new EntityFilter(0, "-", "0=1", EntityType.Group);
 				groups.Add(gf);
 			}
 
@@ -453,7 +453,7 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM GroupParentCTE WHERE parent = @parentId) 
 			   ix_group,
 			   fullpath, // name
 			   String.Format(" parentlist like N'{0}%' ", parentList), // condition
-			   EntityType.Groups
+			   EntityType.Group
 			   )
 			{
 				GroupParentId = reader.GetFieldValue("parent", 0L),
@@ -558,7 +558,7 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM GroupParentCTE WHERE parent = @parentId) 
 
 			string driversSelect = "select ix_driver from #drivers";
 			string vehiclesSelect = "select ix_vehicle from #vehicles";
-			cnt += EventLoader.BatchDeleteUpTo(null, driversSelect, vehiclesSelect, conn);
+			cnt += EventLoader.BatchDeleteUpTo(null, driversSelect, vehiclesSelect, conn, null);
 
 			// remove data of the drivers and vehicles in the temp tables
 			cnt += DriverItemSet.DeleteDriverDependentData(driversSelect, conn, onDriverMessage);
