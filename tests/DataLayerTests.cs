@@ -70,5 +70,46 @@ namespace TachoPlus.Tests
             Assert.Equal(DssBase.MaxDataExpected, DssBase.CutToExpectedDate(DateTime.MaxValue));
             Assert.Equal(new DateTime(2020, 2, 29), DssBase.CutToExpectedDate(new DateTime(2020, 2, 29)));
         }
+
+        [Fact]
+        public void CompanyCardSelect_JoinsOnlyTheNonEmptyConditions()
+        {
+            string sql = new CompanyCardLoader().GetSql("is_activ = 1", "", null, "groupid = @groupid");
+
+            Assert.Contains("WHERE is_activ = 1 AND groupid = @groupid", sql);
+            Assert.DoesNotContain("WHERE", new CompanyCardLoader().GetSql());
+        }
+
+        [Theory]
+        [InlineData(5, true, false), InlineData(21, true, false), InlineData(22, true, false)]
+        [InlineData(6, false, true), InlineData(31, false, true), InlineData(32, false, true)]
+        [InlineData(12, false, false)]
+        public void VehicleDayChange_GapAndLockChangeRowsOpenOrCloseAPeriod(int flagGap, bool isStart, bool isEnd)
+        {
+            var table = new DataTable();
+            table.Columns.Add("flag_gap", typeof(int));
+            var row = new VehicleDayActivityChangeRow(null, null, table.Rows.Add(flagGap));
+
+            Assert.Equal(isStart, row.IsStart);
+            Assert.Equal(isEnd, row.IsEnd);
+            Assert.Equal(flagGap == 12, row.IsSingle);
+        }
+
+        [Fact]
+        public void VehicleDay_IsCompanyLockedOnlyInLockMode()
+        {
+            var table = new DataTable();
+            table.Columns.Add("enum_lock", typeof(byte));
+
+            Assert.True(new VehicleDaySummaryRow(null, table.Rows.Add((byte)81)).IsCompanyLocked);
+            Assert.False(new VehicleDaySummaryRow(null, table.Rows.Add((byte)41)).IsCompanyLocked);
+        }
+
+        [Fact]
+        public void DistanceToBorder_NeedsSqlServer2012()
+        {
+            Assert.False(DradeVik.Tplus.Utils.StringUtils.HasSqlServerSupportForCalculationToBorder("10.50.1600"));
+            Assert.True(DradeVik.Tplus.Utils.StringUtils.HasSqlServerSupportForCalculationToBorder("11.00.2100"));
+        }
     }
 }
