@@ -232,7 +232,7 @@ namespace DradeVik.Tplus.Queries
                     lastdownloadDate = string.Format("   DL:{0: dd.MM.yyyy HH:mm}", TimeUtils.ToDisplaytime(dt.Value, showUtc, timeZoneInfo));
             }
 
-            var entityFilter = new GaltaFen.DataContract.EntityFilter(vehicleId, groupId, groupParentId, longName, fullpath, country: lastdownloadDate, etype: GaltaFen.DataContract.EntityType.Vehicle);
+            var entityFilter = new GaltaFen.DataContract.EntityFilter(vehicleId, groupId, groupParentId, longName, fullpath, additionalValue: lastdownloadDate, type: GaltaFen.DataContract.EntityType.Vehicle);
             entityFilter.GroupName = reader.GetFieldValue<string>("groupName");
 
             return entityFilter;
