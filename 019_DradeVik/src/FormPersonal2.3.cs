@@ -14,43 +14,28 @@ using System.Drawing;
 using System.Windows.Forms;
 using AsyncBridge;
 using ICSharpCode.SharpZipLib.Zip;
-using DradeVik.Commons.Licensing;
-using DradeVik.IO;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Printing;
+using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
-using DradeVik.WebpageMapping;
 using System.Drawing.Printing;
-using Dradevik.Tplus.IO;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using SectionThree;
 using TachoPlus.Infringements;
-using TxtFacharbeit;
-using DradeVik.Tplus.Entities.Drivers;
 using TachoPlus.Infringements.DriverRules;
 using DradeVik.Tplus;
-using Tplus.DSS.StreetNames;
-using DradeVik.Tplus.Wrapper.Dasnogw;
-using TachoPlus.DbFunctions.DataContract;
-using TachoPlus.DbFunctions.Tools;
 using TachoPlus.Properties;
-using DradeVik.TachoEntities.TachographBaseTypes;
-using Entities;
-using DradeVik.Tplus.Entities.Vehicles;
 using InfoBox;
 using TachoPlus.Licensing;
-using DradeVik.Commons.DataContracts;
-using Dradevik.TPlus.Controls.Panes;
-using Dradevik.Tplus.Wrapper.Dasnogw;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
+
+namespace TachoPlus.Personal;
 
 public partial class FormPersonal2 : System.Windows.Forms.Form
 {

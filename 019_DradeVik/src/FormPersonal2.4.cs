@@ -18,7 +18,6 @@ using System.Drawing;
 
 using DradeVik.Tplus;
 using DradeVik.Tplus.controls;
-using DradeVik.Tplus.dialogs;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 
@@ -32,8 +31,6 @@ using TachoPlus.Properties;
 using TachoPlus.SharedControls;
 using TachoPlus.Parser;
 using DradeVik.Tplus.Utils;
-using TachoPlus.Licensing.Settings;
-using TachoPlus.Infringements.FSVM;
 using GaltaFen.DataContract.TachoGroups;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Settings;
@@ -41,12 +38,13 @@ using GaltaFen.DataContract.DayGraphics;
 using Tplus.Reader;
 using DradeVik.Tplus.TachographBaseTypes;
 using TachoPlus.ParserTreeView;
-using TachoPlus.Infringements.Settings;
 using static TachoPlus.Parser.ScanData;
 using Dradevik.Tplus.Printing;
 using System.Drawing.Printing;
 using DradeVik.Tplus.Exceptions;
 using System.Collections.Concurrent;
+
+namespace TachoPlus.Personal;
 
 public partial class FormPersonal2 : Form
 {

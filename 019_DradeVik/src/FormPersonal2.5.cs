@@ -25,13 +25,10 @@ using TachoPlus.Licensing;
 using TachoPlus.Parser;
 using TachoPlus.Properties;
 using TachoPlus.SmartCardApi;
-using Tplus.Common;
-using Tplus.Common.Log;
 using Tplus.Entities;
 using Tplus.Reader;
 using Tplus.Server;
 using Tplus.VUSerial;
-using Tplus.Wrapper;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
@@ -40,6 +37,8 @@ using GaltaFen.DataContract.TachoGroups;
 using static TachoPlus.Properties.MainProperties;
 
 // Analysis disable once CheckNamespace
+namespace TachoPlus.Personal;
+
 public partial class FormPersonal2 : Form
 {
     /// <summary>
@@ -795,7 +794,7 @@ public partial class FormPersonal2 : Form
     /// </summary>
     private void FormPersonal_VisibleChanged(object sender, System.EventArgs e)
     {
-        if (!Tplus.Reader.FleetProperties.SilentMode)
+        if (!FleetProperties.SilentMode)
         {
             if (this.Visible)
             {
@@ -912,7 +911,7 @@ public partial class FormPersonal2 : Form
         }
         comboBoxDebugViewModes.Visible = false;
         // Reads a card at start-up only when not in silent mode.
-        if (!Tplus.Reader.FleetProperties.SilentMode)
+        if (!FleetProperties.SilentMode)
         {
             ScanCard();
         }

@@ -22,78 +22,66 @@ using ICSharpCode.SharpZipLib.Zip;
 
 using System.Diagnostics;
 
-using PriveRex.Properties;
+using TachoPlus.Properties;
 
 using System.Timers;
 
 
-using DradeVik.Commons.Dialog;
 using DradeVik.Resources;
 
 
-using Melrilin.Reader;
-using Melrilin.Entities;
+using Tplus.Reader;
+using Tplus.Entities;
 
-using PriveRex.Parser;
+using TachoPlus.Parser;
 
-using DradeVik.Melrilin.scratch;
 
 using shared_dialogs;
 
-using DradeVik.Melrilin.Utils;
-
-using DradeVik.Melrilin.practices;
-
-using DradeVik.Melrilin.Entities.Collections;
+using DradeVik.Tplus.Utils;
 
 
-using PriveRex.Infringements;
-
-using DradeVik.Melrilin.Entities;
-
-using DradeVik.Melrilin.Resources;
+using DradeVik.Tplus.Entities.Collections;
 
 
-using DradeVik.Melrilin;
+using TachoPlus.Infringements;
 
-using DradeVik.Melrilin.Migration;
+using DradeVik.Tplus.Entities;
 
+using DradeVik.Tplus.Resources;
+
+
+using DradeVik.Tplus;
+
+using DradeVik.Tplus.Migration;
 
 
 
-using PriveRex.SmartCardApi;
 
-using PriveRex.Tools;
+using TachoPlus.SmartCardApi;
 
-using MelriLin.Wrapper.Driver;
+
+using TPlus.Wrapper.Driver;
 
 
 using System.ServiceProcess;
 
 using System.Diagnostics.Eventing.Reader;
 
-using PriveRex.Parser.Data;
 
 
 using GaltaFen.DataContract.DayGraphics;
 
-using GaltaFen.DataContract.Prefab;
 using GaltaFen.DataContract.Infringements;
 
 
-using PriveRex.Licensing;
-using DradeVik.Melrilin.controls;
+using TachoPlus.Licensing;
+using DradeVik.Tplus.controls;
 
-using static DradeVik.Melrilin.Utils.Verification;
-using Melrilin.Logger;
 using GaltaFen.DataContract;
-using GaltaFen.DataContract.Reports.V2.Flags;
-using DradeVik.Melrilin.Infrastructure.Legacy;
 using Dapplo.Windows.Dpi.Forms;
-using PriveRex.Infringements.Infrastructure;
-using GaltaFen.DataContract.Reports.V2;
-using PriveRex.Infringements.Infrastructure.Infringements;
-using SupportedLanguage = DradeVik.Melrilin.Resources.SupportedLanguage;
+
+namespace TachoPlus.Personal;
 
 public partial class FormPersonal2 : Form
 {
@@ -154,7 +142,7 @@ public partial class FormPersonal2 : Form
     private int _printerLines;
     private int _infriLine;
 
-    MelriLin.Wrapper.Driver.DriverRules _dRoules;
+    TPlus.Wrapper.Driver.DriverRules _dRoules;
     EventsCollection _events;
 
     ScanData _currentScanData;
@@ -167,14 +155,14 @@ public partial class FormPersonal2 : Form
     IllustrationMode _illustrationMode;
     int section;
 
-    private PriveRex.Infringements.PanelSpots _iSpots = new PriveRex.Infringements.PanelSpots();
-    private PriveRex.Infringements.PanelSpots _ScaleSpots = new PriveRex.Infringements.PanelSpots();
-    private PriveRex.Infringements.PanelSpots _infSpots = new PriveRex.Infringements.PanelSpots();
+    private TachoPlus.Infringements.PanelSpots _iSpots = new TachoPlus.Infringements.PanelSpots();
+    private TachoPlus.Infringements.PanelSpots _ScaleSpots = new TachoPlus.Infringements.PanelSpots();
+    private TachoPlus.Infringements.PanelSpots _infSpots = new TachoPlus.Infringements.PanelSpots();
     private ArrayList _followFlags = new ArrayList();
 
     private Illu_Infractions _illuCriteria;
 
-    private PriveRex.Infringements.PanelSpots _mSpots = new PriveRex.Infringements.PanelSpots();
+    private TachoPlus.Infringements.PanelSpots _mSpots = new TachoPlus.Infringements.PanelSpots();
     private const int ZF_RAND = 5;
     private const int ZF_TAGHOEHE = 110;
 
@@ -244,9 +232,9 @@ public partial class FormPersonal2 : Form
     /// Read from the global properties on each access, so a change to the setting is seen at once
     /// without refreshing this form.
     /// </summary>
-    private bool ShowUtc => PriveRex.Properties.MainProperties.ShowUtc;
+    private bool ShowUtc => TachoPlus.Properties.MainProperties.ShowUtc;
 
-    private System.TimeZoneInfo TimeZoneInfo => PriveRex.Properties.MainProperties.GSetting.PaneUser.UserTimeZone;
+    private System.TimeZoneInfo TimeZoneInfo => TachoPlus.Properties.MainProperties.GSetting.PaneUser.UserTimeZone;
 
     public bool ShowAllEventsAvailableInFile { get; set; }
 
@@ -276,12 +264,12 @@ public partial class FormPersonal2 : Form
         AutoScaleDimensions = new SizeF(6F, 13F);
 
         InitializeComponent();
-        if (PriveRex.Properties.MainProperties.IsJobReportFileSimple == false)
+        if (TachoPlus.Properties.MainProperties.IsJobReportFileSimple == false)
         {
             webBrowser.ScrollBarsEnabled = false;
         }
 
-        this.Icon = DradeVik.Resources.ResourceMelriLinV3.symb_priverexv3;
+        this.Icon = DradeVik.Resources.ResourceTPlusV3.symb_tachoplusv3;
 
         this.AllowDrop = true;
 
@@ -305,18 +293,18 @@ public partial class FormPersonal2 : Form
 
         // Created in code and placed exactly over pn_Rahmen, with the same location and size.
         // Anchoring on all four sides makes it resize with the form, keeping that overlap.
-        pMenu = new DradeVik.Melrilin.controls.PersonalMenuControl();
+        pMenu = new DradeVik.Tplus.controls.PersonalMenuControl();
         pMenu.Location = pn_Rahmen.Location;
         pMenu.Size = pn_Rahmen.Size;
         pMenu.Anchor = (((AnchorStyles.Top | AnchorStyles.Bottom)
                     | AnchorStyles.Left)
                     | AnchorStyles.Right);
-        pMenu.OnClickExit += new DradeVik.Melrilin.controls.PersonalMenuControl.OnClickHandler(exit_Click);
+        pMenu.OnClickExit += new DradeVik.Tplus.controls.PersonalMenuControl.OnClickHandler(exit_Click);
         this.Controls.Add(pMenu);
 
         // Only the data-standard build raises the overlay; in every case it is hidden again a few
         // lines further down.
-        if (DradeVik.Melrilin.CompilationFlags.IsDataStandard)
+        if (DradeVik.Tplus.CompilationFlags.IsDataStandard)
         { pMenu.BringToFront(); }
 
         // Raised above the other controls so the calendar is never drawn underneath them.
@@ -328,13 +316,13 @@ public partial class FormPersonal2 : Form
         this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
         this.SetStyle(ControlStyles.DoubleBuffer, true);
 
-        if (PriveRex.Properties.MainProperties.IsSchemaRGBB == false)
+        if (TachoPlus.Properties.MainProperties.IsSchemaRGBB == false)
         {
-            this.pictureBox_work.Image = DradeVik.Resources.ResourceMelriLinV3.arbeit_gruen_20;
-            this.pictureBox_Work2.Image = DradeVik.Resources.ResourceMelriLinV3.arbeit_gruen_20;
-            this.pictureBox_pause.Image = DradeVik.Resources.ResourceMelriLinV3.pause_bett_blau_20;
+            this.pictureBox_work.Image = DradeVik.Resources.ResourceTPlusV3.arbeit_gruen_20;
+            this.pictureBox_Work2.Image = DradeVik.Resources.ResourceTPlusV3.arbeit_gruen_20;
+            this.pictureBox_pause.Image = DradeVik.Resources.ResourceTPlusV3.pause_bett_blau_20;
         }
-        this.Text = PriveRex.Properties.MainProperties.ApplicationName;
+        this.Text = TachoPlus.Properties.MainProperties.ApplicationName;
 
         // In silent mode the form is created but not shown.
         if (FleetProperties.SilentMode)
@@ -343,7 +331,7 @@ public partial class FormPersonal2 : Form
         CAnfang = DateTime.MinValue;
         pn_cursorLine.Visible = false;
 
-        _events = new DradeVik.Melrilin.Entities.Collections.EventsCollection(100); 
+        _events = new DradeVik.Tplus.Entities.Collections.EventsCollection(100); 
 
         Illustrator.SetShowWeekTotalsOptions(_viewModeCurrent);
 
@@ -391,14 +379,14 @@ public partial class FormPersonal2 : Form
         {
             vp_email = "info@vendor-de.example";
             vp_sigature = "Sample Vendor GmbH";
-            filenames = new string[] { "FreeDriverTPFS.html", "images\\TFS-logo.jpg", "images\\FreeDriverLogo.png", "images\\MelriLinHeader.png", "images\\KR_1044UB.jpg", "images\\TachographG2.png", "images\\SBS-handy-app.png" };
+            filenames = new string[] { "FreeDriverTPFS.html", "images\\TFS-logo.jpg", "images\\FreeDriverLogo.png", "images\\TPlusHeader.png", "images\\KR_1044UB.jpg", "images\\TachographG2.png", "images\\SBS-handy-app.png" };
             checksum = new long[] { 1283259, 577995, 2638809, 8322553, 597538, 36107107, 14885699 };
         }
         else
         {
             vp_email = "info@vendor.example";
             vp_sigature = "Sample Vendor AG";
-            filenames = new string[] { "FreeDriverENG.html", "images\\TFS-logo.jpg", "images\\FreeDriverLogo.png", "images\\MelriLinHeader.png", "images\\KR_1044UB.jpg", "images\\TachographG2.png", "images\\SBS-handy-app.png" };
+            filenames = new string[] { "FreeDriverENG.html", "images\\TFS-logo.jpg", "images\\FreeDriverLogo.png", "images\\TPlusHeader.png", "images\\KR_1044UB.jpg", "images\\TachographG2.png", "images\\SBS-handy-app.png" };
             checksum = new long[] { 1258343, 577995, 2638809, 8322553, 597538, 36107107, 14885699 };
         }
         // schutz gegen isolierten Download
@@ -407,7 +395,7 @@ public partial class FormPersonal2 : Form
             long cs = ChecksumFile(Path.Combine(Application.StartupPath, filenames[i]));
             if (checksum[i] != cs)
             {
-                MessageBox.Show(TextResources.GetText(2980, "Priverex Freedriver ist nicht mehr vollständig installiert. Bitte installieren sie es erneut!"));
+                MessageBox.Show(TextResources.GetText(2980, "TachoPlus Freedriver ist nicht mehr vollständig installiert. Bitte installieren sie es erneut!"));
                 Environment.Exit(0);
             }
         }
@@ -431,7 +419,7 @@ public partial class FormPersonal2 : Form
         this.toolStripButton_menu4.CheckState = CheckState.Unchecked;
         this.toolStrip_top.Items.Clear();
         addMenuButton(this.toolStrip_top, TextResources.GetText(5814, "Tacho-Datei einlesen"), false, "download_dateien_48", new System.EventHandler(bt_open_Click), TextResources.GetText(5815, "Einzelne oder mehrere Tachografen-Dateien einlesen"), "button_readfile");
-        if (PriveRex.Properties.MainProperties.GSetting.ProgOptions.Menu_ReadCompactflash_1009)
+        if (TachoPlus.Properties.MainProperties.GSetting.ProgOptions.Menu_ReadCompactflash_1009)
         {
             // The compact-flash button appears only when this program option is set. It uses the
             // same bt_open_Click handler as the file-reading button, and the two differ only by
@@ -516,9 +504,9 @@ public partial class FormPersonal2 : Form
         if (this.ViewModeCurrent == ViewModes.Leaves)
         {
             addMenuButton(this.toolStrip_top, TextResources.GetText(100, "Fahrt") + _eventTextTeam, false, "fahrt_48", new System.EventHandler(bt_drive_Click), _eventTextTeam_txt + TextResources.GetText(891, "Fahrt setzen"), "button_fahrtsetzen");
-            addMenuButton(this.toolStrip_top, TextResources.GetText(80, "Arbeit") + _eventTextTeam, false, PriveRex.Properties.MainProperties.IsSchemaRGBB ? "arbeit_gruen_48" : "arbeit_blau_48", new System.EventHandler(bt_work_Click), _eventTextTeam_txt + TextResources.GetText(892, "Arbeit setzen"), "button_arbeitsetzen");
+            addMenuButton(this.toolStrip_top, TextResources.GetText(80, "Arbeit") + _eventTextTeam, false, TachoPlus.Properties.MainProperties.IsSchemaRGBB ? "arbeit_gruen_48" : "arbeit_blau_48", new System.EventHandler(bt_work_Click), _eventTextTeam_txt + TextResources.GetText(892, "Arbeit setzen"), "button_arbeitsetzen");
             addMenuButton(this.toolStrip_top, TextResources.GetText(101, "Bereitschaft") + _eventTextTeam, false, "bereitschaft_48", new System.EventHandler(bt_standby_Click), _eventTextTeam_txt + TextResources.GetText(893, "Bereitschaft setzen"), "button_bereitschaftsetzen");
-            addMenuButton(this.toolStrip_top, TextResources.GetText(102, "Pause") + _eventTextTeam, false, PriveRex.Properties.MainProperties.IsSchemaRGBB ? "pause_bett_blau_48" : "pause_bett_gruen_48", new System.EventHandler(bt_pause_Click), _eventTextTeam_txt + TextResources.GetText(894, "Pause setzen"), "button_pausesetzen");
+            addMenuButton(this.toolStrip_top, TextResources.GetText(102, "Pause") + _eventTextTeam, false, TachoPlus.Properties.MainProperties.IsSchemaRGBB ? "pause_bett_blau_48" : "pause_bett_gruen_48", new System.EventHandler(bt_pause_Click), _eventTextTeam_txt + TextResources.GetText(894, "Pause setzen"), "button_pausesetzen");
             addMenuButton(this.toolStrip_top, TextResources.GetText(6135, "Team Eingaben") + _eventTextTeam_aus, false, "team_eingaben_48", new System.EventHandler(TeamToggleEventhandler), TextResources.GetText(6136, "Umschalten Teameingaben"), "button_teamsetzen");
             (this.toolStrip_top.Items["button_teamsetzen"] as ToolStripButton).BackColor = (_teamEvent) ? Color.LightPink : Color.Transparent;
             
@@ -563,7 +551,7 @@ public partial class FormPersonal2 : Form
             addMenuButton(this.toolStrip_top, TextResources.GetText(6462, "Struktur|ansicht"), false, "strukturansicht_48", new System.EventHandler(this.TreeView), TextResources.GetText(6463, "Strukturansicht der Datei"), "button_treeview");
 
         addMenuButton(this.toolStrip_top, TextResources.GetText(6465, "Per Email|senden"), false, "email_48", new System.EventHandler(this.bt_email_Click), TextResources.GetText(6466, "Datei per Email senden"), "button_email");
-        addMenuButton(this.toolStrip_top, TextResources.GetText(54, "Einstellungen"), false, "einstellungen_mono_48", new System.EventHandler(this.button_Settings_Click), TextResources.GetText(5830, "Alle PriveRex Einstellungen"), "button_settings");
+        addMenuButton(this.toolStrip_top, TextResources.GetText(54, "Einstellungen"), false, "einstellungen_mono_48", new System.EventHandler(this.button_Settings_Click), TextResources.GetText(5830, "Alle TachoPlus Einstellungen"), "button_settings");
 
     }
 
@@ -606,7 +594,7 @@ public partial class FormPersonal2 : Form
     bool instant_display = false;
     bool _semafore_Border = false;
     double _minuteSize;
-    private List<DradeVik.Melrilin.controls.ToggleSpot> _toggleSpots;
+    private List<DradeVik.Tplus.controls.ToggleSpot> _toggleSpots;
     ToggleSpot _referenceListToggle;
     ToggleSpot _driverListToggle;
     ToggleSpot _vehicleListToggle;

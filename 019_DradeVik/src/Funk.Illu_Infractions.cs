@@ -15,6 +15,8 @@ using System.Globalization;
 using System.Linq;
 using DradeVik.Tplus;
 
+namespace TachoPlus.Personal;
+
 public partial class Illu_Infractions
 {
 	/// <summary>

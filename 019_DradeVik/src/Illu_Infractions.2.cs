@@ -16,80 +16,21 @@ using Dradevik.Tplus.Printing;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
-using TachoPlus.Main.Country;
-using TachoPlus.Main.TveData;
-using GaltaFen.DataContract.SumUp;
 using Tplus.Reader;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.Infringements;
 using DradeVik.Resources;
 using TachoPlus.Infringements.DriverRules;
-using TachoPlus.Infringements.Helpers;
 using TPlus.Wrapper.Driver;
+
+namespace TachoPlus.Personal;
 
 /// <summary>
 /// Keeps layout state between calls, so one instance must be used for all pages of a report. The
 /// resume indexes, queues and header flags carry over from one page to the next.
 /// </summary>
-public class Illu_Infractions
+public partial class Illu_Infractions
 {
-
-    private Font _nFont;
-    private Font _bFont;
-    private Font _sFont;
-    /// <summary>
-    /// Supplies the infringement list, law settings and tariff name used by all texts and by the
-    /// order of the list.
-    /// </summary>
-    private DriverRules _dRoules;
-
-    PGraphics _graph;
-    /// <summary>
-    /// Holds the current drawing position. X is the left margin and Y the cursor, which every
-    /// method advances after drawing, so the next element appears below.
-    /// </summary>
-    RectangleF _zf;
-    /// <summary>
-    /// Column offsets added to _zf.X. Detail rows, headers and summary widths all position text
-    /// against these same tabs.
-    /// </summary>
-    private int tab1;
-    private int tab2;
-    private int tab6;
-    private int tab7;
-    private int tab8;
-    private int tab9;
-    private int tab10;
-    private int tab11;
-    /// <summary>
-    /// Index into the sorted infringement list where drawing resumes. It advances only after an
-    /// infringement is drawn and goes back to 0 when the list is done.
-    /// </summary>
-    private int line;
-    /// <summary>
-    /// The last additional infringement drawn, passed to the next additional infringement's drawer
-    /// as its predecessor.
-    /// </summary>
-    private Infringement _oldInfringement;
-    /// <summary>
-    /// Multiplies the fixed 620-unit width of the prognosis text block.
-    /// </summary>
-    public float _scaleFactor;
-    /// <summary>
-    /// Selects date order over the fixed sort order in IllustrateInfractions.
-    /// </summary>
-    public bool SortedByDate;
-    /// <summary>
-    /// Queue of additional infringements. It is filled while the sorted list is drawn and emptied
-    /// from the front in the additional phase.
-    /// </summary>
-    private List<Infringement> _additionalOrderedInfringements;
-    /// <summary>
-    /// Header flags: true once the column header of that detail table is drawn. They are reset
-    /// after an entry shows its details, so the next entry gets a fresh header below them.
-    /// </summary>
-    private bool _headerExtended_Night_Bus_Drive_VehicleNotDrivenInTeam;
-    private bool _headerDetailDriverCardUnauthorizedRemoval;
 
     /// <returns>true wenn new.Paga gebraucht wird, sonst false.</returns>
     bool IllustrateInfringementExplanationCompact(InfringementCollectionTotals infringementCollectionTotals, bool printing, float pageBottom, bool lawtext = true)
@@ -645,18 +586,4 @@ public class Illu_Infractions
         }
         return text;
     }
-
-    /// <summary>
-    /// Resume index into the summary list; -1 means a new run that still needs its title.
-    /// </summary>
-    private int summaryLine;
-    /// <summary>
-    /// Section value restored when the additional phase starts.
-    /// </summary>
-    private int currentSection;
-    /// <summary>
-    /// Phase flag for the fixed-order listing: true while the sorted list is pending, false during
-    /// the additional phase.
-    /// </summary>
-    private bool _illustratedNormalInfris;
 }

@@ -19,6 +19,8 @@ using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
 using DradeVik.Tplus.Utils;
 
+namespace TachoPlus.Personal;
+
 public partial class Illu_Infractions
 {
 	/// <summary>

@@ -15,11 +15,12 @@ using GaltaFen.DataContract.Infringements;
 using TachoPlus.fleet.Police;
 using TachoPlus.Infringements;
 using Newtonsoft.Json;
-using TachoPlus.Infringements.DriverRules.DrivePeriods;
 using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.Entities;
 using DradeVik.Resources;
 using TPlus.Wrapper.Driver;
+
+namespace TachoPlus.Personal;
 
 public partial class Illu_Infractions
 {

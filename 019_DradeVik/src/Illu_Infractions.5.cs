@@ -23,6 +23,8 @@ using TachoPlus.Infringements.DriverRules;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract.Infringements;
 
+namespace TachoPlus.Personal;
+
 public partial class Illu_Infractions
 {
     /// <summary>

@@ -14,8 +14,6 @@ using DradeVik.Commons;
 using DradeVik.Resources;
 using DradeVik.Tplus.Common.Infringement;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Printing.Common;
-using DradeVik.Tplus.Printing.Common.Helpers;
 using DradeVik.Tplus.Utils;
 using System;
 using System.Collections.Generic;
@@ -27,13 +25,11 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
-using TachoPlus.Infringements.DTOs;
-using TachoPlus.Personal.Models;
 using TachoPlus.Properties;
-using TachoPlus.Properties.Models.Culture;
 using TachoPlus.SharedControls;
 using TPlus.Wrapper.Driver;
-using static DradeVik.Tplus.Entities.InfringementArticles;
+namespace TachoPlus.Personal;
+
 public partial class Illu_Infractions
 {
     /// <summary>

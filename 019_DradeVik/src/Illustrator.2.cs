@@ -25,7 +25,6 @@ using System.Drawing.Imaging;
 #region
 
 using GaltaFen.DataContract.DayGraphics;
-using TachoPlus.Parser.DayGraphics;
 using TachoPlus.Infringements;
 using DradeVik.Commons;
 using DradeVik.Tplus;
@@ -33,11 +32,12 @@ using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.Utils;
 using DradeVik.Resources;
 using TachoPlus.Properties;
-using Tplus.Entities.CardTransfer;
 using TachoPlus.Licensing;
 #endregion
 
 #endregion
+
+namespace TachoPlus.Personal;
 
 public partial class Illustrator : IDisposable
 {

@@ -13,28 +13,23 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Net;
 using DradeVik.Commons;
-using DradeVik.Commons.Data;
-using DradeVik.GUI;
-using DradeVik.GUI.Common;
 using DradeVik.Resources;
 using DradeVik.Tplus;
-using DradeVik.Tplus.EDD;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Licencing;
-using DradeVik.Tplus.Reader.TachoReader;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Utils;
 using Dradevik.Tplus.Printing;
 using TachoPlus.Infringements;
-using TachoPlus.SharedControls.Common;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using DateTime = System.DateTime;
 using Event = DradeVik.Tplus.Entities.Event;
+
+namespace TachoPlus.Personal;
 
 public partial class Illustrator : IDisposable
 {

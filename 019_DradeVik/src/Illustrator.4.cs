@@ -24,6 +24,8 @@ using TachoPlus.Parser.Nodes.TREP;
 using TachoPlus.Properties;
 using GaltaFen.DataContract;
 
+namespace TachoPlus.Personal;
+
 public partial class Illustrator : IDisposable
 {
     /// <summary>

@@ -13,20 +13,15 @@ using System.Drawing;
 using DradeVik.Tplus.Utils;
 using Dradevik.Tplus.Printing;
 using System.Drawing.Printing;
-using DradeVik.Tplus.Personal.NationalSettings;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes;
-using Global.Panels;
-using DradeVik.Tplus.Utils.Helpers;
-using DradeVik.Tplus.Enums;
 
 using GaltaFen.DataContract.TachoGroups;
-using Tplus.DSS.Entities;
-using Tplus.Printing;
-using DradeVik.Tplus.Personal.Helpers;
 
 #endregion
+
+namespace TachoPlus.Personal;
 
 public partial class Illustrator : IDisposable
 {    

@@ -9,10 +9,8 @@
  */
 using Dradevik.Tplus.Printing;
 using DradeVik.Resources;
-using DradeVik.Tplus.Constants;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Extensions;
 using DradeVik.Tplus.Utils;
 using System;
 using System.Drawing;
@@ -23,6 +21,8 @@ using GaltaFen.DataContract;
 using GaltaFen.DataContract.DayGraphics;
 using Event = DradeVik.Tplus.Entities.Event;
 using TextResources = DradeVik.Resources.TextResources;
+
+namespace TachoPlus.Personal;
 
 public partial class Illustrator : IDisposable
 {

@@ -26,6 +26,8 @@ using DradeVik.Resources;
 using DradeVik.Tplus.Utils;
 using TachoPlus.SharedControls;
 
+namespace TachoPlus.Personal;
+
 public partial class Illustrator : IDisposable
 {
     /// <summary>

@@ -24,18 +24,12 @@ using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Logger;
 using DradeVik.Tplus.Utils;
 using DradeVik.Windows.Forms;
-using TachoPlus.Contracts;
-using TachoPlus.Decode;
-using TachoPlus.Entities;
-using TachoPlus.Entities.Actions;
-using TachoPlus.Entities.Base;
 using TachoPlus.Licensing;
 using TachoPlus.Parser;
 using TachoPlus.ParserTreeView;
 using TachoPlus.Properties;
 using TachoPlus.SharedControls;
 using TachoPlus.SmartCardApi;
-using TachoPlus.SpecificDDD;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Settings;
 using Tplus.Reader;
@@ -67,7 +61,7 @@ public class ScanForm : Form
 
 	private Label statusRow;
 
-	private SmartCardScanner _cardReader;
+	private SmartCardScanner _cardReader = new SmartCardScanner();
 
 	private ScanData _scanData;
 
@@ -1164,7 +1158,6 @@ public class ScanForm : Form
 	/// </summary>
 	private async System.Threading.Tasks.Task Init()
 	{
-		_cardReader = new SmartCardScanner();
 		_cardReader.OnDataScanned += OnDataScanned;
 		_cardReader.OnCardReaderStatusChanged += _cardReader_OnCardReaderStatusChanged;
 	

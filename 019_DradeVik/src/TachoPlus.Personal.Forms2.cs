@@ -17,9 +17,7 @@ using System.IO;
 using System.Text;
 using System.Data.SqlClient;
 using DradeVik.Windows.Forms;
-using DradeVik.Tplus.WorkflowReports;
 using TachoPlus.Parser;
-using Tplus.FileAccess.Card;
 using TPlus.Wrapper.Driver;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities;
@@ -37,6 +35,8 @@ using Tplus.ChartHelper;
 using TachoPlus.Infringements;
 using System.Globalization;
 using shared_dialogs;
+
+namespace TachoPlus.Personal;
 
 public partial class FormPersonal2 : Form
 {

@@ -25,7 +25,7 @@ using TachoPlus.Properties;
 using TachoPlus.SharedControls;
 using GaltaFen.DataContract;
 
-namespace ControlCenter
+namespace TachoPlus.Personal
 {
     public partial class Illustrator : IDisposable
     {

@@ -18,7 +18,6 @@ using System.Data;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using TachoPlus.Infringements;
-using TachoPlus.Infringements.Properties;
 using TachoPlus.Infringements.DriverRules;
 using TPlus.Wrapper.Driver;
 using System.Windows.Forms;
@@ -32,7 +31,7 @@ using Resources;
 using System.Linq;
 using GaltaFen.DataContract;
 
-namespace Illustrator
+namespace TachoPlus.Personal
 {
 	public partial class Illustrator : IDisposable
 	{

@@ -5,7 +5,7 @@ using DradeVik.Resources;
 using System;
 using System.Windows.Forms;
 
-namespace Personal1
+namespace TachoPlus.Personal
 {
     public partial class FormPersonal2 : System.Windows.Forms.Form
     {

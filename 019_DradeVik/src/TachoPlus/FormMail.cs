@@ -16,7 +16,6 @@ using System.Windows.Forms;
 using DradeVik.Resources;
 using DradeVik.Commons;
 using System.Drawing.Printing;
-using DradeVik.GUI.Controls;
 
 using GaltaFen.DataContract.Infringements;
 using System.Net.Mail;

@@ -27,7 +27,7 @@ using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using Event = DradeVik.Tplus.Entities.Event;
-namespace TachoPlus
+namespace TachoPlus.Personal
 {
 	public partial class FormPersonal2 : Form
 	{

@@ -17,7 +17,6 @@ using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.Common.Infringement;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Fleet.Police;
 using DradeVik.Tplus.Utils;
 using DradeVik.Resources;
 
@@ -28,7 +27,7 @@ using GaltaFen.DataContract.Infringements;
 
 using TachoPlus.Properties;
 
-namespace TachoPlus
+namespace TachoPlus.Personal
 {
     public partial class Illu_Infractions
     {

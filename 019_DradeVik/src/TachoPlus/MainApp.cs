@@ -32,10 +32,8 @@ using Microsoft.Win32;
 using Dradevik.Tplus.Printing;
 using TachoPlus.Properties;
 
-using DradeVik.Application;
 using DradeVik.Configuration;
 using DradeVik.GlobalSetting;
-using DradeVik.GUI;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Apps;
@@ -46,11 +44,10 @@ using DradeVik.Tplus.Logger;
 using DradeVik.Tplus.Utils;
 using DradeVik.TPlus.Common.Language;
 using DradeVik.Windows.Forms;
-using DradeVik.Windows.Forms.Forms;
-using SplashScreen = DradeVik.GUI.SplashScreen;
 using DradeVik;
 using DradeVik.Internet;
 using TachoPlus.Licensing;
+using TachoPlus.Personal;
 using GaltaFen.DataContract.DayGraphics;
 using TachoPlus.Infringements;
 

@@ -7,9 +7,7 @@
  */
 using System.Drawing;
 using System.Windows.Forms;
-using TachoPlus.Infringements.Common;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.TachoGroups.Enums;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachographBaseTypes.Enums;

@@ -23,7 +23,7 @@ using TachoPlus.Properties;
 using GaltaFen.DataContract.TachoGroups;
 using TPlus.Wrapper.DayGraphics;
 
-namespace Illustration.Illustrator
+namespace TachoPlus.Personal
 {
     public partial class Illustrator : IDisposable
     {

@@ -2,10 +2,7 @@
  * A Licenceing subclass with three static methods taking a licence with an index, nothing, or a
  * LicenceCollection; their bodies are empty, so calls have no effect.
  */
-using TachoPlus.Licensing.GetServer;
 using TachoPlus.Properties;
-using TachoPlus.Licensing.myTahos.Core;
-using TachoPlus.Licensing.myTahos.Core.DataObject;
 
 namespace TachoPlus.Licensing
 {

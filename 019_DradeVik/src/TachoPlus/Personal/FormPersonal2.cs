@@ -10,63 +10,31 @@
  */
 using ICSharpCode.SharpZipLib.Zip;
 
-using DradeVik.CardTerminal;
 using DradeVik.Commons;
-using DradeVik.Crypto;
-using DradeVik.GUI;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.controls;
-using DradeVik.Tplus.communication;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Entities.Admin;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Entities.Exceptions;
-using DradeVik.Tplus.Entities.Reader;
-using DradeVik.Tplus.License;
-using DradeVik.Tplus.Logging;
 using DradeVik.Tplus.Reader;
 using DradeVik.Tplus.Utils;
-using DradeVik.VUEmu;
-using DradeVik.VUSerial;
 using DradeVik.Windows.Forms;
 using TachoPlus.DbConfigLib;
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
-using TachoPlus.Infringements.Utils;
-using TachoPlus.Infringements.VanRules;
 using TachoPlus.Licensing;
-using TachoPlus.Main;
 using TachoPlus.Parser;
 using TachoPlus.Properties;
-using TachoPlus.SharedControls.GuiControls;
 using TachoPlus.SmartCardApi;
 using TachoPlus.Telematics;
 using GaltaFen.DataContract;
-using GaltaFen.DataContract.Telematics.DataModels;
 
 using static DradeVik.Resources.ResourceTPlusV3;
-using static DradeVik.Tplus.Localization.Culture;
-using static DradeVik.Tplus.settings.ApplicationDirectory;
-using static DradeVik.Tplus.settings.GlobalStyles;
-using static TachoPlus.Infringements.core.Settings;
-using static TachoPlus.Infringements.Office.FileNames;
-using static TachoPlus.Infringements.OfficeFileHandler;
-using static TachoPlus.Parser.Serialization.EntityToXmlExportator;
-using static TachoPlus.Parser.Serialization.EntityToXmlExportator.IdentifierType;
-using static TachoPlus.Parser.Serialization.EntityToXmlExportator.XmlType;
-using static TachoPlus.Parser.Serialization.XmlSigning;
-using static TachoPlus.Personal.Base.MainApp;
-using static TachoPlus.SharedControls.GuiControls.ReportControl;
 
-using static DradeVik.Tplus.Localization.CEMTType;
-using static DradeVik.Tplus.TimezoneExtensions;
 
-using GaltaFen.DataContract.Telematics.Enum;
 
 using static DradeVik.Tplus.Entities.TraficActivity.enumActivity;
 
-using TachoPlus.Infringements.core;
 
 namespace TachoPlus.Personal
 {
@@ -81,40 +49,21 @@ namespace TachoPlus.Personal
 	using System.Windows.Forms;
 
 	using DradeVik.Tplus;
-	using DradeVik.Tplus.Entities.Reader;
 	using DradeVik.Tplus.Reader;
 	using DradeVik.Tplus.Utils;
 	using DradeVik.Windows.Forms;
 	using TachoPlus.DbConfigLib;
-	using TachoPlus.Infringements.core;
-	using TachoPlus.Personal.Base;
-	using static DradeVik.Tplus.converters.measurement.TirePressureUnit;
-	using static TachoPlus.Infringements.core.Settings;
 
-	using static TachoPlus.Infringements.DriverRules.EuRule1And2WeekDrivenTime;
-	using static GaltaFen.DataContract.TimezoneExtensions;
 
-	using TachoPlus.SharedControls.GuiControls;
 
 	using static DradeVik.Resources.ResourceTPlusV3;
 
-	using GaltaFen.DataContract.Telematics.Enum;
 
-	using TachoPlus.Infringements.Utils;
 	using static DradeVik.Tplus.Entities.TraficActivity.enumActivity;
 
-	using DradeVik.Tplus.Entities.Exceptions;
-	using DradeVik.Tplus.Localization;
 
-	using static DradeVik.Tplus.Localization.CEMTType;
 	using DradeVik.Tplus.controls;
-	using DradeVik.Tplus.controls.gui;
-	using static DradeVik.Tplus.controls.gui.LanguageControl;
-	using static DradeVik.Tplus.settings.GlobalStyles;
 
-	using DradeVik.Tplus.Entities.Admin;
-	using TachoPlus.Infringements.Office;
-	using TachoPlus.Infringements.Office.RuleTexts;
 
 	public partial class FormPersonal2
 	{

@@ -21,8 +21,6 @@ using DradeVik.Windows.Forms;
 using GaltaFen.DataContract.TachoGroups;
 using System.Windows.Forms;
 using GaltaFen.DataContract.DayGraphics;
-using TachoPlus.Entities.Collections;
-using TPlusDriverdays.Helper;
 using TachoPlus.Properties;
 using DradeVik.Resources;
 

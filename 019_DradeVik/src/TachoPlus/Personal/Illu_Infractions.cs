@@ -16,36 +16,20 @@ using System.Drawing;
 using Dradevik.Tplus.Printing;
 
 using DradeVik;
-using DradeVik.GUI;
-using DradeVik.Commons.GUI;
 using DradeVik.Resources;
 
 using Tplus.Reader;
 using Tplus.Entities;
-using Tplus.Common;
-using Tplus.Labels;
-using Tplus.Wrapper.Cassettes;
-using Tplus.Wrapper;
-using Tplus.Wrapper.Unit;
-using Tplus.Wrapper.Events;
-using Tplus.Wrapper.Driver;
 
-using Tplus.Events;
 
-using Tplus.Functions;
 
-using ParserTreeView;
 using TachoPlus.Parser;
 
-using TachoPlus.Cassettes;
-using TachoPlus.Files;
-using TachoPlus.Parser.Files;
 
 using TachoPlus.Properties;
 
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
-using TachoPlus.Legal.Countries;
 
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Infringements;

@@ -6,12 +6,10 @@
  * and status lines, and the time-zone line; DaysGraphic then draws one day per call. Times of day
  * become x positions as minutes since midnight divided by 1440, multiplied by pos width.
  */
-using DradeVik.GUI;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.GUI;
 using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.Resources;
 using DradeVik.Tplus.Utils;
@@ -23,9 +21,6 @@ using System.Linq;
 using System.Windows.Forms;
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
-using TachoPlus.Personal.Controls.DayGraphic;
-using TachoPlus.Printing;
-using TachoPlus.Telematics.V2.Properties;
 using TPlus.Wrapper;
 using TPlus.Wrapper.DayGraphics;
 using TPlus.Wrapper.Driver;

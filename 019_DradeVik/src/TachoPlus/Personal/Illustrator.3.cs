@@ -25,9 +25,7 @@ using Dradevik.Tplus.Printing;
 
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
-using TachoPlus.Infringements.VehicleRules;
 
-using TPlus.Wrapper.Helper;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract.DayGraphics;
 

@@ -23,23 +23,15 @@ using System.Windows.Forms;
 using TachoPlus.DbConfigLib;
 using TachoPlus.Infringements;
 using TachoPlus.Licensing;
-using TachoPlus.Logging;
-using TachoPlus.Parser.ParserMgr;
-using TachoPlus.Printer;
 using TachoPlus.Properties;
 using TPlus.Wrapper.Driver;
 using Tplus.Entities;
-using Tplus.Entities.Collections;
-using Tplus.Entities.Helper;
-using Tplus.Entities.VehicleUnits;
 using Tplus.Server;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.TachographBaseTypes;
 using GaltaFen.DataContract.TachoGroups;
-using GaltaFen.DataContract.TachoMgr;
 using ViewModes = GaltaFen.DataContract.DayGraphics.ViewModes;
 using OperationType = GaltaFen.DataContract.TachographBaseTypes.Enums.OperationType;
-using Tplus.Entities.DriverCardCorrection;
 
 namespace TachoPlus.Personal
 {

@@ -7,10 +7,7 @@
  * clickable-region collection before a redraw. SetShowWeekTotalsOptions is static and fills
  * week-total flags that every instance shares.
  */
-using General;
 using InfoBox;
-using DradeVik.Crypto;
-using DradeVik.GUI;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
@@ -22,8 +19,6 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Security.Cryptography;
 using System.Windows.Forms;
-using TachoPlus.DbConfigLib.Configurators;
-using TachoPlus.DbConfigLib.ViewModels;
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
 using TachoPlus.Licensing;
@@ -31,7 +26,6 @@ using TachoPlus.Properties;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.DayGraphics;
-using static TplusDSS.PrinterForm;
 
 namespace TachoPlus.Personal
 {

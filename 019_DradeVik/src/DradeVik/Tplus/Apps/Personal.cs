@@ -3,6 +3,7 @@
  * text. The window is built once, on first access, and titled with ApplicationName.
  */
 using System.Windows.Forms;
+using TachoPlus.Personal;
 
 namespace DradeVik.Tplus.Apps
 {
@@ -52,6 +53,14 @@ namespace DradeVik.Tplus.Apps
             {
                 return new int[] {11, 12};
             }
+		}
+
+		/// <summary>
+		/// The edition's factory settings, the DefaultConfig text of its resources.
+		/// </summary>
+		public string DefaultSettings
+		{
+			get { return Properties.Resources.DefaultConfig; }
 		}
 
 		public string Html_leadIn

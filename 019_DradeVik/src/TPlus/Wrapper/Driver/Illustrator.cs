@@ -14,21 +14,17 @@ using System.Linq;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Printing;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using TachoPlus.Infringements;
-using TachoPlus.Infringements.DateYearLaws;
 using TachoPlus.Infringements.DriverRules;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;
-using GraphicResources = Personal.Resources.GraphicResources;
 using MultiresPGraphics = Dradevik.Tplus.Printing.PGraphics;
 using TextResources = DradeVik.Resources.TextResources;
 using TraficActivity = DradeVik.Tplus.Entities.TraficActivity;
-using VehicleBrandColors = Personal.Resources.VehicleBrandColors;
 
-namespace TPlus.Wrapper.Driver
+namespace TachoPlus.Personal
 {
     public partial class Illustrator : IDisposable
     {

@@ -14,7 +14,6 @@ using TachoPlus.Infringements;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus;
 using DradeVik.Resources;
-using GaltaFen.DataContract.Drivers;
 using GaltaFen.DataContract.Infringements;
 
 

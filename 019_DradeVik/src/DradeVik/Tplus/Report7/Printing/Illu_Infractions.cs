@@ -9,7 +9,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using DradeVik.Tplus.Pictures;
 using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
@@ -21,13 +20,8 @@ using GaltaFen.DataContract.Infringements;
 using TachoPlus.Licensing;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.DayGraphics;
-using TachoPlus.Infringements.DailyDrivetime.Response.Issue;
-using TachoPlus.Infringements.DailyWorkingTime.Response.Issue;
-using TachoPlus.Infringements.WeeklyDrivetime.Response.Issue;
-using TachoPlus.Infringements.WeeklyWorkingTime.Response.Issue;
-using TachoPlus.Infringements.DriverCardFileAccess.Response.Issue;
 
-namespace DradeVik.Tplus.Report7.Printing
+namespace TachoPlus.Personal
 {
     public partial class Illu_Infractions
     {

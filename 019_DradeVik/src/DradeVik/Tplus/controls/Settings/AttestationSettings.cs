@@ -10,8 +10,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using TPlus.Phoenix;
-using TPlusBusinessLogic.Configuration;
 
 namespace DradeVik.Tplus.controls.Settings
 {

@@ -6,22 +6,9 @@
  * SaveSettings does no checking of its own, so the rule that the last name is required holds only
  * when ValidateEntries has returned true first.
  */
-using DradeVik.DataType;
 using DradeVik.GlobalSetting;
-using DradeVik.Licensing;
 using DradeVik.Resources;
-using DradeVik.Security;
-using DradeVik.Tplus.common.Config;
-using DradeVik.Tplus.common.Http;
-using DradeVik.Tplus.controls.Login;
-using DradeVik.Tplus.data_services.Login;
-using DradeVik.Tplus.data_services.User;
-using DradeVik.Tplus.DbConfigLib;
-using DradeVik.Tplus.Licensing;
-using DradeVik.Tplus.Personal;
 using DradeVik.Tplus.Properties;
-using DradeVik.Tplus.Telematics;
-using DradeVik.Tplus.Update;
 using DradeVik.Windows.Forms;
 using System;
 using System.Collections.Generic;
@@ -30,14 +17,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using TachoPlus.Licensing;
 using TachoPlus.Properties;
-using TachoPlus.Shared;
 using Tplus.Entities;
-using Tplus.Logger;
 using Tplus.Server;
-using Tplus.Server.Http;
-using GaltaFen.Base64;
 using GaltaFen.DataContract;
-using GaltaFen.DataContract.Devices;
 
 namespace DradeVik.Tplus.controls.Settings
 {

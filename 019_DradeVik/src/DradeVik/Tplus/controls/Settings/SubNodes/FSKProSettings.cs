@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using System.Data.SqlClient;
 using DradeVik.Windows.Forms;
 using TachoPlus.SharedControls;
-using TachoPlus.SharedControls.HieplerServiceConfig;
 using TachoPlus.Properties;
 using TachoPlus.Licensing;
 using TachoPlus.Telematics.Settings;

@@ -6,7 +6,7 @@
  * settings. Both steps are skipped unless the build is a fleet build and the control is enabled.
  */
 using System.Windows.Forms;
-using CompilationFlags = DradeVik.Tplus.Properties.CompilationFlags;
+using CompilationFlags = DradeVik.Tplus.CompilationFlags;
 using DradeVik.Resources;
 using DradeVik.Windows.Forms;
 using TachoPlus.Licensing;

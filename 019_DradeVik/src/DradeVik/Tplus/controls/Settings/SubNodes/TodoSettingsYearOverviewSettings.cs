@@ -7,7 +7,7 @@
  * pane writes back the values it loaded.
  */
 using System.Windows.Forms;
-using CompilationFlags = DradeVik.Tplus.Properties.CompilationFlags;
+using CompilationFlags = DradeVik.Tplus.CompilationFlags;
 using DradeVik.Resources;
 using DradeVik.Windows.Forms;
 using TachoPlus.Licensing;

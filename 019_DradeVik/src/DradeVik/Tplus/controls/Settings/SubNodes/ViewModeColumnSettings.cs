@@ -9,7 +9,6 @@
  */
 using DradeVik.GlobalSetting;
 using DradeVik.Resources;
-using DradeVik.Tplus.Business.Entities;
 using DradeVik.Tplus.Entities;
 using System;
 using System.Collections.Generic;
