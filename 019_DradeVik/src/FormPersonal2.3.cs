@@ -31,6 +31,7 @@ using DradeVik.Tplus;
 using TachoPlus.Properties;
 using InfoBox;
 using TachoPlus.Licensing;
+using TachoPlus.Personal.Reporting;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.Infringements;

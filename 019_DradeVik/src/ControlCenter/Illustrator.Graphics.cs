@@ -24,6 +24,7 @@ using TachoPlus.Infringements.DriverRules;
 using TachoPlus.Properties;
 using TachoPlus.SharedControls;
 using GaltaFen.DataContract;
+using DayGraphics = GaltaFen.DataContract.DayGraphics;
 
 namespace TachoPlus.Personal
 {

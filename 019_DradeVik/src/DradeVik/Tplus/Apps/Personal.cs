@@ -4,6 +4,7 @@
  */
 using System.Windows.Forms;
 using TachoPlus.Personal;
+using TachoPlus.Properties;
 
 namespace DradeVik.Tplus.Apps
 {
