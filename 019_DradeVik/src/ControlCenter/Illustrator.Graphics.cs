@@ -24,8 +24,9 @@ using TachoPlus.Infringements.DriverRules;
 using TachoPlus.Properties;
 using TachoPlus.SharedControls;
 using GaltaFen.DataContract;
+using DayGraphics = GaltaFen.DataContract.DayGraphics;
 
-namespace ControlCenter
+namespace TachoPlus.Personal
 {
     public partial class Illustrator : IDisposable
     {

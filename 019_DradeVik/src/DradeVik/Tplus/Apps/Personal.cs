@@ -3,6 +3,8 @@
  * text. The window is built once, on first access, and titled with ApplicationName.
  */
 using System.Windows.Forms;
+using TachoPlus.Personal;
+using TachoPlus.Properties;
 
 namespace DradeVik.Tplus.Apps
 {
@@ -52,6 +54,14 @@ namespace DradeVik.Tplus.Apps
             {
                 return new int[] {11, 12};
             }
+		}
+
+		/// <summary>
+		/// The edition's factory settings, the DefaultConfig text of its resources.
+		/// </summary>
+		public string DefaultSettings
+		{
+			get { return Properties.Resources.DefaultConfig; }
 		}
 
 		public string Html_leadIn
