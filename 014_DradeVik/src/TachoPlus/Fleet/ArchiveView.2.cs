@@ -12,6 +12,7 @@ using DradeVik.Tplus.Licenses;
 using DradeVik.Tplus.Roules;
 using DradeVik.Tplus.Wrc.Form;
 using System.Data.SqlClient;
+using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
 
 namespace TachoPlus.Fleet
 {

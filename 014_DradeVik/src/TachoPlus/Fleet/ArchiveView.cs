@@ -31,6 +31,7 @@ using DradeVik.Tplus.Wrc.Form;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Import;
+using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
 
 namespace TachoPlus.Fleet
 {

@@ -30,7 +30,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
 
 			switch((int)applicationIdentification.TypeOfTachographCardId)
 			{
-				case (int)EquipmentType.ComapnyCard :
+				case (int)EquipmentType.CompanyCard :
 					AddChild(new CompanyCardApplicationIdentificationNode());break;
 				case (int)EquipmentType.ControlCard :
 					AddChild(new ControlCardApplicationIdentificationNode());break;
