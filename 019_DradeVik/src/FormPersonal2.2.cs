@@ -8,7 +8,6 @@
  * replaces _currentScanData and _events with parsed archive data, and InitCorrection then picks
  * the view mode that suits that data.
  */
-using Dapplo.Windows.Dpi;
 using Dradevik.Tplus.Printing;
 using DradeVik.Resources;
 using DradeVik.Tplus;

@@ -79,7 +79,6 @@ using TachoPlus.Licensing;
 using DradeVik.Tplus.controls;
 
 using GaltaFen.DataContract;
-using Dapplo.Windows.Dpi.Forms;
 
 namespace TachoPlus.Personal;
 

@@ -68,20 +68,20 @@ namespace Dradevik.Tplus.Printing
         /// </summary>
         protected override System.Drawing.Graphics ToGrafics()
         {
-            return _x.Graphics;
+            return _x.Graphics();
         }
 
         /// <summary>Rozdzielczość w osi x w DPI</summary>
         /// <returns>Jeżeli mamy Graphics, to zwracany jest Graphivs.DpiX, w innym przypadku wartość bazowa</returns>
-        public override float DpiX { get { if (_x.Graphics != null) return _x.Graphics.DpiX; return base.DpiX; } }
+        public override float DpiX { get { if (_x.Graphics() != null) return _x.Graphics().DpiX; return base.DpiX; } }
         /// <returns>Jeżeli mamy Graphics, to zwracany jest Graphivs.DpiY, w innym przypadku wartość bazowa</returns>
-        public override float DpiY { get { if (_x.Graphics != null) return _x.Graphics.DpiY; return base.DpiY; } }
+        public override float DpiY { get { if (_x.Graphics() != null) return _x.Graphics().DpiY; return base.DpiY; } }
         /// <remarks>Ustawienia clip nie są obsługiwane w implementacji.</remarks>
         public override Region Clip { set { } }
         /// <returns>Jeżeli mamy Graphics, to zwracany jest Graphivs.ClipBounds, w innym przypadku PdfPage.CropBox</returns>
-        public override RectangleF ClipBounds { get { if (_x.Graphics != null) return _x.Graphics.ClipBounds; return _x.PdfPage.CropBox.ToXRect().ToRectangleF(); } }
+        public override RectangleF ClipBounds { get { if (_x.Graphics() != null) return _x.Graphics().ClipBounds; return _x.PdfPage.CropBox.ToXRect().ToRectangleF(); } }
         ///<returns>Jeżeli mamy Graphics, to zwracany jest Graphivs.VisibleClipBounds, w innym przypadku PdfPage.BleedBox</returns>
-        public override RectangleF VisibleClipBounds { get { if (_x.Graphics != null) return _x.Graphics.VisibleClipBounds; return _x.PdfPage.BleedBox.ToXRect().ToRectangleF(); } }
+        public override RectangleF VisibleClipBounds { get { if (_x.Graphics() != null) return _x.Graphics().VisibleClipBounds; return _x.PdfPage.BleedBox.ToXRect().ToRectangleF(); } }
 
         /// <summary>Zwolnienie zasobów owiązanych z obiektem XGraphics</summary>
         public void Dispose()
@@ -163,7 +163,7 @@ namespace Dradevik.Tplus.Printing
                 // The fill is one unit shorter than asked, matching the bottom end of the hatch
                 // lines at y + height − 1.
                 _x.DrawRectangle(background, x, y, width, height - 1);
-                XPen pen = new XPen(hatch.ForegroundColor, 0.5);
+                XPen pen = new XPen(hatch.ForegroundColor.ToXColor(), 0.5);
                 int step = 8;
                 switch (hatch.HatchStyle)
                 {
@@ -280,7 +280,7 @@ namespace Dradevik.Tplus.Printing
         private PdfSharp.Drawing.XImage ToX(System.Drawing.Image image)
         {
             // A new XImage is created from the GDI+ image on every draw call.
-            return PdfSharp.Drawing.XImage.FromGdiPlusImage(image);
+            return image.ToXImage();
         }
 
 
@@ -310,7 +310,7 @@ namespace Dradevik.Tplus.Printing
                 case System.Drawing.GraphicsUnit.World:
                     // World-unit fonts skip rescaling and the Unicode check and are converted as
                     // they are.
-                    return font;
+                    return font.ToXFont(PdfSharp.Drawing.XPdfFontOptions.WinAnsiDefault);
                 case System.Drawing.GraphicsUnit.Display:
                     size = font.Size * 100f * inchToEm;
                     break;
@@ -348,29 +348,28 @@ namespace Dradevik.Tplus.Printing
                 // Such text is drawn in Arial whatever family was asked for, keeping size and
                 // style, in World units, Unicode-encoded and not embedded.
                 font = new System.Drawing.Font("Arial", size, font.Style, GraphicsUnit.World);
-                return new PdfSharp.Drawing.XFont(font, new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.Unicode, PdfSharp.Pdf.PdfFontEmbedding.Never));
+                return font.ToXFont(new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.Unicode, PdfSharp.Pdf.PdfFontEmbedding.None));
             }
             // Otherwise the original family is rebuilt at the converted size in World units, with
             // WinAnsi encoding and no embedding.
             font = new System.Drawing.Font(font.FontFamily, size, font.Style, GraphicsUnit.World);
-            return new PdfSharp.Drawing.XFont(font, new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.WinAnsi, PdfSharp.Pdf.PdfFontEmbedding.Never));
+            return font.ToXFont(new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.WinAnsi, PdfSharp.Pdf.PdfFontEmbedding.None));
 
         }
         ///<returns>(nie obsługiwane) konwersja do PdfSharp.Drawing.XBrush</returns>
         private PdfSharp.Drawing.XBrush ToX(Brush b)
         {
-            // Relies on PdfSharp's conversion operator from a GDI+ Brush to XBrush.
-            return (PdfSharp.Drawing.XBrush)b;
+            // Relies on PdfSharp's conversion from a GDI+ Brush to XBrush.
+            return b.ToXBrush();
         }
         ///<returns>(nie obsługiwane) konwersja do PdfSharp.Drawing.XStringFormat</returns>
         private PdfSharp.Drawing.XStringFormat ToX(StringFormat f)
         {
-            // Only these three properties are carried over; other StringFormat settings are
-            // dropped.
+            // Only these two properties are carried over (the core PdfSharp build has no
+            // FormatFlags); other StringFormat settings are dropped.
             return new PdfSharp.Drawing.XStringFormat
             {
                 Alignment = EnumFromTo<StringAlignment, PdfSharp.Drawing.XStringAlignment>(f.Alignment),
-                FormatFlags = EnumFromTo<StringFormatFlags, PdfSharp.Drawing.XStringFormatFlags>(f.FormatFlags),
                 LineAlignment = EnumFromTo<StringAlignment, PdfSharp.Drawing.XLineAlignment>(f.LineAlignment)
             };
         }
