@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DradeVik.Tplus.Common.Infringement;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
@@ -29,7 +30,7 @@ namespace TachoPlus.Tests
         private static readonly double[] TenHours = { 4.5, 0.75, 4.5, 0.75, 1 }; // an extended (10 h) day
 
         // The settings list counts the tariffs without Italy 2007 (option 4001 off): 13 is Portugal, 14 Croatia.
-        private const int Portugal = 13, Croatia = 14;
+        private const int Italy = 6, Portugal = 13, Croatia = 14;
 
         private static Event Ev(DateTime time, EventSubtypes subtype)
         {
@@ -97,11 +98,14 @@ namespace TachoPlus.Tests
             Assert.Equal(Monday.AddHours(11.25), continuous.Start);
             Assert.Equal(TimeSpan.FromHours(1.5), continuous.InjuryValue);  // 6 h against 4.5 h
             Assert.Equal("Artº19 Nº1 c)", continuous.TBNumber);
+            Assert.Equal(2040, continuous.Amount.Min);
+            Assert.Equal("Art.7.1,2 VO(EG) 561/2006", InfractionTexts.ArticleText(continuous, law));
 
             var rest = Of(rules, InfringementNumber.I6_Daily_rest_insufficient).Single();
             Assert.Equal(Monday.AddHours(17.25), rest.Start);
             Assert.Equal(TimeSpan.FromHours(1), rest.InjuryValue);         // 8 h against the reduced 9 h
             Assert.Equal(612, rest.Amount.Min);
+            Assert.Equal("Art. 8.1-4 VO(EG) 561/2006", InfractionTexts.ArticleText(rest, law));
             // Driving is work too: 10.5 h against the 10 h of directive 2002/15.
             var work = Of(rules, InfringementNumber.I19_Work_time_in_day_exceeded).Single();
             Assert.Equal(TimeSpan.FromHours(10.5), work.Overtime);
@@ -150,6 +154,33 @@ namespace TachoPlus.Tests
             Assert.Equal(TimeSpan.FromMinutes(30), daily.InjuryValue);
             Assert.Contains("ARV 2", InfractionTexts.ArticleText(daily, law));
             Assert.Equal(Laws.EU_561_2006, LawSettings.GetDefaultLaw(new CommonSettings()));
+        }
+
+        [Fact]
+        public void ThreeReducedDailyRestsAreAllowedTheFourthIsAnInfringement()
+        {
+            // 8.75 h days, each followed by a daily rest of 10 h (reduced: under 11 h).
+            var (rules, law) = Compute(Days(Enumerable.Range(0, 6).Select(k => (0.0, k * 18.75, Normal)).ToArray()));
+            Assert.Empty(Of(rules, InfringementNumber.I6_Daily_rest_insufficient));
+            var fourth = Of(rules, InfringementNumber.I5_Too_many_short_weekly_rests).First();
+            Assert.Equal(Monday.AddHours(3 * 18.75 + 8.75), fourth.Start);
+            Assert.Equal(TimeSpan.FromHours(1), fourth.InjuryValue);       // 10 h against the regular 11 h
+            Assert.Equal("Artº20 Nº1 b)", fourth.TBNumber);
+            Assert.Equal(612, fourth.Amount.Min);
+            Assert.Equal("Art. 8.1-4 VO(EG) 561/2006", InfractionTexts.ArticleText(fourth, law));
+        }
+
+        [Fact]
+        public void TheTariffListPositionNamesTheCountryTheFinesAreCalculatedFor()
+        {
+            // Italy is 6th in the list without Italy 2007; its fines rise by a third at night.
+            var (rules, law) = Compute(Days((0, 23, Normal)), Italy);
+            Assert.Equal(InfringementCountry.Italy, law.TarifCountry);
+            Assert.Equal("Italy", law.TariffName);
+            new FinesCalculation(law.TarifCountry).FineAmount(rules.Infringements, law.TariffName, Monday, Monday.AddDays(7));
+            var entry = Of(rules, InfringementNumber.I31_Country_entry_shift_start_missing).Single();
+            Assert.Equal(52, entry.InfriAmount);
+            Assert.Equal(69.33f, entry.Amount.Driver);
         }
 
         [Fact]

@@ -256,7 +256,10 @@ namespace TachoPlus.Infringements
                                 return TextResources.GetText(8901, "Art.6.1+Art.12") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                                 return TextResources.GetText(8903, "Art.6.1") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
+                            // The engine's continuous-driving infringement (driving past the limit without the
+                            // break) is the missing break of Art. 7.
                             case InfringementNumber.I1_Pause_not_made:
+                            case InfringementNumber.I7_Too_much_drive_without_pause:
                                 return TextResources.GetText(8904, "Art.7.1,2") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             // BREAK_TOO_SHORT uses resource 8892, while BREAK_MISSING uses 8904.
                             // Their fallback literals differ only in spacing, so the localised

@@ -594,15 +594,8 @@ namespace TachoPlus.Infringements
 
         public Tarif GetTarifbyCode(InfringementCountry tarifindex)
         {
-            // Indexes above Italy_2007 are shifted up by one when that tariff is disabled, because
-            // the caller's list from GetTarifListbyCode leaves it out while the deserialized list
-            // still holds it.
-            if ((tarifindex > InfringementCountry.Italy_2007) && (_progOptions.Law_Italy2007_4001 == false))
-            {
-                // wenn diese Liste falsch ist fehler
-                tarifindex = tarifindex + 1;
-            }
-
+            // tarifindex is the country itself (LawSettings.TarifCountry has already mapped the
+            // settings-list position past the Italy 2007 entry that GetTarifListbyCode may leave out).
             XmlSerializer test1 = new XmlSerializer(typeof(List<Tarif>));
             List<Tarif> tarif;
             // This decodes GetString as UTF-16, while GetTarifListbyCode decodes the same string

@@ -1,9 +1,9 @@
 namespace DradeVik.Tplus.Common.Infringement
 {
     /// <summary>
-    /// Country whose fine tariff applies (setting Country_idx). The numbers are those of
-    /// TarifCatalog (and of 014's InfriCountries.Country), so a stored index means the same
-    /// catalogue either way; countries without a catalogue there follow from 17 on. Callers
+    /// Country whose fine tariff applies (LawSettings.TarifCountry maps the setting Country_idx,
+    /// a position in the tariff list, to it). The numbers are those of TarifCatalog (and of 014's
+    /// InfriCountries.Country); countries without a catalogue there follow from 17 on. Callers
     /// compare by order (for example "above Italy_2007"), so keep the values as they are.
     /// </summary>
     public enum InfringementCountry
