@@ -171,6 +171,20 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void TwelveEightHourDaysOverTwoWeeksExceedTheFortnightlyNinetyHours()
+        {
+            // Monday to Saturday in both weeks, 8 h a day: 48 h a week (within 56) but 96 h in the fortnight.
+            var (rules, law) = Compute(Days(new[] { 0, 1, 2, 3, 4, 5, 7, 8, 9, 10, 11, 12 }.Select(d => ((double)d, 6.0, Normal)).ToArray()), days: 14);
+            Assert.Empty(Of(rules, InfringementNumber.I10_Exceeded_weekly_drive_time));
+            var fortnight = Of(rules, InfringementNumber.I11_Exceeded_double_week_drive_time).Single();
+            Assert.Equal(Monday.AddDays(12).AddHours(8), fortnight.Start);  // the 90th hour: 2 h into the last Saturday
+            Assert.Equal(TimeSpan.FromHours(6), fortnight.InjuryValue);
+            Assert.Equal("Artº18 Nº4 a)", fortnight.TBNumber);
+            Assert.Equal(918, fortnight.Amount.Max);
+            Assert.Equal("Art. 6.3 VO(EG) 561/2006", InfractionTexts.ArticleText(fortnight, law));
+        }
+
+        [Fact]
         public void TheTariffListPositionNamesTheCountryTheFinesAreCalculatedFor()
         {
             // Italy is 6th in the list without Italy 2007; its fines rise by a third at night.

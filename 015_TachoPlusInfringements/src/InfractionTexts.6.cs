@@ -304,7 +304,11 @@ namespace TachoPlus.Infringements
                                 return TextResources.GetText(8908, "Art. 4") + " " + TextResources.GetText(1612, "RL 2002/15/EG");
                             case InfringementNumber.I30_Weekly_rest_insufficient:
                                 return TextResources.GetText(8909, "Art. 8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
+                            // The weekly-rest check gives I14 the number I16 (reduced, to be compensated) or I37
+                            // (second reduced international rest) by the kind of rest: one infringement of Art. 8.
                             case InfringementNumber.I14_Week_rest_insufficient:
+                            case InfringementNumber.I16_Compensated_weekly_rest:
+                            case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                                 return TextResources.GetText(8909, "Art. 8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
                             case InfringementNumber.I15_TEAM_Day_rest_insufficient:
                                 return TextResources.GetText(8910, "Art. 8.1,5") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
