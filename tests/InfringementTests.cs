@@ -185,6 +185,14 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void TheWeeklyRestNumbersTheRestCheckGivesShareTheWeeklyRestTitleAndArticle()
+        {
+            var law = new LawSettings(new CommonSettings(), Laws.EU_561_2006);
+            foreach (var n in new[] { InfringementNumber.I16_Compensated_weekly_rest, InfringementNumber.I30_Weekly_rest_insufficient, InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient })
+                Assert.Equal("Unterschreitung der Wochenruhezeit von 24/45 Std. Art. 8.1,6 VO(EG) 561/2006", InfractionTexts.TitleText(law, n));
+        }
+
+        [Fact]
         public void TheTariffListPositionNamesTheCountryTheFinesAreCalculatedFor()
         {
             // Italy is 6th in the list without Italy 2007; its fines rise by a third at night.

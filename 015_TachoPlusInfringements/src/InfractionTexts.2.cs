@@ -677,6 +677,7 @@ namespace TachoPlus.Infringements
 
                 case InfringementNumber.I14_Week_rest_insufficient:
                 case InfringementNumber.I16_Compensated_weekly_rest:
+                case InfringementNumber.I30_Weekly_rest_insufficient:
                 case InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient:
                     // The three dvr laws all cite lawSettings.LawName and not LocalArticleText.
                     // Every other law reaching this switch gets the 24/45-hour text with a
