@@ -193,6 +193,23 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void DrivingOnHomeBeyondTheAllowedExtraTimeIsPricedByTheExcess()
+        {
+            var settings = new CommonSettings();
+            settings.PaneInfringements.Country_idx = Portugal;
+            var law = new LawSettings(settings, Laws.EU_561_2006);
+            // 12.5 h driving where 11 h (10 h and the extra hour home) are allowed, as the daily driving check builds it.
+            var home = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests,
+                                        Monday.AddHours(17), Monday.AddHours(18.5), TimeSpan.FromHours(12.5)) { Over = 11 };
+            home.setInuryValue(law);
+            law.CurrentInfringementDefinition.SetInfringementAmount(home);
+            Assert.Equal(TimeSpan.FromHours(1.5), home.InjuryValue);
+            Assert.Equal("Artº18 Nº2 b)", home.TBNumber);
+            Assert.Equal(612, home.Amount.Min);
+            Assert.Equal("Art.6.1+Art.12 VO(EG) 561/2006", InfractionTexts.ArticleText(home, law));
+        }
+
+        [Fact]
         public void TheTariffListPositionNamesTheCountryTheFinesAreCalculatedFor()
         {
             // Italy is 6th in the list without Italy 2007; its fines rise by a third at night.

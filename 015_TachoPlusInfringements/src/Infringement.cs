@@ -169,6 +169,8 @@ namespace TachoPlus.Infringements
                     break;
                 case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                 case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                // The daily driving check builds I45 (extra time to drive home) like I2/I3, Over the allowed hours.
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
                 case InfringementNumber.MODELEX_DRIVE_PAUSE_55:
                 case InfringementNumber.MODELEX_DRIVE_PAUSE_45:
                     // Over is taken as hours, e.g. Overtime 10h30 with Over 9 gives 1h30.
