@@ -6,6 +6,7 @@ using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Infringements;
@@ -92,6 +93,7 @@ namespace TachoPlus.Tests
             Assert.Equal(204, daily.Amount.Min);
             Assert.Equal(918, daily.Amount.Max);
             Assert.Equal("Artº18 Nº1 a)", daily.TBNumber);
+            Assert.Equal(InfringementSeverity.Yellow, daily.SeverityClass);  // over the extended 10 h, not over 11 h
             Assert.Contains("561/2006", InfractionTexts.ArticleText(daily, law));
 
             var continuous = Of(rules, InfringementNumber.I7_Too_much_drive_without_pause).Single();
@@ -126,6 +128,7 @@ namespace TachoPlus.Tests
             var third = Of(sameWeek, InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests).Single();
             Assert.Equal(Monday.AddDays(2).Date, third.Start.Date);
             Assert.Equal(TimeSpan.FromHours(1), third.InjuryValue);        // 10 h against 9 h
+            Assert.Equal(InfringementSeverity.Yellow, third.SeverityClass);  // over 9 h, not over 10 h
             Assert.Empty(Of(sameWeek, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests));
 
             // Friday, Saturday and the next Monday: two in the first week, one in the next.

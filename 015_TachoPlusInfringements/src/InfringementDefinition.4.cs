@@ -142,6 +142,10 @@ namespace TachoPlus.Infringements
                 case InfringementNumber.x22_1_3___7:
                 case InfringementNumber.x21_1_3___7:
                 case InfringementNumber.x23_1_3___10___11:
+                // The engine's daily driving numbers: Overtime the day's driving, Over the hours allowed.
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
                     // An Over of exactly 9 selects the fixed hour limits below; every other value
                     // uses the sliding limits after the else.
                     if (infri.Over == 9)
