@@ -101,12 +101,14 @@ namespace TachoPlus.Tests
             Assert.Equal(TimeSpan.FromHours(1.5), continuous.InjuryValue);  // 6 h against 4.5 h
             Assert.Equal("Artº19 Nº1 c)", continuous.TBNumber);
             Assert.Equal(2040, continuous.Amount.Min);
+            Assert.Equal(InfringementSeverity.Orange, continuous.SeverityClass);  // over 5 h, not over 6 h
             Assert.Equal("Art.7.1,2 VO(EG) 561/2006", InfractionTexts.ArticleText(continuous, law));
 
             var rest = Of(rules, InfringementNumber.I6_Daily_rest_insufficient).Single();
             Assert.Equal(Monday.AddHours(17.25), rest.Start);
             Assert.Equal(TimeSpan.FromHours(1), rest.InjuryValue);         // 8 h against the reduced 9 h
             Assert.Equal(612, rest.Amount.Min);
+            Assert.Equal(InfringementSeverity.Yellow, rest.SeverityClass);  // under 9 h, not under 8 h
             Assert.Equal("Art. 8.1-4 VO(EG) 561/2006", InfractionTexts.ArticleText(rest, law));
             // Driving is work too: 10.5 h against the 10 h of directive 2002/15.
             var work = Of(rules, InfringementNumber.I19_Work_time_in_day_exceeded).Single();
@@ -170,6 +172,7 @@ namespace TachoPlus.Tests
             Assert.Equal(TimeSpan.FromHours(1), fourth.InjuryValue);       // 10 h against the regular 11 h
             Assert.Equal("Artº20 Nº1 b)", fourth.TBNumber);
             Assert.Equal(612, fourth.Amount.Min);
+            Assert.Equal(InfringementSeverity.Yellow, fourth.SeverityClass);  // under 11 h, not under 10 h
             Assert.Equal("Art. 8.1-4 VO(EG) 561/2006", InfractionTexts.ArticleText(fourth, law));
         }
 
@@ -184,6 +187,7 @@ namespace TachoPlus.Tests
             Assert.Equal(TimeSpan.FromHours(6), fortnight.InjuryValue);
             Assert.Equal("Artº18 Nº4 a)", fortnight.TBNumber);
             Assert.Equal(918, fortnight.Amount.Max);
+            Assert.Equal(InfringementSeverity.Yellow, fortnight.SeverityClass);  // over 90 h, not over 100 h
             Assert.Equal("Art. 6.3 VO(EG) 561/2006", InfractionTexts.ArticleText(fortnight, law));
         }
 

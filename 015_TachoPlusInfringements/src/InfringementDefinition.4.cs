@@ -24,6 +24,8 @@ namespace TachoPlus.Infringements
             // otherwise keep a stale class.
             infri.SeverityClass = default(InfringementSeverity);
 
+            // The engine's EU 561 numbers share the cases whose thresholds measure the same values
+            // (the day's or week's driving, the driving without a break, the rest taken, the week's length).
             switch (infri.Number)
             {
 
@@ -202,6 +204,7 @@ namespace TachoPlus.Infringements
                     }
                     break;
                 case InfringementNumber.x23_4___8___9:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
                     if (infri.Overtime.TotalHours > 70)
                     {
                         infri.SeverityClass = InfringementSeverity.RedSeriousInfringementCar;
@@ -221,6 +224,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x24_4___8___9:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                     if (infri.Overtime.TotalHours > 112.5)
                     {
                         infri.SeverityClass = InfringementSeverity.RedSeriousInfringementCar;
@@ -240,6 +244,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x23_5__2b:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                     if (infri.BigPausTime.TotalHours > 6)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -255,6 +260,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x23_2a___2c:
+                case InfringementNumber.I7_Too_much_drive_without_pause:
                     if (infri.Overtime.TotalHours > 6)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -270,6 +276,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x23_3___11:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                     // For these numbers a shorter Overtime is worse, so the smallest bound is
                     // checked first.
                     if (infri.Overtime.TotalHours < 8.5)
@@ -288,6 +295,7 @@ namespace TachoPlus.Infringements
 
                 case InfringementNumber.x23_6___10___11__2d:
                 case InfringementNumber.x23_9___11:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                     if (infri.Overtime.TotalHours < 7)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -355,6 +363,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x33_1_Doppelwochensaldo:
+                case InfringementNumber.I13_Exceeded_week_duration:
                     if (infri.Overtime.TotalHours > 156)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
