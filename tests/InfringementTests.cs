@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using DradeVik.Tplus.Common.Infringement;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Infringements;
@@ -29,7 +31,7 @@ namespace TachoPlus.Tests
         private static readonly double[] TenHours = { 4.5, 0.75, 4.5, 0.75, 1 }; // an extended (10 h) day
 
         // The settings list counts the tariffs without Italy 2007 (option 4001 off): 13 is Portugal, 14 Croatia.
-        private const int Portugal = 13, Croatia = 14;
+        private const int Italy = 6, Portugal = 13, Croatia = 14;
 
         private static Event Ev(DateTime time, EventSubtypes subtype)
         {
@@ -91,17 +93,23 @@ namespace TachoPlus.Tests
             Assert.Equal(204, daily.Amount.Min);
             Assert.Equal(918, daily.Amount.Max);
             Assert.Equal("Artº18 Nº1 a)", daily.TBNumber);
+            Assert.Equal(InfringementSeverity.Yellow, daily.SeverityClass);  // over the extended 10 h, not over 11 h
             Assert.Contains("561/2006", InfractionTexts.ArticleText(daily, law));
 
             var continuous = Of(rules, InfringementNumber.I7_Too_much_drive_without_pause).Single();
             Assert.Equal(Monday.AddHours(11.25), continuous.Start);
             Assert.Equal(TimeSpan.FromHours(1.5), continuous.InjuryValue);  // 6 h against 4.5 h
             Assert.Equal("Artº19 Nº1 c)", continuous.TBNumber);
+            Assert.Equal(2040, continuous.Amount.Min);
+            Assert.Equal(InfringementSeverity.Orange, continuous.SeverityClass);  // over 5 h, not over 6 h
+            Assert.Equal("Art.7.1,2 VO(EG) 561/2006", InfractionTexts.ArticleText(continuous, law));
 
             var rest = Of(rules, InfringementNumber.I6_Daily_rest_insufficient).Single();
             Assert.Equal(Monday.AddHours(17.25), rest.Start);
             Assert.Equal(TimeSpan.FromHours(1), rest.InjuryValue);         // 8 h against the reduced 9 h
             Assert.Equal(612, rest.Amount.Min);
+            Assert.Equal(InfringementSeverity.Yellow, rest.SeverityClass);  // under 9 h, not under 8 h
+            Assert.Equal("Art. 8.1-4 VO(EG) 561/2006", InfractionTexts.ArticleText(rest, law));
             // Driving is work too: 10.5 h against the 10 h of directive 2002/15.
             var work = Of(rules, InfringementNumber.I19_Work_time_in_day_exceeded).Single();
             Assert.Equal(TimeSpan.FromHours(10.5), work.Overtime);
@@ -122,6 +130,7 @@ namespace TachoPlus.Tests
             var third = Of(sameWeek, InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests).Single();
             Assert.Equal(Monday.AddDays(2).Date, third.Start.Date);
             Assert.Equal(TimeSpan.FromHours(1), third.InjuryValue);        // 10 h against 9 h
+            Assert.Equal(InfringementSeverity.Yellow, third.SeverityClass);  // over 9 h, not over 10 h
             Assert.Empty(Of(sameWeek, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests));
 
             // Friday, Saturday and the next Monday: two in the first week, one in the next.
@@ -150,6 +159,74 @@ namespace TachoPlus.Tests
             Assert.Equal(TimeSpan.FromMinutes(30), daily.InjuryValue);
             Assert.Contains("ARV 2", InfractionTexts.ArticleText(daily, law));
             Assert.Equal(Laws.EU_561_2006, LawSettings.GetDefaultLaw(new CommonSettings()));
+        }
+
+        [Fact]
+        public void ThreeReducedDailyRestsAreAllowedTheFourthIsAnInfringement()
+        {
+            // 8.75 h days, each followed by a daily rest of 10 h (reduced: under 11 h).
+            var (rules, law) = Compute(Days(Enumerable.Range(0, 6).Select(k => (0.0, k * 18.75, Normal)).ToArray()));
+            Assert.Empty(Of(rules, InfringementNumber.I6_Daily_rest_insufficient));
+            var fourth = Of(rules, InfringementNumber.I5_Too_many_short_weekly_rests).First();
+            Assert.Equal(Monday.AddHours(3 * 18.75 + 8.75), fourth.Start);
+            Assert.Equal(TimeSpan.FromHours(1), fourth.InjuryValue);       // 10 h against the regular 11 h
+            Assert.Equal("Artº20 Nº1 b)", fourth.TBNumber);
+            Assert.Equal(612, fourth.Amount.Min);
+            Assert.Equal(InfringementSeverity.Yellow, fourth.SeverityClass);  // under 11 h, not under 10 h
+            Assert.Equal("Art. 8.1-4 VO(EG) 561/2006", InfractionTexts.ArticleText(fourth, law));
+        }
+
+        [Fact]
+        public void TwelveEightHourDaysOverTwoWeeksExceedTheFortnightlyNinetyHours()
+        {
+            // Monday to Saturday in both weeks, 8 h a day: 48 h a week (within 56) but 96 h in the fortnight.
+            var (rules, law) = Compute(Days(new[] { 0, 1, 2, 3, 4, 5, 7, 8, 9, 10, 11, 12 }.Select(d => ((double)d, 6.0, Normal)).ToArray()), days: 14);
+            Assert.Empty(Of(rules, InfringementNumber.I10_Exceeded_weekly_drive_time));
+            var fortnight = Of(rules, InfringementNumber.I11_Exceeded_double_week_drive_time).Single();
+            Assert.Equal(Monday.AddDays(12).AddHours(8), fortnight.Start);  // the 90th hour: 2 h into the last Saturday
+            Assert.Equal(TimeSpan.FromHours(6), fortnight.InjuryValue);
+            Assert.Equal("Artº18 Nº4 a)", fortnight.TBNumber);
+            Assert.Equal(918, fortnight.Amount.Max);
+            Assert.Equal(InfringementSeverity.Yellow, fortnight.SeverityClass);  // over 90 h, not over 100 h
+            Assert.Equal("Art. 6.3 VO(EG) 561/2006", InfractionTexts.ArticleText(fortnight, law));
+        }
+
+        [Fact]
+        public void TheWeeklyRestNumbersTheRestCheckGivesShareTheWeeklyRestTitleAndArticle()
+        {
+            var law = new LawSettings(new CommonSettings(), Laws.EU_561_2006);
+            foreach (var n in new[] { InfringementNumber.I16_Compensated_weekly_rest, InfringementNumber.I30_Weekly_rest_insufficient, InfringementNumber.I37_Weekly_rest_in_international_transport_insufficient })
+                Assert.Equal("Unterschreitung der Wochenruhezeit von 24/45 Std. Art. 8.1,6 VO(EG) 561/2006", InfractionTexts.TitleText(law, n));
+        }
+
+        [Fact]
+        public void DrivingOnHomeBeyondTheAllowedExtraTimeIsPricedByTheExcess()
+        {
+            var settings = new CommonSettings();
+            settings.PaneInfringements.Country_idx = Portugal;
+            var law = new LawSettings(settings, Laws.EU_561_2006);
+            // 12.5 h driving where 11 h (10 h and the extra hour home) are allowed, as the daily driving check builds it.
+            var home = new Infringement(InfringementType.DailyInfringement, InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests,
+                                        Monday.AddHours(17), Monday.AddHours(18.5), TimeSpan.FromHours(12.5)) { Over = 11 };
+            home.setInuryValue(law);
+            law.CurrentInfringementDefinition.SetInfringementAmount(home);
+            Assert.Equal(TimeSpan.FromHours(1.5), home.InjuryValue);
+            Assert.Equal("Artº18 Nº2 b)", home.TBNumber);
+            Assert.Equal(612, home.Amount.Min);
+            Assert.Equal("Art.6.1+Art.12 VO(EG) 561/2006", InfractionTexts.ArticleText(home, law));
+        }
+
+        [Fact]
+        public void TheTariffListPositionNamesTheCountryTheFinesAreCalculatedFor()
+        {
+            // Italy is 6th in the list without Italy 2007; its fines rise by a third at night.
+            var (rules, law) = Compute(Days((0, 23, Normal)), Italy);
+            Assert.Equal(InfringementCountry.Italy, law.TarifCountry);
+            Assert.Equal("Italy", law.TariffName);
+            new FinesCalculation(law.TarifCountry).FineAmount(rules.Infringements, law.TariffName, Monday, Monday.AddDays(7));
+            var entry = Of(rules, InfringementNumber.I31_Country_entry_shift_start_missing).Single();
+            Assert.Equal(52, entry.InfriAmount);
+            Assert.Equal(69.33f, entry.Amount.Driver);
         }
 
         [Fact]

@@ -24,6 +24,8 @@ namespace TachoPlus.Infringements
             // otherwise keep a stale class.
             infri.SeverityClass = default(InfringementSeverity);
 
+            // The engine's EU 561 numbers share the cases whose thresholds measure the same values
+            // (the day's or week's driving, the driving without a break, the rest taken, the week's length).
             switch (infri.Number)
             {
 
@@ -142,6 +144,10 @@ namespace TachoPlus.Infringements
                 case InfringementNumber.x22_1_3___7:
                 case InfringementNumber.x21_1_3___7:
                 case InfringementNumber.x23_1_3___10___11:
+                // The engine's daily driving numbers: Overtime the day's driving, Over the hours allowed.
+                case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
+                case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
+                case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
                     // An Over of exactly 9 selects the fixed hour limits below; every other value
                     // uses the sliding limits after the else.
                     if (infri.Over == 9)
@@ -198,6 +204,7 @@ namespace TachoPlus.Infringements
                     }
                     break;
                 case InfringementNumber.x23_4___8___9:
+                case InfringementNumber.I10_Exceeded_weekly_drive_time:
                     if (infri.Overtime.TotalHours > 70)
                     {
                         infri.SeverityClass = InfringementSeverity.RedSeriousInfringementCar;
@@ -217,6 +224,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x24_4___8___9:
+                case InfringementNumber.I11_Exceeded_double_week_drive_time:
                     if (infri.Overtime.TotalHours > 112.5)
                     {
                         infri.SeverityClass = InfringementSeverity.RedSeriousInfringementCar;
@@ -236,6 +244,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x23_5__2b:
+                case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                     if (infri.BigPausTime.TotalHours > 6)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -251,6 +260,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x23_2a___2c:
+                case InfringementNumber.I7_Too_much_drive_without_pause:
                     if (infri.Overtime.TotalHours > 6)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -266,6 +276,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x23_3___11:
+                case InfringementNumber.I5_Too_many_short_weekly_rests:
                     // For these numbers a shorter Overtime is worse, so the smallest bound is
                     // checked first.
                     if (infri.Overtime.TotalHours < 8.5)
@@ -284,6 +295,7 @@ namespace TachoPlus.Infringements
 
                 case InfringementNumber.x23_6___10___11__2d:
                 case InfringementNumber.x23_9___11:
+                case InfringementNumber.I6_Daily_rest_insufficient:
                     if (infri.Overtime.TotalHours < 7)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -351,6 +363,7 @@ namespace TachoPlus.Infringements
                     break;
 
                 case InfringementNumber.x33_1_Doppelwochensaldo:
+                case InfringementNumber.I13_Exceeded_week_duration:
                     if (infri.Overtime.TotalHours > 156)
                     {
                         infri.SeverityClass = InfringementSeverity.RedBigInfringementCar;
@@ -594,15 +607,8 @@ namespace TachoPlus.Infringements
 
         public Tarif GetTarifbyCode(InfringementCountry tarifindex)
         {
-            // Indexes above Italy_2007 are shifted up by one when that tariff is disabled, because
-            // the caller's list from GetTarifListbyCode leaves it out while the deserialized list
-            // still holds it.
-            if ((tarifindex > InfringementCountry.Italy_2007) && (_progOptions.Law_Italy2007_4001 == false))
-            {
-                // wenn diese Liste falsch ist fehler
-                tarifindex = tarifindex + 1;
-            }
-
+            // tarifindex is the country itself (LawSettings.TarifCountry has already mapped the
+            // settings-list position past the Italy 2007 entry that GetTarifListbyCode may leave out).
             XmlSerializer test1 = new XmlSerializer(typeof(List<Tarif>));
             List<Tarif> tarif;
             // This decodes GetString as UTF-16, while GetTarifListbyCode decodes the same string
