@@ -1,0 +1,185 @@
+using DradeVik.Tplus.CommonProperties;
+using DradeVik.Tplus.Entities;
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+
+
+namespace DradeVik.Tplus.Queries
+{
+    /// <summary>
+    /// The driver counterpart of VehicleItemSet: lookups and updates on t_drivers and the
+    /// drivers' tree (v_drivers_tree). Only the static members the callers use so far.
+    /// </summary>
+    public class DriverItemSet
+    {
+        /// <summary>
+        /// The latest collection time of the driver's card downloads (references of type 1 of any
+        /// of the driver's identifications); DateTime.MinValue when the card was never downloaded.
+        /// </summary>
+        public static DateTime GetLastDriverCardCollection(long driverId, SqlConnection conn)
+        {
+            string sql = @"
+                select max(r.collection_dtime) from t_references r
+                    inner join t_actuators_ids a on r.source_id = a.ix_identification
+                    where r.reftype = 1 and a.actuator = @ix_driver";
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.AddWithValue("@ix_driver", driverId);
+                object val = cmd.ExecuteScalar();
+                return val is DateTime dt ? dt : DateTime.MinValue;
+            }
+        }
+
+        /// <summary>
+        /// The driver's header for printouts, with the values inherited through the group tree.
+        /// A salary below 0 and flags of 0 or less fall back to the defaults of milog (base salary
+        /// to 0, as LoadVehicle.LoadHeader does). Returns null when the driver has no row.
+        /// </summary>
+        public static DriverHeaderValues LoadHeader(DataStoreService dss, long driverId, Milog milog)
+        {
+            string sql = @"
+                select  coalesce([fname],'') as [fname]
+                        ,coalesce([surname],'') as [surname]
+                        ,coalesce([id_personal],'') as [id_personal]
+                        ,coalesce([email],'') as [email]
+                        ,coalesce([address1],'') as [address1]
+                        ,coalesce([countrycode],'') as [countrycode]
+                        ,coalesce([postalcode],'') as [postalcode]
+                        ,coalesce([locality],'') as [locality]
+                        ,coalesce([selfDriver],0) as [selfDriver]
+                        ,[date_b] as [date_b]
+                        ,[date_start] as [date_start]
+                        ,[date_end] as [date_end]
+                        ,coalesce([inh_milog_base_salary_cent],-1) as [inh_milog_base_salary_cent]
+                        ,coalesce([inh_milog_min_salary_cent],-1) as [inh_milog_min_salary_cent]
+                        ,coalesce([inh_milog_flags],-1) as [inh_milog_flags]
+                        ,coalesce([inh_lang],-1) as [inh_lang]
+                        ,coalesce([inh_law],-1) as [inh_law]
+                        ,fullpath
+                        ,coalesce((select name from t_prop_values pv where pv.prop = 1 and pv.ix_prop_value = d.inh_prop0),'') as propv0
+                        ,coalesce((select name from t_prop_values pv where pv.prop = 2 and pv.ix_prop_value = d.inh_prop1),'') as propv1
+                        ,coalesce((select name from t_prop_values pv where pv.prop = 3 and pv.ix_prop_value = d.inh_prop2),'') as propv2
+                        ,coalesce((select name from t_prop_values pv where pv.prop = 4 and pv.ix_prop_value = d.inh_prop3),'') as propv3
+                        ,coalesce((select name from t_prop_values pv where pv.prop = 5 and pv.ix_prop_value = d.inh_prop4),'') as propv4
+                        from v_drivers_tree d WHERE ix_user = 0 and link_access < 0 and ix_driver = @ix_driver";
+            using (SqlConnection conn = dss.GetSqlConnection())
+            using (SqlCommand command = new SqlCommand(sql, conn))
+            {
+                command.CommandTimeout = 300;
+                command.Parameters.AddWithValue("@ix_driver", driverId);
+                using (SqlDataReader reader = command.ExecuteReader(System.Data.CommandBehavior.SingleResult))
+                {
+                    if (reader.Read())
+                    {
+                        int milogBaseSalary = (int)reader["inh_milog_base_salary_cent"];
+                        if (milogBaseSalary < 0)
+                            milogBaseSalary = 0;
+                        int milogMinSalary = (int)reader["inh_milog_min_salary_cent"];
+                        if (milogMinSalary < 0)
+                            milogMinSalary = milog.MilogMinSalaryCentDefault;
+                        int milogFlags = (int)reader["inh_milog_flags"];
+                        if (milogFlags <= 0)
+                            milogFlags = milog.MilogFlagsDefault;
+
+                        return new DriverHeaderValues(driverId,
+                            (string)reader["fname"],
+                            (string)reader["surname"],
+                            (string)reader["id_personal"],
+                            (string)reader["email"],
+                            (string)reader["address1"],
+                            (string)reader["countrycode"],
+                            (string)reader["postalcode"],
+                            (string)reader["locality"],
+                            Convert.ToBoolean(reader["selfDriver"]),
+                            reader["date_b"] as DateTime?,
+                            reader["date_start"] as DateTime?,
+                            reader["date_end"] as DateTime?,
+                            milogBaseSalary,
+                            milogMinSalary,
+                            milogFlags,
+                            (long)reader["inh_lang"],
+                            (long)reader["inh_law"],
+                            (string)reader["fullpath"],
+                            new[] { (string)reader["propv0"], (string)reader["propv1"], (string)reader["propv2"], (string)reader["propv3"], (string)reader["propv4"] });
+                    }
+                }
+            }
+            return null;
+        }
+
+        public static bool CanAccess(long userid, long driverId, SqlConnection conn)
+        {
+            string sql = @"if exists(select 1 from v_drivers_tree where ix_user = @user and ix_driver = @ix_driver) select 1; else select 0;";
+
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 300;
+                myCommand.Parameters.AddWithValue("@user", userid);
+                myCommand.Parameters.AddWithValue("@ix_driver", driverId);
+                return (int)myCommand.ExecuteScalar() > 0;
+            }
+        }
+
+        public static int UpdateDrivers(string columns, string driverIds, SqlConnection conn)
+        {
+            string sql = "update t_drivers"
+                + " set " + columns + " where ix_driver in (" + driverIds + ")";
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 300;
+                return myCommand.ExecuteNonQuery();
+            }
+        }
+
+        public static int ActiveDriverCount(SqlConnection conn)
+        {
+            string sql = "select count(*) as n from t_drivers where is_activ = 1";
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                return (int)myCommand.ExecuteScalar();
+            }
+        }
+
+        public static int DeleteDriversInImportLogTable(long driverId, SqlConnection conn)
+        {
+            string sql = @"IF	EXISTS (SELECT * FROM sysobjects WHERE id = OBJECT_ID(N't_log_import_drivers') AND OBJECTPROPERTY(id, N'IsUserTable') = 1)
+                   BEGIN
+                   truncate table t_log_import_drivers;
+                   END
+                   SELECT @@ROWCOUNT;";
+
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 300;
+                return (int)myCommand.ExecuteScalar();
+            }
+        }
+
+        /// <summary>
+        /// The time of the drivers' latest stored event up to maxDate (default: the end of the
+        /// current month); null for no drivers or no events.
+        /// </summary>
+        public static DateTime? LastStoredActivity(List<long> driverIds, SqlConnection conn, DateTime? maxDate = null)
+        {
+            if (driverIds.Count == 0)
+                return null;
+
+            if (!maxDate.HasValue)
+                maxDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddSeconds(-1);
+
+            string sql = $@"
+				select max(e.edatetime) from t_events e 
+					inner join t_actuators_ids a on e.actuator_id = a.id
+					where e.edatetime <= @maxDate and a.actuator in ({string.Join(",", driverIds)})
+			";
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 300;
+                myCommand.Parameters.AddWithValue("@maxDate", maxDate.Value);
+                return myCommand.ExecuteScalar() as DateTime?;
+            }
+        }
+    }
+}
