@@ -1,5 +1,8 @@
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.Entities.Org;
+using GaltaFen.DataContract.Export;
+using GaltaFen.DataContract.TachoGroups;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -180,6 +183,111 @@ namespace DradeVik.Tplus.Queries
                 myCommand.Parameters.AddWithValue("@maxDate", maxDate.Value);
                 return myCommand.ExecuteScalar() as DateTime?;
             }
+        }
+
+        /// <summary>
+        /// The driver as an entity filter without group information, named as the driver lists
+        /// name drivers (surname, first name, personal id in brackets).
+        /// </summary>
+        public static GaltaFen.DataContract.EntityFilter GetDriverEntityFilterNoGroupInfo(Driver driver)
+        {
+            string longName = driver.SurName + " " + driver.FirstName;
+            if (!string.IsNullOrEmpty(driver.PersonalID))
+                longName += " [" + driver.PersonalID + "]";
+
+            return new GaltaFen.DataContract.EntityFilter(driver.IxDriver, longName, GaltaFen.DataContract.EntityType.Driver);
+        }
+
+        // The drivers' activity events (the same selection as VehicleItemSet.LastVehicleActivityTimeOfAllData),
+        // on a vehicle known by its identification (the dummy vehicle left out).
+        const string DriverActivitiesOnVehiclesSql = @"
+				from t_events e
+					inner join t_actuators_ids a on a.id = e.actuator_id
+					inner join t_evntsources_ids ei on ei.id = e.eventsource_id
+					inner join t_vehicles v on v.ix_vehicle = ei.eventsource
+				where e.edatetime >= @from and e.edatetime <= @to
+					and ((e.esubtype >= 1024 and e.esubtype <= 1279) or e.esubtype = 1281 or e.esubtype = 3 or e.esubtype = 4)
+					and ei.ix_identification <> 'DUMMY'";
+
+        /// <summary>
+        /// The vehicles the drivers used between from and to (UTC), each with the number of days
+        /// it was used.
+        /// </summary>
+        public static List<VehicleUsage> GetNbOfUsedVehiclesbyDriversGroup(List<long> driverIds, DateTime from, DateTime to, SqlConnection conn)
+        {
+            var list = new List<VehicleUsage>();
+            if (driverIds.Count == 0)
+                return list;
+
+            string sql = @"
+				select v.ix_vehicle, coalesce(v.label,'') as label, count(distinct cast(e.edatetime as date)) as days"
+                + DriverActivitiesOnVehiclesSql + $@"
+					and a.actuator in ({string.Join(",", driverIds)})
+				group by v.ix_vehicle, v.label";
+
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.AddWithValue("@from", from);
+                cmd.Parameters.AddWithValue("@to", to);
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        list.Add(new VehicleUsage { VehicleID = (long)reader["ix_vehicle"], Label = (string)reader["label"], NumberOfDaysUsed = (int)reader["days"] });
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// Per driver and day, the vehicles the drivers used between from and to, with the lowest
+        /// and highest odometer value of the day's card insertions and withdrawals (the odometer
+        /// events GetLastOdo reads) as start and end kilometres.
+        /// t_vehicles keeps the registration in label, so it is the licence plate as well.
+        /// </summary>
+        public static List<DriverVehicleDay> GetVehicleUsedByDriversPerDay(List<long> driverIds, DateTime from, DateTime to, SqlConnection conn)
+        {
+            var list = new List<DriverVehicleDay>();
+            if (driverIds.Count == 0)
+                return list;
+
+            string sql = @"
+				select a.actuator, a.id as actuator_id, v.ix_vehicle, ei.id as eventsource_id, cast(e.edatetime as date) as day
+					, min(case when e.etype in (1,2,3) and e.esubtype in (3,4) then cast(cast(e.evalue as varchar(20)) as int) end) as km_start
+					, max(case when e.etype in (1,2,3) and e.esubtype in (3,4) then cast(cast(e.evalue as varchar(20)) as int) end) as km_end
+					, v.id_fleetnr, v.label, v.id_chassi"
+                + DriverActivitiesOnVehiclesSql + $@"
+					and a.actuator in ({string.Join(",", driverIds)})
+				group by a.actuator, a.id, v.ix_vehicle, ei.id, cast(e.edatetime as date), v.id_fleetnr, v.label, v.id_chassi
+				order by a.actuator, day";
+
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.AddWithValue("@from", from);
+                cmd.Parameters.AddWithValue("@to", to);
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        list.Add(new DriverVehicleDay
+                        {
+                            DriverId = (long)reader["actuator"],
+                            ActuatorId = Convert.ToInt64(reader["actuator_id"]),
+                            VehicleId = (long)reader["ix_vehicle"],
+                            EventSourceId = Convert.ToInt64(reader["eventsource_id"]),
+                            Day = (DateTime)reader["day"],
+                            KmStart = reader["km_start"] as int?,
+                            KmEnd = reader["km_end"] as int?,
+                            FleetNr = reader["id_fleetnr"] as string,
+                            LicencePlate = reader["label"] as string,
+                            Label = reader["label"] as string,
+                            ChassiNr = reader["id_chassi"] as string,
+                        });
+                    }
+                }
+            }
+            return list;
         }
     }
 }
