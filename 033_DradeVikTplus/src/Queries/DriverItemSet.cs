@@ -12,9 +12,10 @@ namespace DradeVik.Tplus.Queries
 {
     /// <summary>
     /// The driver counterpart of VehicleItemSet: lookups and updates on t_drivers and the
-    /// drivers' tree (v_drivers_tree). Only the static members the callers use so far.
+    /// drivers' tree (v_drivers_tree): the lookups and updates the callers use so far (the
+    /// instance side is in DriverItemSet.Rows.cs).
     /// </summary>
-    public class DriverItemSet
+    public partial class DriverItemSet
     {
         /// <summary>
         /// The latest collection time of the driver's card downloads (references of type 1 of any
