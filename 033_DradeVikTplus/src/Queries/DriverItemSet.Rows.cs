@@ -1,5 +1,4 @@
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Utils;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
@@ -53,78 +52,6 @@ namespace DradeVik.Tplus.Queries
                     DriversItems.Add(new DriverItem(driver));
                 }
             }
-        }
-
-        /// <summary>
-        /// The columns DriverItem reads; with uniqueDriver a driver linked into several groups
-        /// comes once, from its own group (the lowest link_access).
-        /// </summary>
-        private static string GetSql(string cond, bool includeInactive, long? userId, bool uniqueDriver = false)
-        {
-            if (userId != null) cond = StringUtils.DelimJoin(cond, "ix_user = " + userId.Value, " AND ");
-            if (includeInactive == false) cond = StringUtils.DelimJoin(cond, "(is_activ = 1 OR link_access > -1)", " AND ");
-
-            string refcount = " coalesce((select SUM(refcount) from t_actuators_ids where actuator = ix_driver),0) ";
-            cond = cond.Replace("refcount", refcount);
-
-            System.Text.StringBuilder sa = new System.Text.StringBuilder();
-
-            if (uniqueDriver)
-                sa.AppendLine(" select t.*  from ( ");
-
-            sa.AppendLine(@"
-				select	
-					surname
-					, fname
-					, ix_driver
-					, UniqueId
-					, stamp as StampByte
-					, is_activ
-					, id_personal
-					, date_end
-					, date_b
-					, groupid 
-					, groups.parent as GroupParentId
-					, groups.name as GroupName
-					, fullpath
-					, link_access
-					, email
-					, mobile
-					, id_card
-					, coalesce(sum(ids.refcount), 0) as refcount
-					, coalesce(sum(ids.disccount), 0) as disccount
-					, max(ids.lastCollectionDateTime) as lastCollectionDateTime
-					, row_number() over (partition by ix_driver order by link_access) as seqnum
-				from v_drivers_tree 
-				left join (select name,parent,ix_group as g_ix_group from t_groups) groups on groups.g_ix_group = ix_group
-				left join t_actuators_ids ids on ids.actuator = ix_driver
-				where " + cond + @"
-				group by 
-					surname
-					, fname
-					, ix_driver
-					, UniqueId
-					, stamp
-					, is_activ
-					, id_personal
-					, date_end
-					, date_b
-					, groupid
-					, groups.parent
-					, groups.name
-					, fullpath
-					, link_access
-					, email
-					, mobile
-					, id_card
-				");
-
-            if (uniqueDriver)
-                sa.AppendLine(" ) t where seqnum = 1 order by t.surname, t.fname ");
-            else
-                sa.AppendLine("order by surname, fname");
-
-            return sa.ToString();
         }
     }
 }

@@ -1,10 +1,12 @@
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
+using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract.Export;
 using GaltaFen.DataContract.TachoGroups;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data.SqlClient;
 
 
@@ -17,6 +19,198 @@ namespace DradeVik.Tplus.Queries
     /// </summary>
     public partial class DriverItemSet
     {
+        /// <summary>
+        /// The columns DriverItem and the entity filters read; with uniqueDriver a driver linked into several groups
+        /// comes once, from its own group (the lowest link_access).
+        /// </summary>
+        private static string GetSql(string cond, bool includeInactive, long? userId, bool uniqueDriver = false)
+        {
+            if (userId != null) cond = StringUtils.DelimJoin(cond, "ix_user = " + userId.Value, " AND ");
+            if (includeInactive == false) cond = StringUtils.DelimJoin(cond, "(is_activ = 1 OR link_access > -1)", " AND ");
+
+            string refcount = " coalesce((select SUM(refcount) from t_actuators_ids where actuator = ix_driver),0) ";
+            cond = cond.Replace("refcount", refcount);
+
+            System.Text.StringBuilder sa = new System.Text.StringBuilder();
+
+            if (uniqueDriver)
+                sa.AppendLine(" select t.*  from ( ");
+
+            sa.AppendLine(@"
+				select	
+					surname
+					, fname
+					, ix_driver
+					, UniqueId
+					, stamp as StampByte
+					, is_activ
+					, id_personal
+					, date_end
+					, date_b
+					, groupid 
+					, groups.parent as GroupParentId
+					, groups.name as GroupName
+					, fullpath
+					, link_access
+					, email
+					, mobile
+					, id_card
+					, coalesce(sum(ids.refcount), 0) as refcount
+					, coalesce(sum(ids.disccount), 0) as disccount
+					, max(ids.lastCollectionDateTime) as lastCollectionDateTime
+					, row_number() over (partition by ix_driver order by link_access) as seqnum
+				from v_drivers_tree 
+				left join (select name,parent,ix_group as g_ix_group from t_groups) groups on groups.g_ix_group = ix_group
+				left join t_actuators_ids ids on ids.actuator = ix_driver
+				where " + cond + @"
+				group by 
+					surname
+					, fname
+					, ix_driver
+					, UniqueId
+					, stamp
+					, is_activ
+					, id_personal
+					, date_end
+					, date_b
+					, groupid
+					, groups.parent
+					, groups.name
+					, fullpath
+					, link_access
+					, email
+					, mobile
+					, id_card
+				");
+
+            if (uniqueDriver)
+                sa.AppendLine(" ) t where seqnum = 1 order by t.surname, t.fname ");
+            else
+                sa.AppendLine("order by surname, fname");
+
+            return sa.ToString();
+        }
+
+        public static List<GaltaFen.DataContract.EntityFilter> GetDriverEntityFilter(IEnumerable<long> driverListIds, SqlConnection conn)
+        {
+            var listIdsString = string.Join(",", driverListIds);
+            if (string.IsNullOrEmpty(listIdsString))
+                return new List<GaltaFen.DataContract.EntityFilter>();
+
+            string cond = " ix_driver in (" + listIdsString + ")";
+            return GetDriverEntityFilter(cond, true, null, true, GaltaFen.DataContract.EntityFilter.FilterOptions.None, null, null, conn);
+        }
+
+        /// <summary>
+        /// The drivers as entity filters; the vehicles of filterCondition (if any) keep only the
+        /// drivers who drove them (see GetVehicleFilterCondition).
+        /// </summary>
+        public static List<GaltaFen.DataContract.EntityFilter> GetDriverEntityFilter(
+            string cond, bool includeInactive, long? userId, bool uniqueDriver, GaltaFen.DataContract.EntityFilter.FilterOptions filterOptions, string searchQuery,
+            FilterCondition filterCondition, SqlConnection conn)
+        {
+            var skipMirrored = filterOptions.HasFlag(GaltaFen.DataContract.EntityFilter.FilterOptions.SkipMirrored);
+            var includeDownloadDate = filterOptions.HasFlag(GaltaFen.DataContract.EntityFilter.FilterOptions.IncludeDownloadDate);
+
+            var list = new List<GaltaFen.DataContract.EntityFilter>();
+
+            cond = StringUtils.DelimJoin(cond ?? "", GetVehicleFilterCondition(filterCondition, conn, ""), " AND ");
+            if (searchQuery != null)
+            {
+                searchQuery = "%" + searchQuery + "%";
+                cond = StringUtils.DelimJoin(cond, " (surname like @searchQuery OR fname like @searchQuery OR id_personal like @searchQuery or groups.name like @searchQuery) ", " AND ");
+            }
+
+            string sql = GetSql(cond, includeInactive, userId, uniqueDriver);
+
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                if (searchQuery != null) cmd.Parameters.AddWithValue("@searchQuery", searchQuery);
+
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        int refCount = (int)reader["refcount"];
+                        if (skipMirrored && refCount < 1) continue;
+
+                        var driverId = (long)reader["ix_driver"];
+                        var groupId = (long)reader["groupid"];
+                        var groupParentId = reader["GroupParentId"] as long?;
+
+                        // Named as DriverItem.LongName names drivers.
+                        string longName = Convert.ToString(reader["surname"]) + " " + Convert.ToString(reader["fname"]);
+                        string personalId = reader["id_personal"] as string;
+                        if (!string.IsNullOrEmpty(personalId))
+                            longName += " [" + personalId + "]";
+                        var endDate = reader["date_end"] as DateTime? ?? DateTime.MaxValue;
+                        if (endDate < new DateTime(2199, 12, 31))
+                            longName += "  - " + endDate.ToShortDateString();
+                        if (driverId > 0 && refCount == 0)
+                            longName += " ***";
+
+                        string lastdownloadDate = "";
+                        if (includeDownloadDate)
+                        {
+                            var dt = reader["lastCollectionDateTime"] as DateTime?;
+                            if (dt.HasValue)
+                                lastdownloadDate = string.Format("   DL:{0: dd.MM.yyyy HH:mm}", TimeUtils.ToDisplaytime(dt.Value, false, null));
+                        }
+
+                        var entityFilter = new GaltaFen.DataContract.EntityFilter(driverId, groupId, groupParentId, longName, (string)reader["fullpath"], additionalValue: lastdownloadDate, type: GaltaFen.DataContract.EntityType.Driver);
+                        entityFilter.GroupName = reader["GroupName"] as string;
+                        list.Add(entityFilter);
+                    }
+                }
+            }
+            return list;
+        }
+
+        public static List<GaltaFen.DataContract.EntityFilter> GetFilter(long userId, string cond, string allName, GaltaFen.DataContract.EntityFilter.FilterOptions filterOptions, SqlConnection conn, string searchColumn = null, bool includeInactive = false)
+        {
+            var list = GetDriverEntityFilter(cond ?? "1=1", includeInactive, userId, true, filterOptions, searchColumn, null, conn);
+
+            if (!string.IsNullOrEmpty(allName))
+                list.Insert(0, new GaltaFen.DataContract.EntityFilter(0, allName, GaltaFen.DataContract.EntityType.Driver));
+
+            return list;
+        }
+
+        /// <summary>
+        /// The condition on ix_driver (columns named with prefix) that keeps the drivers who drove
+        /// the filter's vehicles, within its From/To when given; empty when the filter has no
+        /// vehicles. The drivers are read here, so the condition holds their ids only.
+        /// </summary>
+        public static string GetVehicleFilterCondition(FilterCondition filterCondition, SqlConnection conn, string prefix)
+        {
+            var vehicles = filterCondition?.VehiclesIds;
+            if (vehicles?.VehicleIds == null || vehicles.VehicleIds.Count == 0)
+                return "";
+
+            string sql = $@"
+				select distinct a.actuator from t_events e
+					inner join t_actuators_ids a on a.id = e.actuator_id
+					inner join t_evntsources_ids ei on ei.id = e.eventsource_id
+				where ei.eventsource in ({string.Join(",", vehicles.VehicleIds)})
+					and (@from is null or e.edatetime >= @from) and (@to is null or e.edatetime < @to)";
+
+            var driverIds = new List<long>();
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.Add("@from", System.Data.SqlDbType.DateTime).Value = (object)vehicles.From ?? DBNull.Value;
+                cmd.Parameters.Add("@to", System.Data.SqlDbType.DateTime).Value = (object)vehicles.To ?? DBNull.Value;
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        driverIds.Add(reader.GetInt64(0));
+                }
+            }
+
+            return driverIds.Count == 0 ? " 1 = 0 " : $" {prefix}ix_driver in ({string.Join(",", driverIds)}) ";
+        }
+
         /// <summary>
         /// The latest collection time of the driver's card downloads (references of type 1 of any
         /// of the driver's identifications); DateTime.MinValue when the card was never downloaded.
