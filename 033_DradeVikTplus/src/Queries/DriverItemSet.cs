@@ -212,6 +212,60 @@ namespace DradeVik.Tplus.Queries
         }
 
         /// <summary>
+        /// Per driver, the latest data time (lastdtime) and collection time of the driver's card
+        /// and disc references (types 1 and 33, as t_actuators_ids.lastCollectionDateTime counts
+        /// them); drivers without references are not in the result.
+        /// </summary>
+        public static Dictionary<long, DriverReferenceSummary> GetLatestReferencesV2(IEnumerable<long> driverIds, SqlConnection conn)
+        {
+            var result = new Dictionary<long, DriverReferenceSummary>();
+            var ids = string.Join(",", driverIds);
+            if (string.IsNullOrEmpty(ids))
+                return result;
+
+            string sql = $@"
+				select a.actuator, max(r.lastdtime) as lastdtime, max(r.collection_dtime) as collection_dtime
+				from t_references r
+					inner join t_actuators_ids a on r.source_id = a.ix_identification
+				where r.reftype in (1, 33) and a.actuator in ({ids})
+				group by a.actuator";
+
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        result[(long)reader["actuator"]] = new DriverReferenceSummary(reader["lastdtime"] as DateTime?, reader["collection_dtime"] as DateTime?);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The other drivers (t_drivers rows) with the driver's personal id; null when the driver
+        /// has no personal id.
+        /// </summary>
+        public static System.Data.DataTable FindDuplicatePersonalId(Driver driver, SqlConnection conn)
+        {
+            if (string.IsNullOrWhiteSpace(driver.PersonalID))
+                return null;
+
+            string sql = "select * from t_drivers where id_personal = @id_personal and ix_driver <> @ix_driver";
+            using (SqlDataAdapter da = new SqlDataAdapter())
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.AddWithValue("@id_personal", driver.PersonalID.Trim());
+                cmd.Parameters.AddWithValue("@ix_driver", driver.IxDriver);
+                da.SelectCommand = cmd;
+                var tbl = new System.Data.DataTable("t_drivers");
+                da.Fill(tbl);
+                return tbl;
+            }
+        }
+
+        /// <summary>
         /// The latest collection time of the driver's card downloads (references of type 1 of any
         /// of the driver's identifications); DateTime.MinValue when the card was never downloaded.
         /// </summary>
