@@ -6,6 +6,7 @@ using DradeVik.Data;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Dss;
 using DradeVik.Tplus.Factories;
+using DradeVik.Tplus.Queries;
 using Xunit;
 
 namespace TachoPlus.Tests
@@ -23,6 +24,24 @@ namespace TachoPlus.Tests
             Assert.True(compressed.Length < content.Length / 10);
             Assert.NotEqual(compressed, stored);
             Assert.Equal(content, DocumentLoader.Decompress(DocumentLoader.DecryptFile(stored, "secret")));
+        }
+
+        [Fact]
+        public void DriverItemSet_NamesADriverAsTheDriverListsDo()
+        {
+            var driver = new DradeVik.Tplus.Entities.Org.Driver(17) { SurName = "Muster", FirstName = "Hans", PersonalID = "P-4" };
+
+            var filter = DriverItemSet.GetDriverEntityFilterNoGroupInfo(driver);
+
+            Assert.Equal(17, filter.Key);
+            Assert.Equal("Muster Hans [P-4]", filter.Value);
+            Assert.Equal(GaltaFen.DataContract.EntityType.Driver, filter.Type);
+        }
+
+        [Fact]
+        public void DriverItemSet_FilterWithoutVehicles_AddsNoDriverCondition()
+        {
+            Assert.Equal("", DriverItemSet.GetVehicleFilterCondition(new DradeVik.Tplus.Entities.FilterCondition(), null, "b."));
         }
 
         [Fact]
