@@ -266,6 +266,26 @@ namespace DradeVik.Tplus.Queries
         }
 
         /// <summary>
+        /// The active driver with the card number (as the driver card shows it, or raw with the
+        /// nation code first as t_drivers keeps it); -1 when there is none.
+        /// </summary>
+        public static long ReadDriverId(string cardId, SqlConnection conn)
+        {
+            string sql = "SELECT top 1 ix_driver FROM t_drivers WHERE (id_card = @cardId OR substring(id_card, 2, 30) = @cardId) AND is_activ=1 order by ix_driver";
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.AddWithValue("@cardId", (object)cardId ?? "");
+                object val = cmd.ExecuteScalar();
+                if (val != null && val != DBNull.Value)
+                {
+                    return (long)val;
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// The latest collection time of the driver's card downloads (references of type 1 of any
         /// of the driver's identifications); DateTime.MinValue when the card was never downloaded.
         /// </summary>
