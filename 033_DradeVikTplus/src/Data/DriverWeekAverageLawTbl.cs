@@ -9,6 +9,7 @@ using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Server;
 using TachoPlus.Infringements;
 using GaltaFen.DataContract.Infringements;
+using DradeVik.TPlus.Common.Infringements;
 
 namespace DradeVik.Tplus.Data
 {

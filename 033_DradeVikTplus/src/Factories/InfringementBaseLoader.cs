@@ -1403,7 +1403,9 @@ namespace DradeVik.Tplus.Factories
         {
             FromBlindOutOverride,
             FromBlindOutBase,
-            ShowAll
+            ShowAll,
+            // No mode chosen (InfringementPersist's default): Retreive filters only the two FromBlindOut modes, so it shows all as well.
+            Undefined
         }
     }
 }
