@@ -378,9 +378,9 @@ public partial class FormPersonal2 : Form
 			TextReader tr = new StreamReader(MainApp.CardArchiveDir.FullName + "\\ident.cfg", Encoding.UTF8);
 			string[] identCfgContent = { tr.ReadLine(), tr.ReadLine(), tr.ReadLine() };
 			tr.Close();
-			RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "lCardID", identCfgContent[0], true);
-			RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "lCompName", identCfgContent[1], true);
-			RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "ldddate", identCfgContent[2], true);
+			RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "lCardID", identCfgContent[0], true);
+			RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "lCompName", identCfgContent[1], true);
+			RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "ldddate", identCfgContent[2], true);
 			TransFile filetozip = new TransFile();
 			try
 			{

@@ -641,8 +641,8 @@ public partial class FormPersonal2 : Form
             // append an extension again.
             saveFileDialog.FileName = fName.Substring(0, fName.Length - 4);
         }
-        savePath = (string)RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "savePath", MainApp.CardArchiveDir.FullName);
-        fIndex = (int)RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "fIndex", 0);
+        savePath = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "savePath", MainApp.CardArchiveDir.FullName);
+        fIndex = (int)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "fIndex", 0);
         // An empty, null or missing stored folder falls back to the card archive.
         if ("".Equals(savePath) || savePath == null || !Directory.Exists(savePath))
         {
@@ -671,8 +671,8 @@ public partial class FormPersonal2 : Form
                 spath = spath.Substring(0, spath.Length - 1);
             }
             // The folder and filter index are stored even when saving failed.
-            RegistryUtils.WriteValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "fIndex", saveFileDialog.FilterIndex, true);
-            RegistryUtils.WriteValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "savePath", spath, true);
+            RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "fIndex", saveFileDialog.FilterIndex, true);
+            RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "savePath", spath, true);
             System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
         }
     }
@@ -691,7 +691,7 @@ public partial class FormPersonal2 : Form
         openFileDialog.Filter += "|" + TextResources.GetText(1790, "Alle Dateien") + "(*.*)|*.*";
         String scanPath;
 
-        scanPath = (string)RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "openPath", MainApp.CardArchiveDir.FullName);
+        scanPath = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "openPath", MainApp.CardArchiveDir.FullName);
         if ("".Equals(scanPath) || scanPath == null || !Directory.Exists(scanPath))
         {
             scanPath = MainApp.CardArchiveDir.FullName;
@@ -727,7 +727,7 @@ public partial class FormPersonal2 : Form
         {
             _ccCardFile = true;
             _ccPath = path;
-            RegistryUtils.WriteValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "lfccn", path, true);
+            RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lfccn", path, true);
             ResetDisplay();
             return;
         }
@@ -835,7 +835,7 @@ public partial class FormPersonal2 : Form
                 {
                     spath = spath.Substring(0, spath.Length - 1);
                 }
-                RegistryUtils.WriteValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "openPath", spath, true);
+                RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "openPath", spath, true);
             }
             catch (ParseError e)
             {

@@ -671,9 +671,9 @@ public partial class FormPersonal2 : Form
     {
         // When the current-user registry value is set, it names a company card file, and that file
         // is mailed in place of the current data.
-        if ("" != (string)RegistryUtils.ReadValue(RegistryRootKeys.CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lfccn", ""))
+        if ("" != (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lfccn", ""))
         {
-            sendCompanyCardEMail((string)RegistryUtils.ReadValue(RegistryRootKeys.CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lfccn", ""));
+            sendCompanyCardEMail((string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lfccn", ""));
             return;
         }
 

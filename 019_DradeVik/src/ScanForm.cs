@@ -190,18 +190,18 @@ public class ScanForm : Form
 		InitializeComponent();
 		try
 		{
-			if ("".Equals(RegistryUtils.ReadValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "ldddate", "")))
+			if ("".Equals(RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "ldddate", "")))
 			{
-				RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "ldddate", "", true);
+				RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "ldddate", "", true);
 			}
 			else
 			{
-				RegistryUtils.DeleteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "ldddate");
+				RegistryUtils.DeleteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "ldddate");
 			}
 		}
 		catch
 		{
-			RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "ldddate", "", true);
+			RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "ldddate", "", true);
 		}
 		Visible = false;
 		EnableSaveFile = LicenceFlags.IsPoliceControl || LicenceFlags.IsPoliceControlIxvoVia;
@@ -1024,13 +1024,13 @@ public class ScanForm : Form
 				// The previous values are read before the registry entries are rewritten, so
 				// _lastID and _lastHolder keep the last company card's values. Failures while
 				// writing are ignored.
-				_lastID = (string)RegistryUtils.ReadValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "lCardID", "");
-				_lastHolder = (string)RegistryUtils.ReadValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "lCompName", "");
+				_lastID = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "lCardID", "");
+				_lastHolder = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "lCompName", "");
 				try
 				{
-					RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "lCardID", "", false);
-					RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "lCompName", "", false);
-					RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine, "Software\\Dradevik\\TachoPlus", "ldddate", "", false);
+					RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "lCardID", "", false);
+					RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "lCompName", "", false);
+					RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "Software\\Dradevik\\TachoPlus", "ldddate", "", false);
 				}
 				catch
 				{

@@ -537,7 +537,7 @@ namespace TachoPlus
                 // The stored value is the local time in yyyyMMddHHmmss form, encrypted; it is
                 // written in the same form after each processed licence.
                 LastValidation = DateTime.ParseExact(_crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastVal", ""
                 )), "yyyyMMddHHmmss", CultureInfo.CurrentCulture);
             }
@@ -649,20 +649,20 @@ namespace TachoPlus
                             Environment.OSVersion.VersionString,
                             setID,
                             (string)RegistryUtils.ReadValue(
-                                RegistryRootKeys.CurrentUser,
+                                RegistryRootKeys.HKEY_CURRENT_USER,
                                 @"SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315}", "Name", ""
                             ),
                             Environment.MachineName,
                             "", // pc-id; internal id
                             (string)RegistryUtils.ReadValue(
-                                RegistryRootKeys.CurrentUser,
+                                RegistryRootKeys.HKEY_CURRENT_USER,
                                 @"SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315}", "Zip", ""
                             ),
                             "",
                             $"-12U:{UniqueDrivers_Last12Months_TotalUniqueDrivers};-12T:{UniqueDrivers_Last12Months_TotalDrivers}",
                             $"-1U:{UniqueDrivers_LastMonth_TotalUniqueDrivers};-1T:{UniqueDrivers_LastMonth_TotalDrivers};0U:{UniqueDrivers_Thismonth_TotalUniqueDrivers};0T:{UniqueDrivers_Thismonth_TotalDrivers}",
                             (string)RegistryUtils.ReadValue(
-                                RegistryRootKeys.CurrentUser,
+                                RegistryRootKeys.HKEY_CURRENT_USER,
                                 @"SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315}", "Email", ""
                             ),
                             "",
@@ -717,20 +717,20 @@ namespace TachoPlus
                             Environment.OSVersion.VersionString,
                             setID,
                             (string)RegistryUtils.ReadValue(
-                                RegistryRootKeys.CurrentUser,
+                                RegistryRootKeys.HKEY_CURRENT_USER,
                                 @"SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315}", "Name", ""
                             ),
                             Environment.MachineName,
                             "", // pc-id; internal id
                             (string)RegistryUtils.ReadValue(
-                                RegistryRootKeys.CurrentUser,
+                                RegistryRootKeys.HKEY_CURRENT_USER,
                                 @"SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315}", "Zip", ""
                             ),
                             "",
                             $"-12U:{UniqueDrivers_Last12Months_TotalUniqueDrivers};-12T:{UniqueDrivers_Last12Months_TotalDrivers}",
                             $"-1U:{UniqueDrivers_LastMonth_TotalUniqueDrivers};-1T:{UniqueDrivers_LastMonth_TotalDrivers};0U:{UniqueDrivers_Thismonth_TotalUniqueDrivers};0T:{UniqueDrivers_Thismonth_TotalDrivers}",
                             (string)RegistryUtils.ReadValue(
-                                RegistryRootKeys.CurrentUser,
+                                RegistryRootKeys.HKEY_CURRENT_USER,
                                 @"SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315}", "Email", ""
                             ),
                             proxy_port,
@@ -773,7 +773,7 @@ namespace TachoPlus
                     // The timestamp is written after each licence that gets this far, so a single
                     // licence processed without error is enough to start a new seven-day wait.
                     RegistryUtils.WriteValue(
-                        RegistryRootKeys.CurrentUser, @"Software\Dradevik\TachoPlus", "lastVal",
+                        RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", "lastVal",
                         _crypter.encryptString($"{DateTime.Now:yyyyMMddHHmmss}"), true
                     );
                 }
@@ -828,12 +828,12 @@ namespace TachoPlus
             // unreadable, the hidden version is also left empty and the notice can appear again.
             try {
                 LastCheckversion = DateTime.ParseExact(_crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastChkVers", ""
                 )), "yyyyMMddHHmmss", CultureInfo.CurrentCulture);
 
                 s_NotShowChkVersWithVers = _crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "NotShowChkVersWithVers", ""
                 ));
             }
@@ -1015,28 +1015,28 @@ namespace TachoPlus
 
             try {
                 RegistryUtils.WriteValue(
-                    RegistryRootKeys.CurrentUser, @"Software\Dradevik\TachoPlus", "lastChkVers",
+                    RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", "lastChkVers",
                     _crypter.encryptString($"{DateTime.Now:yyyyMMddHHmmss}"), true
                 );
                 RegistryUtils.WriteValue(
-                    RegistryRootKeys.CurrentUser, @"Software\Dradevik\TachoPlus", "lastCurrentVersionMajor",
+                    RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", "lastCurrentVersionMajor",
                     _crypter.encryptString($"{ret_vers_major}"), true
                 );
                 RegistryUtils.WriteValue(
-                    RegistryRootKeys.CurrentUser, @"Software\Dradevik\TachoPlus", "lastCurrentVersionMinor",
+                    RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", "lastCurrentVersionMinor",
                     _crypter.encryptString($"{ret_vers_min}"), true
                 );
                 RegistryUtils.WriteValue(
-                    RegistryRootKeys.CurrentUser, @"Software\Dradevik\TachoPlus", "lastCurrentVersionBuild",
+                    RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", "lastCurrentVersionBuild",
                     _crypter.encryptString($"{ret_vers_build}"), true
                 );
                 RegistryUtils.WriteValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentVersionRevision",
                     _crypter.encryptString($"{ret_vers_revision}"), true
                 );
                 RegistryUtils.WriteValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentDownloadURL",
                     _crypter.encryptString(latest_version_dl_url), true
                 );
@@ -1046,7 +1046,7 @@ namespace TachoPlus
                 // comparison above expects.
                 if (MessageBoxEx.Checked) {
                     RegistryUtils.WriteValue(
-                        RegistryRootKeys.CurrentUser, @"Software\Dradevik\TachoPlus", "NotShowChkVersWithVers",
+                        RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", "NotShowChkVersWithVers",
                         _crypter.encryptString(
                             ret_vers_major + "." + ret_vers_min + "." + ret_vers_build + "." + ret_vers_revision
                         ), true
@@ -1067,19 +1067,19 @@ namespace TachoPlus
         {
             try {
                 string vm = _crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentVersionMajor", ""
                 ));
                 string vn = _crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentVersionMinor", ""
                 ));
                 string vb = _crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentVersionBuild", ""
                 ));
                 string vr = _crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentVersionRevision", ""
                 ));
                 if (!vm.Equals("") && !vn.Equals("") && !vb.Equals("") && !vr.Equals("")) {
@@ -1107,7 +1107,7 @@ namespace TachoPlus
         {
             try {
                 string sLatestVersionDLUrl = _crypter.decryptString((string)RegistryUtils.ReadValue(
-                    RegistryRootKeys.CurrentUser,
+                    RegistryRootKeys.HKEY_CURRENT_USER,
                     @"Software\Dradevik\TachoPlus", "lastCurrentDownloadURL", ""
                 ));
 

@@ -50,7 +50,7 @@ namespace shared_dialogs
 
         public static bool IsCorrectVersion()
         {
-            return IsCorrectVersion((string)RegistryUtils.ReadValue(RegistryRootKeys.LOCAL_MACHINE, "SOFTWARE\\DradeVik\\TachoPlus", "personalVersionKey", ""));
+            return IsCorrectVersion((string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "SOFTWARE\\DradeVik\\TachoPlus", "personalVersionKey", ""));
         }
 
         private static bool IsCorrectVersion(string versionKey)
@@ -99,7 +99,7 @@ namespace shared_dialogs
             {
                 // The raw typed text is stored with its separators, and the public check strips
                 // them again when it reads the value back.
-                RegistryUtils.WriteValue(RegistryRootKeys.LOCAL_MACHINE, "SOFTWARE\\DradeVik\\TachoPlus", "personalVersionKey", textBox_confimCode.Text, isStringValue: true);
+                RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, "SOFTWARE\\DradeVik\\TachoPlus", "personalVersionKey", textBox_confimCode.Text, isStringValue: true);
                 DialogResult = DialogResult.OK;
                 Close();
             }

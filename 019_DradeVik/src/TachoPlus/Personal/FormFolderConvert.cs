@@ -39,7 +39,7 @@ namespace TachoPlus.Personal
             listView_files.Items.Clear();
             // An empty string comes back when no source folder has been stored yet, so the card
             // archive folder is used instead.
-            String path = (String)RegistryUtils.ReadValue(RegistryRootKeys.LocalMachine,
+            String path = (String)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE,
                               "Software\\Dradevik\\TachoPlus",
                               "convertSource", "");
             // Either branch sets the text, which fires textBox_path_TextChanged and fills the list
@@ -93,7 +93,7 @@ namespace TachoPlus.Personal
         {
             FolderBrowserDialog formFolder = new FolderBrowserDialog();
             formFolder.ShowNewFolderButton = true;
-            String convDest = (String)RegistryUtils.ReadValue(RegistryRootKeys.LocalMachine,
+            String convDest = (String)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE,
                    "Software\\Dradevik\\TachoPlus",
                    "convertDest", "");
             // The last target folder is preselected when one is stored.
@@ -121,7 +121,7 @@ namespace TachoPlus.Personal
 
                 // The target is stored before converting, so it is remembered even if every file
                 // fails.
-                RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine,
+                RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE,
                                 "Software\\Dradevik\\TachoPlus",
                                 "convertDest", destFolder, true);
 
@@ -455,7 +455,7 @@ namespace TachoPlus.Personal
             {
                 this.textBox_path.Text = formFolder.SelectedPath;
 
-                RegistryUtils.WriteValue(RegistryRootKeys.LocalMachine,
+                RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE,
                                 "Software\\Dradevik\\TachoPlus",
                                 "convertSource", this.textBox_path.Text, true);
             }

@@ -116,8 +116,8 @@ namespace DradeVik.Tplus.personal
             StreamWriter sw = new StreamWriter(fileName, false, Encoding.Unicode);
             sw.Write(data1);
             sw.Close();
-            RegistryUtils.WriteValue(RegistryRootKeys.CURRENTUSER, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME1, data1, true);
-            RegistryUtils.WriteValue(RegistryRootKeys.LOCALMACHINE, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME2, data1, true);
+            RegistryUtils.WriteValue(RegistryRootKeys.HKEY_CURRENT_USER, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME1, data1, true);
+            RegistryUtils.WriteValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME2, data1, true);
         }
         #region -------- Load from Registry --------
         /// <summary>
@@ -137,7 +137,7 @@ namespace DradeVik.Tplus.personal
             catch
             { }
             // The file copy must equal the current-user registry copy.
-            if ((string)RegistryUtils.ReadValue(RegistryRootKeys.CURRENTUSER, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME1, "") != data1) // set by Tacho
+            if ((string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME1, "") != data1) // set by Tacho
             {
                 for(int i= 300;i>0;i--)
                 {
@@ -149,7 +149,7 @@ namespace DradeVik.Tplus.personal
                     }
                 }
                 // The local-machine copy replaces the others before the process ends.
-                data1 = (string)RegistryUtils.ReadValue(RegistryRootKeys.LOCALMACHINE, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME2, "");
+                data1 = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME2, "");
                 SaveToReg();
                 System.Environment.Exit(0);
             }
@@ -157,7 +157,7 @@ namespace DradeVik.Tplus.personal
             {
                 // Reached only when the file and current-user values agree; if both are empty, the
                 // local-machine copy is used.
-                data1 = (string)RegistryUtils.ReadValue(RegistryRootKeys.LOCALMACHINE, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME2, "");
+                data1 = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_LOCAL_MACHINE, @"SOFTWARE\DradeVik\TachoPlus", REGISTRYNAME2, "");
             }
 
             string value = "";

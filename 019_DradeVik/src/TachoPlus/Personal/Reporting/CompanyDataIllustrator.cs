@@ -28,9 +28,9 @@ namespace TachoPlus.Personal.Reporting
 			string dwnldDate = null;
 			int x = drawingArea.X;
 			int y = drawingArea.Y;
-			ID = (string)RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "lCardID", "");
-			cmpName = (string)RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "lCompName", "");
-			dwnldDate = (string)RegistryUtils.ReadValue(RegistryRootKeys.CurrentUser, "Software\\Dradevik\\TachoPlus", "ldddate", "");
+			ID = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lCardID", "");
+			cmpName = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "lCompName", "");
+			dwnldDate = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "ldddate", "");
 			x += 10;
 			y += 10;
 			Font f = new Font(fam, 18f, FontStyle.Bold);
