@@ -68,6 +68,10 @@ namespace TachoPlus.Properties
 
         public static string ApplicationName { get; set; } = string.Empty;
 
+        // The registering user's first and last name (user settings pane), sent with a licence registration.
+        public static string Fname => GSetting.PaneUser.Fname;
+        public static string Name => GSetting.PaneUser.Name;
+
         #region CommonProperties
         public static string CommonCompanyName
         {

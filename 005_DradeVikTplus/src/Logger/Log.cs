@@ -11,6 +11,11 @@ namespace DradeVik.Tplus.Logger
 		private LogHandler loghandler = LogHandler.getInstance();
 
 		
+		// For static code with no instance to name (MainApp's start): entries carry no sender.
+		public Log()
+		{
+		}
+
 		public Log(object sender)
 		{
 			this.sender = sender;

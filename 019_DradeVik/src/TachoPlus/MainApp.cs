@@ -639,7 +639,7 @@ namespace TachoPlus
                         // drivers in the 12-month window gives "-12U:4;-12T:9", and with no
                         // counter every value is -1. The registry values read here come from the
                         // same user key and default to empty strings. The call may set errlevel
-                        // and delete through their references.
+                        // and delete as out parameters.
                         v3 = registration.validateSOAP(
                             requeststr,
                             $"{licence.LicenceNumber}",
@@ -670,8 +670,8 @@ namespace TachoPlus
                             "",
                             "",
                             "",
-                            ref errlevel,
-                            ref delete
+                            out errlevel,
+                            out delete
                         );
                     }
                     else {
@@ -740,8 +740,8 @@ namespace TachoPlus
                             "", //domain
                             proxy_host,
                             proxy,
-                            ref errlevel,
-                            ref delete
+                            out errlevel,
+                            out delete
                         );
                     }
 
@@ -872,21 +872,21 @@ namespace TachoPlus
                         curr_ver.Revision,
                         curr_ver.Build,
                         use_beta,
-                        ref ret_vers_major,
-                        ref ret_vers_min,
-                        ref ret_vers_revision,
-                        ref ret_vers_build,
-                        ref ErrorMessage,
-                        ref OProductEditionName,
-                        ref update_available,
+                        out ret_vers_major,
+                        out ret_vers_min,
+                        out ret_vers_revision,
+                        out ret_vers_build,
+                        out ErrorMessage,
+                        out OProductEditionName,
+                        out update_available,
                         "",
                         "",
                         "",
                         "",
                         "",
-                        ref errlevel,
+                        out errlevel,
                         FleetProperties.GetCurrentLangCode(),
-                        ref latest_version_dl_url
+                        out latest_version_dl_url
                     );
                 }
                 else {
@@ -921,13 +921,13 @@ namespace TachoPlus
                         curr_ver.Revision,
                         curr_ver.Build,
                         use_beta,
-                        ref ret_vers_major,
-                        ref ret_vers_min,
-                        ref ret_vers_revision,
-                        ref ret_vers_build,
-                        ref ErrorMessage,
-                        ref OProductEditionName,
-                        ref update_available,
+                        out ret_vers_major,
+                        out ret_vers_min,
+                        out ret_vers_revision,
+                        out ret_vers_build,
+                        out ErrorMessage,
+                        out OProductEditionName,
+                        out update_available,
                         proxy_port,
                         _internetConn.ProxyAuthenticationNeeded
                             ? MainProperties.GSetting.PaneProxy.Username
@@ -936,9 +936,9 @@ namespace TachoPlus
                         "",
                         proxy_host,
                         proxy,
-                        ref errlevel,
+                        out errlevel,
                         FleetProperties.GetCurrentLangCode(),
-                        ref latest_version_dl_url
+                        out latest_version_dl_url
                     );
                 }
             }

@@ -83,13 +83,15 @@ namespace DradeVik.Tplus.Utils
         }
         /// <summary>
         /// Chooses where DivideText starts looking for a break in each line: a third of maxWidth,
-        /// 80% of the average line length, or six characters before maxWidth.
+        /// 80% of the average line length, or six characters before maxWidth. SpaceCharSeparation
+        /// breaks only at spaces (menu button labels).
         /// </summary>
         public enum DivideTextMode
         {
             StartOneThirdMaxWidth,
             Start80Percent,
-            StartPoliceResult
+            StartPoliceResult,
+            SpaceCharSeparation
         }
 
         /// <summary>
@@ -98,8 +100,31 @@ namespace DradeVik.Tplus.Utils
         /// the end of its line. Output lines are joined with '\n', and '|' is a break point that
         /// never appears in the output.
         /// </summary>
-        public static string DivideText(string text, int maxWidth, DivideTextMode mode = DivideTextMode.StartOneThirdMaxWidth)
+        public static string DivideText(this string text, int maxWidth, DivideTextMode mode = DivideTextMode.StartOneThirdMaxWidth)
         {
+            if (mode == DivideTextMode.SpaceCharSeparation)
+            {
+                // Words are joined into lines of at most maxWidth characters; a longer word keeps
+                // a line of its own and is not cut. "Compact flash einlesen" with maxWidth 15 gives
+                // "Compact flash" and "einlesen".
+                var wrapped = "";
+                var line = "";
+                foreach (var word in text.Split(' '))
+                {
+                    if (line != "" && (line + " " + word).Length > maxWidth)
+                    {
+                        wrapped += (wrapped != "" ? "\n" : "") + line;
+                        line = word;
+                    }
+                    else
+                    {
+                        line += (line != "" ? " " : "") + word;
+                    }
+                }
+
+                return wrapped + (wrapped != "" ? "\n" : "") + line;
+            }
+
             if (mode == DivideTextMode.StartPoliceResult)
             {
                 text = text.Replace('\n', ' ').Replace("  ", " ");

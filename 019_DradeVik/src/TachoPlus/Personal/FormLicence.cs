@@ -980,7 +980,7 @@ namespace TachoPlus.Personal
                             if (!MainApp.InternetConn2.IsProxyUsed)
                             {
                                 m_lr.registrateSOAP(requestStr, string.Format("{0}", lic1.LicenceNumber), string.Format("{0}", lic1.LicenceType), Application.ProductVersion, Environment.OSVersion.Version.ToString(), Environment.OSVersion.VersionString, extmicrowarestr, tx_name.Text, MainProperties.Fname, MainProperties.Name, tx_plz.Text, "",
-                                    "", "", tx_email.Text, "", "", "", "", "", ref ReleaseNumber, ref ErrorCode);
+                                    "", "", tx_email.Text, "", "", "", "", "", out ReleaseNumber, out ErrorCode);
                                 if (threading)
                                 {
                                     // Half-second pause between server requests, applied only on
@@ -1026,7 +1026,7 @@ namespace TachoPlus.Personal
                                 // the connection reports that authentication is needed), the
                                 // password, the host name and the proxy object.
                                 m_lr.registrateSOAP(requestStr, string.Format("{0}", lic1.LicenceNumber), string.Format("{0}", lic1.LicenceType), Application.ProductVersion, Environment.OSVersion.Version.ToString(), Environment.OSVersion.VersionString, extmicrowarestr, tx_name.Text, MainProperties.Fname, MainProperties.Name, tx_plz.Text, "",
-                                    "", "", tx_email.Text, proxyport, MainApp.InternetConn2.ProxyAuthenticationNeeded ? MainProperties.GSetting.PaneProxy.Username : "", password, "", proxyname, prox, ref ReleaseNumber, ref ErrorCode);
+                                    "", "", tx_email.Text, proxyport, MainApp.InternetConn2.ProxyAuthenticationNeeded ? MainProperties.GSetting.PaneProxy.Username : "", password, "", proxyname, prox, out ReleaseNumber, out ErrorCode);
                                 if (threading)
                                 {
                                     Thread.Sleep(500);
