@@ -595,5 +595,11 @@ namespace TachoPlus.Licensing
         /// </summary>
         public static bool IsAutoReporterActivated => LicenceCollection.CheckCount(11, 1)
                                                       && LicenceCollection.AllLicences.GetOptionAll(11).Any(option => option == 50);
+
+        /// <summary>
+        /// No licence type or option for a server flex licence is known anywhere in the code, so
+        /// this reports "not licensed".
+        /// </summary>
+        public static bool IsServerFlex => false;
     }
 }

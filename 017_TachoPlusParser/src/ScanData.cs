@@ -790,7 +790,11 @@ namespace TachoPlus.Parser
             FRA = 2,
             SPA = 3,
             TachoPlus = 4,
-            DAS = 5
+            DAS = 5,
+            // Added for 019's callers (ScanForm's save name, FormPersonal2's PDF name); no naming of
+            // their own above, so GetExportName gives the plain "source_first_last" name for them.
+            Sweden = 6,
+            NEW = 7
         }
 
         /// <summary>

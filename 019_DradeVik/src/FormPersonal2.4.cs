@@ -573,20 +573,20 @@ public partial class FormPersonal2 : Form
 
     /// <summary>
     /// Chooses the export name's country format from the UI language. FRA with CurrentLawV2_idx
-    /// below 2 gives French, and SPA gives Spanish. Every other case gives German, including FRA
+    /// below 2 gives French, and SPA gives Spanish. Every other case gives the EU name, including FRA
     /// with an index of 2 or more.
     /// </summary>
     private static string GetFileName(ScanData data)
     {
         if (TextResources.CurrentLangCode == "FRA" && TachoPlus.Properties.MainProperties.GSetting.PaneInfringements.CurrentLawV2_idx < 2)
         {
-            return data.GetExportName(CountrySpec.France);
+            return data.GetExportName(ScanData.CountrySpec.FRA);
         }
         if (TextResources.CurrentLangCode == "SPA")
         {
-            return data.GetExportName(CountrySpec.Spain);
+            return data.GetExportName(ScanData.CountrySpec.SPA);
         }
-        return data.GetExportName(CountrySpec.Germany);
+        return data.GetExportName(ScanData.CountrySpec.EU);
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ public partial class Illustrator : IDisposable
         {
             // The order of the list decides the labels: the last periodic record is shown as the
             // latest, the one before it as second-to-last, and so on.
-            var kalPeriodik = techData.VuCalibrationRecordList.Where(x => x.CalibrationPurpose == CalibrationPurpose.Periodic).ToList();
+            var kalPeriodik = techData.VuCalibrationRecordList.Where(x => x.CalibrationPurpose == CalibrationPurpose.PeriodicCalibration).ToList();
             if (kalPeriodik.Count == 0)
             {
                 // When there is no periodic calibration, only this one bold line is drawn and no
@@ -315,11 +315,11 @@ public partial class Illustrator : IDisposable
                 foreach (ReferenceIgnoredData ignoredData in refInfo.Reference.IgnoredDataList)
                 {
                     string empty = "";
-                    if (ignoredData.ErrorType == IgnoredDataReason.ParsingIssue)
+                    if (ignoredData.ErrorType == IgnoredDataReason.DataCorrupt)
                     {
                         empty = TextResources.GetText(8069, "Datenfehler");
                     }
-                    else if (ignoredData.ErrorType == IgnoredDataReason.SignatureCheckFailed)
+                    else if (ignoredData.ErrorType == IgnoredDataReason.InvalidSignature)
                     {
                         empty = TextResources.GetText(5425, "Signaturfehler");
                     }

@@ -42,5 +42,8 @@ namespace DradeVik.Tplus.Credentials
         GlobalSettings = 0x80000000,
         Admin = 0xFFFFFFFF,
         ALL = Admin,
+        // Added for 019's InfringementReportSettings (switching off the guided country entry); no
+        // counterpart above. The free bit below AdminStatus, so Admin holds it.
+        gefüehrteLandeingabeAbschalten = 0x8000000,
     }
 }

@@ -74,13 +74,13 @@ namespace DradeVik.Tplus
 			Bitmap pic = null;
 			switch (operationType)
 			{
-				case OperationType.Loading:
+				case OperationType.Load:
 					pic = global::Resources.ImageLists.TruckLoad;
 					break;
-				case OperationType.Unloading:
+				case OperationType.Unload:
 					pic = global::Resources.ImageLists.TruckUnLoad;
 					break;
-				case OperationType.LoadingUnLoading:
+				case OperationType.LoadAndUnload:
 					pic = global::Resources.ImageLists.TruckLoadUnload;
 					break;
 			}

@@ -172,7 +172,7 @@ namespace TachoPlus.Personal
                                 tFile.ParseFile(sourceFile, null);
                                 // The target name is built from the parsed scan data, so it can
                                 // only be formed after ParseFile has succeeded.
-                                String destFile = destFolder + "\\" + tFile.ScanData.GetExportName(TachoPlus.Parser.ScanData.CountrySpec.DSE);
+                                String destFile = destFolder + "\\" + tFile.ScanData.GetExportName(TachoPlus.Parser.ScanData.CountrySpec.DAS);
                                 Application.DoEvents();
                                 tFile.SaveFile(destFile);
 

@@ -100,7 +100,7 @@ namespace DradeVik.Tplus.controls.Settings
             if (paneDDDFileSaveOptionns.IgnoreTrep2Errors != checkBox_IgnoreTrep2Errors.Checked)
             {
                 logger.AddLog(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null,
-                    LogTypes.Settings, LogLevel.Warning, LogAction.Changed,
+                    LogTypes.Settings, LogLevel.Warn, LogAction.Update,
                     TextResources.GetText(8060, "DDD-Dateien") + ", " + TextResources.GetText(8832, "TREPx2 (Aktivitäten) mit Signaturfehler ignorieren") + ": ");
 
                 if (checkBox_IgnoreTrep2Errors.Checked)
@@ -122,7 +122,7 @@ namespace DradeVik.Tplus.controls.Settings
             if (paneDDDFileSaveOptionns.NrAllowedErrorsTrep2 != (int)numericUpDown_NrAllowedErrorsTrep2.Value)
             {
                 logger.AddLog(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null,
-                    LogTypes.Settings, LogLevel.Warning, LogAction.Changed,
+                    LogTypes.Settings, LogLevel.Warn, LogAction.Update,
                     TextResources.GetText(8060, "DDD-Dateien") + ", " + TextResources.GetText(8832, "TREPx2 (Aktivitäten) mit Signaturfehler ignorieren") + ", " + TextResources.GetText(617, "Anzahl Tage") + ": ");
                 logger.TempLogs.Last().Comment += ((int)numericUpDown_NrAllowedErrorsTrep2.Value).ToString();
             }
@@ -132,7 +132,7 @@ namespace DradeVik.Tplus.controls.Settings
             if (paneDDDFileSaveOptionns.IgnoreSignatureErrorTrep4 != checkBox_IgnoreSignatureErrorTrep4.Checked)
             {
                 logger.AddLog(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null,
-                    LogTypes.Settings, LogLevel.Warning, LogAction.Changed,
+                    LogTypes.Settings, LogLevel.Warn, LogAction.Update,
                     TextResources.GetText(8060, "DDD-Dateien")+ ", " + TextResources.GetText(8833, "TREPx4 (Geschwindigkeitsdaten) mit Signaturfehler ignorieren") + ": ");
 
                 if (checkBox_IgnoreSignatureErrorTrep4.Checked)
@@ -151,7 +151,7 @@ namespace DradeVik.Tplus.controls.Settings
             if (paneDDDFileSaveOptionns.IgnoreOverlappedManualEntriesInRenewalCards != checkBox_IgnoreOverlappedManualEntriesInRenewalCards.Checked)
             {
                 logger.AddLog(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null,
-                    LogTypes.Settings, LogLevel.Warning, LogAction.Changed,
+                    LogTypes.Settings, LogLevel.Warn, LogAction.Update,
                     TextResources.GetText(8060, "DDD-Dateien") + ", " + TextResources.GetText(8834, "Doppelte manuelle Tachografen-Nachträge ignorieren") + ": ");
 
                 if (checkBox_IgnoreOverlappedManualEntriesInRenewalCards.Checked)
@@ -172,7 +172,7 @@ namespace DradeVik.Tplus.controls.Settings
             if (paneDDDFileSaveOptionns.CreateOldVehiclesAsActive != createOldVehiclesAsActive)
             {
                 logger.AddLog(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null,
-                    LogTypes.Settings, LogLevel.Warning, LogAction.Changed,
+                    LogTypes.Settings, LogLevel.Warn, LogAction.Update,
                     TextResources.GetText(8060, "DDD-Dateien") + ", " + TextResources.GetText(9203, "Alte Fahrzeug aus Daten als aktive Fahrzeuge anlegen") + ": ");
                 // The log label reads "create as active", so Ja is written when the inactive box
                 // is unchecked.
@@ -195,7 +195,7 @@ namespace DradeVik.Tplus.controls.Settings
                 // The label comes from the checkbox caption, not from a text resource, so the log
                 // wording follows whatever text the control shows.
                 logger.AddLog(MainProperties.UserId, MainProperties.UserName, null, null, null, null, null, null,
-                    LogTypes.Settings, LogLevel.Warning, LogAction.Changed,
+                    LogTypes.Settings, LogLevel.Warn, LogAction.Update,
                     TextResources.GetText(8060, "DDD-Dateien") + ", " + checkBox_MoveVehiclesToGroupUsingCompanyInfo.Text + ": ");
 
                 if (checkBox_MoveVehiclesToGroupUsingCompanyInfo.Checked)

@@ -16,7 +16,10 @@ namespace DradeVik.Tplus.TachographBaseTypes.Enums
         // Added for the parser (017 ScanData's placeholder actuator; EF0520 for a card of a locked
         // unknown holder, reference type UnknownLocked): Undefined is UndefinedActuator, UnknownLocked the next free number.
         Undefined = UndefinedActuator,
-        UnknownLocked = 9
+        UnknownLocked = 9,
+        // Added for 019's inspection case files (CaseTool.LoadCase): the card named in a case file,
+        // which matches no holder kind above; the next free number.
+        CardReader = 10
     }
 
     /// <summary>

@@ -49,7 +49,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
     {
       // The condition reduces to lacking either role: with both 8002 and 8003 the editors are
       // enabled, while 8002 alone or neither role disables them.
-      if (Credential.Check(Role.InfringementSettings_8002) && !Credential.Check(Role.InfringementSettingsEdit_8003) || !Credential.Check(Role.InfringementSettings_8002))
+      if (Credential.Check(Role.InfringementSettings_) && !Credential.Check(Role.InfringementSettingsEdit_) || !Credential.Check(Role.InfringementSettings_))
       {
         this.label_drivePeriodeBreaktime.Enabled = false;
         this.textBox_drivePeriodeBreaktime.Enabled = false;
