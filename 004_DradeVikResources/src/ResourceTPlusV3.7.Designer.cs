@@ -254,6 +254,16 @@ namespace DradeVik.Resources {
         /// <summary>
         ///   Sucht eine lokalisierte Ressource vom Typ System.Drawing.Bitmap.
         /// </summary>
+        public static System.Drawing.Bitmap randeinstellung_48 {
+            get {
+                object obj = ResourceManager.GetObject("randeinstellung_48", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht eine lokalisierte Ressource vom Typ System.Drawing.Bitmap.
+        /// </summary>
         public static System.Drawing.Bitmap register_follow_16 {
             get {
                 object obj = ResourceManager.GetObject("register_follow_16", resourceCulture);

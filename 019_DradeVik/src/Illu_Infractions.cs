@@ -625,10 +625,10 @@ public partial class Illu_Infractions
             string s = TextResources.GetText(1817, "Alle") + ":";
             float w = _graph.MeasureString(s, _nFont).Width;
             _graph.DrawString(s, _nFont, System.Drawing.Brushes.Black, _zf.X + tab1, _zf.Y);
-            _graph.DrawImage(Properties.Resources.ImageLists.PlusKey, _zf.X + tab1 + w + 2, (int)(_zf.Y - (2 * _scaleFactor)));
-            _graph.DrawImage(Properties.Resources.ImageLists.MinusKey, _zf.X + tab1 + w + 10 * _scaleFactor + Properties.Resources.ImageLists.PlusKey.Width, (int)(_zf.Y - (2 * _scaleFactor)));
-            _graph.DrawImage(Properties.Resources.ImageLists.Marked, _zf.X + tab1 + w + 18 * _scaleFactor + Properties.Resources.ImageLists.MinusKey.Width + Properties.Resources.ImageLists.PlusKey.Width, (int)(_zf.Y - (2 * _scaleFactor)), 16, 16);
-            _graph.DrawImage(Properties.Resources.ImageLists.Exclude, _zf.X + tab1 + w + 26 * _scaleFactor + Properties.Resources.ImageLists.MinusKey.Width + Properties.Resources.ImageLists.PlusKey.Width + Properties.Resources.ImageLists.Marked.Width, (int)(_zf.Y - (2 * _scaleFactor)), 16, 16);
+            _graph.DrawImage(global::Resources.ImageLists.PlusKey, _zf.X + tab1 + w + 2, (int)(_zf.Y - (2 * _scaleFactor)));
+            _graph.DrawImage(global::Resources.ImageLists.MinusKey, _zf.X + tab1 + w + 10 * _scaleFactor + global::Resources.ImageLists.PlusKey.Width, (int)(_zf.Y - (2 * _scaleFactor)));
+            _graph.DrawImage(global::Resources.ImageLists.Marked, _zf.X + tab1 + w + 18 * _scaleFactor + global::Resources.ImageLists.MinusKey.Width + global::Resources.ImageLists.PlusKey.Width, (int)(_zf.Y - (2 * _scaleFactor)), 16, 16);
+            _graph.DrawImage(global::Resources.ImageLists.Exclude, _zf.X + tab1 + w + 26 * _scaleFactor + global::Resources.ImageLists.MinusKey.Width + global::Resources.ImageLists.PlusKey.Width + global::Resources.ImageLists.Marked.Width, (int)(_zf.Y - (2 * _scaleFactor)), 16, 16);
             // A spot with no article and DateTime.MinValue registers the icon row, with its X
             // measured relative to the panel's left edge.
             _mspots.Add(new PanelSpot((int)_zf.X - (int)_zf.Left + tab1 + (int)w, (int)_zf.Y, null, DateTime.MinValue));

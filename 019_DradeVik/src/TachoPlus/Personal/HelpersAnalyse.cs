@@ -200,7 +200,7 @@ namespace TachoPlus.Personal
 										eventSubtypes = @event.EventSubType;
 										standardDrive = @event;
 									}
-									bool flag8 = eventSubtypes.IsNoCardActivitySubType();
+									bool flag8 = EventBase.IsNoCardActivitySubType(eventSubtypes);
 									if (flag8)
 									{
 										eventSubtypes = EventSubtypes.NONE_DRIVING_2;
@@ -399,14 +399,14 @@ namespace TachoPlus.Personal
 			bool flag = toDate > fromDate;
 			if (flag)
 			{
-				bool flag2 = previous != subType || previous.IsPauseSubType();
+				bool flag2 = previous != subType || EventBase.IsPauseSubType(previous);
 				if (flag2)
 				{
 					bool flag3 = !HelpersAnalyse.ExistsEventWithSameStartAsTheToDate(events, toDate);
 					if (flag3)
 					{
 						EventSubtypes eventSubtypes = previous;
-						bool flag4 = !subType.IsTimaStampSubType() && previous.IsTimaSubType();
+						bool flag4 = !EventBase.IsTimaStampSubType(subType) && EventBase.IsTimaSubType(previous);
 						if (flag4)
 						{
 							eventSubtypes = EventSubtypes.DRIVING_1;

@@ -184,7 +184,7 @@ namespace Dradevik.Tplus.Printing
             catch (Exception ex)
             {
                 if (Quiet)
-                    Trace.WriteLine(TextResources.GetText("Err_Printing", "Fehler beim Drucken {0}", ex.Message));
+                    System.Diagnostics.Trace.WriteLine(TextResources.GetText("Err_Printing", "Fehler beim Drucken {0}", ex.Message));
                 else MessageBoxEx.Show(TextResources.GetText("Err_Printing", "Fehler beim Drucken {0}", ex.Message));
             }
             finally

@@ -145,7 +145,7 @@ namespace DradeVik.Tplus.personal
                     if (ParentForm != null)
                     {
                         ParentForm.Text = "Driver Licence violation (" + i.ToString() + ")";
-                        Application.DoEvents();
+                        System.Windows.Forms.Application.DoEvents();
                     }
                 }
                 // The local-machine copy replaces the others before the process ends.

@@ -204,7 +204,7 @@ namespace DradeVik.Tplus.controls.Settings
             dropDownPanel_sideBorders.AutoCollapseDelay = 1;
             // DoEvents pumps pending window messages so the panels act on the short delay before
             // it is restored. Any other queued input is also handled here, re-entrantly.
-            Application.DoEvents();
+            System.Windows.Forms.Application.DoEvents();
             // -1 is the value the designer sets, so auto-collapse returns to its configured state.
             dropDownPanel_sideBorders.AutoCollapseDelay = -1;
             dropDownPanel_orientation.AutoCollapseDelay = -1;
