@@ -621,7 +621,7 @@ public partial class FormPersonal2 : Form
         Tplus.Reader.StreamScanner scanner = new Tplus.Reader.StreamScanner();
         ParserSettings parseSettings = GetCurrentParserSettings(false);
 
-        if (e.Result == Tplus.Reader.SerialAdapter.CompletedResult.CommandSend)
+        if (e.Result == Tplus.Reader.SerialAdapter.CompletedResult.Success)
         {
             if (e.MainBuffer.Length > 0)
             {

@@ -16,7 +16,6 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.controls;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Reader;
 using DradeVik.Tplus.Utils;
 using DradeVik.Windows.Forms;
 using TachoPlus.DbConfigLib;
@@ -49,7 +48,6 @@ namespace TachoPlus.Personal
 	using System.Windows.Forms;
 
 	using DradeVik.Tplus;
-	using DradeVik.Tplus.Reader;
 	using DradeVik.Tplus.Utils;
 	using DradeVik.Windows.Forms;
 	using TachoPlus.DbConfigLib;
