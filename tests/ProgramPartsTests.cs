@@ -1,0 +1,42 @@
+using System;
+using DradeVik.Tplus.Utils;
+using TachoPlus.Licensing;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    // Members the program (019) needs from other parts.
+    public class ProgramPartsTests
+    {
+        [Fact]
+        public void MenuLabelsWrapOnlyAtSpaces()
+        {
+            Assert.Equal("Compact flash\neinlesen", "Compact flash einlesen".DivideText(15, StringUtils.DivideTextMode.SpaceCharSeparation));
+            // A label within the width stays on one line; a hyphen is no break point here.
+            Assert.Equal("Tacho-Datei einlesen", "Tacho-Datei einlesen".DivideText(22, StringUtils.DivideTextMode.SpaceCharSeparation));
+            // A word longer than the width keeps a line of its own and is not cut.
+            Assert.Equal("Manipulationsprüfung\nkurz", "Manipulationsprüfung kurz".DivideText(10, StringUtils.DivideTextMode.SpaceCharSeparation));
+        }
+
+        [Fact]
+        public void PoliceOptionZeroIsTheSimplifiedFineCalculationAndUnknownTypesStayUnlicensed()
+        {
+            var saved = LicenceCollection.AllLicences;
+            try
+            {
+                LicenceCollection.AllLicences = new LicenceCollection();
+                LicenceCollection.AllLicences.Insert(new Licence { LicenceType = 99, LicenceNumber = 4711, LicenceOptions = 0,
+                    LastAccess = DateTime.UtcNow.AddDays(-1), ValidUntil = DateTime.UtcNow.AddDays(100) });
+                Assert.True(LicenceFlags.IsPoliceControlIxvoVia);
+                Assert.Equal((int)LicenceOptionCodes.PoliceFineCalcSimplified, LicenceUtils.GetOption(99));
+                Assert.NotEqual((int)DashboardOptionsLicence.VIEW, LicenceUtils.GetOption(LicenceFeatures.DashboardOptions));
+                Assert.Equal(0, LicenceUtils.GetOption(LicenseTerminals.FISSmartCard));
+                Assert.False(LicenceFlags.IsServerFlex);
+            }
+            finally
+            {
+                LicenceCollection.AllLicences = saved;
+            }
+        }
+    }
+}
