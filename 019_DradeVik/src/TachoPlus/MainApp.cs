@@ -2086,7 +2086,7 @@ namespace TachoPlus
                     MainProperties.GSetting.PaneView.PreSelectMonth = true;
                     MainProperties.GSetting.PaneOptionsLawWorktime.WorkHours = "0:00";
                     MainProperties.GSetting.PaneOptionsLawWorktime.DoDrivePeriodCorrection = true;
-                    MainProperties.GSetting.PaneInfringements.Country_idx = DradeVik.Tplus.Common.Infringement.InfringementCountry.Germany;
+                    MainProperties.GSetting.PaneInfringements.Country_idx = (int)DradeVik.Tplus.Common.Infringement.InfringementCountry.Germany;
                     MainProperties.GSetting.PaneInfringements.ShowUncheckedInfractionsInPDF = true;
 		            MainProperties.GSetting.PaneOptionsLawDrivebreak
 		                .DrivePauseMinoration = true;

@@ -729,7 +729,7 @@ namespace TachoPlus.Personal
 							// to 78 the detail view.
 							if (e.X > spot.X - 4 && e.X <= spot.X + 19)
 							{
-								((InfringementBaseWithFines)spot.Value).UpdateBlindOutOverride(!((InfringementBaseWithFines)spot.Value).BlindOut);
+								((InfringementBaseWithFines)spot.Value).UpdateBlindOutOverride(!((InfringementBaseWithFines)spot.Value).BlindOut, null);
 								pn_zf.Invalidate();
 								break;
 							}
