@@ -19,6 +19,16 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void PlaceholdersAreFilledFromTheKeywordsByNameIgnoringCase()
+        {
+            var keywords = new DradeVik.Tplus.Entities.PrinterKeywords { Title = "Wochenliste", Name = "Muster" };
+            Assert.Equal("Wochenliste Muster  [unknown]", "[title] [Name] [firstname] [unknown]".FormatWith(keywords));
+            // With a regex of its own, another placeholder form; what the first source lacks a second one fills.
+            var braces = new System.Text.RegularExpressions.Regex(@"(?<start>\{)(?<property>.*?)(?<end>\})");
+            Assert.Equal("Muster 2", "{name} {port}".FormatWith(keywords, braces).FormatWith(new { Port = 2 }, braces));
+        }
+
+        [Fact]
         public void PoliceOptionZeroIsTheSimplifiedFineCalculationAndUnknownTypesStayUnlicensed()
         {
             var saved = LicenceCollection.AllLicences;

@@ -257,6 +257,30 @@ namespace DradeVik.Tplus.Utils
             return result;
         }
 
+        private static readonly Regex BracketPlaceholder = new Regex(@"(?<start>\[)(?<property>.*?)(?<end>\])", RegexOptions.Compiled | RegexOptions.CultureInvariant);
+
+        /// <summary>
+        /// Fills each placeholder with the value of the source's public property of that name,
+        /// ignoring case: "[title] [name]" with a PrinterKeywords gives its Title and Name. Without a
+        /// regex the placeholders are in brackets; a regex needs a "property" group. A null value
+        /// gives an empty string, and a placeholder no property matches stays as it is, so a second
+        /// call with another source can fill it.
+        /// </summary>
+        public static string FormatWith(this string format, object source, Regex placeholder = null)
+        {
+            if (format == null || source == null)
+                return format;
+
+            return (placeholder ?? BracketPlaceholder).Replace(format, match =>
+            {
+                var property = source.GetType().GetProperty(match.Groups["property"].Value,
+                    System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                if (property == null)
+                    return match.Value;
+                return Convert.ToString(property.GetValue(source, null)) ?? "";
+            });
+        }
+
         /// <summary>
         /// Printing and display labels are each added when their flag is set, but only one download
         /// label is added: EgroundControl wins over CroundControl, which wins over VUGroundControl.
