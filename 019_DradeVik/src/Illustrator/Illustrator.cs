@@ -559,9 +559,9 @@ namespace TachoPlus.Personal
 			if (miLoGFlags != null && miLoGFlags > 0)
 			{
 				var standByState = Milog.GetIncludeStandby(miLoGFlags.Value);
-				var standByIncluded = standByState == Milog.MilogFlagState.Include || countStandbyAsWorkFlag;
+				var standByIncluded = standByState == Milog.MilogFlagState.On || countStandbyAsWorkFlag;
 
-				return standByState != Milog.MilogFlagState.Exclude && standByIncluded;
+				return standByState != Milog.MilogFlagState.Off && standByIncluded;
 			}
 			return countStandbyAsWorkFlag;
 		}
@@ -573,7 +573,7 @@ namespace TachoPlus.Personal
 			// alone decides.
 			if (miLoGFlags != null && miLoGFlags > 0)
 			{
-				return Milog.GetExcludeSupplements(miLoGFlags.Value) != Milog.MilogFlagState.Include && workSupplementAccountFlag;
+				return Milog.GetExcludeSupplements(miLoGFlags.Value) != Milog.MilogFlagState.On && workSupplementAccountFlag;
 			}
 			return workSupplementAccountFlag;
 		}
@@ -584,7 +584,7 @@ namespace TachoPlus.Personal
 			// and its account flag is set; any other state leaves it out.
 			if (miLoGFlags != null && miLoGFlags > 0)
 			{
-				return Milog.GetIncludeAbsences(miLoGFlags.Value) == Milog.MilogFlagState.Include && absenceAccountFlag;
+				return Milog.GetIncludeAbsences(miLoGFlags.Value) == Milog.MilogFlagState.On && absenceAccountFlag;
 			}
 			return absenceAccountFlag;
 		}

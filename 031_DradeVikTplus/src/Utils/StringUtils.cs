@@ -478,7 +478,7 @@ namespace DradeVik.Tplus.Utils
             return str;
         }
 
-        public static string GetValueStringNo0(int value)
+        public static string GetValueStringNo0(this int value)
         {
             if (value == 0)
                 return "-";
