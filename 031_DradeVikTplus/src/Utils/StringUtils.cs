@@ -83,13 +83,15 @@ namespace DradeVik.Tplus.Utils
         }
         /// <summary>
         /// Chooses where DivideText starts looking for a break in each line: a third of maxWidth,
-        /// 80% of the average line length, or six characters before maxWidth.
+        /// 80% of the average line length, or six characters before maxWidth. SpaceCharSeparation
+        /// breaks only at spaces (menu button labels).
         /// </summary>
         public enum DivideTextMode
         {
             StartOneThirdMaxWidth,
             Start80Percent,
-            StartPoliceResult
+            StartPoliceResult,
+            SpaceCharSeparation
         }
 
         /// <summary>
@@ -98,8 +100,31 @@ namespace DradeVik.Tplus.Utils
         /// the end of its line. Output lines are joined with '\n', and '|' is a break point that
         /// never appears in the output.
         /// </summary>
-        public static string DivideText(string text, int maxWidth, DivideTextMode mode = DivideTextMode.StartOneThirdMaxWidth)
+        public static string DivideText(this string text, int maxWidth, DivideTextMode mode = DivideTextMode.StartOneThirdMaxWidth)
         {
+            if (mode == DivideTextMode.SpaceCharSeparation)
+            {
+                // Words are joined into lines of at most maxWidth characters; a longer word keeps
+                // a line of its own and is not cut. "Compact flash einlesen" with maxWidth 15 gives
+                // "Compact flash" and "einlesen".
+                var wrapped = "";
+                var line = "";
+                foreach (var word in text.Split(' '))
+                {
+                    if (line != "" && (line + " " + word).Length > maxWidth)
+                    {
+                        wrapped += (wrapped != "" ? "\n" : "") + line;
+                        line = word;
+                    }
+                    else
+                    {
+                        line += (line != "" ? " " : "") + word;
+                    }
+                }
+
+                return wrapped + (wrapped != "" ? "\n" : "") + line;
+            }
+
             if (mode == DivideTextMode.StartPoliceResult)
             {
                 text = text.Replace('\n', ' ').Replace("  ", " ");
@@ -230,6 +255,30 @@ namespace DradeVik.Tplus.Utils
             result = result.Replace("|", "");
 
             return result;
+        }
+
+        private static readonly Regex BracketPlaceholder = new Regex(@"(?<start>\[)(?<property>.*?)(?<end>\])", RegexOptions.Compiled | RegexOptions.CultureInvariant);
+
+        /// <summary>
+        /// Fills each placeholder with the value of the source's public property of that name,
+        /// ignoring case: "[title] [name]" with a PrinterKeywords gives its Title and Name. Without a
+        /// regex the placeholders are in brackets; a regex needs a "property" group. A null value
+        /// gives an empty string, and a placeholder no property matches stays as it is, so a second
+        /// call with another source can fill it.
+        /// </summary>
+        public static string FormatWith(this string format, object source, Regex placeholder = null)
+        {
+            if (format == null || source == null)
+                return format;
+
+            return (placeholder ?? BracketPlaceholder).Replace(format, match =>
+            {
+                var property = source.GetType().GetProperty(match.Groups["property"].Value,
+                    System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                if (property == null)
+                    return match.Value;
+                return Convert.ToString(property.GetValue(source, null)) ?? "";
+            });
         }
 
         /// <summary>
@@ -429,7 +478,7 @@ namespace DradeVik.Tplus.Utils
             return str;
         }
 
-        public static string GetValueStringNo0(int value)
+        public static string GetValueStringNo0(this int value)
         {
             if (value == 0)
                 return "-";
