@@ -50,6 +50,14 @@ namespace DradeVik.Windows.Forms
       }
     }
 
+    /// <summary>
+    /// True for a pane that fits and scrolls its own content to the host's size (it follows its
+    /// parent's Resize itself), so a host has no scrolling of its own to do for it.
+    /// </summary>
+    [Browsable(false)]
+    [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+    public bool SelfHandleScroll { get; set; }
+
     public int ImageIndex
     {
       get { return mPaneNode.ImageIndex; }

@@ -1,8 +1,10 @@
 /*
- * Adds two WinForms helpers: one maps client coordinates to positions relative to the screen
- * showing the control, the other runs an action on the control's UI thread.
+ * Adds WinForms helpers: one maps client coordinates to positions relative to the screen
+ * showing the control, one runs an action on the control's UI thread, one collects pending
+ * ErrorProvider texts.
  */
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -40,6 +42,41 @@ namespace DradeVik.Tplus
       else
       {
         action();
+      }
+    }
+
+    /// <summary>
+    /// True when an ErrorProvider error text is set on any control of controlType (or derived)
+    /// inside container, at any depth.
+    /// </summary>
+    public static bool ErrorsinErrorProviderPending(this Control container, Type controlType, ErrorProvider errorProvider)
+    {
+      string message;
+      return ErrorsinErrorProviderPending(container, controlType, errorProvider, out message);
+    }
+
+    /// <summary>
+    /// As above; message gets the pending error texts, one a line (empty when there are none).
+    /// </summary>
+    public static bool ErrorsinErrorProviderPending(this Control container, Type controlType, ErrorProvider errorProvider, out string message)
+    {
+      var errors = new List<string>();
+      CollectErrors(container, controlType, errorProvider, errors);
+      message = string.Join(Environment.NewLine, errors);
+      return errors.Count > 0;
+    }
+
+    private static void CollectErrors(Control parent, Type controlType, ErrorProvider errorProvider, List<string> errors)
+    {
+      foreach (Control control in parent.Controls)
+      {
+        if (controlType.IsInstanceOfType(control))
+        {
+          string error = errorProvider.GetError(control);
+          if (!string.IsNullOrEmpty(error))
+            errors.Add(error);
+        }
+        CollectErrors(control, controlType, errorProvider, errors);
       }
     }
   }

@@ -281,10 +281,10 @@ namespace DradeVik.Tplus.CommonProperties
             public int SelectedPrinter_idx { get { return Get("selectedPrinter_idx", -1); } set { Set("selectedPrinter_idx", value); } }
             public bool PrintSW { get { return Get("printSW", false); } set { Set("printSW", value); } }
             public bool Landscape { get { return Get("landscape", false); } set { Set("landscape", value); } }
-            public int BorderTop { get { return Get("border_top", 15); } set { Set("border_top", value); } }
-            public int BorderBottom { get { return Get("border_bottom", 15); } set { Set("border_bottom", value); } }
-            public int BorderLeft { get { return Get("border_left", 25); } set { Set("border_left", value); } }
-            public int BorderRight { get { return Get("border_right", 20); } set { Set("border_right", value); } }
+            public double BorderTop { get { return Get("border_top", 15d); } set { Set("border_top", value); } }
+            public double BorderBottom { get { return Get("border_bottom", 15d); } set { Set("border_bottom", value); } }
+            public double BorderLeft { get { return Get("border_left", 25d); } set { Set("border_left", value); } }
+            public double BorderRight { get { return Get("border_right", 20d); } set { Set("border_right", value); } }
             public string HeaderLeft { get { return Get("header_left", "[datetime]"); } set { Set("header_left", value); } }
             public string GetHeaderLeft(string defaultValue) { return Get("header_left", defaultValue); }
             public string HeaderMiddle { get { return Get("header_middle", ""); } set { Set("header_middle", value); } }
@@ -305,14 +305,14 @@ namespace DradeVik.Tplus.CommonProperties
         {
             public SectionPanePrintView(CommonSettings settings) : base(settings, "pane_printer", STypes.UserGlobal) { }
 
-            public int GetBorderTop(string id, int defaultValue) { return Get("border_top" + ViewSuffix + id, defaultValue); }
-            public void SetBorderTop(string id, int value) { Set("border_top" + ViewSuffix + id, value); }
-            public int GetBorderBottom(string id, int defaultValue) { return Get("border_bottom" + ViewSuffix + id, defaultValue); }
-            public void SetBorderBottom(string id, int value) { Set("border_bottom" + ViewSuffix + id, value); }
-            public int GetBorderLeft(string id, int defaultValue) { return Get("border_left" + ViewSuffix + id, defaultValue); }
-            public void SetBorderLeft(string id, int value) { Set("border_left" + ViewSuffix + id, value); }
-            public int GetBorderRight(string id, int defaultValue) { return Get("border_right" + ViewSuffix + id, defaultValue); }
-            public void SetBorderRight(string id, int value) { Set("border_right" + ViewSuffix + id, value); }
+            public double GetBorderTop(string id, double defaultValue) { return Get("border_top" + ViewSuffix + id, defaultValue); }
+            public void SetBorderTop(string id, double value) { Set("border_top" + ViewSuffix + id, value); }
+            public double GetBorderBottom(string id, double defaultValue) { return Get("border_bottom" + ViewSuffix + id, defaultValue); }
+            public void SetBorderBottom(string id, double value) { Set("border_bottom" + ViewSuffix + id, value); }
+            public double GetBorderLeft(string id, double defaultValue) { return Get("border_left" + ViewSuffix + id, defaultValue); }
+            public void SetBorderLeft(string id, double value) { Set("border_left" + ViewSuffix + id, value); }
+            public double GetBorderRight(string id, double defaultValue) { return Get("border_right" + ViewSuffix + id, defaultValue); }
+            public void SetBorderRight(string id, double value) { Set("border_right" + ViewSuffix + id, value); }
             public string GetHeaderLeft(string id, string defaultValue) { return Get("header_left" + ViewSuffix + id, defaultValue); }
             public void SetHeaderLeft(string id, string value) { Set("header_left" + ViewSuffix + id, value); }
             public string GetHeaderMiddle(string id, string defaultValue) { return Get("header_middle" + ViewSuffix + id, defaultValue); }
@@ -353,7 +353,7 @@ namespace DradeVik.Tplus.CommonProperties
             public void SetShowTitle(int id, bool value) { Set("showTitle" + ViewSuffix + id, value); }
             public bool GetShowVUSpeed(int id, bool defaultValue) { return Get("showVUSpeed" + ViewSuffix + id, defaultValue); }
             public void SetShowVUSpeed(int id, bool value) { Set("showVUSpeed" + ViewSuffix + id, value); }
-            public bool GetShowVehicleCollection(int id, bool defaultValue) { return Get("showVehicleCollection" + ViewSuffix + id, defaultValue); }
+            public bool GetShowVehicleCollection(int id, bool defaultValue = false) { return Get("showVehicleCollection" + ViewSuffix + id, defaultValue); }
             public void SetShowVehicleCollection(int id, bool value) { Set("showVehicleCollection" + ViewSuffix + id, value); }
             public bool GetShowVehicleDetail(int id, bool defaultValue) { return Get("showVehicleDetail" + ViewSuffix + id, defaultValue); }
             public void SetShowVehicleDetail(int id, bool value) { Set("showVehicleDetail" + ViewSuffix + id, value); }

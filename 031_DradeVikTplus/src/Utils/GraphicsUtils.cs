@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 
@@ -20,6 +21,21 @@ namespace DradeVik.Tplus.Utils
                 image.Save(stream, ImageFormat.Png);
                 return stream.ToArray();
             }
+        }
+
+        /// <summary>
+        /// A copy of the bitmap scaled to the given height; the width keeps the aspect ratio.
+        /// </summary>
+        public static Bitmap ResizeBitmap(Bitmap bitmap, int height)
+        {
+            int width = (int)System.Math.Round((double)bitmap.Width * height / bitmap.Height);
+            var result = new Bitmap(System.Math.Max(width, 1), height);
+            using (Graphics g = Graphics.FromImage(result))
+            {
+                g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                g.DrawImage(bitmap, 0, 0, result.Width, result.Height);
+            }
+            return result;
         }
     }
 }

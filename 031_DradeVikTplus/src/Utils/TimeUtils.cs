@@ -335,10 +335,10 @@ namespace DradeVik.Tplus.Utils
         /// Only use when DateTime didn't come from Database (needs specify Datetime-Kind)
         /// </summary>
         /// <param name="t"></param>
-        /// <param name="showUtc"></param>
+        /// <param name="showUtc">true: t is shown as UTC, unchanged; false (default): in user time</param>
         /// <param name="timeZoneInfo"></param>
         /// <returns></returns>
-        public static DateTime ToDisplaytime(this DateTime t, bool showUtc, TimeZoneInfo timeZoneInfo = null)
+        public static DateTime ToDisplaytime(this DateTime t, bool showUtc = false, TimeZoneInfo timeZoneInfo = null)
         {
             if (showUtc)
             {

@@ -519,7 +519,9 @@ namespace GaltaFen.DataContract.Infringements
         x481_2_3___7 = 522,
         x561_c = 523,
         x561_c_2 = 524,
-        ZuvieleLenkzeit_ZweiWochen2 = 525
+        ZuvieleLenkzeit_ZweiWochen2 = 525,
+        /// <summary> Stopping distance (019's infringement summary shows "Yes" for it instead of a count).</summary>
+        Anhalteweg = 526
     }
 
     /// <summary>

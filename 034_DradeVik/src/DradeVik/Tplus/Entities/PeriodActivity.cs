@@ -18,6 +18,8 @@ namespace DradeVik.Tplus.Entities
     {
         private DateTimeOffset? _start;
         private DateTimeOffset? _end;
+        private DateTimeOffset? _vuDataStart;
+        private DateTimeOffset? _vuDataEnd;
         private int? _km;
         private string _defaultDriverName;
 
@@ -134,6 +136,35 @@ namespace DradeVik.Tplus.Entities
         {
             get { return _end == null ? DateTime.MinValue : ((DateTimeOffset)_end).UtcDateTime; }
             set { _end = TimeUtils.FromUtcTime(value, ShowUtc, TimeZoneInfo); }
+        }
+
+        /// <summary>
+        /// The range the vehicle's unit data covers around this period (the vehicle list marks
+        /// periods the unit data does not cover); MinValue when unknown. Display time and UTC as
+        /// Start/StartUtc.
+        /// </summary>
+        public DateTime VuDataStart
+        {
+            get { return _vuDataStart == null ? DateTime.MinValue : ((DateTimeOffset)_vuDataStart).DateTime; }
+            set { _vuDataStart = TimeUtils.FromDisplayTime(value, ShowUtc, TimeZoneInfo); }
+        }
+
+        public DateTime VuDataStartUtc
+        {
+            get { return _vuDataStart == null ? DateTime.MinValue : ((DateTimeOffset)_vuDataStart).UtcDateTime; }
+            set { _vuDataStart = TimeUtils.FromUtcTime(value, ShowUtc, TimeZoneInfo); }
+        }
+
+        public DateTime VuDataEnd
+        {
+            get { return _vuDataEnd == null ? DateTime.MinValue : ((DateTimeOffset)_vuDataEnd).DateTime; }
+            set { _vuDataEnd = TimeUtils.FromDisplayTime(value, ShowUtc, TimeZoneInfo); }
+        }
+
+        public DateTime VuDataEndUtc
+        {
+            get { return _vuDataEnd == null ? DateTime.MinValue : ((DateTimeOffset)_vuDataEnd).UtcDateTime; }
+            set { _vuDataEnd = TimeUtils.FromUtcTime(value, ShowUtc, TimeZoneInfo); }
         }
 
         public TimeSpan Duration
@@ -409,6 +440,8 @@ namespace DradeVik.Tplus.Entities
             target.TimeZoneInfo = TimeZoneInfo;
             target._start = _start;
             target._end = _end;
+            target._vuDataStart = _vuDataStart;
+            target._vuDataEnd = _vuDataEnd;
             target._km = _km;
             target._defaultDriverName = _defaultDriverName;
             target.Name = Name;
