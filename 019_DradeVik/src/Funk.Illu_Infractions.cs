@@ -134,7 +134,7 @@ public partial class Illu_Infractions
 		}
 		// Clears the detail column header state so the detail renderers start fresh on this page.
 		DetailHeaderClear();
-		DradeVik.Tplus.Common.Infringement.InfringementCountry country_idx = TachoPlus.Properties.MainProperties.GSetting.PaneInfringements.Country_idx;
+		DradeVik.Tplus.Common.Infringement.InfringementCountry country_idx = (DradeVik.Tplus.Common.Infringement.InfringementCountry)TachoPlus.Properties.MainProperties.GSetting.PaneInfringements.Country_idx;
 		// Counts and minimum/maximum amounts per infringement number are recalculated on every
 		// call from the settings country index, the tariff and the date range. Note that
 		// country_idx decides whether amounts are shown, while _countryId decides whether the

@@ -184,7 +184,7 @@ public partial class Illu_Infractions
         // Country, the classification-summary flag and the compact-view article option are read
         // once from the global settings when the object is built, so later option changes need a
         // new instance or the override property.
-        _countryId = MainProperties.GSetting.PaneInfringements.Country_idx;
+        _countryId = (InfringementCountry)MainProperties.GSetting.PaneInfringements.Country_idx;
         _showInfringementClassificationSummary = MainProperties.GSetting.PaneOptionsReportLaw.ShowInfringementClassificationSummary;
         ShowInfringementArticleInCompactView = MainProperties.GSetting.PaneLayoutView.GetShowInfriArticleInCompactView((int)Views.Infringements, TachoPlus.Licensing.LicenceFlags.IsPoliceControlIxvoVia || TachoPlus.Licensing.LicenceFlags.IsPoliceControl);
     }
@@ -676,7 +676,7 @@ public partial class Illu_Infractions
                 _iSpots.AddMultiple(new PanelSpot((int)_zf.X, (int)_zf.Y, tSumI.ArticleNr, DateTime.MinValue));
 
             // This article shows a yes mark instead of a count.
-            if (tSumI.ArticleNr == (int)InfringementArticleNr.Anhalteweg)
+            if (tSumI.ArticleNr == (int)GaltaFen.DataContract.Infringements.InfringementNumber.Anhalteweg)
             {
                 _graph.DrawString(TextResources.GetText(2196, "Yes"), _bFont, Brushes.Black, _zf.X + tab7 + 20, _zf.Y);
             }

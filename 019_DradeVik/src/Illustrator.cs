@@ -40,7 +40,7 @@ public partial class Illustrator : IDisposable
             DateTime currentDay = day.AddDays(dayShift);
             for (int i = 1; i <= 3; i++)
             {
-                EventsCollection extraDriverEvents = Illustrator.GetDriverCardEventsOfDay(sourceEvents, currentDay, i, out ActuatorsIdentifications extraDriver, extraDriverCache: this._extraDriverCache);
+                EventsCollection extraDriverEvents = this.GetDriverCardEventsOfDay(sourceEvents, currentDay, i, out ActuatorsIdentifications extraDriver, driverEventsCache: this._extraDriverCache);
                 if (extraDriverEvents.Count > 0)
                     foundAny = true;
                 if (extraDriverEvents.Count > 0 || dayShift == 0)

@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.Entities.Collections;
 using System.Data;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
@@ -257,8 +258,8 @@ namespace TachoPlus.Personal
 					// Week-based views widen the range to whole Monday-to-Sunday weeks. The day
 					// balances start from the week balances and the week's legal time is cleared,
 					// so the first row starts at a week boundary.
-					this._weeksDay = DradeVik.Tplus.DateTimeExtension.StartOfWeek(this._weeksDay, DayOfWeek.Monday);
-					this._weeksEndDate = DradeVik.Tplus.DateTimeExtension.GetNextWeekday(this._weeksEndDate, DayOfWeek.Sunday);
+					this._weeksDay = DradeVik.Tplus.Utils.TimeUtils.StartOfWeek(this._weeksDay, DayOfWeek.Monday);
+					this._weeksEndDate = DradeVik.Tplus.Utils.DateTimeExtensions.GetNextWeekday(this._weeksEndDate, DayOfWeek.Sunday);
 
 					//20160826: overall result from last day contributes before any luck
 					this.Rules._saldoInternToDay = this.Rules._saldoInternToWeek;

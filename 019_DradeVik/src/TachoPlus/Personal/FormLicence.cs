@@ -1470,7 +1470,7 @@ namespace TachoPlus.Personal
         public bool ErrorsinErrorProviderPending(bool showMessage)
         {
             string messaheHelp;
-            bool ret = ControlExtensions.ErrorsinErrorProviderPending(this, typeof(TextBox), errorProvider, out messaheHelp);
+            bool ret = DradeVik.Tplus.ControlExtensions.ErrorsinErrorProviderPending(this, typeof(TextBox), errorProvider, out messaheHelp);
             if (ret & showMessage)
                 MessageBoxEx.Show(messaheHelp);
             return ret;

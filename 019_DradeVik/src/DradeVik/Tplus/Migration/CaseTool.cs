@@ -68,7 +68,7 @@ namespace DradeVik.Tplus.Migration
 
                 Actuator actuator = Actuator.CreateDeep(-1);
 				actuator.Type = Tplus.TachographBaseTypes.Enums.ActuatorTypes.CardReader;
-                actuator.CurrentIdentification = ActuatorsIdentifications.CreateDeep(null);
+                actuator.CurrentIdentification = ActuatorsIdentifications.CreateDeep((Actuator)null);
                 actuator.CurrentIdentification.Name = CardName;
                 actuator.CurrentIdentification.Identification = Acoding.GetBytes(CardIdentNb);
 

@@ -187,7 +187,7 @@ namespace TplusPersonal.Exporting.DSC
 
             // Asks the collection for the vehicle at the event time; if there is none, it falls
             // back to the first vehicle in collection order whose FirstUse lies after the event.
-            Vehicle vehic = vehicles.GetVehicle(eve.DateTime, false);
+            Vehicle vehic = vehicles.GetVehicle(eve.DateTime, VehiclesCollection.GetVehicleMode.Strict);
 
             if (vehic == null) {
                 for (int iv = 0; iv < vehicles.Count; iv++) {

@@ -262,7 +262,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             });
             // Only the Fleet edition appends kilometre columns and the second detail section;
             // other editions end with the time columns above.
-            if(Tplus.Entities.CompilationFlags.IsFleet)
+            if(CompilationFlags.IsFleet)
             {
                 // setDefaultValue is !IsMobatime. Outside Mobatime the kilometre columns default
                 // on. Under Mobatime they default off for drivers, but the vehicle columns still
