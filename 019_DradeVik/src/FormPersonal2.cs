@@ -54,6 +54,7 @@ using DradeVik.Tplus.Resources;
 using DradeVik.Tplus;
 
 using DradeVik.Tplus.Migration;
+using DradeVik.Tplus.Scans;
 
 
 

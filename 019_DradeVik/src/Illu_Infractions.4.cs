@@ -19,6 +19,7 @@ using Dradevik.Tplus.Printing;
 using DradeVik.Tplus.Entities;
 using DradeVik.Resources;
 using TPlus.Wrapper.Driver;
+using PlaceEntryInfo = TachoPlus.Infringements.DriverRules.DrivePeriods.PlaceEntryInfo;
 
 namespace TachoPlus.Personal;
 

@@ -1049,10 +1049,10 @@ public class ScanForm : Form
 			}
 			UpdateCardReadProgressStatus(Environment.NewLine + statusText, append: true, done: true);
 			bool flag = true;
-			// Depends on the order of the MissedNodeFlags values: any state at or above the
+			// Depends on the order of the MissNodeResult values: any state at or above the
 			// recommended-nodes flag counts as missing. This overrides the validation colour,
 			// lists the missing blocks and turns off SaveOnOK and the save branch below.
-			if (scanData.MissNodeState >= MissedNodeFlags.FlagRecommendedNodes)
+			if (scanData.MissNodeState >= MissNodeResult.Warn)
 			{
 				statusRow.BackColor = Color.Red;
 				statusRow.Text = TextResources.GetText(6488, "Fehlen folgende empfohlene Datenblöcke:") + "\n" + ScanData.TranslateMissedNodes(scanData.MissNodeList);

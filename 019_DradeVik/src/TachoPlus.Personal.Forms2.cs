@@ -35,6 +35,7 @@ using Tplus.ChartHelper;
 using TachoPlus.Infringements;
 using System.Globalization;
 using shared_dialogs;
+using DradeVik.Tplus.controls.Settings;
 
 namespace TachoPlus.Personal;
 

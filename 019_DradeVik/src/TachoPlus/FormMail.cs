@@ -27,6 +27,7 @@ using TachoPlus.Properties;
 using DradeVik.Tplus.Entities;
 using TPlus.Wrapper;
 using TPlus.Wrapper.Email;
+using DradeVik.Tplus.controls.Settings;
 
 namespace TachoPlus {
     public class FormMail : System.Windows.Forms.Form {

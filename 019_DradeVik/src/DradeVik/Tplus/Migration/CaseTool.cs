@@ -11,6 +11,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using DradeVik.Resources;
+using TachoPlus.Personal;
 
 namespace DradeVik.Tplus.Migration
 {
