@@ -84,7 +84,7 @@ public partial class Illu_Infractions
 
     private DriverRules _dRoules;
     private Illustrator _illustrator;
-    private NotesHandle _notesHandle;
+    private NotesHandle _notesHandle = new NotesHandle(null);
 
     private PanelSpots _mspots;
     private PanelSpots _iSpots;
@@ -189,7 +189,7 @@ public partial class Illu_Infractions
         ShowInfringementArticleInCompactView = MainProperties.GSetting.PaneLayoutView.GetShowInfriArticleInCompactView((int)Views.Infringements, TachoPlus.Licensing.LicenceFlags.IsPoliceControlIxvoVia || TachoPlus.Licensing.LicenceFlags.IsPoliceControl);
     }
 
-    public Illu_Infractions(DriverRules roules, Illustrator illustrator, PanelSpots mspots, Object xxxx, Object xxxx2)
+    public Illu_Infractions(DriverRules roules, Illustrator illustrator, PanelSpots mspots, PanelSpots ispots, Object xxxx2 = null)
         : this()
     {
         _dRoules = roules;
@@ -197,6 +197,7 @@ public partial class Illu_Infractions
         // The spot list is cleared so hit areas from an earlier rendering are not mixed with the
         // ones this instance adds.
         _mspots = mspots; _mspots.Clear();
+        _iSpots = ispots;
         // At this point _scaleFactor is still 0, so the formula in SetFontSizeFactor gives 1 - (-1
         // × 0.25) = 1.25 and the small font starts at 10 pt; Illustrate recalculates all fonts
         // before drawing.

@@ -307,11 +307,11 @@ namespace TachoPlus.Personal
             graph.DrawLine(Pens.Black, pos.Location.X + width_scale, posUnten, pos.Right, posUnten);
 
             // MAIN CHART START
-            if (showInfringementGraphs == Illustrator.TreeState.Expand
-                                 || (showInfringementGraphs == Illustrator.TreeState.Default
+            if (showInfringementGraphs == TreeState.True
+                                 || (showInfringementGraphs == TreeState.Default
                                     && Properties.MainProperties.GSetting.PaneLayoutView.GetShowInfringementGraphs((int)report)))
             {
-                // The infringement graph is drawn when the tree state is Expand, or when it is
+                // The infringement graph is drawn when the tree state is True, or when it is
                 // Default and the layout setting for this report mode enables it.
                 InfringementsGraph(graph, spotsZone, day, _iSpots);
             }

@@ -553,7 +553,7 @@ namespace TachoPlus.Personal
 		/// Draws one bar per driver period of the day and returns the sorted collection. It returns
 		/// null when Rules is null or there are no periods.
 		/// </summary>
-		internal DradeVik.Tplus.Entities.PeriodActivityCollection DriversGraph(PGraphics Zf, DateTime day, GaltaFen.DataContract.DayGraphics.ViewModes report, bool printing)
+		internal DradeVik.Tplus.Entities.Collections.PeriodActivityCollection DriversGraph(PGraphics Zf, DateTime day, GaltaFen.DataContract.DayGraphics.ViewModes report, bool printing)
 		{
 			InitColors(printing);
 			if (Rules == null)

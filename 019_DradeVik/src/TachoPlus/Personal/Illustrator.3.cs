@@ -21,6 +21,7 @@ using DradeVik.Commons;
 using DradeVik.Tplus.Utils;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.Entities.Collections;
 using Dradevik.Tplus.Printing;
 
 using TachoPlus.Infringements;

@@ -10,6 +10,7 @@
 using InfoBox;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using System;
 using System.Collections.Generic;

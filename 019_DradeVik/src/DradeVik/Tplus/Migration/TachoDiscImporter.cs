@@ -7,6 +7,7 @@
  * file is deleted afterwards unless an exception interrupted the import.
  */
 using System;
+using TachoPlus;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
@@ -15,6 +16,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using GaltaFen.DataContract;
+using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
 
 namespace DradeVik.Tplus.Migration
 {

@@ -7,6 +7,7 @@
  * labels open web pages through the shell, and the OK button closes and disposes the form.
  */
 using System;
+using TachoPlus;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;

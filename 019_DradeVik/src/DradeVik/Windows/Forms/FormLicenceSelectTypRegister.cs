@@ -7,6 +7,7 @@
  * ReturnValue, which the radio buttons' CheckedChanged handlers keep up to date.
  */
 using System;
+using TachoPlus;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;

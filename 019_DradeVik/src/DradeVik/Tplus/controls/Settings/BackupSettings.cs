@@ -7,6 +7,7 @@
  * program restarts after a successful one.
  */
 using System;
+using TachoPlus;
 using System.Windows.Forms;
 using DradeVik.GlobalSetting;
 using DradeVik.Windows.Forms;

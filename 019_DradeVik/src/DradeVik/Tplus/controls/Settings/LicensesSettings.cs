@@ -4,6 +4,7 @@
  * state between calls.
  */
 using System;
+using TachoPlus.Personal;
 using System.ComponentModel;
 using System.Windows.Forms;
 using DradeVik.Resources;
