@@ -16,6 +16,7 @@ using DradeVik.Tplus.Common.Infringement;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
 using System;
+using GaltaFen.DataContract.DayGraphics;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -184,9 +185,9 @@ public partial class Illu_Infractions
         // Country, the classification-summary flag and the compact-view article option are read
         // once from the global settings when the object is built, so later option changes need a
         // new instance or the override property.
-        _countryId = MainProperties.GSetting.PaneInfringements.Country_idx;
+        _countryId = (InfringementCountry)MainProperties.GSetting.PaneInfringements.Country_idx;
         _showInfringementClassificationSummary = MainProperties.GSetting.PaneOptionsReportLaw.ShowInfringementClassificationSummary;
-        ShowInfringementArticleInCompactView = MainProperties.GSetting.PaneLayoutView.GetShowInfriArticleInCompactView((int)Views.Infringements, TachoPlus.Licensing.LicenceFlags.IsPoliceControlIxvoVia || TachoPlus.Licensing.LicenceFlags.IsPoliceControl);
+        ShowInfringementArticleInCompactView = MainProperties.GSetting.PaneLayoutView.GetShowInfriArticleInCompactView((int)ViewModes.Infringements, TachoPlus.Licensing.LicenceFlags.IsPoliceControlIxvoVia || TachoPlus.Licensing.LicenceFlags.IsPoliceControl);
     }
 
     public Illu_Infractions(DriverRules roules, Illustrator illustrator, PanelSpots mspots, PanelSpots ispots, Object xxxx2 = null)

@@ -28,6 +28,7 @@ using GaltaFen.DataContract.Infringements;
 using GaltaFen.DataContract.TachoGroups;
 using DateTime = System.DateTime;
 using Event = DradeVik.Tplus.Entities.Event;
+using ImageLists = global::Resources.ImageLists;
 
 namespace TachoPlus.Personal;
 

@@ -249,10 +249,10 @@ namespace TachoPlus.Personal
 
 				//20160527: week View, reset the work time from the day (if the 'work time' column is 
 				// configured, report has been set to daily view)
-				if (this.CurrentOptionWeekTotalView ||
-					this.CurrentOptionDoubleWeekDrivingTimeView ||
-					this.CurrentOptionWeekRestPeriodView ||
-					this.CurrentOptionDrivingAverageView)
+				if (CurrentOptionWeekTotalView ||
+					CurrentOptionDoubleWeekDrivingTimeView ||
+					CurrentOptionWeekRestPeriodView ||
+					CurrentOptionDrivingAverageView)
 				{
 					// Week-based views widen the range to whole Monday-to-Sunday weeks. The day
 					// balances start from the week balances and the week's legal time is cleared,
@@ -302,7 +302,7 @@ namespace TachoPlus.Personal
 
 					// When week days print together, a full week's height is checked on Monday
 					// before anything is drawn, so a week is never split across pages.
-					if (printing && this.PrintWeekDaysTogether && this._weeksDay.DayOfWeek == DayOfWeek.Monday)
+					if (printing && PrintWeekDaysTogether && this._weeksDay.DayOfWeek == DayOfWeek.Monday)
 					{
 						//the line is necessary space for printing week
 						int h = this._weekDrawSettings.GetNecessaryWeekDrawHeight();
