@@ -54,6 +54,9 @@ namespace TachoPlus.Personal
             _headerWeekWorkAverage = false;
             _headerWeekPauseIP = false;
             _headerNightDriveIP = false;
+            _headerNightWorkTimeIP = false;
+            _headerDriveBreakFPersV131 = false;
+            _headerDriveBreakFPersV132 = false;
             _headerDailyWorktime = false;
             _headerDailyResttime = false;
             _headerPlaceEntryMissing = false;
