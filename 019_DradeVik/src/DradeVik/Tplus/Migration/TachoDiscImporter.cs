@@ -17,6 +17,7 @@ using System.Text;
 using System.Windows.Forms;
 using GaltaFen.DataContract;
 using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
+using TachoGroups = GaltaFen.DataContract.TachoGroups;
 
 namespace DradeVik.Tplus.Migration
 {
