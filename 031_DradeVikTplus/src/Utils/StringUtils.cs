@@ -683,6 +683,30 @@ namespace DradeVik.Tplus.Utils
             }
 
             return compOperator;
+        }
+
+        /// <summary>
+        /// Names of the form C_yyyyMMdd_HHmm_... or M_... give that date and time. Anything else
+        /// gives null.
+        /// </summary>
+        public static DateTime? GetFileDateFromName(string fileName)
+        {
+            if (fileName.StartsWith("C_", StringComparison.OrdinalIgnoreCase) || fileName.StartsWith("M_", StringComparison.OrdinalIgnoreCase))
+            {
+                var splitted = fileName.Split('_');
+                if (splitted.Length > 2)
+                {
+                    string date = splitted[1];
+                    string time = splitted[2];
+
+                    DateTime dateFromFile;
+                    if (DateTime.TryParseExact(date+time, "yyyyMMddHHmm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out dateFromFile))
+                    {
+                        return dateFromFile;
+                    }
+                }
+            }
+            return null;
         }      
     }
 }

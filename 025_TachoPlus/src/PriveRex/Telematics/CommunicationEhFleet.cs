@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
-using PriveRex.Telematics.EhFleetWebservice;
-using PriveRex.Telematics.EhFleetTypes;
-using PriveRex.Telematics.Settings;
+using TachoPlus.Telematics.EhFleetWebservice;
+using TachoPlus.Telematics.EhFleetTypes;
+using TachoPlus.Telematics.Settings;
 using System.ServiceModel;
 using DradeVik.Tplus.Logger;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     /// <summary>
     /// EH-Fleet web service communication: AWITYP1-1437_SQG_03 - Web Service für Zugriff - final.xlsx
@@ -31,7 +31,7 @@ namespace PriveRex.Telematics
         /// </summary>
         public List<EhFleetDepartureControl> GetData()
         {
-            PriveRex.Telematics.ProxyUtils.SetDefaultProxy(Settings, Settings.ServiceUrl, _log);
+            TachoPlus.Telematics.ProxyUtils.SetDefaultProxy(Settings, Settings.ServiceUrl, _log);
             EndpointAddress address = new EndpointAddress(Settings.ServiceUrl);
             DepartureControlSoapClient client = new DepartureControlSoapClient("DepartureControlSoap12", address);
             client.Open();

@@ -7,13 +7,13 @@ using System.Net;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using FluentFTP;
-using PriveRex.Telematics.Settings;
+using TachoPlus.Telematics.Settings;
 using Telematics.Common;
 using Tplus.Common;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Logger;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     public class CommunicationFtp
     {

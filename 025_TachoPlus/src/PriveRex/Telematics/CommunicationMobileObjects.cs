@@ -4,11 +4,11 @@ using System.IO;
 using System.Linq;
 using Telematics.MobileObjects.Client;
 using Telematics.MobileObjects.Model;
-using PriveRex.Telematics.Settings;
+using TachoPlus.Telematics.Settings;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Logger;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     /// <summary>
     /// Wraps the tachograph list and download endpoints. Listed files wait in two queues across

@@ -5,7 +5,7 @@
 using System;
 using System.Xml.Serialization;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     [Serializable()]
     [XmlRoot("SettingFleetboard")]

@@ -8,7 +8,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     [Serializable]
     [XmlRoot("SettingsFTP")]

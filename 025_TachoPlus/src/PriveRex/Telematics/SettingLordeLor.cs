@@ -6,7 +6,7 @@ using System;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
 	[Serializable]
 	[XmlRoot("SettingsLordeLor")]

@@ -6,8 +6,9 @@
  */
 using System;
 using System.Xml.Serialization;
+using TachoPlus.Telematics.Settings;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     [Serializable()]
     [XmlRoot("SettingsTPConnected")]

@@ -13,7 +13,7 @@ using System.IO;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 
-namespace PriveRex.Telematics
+namespace TachoPlus.Telematics
 {
     [XmlInclude(typeof(List<SettingsBase>))]
     [Serializable]

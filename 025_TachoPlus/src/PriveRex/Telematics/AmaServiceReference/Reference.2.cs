@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.AmaServiceReference {
+namespace TachoPlus.Telematics.AmaServiceReference {
     using System.Runtime.Serialization;
     using System;
     
@@ -870,7 +870,7 @@ namespace PriveRex.Telematics.AmaServiceReference {
         private System.Nullable<System.DateTime> ServiceDtField;
         
         [System.Runtime.Serialization.OptionalFieldAttribute()]
-        private PriveRex.Telematics.AmaServiceReference.VehicleCard CardField;
+        private TachoPlus.Telematics.AmaServiceReference.VehicleCard CardField;
         
         [global::System.ComponentModel.BrowsableAttribute(false)]
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
@@ -1000,7 +1000,7 @@ namespace PriveRex.Telematics.AmaServiceReference {
         }
         
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=9)]
-        public PriveRex.Telematics.AmaServiceReference.VehicleCard Card {
+        public TachoPlus.Telematics.AmaServiceReference.VehicleCard Card {
             get {
                 return this.CardField;
             }

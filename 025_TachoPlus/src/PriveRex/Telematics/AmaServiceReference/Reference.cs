@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.AmaServiceReference {
+namespace TachoPlus.Telematics.AmaServiceReference {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.AmaServiceReference {
+namespace TachoPlus.Telematics.AmaServiceReference {
     using System.CodeDom.Compiler;
     using System.ServiceModel;
     using System.Threading.Tasks;

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace PriveRex.Telematics.AmaServiceReference {
+namespace TachoPlus.Telematics.AmaServiceReference {
     
     
     [System.Diagnostics.DebuggerStepThrough()]

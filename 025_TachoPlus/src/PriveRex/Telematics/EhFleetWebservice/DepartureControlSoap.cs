@@ -3,7 +3,7 @@ using System.CodeDom.Compiler;
 using System.ServiceModel;
 using System.Threading.Tasks;
 
-namespace PriveRex.Telematics.EhFleetWebservice {
+namespace TachoPlus.Telematics.EhFleetWebservice {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [ServiceContractAttribute(ConfigurationName="EhFleetWebservice.DepartureControlSoap")]
     public interface DepartureControlSoap {

@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.EhFleetWebservice
+namespace TachoPlus.Telematics.EhFleetWebservice
 {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]

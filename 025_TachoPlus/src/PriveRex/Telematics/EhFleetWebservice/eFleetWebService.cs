@@ -2,7 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel;
 
-namespace PriveRex.Telematics.EhFleetWebservice
+namespace TachoPlus.Telematics.EhFleetWebservice
 {
     [Serializable()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.9032.0")]

@@ -7,7 +7,7 @@ using Newtonsoft.Json.Linq;
 using RestSharp;
 
 
-namespace PriveRex.Telematics.HieplerTypes
+namespace TachoPlus.Telematics.HieplerTypes
 {
     public class HieplerDddFile
     {

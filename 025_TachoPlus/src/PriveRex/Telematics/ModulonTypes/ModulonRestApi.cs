@@ -2,9 +2,9 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using Newtonsoft.Json;
 using Fleetboard.Restmatics.Model;
-using PriveRex.Telematics.Modulon;
+using TachoPlus.Telematics.Modulon;
 
-namespace PriveRex.Telematics.ModulonTypes
+namespace TachoPlus.Telematics.ModulonTypes
 {
     /// <summary>
     /// Reply to a login request; properties left null are omitted when this type is written back as

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
 
-namespace PriveRex.Telematics.Settings
+namespace TachoPlus.Telematics.Settings
 {
     /// <summary>
     /// XmlSerializer can only write or read a subclass held through a SettingsBase reference if

@@ -5,10 +5,10 @@ using System.CodeDom.Compiler;
 using System.Threading.Tasks;
 using System.ServiceModel;
 
-namespace PriveRex.Telematics.Spedion {
+namespace TachoPlus.Telematics.Spedion {
     [GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [DebuggerStepThroughAttribute()]
-    public class DTCODownloadServiceSoapClient : System.ServiceModel.ClientBase<PriveRex.Telematics.Spedion.DTCODownloadServiceSoap>, PriveRex.Telematics.Spedion.DTCODownloadServiceSoap {
+    public class DTCODownloadServiceSoapClient : System.ServiceModel.ClientBase<TachoPlus.Telematics.Spedion.DTCODownloadServiceSoap>, TachoPlus.Telematics.Spedion.DTCODownloadServiceSoap {
         public DTCODownloadServiceSoapClient() {
         }
 
@@ -28,27 +28,27 @@ namespace PriveRex.Telematics.Spedion {
                 base(binding, remoteAddress) {
         }
 
-        public PriveRex.Telematics.Spedion.DTCOFile[] GetAllDTCOFiles(string companyCardGroupName, bool forceAllFiles, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public TachoPlus.Telematics.Spedion.DTCOFile[] GetAllDTCOFiles(string companyCardGroupName, bool forceAllFiles, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetAllDTCOFiles(companyCardGroupName, forceAllFiles, fileNameByCountry);
         }
         
-        public System.Threading.Tasks.Task<PriveRex.Telematics.Spedion.DTCOFile[]> GetAllDTCOFilesAsync(string companyCardGroupName, bool forceAllFiles, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public System.Threading.Tasks.Task<TachoPlus.Telematics.Spedion.DTCOFile[]> GetAllDTCOFilesAsync(string companyCardGroupName, bool forceAllFiles, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetAllDTCOFilesAsync(companyCardGroupName, forceAllFiles, fileNameByCountry);
         }
         
-        public PriveRex.Telematics.Spedion.DTCOFile[] GetDriverDTCOFiles(string companyCardGroupName, bool forceAllFiles, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public TachoPlus.Telematics.Spedion.DTCOFile[] GetDriverDTCOFiles(string companyCardGroupName, bool forceAllFiles, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetDriverDTCOFiles(companyCardGroupName, forceAllFiles, fileNameByCountry);
         }
         
-        public System.Threading.Tasks.Task<PriveRex.Telematics.Spedion.DTCOFile[]> GetDriverDTCOFilesAsync(string companyCardGroupName, bool forceAllFiles, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public System.Threading.Tasks.Task<TachoPlus.Telematics.Spedion.DTCOFile[]> GetDriverDTCOFilesAsync(string companyCardGroupName, bool forceAllFiles, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetDriverDTCOFilesAsync(companyCardGroupName, forceAllFiles, fileNameByCountry);
         }
         
-        public PriveRex.Telematics.Spedion.DTCOFile[] GetVehicleDTCOFiles(string companyCardGroupName, bool forceAllFiles, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public TachoPlus.Telematics.Spedion.DTCOFile[] GetVehicleDTCOFiles(string companyCardGroupName, bool forceAllFiles, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetVehicleDTCOFiles(companyCardGroupName, forceAllFiles, fileNameByCountry);
         }
         
-        public System.Threading.Tasks.Task<PriveRex.Telematics.Spedion.DTCOFile[]> GetVehicleDTCOFilesAsync(string companyCardGroupName, bool forceAllFiles, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public System.Threading.Tasks.Task<TachoPlus.Telematics.Spedion.DTCOFile[]> GetVehicleDTCOFilesAsync(string companyCardGroupName, bool forceAllFiles, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetVehicleDTCOFilesAsync(companyCardGroupName, forceAllFiles, fileNameByCountry);
         }
         
@@ -84,27 +84,27 @@ namespace PriveRex.Telematics.Spedion {
             return base.Channel.SetFileStatusAsReadAsync(ids);
         }
         
-        public PriveRex.Telematics.Spedion.DTCOFile GetFileForID(int id, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public TachoPlus.Telematics.Spedion.DTCOFile GetFileForID(int id, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetFileForID(id, fileNameByCountry);
         }
         
-        public System.Threading.Tasks.Task<PriveRex.Telematics.Spedion.DTCOFile> GetFileForIDAsync(int id, PriveRex.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
+        public System.Threading.Tasks.Task<TachoPlus.Telematics.Spedion.DTCOFile> GetFileForIDAsync(int id, TachoPlus.Telematics.Spedion.DTCOFileNameByCountry fileNameByCountry) {
             return base.Channel.GetFileForIDAsync(id, fileNameByCountry);
         }
         
-        public PriveRex.Telematics.Spedion.RdlFileCount GetRdlFileCountForVehicleId(int vehicleId, System.DateTime startDate, System.DateTime endDate) {
+        public TachoPlus.Telematics.Spedion.RdlFileCount GetRdlFileCountForVehicleId(int vehicleId, System.DateTime startDate, System.DateTime endDate) {
             return base.Channel.GetRdlFileCountForVehicleId(vehicleId, startDate, endDate);
         }
         
-        public System.Threading.Tasks.Task<PriveRex.Telematics.Spedion.RdlFileCount> GetRdlFileCountForVehicleIdAsync(int vehicleId, System.DateTime startDate, System.DateTime endDate) {
+        public System.Threading.Tasks.Task<TachoPlus.Telematics.Spedion.RdlFileCount> GetRdlFileCountForVehicleIdAsync(int vehicleId, System.DateTime startDate, System.DateTime endDate) {
             return base.Channel.GetRdlFileCountForVehicleIdAsync(vehicleId, startDate, endDate);
         }
         
-        public PriveRex.Telematics.Spedion.CompanyCardData[] GetCompanyCardInfo() {
+        public TachoPlus.Telematics.Spedion.CompanyCardData[] GetCompanyCardInfo() {
             return base.Channel.GetCompanyCardInfo();
         }
         
-        public System.Threading.Tasks.Task<PriveRex.Telematics.Spedion.CompanyCardData[]> GetCompanyCardInfoAsync() {
+        public System.Threading.Tasks.Task<TachoPlus.Telematics.Spedion.CompanyCardData[]> GetCompanyCardInfoAsync() {
             return base.Channel.GetCompanyCardInfoAsync();
         }
         

@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.Spedion {
+namespace TachoPlus.Telematics.Spedion {
     using System.Xml.Serialization;
     
     

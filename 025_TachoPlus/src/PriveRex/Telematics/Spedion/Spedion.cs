@@ -1,7 +1,7 @@
 using System.CodeDom.Compiler;
 using System.ServiceModel;
 
-namespace PriveRex.Telematics.Spedion {
+namespace TachoPlus.Telematics.Spedion {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [ServiceContractAttribute(Namespace="https://ws2.spedion.de/", ConfigurationName="DTCODownloadServiceSoap")]
     public interface DTCODownloadServiceSoap {

@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.SpedionMessageService
+namespace TachoPlus.Telematics.SpedionMessageService
 {
     using System;
     using System.Xml.Serialization;

@@ -1,7 +1,7 @@
 using System.CodeDom.Compiler;
 using System.Xml.Serialization;
 
-namespace PriveRex.Telematics.SpedionMessageService {
+namespace TachoPlus.Telematics.SpedionMessageService {
 
     [System.Serializable()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.8.4084.0")]

@@ -1,4 +1,4 @@
-namespace PriveRex.Telematics.TPConnectedTypes
+namespace TachoPlus.Telematics.TPConnectedTypes
 {
     #region Enumerations
 

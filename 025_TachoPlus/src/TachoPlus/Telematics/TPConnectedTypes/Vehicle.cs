@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Runtime.Serialization;
-using TachoPlus.Telematics.RioTypes;
 
 namespace TachoPlus.Telematics.TPConnectedTypes
 {
