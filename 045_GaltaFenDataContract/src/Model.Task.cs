@@ -16,7 +16,7 @@ namespace GaltaFen.DataContract
         public Int64 Id { get; set; }
 
         [DataMember]
-        public TaskType Source { get; set; }
+        public TasksParams.TaskType Source { get; set; }
 
         [DataMember]
         public String Description { get; set; }

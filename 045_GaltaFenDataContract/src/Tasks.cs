@@ -185,6 +185,12 @@ namespace GaltaFen.DataContract
         [DataMember]
         public TaskScheduleStatus TaskStatus { get; set; }
 
+        /// <summary>
+        /// The next due collection (download) date, with NextCollectionStatus.
+        /// </summary>
+        [DataMember]
+        public DateTime? NextCollection { get; set; }
+
         [DataMember]
         public TaskScheduleStatus NextCollectionStatus { get; set; }
 
@@ -204,7 +210,7 @@ namespace GaltaFen.DataContract
         public TaskScheduleStatus VehicleCompanyLockStatus { get; set; }
 
         [DataMember]
-        public TaskType TaskType { get; set; }
+        public TasksParams.TaskType TaskType { get; set; }
 
         /// <summary>
         /// The detail lines behind the combined statuses, one per check.

@@ -178,6 +178,10 @@ namespace DradeVik.Tplus.CommonProperties
             public bool ShowTechdata { get { return Get("showTechdata", false); } set { Set("showTechdata", value); } }
             /// <summary> Applies the mobility package rules regardless of their start dates (LawSettings).</summary>
             public bool MobilitypackStartDisableDateCheck { get { return Get("mobilitypackStartDisableDateCheck", false); } set { Set("mobilitypackStartDisableDateCheck", value); } }
+            // Minutes. Standby is paid up to this day's working time; the shift limits are 24 h less the regular (11 h) and the reduced (9 h) daily rest.
+            public int MaxStandbyPaidSupplement { get { return Get("maxStandbyPaidSupplement", 600); } set { Set("maxStandbyPaidSupplement", value); } }
+            public int ShiftExeedLimit1 { get { return Get("shiftExeedLimit1", 13 * 60); } set { Set("shiftExeedLimit1", value); } }
+            public int ShiftExeedLimit2 { get { return Get("shiftExeedLimit2", 15 * 60); } set { Set("shiftExeedLimit2", value); } }
         }
 
         public class SectionPaneView : SettingsSection

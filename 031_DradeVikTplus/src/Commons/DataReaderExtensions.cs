@@ -46,6 +46,14 @@ namespace DradeVik.Tplus
         }
 
         /// <summary>
+        /// Reads the column at ordinal (looked up once before a loop); a NULL gives defaultValue.
+        /// </summary>
+        public static T GetFieldValue<T>(this SqlDataReader reader, int ordinal, T defaultValue)
+        {
+            return reader.IsDBNull(ordinal) ? defaultValue : ConvertValue<T>(reader.GetValue(ordinal));
+        }
+
+        /// <summary>
         /// Reads a column; a NULL gives defaultValue. convert (e.g. reader.GetInt32) reads the value
         /// when given; ordinalsDictionary caches the ordinal per column name over many rows.
         /// </summary>

@@ -292,7 +292,7 @@ namespace DradeVik.Tplus.Data
 			get	
 			{
 				if (this.Source == "a")
-					return (((int)this.Info & (int)ActionInfoFlag.FLAG_MANUAL_CORRECTION) == (int)ActionInfoFlag.FLAG_MANUAL_CORRECTION);
+					return (((int)this.Info & (int)ActionInfoFlag.FromManual) == (int)ActionInfoFlag.FromManual);
 				else if (this.Source == "d")
 					return (((int)this.Activity & (int)ActivityDetailFlags.ManualCorrection) == (int)ActivityDetailFlags.ManualCorrection);
 				else 
@@ -301,7 +301,7 @@ namespace DradeVik.Tplus.Data
 		}
 		public bool IsNotPaid
 		{
-			get {return (((int)Info & (int)DradeVik.Tplus.Common.Tima.ActionInfoFlag.ACTION_NOT_PAID) == (int)DradeVik.Tplus.Common.Tima.ActionInfoFlag.ACTION_NOT_PAID);}
+			get {return (((int)Info & (int)DradeVik.Tplus.Common.Tima.ActionInfoFlag.IsNotPaid) == (int)DradeVik.Tplus.Common.Tima.ActionInfoFlag.IsNotPaid);}
 		}
         public ActivityDetailFlags Activity
         {
@@ -1269,7 +1269,7 @@ namespace DradeVik.Tplus.Data
 
 		public bool HasArgNightWork
 		{
-			get => RuleCounterType == TimaRouleTypes.ArgNightworkForEachDay;
+			get => RuleCounterType == TimaRouleTypes.ArgNightWork;
 		}
 
 		/// <summary>
@@ -1596,8 +1596,8 @@ namespace DradeVik.Tplus.Data
 		{
 			get
 			{
-				// Returns true when either the insert flag or the update flag is set.
-				return ((Info & (ActionInfoFlag.FLAG_INS | ActionInfoFlag.FLAG_UPD)) != 0);
+				// Returns true when either the event-changed flag or the supplement-changed flag is set.
+				return ((Info & ActionInfoFlag.VerifiedDataChanged) != 0);
 			}
 		}
 

@@ -134,7 +134,7 @@ namespace DradeVik.TPlus.Wrapper
             int warnDays;
             switch (task.TaskType)
             {
-                case TasksParams.TaskType.DRIVER:
+                case TasksParams.TaskType.Driver:
                     missedDays = taskparams.DriverMissedDays;
                     warnDays = taskparams.DriverWarnDays;
                     // " ***" marks a driver task that has no LastRef.
@@ -144,11 +144,11 @@ namespace DradeVik.TPlus.Wrapper
                     }
 
                     break;
-                case TasksParams.TaskType.VEHICLE:
+                case TasksParams.TaskType.Vehicle:
                     missedDays = taskparams.VehicleMissedDays;
                     warnDays = taskparams.VehicleWarnDays;
                     break;
-                case TasksParams.TaskType.COMPANY:
+                case TasksParams.TaskType.Company:
                     missedDays = taskparams.CompanyCardMissedDays;
                     warnDays = taskparams.CompanyCardWarnDays;
                     break;
@@ -172,7 +172,7 @@ namespace DradeVik.TPlus.Wrapper
             task.VehicleCalibrationExpirationDateInDays = daysUntilExpiration;
             task.NextCollectionStatus = taskStatus;
 
-            if (task.TaskType == TasksParams.TaskType.DRIVER)
+            if (task.TaskType == TasksParams.TaskType.Driver)
             {
                 // The licence expiry is measured against DateEnd. If the driver's end date falls
                 // on or before the expiry, the day count stays null and no licence status is set.
@@ -210,13 +210,13 @@ namespace DradeVik.TPlus.Wrapper
                     }
                     else
                     {
-                        task.DriverCardExpirationDateStatus = TasksParams.TaskScheduleStatus.VALID;
+                        task.DriverCardExpirationDateStatus = TasksParams.TaskScheduleStatus.Ok;
                     }
 
                     task.ValidUntilStatus = GetStatusString(task.DriverCardExpirationDateStatus);
                 }
             }
-            else if (task.TaskType == TasksParams.TaskType.VEHICLE)
+            else if (task.TaskType == TasksParams.TaskType.Vehicle)
             {
                 /* calibration expiry */
                 if (task.ValidUntil.HasValue)
@@ -228,7 +228,7 @@ namespace DradeVik.TPlus.Wrapper
                     }
                     else
                     {
-                        task.VehicleCalibrationExpirationDateStatus = TasksParams.TaskScheduleStatus.VALID;
+                        task.VehicleCalibrationExpirationDateStatus = TasksParams.TaskScheduleStatus.Ok;
                     }
 
                     task.ValidUntilStatus = GetStatusString(task.VehicleCalibrationExpirationDateStatus);
@@ -239,34 +239,34 @@ namespace DradeVik.TPlus.Wrapper
             if (!task.LockDate.HasValue)
             {
                 /* no lock date?- no lock status set. */
-                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.UNKNOWN;
+                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.Skip;
             }
             else if (task.LockEver > 0)
             {
                 /*  if LockEver is set it might produce duplicates and doesn't change any more
                  *  Fahrzeugeinheit bereits verschlossen -> rot */
-                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.MISSED;
+                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.Missed;
             }
             else if (task.LastEvent != null && (task.LockDate < task.LastEvent.Value.Date.AddDays(-1)))
             {
                 /* Last download is after the lock date -> valid */
-                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.VALID;
+                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.Ok;
             }
             else
             {
                 /* no download after the lock date -> action still needed -> gelb */
-                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.WARN;
+                task.VehicleCompanyLockStatus = TasksParams.TaskScheduleStatus.Warn;
             }
 
             // Either a gap start or a missing day marks the data gap as MISSED. There is no WARN
             // level for gaps.
             if (task.LastGapStart != null || task.LastMissingDay != null)
             {
-                task.DataGapStatus = TasksParams.TaskScheduleStatus.MISSED;
+                task.DataGapStatus = TasksParams.TaskScheduleStatus.Missed;
             }
             else
             {
-                task.DataGapStatus = TasksParams.TaskScheduleStatus.UNKNOWN;
+                task.DataGapStatus = TasksParams.TaskScheduleStatus.Skip;
             }
 
             task.ValidUntilInDays = CalcValidUntilDay(task.ValidUntil);
@@ -281,7 +281,7 @@ namespace DradeVik.TPlus.Wrapper
 
             /* this is the most severe color on the right */
             task.TaskStatus = task.NextCollectionStatus | task.DriverLicenceCardExpirationDateStatus | task.DriverCardExpirationDateStatus;
-            if (task.TaskType == TasksParams.TaskType.DRIVER)
+            if (task.TaskType == TasksParams.TaskType.Driver)
             {
                 // Only drivers fold the licence check into TaskStatus. Vehicle calibration and
                 // lock statuses never enter TaskStatus.
@@ -309,15 +309,15 @@ namespace DradeVik.TPlus.Wrapper
             int warnDays;
             switch (task.TaskType)
             {
-                case TasksParams.TaskType.DRIVER:
+                case TasksParams.TaskType.Driver:
                     missedDays = param.DriverMissedDays;
                     warnDays = param.DriverWarnDays;
                     break;
-                case TasksParams.TaskType.VEHICLE:
+                case TasksParams.TaskType.Vehicle:
                     missedDays = param.VehicleMissedDays;
                     warnDays = param.VehicleWarnDays;
                     break;
-                case TasksParams.TaskType.COMPANY:
+                case TasksParams.TaskType.Company:
                     missedDays = param.CompanyCardMissedDays;
                     warnDays = param.CompanyCardWarnDays;
                     break;
@@ -339,13 +339,13 @@ namespace DradeVik.TPlus.Wrapper
         public static DateTime? CalcNextCollection(Tasks task, int missedDays, int warnDays, out TasksParams.TaskScheduleStatus locStatus, out DateTime? collectionExpirationDate, out DateTime? limitDate, out int? daysUntilExpiration, out string info)
         {
             /* Preset outputs with default results */
-            locStatus = TasksParams.TaskScheduleStatus.UNKNOWN;
+            locStatus = TasksParams.TaskScheduleStatus.Skip;
             limitDate = DateTime.MaxValue;
             collectionExpirationDate = null;
             daysUntilExpiration = null;
             info = null;
 
-            DateTime? lastcollection = (task.TaskType == TasksParams.TaskType.DRIVER || task.TaskType == TasksParams.TaskType.COMPANY)
+            DateTime? lastcollection = (task.TaskType == TasksParams.TaskType.Driver || task.TaskType == TasksParams.TaskType.Company)
                 ? task.LastCollection
                 : task.LastEvent;
 
@@ -375,8 +375,8 @@ namespace DradeVik.TPlus.Wrapper
                 {
                     // A collection on or after DateEnd means nothing more is due. The info text
                     // shows the out-of-service date for vehicles and the exit date for others.
-                    locStatus = TasksParams.TaskScheduleStatus.VALID; // DID in past -> VALID
-                    if (task.TaskType == TasksParams.TaskType.VEHICLE)
+                    locStatus = TasksParams.TaskScheduleStatus.Ok; // DID in past -> VALID
+                    if (task.TaskType == TasksParams.TaskType.Vehicle)
                     {
                         info = TextResources.GetText(5931, "Außerbetrieb am {0}", ToStr(task.DateEnd));
                     }
@@ -411,14 +411,14 @@ namespace DradeVik.TPlus.Wrapper
         /// </summary>
         public static TasksParams.TaskScheduleStatus SetStatusFromDays(int sort, int warnLimit, int missLimit)
         {
-            var taskStatus = TasksParams.TaskScheduleStatus.VALID;
+            var taskStatus = TasksParams.TaskScheduleStatus.Ok;
             if (sort < missLimit)
             {
-                taskStatus = TasksParams.TaskScheduleStatus.MISSED;
+                taskStatus = TasksParams.TaskScheduleStatus.Missed;
             }
             else if (sort < warnLimit)
             {
-                taskStatus = TasksParams.TaskScheduleStatus.WARN;
+                taskStatus = TasksParams.TaskScheduleStatus.Warn;
             }
 
             return taskStatus;
@@ -469,24 +469,24 @@ namespace DradeVik.TPlus.Wrapper
 
                 ArchiveTask at = archiveTask;
 
-                if (taskitem.Source == TasksParams.TaskType.DRIVER)
+                if (taskitem.Source == TasksParams.TaskType.Driver)
                 {
-                    at.LineType = TaskLineType.ARCHIVE_DRIVER;
+                    at.LineType = TaskLineType.DriverRead;
                 }
-                else if (taskitem.Source == TasksParams.TaskType.VEHICLE)
+                else if (taskitem.Source == TasksParams.TaskType.Vehicle)
                 {
-                    at.LineType = TaskLineType.ARCHIVE_VEHICLE;
+                    at.LineType = TaskLineType.VehicleRead;
                 }
-                else if (taskitem.Source == TasksParams.TaskType.COMPANY)
+                else if (taskitem.Source == TasksParams.TaskType.Company)
                 {
-                    at.LineType = TaskLineType.ARCHIVE_COMPANY;
+                    at.LineType = TaskLineType.ReadCompany;
                 }
 
                 // The main line is added only when its type is switched on. Detail lines below
                 // follow their own flags, so they can appear without the main line.
-                if ((taskitem.Source == TasksParams.TaskType.DRIVER && taskparams.ShowDriverArchive) ||
-                    (taskitem.Source == TasksParams.TaskType.VEHICLE && taskparams.ShowVehicleArchive) ||
-                    (taskitem.Source == TasksParams.TaskType.COMPANY && taskparams.ShowCompany))
+                if ((taskitem.Source == TasksParams.TaskType.Driver && taskparams.ShowDriverArchive) ||
+                    (taskitem.Source == TasksParams.TaskType.Vehicle && taskparams.ShowVehicleArchive) ||
+                    (taskitem.Source == TasksParams.TaskType.Company && taskparams.ShowCompany))
                 {
                     archiveTasks.Add(at);
                 }
@@ -494,7 +494,7 @@ namespace DradeVik.TPlus.Wrapper
                 // Index 0 of Lines is never read here. The detail lines start at 1.
                 int lineindex = 1;
 
-                if (taskitem.CurrentTask.DataGapStatus != TasksParams.TaskScheduleStatus.UNKNOWN)
+                if (taskitem.CurrentTask.DataGapStatus != TasksParams.TaskScheduleStatus.Skip)
                 {
                     // Gap lines appear if either gap flag is set, whatever the source type.
                     if (taskparams.ShowDriverArchiveGaps || taskparams.ShowVehicleArchiveGaps)
@@ -505,7 +505,7 @@ namespace DradeVik.TPlus.Wrapper
                                              {
                                                  Id = taskitem.Key,
                                                  Source = taskitem.Source,
-                                                 LineType = TaskLineType.ARCHIVE_GAP_START,
+                                                 LineType = TaskLineType.DataGap,
                                                  Description = taskitem.Label,
                                                  DueDate = taskitem.CurrentTask.LastGapStart,
                                                  LastEvent = taskitem.CurrentTask.LastEvent,
@@ -523,7 +523,7 @@ namespace DradeVik.TPlus.Wrapper
                                              {
                                                  Id = taskitem.Key,
                                                  Source = taskitem.Source,
-                                                 LineType = TaskLineType.ARCHIVE_GAP_END,
+                                                 LineType = TaskLineType.DataGapErrorInData,
                                                  Description = taskitem.Label,
                                                  DueDate = taskitem.CurrentTask.LastMissingDay,
                                                  LastEvent = taskitem.CurrentTask.LastEvent,
@@ -538,9 +538,9 @@ namespace DradeVik.TPlus.Wrapper
                 }
 
 
-                if (taskitem.Source == TasksParams.TaskType.DRIVER && notInThePast)
+                if (taskitem.Source == TasksParams.TaskType.Driver && notInThePast)
                 {
-                    if (taskitem.CurrentTask.DriverCardExpirationDateStatus != TasksParams.TaskScheduleStatus.UNKNOWN &&
+                    if (taskitem.CurrentTask.DriverCardExpirationDateStatus != TasksParams.TaskScheduleStatus.Skip &&
                         taskparams.ShowDriverRenew)
                     {
                         // to date
@@ -548,7 +548,7 @@ namespace DradeVik.TPlus.Wrapper
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.DRIVER_CARD_EXPIRY,
+                                             LineType = TaskLineType.DriverCardExpiration,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.CurrentTask.ValidUntil,
                                              LastEvent = taskitem.CurrentTask.LastEvent,
@@ -558,14 +558,14 @@ namespace DradeVik.TPlus.Wrapper
                                          });
                     }
 
-                    if (taskitem.CurrentTask.DriverLicenceCardExpirationDateStatus != TasksParams.TaskScheduleStatus.UNKNOWN &&
+                    if (taskitem.CurrentTask.DriverLicenceCardExpirationDateStatus != TasksParams.TaskScheduleStatus.Skip &&
                         taskparams.ShowDrvlicexpiry)
                     {
                         archiveTasks.Add(new ArchiveTask()
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.DRIVER_EXPIRY,
+                                             LineType = TaskLineType.DriverLicenseExpiration,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.CurrentTask.DriverLicenseExpiry,
                                              LastEvent = defaultEvent,
@@ -577,7 +577,7 @@ namespace DradeVik.TPlus.Wrapper
 
                     // A licence check line needs both a known status and a next check date.
                     // ValidInDays relies on that date being present.
-                    if ((taskitem.licVerifyStatus != TasksParams.TaskScheduleStatus.UNKNOWN) &&
+                    if ((taskitem.licVerifyStatus != TasksParams.TaskScheduleStatus.Skip) &&
                         (taskitem.licVerifyNextCheck != null) &&
                         taskparams.ShowDriverLicenseControl)
                     {
@@ -585,7 +585,7 @@ namespace DradeVik.TPlus.Wrapper
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.DRIVER_LICENSE_VERIFY,
+                                             LineType = TaskLineType.DriverLicenseControl,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.licVerifyNextCheck,
                                              LastEvent = defaultEvent,
@@ -597,14 +597,14 @@ namespace DradeVik.TPlus.Wrapper
                         lineindex++;
                     }
 
-                    if (taskitem.DriverBkfqCardExpiryStatus != TasksParams.TaskScheduleStatus.UNKNOWN &&
+                    if (taskitem.DriverBkfqCardExpiryStatus != TasksParams.TaskScheduleStatus.Skip &&
                         taskparams.ShowDrvBkfqCardExpiry)
                     {
                         archiveTasks.Add(new ArchiveTask()
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.DRIVER_BKFQ_CARD_EXPIRY,
+                                             LineType = TaskLineType.DriverBkfqCardExpiration,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.CurrentTask.DriverBkfqCardExpiry,
                                              LastEvent = defaultEvent,
@@ -616,19 +616,19 @@ namespace DradeVik.TPlus.Wrapper
                         lineindex++;
                     }
 
-                    if (taskitem.DriverBkfqModulesNextStatus != TasksParams.TaskScheduleStatus.UNKNOWN &&
+                    if (taskitem.DriverBkfqModulesNextStatus != TasksParams.TaskScheduleStatus.Skip &&
                         taskparams.ShowDrvBkfqModulesTodo)
                     {
                         archiveTasks.Add(new ArchiveTask()
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.DRIVER_BKFQ_MODULES,
+                                             LineType = TaskLineType.DriverBkfqModulesTodo,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.drvBkfqModulesNext,
                                              LastEvent = defaultEvent,
                                              LastCollection = defaultEvent,
-                                             DueStatus = TasksParams.TaskScheduleStatus.WARN,
+                                             DueStatus = TasksParams.TaskScheduleStatus.Warn,
                                              Info = taskitem.Lines[lineindex][0].Text
                                          });
                         lineindex++;
@@ -636,7 +636,7 @@ namespace DradeVik.TPlus.Wrapper
 
                     // The week average text joins every entry of the last Lines row. It is left
                     // empty when Lines holds one row or fewer.
-                    if (taskitem.avgStatusEnum == TasksParams.TaskScheduleStatus.MISSED && taskparams.ShowDriverWeekAverage)
+                    if (taskitem.avgStatusEnum == TasksParams.TaskScheduleStatus.Missed && taskparams.ShowDriverWeekAverage)
                     {
                         string info = string.Empty;
                         if (taskitem.Lines != null && taskitem.Lines.Count > 1)
@@ -649,7 +649,7 @@ namespace DradeVik.TPlus.Wrapper
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.DRIVER_WEEK_AVERAGE,
+                                             LineType = TaskLineType.DriverWeekAverage,
                                              Description = taskitem.Label,
                                              DueDate = dueDate,
                                              LastEvent = taskitem.CurrentTask.LastEvent,
@@ -659,17 +659,17 @@ namespace DradeVik.TPlus.Wrapper
                                          });
                     }
                 }
-                else if (taskitem.Source == TasksParams.TaskType.VEHICLE && notInThePast)
+                else if (taskitem.Source == TasksParams.TaskType.Vehicle && notInThePast)
                 {
                     if (taskitem.CurrentTask.VehicleCalibrationExpirationDateStatus !=
-                        TasksParams.TaskScheduleStatus.UNKNOWN && taskparams.ShowVehicleCalibration)
+                        TasksParams.TaskScheduleStatus.Skip && taskparams.ShowVehicleCalibration)
                     {
                         // to date
                         archiveTasks.Add(new ArchiveTask()
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.VEHICLE_CALIBRATION_EXPIRY,
+                                             LineType = TaskLineType.VehicleCalibration,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.CurrentTask.VehicleCalibrationExpirationDateInDays == null ? null : taskitem.CurrentTask.ValidUntil,
                                              LastEvent = taskitem.CurrentTask.LastEvent,
@@ -683,14 +683,14 @@ namespace DradeVik.TPlus.Wrapper
 
                     /* Vehicle company lock */
                     if (taskitem.CurrentTask.VehicleCompanyLockStatus !=
-                        TasksParams.TaskScheduleStatus.UNKNOWN && taskparams.ShowVehicleCompanyLocks)
+                        TasksParams.TaskScheduleStatus.Skip && taskparams.ShowVehicleCompanyLocks)
                     {
                         // to date
                         archiveTasks.Add(new ArchiveTask()
                                          {
                                              Id = taskitem.Key,
                                              Source = taskitem.Source,
-                                             LineType = TaskLineType.VEHICLE_COMPANY_LOCK,
+                                             LineType = TaskLineType.VehicleCompanyLock,
                                              Description = taskitem.Label,
                                              DueDate = taskitem.CurrentTask.LockDate,
                                              LastCollection = defaultEvent,
@@ -706,38 +706,38 @@ namespace DradeVik.TPlus.Wrapper
         }
 
         /// <summary>
-        /// Line types without a case, for example ARCHIVE_GAP_END and the training lines, yield an
+        /// Line types without a case, for example DataGapErrorInData and the training lines, yield an
         /// empty string.
         /// </summary>
         public static string GetTaskTypeDescription(TaskLineType taskLineType)
         {
             switch (taskLineType)
             {
-                case TaskLineType.ARCHIVE_DRIVER:
+                case TaskLineType.DriverRead:
                     return TextResources.GetText(4361, "Fahrerkarte archivieren");
 
-                case TaskLineType.DRIVER_CARD_EXPIRY:
+                case TaskLineType.DriverCardExpiration:
                     return TextResources.GetText(4353, "Fahrerkarte erneuern");
 
-                case TaskLineType.DRIVER_EXPIRY:
+                case TaskLineType.DriverLicenseExpiration:
                     return TextResources.GetText(5912, "Führerschein erneuern");
 
-                case TaskLineType.DRIVER_LICENSE_VERIFY:
+                case TaskLineType.DriverLicenseControl:
                     return TextResources.GetText(5950, "Ablauf Führerschein");
 
-                case TaskLineType.ARCHIVE_VEHICLE:
+                case TaskLineType.VehicleRead:
                     return TextResources.GetText(4351, "Fahrzeugdaten archivieren");
 
-                case TaskLineType.VEHICLE_CALIBRATION_EXPIRY:
+                case TaskLineType.VehicleCalibration:
                     return TextResources.GetText(4717, "Fahrzeugeinheit kalibrieren");
 
-                case TaskLineType.VEHICLE_COMPANY_LOCK:
+                case TaskLineType.VehicleCompanyLock:
                     return TextResources.GetText(7774, "Unternehmenssperre");
 
-                case TaskLineType.ARCHIVE_GAP_START:
+                case TaskLineType.DataGap:
                     return TextResources.GetText(7773, "Archivierungslücke");
 
-                case TaskLineType.ARCHIVE_COMPANY:
+                case TaskLineType.ReadCompany:
                     return TextResources.GetText(4360, "Unternehmenskarte archivieren");
 
                 default:
@@ -752,31 +752,31 @@ namespace DradeVik.TPlus.Wrapper
         {
             switch (taskLineType)
             {
-                case TaskLineType.ARCHIVE_DRIVER:
+                case TaskLineType.DriverRead:
                     return TextResources.GetText(7772, "Einlesen Fahrer");
 
-                case TaskLineType.DRIVER_CARD_EXPIRY:
+                case TaskLineType.DriverCardExpiration:
                     return TextResources.GetText(7379, "Ablauf Fahrerkarte");
 
-                case TaskLineType.DRIVER_EXPIRY:
+                case TaskLineType.DriverLicenseExpiration:
                     return TextResources.GetText(5950, "Ablauf Führerschein");
 
-                case TaskLineType.DRIVER_LICENSE_VERIFY:
+                case TaskLineType.DriverLicenseControl:
                     return TextResources.GetText(4677, "Führerscheinkontrolle");
 
-                case TaskLineType.ARCHIVE_VEHICLE:
+                case TaskLineType.VehicleRead:
                     return TextResources.GetText(7771, "Einlesen Fahrzeug");
 
-                case TaskLineType.VEHICLE_CALIBRATION_EXPIRY:
+                case TaskLineType.VehicleCalibration:
                     return TextResources.GetText(3050, "Kalibrierung");
 
-                case TaskLineType.VEHICLE_COMPANY_LOCK:
+                case TaskLineType.VehicleCompanyLock:
                     return TextResources.GetText(7774, "Unternehmenssperre");
 
-                case TaskLineType.ARCHIVE_GAP_START:
+                case TaskLineType.DataGap:
                     return TextResources.GetText(7773, "Archivierungslücke");
 
-                case TaskLineType.ARCHIVE_COMPANY:
+                case TaskLineType.ReadCompany:
                     return TextResources.GetText(7868, "Einlesen Unternehmenskarte");
 
                 default:
@@ -799,29 +799,30 @@ namespace DradeVik.TPlus.Wrapper
         }
 
         /// <summary>
-        /// Checked from worst to best, so MISSED wins over WARN, UNKNOWN and VALID. Returns null
-        /// only when no listed flag is set.
+        /// Checked from worst to best, so Missed wins over Warn and Ok; a status with no bit set
+        /// gives Skip.
         /// </summary>
         private static int? GetMostSevereStatus(TasksParams.TaskScheduleStatus taskTaskStatus)
         {
-            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.MISSED))
+            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.Missed))
             {
-                return (int)TasksParams.TaskScheduleStatus.MISSED;
+                return (int)TasksParams.TaskScheduleStatus.Missed;
             }
 
-            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.WARN))
+            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.Warn))
             {
-                return (int)TasksParams.TaskScheduleStatus.WARN;
+                return (int)TasksParams.TaskScheduleStatus.Warn;
             }
 
-            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.UNKNOWN))
+            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.Ok))
             {
-                return (int)TasksParams.TaskScheduleStatus.UNKNOWN;
+                return (int)TasksParams.TaskScheduleStatus.Ok;
             }
 
-            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.VALID))
+            // Skip is 0, so every status has this flag: only a status with no bit set ends here.
+            if (taskTaskStatus.HasFlag(TasksParams.TaskScheduleStatus.Skip))
             {
-                return (int)TasksParams.TaskScheduleStatus.VALID;
+                return (int)TasksParams.TaskScheduleStatus.Skip;
             }
 
             return null;
@@ -848,16 +849,16 @@ namespace DradeVik.TPlus.Wrapper
         {
             switch (status)
             {
-                case TasksParams.TaskScheduleStatus.VALID:
+                case TasksParams.TaskScheduleStatus.Ok:
                     return "Valid";
 
-                case TasksParams.TaskScheduleStatus.MISSED:
+                case TasksParams.TaskScheduleStatus.Missed:
                     return "Invalid";
 
-                case TasksParams.TaskScheduleStatus.WARN:
+                case TasksParams.TaskScheduleStatus.Warn:
                     return "Warn";
 
-                case TasksParams.TaskScheduleStatus.UNKNOWN:
+                case TasksParams.TaskScheduleStatus.Skip:
                     return null;
 
                 default:

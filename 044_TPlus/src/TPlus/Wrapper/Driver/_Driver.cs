@@ -11,6 +11,7 @@ using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Server;
+using DradeVik.Tplus.Utils;
 using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
 using TPlus.Wrapper.Infringement;
@@ -137,7 +138,7 @@ namespace TPlus.Wrapper.Driver
                 {
                     if (_driverPropItem == null || _driverPropItem.Id != DriverId)
                     {
-                        _driverPropItem = new PropItem(DriverId, PropItem.Source.Database, _connectionString, _ixUser);
+                        _driverPropItem = new PropItem(DriverId, PropItem.Source.driver, _connectionString, _ixUser);
                     }
                 }
                 else
@@ -220,7 +221,9 @@ namespace TPlus.Wrapper.Driver
                  infringementsEnd,
                  new LawSettings(_gSettings, -1L),
                  _gSettings.PaneView.ShowUtc,
-                 properties.GSettings.PaneUser.UserTimeZone);
+                 properties.GSettings.PaneUser.UserTimeZone,
+                 true,
+                 null);
 
             // Messages are checked after Init, and the list is sorted last so callers get
             // infringements in order.
@@ -316,8 +319,8 @@ namespace TPlus.Wrapper.Driver
             {
                 return null;
             }
-            // Looks up the whole-day row: 24 h = 1440 minutes, with no row type.
-            return _daysData.FindItem(DriverId, day, DriverDayActivityExtendedViewTbl.RowTypes.None, 0,
+            // Looks up the whole-day row (DayActivties): 24 h = 1440 minutes.
+            return _daysData.FindItem(DriverId, day, DriverDayActivityExtendedViewTbl.RowTypes.DayActivties, 0,
                 (int)TimeSpan.FromHours(24).TotalMinutes, 0, 0, 24 * 60, 0);
         }
 

@@ -227,7 +227,7 @@ namespace TPlus.Wrapper.Infringement
             long languageId;
             if (isUseDriverLang)
             {
-                languageId = new PropItem(driverId,  PropItem.Source.Driver, _properties.ConnectionString, _properties.IxUser).Lang;
+                languageId = new PropItem(driverId,  PropItem.Source.driver, _properties.ConnectionString, _properties.IxUser).Lang;
                 // A stored driver language of zero means none is set, so the application language
                 // is used. First throws if the application language code is not among the defined
                 // languages.
@@ -424,7 +424,7 @@ namespace TPlus.Wrapper.Infringement
             using (var con = dss.GetSqlConnection())
             {
                 return InfringementBaseLoader.GetDaysListWithDriverInfringements(driverId, lawSettings?.SettingsHash,
-                    fromDay, toDay, con);
+                    fromDay, toDay, con, null);
             }
         }
 

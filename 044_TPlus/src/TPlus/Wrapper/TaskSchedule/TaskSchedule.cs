@@ -166,7 +166,7 @@ namespace TPlus.Wrapper.TaskSchedule
             TaskScheduleLine headerLine = new TaskScheduleLine();
             // The header line is filled column by column: label, then next collection, then the
             // renew columns. Only after all of them are added is its status read in AddHeaderLine.
-            headerLine.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, task.Label, 0, task.LastCollection ?? _parent.Today));
+            headerLine.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, task.Label, 0, task.LastCollection ?? _parent.Today));
 
             switch (source)
             {
@@ -235,7 +235,7 @@ namespace TPlus.Wrapper.TaskSchedule
                 ++avgPointer;
             }
 
-            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.None;
+            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Skip;
             TaskScheduleLine taskScheduleLine1 = new TaskScheduleLine();
             string txt = "_";
             string txt2 = "";
@@ -243,7 +243,7 @@ namespace TPlus.Wrapper.TaskSchedule
             // rows yields a None status that adds nothing to the global tallies.
             if (_avgRows?.Count < 1)
             {
-                st = TasksParams.TaskScheduleStatus.None;
+                st = TasksParams.TaskScheduleStatus.Skip;
                 SetGlobalStatus(st);
                 txt = TextResources.GetText(5919, "Wochendurchschnitt: ungenügend Archivierte Daten vorhanden.",  ToStr(_parent.AwgStart));
                 taskScheduleLine1.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
@@ -289,7 +289,7 @@ namespace TPlus.Wrapper.TaskSchedule
                     if (index == 0)
                     {
                         txt = TextResources.GetText(9097, "Wochendurchschnitt, Verbleibende Arbeitszeit ab dem letztem Download vom {0:d}:",  dateTime);
-                        taskScheduleLine1.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, txt, 0, _parent.Today));
+                        taskScheduleLine1.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, txt, 0, _parent.Today));
                     }
                     txt = TextResources.GetText(9104, "| - bis Ende Kw{0}: {1} ",  avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes));
                     // For a week not yet fully archived, the time already archived is put in front
@@ -354,17 +354,17 @@ namespace TPlus.Wrapper.TaskSchedule
           int warnDays,
           bool show)
         {
-            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.None;
+            TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Skip;
 
             DateTime? nextCollection = TasksRules.CalcNextCollection(task, missedDays, warnDays, out TasksParams.TaskScheduleStatus nr1, out DateTime? lastCollection, out DateTime? lastDownload, out int? remainDays, out string nextText);
             st = nr1;
 
             if (!show)
-                st = TasksParams.TaskScheduleStatus.None;
+                st = TasksParams.TaskScheduleStatus.Skip;
 
             if (nextCollection.HasValue)
             {
-                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, ToStr(nextCollection), _parent.DateWidth, nextCollection.Value));
+                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(nextCollection), _parent.DateWidth, nextCollection.Value));
                 DateTime dateTime = nextCollection.Value;
                 DateTime? nullable3 = lastDownload;
                 // When the computed next collection lies before the last download, the last
@@ -374,7 +374,7 @@ namespace TPlus.Wrapper.TaskSchedule
                 if ((nullable3.HasValue ? (dateTime < nullable3.GetValueOrDefault() ? 1 : 0) : 0) != 0)
                 {
                     line.Add(new TaskScheduleItem(st, ToStr(lastCollection), _parent.DateWidth + _parent.IconWidth, nextCollection.Value));
-                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, ToStr(remainDays), _parent.NumberWidth, nextCollection.Value));
+                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, ToStr(remainDays), _parent.NumberWidth, nextCollection.Value));
                     if (show)
                     {
                         int? nullable4 = remainDays;
@@ -393,15 +393,15 @@ namespace TPlus.Wrapper.TaskSchedule
             {
                 // With no next collection, three "-" placeholders keep the column layout
                 // identical.
-                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, "-", _parent.DateWidth, _parent.Today));
+                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, "-", _parent.DateWidth, _parent.Today));
                 line.Add(new TaskScheduleItem(st, "-", _parent.DateWidth + _parent.IconWidth, _parent.Today));
-                line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, "-", _parent.NumberWidth, _parent.Today));
+                line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, "-", _parent.NumberWidth, _parent.Today));
             }
             TaskScheduleLine taskScheduleLine = line;
             string stg = ToStr(task.LastEvent);
             int dw = _parent.DateWidth;
             DateTime? nullable = nextCollection;
-            TaskScheduleItem taskScheduleItem = new TaskScheduleItem(TasksParams.TaskScheduleStatus.None, stg, dw, nullable ?? _parent.Today);
+            TaskScheduleItem taskScheduleItem = new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, stg, dw, nullable ?? _parent.Today);
             taskScheduleLine.Add(taskScheduleItem);
         }
 
@@ -416,7 +416,7 @@ namespace TPlus.Wrapper.TaskSchedule
           bool show,
           bool isDummyLine = false)
         {
-            TasksParams.TaskScheduleStatus status = TasksParams.TaskScheduleStatus.None;
+            TasksParams.TaskScheduleStatus status = TasksParams.TaskScheduleStatus.Skip;
 
             var tt = task;
             var ff = isDummyLine ? null : task.ValidUntil;
@@ -432,7 +432,7 @@ namespace TPlus.Wrapper.TaskSchedule
           bool show,
           bool isDummyLine = false)
         {
-            TasksParams.TaskScheduleStatus status = TasksParams.TaskScheduleStatus.None;
+            TasksParams.TaskScheduleStatus status = TasksParams.TaskScheduleStatus.Skip;
             return SetRenew(task, expiry, line, warnDays, show, ref status);
         }
 
@@ -449,7 +449,7 @@ namespace TPlus.Wrapper.TaskSchedule
           bool show,
           ref TasksParams.TaskScheduleStatus status)
         {
-            status = TasksParams.TaskScheduleStatus.None;
+            status = TasksParams.TaskScheduleStatus.Skip;
             int? daysLeft = new int?();
 
             if (expiry.HasValue && expiry.Value > new DateTime(1970, 1, 1) && expiry.Value < new DateTime(2200, 1, 1))
@@ -463,7 +463,7 @@ namespace TPlus.Wrapper.TaskSchedule
                     if (show)
                         status = SetStatusFromDays(daysLeft.Value, warnDays);
                     line.Add(new TaskScheduleItem(status, ToStr(expiry), _parent.DateWidth + _parent.IconWidth, task.LastEvent ?? _parent.Today));
-                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, ToStr(daysLeft), _parent.NumberWidth, task.LastEvent ?? _parent.Today));
+                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, ToStr(daysLeft), _parent.NumberWidth, task.LastEvent ?? _parent.Today));
                 }
                 else
                 {
@@ -476,7 +476,7 @@ namespace TPlus.Wrapper.TaskSchedule
             }
 
             line.Add(new TaskScheduleItem(status, "-", _parent.DateWidth + _parent.IconWidth, task.LastEvent ?? _parent.Today));
-            line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.None, "-", _parent.NumberWidth, task.LastEvent ?? _parent.Today));
+            line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, "-", _parent.NumberWidth, task.LastEvent ?? _parent.Today));
             return daysLeft;
         }
 
@@ -532,7 +532,8 @@ namespace TPlus.Wrapper.TaskSchedule
             string str1 = null;
             if (task.LockBy != null)
             {
-                VuCompanyLocksRecord vuCompanyLocksRecord = new VuCompanyLocksRecord(new BsBufferItem(task.LockBy));
+                // The stored lock record carries no generation: read in the first-generation layout.
+                VuCompanyLocksRecord vuCompanyLocksRecord = new VuCompanyLocksRecord(new BsBufferItem(task.LockBy), DradeVik.Tplus.TachographBaseTypes.Enums.DataStructureVersion.Gen1);
                 // A lockout year of 2106 or later is shown as an open lock with only a start time.
                 if (vuCompanyLocksRecord.LockOutTime.Year < 2106)
                     str1 = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} {ToStr(vuCompanyLocksRecord.LockInTime)}-{ToStr(vuCompanyLocksRecord.LockOutTime)} {vuCompanyLocksRecord.CompanyAddress}";
@@ -822,7 +823,7 @@ namespace TPlus.Wrapper.TaskSchedule
         private void InitFromTask(Tasks task, TasksParams.TaskType source)
         {
             _source = source;
-            _globalStatus = TasksParams.TaskScheduleStatus.None;
+            _globalStatus = TasksParams.TaskScheduleStatus.Skip;
             _globalMissedStatusCount = 0;
             _globalMissedMaxSort = int.MaxValue;
             _globalMissedSumSort = 0;
@@ -831,13 +832,13 @@ namespace TPlus.Wrapper.TaskSchedule
             _globalWarnSumSort = 0;
             _globalOkMaxSort = int.MaxValue;
             _globalOkSumSort = 0;
-            _headerStatus = TasksParams.TaskScheduleStatus.None;
-            _gapStatus = TasksParams.TaskScheduleStatus.None;
-            _vehicleLockStatus = TasksParams.TaskScheduleStatus.None;
-            _driverVerifyStatus = TasksParams.TaskScheduleStatus.None;
-            _drvlicexpiryStatus = TasksParams.TaskScheduleStatus.None;
-            _driverLicenseVerifyStatus = TasksParams.TaskScheduleStatus.None;
-            _avgStatus = TasksParams.TaskScheduleStatus.None;
+            _headerStatus = TasksParams.TaskScheduleStatus.Skip;
+            _gapStatus = TasksParams.TaskScheduleStatus.Skip;
+            _vehicleLockStatus = TasksParams.TaskScheduleStatus.Skip;
+            _driverVerifyStatus = TasksParams.TaskScheduleStatus.Skip;
+            _drvlicexpiryStatus = TasksParams.TaskScheduleStatus.Skip;
+            _driverLicenseVerifyStatus = TasksParams.TaskScheduleStatus.Skip;
+            _avgStatus = TasksParams.TaskScheduleStatus.Skip;
             licVerifyNextCheck = new DateTime?();
             licVerifyNextIn = new int?();
             verifyLast = new DateTime?();
@@ -911,7 +912,7 @@ namespace TPlus.Wrapper.TaskSchedule
         /// </summary>
         private TasksParams.TaskScheduleStatus SetGlobalStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = 2147483647)
         {
-            if (itemStatus == TasksParams.TaskScheduleStatus.None)
+            if (itemStatus == TasksParams.TaskScheduleStatus.Skip)
                 return itemStatus;
             _globalStatus |= itemStatus;
             if ((itemStatus & TasksParams.TaskScheduleStatus.Missed) == TasksParams.TaskScheduleStatus.Missed)

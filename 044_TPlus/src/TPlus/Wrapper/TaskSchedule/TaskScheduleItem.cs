@@ -23,12 +23,12 @@ namespace TPlus.Wrapper.TaskSchedule
         /// A plain header cell: Unknown status, with no link date and no tooltip, so it adds
         /// nothing to the OR-ed line status.
         /// </summary>
-        public TaskScheduleItem(string text, int width) : this(TasksParams.TaskScheduleStatus.Unknown, text, width, null, null)
+        public TaskScheduleItem(string text, int width) : this(TasksParams.TaskScheduleStatus.Skip, text, width, null, null)
         {
             
         }
 
-        public TaskScheduleItem(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText)
+        public TaskScheduleItem(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText = null)
         {
             Status = status;
             Text = text;
@@ -65,7 +65,7 @@ namespace TPlus.Wrapper.TaskSchedule
             return item;
         }
 
-        public static TaskScheduleItem NewItemBold(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText)
+        public static TaskScheduleItem NewItemBold(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText = null)
         {
             var item = new TaskScheduleItem(status, text, width, linkDate, toolTipText);
             item.Bold = true;
@@ -73,7 +73,7 @@ namespace TPlus.Wrapper.TaskSchedule
             return item;
         }
 
-        public static TaskScheduleItem NewItemRightAlign(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText)
+        public static TaskScheduleItem NewItemRightAlign(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText = null)
         {
             var item = new TaskScheduleItem(status, text, width, linkDate, toolTipText);
             item.Bold = false;
@@ -81,7 +81,7 @@ namespace TPlus.Wrapper.TaskSchedule
             return item;
         }
 
-        public static TaskScheduleItem NewItemBoldRightAlign(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText)
+        public static TaskScheduleItem NewItemBoldRightAlign(TasksParams.TaskScheduleStatus status, string text, int width, DateTime? linkDate, string toolTipText = null)
         {
             var item = new TaskScheduleItem(status, text, width, linkDate, toolTipText);
             item.Bold = true;

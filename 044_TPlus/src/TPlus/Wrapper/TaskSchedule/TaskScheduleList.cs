@@ -29,7 +29,7 @@ namespace TPlus.Wrapper.TaskSchedule
         private CommonSettings _globalSettings;
         private DocumentLoader _documentLoader;
 
-        private TasksParams.TaskScheduleStatus _showStatus = TasksParams.TaskScheduleStatus.Unknown;
+        private TasksParams.TaskScheduleStatus _showStatus = TasksParams.TaskScheduleStatus.Skip;
         private TaskScheduleSortBy _sortBy;
         private bool _optionsChanged = true;
 
@@ -128,15 +128,15 @@ namespace TPlus.Wrapper.TaskSchedule
         /// </summary>
         public TasksParams.TaskScheduleStatus MaskShow(TasksParams.TaskScheduleStatus stati)
         {
-            if (_showStatus > TasksParams.TaskScheduleStatus.NotDue)
+            if (_showStatus > TasksParams.TaskScheduleStatus.Ok)
                 return _showStatus & stati;
-            if (stati > TasksParams.TaskScheduleStatus.NotDue)
-                return TasksParams.TaskScheduleStatus.Unknown;
+            if (stati > TasksParams.TaskScheduleStatus.Ok)
+                return TasksParams.TaskScheduleStatus.Skip;
             return _showStatus & stati;
         }
         public bool GetShow(TasksParams.TaskScheduleStatus stati)
         {
-            return MaskShow(stati) > TasksParams.TaskScheduleStatus.Unknown;
+            return MaskShow(stati) > TasksParams.TaskScheduleStatus.Skip;
         }
 
         public async Task<bool> Refresh(bool reload, UpdateInfo infoHandler)
@@ -288,15 +288,15 @@ namespace TPlus.Wrapper.TaskSchedule
 
             // With no status chosen, only a hint line is added. OptionsHeader already holds the
             // group line, so Count > 0 is always true at this point.
-            if (_showStatus > TasksParams.TaskScheduleStatus.Unknown && OptionsHeader.Count > 0)
+            if (_showStatus > TasksParams.TaskScheduleStatus.Skip && OptionsHeader.Count > 0)
             {
                 row = new TaskScheduleLine();
                 info = "";
-                if (GetShow(TasksParams.TaskScheduleStatus.Overdue))
+                if (GetShow(TasksParams.TaskScheduleStatus.Missed))
                     info += (info.Length > 0 ? ", " : "") + TextResources.GetText(3320, "überfällige");
-                if (GetShow(TasksParams.TaskScheduleStatus.Due))
+                if (GetShow(TasksParams.TaskScheduleStatus.Warn))
                     info += (info.Length > 0 ? ", " : "") + TextResources.GetText(3321, "fällige");
-                if (GetShow(TasksParams.TaskScheduleStatus.NotDue))
+                if (GetShow(TasksParams.TaskScheduleStatus.Ok))
                     info += (info.Length > 0 ? ", " : "") + TextResources.GetText(4390, "noch nicht fällige");
                 // The status list is passed as the format argument for the {0} slot.
                 info = TextResources.GetText(4349, "Anzeige: {0} Aufgaben;", info);
@@ -461,7 +461,7 @@ namespace TPlus.Wrapper.TaskSchedule
             _companyCards.Clear();
             foreach (var companyCard in companyCards)
             {
-                _companyCards.Add(new TaskSchedule(this, companyCard, TasksParams.TaskType.CompanyCard));
+                _companyCards.Add(new TaskSchedule(this, companyCard, TasksParams.TaskType.Company));
             }
             return true;
         }

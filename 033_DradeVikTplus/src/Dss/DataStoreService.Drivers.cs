@@ -1,0 +1,25 @@
+using System.Data.SqlClient;
+using AsyncBridge;
+using DradeVik.Tplus.Entities.Org;
+using DradeVik.Tplus.Factories;
+
+namespace DradeVik.Tplus
+{
+    /// <summary>
+    /// Driver (t_drivers) reads on the caller's connection.
+    /// </summary>
+    public partial class DataStoreService
+    {
+        /// <summary>
+        /// The driver of a driver actuator (a driver's key is its actuator's key, see
+        /// DriverLoader.InsertAsync), read synchronously; null when there is none.
+        /// </summary>
+        public Driver RetrieveDriverByActuatorsIdentificationsIdSync(long ixActuator, SqlConnection connection)
+        {
+            Driver driver = null;
+            using (var wait = AsyncHelper.Wait)
+                wait.Run(new DriverLoader().GetByIdAsync(ixActuator, connection, null), result => driver = result);
+            return driver;
+        }
+    }
+}
