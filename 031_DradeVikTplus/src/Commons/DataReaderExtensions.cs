@@ -89,6 +89,16 @@ namespace DradeVik.Tplus
         }
 
         /// <summary>
+        /// Reads a column that can be NULL as a boxed value: null for a NULL (convert is not called), else the boxed
+        /// result of convert, which the caller casts back (so a value type such as an enum can come back as null).
+        /// </summary>
+        public static object GetNullableFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert)
+        {
+            int ordinal = reader.GetOrdinal(columnName);
+            return reader.IsDBNull(ordinal) ? null : (object)convert(ordinal);
+        }
+
+        /// <summary>
         /// A row's column by name, with the rules of the reader's one-argument GetFieldValue.
         /// </summary>
         public static T GetFieldValue<T>(this DataRow row, string columnName)

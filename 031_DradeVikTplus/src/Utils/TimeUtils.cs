@@ -503,5 +503,40 @@ namespace DradeVik.Tplus.Utils
         }
 
         
+        /// <summary>
+        /// This turns a transition rule into a concrete local date and time in the given year.
+        /// </summary>
+        public static DateTime GetAdjustmentDate(TimeZoneInfo.TransitionTime transitionTime, int year)
+        {
+            if(transitionTime.IsFixedDateRule)
+            {
+                return new DateTime(year, transitionTime.Month, transitionTime.Day);
+            }
+                Calendar calendar = CultureInfo.CurrentCulture.Calendar;
+                // Week 1 to 5 is the nth occurrence, so week n starts on day 7n-6 (1, 8, 15, 22,
+                // 29).
+                int startOfWeek = transitionTime.Week * 7 - 6;
+                int firstDayOfWeek = (int)calendar.GetDayOfWeek(new DateTime(year, transitionTime.Month, 1));
+                int i;
+                int changeDayOfWeek = (int)transitionTime.DayOfWeek;
+    
+                if(firstDayOfWeek <= changeDayOfWeek)
+                {
+                    // For example, when the 1st of the month is a Friday (5), the 2nd Sunday (0)
+                    // falls on 8 + (7-5) + 0 = day 10.
+                    i = startOfWeek + (int)(changeDayOfWeek - firstDayOfWeek);
+                }
+                else
+                {
+                    i = startOfWeek + (int)((7 - firstDayOfWeek) + changeDayOfWeek);
+                }
+                
+            // Week 5 means the last occurrence, so overshooting the month steps back one week.
+            if(i > calendar.GetDaysInMonth(year, transitionTime.Month))
+            {
+                i -= 7;
+            }
+            return new DateTime(year, transitionTime.Month, i, transitionTime.TimeOfDay.Hour, transitionTime.TimeOfDay.Minute, transitionTime.TimeOfDay.Second);
+        }
     }
 }

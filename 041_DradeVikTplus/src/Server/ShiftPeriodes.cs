@@ -9,6 +9,7 @@ using global::Tplus.SQLServer.Functions;
 #else
 using DradeVik.Tplus.Entities.Collections;
 #endif
+using DradeVik.Tplus.Entities.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -52,7 +53,7 @@ namespace DradeVik.Tplus.Server
 
         long _idDriver;
         NationNumeric _driverCountry;
-        EventsCollection _events;
+        IDriverEventsCursor _events;
         List<EventElement> _pauses = new List<EventElement>();
         List<EventElement> _ferryTrains = new List<EventElement>();
         DateTime _firstNoPauseEvent;
@@ -80,7 +81,16 @@ namespace DradeVik.Tplus.Server
             _conn = conn;
         }
 
-#if TPLUS_SQLSERVER // see BuildShift
+        /// <summary>
+        /// The same over the saldo engine's events (EventLoaderServer.LoadDriverEvents).
+        /// </summary>
+        public ShiftPeriodes(List<global::Tplus.SQLServer.Entities.Event> events, long idDriver,
+            DateTime startCalculation, GaltaFen.DataContract.TachoGroups.NationNumeric driverCountry, SqlConnection conn = null)
+            : this(new List<Event>(), idDriver, startCalculation, driverCountry, conn)
+        {
+            _events = new global::Tplus.SQLServer.Entities.Collections.EventsCollection(events);
+        }
+
         internal void Calculate(DateTime start, DateTime end, DBTimeZone _dbtz, long _actuator, Driver_day_activity_detailsTbl _activities, bool isOfScopeStart)
         {
             // berechnet die Fahrer - Tagesschichtgrenzen
@@ -89,7 +99,6 @@ namespace DradeVik.Tplus.Server
             // bildet die Linien, wann der Fahrer einen Tag beginnt / endet
             ShiftItems = BuildShift(_dbtz, start.AddDays(-1), end.AddDays(1), _activities);
         }
-#endif
 
         internal List<EventElement> BuildDrivePeriods(DateTime from, DateTime to, DateTime firstDayStart, bool isPoliceControlIxvoVia = false)
         {
@@ -135,7 +144,7 @@ namespace DradeVik.Tplus.Server
             _params.Rulename = Laws.CH_ARV2_98;
         }
 
-        public static void BuildPauses(EventsCollection events, List<EventElement> ferryTrains, List<EventElement> pauses, ref DateTime firstNoPauseEvent,
+        public static void BuildPauses(IDriverEventsCursor events, List<EventElement> ferryTrains, List<EventElement> pauses, ref DateTime firstNoPauseEvent,
             LawInterpretationParameters lawparams, DateTime from, DateTime to, bool isOfScopeStart, bool isForVehicleView = false, NationNumeric? driverCountry = null)
         {
             events.MoveFirst(from);
@@ -406,7 +415,6 @@ namespace DradeVik.Tplus.Server
             return SkipEvent;
         }
 
-#if TPLUS_SQLSERVER // the day shifts stored in t_driver_day_shifts: the SQL Server CLR assembly's own (DBTimeZone, t_driver_day_activity_details)
         private List<DriverDayShiftItem> BuildShift(DBTimeZone dbtz, DateTime from, DateTime to, Driver_day_activity_detailsTbl activities)
         {
             ShiftItems = new List<DriverDayShiftItem>(DriverRestTimes.Count * 2);
@@ -706,6 +714,5 @@ namespace DradeVik.Tplus.Server
                 }
             }
         }
-#endif
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using GaltaFen.DataContract.TachoGroups;
 
-namespace Melrilin.Server
+namespace Tplus.Server
 {
     /// <summary>
     /// Validity window: the rule sets below apply only from ValidFrom to ValidTo for the tariff

@@ -6,6 +6,7 @@ namespace DradeVik.Tplus.Data
     using System.Data.SqlClient;
     using GaltaFen.DataContract.TachoGroups;
 
+#if SERVER_2008_COPIES // out of the build: 042's newer Driver_day_activity_detailsTbl/-detailRow (Data\Driver_day_activity_detailsTbl.cs, DRepository.cs) are built
     public class Driver_day_activity_detailsTbl : EntityTable<Driver_day_activity_detailRow>
     {
         private Driver_day_activitieRow _refDayActivity;
@@ -314,6 +315,7 @@ namespace DradeVik.Tplus.Data
                 Id_driver, EventsourceId, Day_date.ToShortDateString(), ToHHMM(Mt_from), ToHHMM(Mt_to), ToHHMM(Mt_duration), Activity);
         }
     }
+#endif
 
     public class ReportcolumnsTbl : EntityTable<ReportcolumnRow>
     {
@@ -1113,6 +1115,7 @@ namespace DradeVik.Tplus.Data
         }
     }
 
+#if SERVER_2008_COPIES // out of the build: 042's newer TimaschedulesTbl (Data\TimaschedulesTbl.cs) is built
     public class TimaschedulesTbl : EntityTable<TimascheduleRow>
     {
         public TimaschedulesTbl(System.Data.SqlClient.SqlConnection sqlc)
@@ -1280,4 +1283,5 @@ namespace DradeVik.Tplus.Data
             return newSchedule;
         }
     }
+#endif
 }

@@ -409,18 +409,18 @@ namespace DradeVik.Tplus.Data
             bool hasOverall = false;
             foreach (var it in items)
             {
-                if (it.SplitInfo == DriverDayShiftSplit.SplitTypes.End || it.SplitInfo == DriverDayShiftSplit.SplitTypes.Global)
+                if (it.SplitInfo == DriverDayShiftSplit.SplitTypes.PreStart || it.SplitInfo == DriverDayShiftSplit.SplitTypes.PostStart)
                 {
                     hasOverall = true;
                     break;
                 }
             }
-            // The End/Global rows are matched by split_info alone, without a date range, so they
+            // The PreStart/PostStart rows are matched by split_info alone, without a date range, so they
             // are wiped whenever the caller sends one or when [start, end) straddles
             // startCalculation. Otherwise a stale overall row would survive and still be joined by
             // the balance views.
             if ( hasOverall || (start < startCalculation && end >= startCalculation) )
-                cmdText += string.Format("  delete from t_driver_day_shift_diffs where timezone = @timezone and id_driver = @id_driver and split_info in ({0},{1})\n", (int)DriverDayShiftSplit.SplitTypes.End, (int)DriverDayShiftSplit.SplitTypes.Global);
+                cmdText += string.Format("  delete from t_driver_day_shift_diffs where timezone = @timezone and id_driver = @id_driver and split_info in ({0},{1})\n", (int)DriverDayShiftSplit.SplitTypes.PreStart, (int)DriverDayShiftSplit.SplitTypes.PostStart);
             using (var command = connection.CreateCommand())
             {
                 command.CommandText = cmdText;
@@ -457,7 +457,7 @@ namespace DradeVik.Tplus.Data
                         // Only day-scoped rows are clipped to [start, end). End and Global rows
                         // are written whatever their Day, because the second delete above has
                         // already cleared every row of those kinds for this driver and zone.
-                        if (it.SplitInfo != DriverDayShiftSplit.SplitTypes.End && it.SplitInfo != DriverDayShiftSplit.SplitTypes.Global)
+                        if (it.SplitInfo != DriverDayShiftSplit.SplitTypes.PreStart && it.SplitInfo != DriverDayShiftSplit.SplitTypes.PostStart)
                         {
                             if (it.Day < start) continue;
                             // This break assumes items are sorted by Day ascending. With an

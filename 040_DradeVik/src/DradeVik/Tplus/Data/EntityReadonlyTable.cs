@@ -127,7 +127,7 @@ namespace DradeVik.Tplus.Data {
         /// The view lookup needs the view to be sorted on the key columns; Find returns -1 when
         /// nothing matches, which the indexer does not accept.
         /// </summary>
-        public T FindItem(object[] key) {
+        public T FindItem(params object[] key) {
             return Wrap(this._useDefaultView
                 ? this._table.DefaultView[this._table.DefaultView.Find(key)].Row
                 : this._table.Rows.Find(key));

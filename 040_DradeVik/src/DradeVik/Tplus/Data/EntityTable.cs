@@ -14,7 +14,7 @@ namespace DradeVik.Tplus.Data {
         /// The condition is joined with " where " only when it is non-empty; orderby is appended
         /// verbatim, so it must carry its own "order by" or be empty.
         /// </summary>
-        protected EntityTable(SqlConnection sqlc, string table, string cond, string orderby):this(sqlc, DelimJoin("select * from " + table, cond, " where ")+" "+orderby , false) 
+        protected EntityTable(SqlConnection sqlc, string table, string cond, string orderby = null):this(sqlc, DelimJoin("select * from " + table, cond, " where ")+" "+orderby , false) 
         {}
 
         protected EntityTable(SqlConnection sqlConnection, string sql, bool leaveWriteCommandsToCaller = false)

@@ -9,11 +9,8 @@ using DradeVik.Tplus.Data;
 
 
 using System.Diagnostics;
-using DradeVik.Tplus.Data.Adapters;
 using System.Threading.Tasks;
 
-using DradeVik.Tplus.Data.Drivers;
-using Tplus.Common.Util;
 using Tplus.Server.DbMaintenance;
 
 using GaltaFen.DataContract.Enums;

@@ -36,7 +36,7 @@ namespace Tplus.Server.CommonInfringments
     /// <param name="to">range to</param>
     /// <param name="firstNoPauseEvent">first event that is no pause, to calculate the rests after the last rest</param>
     /// <returns>List of rests</returns>
-    public static List<RestTime> CalcDriverRestTimes(EventsCollection events, LawInterpretationParameters parms, List<EventElement> pauses, List<EventElement> ferryTrains, DateTime from, DateTime to, DateTime firstDayStart, NationNumeric driverCountry, out DateTime firstNoPauseEvent, bool isPoliceControlIxvoVia = false, bool isForVehicleView = false)
+    public static List<RestTime> CalcDriverRestTimes(IDriverEventsCursor events, LawInterpretationParameters parms, List<EventElement> pauses, List<EventElement> ferryTrains, DateTime from, DateTime to, DateTime firstDayStart, NationNumeric driverCountry, out DateTime firstNoPauseEvent, bool isPoliceControlIxvoVia = false, bool isForVehicleView = false)
     {
       // driver rests will be stored here..
       List<RestTime> driverRests;
@@ -1177,7 +1177,7 @@ namespace Tplus.Server.CommonInfringments
     /// <summary>
     /// codes part since v63 when we calc teams and 'team' driver modus
     /// </summary>
-    private static bool CheckIfTeamDriveUntilPauseStart(EventsCollection events, DateTime dayStart, DateTime pauseStart, DateTime startRange)
+    private static bool CheckIfTeamDriveUntilPauseStart(IDriverEventsCursor events, DateTime dayStart, DateTime pauseStart, DateTime startRange)
     {
       // check if "team mode" can be used
 

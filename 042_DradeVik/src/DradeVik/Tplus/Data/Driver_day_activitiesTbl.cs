@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using DradeVik.Tplus.Common;
 using DradeVik.Tplus.Common.Tima;
-using DradeVik.Tplus.Common.Tima.Core;
 using DradeVik.Tplus.Entities;
 namespace DradeVik.Tplus.Data {
 

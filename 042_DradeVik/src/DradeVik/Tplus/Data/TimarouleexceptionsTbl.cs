@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 using System;
-using DradeVik.Tplus.Common.Algorithms;
 using System.Collections.Generic;
 using DradeVik.Tplus.Common.Tima;
 
@@ -52,7 +51,7 @@ namespace DradeVik.Tplus.Data
         /// that stamp are returned.
         /// </summary>
         internal TimarouleexceptionsTbl(SqlConnection sqlc, long id_driver, byte[] toStamp )
-            : base(sqlc, "t_timadayexceptions", "id_driver = " + id_driver.ToString() + " AND stamp > " + EntityRow.ToSQLByteString( toStamp ), "order by day") 
+            : base(sqlc, "t_timarouleexceptions", "id_driver = " + id_driver.ToString() + " AND stamp > " + EntityRow.ToSQLByteString( toStamp ), "order by day") 
         {
         }
         /// <summary>

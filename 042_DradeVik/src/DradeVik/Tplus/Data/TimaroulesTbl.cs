@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using DradeVik.Tplus.Common.Algorithms;
 using DradeVik.Tplus.Common.Tima;
 
 

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Data.SqlClient;
 
-using DradeVik.Tplus.Common.Algorithms;
 using DradeVik.Tplus.Common.Tima;
 
 namespace DradeVik.Tplus.Data
@@ -118,6 +117,7 @@ namespace DradeVik.Tplus.Data
         #endregion Maintenance functions
 
     }
+#if SERVER_OLDER_COPIES // out of the build: Data\TimaweekRow.cs has the fuller TimaweekRow (Retreive* members)
     /// <summary>
     /// Table <b>t_timaweeks</b><br>TimaWeeks combine a list of TimaDays into a week template, saving multiple
     /// references to the same TimaDay template and repetitive work.</br>
@@ -194,4 +194,5 @@ namespace DradeVik.Tplus.Data
 		
 		#endregion
     }
+#endif
 }

@@ -297,9 +297,9 @@ namespace DradeVik.Tplus.Server
 			internal double GetValue(DriverActivity.SpanActivities act)
 			{
 				double val = 0.0;
-				// With OnlyDataOwner set, the external share of each activity is subtracted before
+				// With IsOnlyInternalActivity set, the external share of each activity is subtracted before
 				// the factor is applied.
-				if ((Activity & ActivityMap.OnlyDataOwner) > 0)
+				if ((Activity & ActivityMap.IsOnlyInternalActivity) > 0)
 				{
 					if ((Activity & ActivityMap.Drive) > 0)
 						val += (act.Drive - act.DriveExternal) * (double)Rate;

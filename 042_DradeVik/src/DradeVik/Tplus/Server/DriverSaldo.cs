@@ -1626,7 +1626,7 @@ namespace DradeVik.Tplus.Server
 						} 
 						else 
 						{ 
-							nation = (NationNumeric)fromDriverData.Value;
+							nation = (NationNumeric)(byte)fromDriverData;
 						}
 					}
 				}

@@ -382,7 +382,7 @@ namespace DradeVik.Tplus.Server {
 			return string.Format("Supplements from {0} ids: {1} of {2}", _currentDay, _currentSupplement, _supplements.Count);
 		}
 		private int ParseMinutes(string str) {
-			return TplusConverter.ParseMinutes(str, 0, false);
+			return TplusConverter.ParseMinutes(str, 0);
 		}
 		private string FormatMinutes(int duration) {
 			return TplusConverter.FormatMinutes(duration);

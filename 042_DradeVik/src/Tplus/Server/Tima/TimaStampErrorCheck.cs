@@ -257,14 +257,14 @@ namespace Tplus.Server.Tima
         }
 
         /// <summary>
-        /// Logs and returns true only when the handling mode is Log; without an overlap rule
+        /// Logs and returns true only when the handling mode is ResetTimaWork (the caller then ends the Tima work); without an overlap rule
         /// nothing is written, yet true is still returned.
         /// </summary>
         internal bool CheckAndLogOverlap(DateTime current)
         {
             if (_row == null)
                 return false;
-            if (this.OverlapHandling == TimaOverlapHandling.Log)
+            if (this.OverlapHandling == TimaOverlapHandling.ResetTimaWork)
             {
                 LogOverlap(current);
                 return true;

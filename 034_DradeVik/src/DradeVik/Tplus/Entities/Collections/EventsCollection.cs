@@ -12,7 +12,7 @@ namespace DradeVik.Tplus.Entities.Collections
     /// type/subtype filter used by GetNext and GetPrevious. Any change to the content clears
     /// _currentSort so the next Sort call really sorts.
     /// </summary>
-    public class EventsCollection : EntitiesCollection<Event>
+    public partial class EventsCollection : EntitiesCollection<Event>
     {
         public long DbTimestampAtLoadTime { get; set; }
         public DateTime _fromDate;

@@ -5,16 +5,10 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using GaltaFen.DataContract.Calendar;
-using GaltaFen.DataContract.Shared;
 using GaltaFen.DataContract.TachoGroups;
-using Melrilin.Shared.Server.DalUtils.Security;
-using Ict.DalUtils.Common;
-using Ict.DalUtils.Sql;
-using MelriLin.Shared.Server.DBAccess;
-using GaltaFen.DataContract.SpecialDayEntities;
 using System.Data.SqlTypes;
 
-namespace Melrilin.Server.DBEntities.SqlLoaders
+namespace Tplus.Server.DBEntities.SqlLoaders
 {
     /// <summary>
     /// Loads and stores rows of t_driver_supplement. Every method except the connection-string

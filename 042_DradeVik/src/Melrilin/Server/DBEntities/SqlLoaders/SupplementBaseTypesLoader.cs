@@ -5,8 +5,9 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
 using GaltaFen.DataContract.Calendar;
+using DradeVik.Tplus;
 
-namespace Melrilin.Server.DBEntities.SqlLoaders
+namespace Tplus.Server.DBEntities.SqlLoaders
 {
     /// <summary>
     /// Loads, saves and deletes supplement types. Reads for one language go through the view

@@ -6,7 +6,7 @@ using System.Data;
 using System.Data.SqlClient;
 using GaltaFen.DataContract;
 
-namespace Melrilin.Server.DBEntities.SqlLoaders
+namespace Tplus.Server.DBEntities.SqlLoaders
 {
     /// <summary>
     /// Saves, loads and deletes supplement rules together with their ordered conditions, and

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using GaltaFen.DataContract.TachoGroups;
+using DradeVik.Tplus;
 
-namespace Melrilin.Server.DBEntities.SqlLoaders
+namespace Tplus.Server.DBEntities.SqlLoaders
 {
     public class TariffLoader
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using GaltaFen.DataContract.TachoGroups;
 
-namespace Melrilin.Server.DBEntities.SqlLoaders
+namespace Tplus.Server.DBEntities.SqlLoaders
 {
     /// <summary>
     /// Each row is one link between a tariff and a supplement rule; the class holds no state and

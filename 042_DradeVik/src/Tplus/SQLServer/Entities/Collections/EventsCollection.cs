@@ -9,7 +9,7 @@ namespace Tplus.SQLServer.Entities.Collections
   /// Forward cursor over a driver's events. The list is assumed to be sorted by time, because
   /// MoveFirst relies on that order.
   /// </summary>
-  public class EventsCollection
+  public partial class EventsCollection
   {
     public int Index { get; private set; }
     

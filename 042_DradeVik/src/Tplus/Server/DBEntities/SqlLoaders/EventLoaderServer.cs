@@ -5,19 +5,15 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Diagnostics;
 
-using Tplus.Server.DB;
 
 using DradeVik.Tplus;
-using DradeVik.Tplus.DriverActivityReconstruction;
 using DradeVik.Tplus.Common.Tima;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.TachographBaseTypes;
 using DradeVik.Tplus.Common;
-using DradeVik.Tplus.Common.DataCheck;
 using GaltaFen.DataContract.TachoGroups;
-using DradeVik.Tplus.Transactions;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.Activity;
+using DradeVik.Tplus.Factories;
 
 using EventTypes = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes;
 using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
@@ -230,9 +226,9 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                     ((ushort)ActionInfoFlag.ParseError).ToString("d"), //5
                     ((ushort)ActionInfoFlag.FirstRefEvent).ToString("d"),//6
                     ((ushort)ActionInfoFlag.LastRefEvent).ToString("d"),//7
-                    ((ushort)ActionInfoFlag.Verified).ToString("d"),//8
-                    ((ushort)ActionInfoFlag.EventChanged).ToString("d"),//9
-                    ((ushort)ActionInfoFlag.SupplChanged).ToString("d"), //10
+                    ((uint)ActionInfoFlag.Verified).ToString("d"),//8
+                    ((uint)ActionInfoFlag.EventChanged).ToString("d"),//9
+                    ((uint)ActionInfoFlag.SupplChanged).ToString("d"), //10
                     EXCLUDEEVENTTYPESNOVEHICLE, //11
                     from.Date.ToUniversalTime().ToString("s"), //12
                     ACTIVITYEVENTS //13
