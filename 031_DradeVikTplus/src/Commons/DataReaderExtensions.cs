@@ -46,6 +46,14 @@ namespace DradeVik.Tplus
         }
 
         /// <summary>
+        /// Reads the column at ordinal (looked up once before a loop); a NULL gives defaultValue.
+        /// </summary>
+        public static T GetFieldValue<T>(this SqlDataReader reader, int ordinal, T defaultValue)
+        {
+            return reader.IsDBNull(ordinal) ? defaultValue : ConvertValue<T>(reader.GetValue(ordinal));
+        }
+
+        /// <summary>
         /// Reads a column; a NULL gives defaultValue. convert (e.g. reader.GetInt32) reads the value
         /// when given; ordinalsDictionary caches the ordinal per column name over many rows.
         /// </summary>
@@ -86,6 +94,16 @@ namespace DradeVik.Tplus
         public static T GetFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert)
         {
             return GetFieldValue(reader, columnName, default(T), convert, null);
+        }
+
+        /// <summary>
+        /// Reads a column that can be NULL as a boxed value: null for a NULL (convert is not called), else the boxed
+        /// result of convert, which the caller casts back (so a value type such as an enum can come back as null).
+        /// </summary>
+        public static object GetNullableFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert)
+        {
+            int ordinal = reader.GetOrdinal(columnName);
+            return reader.IsDBNull(ordinal) ? null : (object)convert(ordinal);
         }
 
         /// <summary>
