@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using TachoPlus.DbConfigLib.DbCreator;
-using Tplus.Common.Constants;
 using Tplus.Server.DbMaintenance;
 
 namespace TachoPlus.DbConfigLib

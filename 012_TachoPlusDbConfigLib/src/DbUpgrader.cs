@@ -7,7 +7,6 @@ namespace TachoPlus.DbConfigLib
 	using System.Windows.Forms;
 	using DradeVik.Tplus.Common;
 	using DradeVik.Tplus.Logger;
-	using DradeVik.DatabaseUpdate;
     using TachoPlus.Properties;
 
     #endregion

@@ -1,12 +1,10 @@
 using System.Security.Principal;
 using System.Data.SqlClient;
 using System.Web;
-using DradeVik.GUI.Logger;
 using DradeVik.Tplus.Utils;
 using DradeVik.Resources;
 using TachoPlus.Properties;
 using System.Windows.Forms;
-using DradeVik.Tplus.SqlParser;
 using TachoPlus.DbConfigLib._7zip;
 
 namespace TachoPlus.DbConfigLib

@@ -26,6 +26,11 @@ namespace DradeVik.Tplus
         {
             Init(commandText);
         }
+        /// <summary> On the caller's connection, without a transaction.</summary>
+        public SqlCommandWrapper(string commandText, SqlConnection connection)
+            : this(commandText, connection, null)
+        {
+        }
         /// <summary>
         /// On an open connection without a transaction: one of the given isolation level is begun
         /// (and committed by CommitAndClose).

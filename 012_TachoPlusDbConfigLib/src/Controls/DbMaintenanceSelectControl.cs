@@ -8,11 +8,9 @@ using TachoPlus.DbConfigLib.Maintenance;
 using DradeVik.Tplus;
 using DradeVik.Resources;
 using TachoPlus.DbConfigLib.DbCreator;
-using Tplus.Logger;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using TachoPlus.DbConfigLib.DbTmaps;
-using DradeVik.IO;
 using System.IO;
 
 namespace TachoPlus.DbConfigLib.Controls

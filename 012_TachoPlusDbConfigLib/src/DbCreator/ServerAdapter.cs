@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading;
 using System.Diagnostics;
-using DradeVik.GUI.Controls;
 using System.Windows.Forms;
 using System.Reflection.Emit;
 

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Security.Principal;
 using DradeVik.Tplus;
-using Tplus.Server.SPoutput;
 
 namespace TachoPlus.DbConfigLib.DbTdocuments
 {

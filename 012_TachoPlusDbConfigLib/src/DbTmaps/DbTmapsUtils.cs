@@ -10,7 +10,7 @@ namespace TachoPlus.DbConfigLib.DbTmaps
         /// <summary>
         /// Reads the highest schema version in the version table; null means the table has no rows.
         /// </summary>
-        public static int? GetCurrentVersion(SqlConnection conn, SqlTransaction tran)
+        public static int? GetCurrentVersion(SqlConnection conn, SqlTransaction tran = null)
         {
             string queryStr = "select max(db_version) from t_db_version ";
             int? v;

@@ -3,6 +3,7 @@ using System.Data.SqlClient;
 using System.Windows.Forms;
 using DradeVik.Windows.Forms;
 using DradeVik.Resources;
+using DradeVik.Tplus;
 using System.IO;
 using System.ComponentModel;
 using System.Threading.Tasks;

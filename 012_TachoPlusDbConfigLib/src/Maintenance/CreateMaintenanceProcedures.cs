@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Threading;
-using DradeVik.GUI;
 using Dradevik.Tplus.CustomConfig;
 using Tplus.Server.DbMaintenance;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using Tplus.Utils;
 
 namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 {
