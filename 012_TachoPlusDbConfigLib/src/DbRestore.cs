@@ -120,6 +120,9 @@ namespace TachoPlus.DbConfigLib
                         var dbRepair = new DbRepair(new SqlConnectionStringBuilder(SaConnectionStringBuilder.ConnectionString));
                         dbRepair.RepairUser("tplus", true, dbRestoreInfo.DatabaseDestination);
                     }
+                    // A failed or cancelled restore is passed on to the catch below, so that it is
+                    // not reported as done.
+                    task.GetAwaiter().GetResult();
                 }
                 ).ConfigureAwait(true);
 
