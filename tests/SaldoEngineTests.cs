@@ -1,0 +1,39 @@
+using System;
+using DradeVik.Tplus.Common.Tima;
+using DradeVik.Tplus.Utils;
+using GaltaFen.DataContract.TachoGroups;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    /// <summary>
+    /// Pure rules the saldo engine (040-042) rests on: the daylight-saving dates DBTimeZone builds its time zone
+    /// table from, and which activity rows a Tima rule counts.
+    /// </summary>
+    public class SaldoEngineTests
+    {
+        [Fact]
+        public void AdjustmentDate_LastSundayRule_StepsBackInsideTheMonth_FixedRule_IsTheDate()
+        {
+            // EU summer time: the 5th (= last) Sunday of March at 02:00; March 2024 has only four Sundays after the 3rd.
+            var lastSunday = TimeZoneInfo.TransitionTime.CreateFloatingDateRule(new DateTime(1, 1, 1, 2, 0, 0), 3, 5, DayOfWeek.Sunday);
+            Assert.Equal(new DateTime(2024, 3, 31, 2, 0, 0), TimeUtils.GetAdjustmentDate(lastSunday, 2024));
+            var secondSunday = TimeZoneInfo.TransitionTime.CreateFloatingDateRule(new DateTime(1, 1, 1, 2, 0, 0), 3, 2, DayOfWeek.Sunday);
+            Assert.Equal(new DateTime(2024, 3, 10, 2, 0, 0), TimeUtils.GetAdjustmentDate(secondSunday, 2024));
+            var fixedDate = TimeZoneInfo.TransitionTime.CreateFixedDateRule(new DateTime(1, 1, 1, 0, 0, 0), 10, 27);
+            Assert.Equal(new DateTime(2024, 10, 27), TimeUtils.GetAdjustmentDate(fixedDate, 2024));
+        }
+
+        [Fact]
+        public void HasActivity_MatchesOnlyTheActivityBitsARuleCounts()
+        {
+            Assert.True(ActionFlags.HasActivity(ActivityDetailFlags.Drive | ActivityDetailFlags.External, ActionMap.DefaultActionWarnCard));
+            Assert.True(ActionFlags.HasActivity(ActivityDetailFlags.TimaWork, ActionMap.DefaultActionInfoTima));
+            // Card activities are not counted by a Tima-only rule; the External bit (0x100) is the rule's Warn bit, not an activity.
+            Assert.False(ActionFlags.HasActivity(ActivityDetailFlags.Drive, ActionMap.DefaultActionInfoTima));
+            Assert.False(ActionFlags.HasActivity(ActivityDetailFlags.External, ActionMap.Warn | ActionMap.ApplyToTimaRoule));
+            Assert.True(ActionFlags.AllFlagSet(ActionMap.Alert, ActionMap.Warn));
+            Assert.False(ActionFlags.AllFlagSet(ActionMap.Warn, ActionMap.Alert));
+        }
+    }
+}
