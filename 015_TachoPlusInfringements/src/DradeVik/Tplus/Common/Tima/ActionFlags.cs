@@ -7,13 +7,13 @@ namespace DradeVik.Tplus.Common.Tima
     public static class ActionFlags
     {
         /// <summary> True when value has at least one of the bits of flags.</summary>
-        public static bool AnyFlagSet<T>(T value, T flags) where T : struct, IConvertible
+        public static bool AnyFlagSet<T>(this T value, T flags) where T : struct, IConvertible
         {
             return (Convert.ToInt64(value) & Convert.ToInt64(flags)) != 0;
         }
 
         /// <summary> True when value has all the bits of flags.</summary>
-        public static bool AllFlagSet<T>(T value, T flags) where T : struct, IConvertible
+        public static bool AllFlagSet<T>(this T value, T flags) where T : struct, IConvertible
         {
             long f = Convert.ToInt64(flags);
             return (Convert.ToInt64(value) & f) == f;

@@ -177,7 +177,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
         }
 
         /************************************/
-        public List<SupplementTyp> GetList(SqlConnection conn, SqlTransaction tran, string condition, params SqlParameter[] parameters)
+        public List<SupplementTyp> GetList(SqlConnection conn, SqlTransaction tran = null, string condition = null, params SqlParameter[] parameters)
         {
             // The condition is pasted into the SQL as raw text, so callers must build it
             // themselves and pass values through parameters.
