@@ -196,7 +196,8 @@ namespace DradeVik.Tplus.Tima
 
         /// <summary>
         /// How far a recalculation from changed events (from startEvent on) must reach for the Tima stamp state: to
-        /// the day after the first stored day (of the timezone, computed up to toStamp) at or after startEvent whose
+        /// the day after the first stored day (of the timezone, computed up to toStamp) at or after the date of startEvent
+        /// (UTC; the day rows are local dates, the caller widens the end to the next week start anyway) whose
         /// day ends clocked out (timapending = 0); to lastUpdateTill when no such day is stored. With week rules in
         /// the time model one week more, so the week sums around the change are rebuilt. DateTime.MinValue without a
         /// time model or when no event changed before lastUpdateTill.
