@@ -52,7 +52,7 @@ namespace TPlus.Wrapper.Infringement
             var loadInfr = new InfringementPersist(properties, null, null, true);
 
             var list = loadInfr.LoadInfringements(dataStore, driverList, fromDate, toDate, false,
-                InfringementBaseLoader.BlindOutMode.BlindOutNone, true, true, true,
+                InfringementBaseLoader.BlindOutMode.ShowAll, true, true, true,
                 null, false, properties.GSettings.PaneUser.TimeZone, infoHandler);
 
             string lastDriverIdentNum = "";
@@ -172,7 +172,7 @@ namespace TPlus.Wrapper.Infringement
                 List<InfringementIllustrated> infringementList = new List<InfringementIllustrated>();
                 var loadInfr = new InfringementPersist(properties, null, null, true);
                 loadInfr.LoadDriverDayInfringements(dataStore, infringementList, driver.IxDriver, fromMonth, toMonth,
-                    false, InfringementBaseLoader.BlindOutMode.BlindOutNone, head, loadedDriverLaw, true, true, true, false, properties.GSettings.PaneUser.TimeZone, infoHandler, false, null);
+                    false, InfringementBaseLoader.BlindOutMode.ShowAll, head, loadedDriverLaw, true, true, true, false, properties.GSettings.PaneUser.TimeZone, infoHandler, false, null);
 
                 CompanyRiskDetail detail = new CompanyRiskDetail();
                 detail.DriverName = head.Longname;
