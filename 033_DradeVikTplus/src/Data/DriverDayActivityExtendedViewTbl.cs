@@ -709,7 +709,7 @@ WHERE 0=1")
                 _expensesTable = LoadExpensesTable(sqlc, expenseSummaryFrom.Value, expenseSummaryTo.Value, drivers);
             if ((sel & LoadSelector.JoinSupplements) == LoadSelector.JoinSupplements) {
                 SupplTextsTbl = new Supplement_textsTbl(Connection);
-                SupplementBaseTypesList = new SupplementBaseTypesLoader().GetList(Connection, null, null);
+                SupplementBaseTypesList = new SupplementBaseTypesLoader().GetList(Connection);
             }
             // Sequencer is needed only when there are message or detail rows to number, or
             // expenses to summarise.
