@@ -9,6 +9,7 @@ using DradeVik.Tplus.Entities.Interfaces;
 using DradeVik.Tplus.Dss;
 using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.TachoGroups;
 using Tplus.Server.DBEntities.SqlLoaders;
@@ -88,6 +89,17 @@ namespace DradeVik.Tplus.Queries
             events._fromDate = fromUtc;
             events._toDate = toUtc;
             return events;
+        }
+
+        /// <summary>
+        /// The driver's events from from up to to, given in the user's time (TimeZone; as they
+        /// are with ShowUtc), see Load.
+        /// </summary>
+        public EventsCollection LoadDriver(long driverId, DateTime from, DateTime to, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        {
+            TimeZoneInfo timeZoneInfo = ShowUtc ? null : TimeUtils.LoadTimezoneInfo(TimeZone);
+            return Load(driverId, -1, DateTime.SpecifyKind(from, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo),
+                DateTime.SpecifyKind(to, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo), deactivateMirroring, ignoreOverlappedManualEntries);
         }
 
         private static Event Create(SqlDataReader reader)

@@ -6,6 +6,7 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Utils;
 using TachoPlus.Infringements;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract.RestDriveTimeCalculation;
