@@ -240,7 +240,7 @@ namespace TPlus.Wrapper.TaskSchedule
             string txt = "_";
             string txt2 = "";
             // _avgRows was just created, so this tests for an empty result and never for null. No
-            // rows yields a None status that adds nothing to the global tallies.
+            // rows yields a Skip status that adds nothing to the global tallies.
             if (_avgRows?.Count < 1)
             {
                 st = TasksParams.TaskScheduleStatus.Skip;
@@ -345,7 +345,7 @@ namespace TPlus.Wrapper.TaskSchedule
 
         /// <summary>
         /// Adds the next-collection, last-collection, remaining-days and last-event columns to the
-        /// header line. When show is false the status becomes None, so nothing is tallied globally.
+        /// header line. When show is false the status becomes Skip, so nothing is tallied globally.
         /// </summary>
         private void SetNextCollection(
           TaskScheduleLine line,
@@ -906,7 +906,7 @@ namespace TPlus.Wrapper.TaskSchedule
         }
 
         /// <summary>
-        /// None is ignored entirely. Other statuses are OR-ed into _globalStatus and counted. A
+        /// Skip is ignored entirely. Other statuses are OR-ed into _globalStatus and counted. A
         /// sort of int.MaxValue still counts toward the missed or warn count but leaves the max and
         /// sum values untouched. OK items are never counted, only their sort values are kept.
         /// </summary>
@@ -944,7 +944,7 @@ namespace TPlus.Wrapper.TaskSchedule
         private long GetLegacySort() => GlobalMaxSort - (GlobalStatusSort << 31);
 
         /// <summary>
-        /// Relies on the enum ordering Missed &gt; Warn &gt; Ok &gt; None, so a combined flag value
+        /// Relies on the enum ordering Missed &gt; Warn &gt; Ok &gt; Skip, so a combined flag value
         /// maps to its most severe part: 3, 2, 1 or 0.
         /// </summary>
         private int ToLegacyStatus(TasksParams.TaskScheduleStatus st)

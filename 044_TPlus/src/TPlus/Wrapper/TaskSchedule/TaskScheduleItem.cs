@@ -20,7 +20,7 @@ namespace TPlus.Wrapper.TaskSchedule
         public string ToolTipText;
 
         /// <summary>
-        /// A plain header cell: Unknown status, with no link date and no tooltip, so it adds
+        /// A plain header cell: Skip status, with no link date and no tooltip, so it adds
         /// nothing to the OR-ed line status.
         /// </summary>
         public TaskScheduleItem(string text, int width) : this(TasksParams.TaskScheduleStatus.Skip, text, width, null, null)

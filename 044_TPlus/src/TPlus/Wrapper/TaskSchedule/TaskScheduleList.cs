@@ -122,8 +122,8 @@ namespace TPlus.Wrapper.TaskSchedule
             }
         }
         /// <summary>
-        /// When the stored mask holds only bits up to NotDue, any asked status above NotDue masks
-        /// to Unknown. Once a higher bit is stored, plain AND applies. This relies on the enum's
+        /// When the stored mask holds only bits up to Ok, any asked status above Ok masks
+        /// to Skip. Once a higher bit is stored, plain AND applies. This relies on the enum's
         /// ordering.
         /// </summary>
         public TasksParams.TaskScheduleStatus MaskShow(TasksParams.TaskScheduleStatus stati)
