@@ -14,5 +14,13 @@ namespace DradeVik.Tplus
         {
             return new LoadEvents(this, timeZone, showUtc);
         }
+
+        /// <summary>
+        /// An event loader for the local time zone.
+        /// </summary>
+        public LoadEvents CreateLoadEvents()
+        {
+            return CreateLoadEvents(null, false);
+        }
     }
 }

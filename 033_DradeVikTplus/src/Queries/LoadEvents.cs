@@ -47,6 +47,12 @@ namespace DradeVik.Tplus.Queries
         /// </summary>
         public EventsCollection Load(long driverId, long vehicleId, DateTime fromUtc, DateTime toUtc, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
         {
+            using (SqlConnection connection = _dss.GetSqlConnection(180))
+                return Load(connection, driverId, vehicleId, fromUtc, toUtc, deactivateMirroring, ignoreOverlappedManualEntries);
+        }
+
+        private static EventsCollection Load(SqlConnection connection, long driverId, long vehicleId, DateTime fromUtc, DateTime toUtc, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        {
             string condition = driverId > 0
                 ? "ai.actuator = @id" + (deactivateMirroring ? " and e.etype <> @vehicleType" : "")
                 : "ei.eventsource = @id" + (deactivateMirroring ? " and e.etype = @vehicleType" : "");
@@ -63,7 +69,6 @@ namespace DradeVik.Tplus.Queries
                 order by e.edatetime, e.ix_event";
 
             var events = new EventsCollection();
-            using (SqlConnection connection = _dss.GetSqlConnection(180))
             using (var command = new SqlCommand(sql, connection))
             {
                 command.CommandTimeout = 180;
@@ -97,9 +102,22 @@ namespace DradeVik.Tplus.Queries
         /// </summary>
         public EventsCollection LoadDriver(long driverId, DateTime from, DateTime to, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
         {
+            return Load(driverId, -1, ToUtc(from), ToUtc(to), deactivateMirroring, ignoreOverlappedManualEntries);
+        }
+
+        /// <summary>
+        /// The vehicle's events from from up to to (the user's time, as LoadDriver) on the caller's
+        /// connection, see Load.
+        /// </summary>
+        public EventsCollection LoadVehicle(long vehicleId, DateTime from, DateTime to, SqlConnection connection, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        {
+            return Load(connection, -1, vehicleId, ToUtc(from), ToUtc(to), deactivateMirroring, ignoreOverlappedManualEntries);
+        }
+
+        private DateTime ToUtc(DateTime userTime)
+        {
             TimeZoneInfo timeZoneInfo = ShowUtc ? null : TimeUtils.LoadTimezoneInfo(TimeZone);
-            return Load(driverId, -1, DateTime.SpecifyKind(from, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo),
-                DateTime.SpecifyKind(to, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo), deactivateMirroring, ignoreOverlappedManualEntries);
+            return DateTime.SpecifyKind(userTime, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo);
         }
 
         private static Event Create(SqlDataReader reader)
