@@ -65,14 +65,14 @@ namespace TPlus.Wrapper.DashboardManagement
 			return vehicles.Count(x => x.ReferenceCount > 0).ToString();
 		}
 
-		private int GetDriverAmountWithData(List<Driver> drivers)
+		private int GetDriverAmountWithData(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			// A driver counts as having data only when HasNoData is exactly String.Empty; a null
 			// HasNoData does not count.
 			return drivers.Count(x => x.HasNoData == String.Empty);
 		}
 
-		private string GetDriverAmountWithDataFormatted(List<Driver> drivers)
+		private string GetDriverAmountWithDataFormatted(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			if (drivers.Count == 0)
 			{
@@ -82,7 +82,7 @@ namespace TPlus.Wrapper.DashboardManagement
 			return GetDriverAmountWithData(drivers).ToString();
 		}
 
-		private string GetDriversWithDataFormatted(List<Driver> drivers)
+		private string GetDriversWithDataFormatted(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			if (drivers.Count == 0)
 			{
@@ -112,7 +112,7 @@ namespace TPlus.Wrapper.DashboardManagement
 			return (int)Math.Ceiling(totalDays / referenceDays.Count);
 		}
 
-		private string GetBacklog(List<Driver> drivers)
+		private string GetBacklog(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			if (drivers.Count == 0)
 			{
