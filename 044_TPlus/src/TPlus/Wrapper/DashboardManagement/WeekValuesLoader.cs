@@ -6,6 +6,7 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Utils;
 using TPlus.Wrapper.Driver;
 using GaltaFen.DataContract.WeekValues;
 
@@ -115,13 +116,13 @@ namespace TPlus.Wrapper.DashboardManagement
 					entry.LawTimeMax = da.Law_maxwork;
 					entry.Drive = da.Drive;
 					entry.Work = da.Work;
-					entry.ArchivedState = da.WeekIsFullyArchived ? ArchivedState.FullyArchived : ArchivedState.NotFullyArchived;
+					entry.ArchivedState = da.WeekIsFullyArchived ? ArchivedState.FullyArchived : ArchivedState.PartiallyArchived;
 					entry.LocalPaidMinutes = da.LocalPaidMinutes;
 				}
 				else
 				{
-					// A null result is reported as NoWeekData with the figures left at defaults.
-					entry.ArchivedState = ArchivedState.NoWeekData;
+					// A null result is reported as NotArchived with the figures left at defaults.
+					entry.ArchivedState = ArchivedState.NotArchived;
 				}
 				result.Add(entry);
 			}
