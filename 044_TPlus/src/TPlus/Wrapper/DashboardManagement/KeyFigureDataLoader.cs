@@ -49,11 +49,11 @@ namespace TPlus.Wrapper.DashboardManagement
 			var vehicles = loadTree.GetVehicles(_userId, _parentList);
 
 			keyFigureEntries[(int)KeyFigureType.Backlog].Value = GetBacklog(drivers);
-			keyFigureEntries[(int)KeyFigureType.DriversWithDataPercentage].Value = GetDriversWithDataFormatted(drivers);
-			keyFigureEntries[(int)KeyFigureType.DefinedDriverAmount].Value = drivers.Count.ToString();
-			keyFigureEntries[(int)KeyFigureType.DefinedVehicleAmount].Value = vehicles.Count.ToString();
-			keyFigureEntries[(int)KeyFigureType.DriverWithDataAmount].Value = GetDriverAmountWithDataFormatted(drivers);
-			keyFigureEntries[(int)KeyFigureType.VehicleWithDataAmount].Value = GetVehicleAmountWithDataFormatted(vehicles);
+			keyFigureEntries[(int)KeyFigureType.DriversWithData].Value = GetDriversWithDataFormatted(drivers);
+			keyFigureEntries[(int)KeyFigureType.DriverAmount].Value = drivers.Count.ToString();
+			keyFigureEntries[(int)KeyFigureType.VehicleAmount].Value = vehicles.Count.ToString();
+			keyFigureEntries[(int)KeyFigureType.DriverAmountWithData].Value = GetDriverAmountWithDataFormatted(drivers);
+			keyFigureEntries[(int)KeyFigureType.VehicleAmountWithData].Value = GetVehicleAmountWithDataFormatted(vehicles);
 		}
 
 		private string GetVehicleAmountWithDataFormatted(List<VehicleItem> vehicles)
