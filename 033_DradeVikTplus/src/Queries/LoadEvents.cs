@@ -9,6 +9,7 @@ using DradeVik.Tplus.Entities.Interfaces;
 using DradeVik.Tplus.Dss;
 using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
+using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.TachoGroups;
 using Tplus.Server.DBEntities.SqlLoaders;
@@ -46,6 +47,12 @@ namespace DradeVik.Tplus.Queries
         /// </summary>
         public EventsCollection Load(long driverId, long vehicleId, DateTime fromUtc, DateTime toUtc, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
         {
+            using (SqlConnection connection = _dss.GetSqlConnection(180))
+                return Load(connection, driverId, vehicleId, fromUtc, toUtc, deactivateMirroring, ignoreOverlappedManualEntries);
+        }
+
+        private static EventsCollection Load(SqlConnection connection, long driverId, long vehicleId, DateTime fromUtc, DateTime toUtc, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        {
             string condition = driverId > 0
                 ? "ai.actuator = @id" + (deactivateMirroring ? " and e.etype <> @vehicleType" : "")
                 : "ei.eventsource = @id" + (deactivateMirroring ? " and e.etype = @vehicleType" : "");
@@ -62,7 +69,6 @@ namespace DradeVik.Tplus.Queries
                 order by e.edatetime, e.ix_event";
 
             var events = new EventsCollection();
-            using (SqlConnection connection = _dss.GetSqlConnection(180))
             using (var command = new SqlCommand(sql, connection))
             {
                 command.CommandTimeout = 180;
@@ -88,6 +94,30 @@ namespace DradeVik.Tplus.Queries
             events._fromDate = fromUtc;
             events._toDate = toUtc;
             return events;
+        }
+
+        /// <summary>
+        /// The driver's events from from up to to, given in the user's time (TimeZone; as they
+        /// are with ShowUtc), see Load.
+        /// </summary>
+        public EventsCollection LoadDriver(long driverId, DateTime from, DateTime to, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        {
+            return Load(driverId, -1, ToUtc(from), ToUtc(to), deactivateMirroring, ignoreOverlappedManualEntries);
+        }
+
+        /// <summary>
+        /// The vehicle's events from from up to to (the user's time, as LoadDriver) on the caller's
+        /// connection, see Load.
+        /// </summary>
+        public EventsCollection LoadVehicle(long vehicleId, DateTime from, DateTime to, SqlConnection connection, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        {
+            return Load(connection, -1, vehicleId, ToUtc(from), ToUtc(to), deactivateMirroring, ignoreOverlappedManualEntries);
+        }
+
+        private DateTime ToUtc(DateTime userTime)
+        {
+            TimeZoneInfo timeZoneInfo = ShowUtc ? null : TimeUtils.LoadTimezoneInfo(TimeZone);
+            return DateTime.SpecifyKind(userTime, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo);
         }
 
         private static Event Create(SqlDataReader reader)

@@ -49,11 +49,11 @@ namespace TPlus.Wrapper.DashboardManagement
 			var vehicles = loadTree.GetVehicles(_userId, _parentList);
 
 			keyFigureEntries[(int)KeyFigureType.Backlog].Value = GetBacklog(drivers);
-			keyFigureEntries[(int)KeyFigureType.DriversWithDataPercentage].Value = GetDriversWithDataFormatted(drivers);
-			keyFigureEntries[(int)KeyFigureType.DefinedDriverAmount].Value = drivers.Count.ToString();
-			keyFigureEntries[(int)KeyFigureType.DefinedVehicleAmount].Value = vehicles.Count.ToString();
-			keyFigureEntries[(int)KeyFigureType.DriverWithDataAmount].Value = GetDriverAmountWithDataFormatted(drivers);
-			keyFigureEntries[(int)KeyFigureType.VehicleWithDataAmount].Value = GetVehicleAmountWithDataFormatted(vehicles);
+			keyFigureEntries[(int)KeyFigureType.DriversWithData].Value = GetDriversWithDataFormatted(drivers);
+			keyFigureEntries[(int)KeyFigureType.DriverAmount].Value = drivers.Count.ToString();
+			keyFigureEntries[(int)KeyFigureType.VehicleAmount].Value = vehicles.Count.ToString();
+			keyFigureEntries[(int)KeyFigureType.DriverAmountWithData].Value = GetDriverAmountWithDataFormatted(drivers);
+			keyFigureEntries[(int)KeyFigureType.VehicleAmountWithData].Value = GetVehicleAmountWithDataFormatted(vehicles);
 		}
 
 		private string GetVehicleAmountWithDataFormatted(List<VehicleItem> vehicles)
@@ -65,14 +65,14 @@ namespace TPlus.Wrapper.DashboardManagement
 			return vehicles.Count(x => x.ReferenceCount > 0).ToString();
 		}
 
-		private int GetDriverAmountWithData(List<Driver> drivers)
+		private int GetDriverAmountWithData(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			// A driver counts as having data only when HasNoData is exactly String.Empty; a null
 			// HasNoData does not count.
 			return drivers.Count(x => x.HasNoData == String.Empty);
 		}
 
-		private string GetDriverAmountWithDataFormatted(List<Driver> drivers)
+		private string GetDriverAmountWithDataFormatted(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			if (drivers.Count == 0)
 			{
@@ -82,7 +82,7 @@ namespace TPlus.Wrapper.DashboardManagement
 			return GetDriverAmountWithData(drivers).ToString();
 		}
 
-		private string GetDriversWithDataFormatted(List<Driver> drivers)
+		private string GetDriversWithDataFormatted(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			if (drivers.Count == 0)
 			{
@@ -112,7 +112,7 @@ namespace TPlus.Wrapper.DashboardManagement
 			return (int)Math.Ceiling(totalDays / referenceDays.Count);
 		}
 
-		private string GetBacklog(List<Driver> drivers)
+		private string GetBacklog(List<GaltaFen.DataContract.Driver> drivers)
 		{
 			if (drivers.Count == 0)
 			{
