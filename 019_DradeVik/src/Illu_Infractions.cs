@@ -429,7 +429,7 @@ public partial class Illu_Infractions
         // licences that have _addData), control-period line, active days, time-zone line, each
         // advancing Y by its height.
         _zf.Y += 8;
-        float widthHeaderInfringements = DrawHeaderInfringements(_graph);
+        float widthHeaderInfringements = DrawHeaderInfringements(_graph, false);
         _zf.Y += widthHeaderInfringements + 10 * _scaleFactor;
         if (TachoPlus.Licensing.LicenceFlags.IsPoliceControl)
         {
@@ -647,7 +647,7 @@ public partial class Illu_Infractions
     {
         // Row texts and totals come from the computed collection totals, the law settings and
         // tariff, with printing passed on.
-        var tSumsI = InfractionTexts.GetInfringementSummaries(infringementCollectionTotals, _dRoules.LawSettings, _dRoules.TarifName, printing);
+        var tSumsI = InfractionTexts.GetInfringementSummaries(infringementCollectionTotals, _dRoules.LawSettings, _dRoules.TarifName, printing, false);
 
         // Text wraps inside 630 units; a row reserves two lines when the measured width exceeds
         // that, and text needing more is cut off by the layout rectangle.

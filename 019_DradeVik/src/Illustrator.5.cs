@@ -16,6 +16,7 @@ using System.Drawing.Printing;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes;
+using Enums = DradeVik.Tplus.TachographBaseTypes.Enums;
 
 using GaltaFen.DataContract.TachoGroups;
 

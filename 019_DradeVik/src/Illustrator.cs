@@ -9,6 +9,7 @@
  */
 using Dradevik.Tplus.Printing;
 using DradeVik.Resources;
+using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Utils;
@@ -122,7 +123,7 @@ public partial class Illustrator : IDisposable
         var driversBrush = Brushes.LightGray;
         foreach (var pa in Rules.UsagePeriods)
         {
-            if (pa.IsSameDriverActuator(actuator))
+            if (pa.IsSameDriverActuator(actuator, actuator?.Name))
                 if (pa.Marked > 0)
                 {
                     driversBrush = new SolidBrush(MainProperties.GetDriverBackgroundColor(pa.Marked));
@@ -252,7 +253,7 @@ public partial class Illustrator : IDisposable
             }
             // The add-on times for the gap before the download are computed once for the day and
             // then passed to every shift row.
-            Rules.CalcAddOnTimesForGapBetweenLastEventAndDownloadTime(day, ref addTime, ref addWork, ref addBreak);
+            Rules.CalcAddOnTimesForGapBetweenLastEventAndDownloadTime(day, out addTime, out addWork, out addBreak);
             for (var i = 0; i < daysDrivePeriods.Count; i++)
             {
                 var activity = daysDrivePeriods.Get(i);
@@ -296,7 +297,7 @@ public partial class Illustrator : IDisposable
         var tsWork = TimeSpan.Zero;
         var tsShift = TimeSpan.Zero;
         var tsBreak = TimeSpan.Zero;
-        Rules.CalcActivityTimes(activity, addonDrive, addonWork, addonStandby, ref tsDrive, ref tsStandby, ref tsWork, ref tsShift, ref tsBreak);
+        Rules.CalcActivityTimes(activity, addonDrive, addonWork, addonStandby, out tsDrive, out tsStandby, out tsWork, out tsShift, out tsBreak);
         //drive
         graph.DrawImage(Resources.ImageLists.Drive, positionPortrait + 197 * _scaleFactor + xShift * 2, yPosition + 1, 12, 12);
         graph.DrawString(tsDrive.FormatTimeSpan(), nFont, _brushForeGround, positionPortrait + 212 * _scaleFactor + xShift * 2, yPosition);
@@ -363,7 +364,7 @@ public partial class Illustrator : IDisposable
         var tsExtraWork = TimeSpan.Zero;
         var workTime = TimeSpan.Zero;
         var tsShift = TimeSpan.Zero;
-        Rules.CalcDayTimes(day, ref driveTime, ref standbyTime, ref breakTime, ref tsExtraWork, ref workTime, ref tsShift);
+        Rules.CalcDayTimes(day, out driveTime, out standbyTime, out breakTime, out tsExtraWork, out workTime, out tsShift);
         //drive
         graph.DrawImage(Resources.ImageLists.Drive, (pos.X + 335 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
         graph.DrawString(driveTime.FormatTimeSpan(), nFont, _brushForeGround, (pos.Location.X + 350 * scaleFactor) + (xShift * 2), yPosition);

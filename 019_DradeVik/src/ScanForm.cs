@@ -1052,7 +1052,7 @@ public class ScanForm : Form
 			// Depends on the order of the MissNodeResult values: any state at or above the
 			// recommended-nodes flag counts as missing. This overrides the validation colour,
 			// lists the missing blocks and turns off SaveOnOK and the save branch below.
-			if (scanData.MissNodeState >= MissNodeResult.Warn)
+			if (scanData.MissNodeState >= DradeVik.Tplus.Entities.MissNodeResult.Warn)
 			{
 				statusRow.BackColor = Color.Red;
 				statusRow.Text = TextResources.GetText(6488, "Fehlen folgende empfohlene Datenblöcke:") + "\n" + ScanData.TranslateMissedNodes(scanData.MissNodeList);

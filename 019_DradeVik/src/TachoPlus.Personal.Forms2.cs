@@ -614,7 +614,7 @@ public partial class FormPersonal2 : Form
         this._zoomStufe = 1;
         // The infringement graphs follow showInfringements, while HideInfringements above holds
         // its inverse.
-        this._illustrator.ShowInfringementGraphs = (showInfringements ? TreeState.True : TreeState.False);
+        this._illustrator.ShowInfringementGraphs = (showInfringements ? Illustrator.TreeState.True : Illustrator.TreeState.False);
         // When ignoreVehicleFiles is set and the loaded data's reference type is not
         // VehicleChangeInformant, the method returns without printing; both exits return true.
         if (ignoreVehicleFiles && _currentScanData != null && _currentScanData.ReferenceData.Type != ReferenceTypes.VehicleChangeInformant)

@@ -26,6 +26,21 @@ namespace TachoPlus.Properties
         }
 
         /// <summary>
+        /// Brings the loaded settings up to the 4.0 store, once per store: the version reached is kept
+        /// in the settings (Main, settingsVersion) and raised at the end, as the download defaults of
+        /// MainProperties.UpdateSettingsAfterLogin are. No older layout is known that needs moving, so
+        /// a store below 4.0 is only marked as upgraded.
+        /// </summary>
+        public static void CheckAndUpgradeSettingsTo40()
+        {
+            const int version40 = 40;
+            if (MainProperties.GSetting.GetParam("Main", "settingsVersion", 0, STypes.Global) < version40)
+            {
+                MainProperties.GSetting.SetParam("Main", "settingsVersion", STypes.Global, version40);
+            }
+        }
+
+        /// <summary>
         /// The folder chosen for police case documents, or the application data folder when none
         /// is set.
         /// </summary>

@@ -173,7 +173,7 @@ namespace TPlus.controls
             try
             {
 
-                var e2 = TplusConverter.ParseMinutes(((TextBox)sender).Text, 0, false);
+                var e2 = TplusConverter.ParseMinutes(((TextBox)sender).Text, 0);
                 // A negative result or any exception from parsing resets the box to 0:00. Only the
                 // success path restores the WindowText fore colour and rewrites the text in the
                 // form FormatMinutes produces, so a reset leaves the colour as it was.

@@ -977,7 +977,7 @@ namespace TachoPlus.Personal
                             // with this exact request.
                             requestStr = lic1.GetRequestStr();
                             // Direct connection: all proxy arguments are passed as empty strings.
-                            if (!MainApp.InternetConn2.IsProxyUsed)
+                            if (!MainApp.InternetConn.IsProxyUsed)
                             {
                                 m_lr.registrateSOAP(requestStr, string.Format("{0}", lic1.LicenceNumber), string.Format("{0}", lic1.LicenceType), Application.ProductVersion, Environment.OSVersion.Version.ToString(), Environment.OSVersion.VersionString, extmicrowarestr, tx_name.Text, MainProperties.Fname, MainProperties.Name, tx_plz.Text, "",
                                     "", "", tx_email.Text, "", "", "", "", "", out ReleaseNumber, out ErrorCode);
@@ -995,7 +995,7 @@ namespace TachoPlus.Personal
                                 string proxyport = "";
                                 // When the connection supplies no proxy object, the host name and
                                 // port are taken from the settings host text instead.
-                                IWebProxy prox = MainApp.InternetConn2.Proxy;
+                                IWebProxy prox = MainApp.InternetConn.Proxy;
                                 DradeVik.CryptIO c = new DradeVik.CryptIO(MainProperties.ApplicationName);
                                 if (prox == null)
                                 {
@@ -1026,7 +1026,7 @@ namespace TachoPlus.Personal
                                 // the connection reports that authentication is needed), the
                                 // password, the host name and the proxy object.
                                 m_lr.registrateSOAP(requestStr, string.Format("{0}", lic1.LicenceNumber), string.Format("{0}", lic1.LicenceType), Application.ProductVersion, Environment.OSVersion.Version.ToString(), Environment.OSVersion.VersionString, extmicrowarestr, tx_name.Text, MainProperties.Fname, MainProperties.Name, tx_plz.Text, "",
-                                    "", "", tx_email.Text, proxyport, MainApp.InternetConn2.ProxyAuthenticationNeeded ? MainProperties.GSetting.PaneProxy.Username : "", password, "", proxyname, prox, out ReleaseNumber, out ErrorCode);
+                                    "", "", tx_email.Text, proxyport, MainApp.InternetConn.ProxyAuthenticationNeeded ? MainProperties.GSetting.PaneProxy.Username : "", password, "", proxyname, prox, out ReleaseNumber, out ErrorCode);
                                 if (threading)
                                 {
                                     Thread.Sleep(500);

@@ -10,7 +10,7 @@ namespace TachoPlus.Personal
 {
     public class IllustrateTabs
     {
-        private float[] _tab = new float[0];
+        private int[] _tab = new int[0];
 
         public IllustrateTabs(Font fontForLine)
         {
@@ -20,8 +20,8 @@ namespace TachoPlus.Personal
         /// <summary>The font the table's lines are drawn and measured in.</summary>
         public Font FontForLine { get; private set; }
 
-        /// <summary>Column widths by column index.</summary>
-        public float[] Tab
+        /// <summary>Column widths by column index, in whole units (a header keeps its left edge as an integer).</summary>
+        public int[] Tab
         {
             get { return _tab; }
         }
@@ -33,7 +33,7 @@ namespace TachoPlus.Personal
         {
             if (index >= _tab.Length)
                 System.Array.Resize(ref _tab, index + 1);
-            _tab[index] = graphics.MeasureString(sample, FontForLine).Width;
+            _tab[index] = (int)graphics.MeasureString(sample, FontForLine).Width;
         }
 
         /// <summary>
@@ -41,10 +41,10 @@ namespace TachoPlus.Personal
         /// </summary>
         public int GetTabSize(int index)
         {
-            float sum = 0;
+            int sum = 0;
             for (int i = 0; i <= index && i < _tab.Length; i++)
                 sum += _tab[i];
-            return (int)sum;
+            return sum;
         }
     }
 }

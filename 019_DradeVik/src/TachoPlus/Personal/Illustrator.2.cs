@@ -268,7 +268,7 @@ namespace TachoPlus.Personal
         // 1 = 3.
         if (Rules != null && _isLicenceExpertOrPoliceControl){
           graphics.DrawString(TextResources.GetText(3864, "Aktive Tage:"), TFont, textbrush, pos.X, pos.Y + 2f);
-          text = string.Format("{0} ", Rules.DriveActivities.CountDays(dateTime1, dateTime2));
+          text = string.Format("{0} ", DurationCalculation.CountDays(Rules.DriveActivities, dateTime1, dateTime2));
           text += TextResources.GetText(3865, "von insgesamt {0} Tagen.", (int)(dateTime2 - dateTime1).TotalDays + 1);
           graphics.DrawString(text, TFont, _brushForeGround, (float)(pos.X) + num, pos.Y + 2f);
           pos.Y = pos.Y + (int)TFont.GetHeight() + 2;

@@ -261,7 +261,7 @@ namespace DradeVik.Tplus.Migration
 
                     Vehicle vehicleCard = Vehicle.CreateDeep(-1);
                     vehicleCard.EventSource = es;
-                    vehicleCard.SetTachographType(Tplus.TachographBaseTypes.TachographTypes.DigitalTachograph);
+                    vehicleCard.SetTachographType(Tplus.TachographTypes.DigitalTacho);
                     vehicleCard.IdentificationNumber = Encoding.ASCII.GetString(es.Matric);
                     // The registration number is stored as UTF-16 bytes, unlike the UTF-8
                     // identification of the event source.

@@ -12,6 +12,7 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.TachographBaseTypes;
+using Enums = DradeVik.Tplus.TachographBaseTypes.Enums;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -120,7 +120,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
     {
       try
       {
-        int minutes = TplusConverter.ParseMinutes(this.textBox_drivePeriodeBreaktime.Text, 0, false);
+        int minutes = TplusConverter.ParseMinutes(this.textBox_drivePeriodeBreaktime.Text, 0);
         if (minutes < 0)
         {
           this.textBox_drivePeriodeBreaktime.Text = "7:00";

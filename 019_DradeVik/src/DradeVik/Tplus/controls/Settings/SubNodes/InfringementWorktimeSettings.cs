@@ -123,7 +123,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
                 // shows the converter's own format. A negative count, or any exception from
                 // parsing, replaces the text with 7:00. e.Cancel is never set, so focus can always
                 // leave the box.
-                int workMinutes = TplusConverter.ParseMinutes(this.textBox_workHours.Text, 0, false);
+                int workMinutes = TplusConverter.ParseMinutes(this.textBox_workHours.Text, 0);
 
                 if (workMinutes >= 0)
                 {
