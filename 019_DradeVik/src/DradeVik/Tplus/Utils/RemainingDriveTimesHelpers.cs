@@ -168,7 +168,9 @@ namespace DradeVik.Tplus.Utils
             }
             values.RemainingDriveTimeToPause = law.DrivetimeWithoutPause - values.DriveTimeSincePause;
 
-            DateTime day = (dataTime > DateTime.MinValue ? dataTime : reportTime).Date;
+            // The times of the report's day, with the time from the latest activity to the
+            // download added.
+            DateTime day = reportTime.Date;
             if (day > DateTime.MinValue)
             {
                 _rules.CalcDayTimes(day, out TimeSpan driveTime, out TimeSpan standByTime, out TimeSpan workTimeCard, out TimeSpan workTimeTima, out TimeSpan workTime, out TimeSpan totalWorkTime);
