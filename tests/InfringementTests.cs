@@ -30,8 +30,8 @@ namespace TachoPlus.Tests
         private static readonly double[] Normal = { 4, 0.75, 4 };          // 8 h driving, 45 min break
         private static readonly double[] TenHours = { 4.5, 0.75, 4.5, 0.75, 1 }; // an extended (10 h) day
 
-        // The settings list counts the tariffs without Italy 2007 (option 4001 off): 13 is Portugal, 14 Croatia.
-        private const int Italy = 6, Portugal = 13, Croatia = 14;
+        // The setting Country_idx holds the tariff's InfringementCountry.
+        private const int Italy = (int)InfringementCountry.Italy, Portugal = (int)InfringementCountry.Portugal, Croatia = (int)InfringementCountry.Croatia;
 
         private static Event Ev(DateTime time, EventSubtypes subtype)
         {

@@ -758,6 +758,8 @@ namespace TachoPlus.Personal
             // 
             // toolStripContainer1.TopToolStripPanel
             // 
+            // Mono's ToolStripPanel refuses a transparent back colour (ArgumentException); .NET Framework takes it.
+            if (Type.GetType("Mono.Runtime") == null)
             this.toolStripContainer1.TopToolStripPanel.BackColor = System.Drawing.Color.Transparent;
             // 
             // pn_zf

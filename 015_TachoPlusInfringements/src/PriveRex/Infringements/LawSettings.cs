@@ -584,9 +584,7 @@ namespace TachoPlus.Infringements {
             this.OptionPeriodeBreakWork = this._settings.PaneOptionsLawWorktime.DoDrivePeriodCorrection;
             this.OptionPeriodeBreakMidnight = this._settings.PaneOptionsLawWorktime.OnlyThruMidnight;
             this.IgnoreOutOfScopeTreatment = this._settings.PaneInfringements.IgnoreOUTforInfractions;
-            // Country_idx is the position in the tariff list, which leaves Italy 2007 out without option 4001.
-            int countryIdx = this._settings.PaneInfringements.Country_idx;
-            this.TarifCountry = (InfringementCountry)(countryIdx >= (int)InfringementCountry.Italy_2007 && !this._settings.ProgOptions.Law_Italy2007_4001 ? countryIdx + 1 : countryIdx);
+            this.TarifCountry = (InfringementCountry)this._settings.PaneInfringements.Country_idx;
             this.TimaIsWorkLaw = this._settings.PaneInfringements.TimaIsWorkLaw;
             this.EuLawWeekAverageSpan = this._settings.PaneInfringements.EuLawWeekAverageSpan;
             this.AllowMultipleWeeklyRestsInfractionsInAWeek = this._settings.PaneInfringements.AllowMultipleWeeklyRestsInfractionsInAWeek;

@@ -1,8 +1,8 @@
 namespace DradeVik.Tplus.Common.Infringement
 {
     /// <summary>
-    /// Country whose fine tariff applies (LawSettings.TarifCountry maps the setting Country_idx,
-    /// a position in the tariff list, to it). The numbers are those of TarifCatalog (and of 014's
+    /// Country whose fine tariff applies (the setting Country_idx holds it; LawSettings.TarifCountry
+    /// and 019's readers cast it to this enum). The numbers are those of TarifCatalog (and of 014's
     /// InfriCountries.Country); countries without a catalogue there follow from 17 on. Callers
     /// compare by order (for example "above Italy_2007"), so keep the values as they are.
     /// </summary>
