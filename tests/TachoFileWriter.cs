@@ -67,9 +67,10 @@ namespace TachoPlus.Tests
         /// 00:00 and the given activity from the given minute of that day. Gen1: the files of the
         /// Tachograph application (tag 00, 128-byte signatures). Gen2 (Gen2v1): the files of the
         /// Tachograph_G2 application (tag 02), with their Gen2 sizes, and no certificate files.
+        /// A restMinute ends the activity with a break/rest from that minute.
         /// </summary>
         public static byte[] DriverCard(bool gen2, string cardNumber, string surname, string firstNames,
-            DateTime day, int activity, int minute, string registration)
+            DateTime day, int activity, int minute, string registration, int restMinute = -1)
         {
             var w = new TachoFileWriter();
             int tag = gen2 ? 2 : 0;
@@ -96,9 +97,11 @@ namespace TachoPlus.Tests
             w.Ef(0x0504, tag, f =>
             {
                 // oldest and newest record at 0: one daily record of rest at 00:00 and the activity at minute
-                const int length = 12 + 2 * 2;
+                int length = 12 + 2 * (restMinute < 0 ? 2 : 3);
                 f.U16(0).U16(0).U16(0).U16(length).Time(day).U16(0x0001).U16(120)
-                    .Activity(0, 0).Activity(activity, minute).Zeros(activityLength - length);
+                    .Activity(0, 0).Activity(activity, minute);
+                if (restMinute >= 0) f.Activity(0, restMinute);
+                f.Zeros(activityLength - length);
             });
             int vehicleSize = gen2 ? 31 + 17 : 31, placeSize = gen2 ? 21 : 10;
             w.Ef(0x0505, tag, f =>

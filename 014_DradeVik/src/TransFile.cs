@@ -459,6 +459,7 @@ public class TransFile
     private void scanner_OnDataScanned(ScanData scanData)
     {
         this.ScanData = scanData;
+        this.events = scanData.Events;
     }
 
     /// <summary>
