@@ -88,5 +88,28 @@ namespace TachoPlus.Tests
                 Assert.Contains(Enumerable.Range(5 + 865, 120).SelectMany(x => Enumerable.Range(row.Y, 12).Select(y => bmp.GetPixel(x, y))), c => c.R < 128);
             }
         }
+        [Fact]
+        public void PrintedOnShortPagesTheReportResumesOnTheNextPageUntilDone()
+        {
+            using (var bmp = new Bitmap(1000, 1500))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                PGraphics graph = g;
+                var (rules, illustrator, _) = WithTariff(InfringementCountry.Portugal, () => Load(g, ViewModes.Report2));
+                illustrator.InitFontsAndFontSizeFactor(graph, true);
+                DateTime cEnde = illustrator.CardLast.Date, cAnfang = cEnde.AddDays(-29);
+                var report = WithTariff(InfringementCountry.Portugal, () => new Illu_Infractions(rules, illustrator, new PanelSpots(), new PanelSpots()));
+                var pages = new System.Collections.Generic.List<bool>();
+                // Pages 250 px high: the header, the overview and the first group fill the first page,
+                // the printer adapter calls again on a new page and the two other groups follow.
+                for (bool more = true; more && pages.Count < 5; pages.Add(more))
+                {
+                    illustrator.SetPos(2, bmp.Width - 10);
+                    illustrator.SetLeftBorder(5, bmp.Width - 10);
+                    more = (bool)Illustrate.Invoke(report, new object[] { graph, 96u, cAnfang, cEnde, cAnfang, cEnde, true, 250, null, false, false });
+                }
+                Assert.Equal(new[] { true, false }, pages);
+            }
+        }
     }
 }
