@@ -86,8 +86,9 @@ namespace PdfSharp.Drawing
         }
 
         /// <summary>
-        /// What XImage.FromGdiPlusImage did: the image as an XImage, here through the core build's own reader
-        /// (it reads BMP and JPEG), as a 32-bit bitmap so that the alpha channel is kept.
+        /// What XImage.FromGdiPlusImage did: the image as an XImage, here through XImage.FromStream (the served build
+        /// reads the stream with GDI+ Image.FromStream), as a 32-bit PNG so that the alpha channel is kept (a BMP
+        /// comes back without it, and transparent pixels turn black).
         /// </summary>
         public static XImage ToXImage(this Image image)
         {
@@ -99,7 +100,7 @@ namespace PdfSharp.Drawing
                     bitmap.SetResolution(image.HorizontalResolution, image.VerticalResolution);
                 using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
                     g.DrawImage(image, 0, 0, image.Width, image.Height);
-                bitmap.Save(stream, ImageFormat.Bmp);
+                bitmap.Save(stream, ImageFormat.Png);
             }
             stream.Position = 0;
             return XImage.FromStream(stream);
