@@ -140,7 +140,7 @@ namespace Dradevik.Tplus.Printing
                     // Keeps only the folder of the chosen file for the registry:
                     // "C:\Reports\a.pdf" becomes "C:\Reports", while a drive root such as "C:\"
                     // keeps its backslash. Destination is then set back to the full file name.
-                    Destination = Destination.Substring(0, Destination.LastIndexOf("\\") + 1);
+                    Destination = Destination.Substring(0, Destination.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                     if (!Destination.EndsWith(@":\"))
                         Destination = Destination.Substring(0, Destination.Length - 1);
 
