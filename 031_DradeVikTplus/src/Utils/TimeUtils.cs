@@ -366,7 +366,8 @@ namespace DradeVik.Tplus.Utils
 /// <returns></returns>
         public static DateTime ToUtctime(this DateTime t, bool showUtc, TimeZoneInfo timeZoneInfo = null)
         {
-            if (showUtc)
+            // A value already in UTC (Kind Utc, as the parser's times) needs no conversion, as in 042's copy.
+            if (showUtc || t.Kind == DateTimeKind.Utc)
             {
                 return t;
             }
