@@ -97,7 +97,11 @@ namespace DradeVik.Tplus.controls.Settings
             AddPane(infringements, new InfringementDrivetimeSettings(), TextResources.GetText("SettingsForm2.Drivetime", "Lenkzeiten"));
             AddPane(infringements, new InfringementWorktimeSettings(), TextResources.GetText("SettingsForm2.Worktime", "Arbeitszeiten"));
             AddPane(infringements, new InfringementExtentedRulesSettings(), TextResources.GetText("SettingsForm2.ExtendedRules", "Erweiterte Regeln"));
-            AddPane(infringements, new SpecificWorkLawSettings("pane_specificWorkLaw"), TextResources.GetText("SettingsForm2.SpecificWorkLaw", "Arbeitszeitgesetz"));
+            // One pane per working-time rule (laws EU_561_2006_workLaw_S1..S3): WorkLawParam takes
+            // the rule from the section's last digit.
+            for (int rule = 1; rule <= 3; rule++)
+                AddPane(infringements, new SpecificWorkLawSettings("pane_specificWorkLaw" + rule),
+                    MainProperties.GSetting.SpecificWorkLaw.GetRuleName(rule, TextResources.GetText(6194, "ArbZG/Tarifvertrag") + " " + rule));
 
             PaneNode database = AddPane(null, new DatabaseSettings(), TextResources.GetText(670, "Datenbank"));
             AddPane(database, new DatabaseCleanupSettings(), TextResources.GetText(2370, "Bereinigung"));
