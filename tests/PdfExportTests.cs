@@ -73,8 +73,7 @@ namespace TachoPlus.Tests
             events._fromDate = DateTime.MinValue; events._toDate = DateTime.MaxValue;
             events.MoveFirst(null); Event first = events.GetNext();
             events.MoveLast(null); Event last = events.GetPrevious();
-            TimeZoneInfo zone = MainProperties.GSetting.PaneUser.UserTimeZone;
-            var rules = new DriverRules(MainProperties.ToCommonProperties(0), events, first.DateTime.ToDisplaytime(MainProperties.ShowUtc, zone), last.DateTime.ToDisplaytime(MainProperties.ShowUtc, zone), false, -1L, false, null);
+            var rules = new DriverRules(MainProperties.ToCommonProperties(0), events, first.DateTime, last.DateTime, false, -1L, false, null);
             var illu = new Illustrator(96, rules, new PanelSpots(), new PanelSpots(), new PanelSpots(), vm, rules.DriveActivities);
             illu.CardLast = last.DateTime;
             int.TryParse(MainProperties.GSetting.PaneLayoutView.GetShowDayCount((int)vm, "14"), out illu.NumberOfDays);

@@ -175,12 +175,11 @@ public partial class FormPersonal2 : Form
 		{
 			anzDatum.Text = string.Format("{0:d}", lastEvent.DateTime);
 		}
-		// With no last event, cardLast defaults to ten days before DateTime.MaxValue. The rules take
-		// the range in display time (they convert it back to UTC), the events are in UTC.
-		DateTime cardFirst = firstEvent == null ? System.DateTime.MinValue : firstEvent.DateTime.ToDisplaytime(ShowUtc, TimeZoneInfo);
+		// With no last event, cardLast defaults to ten days before DateTime.MaxValue.
+		DateTime cardFirst = firstEvent == null ? System.DateTime.MinValue : firstEvent.DateTime;
 		DateTime cardLast = DateTime.MaxValue.AddDays(-10);
 		if (lastEvent != null)
-			cardLast = lastEvent.DateTime.ToDisplaytime(ShowUtc, TimeZoneInfo);
+			cardLast = lastEvent.DateTime;
 		// Only VehicleTacho and TwoVehiclesCompact compute the rules in compact mode.
 		bool compactMode = false;
 		if (this.ViewModeCurrent == GaltaFen.DataContract.DayGraphics.ViewModes.VehicleTacho || this.ViewModeCurrent == GaltaFen.DataContract.DayGraphics.ViewModes.TwoVehiclesCompact)
