@@ -120,6 +120,13 @@ namespace TachoPlus.Tests
                     var texts = ParserTests.All(tree.Nodes).Select(n => n.Text).ToList();
                     Assert.StartsWith("Root", tree.Nodes[0].Text);
                     Assert.Contains(texts, t => t.StartsWith(expected));
+                    // Selecting the node shows its fields on the right at once (its text carries the file's buffer).
+                    var watch = System.Diagnostics.Stopwatch.StartNew();
+                    tree.SelectedNode = ParserTests.All(tree.Nodes).First(n => n.Text.StartsWith(expected));
+                    Application.DoEvents();
+                    Assert.True(watch.ElapsedMilliseconds < 5000, watch.ElapsedMilliseconds + " ms");
+                    var view = (RichTextBox)form.Controls.Find("htmlEditor", true).Single().Controls.OfType<RichTextBox>().Single();
+                    Assert.Contains("Fields info:", view.Text);
                 }
             }
         }

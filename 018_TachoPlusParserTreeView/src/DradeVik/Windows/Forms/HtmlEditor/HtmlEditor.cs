@@ -2,8 +2,10 @@
  * Written for the tree viewer (018), which names this control but whose source is not in the repository.
  * The original edits HTML in an MSHTML browser, which does not run under Mono; this one shows the HTML it
  * is given as text in a read-only box: <br> and block ends as line breaks, other tags left out, entities
- * decoded. Only the members the viewer uses: Html, ReadOnly, ShowToolbar, SetFontFamily, SetFontSize and
- * the toolbar that PredefinedButtonSets fills.
+ * decoded, lines wrapped as a browser wraps them (Mono's text box lays out a line of thousands of characters
+ * very slowly unwrapped, and a node's text carries the file's buffer on one line). Only the members the
+ * viewer uses: Html, ReadOnly, ShowToolbar, SetFontFamily, SetFontSize and the toolbar that
+ * PredefinedButtonSets fills.
  */
 using System;
 using System.Drawing;
@@ -20,7 +22,7 @@ namespace DradeVik.Windows.Forms.HtmlEditor
         public HtmlEditor()
         {
             Toolbar = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
-            textBox = new RichTextBox { Dock = DockStyle.Fill, WordWrap = false, BorderStyle = BorderStyle.None };
+            textBox = new RichTextBox { Dock = DockStyle.Fill, BorderStyle = BorderStyle.None };
             Controls.Add(textBox);
             Controls.Add(Toolbar);
         }
