@@ -273,7 +273,7 @@ public partial class FormPersonal2 : Form
     {
         CEnde = DateTime.MinValue;
         CAnfang = DateTime.MinValue;
-        InitViewMode(ViewModes.CorrectionList);
+        InitViewMode(ViewModes.CorrectionReport);
         _zoomStufe = 1;
     }
 
@@ -294,7 +294,7 @@ public partial class FormPersonal2 : Form
         pMenu.Visible = false;
         CEnde = DateTime.MinValue;
         CAnfang = DateTime.MinValue;
-        InitViewMode(ViewModes.CorrectionList);
+        InitViewMode(ViewModes.CorrectionReport);
         _zoomStufe = 1;
     }
     /// <summary>
@@ -665,7 +665,7 @@ public partial class FormPersonal2 : Form
             _isDataSaved = SaveToFile(spath);
             // The folder keeps no trailing backslash except at a drive root. For example,
             // "D:\arch\x.ddd" gives "D:\arch", while "D:\x.ddd" keeps "D:\".
-            spath = spath.Substring(0, spath.LastIndexOf("\\") + 1);
+            spath = spath.Substring(0, spath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
             if (!spath.EndsWith(":\\"))
             {
                 spath = spath.Substring(0, spath.Length - 1);
@@ -830,7 +830,7 @@ public partial class FormPersonal2 : Form
                 }
 
                 // Same trailing-backslash rule as in bt_save_Click.
-                string spath = path.Substring(0, path.LastIndexOf("\\") + 1);
+                string spath = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 if (!spath.EndsWith(":\\"))
                 {
                     spath = spath.Substring(0, spath.Length - 1);
