@@ -80,7 +80,7 @@ namespace TachoPlus.Personal
 			switch (viewmode) {
 				case ViewModes.Driver:
 					return TextResources.GetText(7047, "Tagesgrafik Fahrer");
-				case ViewModes.CorrectionList:
+				case ViewModes.CorrectionReport:
 					return TextResources.GetText(611, "Korrekturprotokoll");
 				case ViewModes.DriverWeek:
 					return TextResources.GetText(1553, "Wochenübersicht Fahrer");

@@ -79,12 +79,14 @@ namespace GaltaFen.DataContract.DayGraphics
     public enum ViewModes
     {
         NoInfo = 0,              //  (GraphInfo)None, A standard  report without any extra info
-        CorrectionList = 1,      //  The generic old revision list
-        WeekReport = 2,          //  Tacho web, weekly report, view mode "Week view"
+        // 1, 2, 5 and 6 under the names the programs' report views give them (014 called them CorrectionList,
+        // WeekReport, VuCorrectionList, VuWeekReport); they are the desktop program's -reporttype numbers.
+        Driver = 1,              //  The generic old revision list: the driver day graphic
+        DriverWeek = 2,          //  Tacho web, weekly report, view mode "Week view"
         DetailEventList = 3,     //  Not used (GraphInfo)DetailEventList of Tacho or Apax events
-        CorrectionReport = 4,    //  The numerical revision report
-        VuCorrectionList = 5,    //  Old VU revision list
-        VuWeekReport = 6,        //  Tacho web, weekly report, view mode "Tachograph activity"
+        CorrectionReport = 4,    //  The numerical revision report (the correction protocol)
+        Vehicle = 5,             //  Old VU revision list: the vehicle day graphic
+        VehicleWeek = 6,         //  Tacho web, weekly report, view mode "Tachograph activity"
 
         ExpertInfringementReport = 11, //  Infringement due to manual entries
         ExpertInfringementExtendedReport = 12,   //  Expert infringement extended
@@ -111,10 +113,6 @@ namespace GaltaFen.DataContract.DayGraphics
         Week = 109,
         Month = 110,
         Range = 111,
-        Driver = 112,
-        DriverWeek = 113,
-        Vehicle = 114,
-        VehicleWeek = 115,
         ActivitiesSummary = 116,
         Alert = 117,
         BreakView = 118,
