@@ -223,7 +223,7 @@ public partial class FormPersonal2 : Form
 
     /// <summary>
     /// Parses one download file into the shared scan data, then moves it to MoveToPath if one is
-    /// set. The pdf flag chooses how errors are handled: outside PDF mode, a format or I/O error
+    /// set, and hands the output path to SaveToFileBatch. The pdf flag chooses how errors are handled: outside PDF mode, a format or I/O error
     /// shows a message and ends the process, while in PDF mode the error is only noted and the file
     /// is still moved.
     /// </summary>
@@ -380,6 +380,12 @@ public partial class FormPersonal2 : Form
                 path = MainApp.OutputPath + f.Name.Replace(f.Extension, "") + outputFileType;
             }
         }
+
+        // A file that could not be read gives no output.
+        if (!log_Exception)
+        {
+            SaveToFileBatch(path, MainApp.OutputType, FleetProperties.ReportType, noShutdown);
+        }
     }
 
     private void SaveToFileBatch(string path, bool noShutdown = false)
@@ -405,9 +411,9 @@ public partial class FormPersonal2 : Form
                 // title_exportname.pdf inside it.
                 if (!path.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase))
                 {
-                    if (!path.EndsWith(@"\"))
+                    if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {
-                        path += @"\";
+                        path += Path.DirectorySeparatorChar;
                     }
                     path = path + title + "_" + _currentScanData.GetExportName(ScanData.CountrySpec.NEW) + ".pdf";
                 }
