@@ -438,12 +438,12 @@ public partial class FormPersonal2 : Form
                     }
                     if (i > 0)
                     {
-                        PrintDocument(true, path, true);
+                        PrintDocument(true, path);
                     }
                 }
                 else
                 {
-                    PrintDocument(true, path, true);
+                    PrintDocument(true, path);
                 }
             }
             else
