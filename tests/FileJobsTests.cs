@@ -104,17 +104,18 @@ namespace TachoPlus.Tests
                 var read = new TransFile();
                 read.ParseFile(card, (ParserSettings)MainWindow.Call(f, "GetParserSettings"));
 
-                // SaveToFile(path), as bt_save_Click hands it the chosen file: Annex 1B as read, .FTF through the stream cipher.
+                // SaveToFile(path), as bt_save_Click hands it the chosen file: Annex 1B as read, .FTF through the stream
+                // cipher; each saved file is read back as the open dialog's file (ScanFile) and saved again from there.
                 foreach (string ext in new[] { ".DDD", ".FTF" })
                 {
                     string saved = Path.Combine(Path.GetDirectoryName(card), "saved" + ext);
                     Assert.True((bool)MainWindow.Call(f, "SaveToFile", saved));
-                    var back = new TransFile();
-                    back.ParseFile(saved, (ParserSettings)MainWindow.Call(f, "GetParserSettings"));
-                    Assert.Equal(read.ScanData.CurrentActuator.IdentityNumberStr, back.ScanData.CurrentActuator.IdentityNumberStr);
-                    Assert.Equal(read.ScanData.Drivers[0].SurName, back.ScanData.Drivers[0].SurName);
-                    Assert.Equal(Events(read.ScanData), Events(back.ScanData));
-                    Assert.Equal((byte[])read.ScanData.ReferenceData.Data, (byte[])back.ScanData.ReferenceData.Data);
+                    MainWindow.Call(f, "ScanFile", saved);
+                    var back = MainWindow.Get<ScanData>(f, "_currentScanData");
+                    Assert.Equal(read.ScanData.CurrentActuator.IdentityNumberStr, back.CurrentActuator.IdentityNumberStr);
+                    Assert.Equal(read.ScanData.Drivers[0].SurName, back.Drivers[0].SurName);
+                    Assert.Equal(Events(read.ScanData), Events(back));
+                    Assert.Equal((byte[])read.ScanData.ReferenceData.Data, (byte[])back.ReferenceData.Data);
                 }
                 Assert.NotEqual(File.ReadAllBytes(card), File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(card), "saved.FTF")));
             }
@@ -172,6 +173,26 @@ namespace TachoPlus.Tests
                 MainApp.UsingCounter = null;
                 FleetProperties.ReportType = default(ViewModes);
             }
+        }
+        [Fact]
+        public void ThePdfBatchWithoutAValidUseCounterFileEndsWithNoLicence()
+        {
+            // The program itself, as a script runs it (its own process: the run ends the process).
+            string appData = Path.Combine(Path.GetTempPath(), "tp-batch-" + Guid.NewGuid().ToString("N"));
+            string card = Card("DF00000123456001", "Mustermann");
+            string outDir = Path.Combine(Path.GetDirectoryName(card), "out");
+            Directory.CreateDirectory(outDir);
+            var start = new System.Diagnostics.ProcessStartInfo("mono", string.Format("\"{0}\" -pdf \"{1}\" \"{2}/\" -reporttype 1 -xml 1",
+                typeof(MainApp).Assembly.Location, card, outDir)) { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = appData;
+            using (var run = System.Diagnostics.Process.Start(start))
+            {
+                string output = run.StandardOutput.ReadToEnd();
+                run.WaitForExit();
+                Assert.Equal(-2 & 0xFF, run.ExitCode); // NoLicense
+                Assert.Contains("No valid " + Path.Combine(appData, "TachoPlus-Driver", "UsingCounter.dat"), output);
+            }
+            Assert.Empty(Directory.GetFiles(outDir));
         }
     }
 }

@@ -214,8 +214,9 @@ namespace TachoPlus.Personal
 		private void FormPersonal_Activated(object sender, EventArgs e)
 		{
 			// Activated can fire on every activation of the form, so these checks can run more
-			// than once.
-			if (FleetProperties.SilentMode && MainApp.OutputType != MainApp.enumOutputTyp.PDFFile)
+			// than once. A silent run without -pdf or -print converts .dse files; -print goes to the
+			// batch below as -pdf does.
+			if (FleetProperties.SilentMode && MainApp.OutputType == MainApp.enumOutputTyp.DTCOFile)
 			{
 				Visible = false;
 				if (File.Exists(MainApp.InputPath))
