@@ -174,7 +174,8 @@ public partial class FormPersonal2 : Form
 
     /// <summary>
     /// Batch entry point. A file input is processed once through ScanFileBatch with a null path, so
-    /// InputPath is used. For a directory, each matching file is processed. If the input is neither
+    /// InputPath is used. For a directory, each matching file is processed, and a run without an
+    /// interval ends after the last one. If the input is neither
     /// a file nor a directory, the process exits with code -4.
     /// </summary>
     private void StartScanFileBatch()
@@ -195,7 +196,7 @@ public partial class FormPersonal2 : Form
                 // whatever its type.
                 if (MainApp.NoExtensionFilter)
                 {
-                    ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf");
+                    ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf", true);
                     continue;
                 }
 
@@ -209,10 +210,16 @@ public partial class FormPersonal2 : Form
                     {
                         // Lets the window handle pending messages between files during a long run.
                         Application.DoEvents();
-                        ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf");
+                        ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf", true);
                         break;
                     }
                 }
+            }
+            // Each file's output keeps the run going; a run without -intervall ends once the
+            // folder is done.
+            if (MainApp.Intervall == 0)
+            {
+                MainApp.Exit(MainApp.ExitCode.Ok, true);
             }
         }
         else
@@ -396,7 +403,8 @@ public partial class FormPersonal2 : Form
     /// <summary>
     /// Produces the batch output and then updates the usage counters and the optional XML. PDF and
     /// printer output render the given view first. Any other type only builds a TransFile from the
-    /// current data. If Intervall is 0 and noShutdown is false, the process ends at the end.
+    /// current data. If Intervall is 0 and noShutdown is false, the run ends at the end (MainApp.Exit,
+    /// which saves the use counter).
     /// </summary>
     private void SaveToFileBatch(string path, MainApp.enumOutputTyp outtyp, ViewModes viewmode, bool noShutdown = false)
     {
@@ -523,7 +531,7 @@ public partial class FormPersonal2 : Form
 
         if (MainApp.Intervall == 0 && !noShutdown)
         {
-            Environment.Exit(0);
+            MainApp.Exit(MainApp.ExitCode.Ok, true);
         }
     }
 
