@@ -89,6 +89,7 @@ namespace TachoPlus.Tests
                 Assert.Contains(boxes.Texts, t => t.StartsWith("Fahrzeugdaten können in TachoPlus Driver nicht angezeigt werden."));
             }
         }
+
         private static object Events(ScanData scan) =>
             scan.Events.Cast<Event>().Select(e => new { e.DateTime, e.EventType, e.EventSubType }).ToList();
 
@@ -149,14 +150,14 @@ namespace TachoPlus.Tests
                 SetStatic("_outputType", Enum.Parse(typeof(MainApp).GetNestedType("enumOutputTyp", MainWindow.Any), "PDFFile"));
                 Assert.Equal(ViewModes.Driver, FleetProperties.ReportType);
 
-                // FormPersonal_Activated (no -intervall) or the polling timer's tick hand on to StartScanFileBatch.
+                // FormPersonal_Activated (without -intervall) or the polling timer's tick hands on to StartScanFileBatch.
                 MainWindow.Call(f, "StartScanFileBatch");
 
                 Assert.True(File.Exists(Path.Combine(done, Path.GetFileName(card))));
                 string pdf = Directory.GetFiles(outDir, "*.pdf").Single();
                 Assert.StartsWith("Tagesgrafik Fahrer_", Path.GetFileName(pdf));
                 PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
-                Assert.Contains("Tagesgrafik", Encoding.GetEncoding(1252).GetString(((PdfDictionary)((PdfSharp.Pdf.Advanced.PdfReference)doc.Pages[0].Contents.Elements[0]).Value).Stream.UnfilteredValue));
+                Assert.Contains("(Tagesgrafik) Tj", Encoding.GetEncoding(1252).GetString(((PdfDictionary)((PdfSharp.Pdf.Advanced.PdfReference)doc.Pages[0].Contents.Elements[0]).Value).Stream.UnfilteredValue));
                 XDocument xml = XDocument.Load(Path.ChangeExtension(pdf, ".xml"));
                 Assert.Contains("DF00000123456001", xml.ToString());
                 Assert.Equal(1, counter.UniqueDriversVehicles(DateTime.Now, DateTime.Now).TotalDrivers);
@@ -174,6 +175,7 @@ namespace TachoPlus.Tests
                 FleetProperties.ReportType = default(ViewModes);
             }
         }
+
         [Fact]
         public void ThePdfBatchWithoutAValidUseCounterFileEndsWithNoLicence()
         {
