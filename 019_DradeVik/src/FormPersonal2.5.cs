@@ -174,7 +174,8 @@ public partial class FormPersonal2 : Form
 
     /// <summary>
     /// Batch entry point. A file input is processed once through ScanFileBatch with a null path, so
-    /// InputPath is used. For a directory, each matching file is processed. If the input is neither
+    /// InputPath is used. For a directory, each matching file is processed, and a run without an
+    /// interval ends after the last one. If the input is neither
     /// a file nor a directory, the process exits with code -4.
     /// </summary>
     private void StartScanFileBatch()
@@ -195,7 +196,7 @@ public partial class FormPersonal2 : Form
                 // whatever its type.
                 if (MainApp.NoExtensionFilter)
                 {
-                    ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf");
+                    ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf", true);
                     continue;
                 }
 
@@ -209,10 +210,16 @@ public partial class FormPersonal2 : Form
                     {
                         // Lets the window handle pending messages between files during a long run.
                         Application.DoEvents();
-                        ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf");
+                        ScanFileBatch(MainApp.OutputType == MainApp.enumOutputTyp.PDFFile, f.FullName, ".pdf", true);
                         break;
                     }
                 }
+            }
+            // Each file's output keeps the run going; a run without -intervall ends once the
+            // folder is done.
+            if (MainApp.Intervall == 0)
+            {
+                MainApp.Exit(MainApp.ExitCode.Ok, true);
             }
         }
         else
@@ -223,7 +230,7 @@ public partial class FormPersonal2 : Form
 
     /// <summary>
     /// Parses one download file into the shared scan data, then moves it to MoveToPath if one is
-    /// set. The pdf flag chooses how errors are handled: outside PDF mode, a format or I/O error
+    /// set, and hands the output path to SaveToFileBatch. The pdf flag chooses how errors are handled: outside PDF mode, a format or I/O error
     /// shows a message and ends the process, while in PDF mode the error is only noted and the file
     /// is still moved.
     /// </summary>
@@ -380,6 +387,12 @@ public partial class FormPersonal2 : Form
                 path = MainApp.OutputPath + f.Name.Replace(f.Extension, "") + outputFileType;
             }
         }
+
+        // A file that could not be read gives no output.
+        if (!log_Exception)
+        {
+            SaveToFileBatch(path, MainApp.OutputType, FleetProperties.ReportType, noShutdown);
+        }
     }
 
     private void SaveToFileBatch(string path, bool noShutdown = false)
@@ -390,7 +403,8 @@ public partial class FormPersonal2 : Form
     /// <summary>
     /// Produces the batch output and then updates the usage counters and the optional XML. PDF and
     /// printer output render the given view first. Any other type only builds a TransFile from the
-    /// current data. If Intervall is 0 and noShutdown is false, the process ends at the end.
+    /// current data. If Intervall is 0 and noShutdown is false, the run ends at the end (MainApp.Exit,
+    /// which saves the use counter).
     /// </summary>
     private void SaveToFileBatch(string path, MainApp.enumOutputTyp outtyp, ViewModes viewmode, bool noShutdown = false)
     {
@@ -405,9 +419,9 @@ public partial class FormPersonal2 : Form
                 // title_exportname.pdf inside it.
                 if (!path.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase))
                 {
-                    if (!path.EndsWith(@"\"))
+                    if (!path.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     {
-                        path += @"\";
+                        path += Path.DirectorySeparatorChar;
                     }
                     path = path + title + "_" + _currentScanData.GetExportName(ScanData.CountrySpec.NEW) + ".pdf";
                 }
@@ -432,12 +446,12 @@ public partial class FormPersonal2 : Form
                     }
                     if (i > 0)
                     {
-                        PrintDocument(true, path, true);
+                        PrintDocument(true, path);
                     }
                 }
                 else
                 {
-                    PrintDocument(true, path, true);
+                    PrintDocument(true, path);
                 }
             }
             else
@@ -517,7 +531,7 @@ public partial class FormPersonal2 : Form
 
         if (MainApp.Intervall == 0 && !noShutdown)
         {
-            Environment.Exit(0);
+            MainApp.Exit(MainApp.ExitCode.Ok, true);
         }
     }
 
