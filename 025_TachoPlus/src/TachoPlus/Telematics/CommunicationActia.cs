@@ -38,8 +38,8 @@ namespace TachoPlus.Telematics
 
             //https://docs.actialive.com/rest-api/authorization
             //https://iam.actiaitaliaserviceprovider.com/realms/actia/.well-known/openid-configuration
-            _restClient = new RestClient("https://portal.actiafleet.com");
-            _restClient.Proxy = ProxyUtils.GetWebProxy(Settings, "https://portal.actiafleet.com", out string proxyUsed);
+            _restClient = new RestClient(Settings.BaseUrl);
+            _restClient.Proxy = ProxyUtils.GetWebProxy(Settings, Settings.BaseUrl, out string proxyUsed);
             NextPossibleExecution = null;
             _tokenExpirationDate = null;
             _apiToken = null;
@@ -47,8 +47,6 @@ namespace TachoPlus.Telematics
 
         private DateTime? _tokenExpirationDate;
         private Token _apiToken;
-
-        private const string TOKEN_URL = "https://iam.actiaitaliaserviceprovider.com/realms/actia/protocol/openid-connect/token";
 
         /// <summary>
         /// Rate limiting 
@@ -444,7 +442,7 @@ namespace TachoPlus.Telematics
             using (HttpRequestMessage request = new HttpRequestMessage())
             {
                 request.Method = HttpMethod.Post;
-                request.RequestUri = new Uri(TOKEN_URL);
+                request.RequestUri = new Uri(Settings.AuthUrl);
 
                 request.Content = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>
                 {

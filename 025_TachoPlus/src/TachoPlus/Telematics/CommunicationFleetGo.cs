@@ -53,11 +53,11 @@ namespace TachoPlus.Telematics
         {
             _settings = settings;
             _log = log;
-            _baseUri = new Uri("https://api.fleetgo.com/api/");
+            _baseUri = new Uri(_settings.BaseUrl);
 
             _client = new HttpClient();
-            _restClient = new RestClient("https://api.fleetgo.com/api/");
-            _restClient.Proxy = ProxyUtils.GetWebProxy(_settings, "https://api.fleetgo.com/api/", out _);
+            _restClient = new RestClient(_settings.BaseUrl);
+            _restClient.Proxy = ProxyUtils.GetWebProxy(_settings, _settings.BaseUrl, out _);
 
             NextPossibleExecution = null;
             _tokenExpirationDate = null;

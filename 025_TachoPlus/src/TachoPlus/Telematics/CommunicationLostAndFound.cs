@@ -46,11 +46,11 @@ namespace TachoPlus.Telematics
         {
             // The handler carries the proxy choice for this host; HttpClient takes ownership and
             // disposes it with the client.
-            var handler = ProxyUtils.GetHttpClientHandler(Settings, "https://lostnfound.com/", _log);
+            var handler = ProxyUtils.GetHttpClientHandler(Settings, Settings.BaseUrl, _log);
             using (var client = new HttpClient(handler))
             {
                 client.Timeout = _defaultServiceCallTimeout;
-                client.BaseAddress = new Uri("https://lostnfound.com/");
+                client.BaseAddress = new Uri(Settings.BaseUrl);
                 // Add an Accept header for JSON format.  
                 client.DefaultRequestHeaders.Accept.Clear();
                 // Accept was just cleared, so this line and the next both add application/json,

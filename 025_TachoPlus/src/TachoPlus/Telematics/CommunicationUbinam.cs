@@ -26,7 +26,7 @@ namespace TachoPlus.Telematics
         {
             Settings = settings;
             _log = log;
-            RestClient = new RestClient("https://tl.ubinam.eu/tracking_live_exporter/rest/v3/");
+            RestClient = new RestClient(Settings.BaseUrl);
             RestClient.Proxy = ProxyUtils.GetWebProxy(Settings, RestClient.BaseUrl.ToString(), out _);
             // Null until a successful Login fills it.
             AuthenticationCookies = null;

@@ -19,12 +19,37 @@ namespace TachoPlus.Telematics.Settings
         /// </summary>
         public const int DefaultMonthsBack = 1;
 
-        public const string BaseUrl = "https://portal.actiafleet.com";
+        string _baseUrl = "https://portal.actiafleet.com";
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged("BaseUrl");
+            }
+        }
+
+        string _authUrl = "https://iam.actiaitaliaserviceprovider.com/realms/actia/protocol/openid-connect/token";
+
         /// <summary>
         /// Token endpoint on a separate host from BaseUrl, so it is used as a full address and not
         /// joined to BaseUrl.
         /// </summary>
-        public const string AuthUrl = "https://iam.actiaitaliaserviceprovider.com/realms/actia/protocol/openid-connect/token";
+        [XmlElement("AuthUrl")]
+        [DataMember]
+        public string AuthUrl
+        {
+            get { return _authUrl; }
+            set
+            {
+                _authUrl = value;
+                OnPropertyChanged("AuthUrl");
+            }
+        }
         /// <summary>
         /// API paths relative to BaseUrl.
         /// </summary>

@@ -17,7 +17,20 @@ namespace TachoPlus.Telematics.Settings
         /// <summary>
         /// The call paths are relative and joined to BaseUrl, which ends with a slash.
         /// </summary>
-        public const string BaseUrl = "https://api.fleetgo.com/api/";
+        string _baseUrl = "https://api.fleetgo.com/api/";
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged("BaseUrl");
+            }
+        }
+
         public const string SessionLoginCallPath = "Session/Login";
         public const string TachoFileGetFileCallPath = "TachoFile/GetFile";
         public const string TachoFileGetListCallPath = "TachoFile/GetList";

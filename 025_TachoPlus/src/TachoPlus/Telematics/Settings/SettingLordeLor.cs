@@ -12,7 +12,19 @@ namespace TachoPlus.Telematics.Settings
     [DataContract]
     public class SettingLordeLor : SettingsBase
     {
-        public const string BaseUrl = "https://lostnfound.com/";
+        private string _baseUrl = "https://lostnfound.com/";
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged(nameof(BaseUrl));
+            }
+        }
 
         /// <summary>
         /// Zero until a download records an index.

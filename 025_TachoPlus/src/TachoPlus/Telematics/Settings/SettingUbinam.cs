@@ -16,6 +16,7 @@ namespace TachoPlus.Telematics.Settings
         private string _username;
         private string _password;
         private long? _lastDownloadedIx;
+        private string _baseUrl = "https://tl.ubinam.eu/tracking_live_exporter/rest/v3/";
 
         public SettingUbinam()
         {
@@ -44,6 +45,18 @@ namespace TachoPlus.Telematics.Settings
             {
                 _password = value;
                 OnPropertyChanged(nameof(Password));
+            }
+        }
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged(nameof(BaseUrl));
             }
         }
 
