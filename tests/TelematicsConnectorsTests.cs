@@ -357,6 +357,66 @@ namespace TachoPlus.Tests
                 res.StatusCode = 404;
         }
 
+        // ---------------------------------------------------------------- Scania
+
+        [Fact]
+        public void ScaniaSavesTheListedFilesOfEachDriverAndVehicleUnderTheirLeafNames()
+        {
+            Serve("drivers/CARD1/C_20240305_1000_Miller_CARD1.DDD", new DateTime(2024, 3, 5, 10, 0, 0));
+            Serve("drivers/CARD1/C_20240220_1000_Miller_CARD1.DDD", new DateTime(2024, 2, 20, 10, 0, 0));
+            Serve("vehicles/VIN1/M_20240306_1100_B-XY12_VIN1.DDD", new DateTime(2024, 3, 6, 11, 0, 0));
+            service = Scania;
+            var settings = new SettingScania { Username = "user", Password = "pw", BaseUrl = baseUrl + "scania" };
+
+            Assert.True(new CommunicationScania(settings, null).GetData(target, new DateTime(2024, 3, 1), new DateTime(2024, 3, 10)));
+
+            AssertSaved("C_20240305_1000_Miller_CARD1.DDD", "M_20240306_1100_B-XY12_VIN1.DDD");
+            Assert.Equal(new DateTime(2024, 3, 6, 11, 0, 0), File.GetLastWriteTime(Path.Combine(target.FullName, "M_20240306_1100_B-XY12_VIN1.DDD")));
+            Assert.Contains("GET /scania/driverFiles/CARD1?dateFrom=2024-03-01T00:00:00&dateTo=2024-03-10T00:00:00", requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void ScaniaRefusedLoginEndsInTheApiError()
+        {
+            Serve("drivers/CARD1/C_20240305_1000_Miller_CARD1.DDD", DateTime.Now);
+            service = Scania;
+            var settings = new SettingScania { Username = "user", Password = "bad", BaseUrl = baseUrl + "scania" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationScania(settings, null).GetData(target, DateTime.Now.AddDays(-1), DateTime.Now));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void Scania(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var segments = req.Url.AbsolutePath.Split('/');
+            var all = AllFiles();
+            if (req.Headers["Authorization"] != "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("user:pw")))
+                res.StatusCode = 401;
+            else if (segments.Length == 3 && segments[2] == "drivers")
+                Json(res, 200, Owners("drivers").Select(card => new { driverCardNumber = card, firstName = "F" + card }));
+            else if (segments.Length == 3 && segments[2] == "vehicles")
+                Json(res, 200, Owners("vehicles").Select(vin => new { VIN = vin }));
+            else if (segments.Length == 4 && (segments[2] == "driverFiles" || segments[2] == "vehicleFiles"))
+            {
+                // The file's name as the service gives it, with its folder; its id is its place in the list (from 1).
+                var from = DateTime.Parse(req.QueryString["dateFrom"], CultureInfo.InvariantCulture);
+                var to = DateTime.Parse(req.QueryString["dateTo"], CultureInfo.InvariantCulture);
+                var kind = segments[2] == "driverFiles" ? "drivers" : "vehicles";
+                Json(res, 200, Files(kind, segments[3]).Where(f => f.LastWriteTime >= from && f.LastWriteTime <= to).Select(f => new
+                {
+                    fileUri = baseUrl + "scania/file/" + (all.FindIndex(a => a.FullName == f.FullName) + 1),
+                    fileName = kind + "/" + segments[3] + "/" + f.Name,
+                    fileUploadTime = f.LastWriteTime,
+                }));
+            }
+            else if (segments.Length == 4 && segments[2] == "file")
+                Send(res, all[int.Parse(segments[3]) - 1]);
+            else
+                res.StatusCode = 404;
+        }
+
         // ---------------------------------------------------------------- the stand-in's files and answers
 
         /// <summary>Lays a file to serve under the stand-in's folder; its content names it, its write time is the data's time.</summary>
@@ -365,7 +425,10 @@ namespace TachoPlus.Tests
             var path = Path.Combine(served, relativePath.Replace('/', Path.DirectorySeparatorChar));
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, Encoding.ASCII.GetBytes("tacho:" + relativePath));
-            File.SetLastWriteTimeUtc(path, time.Kind == DateTimeKind.Local ? time.ToUniversalTime() : time);
+            if (time.Kind == DateTimeKind.Utc)
+                File.SetLastWriteTimeUtc(path, time);
+            else
+                File.SetLastWriteTime(path, time);
         }
 
         private IEnumerable<string> Owners(string kind)

@@ -40,7 +40,7 @@ namespace TachoPlus.Telematics
             Settings = settings;
             _log = log;
 
-            _scaniaApi = new DefaultApi();
+            _scaniaApi = new DefaultApi(settings.BaseUrl);
             _scaniaApi.Configuration.ApiClient.RestClient.Proxy = ProxyUtils.GetWebProxy(this.Settings, _scaniaApi.GetBasePath(), out string proxyText);
             if (_scaniaApi.Configuration.ApiClient.RestClient.Proxy != null)
             {

@@ -26,6 +26,7 @@ namespace TachoPlus.Telematics.Settings
         private string _password;
         private DateTime? _lastDownloadedDatetime;
         private short _requestDelayHours;
+        private string _baseUrl;
 
         public SettingScania()
         {
@@ -67,6 +68,21 @@ namespace TachoPlus.Telematics.Settings
             {
                 _lastDownloadedDatetime = value;
                 OnPropertyChanged(nameof(LastDownloadedDatetime));
+            }
+        }
+
+        /// <summary>
+        /// The address of the tachograph file service (the generated client's own default is not in the repository).
+        /// </summary>
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged(nameof(BaseUrl));
             }
         }
 
