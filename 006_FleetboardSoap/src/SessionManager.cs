@@ -8,6 +8,7 @@ using System.Threading;
 
 namespace FleetboardSoap
 {
+#if FLEETBOARD_ROOT_SESSIONMANAGER // older copy of ServiceFacade.SessionManager, which the facades use; built once (see part.props)
     /// <summary>
     /// Stores the SessionId.
     /// </summary>
@@ -37,6 +38,7 @@ namespace FleetboardSoap
             OnSessionIdChanged?.Invoke(this, new SessionIdEventArgs(sessionId));
         }
     }
+#endif
 
     public class SessionIdEventArgs : EventArgs
     {
