@@ -3,10 +3,14 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Security.Authentication;
+using System.Security.Cryptography.X509Certificates;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using TachoPlus.Telematics;
@@ -19,7 +23,8 @@ namespace TachoPlus.Tests
     /// Each telematics connector in the build downloads from a local stand-in of its service (an HttpListener on
     /// 127.0.0.1, its address given through the connector's settings). The stand-in serves the files a test lays
     /// under its folder: drivers\&lt;card&gt;\&lt;file&gt; and vehicles\&lt;vin&gt;\&lt;file&gt;, each with its write time as the
-    /// time of the data; it lists, filters and sends them as the requests ask.
+    /// time of the data; it lists, filters and sends them as the requests ask. FleetBoard's SOAP client speaks https only: its
+    /// stand-in is reached through a local TLS front.
     /// </summary>
     public class TelematicsConnectorsTests : IDisposable
     {
@@ -45,6 +50,7 @@ namespace TachoPlus.Tests
 
         public void Dispose()
         {
+            tls?.Dispose();
             listener.Close();
             foreach (var dir in new[] { served, target.FullName })
                 if (Directory.Exists(dir))
@@ -415,6 +421,228 @@ namespace TachoPlus.Tests
                 Send(res, all[int.Parse(segments[3]) - 1]);
             else
                 res.StatusCode = 404;
+        }
+
+        // ---------------------------------------------------------------- FleetBoard (006, SOAP)
+
+        [NotOnMonoFact("Mono's WCF asks ClientCredentials for a user name for the Windows transport credential the client factory sets")]
+        public void FleetboardWritesEachDriverAndVehicleDownloadUnderTheNameItBuilds()
+        {
+            // Driver folders are named first.last.card, vehicle folders registration.chassis.
+            Serve("drivers/Anna.Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0));
+            Serve("drivers/Anna.Miller.CARD1/b.DDD", new DateTime(2024, 3, 7, 8, 0, 0));
+            Serve("drivers/Bert.Smith.CARD2/c.DDD", new DateTime(2024, 2, 1, 8, 0, 0));
+            Serve("drivers/Carl.Jones.CARD3/d.DDD", new DateTime(2024, 3, 2, 6, 30, 0));
+            Serve("vehicles/B-XY12.WDB123/e.DDD", new DateTime(2024, 3, 6, 11, 0, 0));
+            service = Fleetboard;
+
+            var result = Fleetboard("pw").DownloadData("fleet", "user", "pw", new DateTime(2024, 3, 1), new DateTime(2024, 3, 10),
+                new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), target);
+
+            Assert.Equal("", result.ErrorMsg);
+            Assert.Equal("session-1", result.SessionId);
+            Assert.Equal(0, result.NumberErrorsDownloadingDrivers + result.NumberErrorsDownloadingVehicles);
+            var names = new Dictionary<string, string>
+            {
+                { "C_20240305_1015_A_Miller_CARD1.DDD", "drivers/Anna.Miller.CARD1/a.DDD" },
+                { "C_20240307_0800_A_Miller_CARD1.DDD", "drivers/Anna.Miller.CARD1/b.DDD" },
+                { "C_20240302_0630_C_Jones_CARD3.DDD", "drivers/Carl.Jones.CARD3/d.DDD" },
+                { "M_20240306_1100_B-XY12_WDB123.DDD", "vehicles/B-XY12.WDB123/e.DDD" },
+            };
+            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
+            foreach (var pair in names)
+                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            // The newest server time of each kind, plus one second.
+            Assert.Equal(new DateTime(2024, 3, 7, 8, 0, 1), result.DriversLastDownloadeDateTime);
+            Assert.Equal(new DateTime(2024, 3, 6, 11, 0, 1), result.VehiclesLastDownloadeDateTime);
+        }
+
+        [NotOnMonoFact("Mono's WCF asks ClientCredentials for a user name for the Windows transport credential the client factory sets")]
+        public void FleetboardRefusedLoginEndsInTheLoginErrorAndDownloadsNothing()
+        {
+            Serve("drivers/Anna.Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0));
+            service = Fleetboard;
+
+            var result = Fleetboard("pw").DownloadData("fleet", "user", "bad", new DateTime(2024, 3, 1), new DateTime(2024, 3, 10),
+                new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), target);
+
+            Assert.Equal("Login failed: Invalid credentials (Error 1007002)", result.ErrorMsg);
+            Assert.Null(result.SessionId);
+            Assert.Null(result.DriversLastDownloadeDateTime);
+            Assert.Empty(target.GetFiles());
+            Assert.DoesNotContain(requests, r => r.Contains("jsessionid"));
+        }
+
+        private FleetboardSoap.FleetboardServiceMain Fleetboard(string password)
+        {
+            // The service addresses are the library's application settings.
+            // The client speaks https only: the stand-in is reached through a TLS front with a certificate of its own,
+            // which this process trusts for the test.
+            tls = tls ?? new TlsFront(new Uri(baseUrl).Port);
+            var settings = (System.Configuration.ApplicationSettingsBase)typeof(FleetboardSoap.FleetboardServiceMain).Assembly
+                .GetType("FleetboardSoap.Properties.Settings").GetProperty("Default").GetValue(null);
+            settings["BasicServiceUrl"] = tls.Url + "BasicService";
+            settings["DownloadServiceUrl"] = tls.Url + "DownloadService";
+            return new FleetboardSoap.FleetboardServiceMain();
+        }
+
+        private const string FleetboardData = "http://www.fleetboard.com/data";
+
+        private void Fleetboard(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/", fb = FleetboardData;
+            var call = XDocument.Load(req.InputStream).Root.Element(soap + "Body").Elements().First();
+            var action = req.Headers["SOAPAction"].Trim('"');
+            var session = req.Url.AbsolutePath.Split(new[] { ";jsessionid=" }, StringSplitOptions.None).Skip(1).FirstOrDefault();
+            Func<XElement, string> text = e => e?.Value;
+            object answer;
+            if (action == "login")
+            {
+                var login = call.Element(fb + "LoginRequest");
+                if (text(login.Element(fb + "Fleetname")) != "fleet" || text(login.Element(fb + "User")) != "user" || text(login.Element(fb + "Password")) != "pw")
+                {
+                    res.StatusCode = 500;
+                    Xml(res, new XElement(soap + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", soap), new XElement(soap + "Body", new XElement(soap + "Fault",
+                        new XElement("faultcode", "soap:Server"), new XElement("faultstring", "Invalid credentials"),
+                        new XElement("detail", new XElement(fb + "FbFaultDetails", new XElement(fb + "errorcode", 1007002), new XElement(fb + "message", "Invalid credentials")))))));
+                    return;
+                }
+                answer = new XElement(fb + "loginResponse", new XElement(fb + "LoginResponse", new XElement(fb + "sessionid", "session-1")));
+            }
+            else if (session != "session-1")
+            {
+                res.StatusCode = 500;
+                return;
+            }
+            else
+            {
+                var request = call.Elements().First();
+                int offset = int.Parse(text(request.Element(fb + "offset")) ?? "0"), limit = 2;
+                var drivers = Owners("drivers").ToList();
+                var vehicles = Owners("vehicles").ToList();
+                List<XElement> items;
+                string itemName;
+                if (action == "getDriver")
+                {
+                    itemName = "DriverInfo";
+                    items = drivers.Select((d, i) => new XElement(fb + itemName, new XElement(fb + "DriverNameID", i + 1),
+                        new XElement(fb + "FirstName", d.Split('.')[0]), new XElement(fb + "LastName", d.Split('.')[1]))).ToList();
+                }
+                else if (action == "getVehicle")
+                {
+                    itemName = "VEHICLE";
+                    items = vehicles.Select((v, i) => new XElement(fb + itemName, new XElement(fb + "Id", i + 1), new XElement(fb + "CHASSIS", v.Split('.')[1]),
+                        new XElement(fb + "FLEETVEHICLE", new XElement(fb + "REGISTRATION", v.Split('.')[0])))).ToList();
+                }
+                else if (action == "getDownloadData")
+                {
+                    // The files of the driver or vehicle asked for, within the time range.
+                    itemName = "DownloadData";
+                    var driver = request.Element(fb + "DriverNameID") != null;
+                    var owner = driver ? drivers[int.Parse(request.Element(fb + "DriverNameID").Value) - 1] : vehicles[int.Parse(request.Element(fb + "VehicleID").Value) - 1];
+                    var range = request.Element(fb + "TimeRange");
+                    DateTime begin = DateTime.Parse(range.Element(fb + "Begin").Value, CultureInfo.InvariantCulture), end = DateTime.Parse(range.Element(fb + "End").Value, CultureInfo.InvariantCulture);
+                    Assert.Equal(driver ? "DTCODriverCard" : "DTCOMassMemory", text(request.Element(fb + "DownloadType")));
+                    items = Files(driver ? "drivers" : "vehicles", owner).Where(f => f.LastWriteTime >= begin && f.LastWriteTime <= end).Select(f => new XElement(fb + itemName,
+                        new XElement(fb + (driver ? "DriverCardData" : "MassMemoryData"), Convert.ToBase64String(File.ReadAllBytes(f.FullName))),
+                        new XElement(fb + "DCTPTimestamp", f.LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)),
+                        new XElement(fb + "ServerTimestamp", f.LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture)),
+                        driver ? new XElement(fb + "DriverCardID", owner.Split('.')[2]) : null)).ToList();
+                }
+                else
+                {
+                    res.StatusCode = 500;
+                    return;
+                }
+                var page = items.Skip(offset).Take(limit).ToList();
+                var responseName = action == "getDriver" ? "GetDriverResponse" : action == "getVehicle" ? "GetVehicleResponse" : "GetDownloadDataResponse";
+                answer = new XElement(fb + (action + "Response"), new XElement(fb + responseName, page,
+                    new XElement(fb + "responseSize", page.Count), new XElement(fb + "resultSize", items.Count), new XElement(fb + "limit", limit)));
+            }
+            Xml(res, new XElement(soap + "Envelope", new XElement(soap + "Body", answer)));
+        }
+
+        private TlsFront tls;
+
+        /// <summary>
+        /// Takes TLS connections on a port of its own with a self-signed certificate for 127.0.0.1 and relays each to the
+        /// stand-in's plain HTTP port; while it runs, this process accepts that certificate.
+        /// </summary>
+        private sealed class TlsFront : IDisposable
+        {
+            private readonly TcpListener front = new TcpListener(IPAddress.Loopback, 0);
+            private readonly X509Certificate2 certificate = SelfSigned();
+            private readonly RemoteCertificateValidationCallback trust;
+            private readonly int backPort;
+
+            public TlsFront(int backPort)
+            {
+                this.backPort = backPort;
+                trust = (sender, cert, chain, errors) => errors == SslPolicyErrors.None || cert.GetCertHashString() == certificate.Thumbprint;
+                ServicePointManager.ServerCertificateValidationCallback += trust;
+                front.Start();
+                Url = "https://127.0.0.1:" + ((IPEndPoint)front.LocalEndpoint).Port + "/";
+                Task.Run(Accept);
+            }
+
+            public string Url { get; }
+
+            public void Dispose()
+            {
+                ServicePointManager.ServerCertificateValidationCallback -= trust;
+                front.Stop();
+            }
+
+            private async Task Accept()
+            {
+                while (true)
+                {
+                    TcpClient client;
+                    try { client = await front.AcceptTcpClientAsync(); } catch { return; }
+                    var relay = Task.Run(async () =>
+                    {
+                        using (client)
+                        using (var back = new TcpClient())
+                        using (var ssl = new SslStream(client.GetStream()))
+                        {
+                            await ssl.AuthenticateAsServerAsync(certificate, false, SslProtocols.Tls12, false);
+                            await back.ConnectAsync(IPAddress.Loopback, backPort);
+                            await Task.WhenAny(ssl.CopyToAsync(back.GetStream()), back.GetStream().CopyToAsync(ssl));
+                        }
+                    });
+                }
+            }
+
+            private static X509Certificate2 SelfSigned()
+            {
+                var random = new Org.BouncyCastle.Security.SecureRandom();
+                var keys = new Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
+                keys.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(random, 2048));
+                var pair = keys.GenerateKeyPair();
+                var name = new Org.BouncyCastle.Asn1.X509.X509Name("CN=127.0.0.1");
+                var generator = new Org.BouncyCastle.X509.X509V3CertificateGenerator();
+                generator.SetSerialNumber(Org.BouncyCastle.Math.BigInteger.One);
+                generator.SetIssuerDN(name);
+                generator.SetSubjectDN(name);
+                generator.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+                generator.SetNotAfter(DateTime.UtcNow.AddDays(1));
+                generator.SetPublicKey(pair.Public);
+                var cert = generator.Generate(new Org.BouncyCastle.Crypto.Operators.Asn1SignatureFactory("SHA256WithRSA", pair.Private, random));
+                var store = new Org.BouncyCastle.Pkcs.Pkcs12StoreBuilder().Build();
+                store.SetKeyEntry("key", new Org.BouncyCastle.Pkcs.AsymmetricKeyEntry(pair.Private), new[] { new Org.BouncyCastle.Pkcs.X509CertificateEntry(cert) });
+                using (var pfx = new MemoryStream())
+                {
+                    store.Save(pfx, "pw".ToCharArray(), random);
+                    return new X509Certificate2(pfx.ToArray(), "pw", X509KeyStorageFlags.Exportable);
+                }
+            }
+        }
+
+        private static void Xml(HttpListenerResponse res, XElement body)
+        {
+            var data = Encoding.UTF8.GetBytes(body.ToString(SaveOptions.DisableFormatting));
+            res.ContentType = "text/xml; charset=utf-8";
+            res.OutputStream.Write(data, 0, data.Length);
         }
 
         // ---------------------------------------------------------------- the stand-in's files and answers
