@@ -145,7 +145,7 @@ namespace Telematics.ScaniaRestApi.Api
                 queryParams.Add("dateFrom", dateFrom);
             if (dateTo != null)
                 queryParams.Add("dateTo", dateTo);
-            var headerParams = new Dictionary<string, string>(Configuration.DefaultHeader)
+            var headerParams = new Dictionary<string, string>
             {
                 { "Accept", typeof(T) == typeof(byte[]) ? "application/octet-stream" : "application/json" },
             };
@@ -158,10 +158,7 @@ namespace Telematics.ScaniaRestApi.Api
             if (exception != null)
                 throw exception;
 
-            var headers = new Dictionary<string, string>();
-            foreach (var header in response.Headers)
-                headers[header.Name] = header.Value?.ToString();
-            return new ApiResponse<T>((int)response.StatusCode, headers, (T)Configuration.ApiClient.Deserialize(response, typeof(T)));
+            return new ApiResponse<T>((int)response.StatusCode, (T)Configuration.ApiClient.Deserialize(response, typeof(T)));
         }
     }
 }

@@ -62,9 +62,9 @@ namespace Telematics.Common.Client
         {
             int status = (int)response.StatusCode;
             if (status >= 400)
-                return new ApiException(status, $"Error calling {methodName}: {response.Content}", response.Content);
+                return new ApiException(status, $"Error calling {methodName}: {response.Content}");
             if (status == 0)
-                return new ApiException(status, $"Error calling {methodName}: {response.ErrorMessage}", response.ErrorMessage);
+                return new ApiException(status, $"Error calling {methodName}: {response.ErrorMessage}");
             return null;
         }
     }

@@ -13,15 +13,12 @@ namespace Telematics.Common.Client
         /// </summary>
         public const int TooManyRequests = 429;
 
-        public ApiException(int errorCode, string message, object errorContent = null) : base(message)
+        public ApiException(int errorCode, string message) : base(message)
         {
             ErrorCode = errorCode;
-            ErrorContent = errorContent;
         }
 
         public int ErrorCode { get; set; }
-
-        public object ErrorContent { get; private set; }
 
         /// <summary>
         /// The time before which the connectors send no further call: a minute from now when the service answered
@@ -41,20 +38,17 @@ namespace Telematics.Common.Client
     }
 
     /// <summary>
-    /// Written (not in the repository): the answer of a REST call, its status, headers and the data read from it.
+    /// Written (not in the repository): the answer of a REST call, its status and the data read from it.
     /// </summary>
     public class ApiResponse<T>
     {
-        public ApiResponse(int statusCode, System.Collections.Generic.IDictionary<string, string> headers, T data)
+        public ApiResponse(int statusCode, T data)
         {
             StatusCode = statusCode;
-            Headers = headers;
             Data = data;
         }
 
         public int StatusCode { get; private set; }
-
-        public System.Collections.Generic.IDictionary<string, string> Headers { get; private set; }
 
         public T Data { get; private set; }
     }

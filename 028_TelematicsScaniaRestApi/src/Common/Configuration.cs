@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-
 namespace Telematics.Common.Client
 {
     /// <summary>
@@ -13,7 +10,6 @@ namespace Telematics.Common.Client
         public Configuration(string basePath)
         {
             ApiClient = new ApiClient(basePath);
-            DefaultHeader = new Dictionary<string, string>();
         }
 
         public ApiClient ApiClient { get; set; }
@@ -21,18 +17,15 @@ namespace Telematics.Common.Client
         public string BasePath
         {
             get { return ApiClient.RestClient.BaseUrl?.ToString(); }
-            set { ApiClient.RestClient.BaseUrl = new Uri(value); }
         }
 
         public string Username { get; set; }
 
         public string Password { get; set; }
-
-        public Dictionary<string, string> DefaultHeader { get; set; }
     }
 
     /// <summary>
     /// Makes the exception a call's response gives, or null when the call succeeded.
     /// </summary>
-    public delegate Exception ExceptionFactory(string methodName, RestSharp.IRestResponse response);
+    public delegate System.Exception ExceptionFactory(string methodName, RestSharp.IRestResponse response);
 }
