@@ -98,9 +98,9 @@ namespace Dradevik.Tplus.CustomConfig
             // gets its own file; with no entry assembly (e.g. hosted) the AppDomain base directory
             // is used instead.
             var pathExtension = Assembly.GetEntryAssembly() == null ? Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory) : Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
-            // Turns the directory into one path segment, e.g. C:\Apps\Tplus becomes C_Apps_Tplus,
-            // so it can sit under the company folder.
-            pathExtension = pathExtension.Replace(":", "").Replace("\\", "_");
+            // Turns the directory into one path segment, e.g. C:\Apps\Tplus becomes C_Apps_Tplus
+            // (/opt/tplus becomes _opt_tplus), so it can sit under the company folder.
+            pathExtension = pathExtension.Replace(":", "").Replace("\\", "_").Replace("/", "_");
             pathExtension = Path.Combine(CompanyId, pathExtension, configName);
 
             var configFileMap = new ExeConfigurationFileMap
