@@ -151,7 +151,7 @@ public class MainApp
             using (SqlConnection connection = new SqlConnection(connectionStringbuilder.ConnectionString))
             {
                 connection.Open();
-                string verTplusDll = ClrAssemblies.GetTplusServerDllVersionSupportedInSqlServer(connection);
+                var verTplusDll = ClrAssemblies.GetTplusServerDllVersionSupportedInSqlServer(connection);
                 // The server-side assembly version decides whether UNSAFE ASSEMBLY is needed at
                 // all; when it is not, no admin connection is opened.
                 requiredUnsafeAssembly = ClrAssemblies.DoesAssemblyRequiredUnsafePermission(verTplusDll);
@@ -190,7 +190,7 @@ public class MainApp
                         {
                             connection.Open();
                             // A failed grant is reported on the console, but the result stays 0.
-                            if (ClrAssemblies.GiveUserUnsafeAssemblyPermission(usernameOfConnectionStringPassedOrDefault, connection, ref newUnsafeAssemblyPermissionEx))
+                            if (ClrAssemblies.GiveUserUnsafeAssemblyPermission(usernameOfConnectionStringPassedOrDefault, connection, out newUnsafeAssemblyPermissionEx))
                             {
                                 Console.WriteLine("Permission 'UNSAFE ASSEMBLY' given successfully");
                                 //success
@@ -258,7 +258,7 @@ public class MainApp
         {
             connection.Open();
             // An admin connection is opened only when the certificates are actually missing.
-            if (AddCertificate.HasAlreadyCertificates(connection) == AddCertificate.CertificateStatus.NeedToCreate)
+            if (AddCertificate.HasAlreadyCertificates(connection) == AddCertificate.CertificateStatus.NotExist)
             {
                 using (SqlConnection saconnection = new SqlConnection(saConnectionStringBuilder.ConnectionString))
                 {

@@ -40,8 +40,8 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                 // The version the server supports drives both the module file that is loaded and
                 // the assembly name that the SQL functions are bound to, so both calls must use
                 // this one value.
-                var tplusServerDllVersionSupportedInSqlServer = ClrAssemblies.GetTplusServerDllVersionSupportedInSqlServer(conn);
-                var tplusServerDll2Load = ClrAssemblies.GetTplusServerDllName(tplusServerDllVersionSupportedInSqlServer, out bool cc);
+                var tplusServerDllVersionSupportedInSqlServer = Tplus.Server.DbMaintenance.ClrAssemblies.GetTplusServerDllVersionSupportedInSqlServer(conn);
+                var tplusServerDll2Load = Tplus.Server.DbMaintenance.ClrAssemblies.GetTplusServerDllName(tplusServerDllVersionSupportedInSqlServer, out bool cc);
                 // The name can be null. The console then gets an empty line, while the null still
                 // goes on to Functions.Create.
                 Console.WriteLine(tplusServerDll2Load ?? "");
@@ -55,7 +55,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                 {
                      // The command is disposed of right after the reload, so the later steps each
                      // create their own commands on the same open connection.
-                     reloadAssemblyStatus = ClrAssemblies.DBReloadAssembly(cmd, currentAssemblyFolder, tplusServerDllVersionSupportedInSqlServer);
+                     reloadAssemblyStatus = Tplus.Server.DbMaintenance.ClrAssemblies.DBReloadAssembly(cmd, currentAssemblyFolder, tplusServerDllVersionSupportedInSqlServer);
                 }
                 
                 if (reloadAssemblyStatus != ReloadAssemblyStatus.allok)
@@ -126,7 +126,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                             // after.
                             using (var sqlConnsa = new SqlConnectionWrapper(_connectionStringSa, IsolationLevel.Unspecified).Connection)
                             {
-                                givePermResult = ClrAssemblies.GiveUserUnsafeAssemblyPermission(currDbUser.Item1, sqlConnsa, out ex);
+                                givePermResult = Tplus.Server.DbMaintenance.ClrAssemblies.GiveUserUnsafeAssemblyPermission(currDbUser.Item1, sqlConnsa, out ex);
                             }
                             if (!givePermResult)
                             {
