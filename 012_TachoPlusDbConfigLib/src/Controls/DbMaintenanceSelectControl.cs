@@ -319,7 +319,7 @@ namespace TachoPlus.DbConfigLib.Controls
 
                     // Relies on the order of DbStatus: every value from ConnectionCreated upward
                     // counts as usable.
-                    if (status >= DbStatus.ConnectionCreated)
+                    if (status >= DbStatus.OK)
                     {
                         InstallAddonArguments arguments = new InstallAddonArguments
                         {
@@ -338,7 +338,7 @@ namespace TachoPlus.DbConfigLib.Controls
 
                 // The status dialog, cursor and Parent are restored on this path and on the
                 // success path below. Any new exit needs the same three steps.
-                if (saConnectionStatus < DbStatus.ConnectionCreated)
+                if (saConnectionStatus < DbStatus.OK)
                 {
                     printStatusDlg.Close();
                     Cursor.Current = Cursors.Default;
@@ -384,7 +384,7 @@ namespace TachoPlus.DbConfigLib.Controls
 
             string errMsg = "";
             bool eStatus = false;
-            if (status >= DbStatus.ConnectionCreated)
+            if (status >= DbStatus.OK)
             {
                 try
                 {

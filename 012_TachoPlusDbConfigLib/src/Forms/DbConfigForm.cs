@@ -14,6 +14,7 @@ namespace TachoPlus.DbConfigLib.Forms
 	public class DbConfigForm : Form
 	{
 		DbConfigControl dbConfigControl1;
+		DbMaintenanceSelectControl dbMaintenanceSelectControl1;
 		GroupBox groupBox_maintenance;
 		FlowLayoutPanel panel_buttons;
 		Button button_import;
@@ -46,7 +47,10 @@ namespace TachoPlus.DbConfigLib.Forms
 		/// <summary>
 		/// Shows the maintenance panel's buttons for specific fixes.
 		/// </summary>
-		public bool SupporterMode { get; set; }
+		public bool SupporterMode {
+			get { return this.dbMaintenanceSelectControl1.EnableSupporterMode; }
+			set { this.dbMaintenanceSelectControl1.EnableSupporterMode = value; }
+		}
 
 		/// <summary>
 		/// Writes the edited connection configuration.
@@ -60,6 +64,7 @@ namespace TachoPlus.DbConfigLib.Forms
 		{
 			this.dbConfigControl1 = new DbConfigControl();
 			this.groupBox_maintenance = new GroupBox();
+			this.dbMaintenanceSelectControl1 = new DbMaintenanceSelectControl();
 			this.panel_buttons = new FlowLayoutPanel();
 			this.button_import = new Button();
 			this.button_test = new Button();
@@ -77,11 +82,17 @@ namespace TachoPlus.DbConfigLib.Forms
 			//
 			// groupBox_maintenance
 			//
+			this.groupBox_maintenance.Controls.Add(this.dbMaintenanceSelectControl1);
 			this.groupBox_maintenance.Dock = DockStyle.Right;
 			this.groupBox_maintenance.Name = "groupBox_maintenance";
 			this.groupBox_maintenance.Width = 206;
 			this.groupBox_maintenance.TabIndex = 1;
 			this.groupBox_maintenance.Text = TextResources.GetText(0, "Wartung");
+			//
+			// dbMaintenanceSelectControl1
+			//
+			this.dbMaintenanceSelectControl1.Dock = DockStyle.Fill;
+			this.dbMaintenanceSelectControl1.Name = "dbMaintenanceSelectControl1";
 			//
 			// panel_buttons
 			//

@@ -194,7 +194,7 @@ namespace TachoPlus.DbConfigLib.Maintenance
 		{
 			// The rethrow-error procedure is created first, before the maintenance procedures that
 			// follow.
-			Tplus.Server.DbMaintenance.UspRethrowError.CreateStoredProcedure(sqlCommand);
+			UspRethrowError.CreateStoredProcedure(sqlCommand);
 
 			int ret = 0;
 			// Shared filter that selects rows whose reference was collected before @day_date.
@@ -376,8 +376,8 @@ namespace TachoPlus.DbConfigLib.Maintenance
 			ret += StoredProcedureCreator.CreateDeleteLoopProcedure(sqlCommand, name, pars, tabname, where_general);
 
 
-			Tplus.Server.DbMaintenance.SpMaint90DeleteRemainingTablesDataUpto.CreateStoredProcedure(sqlCommand);
-			Tplus.Server.DbMaintenance.SpMaintCustomOnline.CreateStoredProcedure(sqlCommand);
+			SpMaint90DeleteRemainingTablesDataUpto.CreateStoredProcedure(sqlCommand);
+			SpMaintCustomOnline.CreateStoredProcedure(sqlCommand);
 
 			// Driver data is reference types 1 and 33, found through the identifications of
 			// actuator @key.
@@ -557,8 +557,8 @@ namespace TachoPlus.DbConfigLib.Maintenance
 
 			// The remaining per-driver and per-vehicle tables are created last, after all the
 			// generated procedures.
-			Tplus.Server.DbMaintenance.SpMaintDeleteRemainingTablesDataOfDriverUpto.CreateStoredProcedure(sqlCommand);
-			Tplus.Server.DbMaintenance.SpMaintDeleteRemainingTablesDataOfVehicleUpto.CreateStoredProcedure(sqlCommand);
+			SpMaintDeleteRemainingTablesDataOfDriverUpto.CreateStoredProcedure(sqlCommand);
+			SpMaintDeleteRemainingTablesDataOfVehicleUpto.CreateStoredProcedure(sqlCommand);
 
 
 

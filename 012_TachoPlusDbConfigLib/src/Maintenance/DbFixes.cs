@@ -11,6 +11,7 @@ using GaltaFen.DataContract.TachoGroups;
 using DradeVik.Tplus.Entities.Collections;
 using GaltaFen.DataContract;
 using DradeVik.Tplus.Factories;
+using DradeVik.Tplus.Data;
 
 namespace TachoPlus.DbConfigLib.Maintenance
 {
@@ -34,7 +35,6 @@ namespace TachoPlus.DbConfigLib.Maintenance
             var driverBigDataDict = new Dictionary<long, Dictionary<long, VehiclesCollection>>();
             
             var eventsToDelete = new List<long>();
-            var refLoader = new ReferenceLoader(connectionString);
             var bigDataReader = new Scanner();
             int i;
 
@@ -78,7 +78,7 @@ namespace TachoPlus.DbConfigLib.Maintenance
 
                 if (listDuplicates.Count > 1)
                 {
-                    GetDuplicatedEventsToDelete(refLoader, bigDataReader, driverBigDataDict, eventsToDelete, listDuplicates, minRefId );
+                    GetDuplicatedEventsToDelete(connectionString, bigDataReader, driverBigDataDict, eventsToDelete, listDuplicates, minRefId );
 
                     
                 }
@@ -105,7 +105,7 @@ namespace TachoPlus.DbConfigLib.Maintenance
         /// at the event time. It does nothing when the vehicle list can't be loaded or the time
         /// falls in an overlap of vehicles.
         /// </summary>
-        private static void GetDuplicatedEventsToDelete(ReferenceLoader refLoader, Scanner scanner, Dictionary<long, Dictionary<long, VehiclesCollection>> driverDict, List<long> eventsToDelete, List<ActuatorDuplicatedEvent> listDuplicates, long minRefId)
+        private static void GetDuplicatedEventsToDelete(string connectionString, Scanner scanner, Dictionary<long, Dictionary<long, VehiclesCollection>> driverDict, List<long> eventsToDelete, List<ActuatorDuplicatedEvent> listDuplicates, long minRefId)
         {
             if (listDuplicates.Count == 0)
             {
@@ -127,8 +127,12 @@ namespace TachoPlus.DbConfigLib.Maintenance
                 // deleted. Failures are not cached, so a later group retries them.
                 try
                 {
-                    var refDta = refLoader.GetById(minRefId);
-                    var scanData = scanner.ParseData(refDta.Data, null, refDta.CollectionDateTime);
+                    ReferenceRow refDta;
+                    using (var conn = new SqlConnectionWrapper(connectionString).Connection)
+                    {
+                        refDta = new ReferencesTbl(conn, minRefId).FindItem(minRefId);
+                    }
+                    var scanData = scanner.ParseData(refDta.Data, null, refDta.Collection_dtime);
 
                     vc = scanData?.Vehicles;
                     if (vc != null)

@@ -76,6 +76,34 @@ namespace DradeVik.Windows.Forms
             setMax(maxPages, maxSteps);
         }
 
+        /// <summary>
+        /// The dialog for a job of max steps that is no printout (its texts set through CustomMessage and LabelStatus).
+        /// </summary>
+        public PrinterStatusDialog2(int max) : this(max, max)
+        {
+        }
+
+        /// <summary>The caption, what the job is ("Drucken" unless set).</summary>
+        public string CustomMessage
+        {
+            get { return Text; }
+            set { Text = value; }
+        }
+
+        /// <summary>The status line (the page count while printing).</summary>
+        public string LabelStatus
+        {
+            get { return _labelStatus.Text; }
+            set { _labelStatus.Text = value; }
+        }
+
+        /// <summary>Marquee for a job of unknown length.</summary>
+        public ProgressBarStyle ProgressStyle
+        {
+            get { return _progressBar.Style; }
+            set { _progressBar.Style = value; }
+        }
+
         /// <summary>Shows the cancel button; its click sets Abort.</summary>
         public bool AllowAbort
         {

@@ -10,6 +10,8 @@ namespace DradeVik.Tplus.Common.Tima
 		StartCalculation = 1,
 		Freeze = 2,
 		Snapshot = 10,
+		/// <summary>The lowest snapshot type: init_type >= Cascade selects the snapshots (the maintenance queries).</summary>
+		Cascade = Snapshot,
 		LegacySnapshotHistory1 = 11,
 		LegacySnapshotHistory2 = 12,
 		LegacySnapshotHistory3 = 13,
