@@ -28,9 +28,9 @@ namespace TachoPlus.Tests
             return (MssqlConfigControl)typeof(DbConfigControl).GetField("mssqlConfigControl1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control);
         }
 
-        private static ConnectionStringSettings CurrentUserConnection()
+        private static ConnectionStringSettings Connection(ConfigurationUserLevel level)
         {
-            return CustomConfig.LoadDbConfigOrLegacy(ConfigurationUserLevel.PerUserRoamingAndLocal, "Connections").CurrentConnection;
+            return CustomConfig.LoadDbConfigOrLegacy(level, "Connections").CurrentConnection;
         }
 
         [Fact]
@@ -40,27 +40,28 @@ namespace TachoPlus.Tests
             var code = (int)main.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "-silent" } });
 
             Assert.Equal(0, code);
-            Assert.NotNull(CurrentUserConnection());
+            Assert.NotNull(Connection(ConfigurationUserLevel.PerUserRoamingAndLocal));
         }
 
         [Fact]
         public void DbConfigForm_EditedServerIsSavedAndReadBackUnderItsName()
         {
             bool saved = false;
-            using (var form = new DbConfigForm(null, true, false, () => saved = true))
+            string name = Connection(ConfigurationUserLevel.None).Name;
+            using (var form = new DbConfigForm(null, false, false, () => saved = true))
             {
                 Editor(form).Server = "127.0.0.1,1433";
                 form.Save();
             }
-            using (var form = new DbConfigForm(null, true, false, null))
+            using (var form = new DbConfigForm(null, false, false, null))
             {
                 Assert.Equal("127.0.0.1,1433", Editor(form).Server);
             }
 
             Assert.True(saved);
-            // A per-user save writes its own file: the whole entry stays, name and provider too.
-            var connection = CurrentUserConnection();
-            Assert.Equal("default", connection.Name);
+            // The whole entry stays, name and provider too.
+            var connection = Connection(ConfigurationUserLevel.None);
+            Assert.Equal(name, connection.Name);
             Assert.Equal("System.Data.SqlClient", connection.ProviderName);
             Assert.Equal("127.0.0.1,1433", new SqlConnectionStringBuilder(connection.ConnectionString).DataSource);
         }
@@ -68,15 +69,15 @@ namespace TachoPlus.Tests
         [Fact]
         public void DbConfigForm_WindowsLoginKeepsNoUserOrPassword()
         {
-            using (var form = new DbConfigForm(null, true, false, null))
+            using (var form = new DbConfigForm(null, false, false, null))
             {
                 Editor(form).UID = "tplus";
                 Editor(form).PWD = "secret";
                 Editor(form).IntegratedSecurity = true;
                 form.Save();
             }
-            var builder = new SqlConnectionStringBuilder(CurrentUserConnection().ConnectionString);
-            using (var form = new DbConfigForm(null, true, false, null))
+            var builder = new SqlConnectionStringBuilder(Connection(ConfigurationUserLevel.None).ConnectionString);
+            using (var form = new DbConfigForm(null, false, false, null))
             {
                 Editor(form).IntegratedSecurity = false;
                 Editor(form).UID = "tplus";
@@ -86,7 +87,7 @@ namespace TachoPlus.Tests
             Assert.True(builder.IntegratedSecurity);
             Assert.Equal("", builder.UserID);
             Assert.Equal("", builder.Password);
-            Assert.False(new SqlConnectionStringBuilder(CurrentUserConnection().ConnectionString).IntegratedSecurity);
+            Assert.False(new SqlConnectionStringBuilder(Connection(ConfigurationUserLevel.None).ConnectionString).IntegratedSecurity);
         }
 
         [Fact]
