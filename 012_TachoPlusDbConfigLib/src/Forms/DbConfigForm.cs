@@ -85,7 +85,7 @@ namespace TachoPlus.DbConfigLib.Forms
 			this.groupBox_maintenance.Controls.Add(this.dbMaintenanceSelectControl1);
 			this.groupBox_maintenance.Dock = DockStyle.Right;
 			this.groupBox_maintenance.Name = "groupBox_maintenance";
-			this.groupBox_maintenance.Width = 206;
+			this.groupBox_maintenance.Width = 240;
 			this.groupBox_maintenance.TabIndex = 1;
 			this.groupBox_maintenance.Text = TextResources.GetText(0, "Wartung");
 			//
@@ -138,7 +138,7 @@ namespace TachoPlus.DbConfigLib.Forms
 			// DbConfigForm
 			//
 			this.CancelButton = this.button_close;
-			this.ClientSize = new Size(520, 440);
+			this.ClientSize = new Size(560, 440);
 			this.Controls.Add(this.dbConfigControl1);
 			this.Controls.Add(this.groupBox_maintenance);
 			this.Controls.Add(this.panel_buttons);
