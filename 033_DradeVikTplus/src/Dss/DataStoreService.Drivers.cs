@@ -6,7 +6,7 @@ using DradeVik.Tplus.Factories;
 namespace DradeVik.Tplus
 {
     /// <summary>
-    /// Driver (t_drivers) reads on the caller's connection.
+    /// Driver (t_drivers) reads, on the caller's connection or on one of their own.
     /// </summary>
     public partial class DataStoreService
     {
@@ -20,6 +20,16 @@ namespace DradeVik.Tplus
             using (var wait = AsyncHelper.Wait)
                 wait.Run(new DriverLoader().GetByIdAsync(ixActuator, connection, null), result => driver = result);
             return driver;
+        }
+
+        /// <summary>
+        /// The driver of the key, read synchronously on a connection of its own; null when there is
+        /// none.
+        /// </summary>
+        public Driver RetrieveDriverByPKSync(long ixDriver)
+        {
+            using (SqlConnection connection = GetSqlConnection())
+                return RetrieveDriverByActuatorsIdentificationsIdSync(ixDriver, connection);
         }
     }
 }

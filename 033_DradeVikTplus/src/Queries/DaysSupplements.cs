@@ -150,7 +150,7 @@ namespace DradeVik.Tplus.Queries
 						this[date][p].WorkString += "..";
 						this[date][p].WorkShort += "..";
 					}
-					this[date][p].WorkTime += TplusConverter.ParseTimeSpan((string)row["value"], false);
+					this[date][p].WorkTime += TplusConverter.ParseTimeSpan((string)row["value"]);
 				}
 				if (supplType == SupplementsCategory.SupplementAbcence)
 				{
@@ -166,7 +166,7 @@ namespace DradeVik.Tplus.Queries
 						this[date][p].AbsenceString += "..";
 						this[date][p].AbsenceShort += "..";
 					}
-					this[date][p].AbsenceTime += TplusConverter.ParseTimeSpan((string)row["value"], false);
+					this[date][p].AbsenceTime += TplusConverter.ParseTimeSpan((string)row["value"]);
 				}
 				if (supplType == SupplementsCategory.SupplementExpence)
 				{
@@ -186,7 +186,7 @@ namespace DradeVik.Tplus.Queries
 					this[date][p].CorrectionAccountFlag = supplementTyps.GetAcountFalg(supplType, (int)row["code"]) > 0;
 					this[date][p].CorrectionLawFlag = supplementTyps.GetLawFlag(supplType, (int)row["code"]) > 0;
 					this[date][p].CorrectionComment = row["remarks"] as string;
-					this[date][p].CorrectionTime = TplusConverter.ParseTimeSpan((string)row["value"], false);
+					this[date][p].CorrectionTime = TplusConverter.ParseTimeSpan((string)row["value"]);
 				}
 				if (supplType != SupplementsCategory.SupplementCorrection)
 				{

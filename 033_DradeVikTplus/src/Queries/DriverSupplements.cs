@@ -127,17 +127,17 @@ namespace DradeVik.Tplus.Queries
             {
             }
 
-            // This is computed before the cap can switch mode to Total, so it reflects the
+            // This is computed before the cap can switch mode to FillFull, so it reflects the
             // caller's mode. Days > 1 needs at least two whole days between the dates. Mon–Wed
             // skips weekends, Mon–Tue does not.
-            bool doItLightly = ((mode == SupplementModes.Total) && ((toDate - fromDate).Days > 1));
+            bool doItLightly = ((mode == SupplementModes.FillFull) && ((toDate - fromDate).Days > 1));
 
             // A positive default duration caps the value. If the value is above it, or parsed to
-            // 0, the mode becomes Total and the value becomes the default. Example: default 8.0
-            // and "13:30" (13.5) gives Total "8:00".
+            // 0, the mode becomes FillFull and the value becomes the default. Example: default 8.0
+            // and "13:30" (13.5) gives FillFull "8:00".
             if ((duturation > 0 && dutwork > duturation) || (duturation > 0 && dutwork == 0))
             {
-                mode = SupplementModes.Total;
+                mode = SupplementModes.FillFull;
                 vValue = TimeSpan.FromHours(duturation).ToString(@"h\:mm");
             }
 
@@ -151,7 +151,7 @@ namespace DradeVik.Tplus.Queries
                     // skipped even for short ranges.
                     if (dayOfWeekMap != null)
                     {
-                        if (!dayOfWeekMap.Value.HasFlag(SupplementTypeUtils.FromDayOfWeek(date.DayOfWeek)))
+                        if (!dayOfWeekMap.Value.HasFlag(TimeUtils.FromDayOfWeek(date.DayOfWeek)))
                         {
                             continue;
                         }
@@ -208,7 +208,7 @@ namespace DradeVik.Tplus.Queries
                             es.Date = date;
 
                             //fill the name of the existing driver                            
-                            ActuatorEntity actuator = ActuatorsLoader.RetrieveActuatorByPK(driver, comm.Connection);
+                            Entities.Actuator actuator = ActuatorsLoader.RetrieveActuatorByPK(driver, comm.Connection);
                             es.Driver = actuator.Name;
                             es.type = (int)type;
 

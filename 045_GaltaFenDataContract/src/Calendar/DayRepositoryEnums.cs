@@ -179,7 +179,10 @@ namespace GaltaFen.DataContract.Calendar
         GapNoOdo = 1,
         GapOutside = 2,  // GapBefore or GapAfter
         GapInside = 3,  // Inside archived day
-        NoPower = 4
+        NoPower = 4,
+
+        // A name the tooltips (044's TooltipRules) use that has no counterpart above: a member of its own.
+        SimulatedDayOff = 5  // no VU activities although the odometer went up
     }
 
 }

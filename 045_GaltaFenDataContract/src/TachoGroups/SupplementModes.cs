@@ -25,6 +25,14 @@ namespace GaltaFen.DataContract.TachoGroups
         FillFull = 6,
         FillHalf = 7,
         FillRemainingShortPause = 8,
-        FillRemainingShortPauseStandby = 9
+        FillRemainingShortPauseStandby = 9,
+
+        // Names the web supplement wrapper (044's SupplementTypeWrapper: removing activity times and
+        // correction entries) uses that have no counterpart above: members of their own.
+        Removement = 10,
+        ToZero_ToWorked = 11,
+        ToZero_ToPause = 12,
+        StandbyToPause = 13,
+        Insert = 14
     }
 }

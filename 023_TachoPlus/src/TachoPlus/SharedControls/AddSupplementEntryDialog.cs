@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using TachoPlus.Licensing;
+using TachoPlus.Infringements;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.Logging;
@@ -20,6 +21,7 @@ using System.Linq;
 using TachoPlus.Properties;
 using Telematics;
 using TPlus.Wrapper.Logging;
+using LogTypes = GaltaFen.DataContract.Logging.LogTypes;
 
 namespace TachoPlus.SharedControls {
 
@@ -166,7 +168,7 @@ namespace TachoPlus.SharedControls {
 
 			DriverDayActivityExtendedViewTbl activities;
 			using (SqlConnection sqlCn = new SqlConnectionWrapper(MainProperties.ConnectionString).Connection) {
-				activities = new DriverDayActivityExtendedViewTbl(sqlCn, _driverId.ToString(), _dateFrom, _dateTo, DriverDayActivityExtendedViewTbl.LoadSelector.ListeTagesdaten, MainProperties.GSetting);
+				activities = new DriverDayActivityExtendedViewTbl(sqlCn, _driverId.ToString(), _dateFrom, _dateTo, DriverDayActivityExtendedViewTbl.LoadSelector.AllJoined, MainProperties.GSetting);
 			}
 			// Only the first day's row gives the target and remaining minutes, even for a
 			// multi-day range.
@@ -203,22 +205,22 @@ namespace TachoPlus.SharedControls {
 			// Both ends are counted, so Monday to Wednesday gives 3. Up to 7 days only the
 			// weekdays inside the range are enabled; longer ranges enable all seven.
 			double days = (this._dateTo - this._dateFrom).TotalDays + 1;
-			var allowedWeekMap = SupplementTypeUtils.FromDayOfWeek(this._dateFrom.DayOfWeek);
+			var allowedWeekMap = TimeUtils.FromDayOfWeek(this._dateFrom.DayOfWeek);
 			if (days <= 7) {
 				for (var date = this._dateFrom.AddDays(1); date <= this._dateTo; date = date.AddDays(1)) {
-					allowedWeekMap = allowedWeekMap | SupplementTypeUtils.FromDayOfWeek(date.DayOfWeek);
+					allowedWeekMap = allowedWeekMap | TimeUtils.FromDayOfWeek(date.DayOfWeek);
 				}
 			} else {
 				allowedWeekMap = WeekDay.All;
 			}
 
-			checkBox_monday.Enabled = allowedWeekMap.HasFlag(WeekDay.Mo);
-			checkBox_tuesday.Enabled = allowedWeekMap.HasFlag(WeekDay.Di);
-			checkBox_wednesday.Enabled = allowedWeekMap.HasFlag(WeekDay.Mi);
-			checkBox_thursday.Enabled = allowedWeekMap.HasFlag(WeekDay.Do);
-			checkBox_friday.Enabled = allowedWeekMap.HasFlag(WeekDay.Fr);
-			checkBox_saturday.Enabled = allowedWeekMap.HasFlag(WeekDay.Sa);
-			checkBox_sunday.Enabled = allowedWeekMap.HasFlag(WeekDay.So);
+			checkBox_monday.Enabled = allowedWeekMap.HasFlag(WeekDay.Monday);
+			checkBox_tuesday.Enabled = allowedWeekMap.HasFlag(WeekDay.Tuesday);
+			checkBox_wednesday.Enabled = allowedWeekMap.HasFlag(WeekDay.Wednesday);
+			checkBox_thursday.Enabled = allowedWeekMap.HasFlag(WeekDay.Thursday);
+			checkBox_friday.Enabled = allowedWeekMap.HasFlag(WeekDay.Friday);
+			checkBox_saturday.Enabled = allowedWeekMap.HasFlag(WeekDay.Saturday);
+			checkBox_sunday.Enabled = allowedWeekMap.HasFlag(WeekDay.Sunday);
 
 			// Monday to Friday are checked even when disabled, and disabled boxes still count in
 			// GetDayOfWeekMap.
@@ -358,19 +360,19 @@ namespace TachoPlus.SharedControls {
 		private WeekDay GetDayOfWeekMap() {
 			WeekDay result = 0;
 			if(this.checkBox_monday.Checked)
-				result |= WeekDay.Mo;
+				result |= WeekDay.Monday;
 			if(this.checkBox_tuesday.Checked)
-				result |= WeekDay.Di;
+				result |= WeekDay.Tuesday;
 			if(this.checkBox_wednesday.Checked)
-				result |= WeekDay.Mi;
+				result |= WeekDay.Wednesday;
 			if(this.checkBox_thursday.Checked)
-				result |= WeekDay.Do;
+				result |= WeekDay.Thursday;
 			if(this.checkBox_friday.Checked)
-				result |= WeekDay.Fr;
+				result |= WeekDay.Friday;
 			if(this.checkBox_saturday.Checked)
-				result |= WeekDay.Sa;
+				result |= WeekDay.Saturday;
 			if(this.checkBox_sunday.Checked)
-				result |= WeekDay.So;
+				result |= WeekDay.Sunday;
 			return result;
 		}
 		private void FillTimeAbsence(Boolean half) {
@@ -491,17 +493,17 @@ namespace TachoPlus.SharedControls {
 			} else {
 				// Later checks override earlier ones. With no option checked the mode stays
 				// Consider, meaning the hours typed in are used.
-				SupplementModes mode = SupplementModes.Consider;
+				SupplementModes mode = SupplementModes.ValueSet;
 				if(radioB_fillHalfWork.Checked) {
-					mode = SupplementModes.ConsiderHalf;
+					mode = SupplementModes.FillHalf;
 				}
 				if(radioB_FillWork.Checked) {
-					mode = SupplementModes.ConsiderFull;
+					mode = SupplementModes.FillFull;
 				}
 				if (radioButton_FillRemainerWork.Checked) {
 					var existAuffWork = _currentSupplements.Any(x => x.WorkAccountFlag &&
-									new List<SupplementModes>{SupplementModes.Missing_Expand, SupplementModes.Missing_ExpandStandby,
-										SupplementModes.Missing_ExpandStandby_IfCrew,SupplementModes.Missing_Expand_IfCrew}.Contains(x.WorkMode));
+									new List<SupplementModes>{SupplementModes.FillRemaining, SupplementModes.FillRemainingStandby,
+										SupplementModes.FillRemainingShortPauseStandby,SupplementModes.FillRemainingShortPause}.Contains(x.WorkMode));
 					// Answering No returns before the work entries are written and leaves the
 					// dialog open.
 					if (existAuffWork && MessageBox.Show(TextResources.GetText(8391, "Es existiert bereits eine auffüllende Zusatzzeit.\nEine weitere hinzufügen?"), TextResources.GetText(222, "Warnung"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
@@ -511,8 +513,8 @@ namespace TachoPlus.SharedControls {
 					// ShortPauseIsSoldWork the _IfCrew variants are used, and StandbyIsWork picks
 					// the Standby variant of either pair.
 					if (ruleSettings.ShortPauseIsSoldWork)
-						mode = ruleSettings.StandbyIsWork ? SupplementModes.Missing_ExpandStandby_IfCrew : SupplementModes.Missing_Expand_IfCrew;
-					else mode = ruleSettings.StandbyIsWork ? SupplementModes.Missing_ExpandStandby : SupplementModes.Missing_Expand;
+						mode = ruleSettings.StandbyIsWork ? SupplementModes.FillRemainingShortPauseStandby : SupplementModes.FillRemainingShortPause;
+					else mode = ruleSettings.StandbyIsWork ? SupplementModes.FillRemainingStandby : SupplementModes.FillRemaining;
 				}
 
 				SupplementTyp type = this.comboBox_WorkType.SelectedItem as SupplementTyp;
@@ -530,29 +532,29 @@ namespace TachoPlus.SharedControls {
 						headline += " [" + this.textBox_StdArbeit.Text + "]";
 					}
 					_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driverId, workInsertedIds[i].ToString(),
-						LogTypes.Zusatzzeit, LogLevel.Log, LogAction.Neu, headline);
+						LogTypes.Supplements, LogLevel.Info, LogAction.Write, headline);
 				}
 			}
 			if (this.comboBox_Absence.SelectedIndex == 0) {
 				this.textBox_StdAbW.Text = "";
 			} else {
-				SupplementModes mode = SupplementModes.Consider;
+				SupplementModes mode = SupplementModes.ValueSet;
 				if(radioB_FillHalfAbW.Checked) {
-					mode = SupplementModes.ConsiderHalf;
+					mode = SupplementModes.FillHalf;
 				}
 				if(radioB_FillAbW.Checked) {
-					mode = SupplementModes.ConsiderFull;
+					mode = SupplementModes.FillFull;
 				}
 				if (radioButton_FillRemainerAbw.Checked) {
 					var existAuffAbs = _currentSupplements.Any(x => x.AbsenceAccountFlag &&
-													new List<SupplementModes>{SupplementModes.Missing_Expand, SupplementModes.Missing_ExpandStandby,
-										SupplementModes.Missing_ExpandStandby_IfCrew,SupplementModes.Missing_Expand_IfCrew}.Contains(x.WorkMode));
+													new List<SupplementModes>{SupplementModes.FillRemaining, SupplementModes.FillRemainingStandby,
+										SupplementModes.FillRemainingShortPauseStandby,SupplementModes.FillRemainingShortPause}.Contains(x.WorkMode));
 					if (existAuffAbs && MessageBox.Show(TextResources.GetText(8392, "Es existiert bereits eine auffüllende Absenz.\nEine weitere hinzufügen?"), TextResources.GetText(222, "Warnung"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
 						return;
 					}
 					if (ruleSettings.ShortPauseIsSoldWork)
-						mode = ruleSettings.StandbyIsWork ? SupplementModes.Missing_ExpandStandby_IfCrew : SupplementModes.Missing_Expand_IfCrew;
-					else mode = ruleSettings.StandbyIsWork ? SupplementModes.Missing_ExpandStandby : SupplementModes.Missing_Expand;
+						mode = ruleSettings.StandbyIsWork ? SupplementModes.FillRemainingShortPauseStandby : SupplementModes.FillRemainingShortPause;
+					else mode = ruleSettings.StandbyIsWork ? SupplementModes.FillRemainingStandby : SupplementModes.FillRemaining;
 				}
 				SupplementTyp type = this.comboBox_Absence.SelectedItem as SupplementTyp;
 				absenceInsertedIds.AddRange(driverZus.setFromTo(this._driverId, this._dateFrom, this._dateTo, SupplementsCategory.SupplementAbcence, type.CodeId, mode, this.textBox_StdAbW.Text, this.textBox_Bemerkungen.Text, type.Id, false, MainProperties.UserId, weekdays, true));
@@ -568,7 +570,7 @@ namespace TachoPlus.SharedControls {
 						headline += " [" + this.textBox_StdAbW.Text + "]";
 					}
 					_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driverId, absenceInsertedIds[i].ToString(),
-						LogTypes.Zusatzzeit, LogLevel.Log, LogAction.Neu, headline);
+						LogTypes.Supplements, LogLevel.Info, LogAction.Write, headline);
 				}
 			}
 			// A plain note is only written when neither type is chosen and a comment exists. Note
@@ -617,24 +619,24 @@ namespace TachoPlus.SharedControls {
 					radioB_FillWork.Checked = false;
 					radioB_fillHalfWork.Checked = false;
 					radioButton_FillRemainerWork.Checked = false;
-					if(suppl.WorkMode == SupplementModes.ConsiderFull) {
+					if(suppl.WorkMode == SupplementModes.FillFull) {
 						radioB_FillWork.Checked = true;
-					} else if(suppl.WorkMode == SupplementModes.ConsiderHalf) {
+					} else if(suppl.WorkMode == SupplementModes.FillHalf) {
 						radioB_fillHalfWork.Checked = true;
-					} else if(suppl.WorkMode == SupplementModes.Missing_Expand || suppl.WorkMode == SupplementModes.Missing_ExpandStandby 
-							|| suppl.WorkMode == SupplementModes.Missing_Expand_IfCrew || suppl.WorkMode == SupplementModes.Missing_ExpandStandby_IfCrew) {
+					} else if(suppl.WorkMode == SupplementModes.FillRemaining || suppl.WorkMode == SupplementModes.FillRemainingStandby 
+							|| suppl.WorkMode == SupplementModes.FillRemainingShortPause || suppl.WorkMode == SupplementModes.FillRemainingShortPauseStandby) {
 						radioButton_FillRemainerWork.Checked = true;
 					}
 					this.textBox_StdAbW.Text = TplusConverter.FormatTimeSpan(suppl.AbsenceTime, false);
 					radioB_FillAbW.Checked = false;
 					radioB_FillHalfAbW.Checked = false;
 					radioButton_FillRemainerAbw.Checked = false;
-					if(suppl.AbsenceMode == SupplementModes.ConsiderFull) {
+					if(suppl.AbsenceMode == SupplementModes.FillFull) {
 						radioB_FillAbW.Checked = true;
-					} else if(suppl.AbsenceMode == SupplementModes.ConsiderHalf) {
+					} else if(suppl.AbsenceMode == SupplementModes.FillHalf) {
 						radioB_FillHalfAbW.Checked = true;
-					} else if(suppl.AbsenceMode == SupplementModes.Missing_Expand || suppl.AbsenceMode == SupplementModes.Missing_ExpandStandby 
-							|| suppl.AbsenceMode == SupplementModes.Missing_Expand_IfCrew || suppl.AbsenceMode == SupplementModes.Missing_ExpandStandby_IfCrew) {
+					} else if(suppl.AbsenceMode == SupplementModes.FillRemaining || suppl.AbsenceMode == SupplementModes.FillRemainingStandby 
+							|| suppl.AbsenceMode == SupplementModes.FillRemainingShortPause || suppl.AbsenceMode == SupplementModes.FillRemainingShortPauseStandby) {
 						radioButton_FillRemainerAbw.Checked = true;
 					}
 				}

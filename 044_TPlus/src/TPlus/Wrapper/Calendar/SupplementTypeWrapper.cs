@@ -6,10 +6,11 @@ using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Server;
-using TPlus.Wrapper.Settings;
 using GaltaFen.DataContract.Calendar;
+using GaltaFen.DataContract.CommonProperties;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Infringements;
+using DriverSupplements = DradeVik.Tplus.Queries.DriverSupplements;
 
 namespace TPlus.Wrapper.Calendar
 {

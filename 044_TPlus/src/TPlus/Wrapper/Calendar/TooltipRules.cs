@@ -99,18 +99,18 @@ namespace TPlus.Wrapper.Calendar
                 // Other gap values add nothing.
                 switch (va.Gap)
                 {
-                    case GapType.PowerGap:
+                    case GapType.NoPower:
                         toolTipText.Append(TextResources.GetText(8105,"Fahrzeug ohne Stromversorgung") +
                                            Environment.NewLine);
                         break;
-                    case GapType.TachoGap:
+                    case GapType.GapNoOdo:
                         toolTipText.Append(TextResources.GetText(5153, "Archivierungslücke ohne gefahrene km.") +
                                            Environment.NewLine);
                         toolTipText.Append(TextResources.GetText(5154, "(es sind Daten vor- und nach diesem Datum vorhanden)") +
                                   Environment.NewLine);
                         break;
 
-                    case GapType.Gap:
+                    case GapType.GapInside:
                         toolTipText.Append(TextResources.GetText(5155, "Archivierungslücke mit gefahrenen km.") +
                                            Environment.NewLine);
                         toolTipText.Append(TextResources.GetText(5154, "(es sind Daten vor- und nach diesem Datum vorhanden)") +
@@ -167,7 +167,7 @@ namespace TPlus.Wrapper.Calendar
                                    Environment.NewLine);
             }
 
-            toolTipText.Append("  " + DradeVik.Tplus.Utils.StringUtils.ControlTypeText(activityInfo.ControlType));
+            toolTipText.Append("  " + DradeVik.Tplus.Utils.StringUtils.ControlTypeText((ControlType)activityInfo.ControlType));
             return toolTipText;
         }
 
@@ -204,13 +204,13 @@ namespace TPlus.Wrapper.Calendar
                         toolTipText.Append(TextResources.GetText(6153,"Notiz"));
                         break;
 
-                    case NoteTypes.Comment:
+                    case NoteTypes.Annotation:
                         toolTipText.Append(TextResources.GetText(164, "Anmerkung"));
                         break;
-                    case NoteTypes.Warning:
+                    case NoteTypes.Warn:
                         toolTipText.Append(TextResources.GetText(222, "Warnung"));
                         break;
-                    case NoteTypes.TimeAccess:
+                    case NoteTypes.Tima:
                         toolTipText.Append(TextResources.GetText(3479, "Zeiterfassung"));
                         break;
                 }
@@ -258,20 +258,20 @@ namespace TPlus.Wrapper.Calendar
                 toolTipText.Append(Environment.NewLine);
                 switch (attestation.AttestType)
                 {
-                    case GaltaFen.DataContract.Calendar.AttestTypes.Illness:
+                    case GaltaFen.DataContract.Calendar.AttestTypes.SicknessAbsence:
                         toolTipText.Append(TextResources.GetText(2123, "Krankheitsurlaub"));
                         break;
 
-                    case GaltaFen.DataContract.Calendar.AttestTypes.Vacation:
+                    case GaltaFen.DataContract.Calendar.AttestTypes.RecoveryAbsence:
                         toolTipText.Append(TextResources.GetText(2122, "Erholungsurlaub"));
                         break;
 
-                    case GaltaFen.DataContract.Calendar.AttestTypes.NotAffectedByCe561AndClause919:
+                    case GaltaFen.DataContract.Calendar.AttestTypes.OutOfScopeVehicle:
                         toolTipText.Append(TextResources.GetText(3448,
                             "Von der Verordnung (EG) Nr. 561/2006 oder des AETR ausgenommenes Fahrzeug"));
                         break;
 
-                    case GaltaFen.DataContract.Calendar.AttestTypes.OtherWork:
+                    case GaltaFen.DataContract.Calendar.AttestTypes.OtherActivityThanDrive:
                         toolTipText.Append(TextResources.GetText(3926,
                             "Hat andere Tätigkeiten als Lenktätigkeiten ausgeführt"));
                         if (!string.IsNullOrWhiteSpace(attestation.Text))
@@ -280,11 +280,11 @@ namespace TPlus.Wrapper.Calendar
                         }
                         break;
 
-                    case GaltaFen.DataContract.Calendar.AttestTypes.VacationOrBreakTime:
+                    case GaltaFen.DataContract.Calendar.AttestTypes.VacationOrRest:
                         toolTipText.Append(TextResources.GetText(3927, "Urlaub oder Ruhezeit"));
                         break;
 
-                    case GaltaFen.DataContract.Calendar.AttestTypes.StoodAvailable:
+                    case GaltaFen.DataContract.Calendar.AttestTypes.Standby:
                         toolTipText.Append(TextResources.GetText(3928, "stand zur Verfügung"));
                         break;
 
