@@ -2,7 +2,6 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Library.DDDGenerator;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Utils;
 using System;

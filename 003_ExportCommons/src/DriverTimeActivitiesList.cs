@@ -173,7 +173,7 @@ namespace ExportCommons
         /// </summary>
         private static DriverDayActivityExtendedViewTbl.LoadSelector GetDriverDayActivityLoadSelector(DriverTimeActivitiesListSettings listSettings)
         {
-            DriverDayActivityExtendedViewTbl.LoadSelector loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.Day;
+            DriverDayActivityExtendedViewTbl.LoadSelector loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.DayActivties;
             if (listSettings.IsShiftTimes)
             {
                 switch (listSettings.ShiftDateSetting)
@@ -580,7 +580,7 @@ namespace ExportCommons
         }
 
         private static DriverDayActivityExtendedViewTbl GetDriverDayActivities(long driverId, DateTime from, DateTime to, bool displayUtc, string timeZoneInfoId, 
-                                                                               bool updateDbDriverListSaldo = false, DriverDayActivityExtendedViewTbl.LoadSelector loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.Day)
+                                                                               bool updateDbDriverListSaldo = false, DriverDayActivityExtendedViewTbl.LoadSelector loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.DayActivties)
         {
             using (var conn = new SqlConnectionWrapper(MainProperties.ConnectionString).Connection)
             {

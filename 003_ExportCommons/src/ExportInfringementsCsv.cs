@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DradeVik.Tplus;
-using DradeVik.Tplus.DataActions;
 using DradeVik.Tplus.Export;
 using DradeVik.Tplus.Queries;
 using TachoPlus.Properties;

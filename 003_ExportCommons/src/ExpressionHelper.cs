@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using NCalc;
+using NCalc.Handlers;
+using NCalc.Visitors;
 using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract.Export;
 using GaltaFen.DataContract.TachoGroups;
@@ -46,14 +48,14 @@ namespace ExportCommons
 
         public ExpressionHelper(string expressionString)
         {
-            CompiledExpression = new Expression(expressionString, EvaluateOptions.IgnoreCase);
+            CompiledExpression = new Expression(expressionString, ExpressionOptions.IgnoreCaseAtBuiltInFunctions);
             // NCalc raises this only for identifiers missing from Parameters, so any such request
             // marks the helper as failed.
-            CompiledExpression.EvaluateParameter += delegate (string name, ParameterArgs args) 
+            CompiledExpression.EvaluateParameter += delegate (string name, ParameterEventArgs args) 
             {
                 HasError = true;
             };
-            // HasErrors parses the expression and leaves ParsedExpression set for ParseParameters.
+            // HasErrors parses the expression and leaves LogicalExpression set for ParseParameters.
             // When parsing fails, Parameters stays null, so callers must check HasError before
             // evaluating.
             HasError = CompiledExpression.HasErrors();
@@ -122,7 +124,7 @@ namespace ExportCommons
             Parameters = new List<ExpressionParam>();
 
             var visitor = new ExpressionParameterExtractionVisitor();
-            CompiledExpression.ParsedExpression.Accept(visitor);
+            CompiledExpression.LogicalExpression.Accept(visitor);
 
             // The visitor collects names into a set, so an identifier used several times yields
             // one parameter.
@@ -161,7 +163,7 @@ namespace ExportCommons
                     supplementBaseTypeId = int.Parse(Regex.Match(cleanParameter.Substring(index), @"\d+").Value, System.Globalization.NumberFormatInfo.InvariantInfo);
                     // The supplement rule overrides a dotted source. Clearing the field name makes
                     // DataSourceFieldName fall back to the full parameter name.
-                    expressionDataSourceType = AdvancedExportDataSourceType.Supplement;
+                    expressionDataSourceType = AdvancedExportDataSourceType.DriverSupplement;
                     datasourceFieldName = null;
                 }
 
@@ -297,44 +299,47 @@ namespace TachoPlus
     /// Walks a parsed NCalc tree and collects every identifier name. Visit order does not matter
     /// because the names go into a set.
     /// </summary>
-    class ExpressionParameterExtractionVisitor : NCalc.Domain.LogicalExpressionVisitor
+    class ExpressionParameterExtractionVisitor : ILogicalExpressionVisitor<object>
     {
-        public override void Visit(NCalc.Domain.Identifier function)
+        public object Visit(Identifier function)
         {
             Parameters.Add(function.Name);
+            return null;
         }
-        public override void Visit(NCalc.Domain.UnaryExpression expression)
+        public object Visit(UnaryExpression expression)
         {
-            expression.Expression.Accept(this);
+            return expression.Expression.Accept(this);
         }
-        public override void Visit(NCalc.Domain.BinaryExpression expression)
+        public object Visit(BinaryExpression expression)
+        {
+            expression.LeftExpression.Accept(this);
+            return expression.RightExpression.Accept(this);
+        }
+        public object Visit(TernaryExpression expression)
         {
             expression.LeftExpression.Accept(this);
             expression.RightExpression.Accept(this);
+            return expression.MiddleExpression.Accept(this);
         }
-        public override void Visit(NCalc.Domain.TernaryExpression expression)
-        {
-            expression.LeftExpression.Accept(this);
-            expression.RightExpression.Accept(this);
-            expression.MiddleExpression.Accept(this);
-        }
-        public override void Visit(NCalc.Domain.Function function)
+        public object Visit(Function function)
         {
             // A function without arguments contributes nothing, and the function name itself is
             // never collected.
-            if (function.Expressions == null) return;
-            foreach (var item in function.Expressions)
+            if (function.Parameters == null) return null;
+            return function.Parameters.Accept(this);
+        }
+        public object Visit(LogicalExpressionList list)
+        {
+            foreach (var item in list)
             {
                 item.Accept(this);
             }
-        }
-        public override void Visit(NCalc.Domain.LogicalExpression expression)
-        {
-            expression.Accept(this);
+            return null;
         }
 
-        public override void Visit(NCalc.Domain.ValueExpression expression)
+        public object Visit(ValueExpression expression)
         {
+            return null;
         }
         public HashSet<string> Parameters = new HashSet<string>();
 

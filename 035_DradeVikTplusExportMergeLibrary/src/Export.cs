@@ -81,8 +81,8 @@ namespace DradeVik.Tplus.ExportMergeLibrary
             using (SqlSelector sq = new SqlSelector(_connectionString, progress,startDate, endDate, group, driver.ToString(), vehicle.ToString()))
             using (SqlConnection connection = new SqlConnection(_connectionString))
             {
-                vehicles = VehicleItem.ReadAll(connection: connection, selector: sq, dddExportPath: _dddExportPath);
-                drivers = DriverItem.ReadAll(connection: connection, selector: sq, dddExportPath: _dddExportPath);
+                vehicles = VehicleItem.ReadAll(connection: connection, sel: sq, dddExportPath: _dddExportPath);
+                drivers = DriverItem.ReadAll(connection: connection, sel: sq, dddExportPath: _dddExportPath);
                 orphans = OrphanEvntsource.ReadOrphans(connection, sq, _dddExportPath); // vehicleless cards
             }
             ExportVehiclesToFile(vehicles, orphans);

@@ -161,7 +161,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
             if (!rtn.Fill(connection, idSourceDb, idSource))
             {
                 long idLocal = LoaderHelpers.AllocateIds(
-                    AllocateIdTable.TReferences, 1, connection);
+                    AllocateIdTable.TReferences, 1, connection, null);
                 rtn.Store(connection, idSourceDb, idSource, idLocal, -1);
             }
             return rtn;
@@ -174,7 +174,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
             if (!rtn.Fill(connection, idSourceDb, idSource))
             {
                 long idLocal = LoaderHelpers.AllocateIds(
-                    AllocateIdTable.TActuators, 1, connection);
+                    AllocateIdTable.TActuators, 1, connection, null);
                 rtn.Store(connection, idSourceDb, idSource, idLocal, -1);
             }
             return rtn;
@@ -187,7 +187,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
             if (!rtn.Fill(connection, idSourceDb, idSource))
             {
                 long idLocal = LoaderHelpers.AllocateIds(
-                    AllocateIdTable.TEvntsources, 1, connection);
+                    AllocateIdTable.TEvntsources, 1, connection, null);
                 rtn.Store(connection, idSourceDb, idSource, idLocal, -1);
             }
             return rtn;

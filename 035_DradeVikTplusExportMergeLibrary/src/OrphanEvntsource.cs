@@ -1,6 +1,5 @@
 using DradeVik.Tplus.ExportMergeLibrary.TableClasses;
 using DradeVik.Tplus.Logger;
-using DradeVik.Tplus.Reader;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
-using ExportCommons.ExportStructures.Rtm21XmlSerialzableTypes;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
 using TachoPlus.Properties;
-using DradeVik.Tplus.Tachograph;
 using DradeVik.Windows.Forms;
 using GaltaFen.DataContract.Logging;
 

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
 using GaltaFen.DataContract;
 
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Entities;
+using DradeVik.Tplus.Entities.Collections;
 using System.IO;
 using System.Windows.Forms;
 

@@ -80,14 +80,14 @@ namespace ExportCommons.ExportStructures
         }
 
         /// <summary>
-        /// Only the bits in the mask take part. Undefined counts as a pause, and any other
-        /// combination maps to Unk.
+        /// Only the bits in the mask take part. Undefined (a bit outside the mask, so no activity
+        /// bit is left) counts as a pause, and any other combination maps to Unk.
         /// </summary>
         private BookingTypeRTM GetRTMType(ActivityDetailFlags flag)
         {
             switch (flag & (ActivityDetailFlags)0x80007F)
             {
-                case ActivityDetailFlags.Undefined:
+                case ActivityDetailFlags.None:
                 case ActivityDetailFlags.NormalPause:
                     return BookingTypeRTM.Pause;
                 case ActivityDetailFlags.Drive:

@@ -1,4 +1,3 @@
-using DradeVik.Tplus.Importing.XmlImport;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Runtime.Serialization;
 using System.Text;
 using DradeVik.Tplus.Export;
-using DradeVik.Tplus.BatchMass;
 using DradeVik.Tplus.Factories;
 using System.Linq;
 
@@ -969,7 +968,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             {
                 // The link id is allocated before the transaction begins and is used only if a
                 // link row is actually inserted.
-                newGroupLinkId = LoaderHelpers.AllocateIds(AllocateIdTable.TDriverGroup, 1, connection);
+                newGroupLinkId = LoaderHelpers.AllocateIds(AllocateIdTable.TDriverGroup, 1, connection, null);
             }
             if (connection.State == ConnectionState.Closed)
                 connection.Open();

@@ -317,10 +317,10 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 IdentificationNation(ix_identification));
         }
 
-        internal static DradeVik.ConstsAndEnums.NationNumeric IdentificationNation(byte[] ix_identification)
+        internal static NationNumeric IdentificationNation(byte[] ix_identification)
         {
             // Byte 0 holds the nation; an empty id yields nation 0.
-            return (ConstsAndEnums.NationNumeric)(byte)(ix_identification.Length > 0 ? ix_identification[0] : 0x00);
+            return (NationNumeric)(byte)(ix_identification.Length > 0 ? ix_identification[0] : 0x00);
 
         }
         internal static byte IdentificationCodepage(byte[] ix_identification)
@@ -345,7 +345,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             {
                 // The plate starts after the two header bytes. For example, a 9-byte id decodes 7
                 // bytes starting at offset 2.
-                return Export.CommonTypes.EncodingOf(IdentificationCodepage(ix_identification)).GetString(ix_identification, 2, ix_identification.Length - 2);
+                return CommonTypes.EncodingOf(IdentificationCodepage(ix_identification)).GetString(ix_identification, 2, ix_identification.Length - 2);
             }
 
         }

@@ -373,7 +373,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             // overwritten with the existing id afterwards.
             this.Ix_group = LoaderHelpers.AllocateIds(AllocateIdTable.TGroups
                 , 1
-                , connection);
+                , connection, null);
             string command =
             @"
                 declare @id bigint;

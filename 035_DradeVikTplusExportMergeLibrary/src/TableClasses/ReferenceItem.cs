@@ -8,16 +8,12 @@ using GaltaFen.DataContract.Settings;
 using TachoPlus.Parser;
 using Tplus.Reader;
 
-using Tplus.Common;
-using Tplus.DSS.Interfaces;
-using Tplus.TachoFiles;
 
 using System.Data;
 
 using DradeVik.Tplus.ExportMergeLibrary;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using Tplus.Entities;
-using Tplus.Logger;
 using DradeVik.Tplus.Factories;
 
 
@@ -558,7 +554,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             {
                 scanData.ReferenceData.CollectionDateTime = Collection_dtime.Value;
             }
-            return scanData.GetExportName(TachoPlus.Parser.ScanData.CountrySpec.SpecD);
+            return scanData.GetExportName(TachoPlus.Parser.ScanData.CountrySpec.EU);
         }
 
         public override string ToString()

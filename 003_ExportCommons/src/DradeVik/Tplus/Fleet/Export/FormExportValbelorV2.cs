@@ -1,5 +1,4 @@
 using DradeVik.Commons;
-using DradeVik.Commons.Extensions;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Queries;

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DradeVik.Tplus.Queries;
+using ExportCommons.ExportStructures;
+using GaltaFen.DataContract.Calendar;
+using GaltaFen.DataContract.CommonProperties;
+using GaltaFen.DataContract.TachoGroups;
+using TPlus.Wrapper.Calendar;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    /// <summary>
+    /// The jobs of the service and data layers that need no database: the payroll exports (003) on the rows the
+    /// day-detail loader gives, the calendar tooltips (044).
+    /// </summary>
+    public class DataLayersTests
+    {
+        private static DriverDayActivityDetailsRow Row(long idEvent, int mtFrom, int minutes, ActivityDetailFlags flag)
+        {
+            return new DriverDayActivityDetailsRow { IdDriver = 17, IdEvent = idEvent, DayDate = new DateTime(2026, 3, 2), MtFrom = mtFrom, MtDuration = minutes, FlagActivity = flag };
+        }
+
+        private static DriverDayActivityDetailsLoader Driver(string personalId, params DriverDayActivityDetailsRow[] rows)
+        {
+            return new DriverDayActivityDetailsLoader("no server", 17, new DateTime(2026, 3, 2), new DateTime(2026, 3, 2), 0, personalId)
+            {
+                ActivityDetails = new SortedSet<DriverDayActivityDetailsRow>(rows)
+            };
+        }
+
+        private static string[] WriteRtm(params DriverDayActivityDetailsLoader[] drivers)
+        {
+            var set = new StructureSetRTM { DestinationFilePath = new FileInfo(Path.GetTempFileName()) };
+            try
+            {
+                set.AddStamps(drivers.ToList());
+                set.ToFile();
+                return File.ReadAllLines(set.DestinationFilePath.FullName);
+            }
+            finally
+            {
+                set.DestinationFilePath.Delete();
+            }
+        }
+
+        [Fact]
+        public void RtmExportBooksEachActivityOfADayWithItsStartAndTypeCode()
+        {
+            var lines = WriteRtm(
+                Driver("P-17",
+                    Row(1, 360, 120, ActivityDetailFlags.Drive),
+                    Row(2, 480, 30, ActivityDetailFlags.Work),
+                    Row(3, 510, 45, ActivityDetailFlags.NormalPause),
+                    Row(4, 555, 15, ActivityDetailFlags.Standby),
+                    Row(5, 570, 0, ActivityDetailFlags.Drive),
+                    Row(6, 600, 20, ActivityDetailFlags.Other)),
+                Driver("", Row(7, 60, 30, ActivityDetailFlags.Drive)));
+
+            Assert.Equal(new[]
+            {
+                "1;P-17;02.03.2026;0600;2",
+                "2;P-17;02.03.2026;0800;1",
+                "3;P-17;02.03.2026;0830;3",
+                "4;P-17;02.03.2026;0915;4",
+            }, lines);
+        }
+
+        [Fact]
+        public void RtmExportCountsAnUndefinedActivityAsAPause()
+        {
+            var lines = WriteRtm(Driver("P-17", Row(1, 360, 30, ActivityDetailFlags.Undefined)));
+
+            Assert.Equal(new[] { "1;P-17;02.03.2026;0600;3" }, lines);
+        }
+
+        [Fact]
+        public void RtmExportDropsTheTwoOClockContinuationOfTheSameActivity()
+        {
+            var lines = WriteRtm(Driver("P-17",
+                Row(1, 60, 60, ActivityDetailFlags.NormalPause),
+                Row(2, 120, 300, ActivityDetailFlags.NormalPause),
+                Row(3, 420, 60, ActivityDetailFlags.Drive)));
+
+            Assert.Equal(new[] { "1;P-17;02.03.2026;0100;3", "3;P-17;02.03.2026;0700;2" }, lines);
+        }
+
+        [Fact]
+        public void AttestationTooltipNamesEachCertificateTypeAfterItsPeriod()
+        {
+            var from = new DateTime(2026, 3, 2, 0, 0, 0, DateTimeKind.Utc);
+            var text = TooltipRules.FormatAttestationToolTip(new List<DriverAttestationInfo>
+            {
+                new DriverAttestationInfo { FromDate = from, ToDate = from.AddDays(4), AttestType = AttestTypes.SicknessAbsence },
+                new DriverAttestationInfo { FromDate = from, ToDate = from.AddDays(1), AttestType = AttestTypes.OtherActivityThanDrive, Text = "Lager" },
+            }, "de-DE", TimeZoneInfo.Utc).ToString();
+
+            var lines = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            Assert.Equal(new[] { "02.03.2026 - 06.03.2026", "Krankheitsurlaub", "", "02.03.2026 - 03.03.2026",
+                "Hat andere Tätigkeiten als Lenktätigkeiten ausgeführt:", " Lager" }, lines);
+        }
+    }
+}
