@@ -2,19 +2,25 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using DradeVik.Tplus.Queries;
 using ExportCommons.ExportStructures;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.CommonProperties;
+using GaltaFen.DataContract.Job;
+using GaltaFen.DataContract.Job.Enums;
 using GaltaFen.DataContract.TachoGroups;
 using TPlus.Wrapper.Calendar;
+using Tplus.JobHandlerLibrary;
 using Xunit;
 
 namespace TachoPlus.Tests
 {
     /// <summary>
     /// The jobs of the service and data layers that need no database: the payroll exports (003) on the rows the
-    /// day-detail loader gives, the calendar tooltips (044).
+    /// day-detail loader gives, the calendar tooltips (044), the stored actions of a job plan (036).
     /// </summary>
     public class DataLayersTests
     {
@@ -100,6 +106,60 @@ namespace TachoPlus.Tests
             var lines = text.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             Assert.Equal(new[] { "02.03.2026 - 06.03.2026", "Krankheitsurlaub", "", "02.03.2026 - 03.03.2026",
                 "Hat andere Tätigkeiten als Lenktätigkeiten ausgeführt:", " Lager" }, lines);
+        }
+
+        private static WebJobPlan WebPlanOf(JobPlan plan)
+        {
+            var create = typeof(JobPlanLoader).GetMethod("CreateWebJobPlan", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (WebJobPlan)create.Invoke(new JobPlanLoader("no server"), new object[] { plan });
+        }
+
+        [Fact]
+        public void AJobPlansStoredActionsComeBackAsTypedWebActions()
+        {
+            var plan = new JobPlan
+            {
+                Id = 5,
+                Description = "Monatsbericht",
+                Actions = new List<JobAction>
+                {
+                    new JobAction { PlanId = 5, JobObject = JobPlanHandler.SerializeObject(new JobReportTPR()) },
+                    new JobAction { PlanId = 5, JobObject = JobPlanHandler.SerializeObject(new JobExportUniversal()) },
+                    new JobAction { PlanId = 5, JobObject = JobPlanHandler.SerializeObject(new JobApiTask { ApiActionUrl = "http://localhost/verify" }) },
+                }
+            };
+
+            var web = WebPlanOf(plan);
+
+            Assert.Equal("Monatsbericht", web.Description);
+            Assert.Equal(new[] { ActionType.Report, ActionType.Export, ActionType.ApiTask }, web.Actions.Select(a => a.ActionType).ToArray());
+            Assert.Equal(GaltaFen.DataContract.Report.Enums.ReportType.TPR, web.Actions[0].ReportType);
+            Assert.NotNull(web.Actions[0].ReportTrp);
+            Assert.NotNull(web.Actions[1].ExportUniversal);
+            Assert.Equal("http://localhost/verify", web.Actions[2].ApiTask.ApiActionUrl);
+        }
+
+        /// <summary>Writes type names as the job library's older builds stored them (Tplus.JobHandlerLibrary.*).</summary>
+        private class OldLibraryNames : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName) => null;
+
+            public override void BindToName(Type serializedType, out string assemblyName, out string typeName)
+            {
+                assemblyName = "Tplus.JobHandlerLibrary";
+                typeName = serializedType.Namespace == "GaltaFen.DataContract.Job" ? "Tplus.JobHandlerLibrary." + serializedType.Name : serializedType.FullName;
+            }
+        }
+
+        [Fact]
+        public void AJobStoredUnderTheOldLibrarysTypeNameIsReadAsTheDataContract()
+        {
+            var stream = new MemoryStream();
+            new BinaryFormatter { Binder = new OldLibraryNames() }.Serialize(stream, new JobApiTask { ApiActionUrl = "http://localhost/old" });
+
+            var job = JobPlanHandler.DeserializeObjectInMemoryStream(stream);
+
+            Assert.Equal("http://localhost/old", Assert.IsType<JobApiTask>(job).ApiActionUrl);
         }
     }
 }

@@ -193,7 +193,7 @@ COMMIT";
                 }
             
                 internal_add(plan.Triggers, insertedBikeID);
-                internal_add(plan.Actions.Select(x => x.ReportJob).ToList(), insertedBikeID);
+                internal_add(plan.Actions.Select(x => (Job)x.ReportJob).ToList(), insertedBikeID);
             }
             catch (Exception ex)
             {
@@ -550,7 +550,8 @@ FROM
                         {
                             typeName = typeName.Substring(index, typeName.Length - index);
                         }
-                        typeToDeserialize = Type.GetType("GaltaFen.DataContract.Job." + typeName + ", GaltaFen.DataContract");
+                        // The data contracts are compiled into this assembly, where Type.GetType looks first.
+                        typeToDeserialize = Type.GetType("GaltaFen.DataContract.Job." + typeName);
                     }
                 }
                 

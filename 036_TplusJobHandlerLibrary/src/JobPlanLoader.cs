@@ -209,7 +209,7 @@ EXECUTE sp_executesql @sqlString;
 
                     if (obj is JobExportUniversal)
                     {
-                        webJobAction.ActionType = ActionType.ExportUniversal;
+                        webJobAction.ActionType = ActionType.Export;
                         webJobAction.ExportUniversal = (JobExportUniversal)obj;
                     }
                     else if (obj.GetType().BaseType == typeof(JobReport))
@@ -236,7 +236,7 @@ EXECUTE sp_executesql @sqlString;
                     }
                     else if (obj is JobApiTask)
                     {
-                        webJobAction.ActionType = ActionType.Api;
+                        webJobAction.ActionType = ActionType.ApiTask;
                         webJobAction.ApiTask = (JobApiTask)obj;
                     }
 

@@ -6,11 +6,11 @@ using GaltaFen.DataContract.Job;
 using GaltaFen.DataContract.Job.Enums;
 using GaltaFen.DataContract.Notification;
 using GaltaFen.DataContract.Report.Enums;
-using Melrilin.JobHandlerLibrary;
+using Tplus.JobHandlerLibrary;
 
 #endregion
 
-namespace Melrilin.JobPlanCreator
+namespace Tplus.JobPlanCreator
 {
     /// <summary>
     /// Each instance keeps only a base-database connection string. All work happens in
