@@ -7,12 +7,14 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using DradeVik.Tplus.Queries;
 using ExportCommons.ExportStructures;
+using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.CommonProperties;
 using GaltaFen.DataContract.Job;
 using GaltaFen.DataContract.Job.Enums;
 using GaltaFen.DataContract.TachoGroups;
 using TPlus.Wrapper.Calendar;
+using TPlus.Wrapper.Schedule;
 using Tplus.JobHandlerLibrary;
 using Xunit;
 
@@ -20,7 +22,8 @@ namespace TachoPlus.Tests
 {
     /// <summary>
     /// The jobs of the service and data layers that need no database: the payroll exports (003) on the rows the
-    /// day-detail loader gives, the calendar tooltips (044), the stored actions of a job plan (036).
+    /// day-detail loader gives, the calendar tooltips (044), the stored actions of a job plan (036), the
+    /// occurrences of a scheduled task (044).
     /// </summary>
     public class DataLayersTests
     {
@@ -160,6 +163,38 @@ namespace TachoPlus.Tests
             var job = JobPlanHandler.DeserializeObjectInMemoryStream(stream);
 
             Assert.Equal("http://localhost/old", Assert.IsType<JobApiTask>(job).ApiActionUrl);
+        }
+
+        private static ScheduleItem MonthlyTask(ScheduleItemType type)
+        {
+            var task = new ScheduleItem(new DateTime(2026, 1, 31, 9, 0, 0))
+            {
+                Id = 9,
+                Type = type,
+                Title = "Fahrerkarte auslesen",
+                OccurrenceType = ScheduleItemOccurrenceType.Monthly,
+                FrequencyMonthDay = 31,
+                OcurrenceStopDateTime = new DateTime(2026, 5, 31, 23, 59, 0),
+            };
+            task.StopDateTime = task.StartDateTime.AddHours(2);
+            task.IsNew = false;
+            return task;
+        }
+
+        [Fact]
+        public void AMonthlyTaskOnThe31stFallsDueOnEachMonthsLastDay()
+        {
+            var children = new ScheduleItemRules(MonthlyTask(ScheduleItemType.Task)).GetTaskChildrenItems();
+
+            Assert.Equal(new[] { new DateTime(2026, 2, 28, 9, 0, 0), new DateTime(2026, 3, 31, 9, 0, 0), new DateTime(2026, 4, 30, 9, 0, 0), new DateTime(2026, 5, 31, 9, 0, 0) },
+                children.Select(c => c.StartDateTime).ToArray());
+            Assert.All(children, c => Assert.Equal((9, 0, TimeSpan.FromHours(2)), (c.ParentId.Value, c.Id, c.StopDateTime - c.StartDateTime)));
+        }
+
+        [Fact]
+        public void OnlyATaskIsSplitIntoOccurrences()
+        {
+            Assert.Throws<ArgumentException>(() => new ScheduleItemRules(MonthlyTask(ScheduleItemType.Appointment)).GetTaskChildrenItems());
         }
     }
 }

@@ -48,14 +48,14 @@ namespace TPlus.Wrapper.Schedule
                 from = ScheduleItem.StartDateTime;
             }
 
-            // Events, items without an occurrence stop date and unsaved items are rejected,
+            // Appointments, items without an occurrence stop date and unsaved items are rejected,
             // because children need both a bounded series and a parent Id.
-            if (ScheduleItem.Type == ScheduleItemType.Event || ScheduleItem.OcurrenceStopDateTime == null || ScheduleItem.IsNew)
+            if (ScheduleItem.Type == ScheduleItemType.Appointment || ScheduleItem.OcurrenceStopDateTime == null || ScheduleItem.IsNew)
             {
                 throw new ArgumentException("Only valid for task type that is already persisted (Not new)");
             }
             var result = new List<ScheduleItem>();
-            if (ScheduleItem.OccurrenceType > ScheduleItemOccurrenceType.OneTime)
+            if (ScheduleItem.OccurrenceType > ScheduleItemOccurrenceType.Once)
             {
                 // Starting one minute after the parent start keeps the parent's own occurrence out
                 // of the children.
@@ -100,7 +100,7 @@ namespace TPlus.Wrapper.Schedule
                 switch (ScheduleItem.OccurrenceType)
                 {
 
-                    case ScheduleItemOccurrenceType.OneTime:
+                    case ScheduleItemOccurrenceType.Once:
                         // A one time item counts only if its start is not before the reference
                         // time.
                         if (ScheduleItem.StartDateTime >= refDateTime.Value)
@@ -339,7 +339,7 @@ namespace TPlus.Wrapper.Schedule
         /// </summary>
         public static void SaveTask(ScheduleItemLoader loader, ScheduleItem item, ScheduleItemEffect saveType, long userId)
         {
-            if (item.Type != ScheduleItemType.Tasks)
+            if (item.Type != ScheduleItemType.Task)
             {
                 return;
             }
@@ -351,14 +351,14 @@ namespace TPlus.Wrapper.Schedule
                 isSeriesCreation = true;
             }
             //Is updating the complete series
-            else if (saveType == ScheduleItemEffect.WholeTaskSeries)
+            else if (saveType == ScheduleItemEffect.Series)
             {
                 isSeriesCreation = true;
                 // If item is a child it will create a new parent and its children
                 if (item.ParentId != null)
                 {
                     // Delete the children until the checked one and resave them as parent + the children after the checked one
-                    if (saveType == ScheduleItemEffect.WholeTaskSeries)
+                    if (saveType == ScheduleItemEffect.Series)
                     {
                         // For a child, earlier occurrences stay and the series is cut from this
                         // item, which then becomes the new parent.

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using GaltaFen.DataContract;
+
+namespace DradeVik.Tplus.Factories
+{
+    /// <summary>
+    /// Writes schedule items (t_schedule_item, the columns ScheduleItem names) with their driver and vehicle links, and
+    /// removes the occurrences of a task series, as 044's ScheduleItemRules.SaveTask calls them.
+    /// </summary>
+    public partial class ScheduleItemLoader
+    {
+        private readonly string _connectionString;
+
+        public ScheduleItemLoader(string connectionString)
+        {
+            _connectionString = connectionString;
+        }
+
+        public void Save(ScheduleItem item)
+        {
+            Save(new List<ScheduleItem> { item }, false);
+        }
+
+        /// <summary>
+        /// Inserts the new items (they get their identity Id) and updates the stored ones, in one transaction.
+        /// </summary>
+        /// <param name="seriesOccurrences">Passed true for the generated occurrences of a series, whose audit fields
+        /// the caller has set; what else it selected is not known from the caller, so it changes nothing here.</param>
+        public void Save(List<ScheduleItem> items, bool seriesOccurrences)
+        {
+            using (var wrapper = new SqlConnectionWrapper(_connectionString, IsolationLevel.ReadCommitted))
+            {
+                foreach (var item in items)
+                {
+                    Save(item, wrapper.Connection, wrapper.Transaction);
+                }
+                wrapper.CommitAndClose();
+            }
+        }
+
+        private static void Save(ScheduleItem item, SqlConnection connection, SqlTransaction transaction)
+        {
+            using (var command = new SqlCommand(null, connection, transaction))
+            {
+                var p = command.Parameters;
+                p.AddWithValue("@Title", (object)item.Title ?? DBNull.Value);
+                p.AddWithValue("@Description", (object)item.Description ?? DBNull.Value);
+                p.AddWithValue("@Type", (int)item.Type);
+                p.AddWithValue("@Category", (object)item.CategoryId ?? DBNull.Value);
+                p.AddWithValue("@Additional_emails", (object)item.AdditionalEmails ?? DBNull.Value);
+                p.AddWithValue("@Is_active", item.IsActive);
+                p.AddWithValue("@Is_complete", item.IsComplete);
+                p.AddWithValue("@Is_whole_day", item.IsWholeDay);
+                p.AddWithValue("@Start_datetime", item.StartDateTime);
+                p.AddWithValue("@Stop_datetime", item.StopDateTime);
+                p.AddWithValue("@Ocurrence_stop_datetime", (object)item.OcurrenceStopDateTime ?? DBNull.Value);
+                p.AddWithValue("@Occurrence_type", (int)item.OccurrenceType);
+                p.AddWithValue("@Frequency_daily_interval", item.FrequencyDailyInterval);
+                p.AddWithValue("@Frequency_week_days", (int)item.FrequencyWeekDays);
+                p.AddWithValue("@Frequency_month_day", item.FrequencyMonthDay);
+                p.AddWithValue("@Frequency_Repeat_Every_X_Years", item.FrequencyRepeatEveryXYears);
+                p.AddWithValue("@Last_alarm_execution", (object)item.LastAlarmExecution ?? DBNull.Value);
+                p.AddWithValue("@Parent_id", (object)item.ParentId ?? DBNull.Value);
+                p.AddWithValue("@is_system", item.IsSystem);
+                p.AddWithValue("@Modified_userid", item.ModifiedUserId);
+                p.AddWithValue("@Modified_date", item.ModifiedDate);
+
+                if (item.IsNew || item.Id == 0)
+                {
+                    p.AddWithValue("@Created_userid", item.CreatedUserId);
+                    p.AddWithValue("@Created_date", item.CreatedDate);
+                    command.CommandText = @"
+                        insert into t_schedule_item (Title, Description, Type, Category, Additional_emails, Is_active, Is_complete,
+                            Is_whole_day, Start_datetime, Stop_datetime, Ocurrence_stop_datetime, Occurrence_type,
+                            Frequency_daily_interval, Frequency_week_days, Frequency_month_day, Frequency_Repeat_Every_X_Years,
+                            Last_alarm_execution, Parent_id, is_system, Created_userid, Created_date, Modified_userid, Modified_date)
+                        output inserted.Id
+                        values (@Title, @Description, @Type, @Category, @Additional_emails, @Is_active, @Is_complete,
+                            @Is_whole_day, @Start_datetime, @Stop_datetime, @Ocurrence_stop_datetime, @Occurrence_type,
+                            @Frequency_daily_interval, @Frequency_week_days, @Frequency_month_day, @Frequency_Repeat_Every_X_Years,
+                            @Last_alarm_execution, @Parent_id, @is_system, @Created_userid, @Created_date, @Modified_userid, @Modified_date)";
+                    item.Id = Convert.ToInt32(command.ExecuteScalar());
+                }
+                else
+                {
+                    p.AddWithValue("@Id", item.Id);
+                    command.CommandText = @"
+                        update t_schedule_item set Title = @Title, Description = @Description, Type = @Type, Category = @Category,
+                            Additional_emails = @Additional_emails, Is_active = @Is_active, Is_complete = @Is_complete,
+                            Is_whole_day = @Is_whole_day, Start_datetime = @Start_datetime, Stop_datetime = @Stop_datetime,
+                            Ocurrence_stop_datetime = @Ocurrence_stop_datetime, Occurrence_type = @Occurrence_type,
+                            Frequency_daily_interval = @Frequency_daily_interval, Frequency_week_days = @Frequency_week_days,
+                            Frequency_month_day = @Frequency_month_day, Frequency_Repeat_Every_X_Years = @Frequency_Repeat_Every_X_Years,
+                            Last_alarm_execution = @Last_alarm_execution, Parent_id = @Parent_id, is_system = @is_system,
+                            Modified_userid = @Modified_userid, Modified_date = @Modified_date
+                        where Id = @Id";
+                    command.ExecuteNonQuery();
+                }
+            }
+
+            SaveLinks(item.Id, "t_schedule_item_drivers", "driver_id", item.DriverList, connection, transaction);
+            SaveLinks(item.Id, "t_schedule_item_vehicles", "vehicle_id", item.VehicleList, connection, transaction);
+            item.IsNew = false;
+        }
+
+        /// <summary>
+        /// Replaces the item's links in the link table by those of the list.
+        /// </summary>
+        private static void SaveLinks(int itemId, string table, string column, List<EntityFilter> entities, SqlConnection connection, SqlTransaction transaction)
+        {
+            using (var command = new SqlCommand("delete from " + table + " where schedule_item_id = @id", connection, transaction))
+            {
+                command.Parameters.AddWithValue("@id", itemId);
+                command.ExecuteNonQuery();
+                if (entities == null) return;
+                command.CommandText = "insert into " + table + " (schedule_item_id, " + column + ") values (@id, @key)";
+                var key = command.Parameters.Add("@key", SqlDbType.BigInt);
+                foreach (var entity in entities)
+                {
+                    key.Value = entity.Key;
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Deletes the occurrences of the series whose parent is parentId, with their links.
+        /// </summary>
+        public void DeleteByParentId(int parentId)
+        {
+            DeleteWhere("Parent_id = @parentId", new SqlParameter("@parentId", parentId));
+        }
+
+        /// <summary>
+        /// Cuts the series of a child occurrence at the child: the occurrences of the same parent from the child's start
+        /// on (the child itself not) are deleted; the earlier ones stay.
+        /// </summary>
+        public void DeleteSeriesFromCurrentItem(ScheduleItem item)
+        {
+            DeleteWhere("Parent_id = @parentId and Start_datetime >= @start and Id <> @id",
+                new SqlParameter("@parentId", item.ParentId), new SqlParameter("@start", item.StartDateTime), new SqlParameter("@id", item.Id));
+        }
+
+        private void DeleteWhere(string condition, params SqlParameter[] parameters)
+        {
+            using (var wrapper = new SqlConnectionWrapper(_connectionString, IsolationLevel.ReadCommitted))
+            using (var command = new SqlCommand(string.Format(@"
+                delete from t_schedule_item_drivers where schedule_item_id in (select Id from t_schedule_item where {0});
+                delete from t_schedule_item_vehicles where schedule_item_id in (select Id from t_schedule_item where {0});
+                delete from t_schedule_item where {0};", condition), wrapper.Connection, wrapper.Transaction))
+            {
+                command.Parameters.AddRange(parameters);
+                command.ExecuteNonQuery();
+                wrapper.CommitAndClose();
+            }
+        }
+    }
+}
