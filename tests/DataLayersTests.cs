@@ -15,6 +15,7 @@ using GaltaFen.DataContract.Job.Enums;
 using GaltaFen.DataContract.TachoGroups;
 using TPlus.Wrapper.Calendar;
 using TPlus.Wrapper.Schedule;
+using TachoPlus.SchedulerLib;
 using Tplus.JobHandlerLibrary;
 using Xunit;
 
@@ -23,8 +24,9 @@ namespace TachoPlus.Tests
     /// <summary>
     /// The jobs of the service and data layers that need no database: the payroll exports (003) on the rows the
     /// day-detail loader gives, the calendar tooltips (044), the stored actions of a job plan (036), the
-    /// occurrences of a scheduled task (044).
+    /// occurrences of a scheduled task (044), the system reminders of the task list (021).
     /// </summary>
+    [Collection("WinForms")]
     public class DataLayersTests
     {
         private static DriverDayActivityDetailsRow Row(long idEvent, int mtFrom, int minutes, ActivityDetailFlags flag)
@@ -195,6 +197,60 @@ namespace TachoPlus.Tests
         public void OnlyATaskIsSplitIntoOccurrences()
         {
             Assert.Throws<ArgumentException>(() => new ScheduleItemRules(MonthlyTask(ScheduleItemType.Appointment)).GetTaskChildrenItems());
+        }
+
+        /// <summary>
+        /// Runs TasksSync's own Sync (the task list's rules, then the driver card reminder) on a task and the driver's
+        /// current reminders, without the database its constructor reads the settings and categories from.
+        /// </summary>
+        private static List<ScheduleItem> SyncDriverCard(Tasks task, List<ScheduleItem> current)
+        {
+            var sync = (TasksSync)FormatterServices.GetUninitializedObject(typeof(TasksSync));
+            typeof(TasksSync).GetProperty("Settings").SetValue(sync, new TasksParamsForSync
+            {
+                IsActive = true,
+                TasksParamsObj = new GaltaFen.DataContract.TasksParams { DriverWarnValidDays = 30, ShowDriverRenew = true, TimeZoneId = "UTC" },
+            });
+            typeof(TasksSync).GetProperty("ScheduleCategories").SetValue(sync, new List<ScheduleCategory>
+            {
+                new ScheduleCategory { Id = 1, IsSystem = true, Type = TaskCategoryType.DriverNextCollection },
+                new ScheduleCategory { Id = 2, IsSystem = true, Type = TaskCategoryType.DriverCardExpiring },
+            });
+            var driver = new EntityFilter(17, "Muster Hans", EntityType.Driver);
+            var cardExpiring = typeof(TasksSync).GetMethod("SyncDriverCardExpiring", BindingFlags.Instance | BindingFlags.NonPublic);
+            Action<Tasks, List<ScheduleItem>, List<EntityFilter>> calls = (t, items, drivers) => cardExpiring.Invoke(sync, new object[] { t, items, driver });
+            Func<long, List<ScheduleItem>> currentOf = id => current;
+            var run = typeof(TasksSync).GetMethod("Sync", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (List<ScheduleItem>)run.Invoke(sync, new object[] { new List<Tasks> { task }, new List<EntityFilter> { driver }, calls, currentOf, false });
+        }
+
+        [Fact]
+        public void ADriverCardDueWithinTheWarnDaysGetsAReminderOnItsExpiryDate()
+        {
+            var task = new Tasks { Id = 17, TaskType = GaltaFen.DataContract.TasksParams.TaskType.Driver, Label = "Muster", ValidUntil = DateTime.UtcNow.Date.AddDays(10) };
+
+            var reminder = Assert.Single(SyncDriverCard(task, new List<ScheduleItem>()));
+
+            Assert.Equal(task.ValidUntil, reminder.StartDateTime);
+            Assert.Equal(reminder.StartDateTime, reminder.StopDateTime);
+            Assert.Equal(TaskCategoryType.DriverCardExpiring, reminder.Category.Type);
+            Assert.Equal("Ablauf Fahrerkarte", reminder.Title);
+            Assert.Equal(17, Assert.Single(reminder.DriverList).Key);
+            Assert.True(reminder.IsSystem && reminder.IsNew && !reminder.IsComplete);
+        }
+
+        [Fact]
+        public void ARenewedDriverCardClosesItsOpenReminder()
+        {
+            var open = new ScheduleItem { Id = 4, IsSystem = true, Category = new ScheduleCategory { Id = 2, IsSystem = true, Type = TaskCategoryType.DriverCardExpiring } };
+            open.IsNew = false;
+            var task = new Tasks { Id = 17, TaskType = GaltaFen.DataContract.TasksParams.TaskType.Driver, Label = "Muster", ValidUntil = DateTime.UtcNow.Date.AddDays(400) };
+
+            var reminder = Assert.Single(SyncDriverCard(task, new List<ScheduleItem> { open }));
+
+            Assert.Same(open, reminder);
+            Assert.True(reminder.IsComplete);
+            Assert.Equal(EntityState.Changed, reminder.EntityState);
         }
     }
 }

@@ -12,8 +12,7 @@ using System.Windows.Forms;
 using DradeVik.Windows.Forms.Controls;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.TachoGroups;
-using GaltaFen.DataContract.TasksParams;
-using GaltaFen.DataContract.Queries;
+using static GaltaFen.DataContract.TasksParams;
 using DradeVik.Tplus.Credentials;
 using DradeVik.Resources;
 using TPlus.Wrapper;
@@ -21,6 +20,7 @@ using TPlus.Wrapper.Schedule;
 using GaltaFen.DataContract.Infringements;
 using DradeVik.Tplus.Sets;
 using DradeVik.Tplus.Entities.Org;
+using TaskType = GaltaFen.DataContract.TasksParams.TaskType;
 
 namespace TachoPlus.SchedulerLib
 {
@@ -291,21 +291,21 @@ namespace TachoPlus.SchedulerLib
 
         /// <summary>
         /// A gap counts as active only when both its start and end are known. Otherwise the status
-        /// stays Passive, and SyncBase then closes any existing gap reminder.
+        /// stays Skip, and SyncBase then closes any existing gap reminder.
         /// </summary>
         void SyncEntityDataGap(Tasks task, List<ScheduleItem> currentScheduleItems,EntityFilter entity)
         {
-            TaskScheduleStatus tss = TaskScheduleStatus.Passive;
+            TaskScheduleStatus tss = TaskScheduleStatus.Skip;
 
             if (task.LastGapStart.HasValue)
             {
                 if (task.LastGapEnd.HasValue)
                 {
-                    tss = TaskScheduleStatus.Aktualisiert;
+                    tss = TaskScheduleStatus.Warn;
                 }
             }
 
-            TaskCategoryType categoryType = task.TaskType == TaskType.Driver ? TaskCategoryType.DriverArchiveGap : TaskCategoryType.VehicleArchiveGap;
+            TaskCategoryType categoryType = task.TaskType == TaskType.Driver ? TaskCategoryType.DriverDataGap : TaskCategoryType.VehicleDataGap;
 
             var scheduleItem = SyncBase(categoryType, tss, currentScheduleItems, task.LastGapStart);
 
@@ -333,7 +333,7 @@ namespace TachoPlus.SchedulerLib
             // task's ExpirationDate.
             TaskScheduleStatus tss = TasksRules.GetNextCollectionStatus(task, Settings.TasksParamsObj);
 
-            var scheduleItem = SyncBase(TaskCategoryType.DriverNewArchive, tss, currentScheduleItems, task.ExpirationDate);
+            var scheduleItem = SyncBase(TaskCategoryType.DriverNextCollection, tss, currentScheduleItems, task.ExpirationDate);
 
             if (scheduleItem != null)
             {
@@ -390,7 +390,7 @@ namespace TachoPlus.SchedulerLib
             TasksRules.CalcNextCollection(task, Settings.TasksParamsObj.VehicleMissedDays, Settings.TasksParamsObj.VehicleWarnDays, out tss,
                 out dateTime, out dateTimeEstimated, out days, out daysMissedText);
 
-            var scheduleItem = SyncBase(TaskCategoryType.VehicleNextArchive, tss, currentScheduleItems, dateTime);
+            var scheduleItem = SyncBase(TaskCategoryType.VehicleNextCollection, tss, currentScheduleItems, dateTime);
 
             if (scheduleItem != null)
             {
@@ -405,16 +405,16 @@ namespace TachoPlus.SchedulerLib
 
         void SyncVehicleCalibrationExpired(Tasks task, List<ScheduleItem> currentScheduleItems,EntityFilter entityEntity)
         {
-            TaskScheduleStatus tss = TaskScheduleStatus.None;
+            TaskScheduleStatus tss = TaskScheduleStatus.Skip;
 
-            // With no day count the status stays None, so any existing calibration reminder is
+            // With no day count the status stays Skip, so any existing calibration reminder is
             // marked complete.
             if (task.VehicleCalibrationExpirationDateInDays!=null)
             {
-                tss = TasksRules.SetStatusFromDays(task.VehicleCalibrationExpirationDateInDays.Value, Settings.TasksParamsObj.VehicleWarnValidDays);
+                tss = TasksRules.SetStatusFromDays(task.VehicleCalibrationExpirationDateInDays.Value, Settings.TasksParamsObj.VehicleWarnValidDays, 0);
             }
 
-            var scheduleItem = SyncBase(TaskCategoryType.VehicleCalibrationExpiring, tss,  currentScheduleItems, task.ValidUntil);
+            var scheduleItem = SyncBase(TaskCategoryType.VehicleCalibrationExpired, tss,  currentScheduleItems, task.ValidUntil);
 
             if (scheduleItem != null)
             {
@@ -430,7 +430,7 @@ namespace TachoPlus.SchedulerLib
         {
             // The status passed here is the vehicle calibration status rather than a company card
             // status.
-            var scheduleItem = SyncBase(TaskCategoryType.CompanyExpiringCard, task.VehicleCalibrationExpirationDateStatus, currentScheduleItems, task.ExpirationDate);
+            var scheduleItem = SyncBase(TaskCategoryType.CompanyCardExpired, task.VehicleCalibrationExpirationDateStatus, currentScheduleItems, task.ExpirationDate);
 
             if (scheduleItem != null)
             {
@@ -439,7 +439,7 @@ namespace TachoPlus.SchedulerLib
         }
 
         /// <summary>
-        /// Handles one reminder per category for an entity. Aktualisiert or Missed opens or updates
+        /// Handles one reminder per category for an entity. Warn or Missed opens or updates
         /// the reminder at startTime. Any other status marks an existing reminder complete. It
         /// returns null when there is no reminder, or when an active status comes with no date, and
         /// existing reminders are left alone in that case.
@@ -451,7 +451,7 @@ namespace TachoPlus.SchedulerLib
             ScheduleItem scheduleItem = currentDriverScheduleItems.FirstOrDefault(x => x.Category?.Type == type);
             
 
-            if (status == TaskScheduleStatus.Aktualisiert || status == TaskScheduleStatus.Missed )
+            if (status == TaskScheduleStatus.Warn || status == TaskScheduleStatus.Missed )
             {
                 if (startTime == null)
                     return null;
@@ -471,7 +471,7 @@ namespace TachoPlus.SchedulerLib
                 if (scheduleItem != null)
                 {
                     scheduleItem.IsComplete = true;
-                    scheduleItem.EntityState = EntityState.Modified;
+                    scheduleItem.EntityState = EntityState.Changed;
                 }
             }
 
@@ -494,7 +494,7 @@ namespace TachoPlus.SchedulerLib
             ScheduleItem scheduleItem = new ScheduleItem()
             {
                 Category=ScheduleCategories.First(x=>x.IsSystem && x.Type==categoryType),
-                Type=ScheduleItemType.EventNotice,
+                Type=ScheduleItemType.Task,
                 IsSystem=true
             };
 

@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using DradeVik.Tplus.Data;
 using GaltaFen.DataContract;
 
 namespace DradeVik.Tplus.Factories
 {
     /// <summary>
     /// Writes schedule items (t_schedule_item, the columns ScheduleItem names) with their driver and vehicle links, and
-    /// removes the occurrences of a task series, as 044's ScheduleItemRules.SaveTask calls them.
+    /// removes the occurrences of a task series, as 044's ScheduleItemRules.SaveTask calls them; reads the system
+    /// reminders of drivers or vehicles that 021's TasksSync brings up to date.
     /// </summary>
     public partial class ScheduleItemLoader
     {
@@ -124,6 +126,103 @@ namespace DradeVik.Tplus.Factories
                     command.ExecuteNonQuery();
                 }
             }
+        }
+
+        public List<ScheduleItem> GetSystemTasksItemsForDriverList(List<long> ListOfTasks)
+        {
+            return GetSystemTasksItems("t_schedule_item_drivers", "driver_id", ListOfTasks);
+        }
+
+        public List<ScheduleItem> GetSystemTasksItemsForVehicleList(List<long> ListOfTasks)
+        {
+            return GetSystemTasksItems("t_schedule_item_vehicles", "vehicle_id", ListOfTasks);
+        }
+
+        /// <summary>
+        /// The system items (is_system) linked to one of the entities, with their category and their driver and vehicle
+        /// links; none for an empty list.
+        /// </summary>
+        private List<ScheduleItem> GetSystemTasksItems(string linkTable, string linkColumn, List<long> entityIds)
+        {
+            var items = new List<ScheduleItem>();
+            if (entityIds == null || entityIds.Count == 0) return items;
+
+            var categories = new Dictionary<int, ScheduleCategory>();
+            foreach (var category in new ScheduleCategoryLoader(_connectionString).GetAll())
+                categories[category.Id] = category;
+
+            using (var wrapper = new SqlConnectionWrapper(_connectionString))
+            {
+                using (var command = new SqlCommand(null, wrapper.Connection))
+                {
+                    command.CommandText = "select i.* from t_schedule_item i where i.is_system = 1 and exists (select 1 from " + linkTable
+                        + " l where l.schedule_item_id = i.Id and l." + linkColumn + " in (" + Util.FillInConditionParameters(command, entityIds, "entity") + "))";
+                    using (var reader = command.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            items.Add(Create(reader, categories));
+                        }
+                    }
+                }
+                foreach (var item in items)
+                {
+                    item.DriverList = GetLinks(item.Id, "t_schedule_item_drivers", "driver_id", EntityType.Driver, wrapper.Connection);
+                    item.VehicleList = GetLinks(item.Id, "t_schedule_item_vehicles", "vehicle_id", EntityType.Vehicle, wrapper.Connection);
+                }
+            }
+            return items;
+        }
+
+        private static ScheduleItem Create(SqlDataReader reader, Dictionary<int, ScheduleCategory> categories)
+        {
+            int? categoryId = reader.GetFieldValue<int?>(ScheduleItem.CategoryColumn, null);
+            var item = new ScheduleItem
+            {
+                Id = reader.GetFieldValue<int>(ScheduleItem.IdColumn),
+                ParentId = reader.GetFieldValue<int?>(ScheduleItem.ParentIdColumn, null),
+                Title = reader.GetFieldValue<string>(ScheduleItem.TitleColumn, null),
+                Description = reader.GetFieldValue<string>(ScheduleItem.DescriptionColumn, null),
+                Type = (ScheduleItemType)reader.GetFieldValue<int>(ScheduleItem.TypeColumn),
+                Category = categoryId.HasValue && categories.ContainsKey(categoryId.Value) ? categories[categoryId.Value] : null,
+                AdditionalEmails = reader.GetFieldValue<string>(ScheduleItem.Additional_emailsColumn, null),
+                IsActive = reader.GetFieldValue<bool>(ScheduleItem.Is_activeColumn),
+                IsComplete = reader.GetFieldValue<bool>(ScheduleItem.Is_completeColumn),
+                IsWholeDay = reader.GetFieldValue<bool>(ScheduleItem.IsWholeDayColumn),
+                IsSystem = reader.GetFieldValue<bool>(ScheduleItem.IsSystemColumn),
+                StartDateTime = reader.GetFieldValue<DateTime>(ScheduleItem.Start_datetimeColumn),
+                StopDateTime = reader.GetFieldValue<DateTime>(ScheduleItem.Stop_datetimeColumn),
+                OcurrenceStopDateTime = reader.GetFieldValue<DateTime?>(ScheduleItem.Ocurrence_stop_datetimeColumn, null),
+                OccurrenceType = (ScheduleItemOccurrenceType)reader.GetFieldValue<int>(ScheduleItem.Occurrence_typeColumn),
+                FrequencyDailyInterval = reader.GetFieldValue<int>(ScheduleItem.Frequency_daily_intervalColumn, 0),
+                FrequencyWeekDays = (WeekDay)reader.GetFieldValue<int>(ScheduleItem.Frequency_week_daysColumn, 0),
+                FrequencyMonthDay = reader.GetFieldValue<short>(ScheduleItem.Frequency_month_dayColumn, 0),
+                FrequencyRepeatEveryXYears = reader.GetFieldValue<short>(ScheduleItem.Frequency_Repeat_Every_X_YearsColumn, 0),
+                LastAlarmExecution = reader.GetFieldValue<DateTime?>(ScheduleItem.Last_alarm_executionColumn, null),
+                CreatedUserId = reader.GetFieldValue<long>(ScheduleItem.Created_useridColumn, 0),
+                CreatedDate = reader.GetFieldValue<DateTime>(ScheduleItem.Created_dateColumn, default(DateTime)),
+                ModifiedUserId = reader.GetFieldValue<long>(ScheduleItem.Modified_useridColumn, 0),
+                ModifiedDate = reader.GetFieldValue<DateTime>(ScheduleItem.Modified_dateColumn, default(DateTime)),
+            };
+            item.IsNew = false;
+            return item;
+        }
+
+        private static List<EntityFilter> GetLinks(int itemId, string table, string column, EntityType type, SqlConnection connection)
+        {
+            var links = new List<EntityFilter>();
+            using (var command = new SqlCommand("select " + column + " from " + table + " where schedule_item_id = @id", connection))
+            {
+                command.Parameters.AddWithValue("@id", itemId);
+                using (var reader = command.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        links.Add(new EntityFilter(Convert.ToInt64(reader[0]), null, type));
+                    }
+                }
+            }
+            return links;
         }
 
         /// <summary>
