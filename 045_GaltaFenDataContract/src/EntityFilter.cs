@@ -98,6 +98,9 @@ namespace GaltaFen.DataContract
             None = 0,
             SkipMirrored = 1,
             IncludeDownloadDate = 2,
+            // A name the police edition's vehicle list (023's VehicleFilter) passes that has no counterpart above: a
+            // member of its own (the vehicle loaders read no such flag).
+            CurrentCardFilter = 4,
         }
 
 

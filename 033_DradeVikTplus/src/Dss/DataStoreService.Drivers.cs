@@ -1,4 +1,6 @@
+using System.Data;
 using System.Data.SqlClient;
+using System.Threading.Tasks;
 using AsyncBridge;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Factories;
@@ -6,7 +8,7 @@ using DradeVik.Tplus.Factories;
 namespace DradeVik.Tplus
 {
     /// <summary>
-    /// Driver (t_drivers) reads, on the caller's connection or on one of their own.
+    /// Driver (t_drivers) reads, on the caller's connection or on one of their own, and writes.
     /// </summary>
     public partial class DataStoreService
     {
@@ -30,6 +32,20 @@ namespace DradeVik.Tplus
         {
             using (SqlConnection connection = GetSqlConnection())
                 return RetrieveDriverByActuatorsIdentificationsIdSync(ixDriver, connection);
+        }
+
+        /// <summary>
+        /// Inserts a new driver with its actuator (DriverLoader.InsertAsync) or updates a stored one, in one
+        /// transaction, and returns it.
+        /// </summary>
+        public async Task<Driver> StoreDriverAndActuator(Driver driver)
+        {
+            using (SqlConnectionWrapper wrapper = CreateSqlConnectionWrapper(IsolationLevel.ReadCommitted))
+            {
+                await new DriverLoader().SaveAsync(driver, wrapper.Connection, wrapper.Transaction).ConfigureAwait(false);
+                wrapper.CommitAndClose();
+            }
+            return driver;
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Data;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using DradeVik.Tplus.Entities.Org;
@@ -26,6 +27,22 @@ namespace DradeVik.Tplus
         {
             if (await new VehicleLoader().SaveAsync(vehicle, setVehicleAsInternalOnCreation, connection, transaction).ConfigureAwait(false))
                 vehicle.IsNotNull = true;
+            return vehicle;
+        }
+
+        /// <summary>
+        /// Stores the event source of a new vehicle (EventSourceLoader.StoreEventSource: found by its identification or
+        /// inserted; the vehicle takes its key), then the vehicle (StoreVehicleAsync), in one transaction.
+        /// </summary>
+        public async Task<Vehicle> StoreVehicleAndEventSource(Vehicle vehicle, bool setVehicleAsInternalOnCreation)
+        {
+            using (SqlConnectionWrapper wrapper = CreateSqlConnectionWrapper(IsolationLevel.ReadCommitted))
+            {
+                if (!vehicle.IsNotNull && vehicle.EventSource != null)
+                    await EventSourceLoader.StoreEventSource(vehicle.EventSource, wrapper.Connection, wrapper.Transaction).ConfigureAwait(false);
+                await StoreVehicleAsync(vehicle, setVehicleAsInternalOnCreation, wrapper.Connection, wrapper.Transaction).ConfigureAwait(false);
+                wrapper.CommitAndClose();
+            }
             return vehicle;
         }
     }

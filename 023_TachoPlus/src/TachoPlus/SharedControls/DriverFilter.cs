@@ -93,7 +93,7 @@ namespace TachoPlus.SharedControls
                     filters.Add(new EntityFilter(0, nolicName));
                 else
                 {
-                    EntityFilter.FilterOptions options = skipMirrored ? EntityFilter.FilterOptions.SkipMirrred : EntityFilter.FilterOptions.Default;
+                    EntityFilter.FilterOptions options = skipMirrored ? EntityFilter.FilterOptions.SkipMirrored : EntityFilter.FilterOptions.None;
                     // This replaces the list created above, so the "Alle" entry is inserted into
                     // the query result.
                     filters = DriverItemSet.GetDriverEntityFilter(cond?.SqlCondition, includeInactive, userId, true, options, null, cond, c.Connection);

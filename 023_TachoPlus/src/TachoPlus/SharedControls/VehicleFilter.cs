@@ -22,18 +22,18 @@ namespace TachoPlus.SharedControls
                 parentGroup?.SqlCondition ?? "1=1",
                 includeAllItem ? DradeVik.Resources.TextResources.GetText(1817, "Alle") : null,
                 filterCondition,
-                TachoPlus.Licensing.LicenceFlags.IsPoliceControl ? EntityFilter.FilterOptions.CurrentCardFilter : EntityFilter.FilterOptions.Default,
+                TachoPlus.Licensing.LicenceFlags.IsPoliceControl ? EntityFilter.FilterOptions.CurrentCardFilter : EntityFilter.FilterOptions.None,
                 false);
         }
 
         public static List<EntityFilter> GetFilter(string cond, string allName)
         {
-            return GetFilter(cond, allName, null, EntityFilter.FilterOptions.Default, false);
+            return GetFilter(cond, allName, null, EntityFilter.FilterOptions.None, false);
         }
 
         public static List<EntityFilter> GetFilter(string cond, string allName, FilterCondition filterCondition, bool includeInactive, string connectionString = "", long userId = 0)
         {
-            return GetFilter(cond, allName, filterCondition, EntityFilter.FilterOptions.Default, includeInactive, connectionString, userId);
+            return GetFilter(cond, allName, filterCondition, EntityFilter.FilterOptions.None, includeInactive, connectionString, userId);
         }
 
         /// <summary>
