@@ -58,7 +58,7 @@ namespace TPlus.Wrapper.Dss
             // present.
             if (string.IsNullOrWhiteSpace(driverLicenseCheck.RfidString) && driverLicenseCheck.Rfid != null)
             {
-                driverLicenseCheck.RfidString = StringUtils.ByteArrayToHexString(driverLicenseCheck.Rfid, false);
+                driverLicenseCheck.RfidString = StringUtils.ByteArrayToHexString(driverLicenseCheck.Rfid);
             }
 
             var driverLicenseRfid = _driverLicenseRfidLoader.Get(driverLicenseCheck.Rfid);
