@@ -7,6 +7,7 @@ using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using DradeVik.Tplus.Exceptions;
 using System.IO;
+using DradeVik.Crypto;
 
 namespace DradeVik.TPlus.Wrapper.Parser
 {
