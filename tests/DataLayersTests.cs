@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using DradeVik.Tplus.Queries;
+using ExportCommons;
 using ExportCommons.ExportStructures;
+using GaltaFen.DataContract.Export;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
 using GaltaFen.DataContract.CommonProperties;
@@ -251,6 +255,74 @@ namespace TachoPlus.Tests
             Assert.Same(open, reminder);
             Assert.True(reminder.IsComplete);
             Assert.Equal(EntityState.Changed, reminder.EntityState);
+        }
+
+        private static ExportConfigurationColumn Column(string name, string format = null, bool quote = false, short? width = null, string prefix = null)
+        {
+            return new ExportConfigurationColumn { ExportColumn = new ExportColumn { ColumnName = name }, Format = format, IsQuote = quote, FixedWidthLength = width, PrefixString = prefix };
+        }
+
+        /// <summary>Writes the rows through the advanced export's own writer (AdvancedExportToFile) and reads the file back.</summary>
+        private static string[] WriteAdvancedExport(ExportConfiguration configuration, List<ExportConfigurationColumn> columns, params object[][] rows)
+        {
+            var table = new DataTable();
+            foreach (var column in columns) table.Columns.Add(column.ExportColumn.ColumnName, typeof(object));
+            foreach (var row in rows) table.Rows.Add(row);
+            var helper = new ProcessHelper { ResultTable = table, ProcessColumnList = columns };
+            var writerType = typeof(ProcessHelper).Assembly.GetType("ExportCommons.AdvancedExportToFile");
+            var writer = Activator.CreateInstance(writerType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                new object[] { configuration, helper, CultureInfo.GetCultureInfo("de-DE") }, null);
+            string path = Path.GetTempFileName();
+            try
+            {
+                writerType.GetMethod("ExportToFile").Invoke(writer, new object[] { path });
+                return File.ReadAllLines(path);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void AdvancedExportWritesAHeaderAndOneSeparatedRecordPerRow()
+        {
+            var columns = new List<ExportConfigurationColumn> { Column("Name", quote: true), Column("Datum", "{0:dd.MM.yyyy}"), Column("Stunden", "{0:0.00}", prefix: "h=") };
+
+            var lines = WriteAdvancedExport(new ExportConfiguration { IncludeHeaderRow = true, FieldSeparator = ',' }, columns,
+                new object[] { "Muster", new DateTime(2026, 3, 2), 7.5 },
+                new object[] { "Beispiel", DBNull.Value, 10.25 });
+
+            Assert.Equal(new[] { "Name,Datum,Stunden", "\"Muster\",02.03.2026,h=7,50", "\"Beispiel\",,h=10,25" }, lines);
+        }
+
+        [Fact]
+        public void AdvancedExportInFixedWidthPadsCutsAndWritesNoSeparators()
+        {
+            var columns = new List<ExportConfigurationColumn> { Column("Nr", width: 4), Column("Name", width: 6), Column("Leer", width: 3) };
+
+            var lines = WriteAdvancedExport(new ExportConfiguration { IsFixedLengthOutput = true }, columns,
+                new object[] { 17, "Musterfrau", DBNull.Value });
+
+            Assert.Equal(new[] { "  17Muster   " }, lines);
+        }
+
+        private class DayTimes
+        {
+            public TimeSpan Drive { get; set; }
+            public TimeSpan Work { get; set; }
+        }
+
+        [Fact]
+        public void AFormulaColumnReadsItsNamesFromTheItemWithTimesInSeconds()
+        {
+            var helper = new ExpressionHelper("Drive + Work > 5400 and Drive >= 3600");
+
+            Assert.False(helper.HasError);
+            Assert.Equal(new[] { "Drive", "Work" }, helper.Parameters.Select(p => p.ParamName).OrderBy(n => n).ToArray());
+            Assert.True(helper.EvaluateBoolean(new DayTimes { Drive = TimeSpan.FromHours(1), Work = TimeSpan.FromMinutes(31) }));
+            Assert.False(helper.EvaluateBoolean(new DayTimes { Drive = TimeSpan.FromMinutes(59), Work = TimeSpan.FromHours(2) }));
+            Assert.True(new ExpressionHelper("Drive +").HasError);
         }
     }
 }
