@@ -255,9 +255,9 @@ namespace DradeVik.Tplus.Data {
 
 		private void InitEventValue() {
 			// The text is decoded once and cached; if the decoder returns null it runs again on
-			// every call, and it fills the fault fields through ref.
+			// every call, and it fills the fault fields through out.
 			if ( _eventValueText == null )
-				_eventValueText = DradeVik.Tplus.Entities.Event.SubtypeValueText( Subtype, Evalue, ref _faultType, ref _faultPurpose );
+				_eventValueText = DradeVik.Tplus.Entities.Event.SubtypeValueText( Subtype, Evalue, out _faultType, out _faultPurpose );
 		}
 	}
 }

@@ -164,10 +164,10 @@ namespace DradeVik.Tplus.Data {
 			if ( !includeAllDriverEvents )
 				sql += " and (d.ix_driver IS NULL OR  (e.[edatetime] >= d.[date_start] and e.[edatetime] < DATEADD(second,-1,datediff(dd,0,d.[date_end])))) ";
 			if ( ( vehicleIds != null ) && ( vehicleIds.Length > 0 ) ) sql += string.Format( @"and [ix_vehicle] in ({0}) ", SanitizeIdList( vehicleIds ) );
-			var typesString = types.DelimJoinEnumSql();
+			var typesString = StringUtils.DelimJoinEnumSql(types);
 			// An empty type list adds no condition, so every type is returned.
 			if ( typesString.Length > 0 ) sql += string.Format( @"and [etype] in ({0}) ", typesString );
-			var subtypesString = subtypes.DelimJoinEnumSql();
+			var subtypesString = StringUtils.DelimJoinEnumSql(subtypes);
 			// Same for subtypes: an empty list means no subtype filter.
 			if ( subtypesString.Length > 0 ) sql += string.Format( @"and [esubtype] in ({0}) ", subtypesString );
 			// Makes the server join in the order written in the query.

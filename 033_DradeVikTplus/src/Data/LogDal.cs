@@ -55,13 +55,13 @@ namespace DradeVik.Tplus.Data {
         }
 
         public LogTbl(SqlConnection sqlc, List<DriverItem> driverList, DateTime from, DateTime to)
-            : this(sqlc, DriverListCondition(driverList, from, to, false, LogTypes.Empty, -1))
+            : this(sqlc, DriverListCondition(driverList, from, to, false, LogTypes.None, -1))
         {
             _driverList = driverList;
         }
 
         public LogTbl(SqlConnection sqlc, List<DriverItem> driverList, DateTime from, DateTime to, bool unAck)
-            : this(sqlc, DriverListCondition(driverList, from, to, unAck, LogTypes.Empty, -1))
+            : this(sqlc, DriverListCondition(driverList, from, to, unAck, LogTypes.None, -1))
         {
             _driverList = driverList;
         }
@@ -80,11 +80,11 @@ namespace DradeVik.Tplus.Data {
             // The returned value is the number of driver days updated, not the number of log rows
             // written.
             log(connectionString, userid: userId, driverid: driverId, vehicleid: 0, enumtype: LogTypes.DriverVerify,
-                subtype: subtype, loglevel: LogLevel.INFO, tachoplusaction: LogAction.COMMENT_CHANGED, comment: comment, fromday: fromDay, today: toDay, gsetting: gsetting);
+                subtype: subtype, loglevel: LogLevel.Info, tachoplusaction: LogAction.Update, comment: comment, fromday: fromDay, today: toDay, gsetting: gsetting);
             // The log entry is written first on its own connection, then the day flags are
             // updated; the two are not in one transaction, so a failed update still leaves the log
             // entry.
-            return updateDriverDayActivities(connectionString, Common.Tima.ActionInfoFlag.ALL_ERRORS_MASK | Common.Tima.ActionInfoFlag.NEED_CHECK_BY_OFFICE, Common.Tima.ActionInfoFlag.VERIFIED,
+            return updateDriverDayActivities(connectionString, Common.Tima.ActionInfoFlag.VerifyChangeMask, Common.Tima.ActionInfoFlag.Verified,
                 driverId, fromDay, toDay);
         }
 
@@ -97,8 +97,8 @@ namespace DradeVik.Tplus.Data {
                 var tbl = new LogTbl(conn, "1=0");
                 // The update touches only days whose masked flags are not already exactly the
                 // target value, so the returned count is the number of days that actually changed.
-                // Error and office-check bits are cleared and the verified bit set in one
-                // statement.
+                // The verified and changed-since-verification bits are cleared and the verified bit
+                // set in one statement.
                 var updSql = string.Format(@"
                 update t_driver_day_activities set flag_info = (flag_info & ~{0}) | {1} 
                 where flag_info & {0} != {1} and driverid = {2} and day_date >= {3} and day_date <= {4}
@@ -118,7 +118,7 @@ namespace DradeVik.Tplus.Data {
         public static int LogEventComment(SqlConnection sqlc, int subtype, long driverId, long vehicleId, DateTime date, string comment, byte[] stamp, long userId, DateTime? fromDate = null, DateTime? toDate = null)
         {
             return log(sqlc.ConnectionString, userId, driverId, vehicleId, LogTypes.EventComment, subtype,
-                LogLevel.INFO, LogAction.COMMENT_CHANGED, null, comment, date, fromDate, toDate, stamp, null);
+                LogLevel.Info, LogAction.Update, null, comment, date, fromDate, toDate, stamp, null);
         }
 
         private static string DriverListCondition(List<DriverItem> driverList, DateTime from, DateTime to, bool unAck, LogTypes type, int subtype)
@@ -140,7 +140,7 @@ namespace DradeVik.Tplus.Data {
             // the Ack property and ClearAck below.
             if (unAck)
                 ret += " and date_ack <= '19700101'";
-            if (type != LogTypes.Empty)
+            if (type != LogTypes.None)
                 ret += " and enum_type = " + (int)type;
             // A subtype of -1 or lower means no subtype filter.
             if (subtype > -1)

@@ -168,7 +168,7 @@ namespace DradeVik.Tplus.Data
 				}
 				
 
-				result += " " + Resources.TextResources.GetText(5745, "Fahrerkarte {0}", Entities.ActuatorsIdentifications.IdentificationToFormattedString(Cardid, true));
+				result += " " + DradeVik.Resources.TextResources.GetText(5745, "Fahrerkarte {0}", Entities.ActuatorsIdentifications.IdentificationToFormattedString(Cardid, true));
 
 				return result;
 			}
@@ -187,7 +187,7 @@ namespace DradeVik.Tplus.Data
 				result +=  " " + Entities.ActuatorsIdentifications.IdentificationToFormattedString(Cardid, true);
 				if (Is_activ == false)
 				{
-					result += " (" + Resources.TextResources.GetText(5627, "Inaktiv") + ")";
+					result += " (" + DradeVik.Resources.TextResources.GetText(5627, "Inaktiv") + ")";
 				}
 				return result;
 			}
@@ -270,7 +270,7 @@ namespace DradeVik.Tplus.Data
 					}
 					else
 					{
-						_referenceGapInfo = Resources.TextResources.GetText(5628, "Kartendaten vollständig vorhanden");
+						_referenceGapInfo = DradeVik.Resources.TextResources.GetText(5628, "Kartendaten vollständig vorhanden");
 					}
 				}
 				return _referenceGapInfo;
@@ -285,37 +285,37 @@ namespace DradeVik.Tplus.Data
 			if ( gapTo != null && gapTo >= Dt_to && gapFrom != null && gapFrom <= Dt_from )
 			{
 				
-				s = Resources.TextResources.GetText(5629, "Keine Kartendaten");
+				s = DradeVik.Resources.TextResources.GetText(5629, "Keine Kartendaten");
 			}
 			else if (gapTo != null && gapFrom != null )
 			{
-				s = Resources.TextResources.GetText(5630, "Keine Kartendaten vom {0} bis zum {1}", ShortLocalDate((System.DateTime) gapFrom), ShortLocalDate((System.DateTime) gapTo));
+				s = DradeVik.Resources.TextResources.GetText(5630, "Keine Kartendaten vom {0} bis zum {1}", ShortLocalDate((System.DateTime) gapFrom), ShortLocalDate((System.DateTime) gapTo));
 			}
 			else if ( gapTo != null )
 			{
 				
-				s = Resources.TextResources.GetText(5631, "Keine Kartendaten bis zum {0}", ShortLocalDate((DateTime)gapTo));
+				s = DradeVik.Resources.TextResources.GetText(5631, "Keine Kartendaten bis zum {0}", ShortLocalDate((DateTime)gapTo));
 			}
 			else if ( gapFrom != null )
 			{
-				s = Resources.TextResources.GetText(5632, "Keine Kartendaten ab dem {0}", ShortLocalDate((System.DateTime) gapFrom));
+				s = DradeVik.Resources.TextResources.GetText(5632, "Keine Kartendaten ab dem {0}", ShortLocalDate((System.DateTime) gapFrom));
 			}
 			// jetzt noch ggf Gültigkeit und Eintritt/Austritt anhängen
 			if (gapTo != null && Validfrom >= Dt_from)
 			{
-				s = s + " " + Resources.TextResources.GetText(5750, "Karte gültig ab {0}", ShortLocalDate(Validfrom));
+				s = s + " " + DradeVik.Resources.TextResources.GetText(5750, "Karte gültig ab {0}", ShortLocalDate(Validfrom));
 			}
 			if ( gapFrom != null && Validuntil <= Dt_to )
 			{
-				s = s + " " + Resources.TextResources.GetText(5751, "Karte abgelaufen am {0}", ShortLocalDate(Validuntil));
+				s = s + " " + DradeVik.Resources.TextResources.GetText(5751, "Karte abgelaufen am {0}", ShortLocalDate(Validuntil));
 			}
 			if ( gapTo != null && gapTo.Value >= Date_start && Date_start >= Dt_from )
 			{
-				s = s + " " + Resources.TextResources.GetText(5633, "Eintritt am {0}", ShortLocalDate(Date_start));
+				s = s + " " + DradeVik.Resources.TextResources.GetText(5633, "Eintritt am {0}", ShortLocalDate(Date_start));
 			}
 			if ( gapFrom != null && gapFrom.Value <= Date_end && Date_end <= Dt_to )
 			{
-				s = s + " " + Resources.TextResources.GetText(5634, "Austritt am {0}", ShortLocalDate(Date_end));
+				s = s + " " + DradeVik.Resources.TextResources.GetText(5634, "Austritt am {0}", ShortLocalDate(Date_end));
 			}
 			return s;
 		}
@@ -342,7 +342,7 @@ namespace DradeVik.Tplus.Data
 		{
 			if (Maxref == null)
 			{
-				return Resources.TextResources.GetText(5635, "Keine Fahrerkartendownloads.");
+				return DradeVik.Resources.TextResources.GetText(5635, "Keine Fahrerkartendownloads.");
 			}
 			
 			string sqlcmd = $@"
@@ -355,9 +355,9 @@ namespace DradeVik.Tplus.Data
                 order by r.collection_dtime, r.firstdtime, r.lastdtime, r.validation_dtime
             ";
 			
-			StringBuilder refs = new StringBuilder(Resources.TextResources.GetText(5636, "Fahrerkartendownloads:\n"));
+			StringBuilder refs = new StringBuilder(DradeVik.Resources.TextResources.GetText(5636, "Fahrerkartendownloads:\n"));
 
-			refs.Append(Resources.TextResources.GetText(5637, "Downloaddatum, Speicherdatum, Kartennummer (Aktivitäten von - bis)\n"));
+			refs.Append(DradeVik.Resources.TextResources.GetText(5637, "Downloaddatum, Speicherdatum, Kartennummer (Aktivitäten von - bis)\n"));
 
 			// The command uses the table's open connection and is not disposed here. Only the
 			// reader is scoped.

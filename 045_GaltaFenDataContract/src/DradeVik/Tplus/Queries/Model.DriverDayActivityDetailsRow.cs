@@ -38,6 +38,10 @@ namespace DradeVik.Tplus.Queries
 
         public int? EventsourceId { get; set; }
 
+        // The vehicle of the row, as 033's older copy of this class has them (033's DriverDayActivityDetails sets them).
+        public string VehicleLabel { get; set; }
+        public string VehiclePlate { get; set; }
+
         public override string ToString()
         {
             return $"IdDriver:{IdDriver} DateTimeFull: {DateTimeFull} Duration: {MtDuration} FlagActivity: {FlagActivity}";
