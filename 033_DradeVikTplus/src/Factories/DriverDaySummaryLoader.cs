@@ -11,6 +11,8 @@ using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Utils;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.Entities;
+using GaltaFen.DataContract.CommonProperties;
+using DriverSupplements = DradeVik.Tplus.Queries.DriverSupplements;
 
 namespace DradeVik.Tplus.Factories
 {
@@ -42,7 +44,7 @@ namespace DradeVik.Tplus.Factories
             ConnectionAndLangAndUser connAndLanUser = new ConnectionAndLangAndUser() { ConnectionString = connectionString, CurrentLangCode = lang, IxUser = parms.UserId, ShowUtc = showUtc, TimeZoneInfo = TimeUtils.LoadTimezoneInfo(timeZoneInfoId) };
             DriverSupplements dayQ = new DriverSupplements(connAndLanUser);
 
-            dayQ.DaysSuppl.Load(parms.ListOfDriverVehicle, parms.StartDate, parms.EndDate);
+            dayQ.DaysSuppl.Load(parms.ListOfDriverVehicle, parms.StartDate, parms.EndDate, null);
             var supplements = dayQ.DaysSuppl.SelectMany(x => x.Value).ToList();
             // Only supplements with a positive Id are attached, ordered by type then Id so each
             // day's lists fill in a stable order.
@@ -163,7 +165,7 @@ namespace DradeVik.Tplus.Factories
                 {
                     // month_sort grows per new month when ascending and falls when descending, so
                     // months are grouped in the requested direction before the date sort.
-                    month_sort += parms.Orderby == DateOrdering.Ascendant ? 1 : -1; // not so generic!
+                    month_sort += parms.Orderby == DateOrdering.DateIncrement ? 1 : -1; // not so generic!
                     last_month = date.Month;
                 }
 
@@ -298,7 +300,7 @@ namespace DradeVik.Tplus.Factories
 					inner join t_driver_day_activities da on da.day_date = st.date_d --1st 1 to 1 join no group or or required
 							and da.driverid = st.ix_driver
 					where da.timezone = {1}
-		        ", (uint)DaySymbolFlags.HasCardOverlap, dbTimezoneId));
+		        ", (uint)Common.Tima.ActionInfoFlag.CardOverlap, dbTimezoneId));
 
             // Keeps the highest unacknowledged message class per driver and day: 1, 2 or 3
             // depending on which of the two action bits are set.
@@ -418,7 +420,7 @@ namespace DradeVik.Tplus.Factories
 
             // Only the last sort key, date_d, is made descending; driver and month order come from
             // driver_sort and month_sort.
-            if (parms.Orderby == DateOrdering.Descendant)
+            if (parms.Orderby == DateOrdering.DateDecrement)
                 sql.Append(@"  desc
                 ");
 
@@ -429,7 +431,7 @@ namespace DradeVik.Tplus.Factories
         {
             int ix = reader.GetOrdinal(name);
             // A NULL column maps to Unknown, which keeps a missing value apart from a false one.
-            return reader.IsDBNull(ix) ? IconState.Unknown : reader.GetFieldValue<bool>(ix) ? IconState.Active : IconState.NonActive;
+            return reader.IsDBNull(ix) ? IconState.Unknown : reader.GetFieldValue<bool>(ix) ? IconState.Visible : IconState.Hidden;
         }
     }
 }

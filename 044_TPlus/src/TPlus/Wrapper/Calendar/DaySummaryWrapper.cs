@@ -54,7 +54,7 @@ namespace TPlus.Wrapper.Calendar
 
                         // With a weekday restriction, only days on the chosen weekdays count
                         // toward the error checks.
-                        if (parms.ErrorOnlyForWeekDays != WeekDay.EveryDay)
+                        if (parms.ErrorOnlyForWeekDays != WeekDay.All)
                         {
                             List<DayOfWeek> dayOfWeeks = new List<DayOfWeek>();
 
@@ -70,7 +70,7 @@ namespace TPlus.Wrapper.Calendar
                         }
 
                         //Show if has Tima error
-                        if (parms.ErrorIfTimaErrors && drivers_results.Any(x => x.UnacknowledgedTimaMessageLevel == TimaMessageLevels.Error))
+                        if (parms.ErrorIfTimaErrors && drivers_results.Any(x => x.UnacknowledgedTimaMessageLevel == TimaMessageLevels.HasUnaknowledgedAlert))
                         {
                             continue;
                         }
@@ -118,7 +118,7 @@ namespace TPlus.Wrapper.Calendar
 
                             if (parms.ErrorIfTimaErrors)
                             {
-                                if (drivers_results.Any(x => x.UnacknowledgedTimaMessageLevel == TimaMessageLevels.Error))
+                                if (drivers_results.Any(x => x.UnacknowledgedTimaMessageLevel == TimaMessageLevels.HasUnaknowledgedAlert))
                                 {
                                     continue;
                                 }
@@ -140,7 +140,7 @@ namespace TPlus.Wrapper.Calendar
                 {
                     using (var conn = new SqlConnectionWrapper(_connectionString).Connection)
                     {
-                        var drivers = await (new DriverLoader()).GetByIdList(parms.ListOfDriverVehicle, conn);
+                        var drivers = await (new DriverLoader()).GetByIdList(parms.ListOfDriverVehicle, conn, null);
 
                         foreach (var ix_driver in parms.ListOfDriverVehicle)
                         {
