@@ -18,6 +18,7 @@ using GaltaFen.DataContract.Job;
 using GaltaFen.DataContract.Job.Enums;
 using GaltaFen.DataContract.TachoGroups;
 using TPlus.Wrapper.Calendar;
+using TPlus.Wrapper.Export;
 using TPlus.Wrapper.Schedule;
 using TachoPlus.SchedulerLib;
 using Tplus.JobHandlerLibrary;
@@ -28,7 +29,8 @@ namespace TachoPlus.Tests
     /// <summary>
     /// The jobs of the service and data layers that need no database: the payroll exports (003) on the rows the
     /// day-detail loader gives, the calendar tooltips (044), the stored actions of a job plan (036), the
-    /// occurrences of a scheduled task (044), the system reminders of the task list (021).
+    /// occurrences of a scheduled task (044), the system reminders of the task list (021), the
+    /// file names of the reference export (044).
     /// </summary>
     [Collection("WinForms")]
     public class DataLayersTests
@@ -323,6 +325,21 @@ namespace TachoPlus.Tests
             Assert.True(helper.EvaluateBoolean(new DayTimes { Drive = TimeSpan.FromHours(1), Work = TimeSpan.FromMinutes(31) }));
             Assert.False(helper.EvaluateBoolean(new DayTimes { Drive = TimeSpan.FromMinutes(59), Work = TimeSpan.FromHours(2) }));
             Assert.True(new ExpressionHelper("Drive +").HasError);
+        }
+
+        [Fact]
+        public void ExportedDownloadsWithTheSameNameGetTheNextFreeMinute()
+        {
+            Func<string, ExportFile> card = name => new ExportFile { FileName = name, Prefix = "", RefType = (short)ReferenceTypes.DriverCard };
+            var files = new[] { card("C_20260302_1430_H_Muster_DF00001234.DDD"), card("C_20260302_1430_H_Muster_DF00001234.DDD"),
+                card("C_20260302_1430_H_Muster_DF00001234.DDD"), card("C_20260302_0915_E_Beispiel_DF00005678.DDD") };
+
+            var rename = typeof(ExportWrapper).GetMethod("DoFileNameRenaming", BindingFlags.Static | BindingFlags.NonPublic);
+            var result = (List<ExportFile>)rename.Invoke(null, new object[] { files, CountrySpec.EU });
+
+            Assert.Equal(new[] { "C_20260302_1430_H_Muster_DF00001234.DDD", "C_20260302_1431_H_Muster_DF00001234.DDD",
+                "C_20260302_1432_H_Muster_DF00001234.DDD", "C_20260302_0915_E_Beispiel_DF00005678.DDD" }, result.Select(f => f.FileName).ToArray());
+            Assert.Equal(new[] { false, true, true, false }, result.Select(f => f.IsRenamed).ToArray());
         }
     }
 }

@@ -13,6 +13,12 @@ namespace GaltaFen.DataContract
         SPA,
         TachoPlus,
         DAS,
+
+        // Names the reference export (044's ExportWrapper) uses that have no counterpart above: members of their
+        // own, past 017's ScanData.CountrySpec values (Sweden 6, NEW 7), to which ExportWrapper casts for the names.
+        Belarus = 8,
+        Lithuania = 9,
+        Kazakhstan = 10,
     }
 
     /// <summary>

@@ -42,7 +42,7 @@ namespace TPlus.Wrapper.Export
                 Scanner reader = new Scanner();
                 // Rows are ordered by source and then by newest last time, and this order decides
                 // which file keeps its name on a clash during renaming.
-                var reftbl = new ReferencesTbl(conn, filter, " t_references.[source_id], t_references.[lastdtime] desc ");
+                var reftbl = new ReferencesTbl(conn, filter, " t_references.[source_id], t_references.[lastdtime] desc ", true);
 
                 foreach (ReferenceRow rr in reftbl)
                 {
@@ -81,7 +81,7 @@ namespace TPlus.Wrapper.Export
                             result.Add(new ExportFile
                             {
                                 Data = rr.Data,
-                                FileName = scanData.GetExportName(countrySpec),
+                                FileName = scanData.GetExportName((TachoPlus.Parser.ScanData.CountrySpec)countrySpec),
                                 Prefix = reference.ValidationState < ValidationStates.Valid ? "NoSig_" : "",
                                 IsNoSig = reference.ValidationState < ValidationStates.Valid,
                                 FileFolder = scanData.GetEntityName(),
