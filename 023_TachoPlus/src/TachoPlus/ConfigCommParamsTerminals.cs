@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
+using DradeVik.Tplus;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Dss;
 using TachoPlus.Properties;
