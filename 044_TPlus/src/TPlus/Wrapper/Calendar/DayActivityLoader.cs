@@ -5,6 +5,7 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Calendar;
+using GaltaFen.DataContract.CommonProperties;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.CommonProperties;
