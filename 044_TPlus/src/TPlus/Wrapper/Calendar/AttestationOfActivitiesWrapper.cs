@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using GaltaFen.DataContract.Calendar;
+using GaltaFen.DataContract.CommonProperties;
 
 namespace TPlus.Wrapper.Calendar
 {
