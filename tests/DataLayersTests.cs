@@ -30,7 +30,7 @@ namespace TachoPlus.Tests
     /// The jobs of the service and data layers that need no database: the payroll exports (003) on the rows the
     /// day-detail loader gives, the calendar tooltips (044), the stored actions of a job plan (036), the
     /// occurrences of a scheduled task (044), the system reminders of the task list (021), the
-    /// file names of the reference export (044).
+    /// file names of the reference export (044) and of the export/merge library (035).
     /// </summary>
     [Collection("WinForms")]
     public class DataLayersTests
@@ -340,6 +340,15 @@ namespace TachoPlus.Tests
             Assert.Equal(new[] { "C_20260302_1430_H_Muster_DF00001234.DDD", "C_20260302_1431_H_Muster_DF00001234.DDD",
                 "C_20260302_1432_H_Muster_DF00001234.DDD", "C_20260302_0915_E_Beispiel_DF00005678.DDD" }, result.Select(f => f.FileName).ToArray());
             Assert.Equal(new[] { false, true, true, false }, result.Select(f => f.IsRenamed).ToArray());
+        }
+
+        [Fact]
+        public void MergeExportNamesADriversFileFromItsGroupPathAndNamesWithoutPathCharacters()
+        {
+            // As Export.ExportDriversToFile names a driver's file: "D_" + the parts joined by "_" + "_driver".
+            string name = DradeVik.Tplus.ExportMergeLibrary.Export.CleanFileName("_", "Firma\\Nord/Ost", "Muster", "Hans Peter", "17");
+
+            Assert.Equal("Firma_Nord_Ost_Muster_Hans_Peter_17", name);
         }
     }
 }
