@@ -8,7 +8,7 @@ namespace TachoPlus.Tests
 {
     /// <summary>
     /// The card reader stack without a reader: the card-file records SmartcardClient writes, the status
-    /// words ScCmdRet accepts, the APDUs 024 sends as 010 encodes them, and the start without PC/SC.
+    /// words ScCmdRet accepts, the APDUs 024 sends as 010 encodes them (the reader itself: CardReaderTests).
     /// </summary>
     public class SmartCardTests
     {
@@ -125,15 +125,6 @@ namespace TachoPlus.Tests
         public void HashAlgorithm_FromKeyLength(int bits, SecureHashAlgorythmType expected)
         {
             Assert.Equal(expected, SecureHashAlgorythmTypeUtils.GetSecureHashAlgorythmType(bits));
-        }
-
-        [Fact]
-        public void NoPcScHere_ServerIsNull_AndManagerCannotStart()
-        {
-            // No winscard.dll (no PC/SC) on this machine: the server can't be made, callers get null.
-            Assert.Null(SmartcardServer.getInstance());
-            Assert.Throws<DllNotFoundException>(() => CardTerminalManager.Singleton.Startup(true));
-            Assert.False(CardTerminalManager.Singleton.StartedUp);
         }
     }
 }

@@ -67,14 +67,16 @@ namespace TachoPlus.Tests
         /// 00:00 and the given activity from the given minute of that day. Gen1: the files of the
         /// Tachograph application (tag 00, 128-byte signatures). Gen2 (Gen2v1): the files of the
         /// Tachograph_G2 application (tag 02), with their Gen2 sizes, and no certificate files.
-        /// A restMinute ends the activity with a break/rest from that minute.
+        /// A restMinute ends the activity with a break/rest from that minute. cardSize: the record counts
+        /// of the smallest driver card (as a card in a reader holds its files), not one or two records each.
         /// </summary>
         public static byte[] DriverCard(bool gen2, string cardNumber, string surname, string firstNames,
-            DateTime day, int activity, int minute, string registration, int restMinute = -1)
+            DateTime day, int activity, int minute, string registration, int restMinute = -1, bool cardSize = false)
         {
             var w = new TachoFileWriter();
             int tag = gen2 ? 2 : 0;
-            const int events = 1, faults = 1, activityLength = 200, vehicles = 2, places = 2;
+            int events = cardSize ? 6 : 1, faults = cardSize ? 12 : 1, activityLength = cardSize ? 5544 : 200,
+                vehicles = cardSize ? 84 : 2, places = cardSize ? 84 : 2;
             w.Ef(0x0002, 0, f => f.U8(0).U32(1234).U16(0x0120).U8(1).U8(0x40).Text("e1-0001", 8).U8(0x11).Zeros(5).Zeros(2), false);
             w.Ef(0x0005, 0, f => f.U32(0x01020304).U32(0x05060708), false);
             w.Ef(0x0501, tag, f =>

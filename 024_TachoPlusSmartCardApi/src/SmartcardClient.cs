@@ -175,10 +175,12 @@ namespace TachoPlus.SmartCardApi
                 log.Debug("computing signature");
                 byte length;
                 // Le for the signature request is the expected signature length in bytes: 128 for
-                // SHA1 and SHA512, 64 for SHA256 and 96 for SHA384. Any other type throws after
-                // the data record has already been written.
+                // SHA1, SHA512 and NONE (no ECC key length: the RSA 1024 key of a Gen1 card, as
+                // 038 reads Gen1 cards), 64 for SHA256 and 96 for SHA384. Any other type throws
+                // after the data record has already been written.
                 switch (shaType)
                 {
+                    case SecureHashAlgorythmType.NONE:
                     case SecureHashAlgorythmType.SHA1: length = 0x80; break;
                     case SecureHashAlgorythmType.SHA256: length = 0x40; break;
                     case SecureHashAlgorythmType.SHA384: length = 0x60; break;

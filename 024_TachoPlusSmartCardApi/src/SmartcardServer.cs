@@ -49,7 +49,15 @@ namespace TachoPlus.SmartCardApi {
 
             StartupCardTerminalManager();
             var slotCount = CardTerminalManager.Singleton.SlotCount;
-            InitCardTerminalWatch();
+            try
+            {
+                InitCardTerminalWatch();
+            }
+            catch (NotImplementedException)
+            {
+                // No WMI (Mono): the readers present at the start are used; a reader plugged in later is not seen.
+                _log.Warning("no reader plug watch (WMI)");
+            }
         }
 
         private void InitCardTerminalWatch() // http://stackoverflow.com/questions/201349/c-sharp-event-handler-for-when-a-usb-device-is-inserted

@@ -1,0 +1,178 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using GaltaFen.DataContract.TachoGroups;
+using TachoPlus.Parser;
+using TachoPlus.Personal;
+using TachoPlus.Properties;
+using TachoPlus.SmartCardApi;
+using Xunit;
+
+namespace TachoPlus.Tests
+{
+    /// <summary>
+    /// A driver card read from the main window's reader button to the scan data: ScanForm (019) with 024's
+    /// SmartcardServer over 010's PC/SC layer, 038's SmartCardScanner/ScardAdapter and 017's parser. The reader
+    /// is pcscd's virtual reader vpcd (started by .ci/run), the card the stand-in stubs/TachoCard/tachocard.py
+    /// serving a card file of TachoFileWriter.
+    /// </summary>
+    [Collection("WinForms")]
+    public class CardReaderTests
+    {
+        private static readonly DateTime Day = DateTime.UtcNow.Date.AddDays(-10);
+        private const int Driving = 3, Minute = 7 * 60 + 30;
+
+        /// <summary>
+        /// This process's PC/SC socket (pcsc-lite's PCSCLITE_CSOCK_NAME, read once a process): a link to pcscd's,
+        /// which the no-reader test takes away. Set before the first PC/SC call of the test run.
+        /// </summary>
+        private static readonly string PcscSocket = Path.Combine(Path.GetTempPath(), "tplus-pcscd-" + Process.GetCurrentProcess().Id);
+
+        static CardReaderTests()
+        {
+            Environment.SetEnvironmentVariable("PCSCLITE_CSOCK_NAME", PcscSocket);
+            PlugReader();
+        }
+
+        private static string Reinsert => DradeVik.Resources.TextResources.GetText(578, "Karte neu einlegen !");
+
+        /// <summary>pcscd's socket for this process; a server started without it restarts as on a reader's arrival.</summary>
+        private static void PlugReader()
+        {
+            if (!File.Exists(PcscSocket))
+                Process.Start("ln", "-s /run/pcscd/pcscd.comm " + PcscSocket).WaitForExit();
+        }
+
+        private static byte[] Card() =>
+            TachoFileWriter.DriverCard(false, "DF00000123456001", "Mustermann", "Erika", Day, Driving, Minute, "M-AB 123", cardSize: true);
+
+        private static bool Pump(Func<bool> done, int seconds = 60)
+        {
+            for (var end = DateTime.Now.AddSeconds(seconds); !done() && DateTime.Now < end; Thread.Sleep(20))
+                Application.DoEvents();
+            return done();
+        }
+
+        /// <summary>
+        /// The card in the reader: the stand-in, connected to vpcd, serving the card file; pulled when the reader
+        /// sends its pullAt-th command.
+        /// </summary>
+        private static Process InsertCard(byte[] card, string file, int pullAt = 0)
+        {
+            File.WriteAllBytes(file, card);
+            string dir = new Uri(typeof(CardReaderTests).Assembly.CodeBase).LocalPath;
+            while (!Directory.Exists(Path.Combine(dir, "stubs", "TachoCard")))
+                dir = Path.GetDirectoryName(dir);
+            var start = new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(dir, "stubs", "TachoCard", "tachocard.py") + "\" \"" + file + "\"" + (pullAt > 0 ? " " + pullAt : ""))
+            {
+                UseShellExecute = false,
+            };
+            return Process.Start(start);
+        }
+
+        private static void PullCard(Process card)
+        {
+            if (!card.HasExited)
+                card.Kill();
+            card.WaitForExit();
+        }
+
+        /// <summary>The main window's reader button: its ScanForm, once the card server is up.</summary>
+        private static ScanForm OpenReader(out FormPersonal2 window)
+        {
+            MainWindow.Start();
+            // Readers whose name has this word are contactless (UID only); the default, empty, makes every reader so.
+            MainProperties.GSetting.PaneCardReader.CardReaderRFIDCondition = "Contactless";
+            window = MainWindow.Create();
+            MainWindow.Call(window, "bt_cardReader_Click", null, EventArgs.Empty);
+            var form = MainWindow.Get<ScanForm>(window, "CardReaderForm");
+            Assert.True(Pump(() => MainWindow.Get<SmartcardServer>(form, "_server") != null, 10), "no card server");
+            var server = MainWindow.Get<SmartcardServer>(form, "_server");
+            if (File.Exists(PcscSocket) && server.CardTerminalSlotCount == 0)
+                server.StartupCardTerminalManager();
+            return form;
+        }
+
+        [Fact]
+        public void DriverCardInTheReaderGivesTheWindowItsHolderNumberAndActivities()
+        {
+            var form = OpenReader(out var window);
+            string file = Path.Combine(Path.GetTempPath(), "card-" + Guid.NewGuid().ToString("N") + ".bin");
+            var card = InsertCard(Card(), file);
+            try
+            {
+                Assert.True(Pump(() => MainWindow.Get<ScanData>(window, "_currentScanData") != null), "no card read");
+                ScanData scan = MainWindow.Get<ScanData>(window, "_currentScanData");
+
+                Assert.Equal("Mustermann, Erika (DF00000123456001)", scan.BufferName);
+                Assert.Contains(scan.Events, e => e.EventSubType == EventSubtypes.DriverDrive && e.DateTime == Day.AddMinutes(Minute));
+                Assert.Contains("Mustermann", MainWindow.Get<Label>(form, "lb_name").Text);
+                Assert.Contains("DF00000123456001", MainWindow.Get<Label>(form, "lb_id").Text);
+            }
+            finally
+            {
+                PullCard(card);
+                File.Delete(file);
+                form.Dispose();
+                window.Dispose();
+            }
+        }
+    
+        [Fact]
+        public void CardPulledMidReadEndsInTheReinsertMessageWithNothingRead()
+        {
+            var form = OpenReader(out var window);
+            string file = Path.Combine(Path.GetTempPath(), "card-" + Guid.NewGuid().ToString("N") + ".bin");
+            // pulled while its vehicles file, after the holder's identification, is read
+            var card = InsertCard(Card(), file, 40);
+            try
+            {
+                // the read's end ("aborted") and the removal ("insert again") come in either order, both in red
+                var status = MainWindow.Get<Label>(form, "statusRow");
+                string aborted = DradeVik.Resources.TextResources.GetText(7377, "Lesevorgang abgebrochen!");
+                Assert.True(Pump(() => card.HasExited && !MainWindow.Get<SmartcardServer>(form, "_server").HasValidCard()
+                    && status.BackColor == Color.Red && (status.Text == aborted || status.Text == Reinsert)), status.Text);
+                Assert.Null(MainWindow.Get<ScanData>(window, "_currentScanData"));
+                Assert.Contains("Mustermann", MainWindow.Get<RichTextBox>(form, "CardInfoBox").Text + MainWindow.Get<Label>(form, "lb_name").Text);
+            }
+            finally
+            {
+                PullCard(card);
+                File.Delete(file);
+                form.Dispose();
+                window.Dispose();
+            }
+        }
+
+        [Fact]
+        public void NoReaderAtAllLeavesTheInsertMessage()
+        {
+            File.Delete(PcscSocket);
+            try
+            {
+                var form = OpenReader(out var window);
+                try
+                {
+                    var server = MainWindow.Get<SmartcardServer>(form, "_server");
+                    Assert.False(server.StartupCardTerminalManager());
+                    Assert.Equal(0, server.CardTerminalSlotCount);
+                    Assert.True(Pump(() => MainWindow.Get<Label>(form, "statusRow").Text == Reinsert, 5));
+                    Assert.False(MainWindow.Get<Button>(form, "bt_ok").Enabled);
+                }
+                finally
+                {
+                    form.Dispose();
+                    window.Dispose();
+                }
+            }
+            finally
+            {
+                PlugReader();
+            }
+        }
+    }
+}
