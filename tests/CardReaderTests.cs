@@ -9,6 +9,7 @@ using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Parser;
 using TachoPlus.Personal;
 using TachoPlus.Properties;
+using Galvira.SmartCard;
 using TachoPlus.SmartCardApi;
 using Xunit;
 
@@ -74,11 +75,15 @@ namespace TachoPlus.Tests
             return Process.Start(start);
         }
 
-        private static void PullCard(Process card)
+        /// <summary>The card out of the reader, and its removal taken by the card server.</summary>
+        private static void PullCard(Process card, ScanForm form)
         {
             if (!card.HasExited)
                 card.Kill();
             card.WaitForExit();
+            Pump(() => !MainWindow.Get<SmartcardServer>(form, "_server").HasValidCard(), 10);
+            // the removal's last notice comes to the form (Invoke) after the card is let go
+            Pump(() => false, 1);
         }
 
         /// <summary>The main window's reader button: its ScanForm, once the card server is up.</summary>
@@ -115,7 +120,7 @@ namespace TachoPlus.Tests
             }
             finally
             {
-                PullCard(card);
+                PullCard(card, form);
                 File.Delete(file);
                 form.Dispose();
                 window.Dispose();
@@ -135,13 +140,14 @@ namespace TachoPlus.Tests
                 var status = MainWindow.Get<Label>(form, "statusRow");
                 string aborted = DradeVik.Resources.TextResources.GetText(7377, "Lesevorgang abgebrochen!");
                 Assert.True(Pump(() => card.HasExited && !MainWindow.Get<SmartcardServer>(form, "_server").HasValidCard()
-                    && status.BackColor == Color.Red && (status.Text == aborted || status.Text == Reinsert)), status.Text);
+                    && status.BackColor == Color.Red && (status.Text == aborted || status.Text == Reinsert)),
+                    status.Text);
                 Assert.Null(MainWindow.Get<ScanData>(window, "_currentScanData"));
                 Assert.Contains("Mustermann", MainWindow.Get<RichTextBox>(form, "CardInfoBox").Text + MainWindow.Get<Label>(form, "lb_name").Text);
             }
             finally
             {
-                PullCard(card);
+                PullCard(card, form);
                 File.Delete(file);
                 form.Dispose();
                 window.Dispose();
@@ -149,8 +155,11 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
-        public void NoReaderAtAllLeavesTheInsertMessage()
+        public void NoReaderAtAllStartsNoSlotAndAReadEndsAborted()
         {
+            // the reader unplugged: the manager shut down as 024's device watch does, then no PC/SC service
+            if (CardTerminalManager.Singleton.StartedUp)
+                CardTerminalManager.Singleton.Shutdown();
             File.Delete(PcscSocket);
             try
             {
@@ -160,8 +169,15 @@ namespace TachoPlus.Tests
                     var server = MainWindow.Get<SmartcardServer>(form, "_server");
                     Assert.False(server.StartupCardTerminalManager());
                     Assert.Equal(0, server.CardTerminalSlotCount);
-                    Assert.True(Pump(() => MainWindow.Get<Label>(form, "statusRow").Text == Reinsert, 5));
-                    Assert.False(MainWindow.Get<Button>(form, "bt_ok").Enabled);
+
+                    // a read as the form starts one, with no reader and no card
+                    var parser = new DataParser(null);
+                    var read = System.Threading.Tasks.Task.Run(() => form.SmartCardScanner.ReadCardIncremental(parser,
+                        new Tplus.Reader.ScardAdapter(server, parser), (step, text) => { }));
+                    Assert.True(Pump(() => read.IsCompleted, 20));
+                    Assert.Equal(Color.Red, MainWindow.Get<Label>(form, "statusRow").BackColor);
+                    Assert.Equal(DradeVik.Resources.TextResources.GetText(7377, "Lesevorgang abgebrochen!"), MainWindow.Get<Label>(form, "statusRow").Text);
+                    Assert.Null(MainWindow.Get<ScanData>(window, "_currentScanData"));
                 }
                 finally
                 {

@@ -114,7 +114,7 @@ namespace Galvira.SmartCard.PcSc
             for (int i = 0; i < cReaders; i++)
             {
                 vStates[i].szReader = rgReaderStates[i].szReader;
-                vStates[i].dwCurrentState = (IntPtr)rgReaderStates[i].dwCurrentState;
+                vStates[i].dwCurrentState = (IntPtr)(long)(uint)rgReaderStates[i].dwCurrentState;
             }
             int nError = _Long(Lite.SCardGetStatusChange(hContext, (IntPtr)(long)(uint)dwTimeout, vStates, (IntPtr)cReaders));
             for (int i = 0; i < cReaders; i++)
