@@ -2,14 +2,13 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using Galvira.SmartCard;
 using GaltaFen.DataContract.TachoGroups;
 using TachoPlus.Parser;
 using TachoPlus.Personal;
 using TachoPlus.Properties;
-using Galvira.SmartCard;
 using TachoPlus.SmartCardApi;
 using Xunit;
 
@@ -41,6 +40,8 @@ namespace TachoPlus.Tests
 
         private static string Reinsert => DradeVik.Resources.TextResources.GetText(578, "Karte neu einlegen !");
 
+        private static string Aborted => DradeVik.Resources.TextResources.GetText(7377, "Lesevorgang abgebrochen!");
+
         /// <summary>pcscd's socket for this process; a server started without it restarts as on a reader's arrival.</summary>
         private static void PlugReader()
         {
@@ -68,11 +69,11 @@ namespace TachoPlus.Tests
             string dir = new Uri(typeof(CardReaderTests).Assembly.CodeBase).LocalPath;
             while (!Directory.Exists(Path.Combine(dir, "stubs", "TachoCard")))
                 dir = Path.GetDirectoryName(dir);
-            var start = new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(dir, "stubs", "TachoCard", "tachocard.py") + "\" \"" + file + "\"" + (pullAt > 0 ? " " + pullAt : ""))
+            string script = Path.Combine(dir, "stubs", "TachoCard", "tachocard.py");
+            return Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" \"" + file + "\"" + (pullAt > 0 ? " " + pullAt : ""))
             {
                 UseShellExecute = false,
-            };
-            return Process.Start(start);
+            });
         }
 
         /// <summary>The card out of the reader, and its removal taken by the card server.</summary>
@@ -126,7 +127,7 @@ namespace TachoPlus.Tests
                 window.Dispose();
             }
         }
-    
+
         [Fact]
         public void CardPulledMidReadEndsInTheReinsertMessageWithNothingRead()
         {
@@ -138,9 +139,8 @@ namespace TachoPlus.Tests
             {
                 // the read's end ("aborted") and the removal ("insert again") come in either order, both in red
                 var status = MainWindow.Get<Label>(form, "statusRow");
-                string aborted = DradeVik.Resources.TextResources.GetText(7377, "Lesevorgang abgebrochen!");
                 Assert.True(Pump(() => card.HasExited && !MainWindow.Get<SmartcardServer>(form, "_server").HasValidCard()
-                    && status.BackColor == Color.Red && (status.Text == aborted || status.Text == Reinsert)),
+                    && status.BackColor == Color.Red && (status.Text == Aborted || status.Text == Reinsert)),
                     status.Text);
                 Assert.Null(MainWindow.Get<ScanData>(window, "_currentScanData"));
                 Assert.Contains("Mustermann", MainWindow.Get<RichTextBox>(form, "CardInfoBox").Text + MainWindow.Get<Label>(form, "lb_name").Text);
@@ -176,7 +176,7 @@ namespace TachoPlus.Tests
                         new Tplus.Reader.ScardAdapter(server, parser), (step, text) => { }));
                     Assert.True(Pump(() => read.IsCompleted, 20));
                     Assert.Equal(Color.Red, MainWindow.Get<Label>(form, "statusRow").BackColor);
-                    Assert.Equal(DradeVik.Resources.TextResources.GetText(7377, "Lesevorgang abgebrochen!"), MainWindow.Get<Label>(form, "statusRow").Text);
+                    Assert.Equal(Aborted, MainWindow.Get<Label>(form, "statusRow").Text);
                     Assert.Null(MainWindow.Get<ScanData>(window, "_currentScanData"));
                 }
                 finally
