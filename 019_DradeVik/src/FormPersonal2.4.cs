@@ -138,13 +138,14 @@ public partial class FormPersonal2 : Form
         }
         // Range path. The window's from and to are both set to CAnfang, and the loop tests each
         // event against [CAnfang, CEnde] itself, inclusive at both ends. After Sort,
-        // MoveFirst(null) starts the walk at the collection's first event.
+        // MoveFirst(null) leaves the cursor just before the first event from CAnfang on, which
+        // GetNext then reads.
         _events.SetFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsActivitySubType));
         _events._fromDate = CAnfang.ToUtctime(ShowUtc, TimeZoneInfo);
         _events._toDate = CAnfang.ToUtctime(ShowUtc, TimeZoneInfo);
         _events.Sort();
         _events.MoveFirst(null);
-        Event ev = _events.GetActual();
+        Event ev = _events.GetNext();
         while (ev != null)
         {
             if ((ev.DateTime >= CAnfang.ToUtctime(ShowUtc, TimeZoneInfo)) && (ev.DateTime <= CEnde.ToUtctime(ShowUtc, TimeZoneInfo)))

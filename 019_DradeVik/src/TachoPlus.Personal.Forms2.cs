@@ -186,11 +186,11 @@ public partial class FormPersonal2 : Form
         // one for the new standby activity.
         if (_teamEvent)
         {
-            setActivity(EventSubtypes.EVUC_disabled);
+            setActivity(EventSubtypes.TeamStandby);
         }
         else
         {
-            setActivity(EventSubtypes.EVSC_disabled);
+            setActivity(EventSubtypes.DriverStandby);
         }
     }
 
@@ -200,11 +200,11 @@ public partial class FormPersonal2 : Form
         // The same choice for driving: DAUC when _teamEvent is set, DASC otherwise.
         if (_teamEvent)
         {
-            setActivity(EventSubtypes.DAUC_disabled);
+            setActivity(EventSubtypes.TeamDrive);
         }
         else
         {
-            setActivity(EventSubtypes.DASC_disabled);
+            setActivity(EventSubtypes.DriverDrive);
         }
     }
 

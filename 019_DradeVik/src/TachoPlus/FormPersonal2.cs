@@ -639,7 +639,7 @@ namespace TachoPlus.Personal
 		private void bt_work_Click(object sender, EventArgs e)
 		{
 			if (_teamEvent) {
-				setActivity(EventSubtypes.Additional);
+				setActivity(EventSubtypes.TeamWork);
 			}
 			else {
 				setActivity(EventSubtypes.DriverWork);

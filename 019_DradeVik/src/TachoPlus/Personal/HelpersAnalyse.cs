@@ -162,8 +162,8 @@ namespace TachoPlus.Personal
 				// eventSubtypes tracks the activity in force at the current position, which
 				// becomes the activity to resume at the span's end. previous holds the last
 				// activity subtype seen.
-				EventSubtypes eventSubtypes = EventSubtypes.NONE_DRIVING_2;
-				EventSubtypes previous = EventSubtypes.NONE_DRIVING_2;
+				EventSubtypes eventSubtypes = EventSubtypes.DriverPause;
+				EventSubtypes previous = EventSubtypes.DriverPause;
 				// This placeholder is typed as a manual change, so the drive check after the loop
 				// stays false when no activity lies at or before anfang.
 				Event standardDrive = Event.CreateDeep(-1L, -1L, -1L);
@@ -186,11 +186,11 @@ namespace TachoPlus.Personal
 						{
 							// Events before the start only establish the activity in force at
 							// anfang. Co-driver activity in the co-driver views and no-card
-							// activity both leave NONE_DRIVING_2 in force.
+							// activity both leave DriverPause (no own activity) in force.
 							bool flag5 = @event.DateTime < anfang;
 							if (flag5)
 							{
-								eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+								eventSubtypes = EventSubtypes.DriverPause;
 								bool flag6 = !@event.IsActivity;
 								if (!flag6)
 								{
@@ -203,7 +203,7 @@ namespace TachoPlus.Personal
 									bool flag8 = EventBase.IsNoCardActivitySubType(eventSubtypes);
 									if (flag8)
 									{
-										eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+										eventSubtypes = EventSubtypes.DriverPause;
 										standardDrive = @event;
 									}
 									previous = @event.EventSubType;
@@ -258,13 +258,13 @@ namespace TachoPlus.Personal
 						if (flag15)
 						{
 							// For a span of positive length, the activity to resume at toDate
-							// follows each event, and availability is resumed as NONE_DRIVING_2.
+							// follows each event, and availability is resumed as DriverPause.
 							eventSubtypes = (@event.IsActivity ? @event.EventSubType : EventSubtypes.DRIVING_1);
 						}
 						bool flag16 = eventSubtypes == EventSubtypes.AVAILABILITY_1;
 						if (flag16)
 						{
-							eventSubtypes = EventSubtypes.NONE_DRIVING_2;
+							eventSubtypes = EventSubtypes.DriverPause;
 						}
 						// Manual changes up to toDate are dropped when they switch to a different
 						// non-pause activity or repeat the previous one. The continue keeps
