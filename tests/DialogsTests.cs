@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using DradeVik.GlobalSetting;
+using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus;
 using DradeVik.Tplus.controls.Settings;
 using DradeVik.Tplus.Entities;
@@ -112,6 +113,71 @@ namespace TachoPlus.Tests
             Assert.Empty(Corrections(f));
             MainWindow.Call(f, "bt_view3_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero }, DayTotals(f));
+        }
+
+        private static T Pane<T>(SettingsForm2 form) => MainWindow.Get<List<PropertyPane>>(form, "_panes").OfType<T>().Single();
+
+        private static void Type(object pane, string box, string text) => MainWindow.Get<TextBox>(pane, box).Text = text;
+
+        [Fact]
+        public void SettingsOkSavesEveryPaneAndTheNextStartLoadsIt()
+        {
+            MainWindow.Start();
+            SettingsForm2 form = SettingsForm2.Instance;
+            form.Show(); // every pane loads its section
+            Type(Pane<UserSettings>(form), "textBox_name", "Mustermann");
+            Type(Pane<TodoSettings>(form), "textBox_todo_driver_warn_days", "9");
+            Type(Pane<PrinterSettings>(form), "textBox_header_left", "Kontrolle");
+            MainWindow.Call(form, "ButtonOk_Click", null, EventArgs.Empty);
+            Assert.True(form.IsDisposed); // saved and closed
+
+            // a new start: the settings files as FleetProperties.InitSettings reads them
+            var loaded = new CommonSettings();
+            string conf = Path.Combine(FleetProperties.AppDataDir.FullName, "conf");
+            for (int type = 1; type <= 4; type++)
+                loaded.LoadFromXML(Path.Combine(conf, "GSettings" + (STypes)type + ".xml"), (STypes)type);
+            Assert.Equal("Mustermann", loaded.PaneUser.Name);
+            Assert.Equal(9, loaded.PaneTodo.DriverWarnDays);
+            Assert.Equal("Kontrolle", loaded.PanePrinter.HeaderLeft);
+
+            // the dialog shown again loads what was saved
+            form = SettingsForm2.Instance;
+            form.Show();
+            Assert.Equal("Mustermann", MainWindow.Get<TextBox>(Pane<UserSettings>(form), "textBox_name").Text);
+            form.Close();
+        }
+
+        [Fact]
+        public void AnEmptyUserNameIsRefusedWithItsMessageAndNothingIsSaved()
+        {
+            MainWindow.Start();
+            SettingsForm2 form = SettingsForm2.Instance;
+            form.Show();
+            Type(Pane<TodoSettings>(form), "textBox_todo_driver_warn_days", "3");
+            Type(Pane<UserSettings>(form), "textBox_name", "");
+            int warnDays = MainProperties.GSetting.PaneTodo.DriverWarnDays;
+
+            // the pane's message box, read and closed by its OK button
+            string message = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "Fehlende Eingabe");
+                if (box == null) return;
+                timer.Stop();
+                // Mono's message box draws its text itself: it is one of its fields
+                message = string.Join(" ", box.GetType().GetFields(MainWindow.Any).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(box)));
+                box.Controls.OfType<Button>().First().PerformClick();
+            };
+            timer.Start();
+            MainWindow.Call(form, "ButtonOk_Click", null, EventArgs.Empty);
+            timer.Dispose();
+
+            Assert.Contains("darf nicht leer sein", message);
+            Assert.False(form.IsDisposed); // the dialog stays open on the user pane
+            Assert.Same(Pane<UserSettings>(form).PaneNode, MainWindow.Get<PropertyTree>(form, "_propertyTree").SelectedPaneNode);
+            Assert.Equal(warnDays, MainProperties.GSetting.PaneTodo.DriverWarnDays); // no pane saved
+            form.Close();
         }
     }
 }
