@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using DradeVik.GlobalSetting;
+using DradeVik.Internet;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus;
 using DradeVik.Tplus.controls.Settings;
@@ -178,6 +179,108 @@ namespace TachoPlus.Tests
             Assert.Same(Pane<UserSettings>(form).PaneNode, MainWindow.Get<PropertyTree>(form, "_propertyTree").SelectedPaneNode);
             Assert.Equal(warnDays, MainProperties.GSetting.PaneTodo.DriverWarnDays); // no pane saved
             form.Close();
+        }
+
+        /// <summary>
+        /// The licence stand-in on a free port of this machine, with the client's address setting
+        /// (Tplus_Common_supreg_registration) pointed at it.
+        /// </summary>
+        private static LicenceServiceStandIn StartLicenceService()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var service = new LicenceServiceStandIn(port);
+            var settings = typeof(MainApp).Assembly.GetType("DradeVik.Tplus.Properties.Settings");
+            var defaults = (System.Configuration.SettingsBase)settings.GetProperty("Default", MainWindow.Any).GetValue(null);
+            defaults["Tplus_Common_supreg_registration"] = service.Url;
+            return service;
+        }
+
+        /// <summary>
+        /// The connection state the licence and version code reads (MainApp.InternetConn): connected, no proxy, just
+        /// checked. Its own check asks wininet, which Mono does not have (README).
+        /// </summary>
+        private static void Connected()
+        {
+            var conn = (InternetConnection)FormatterServices.GetUninitializedObject(typeof(InternetConnection));
+            MainWindow.Set(conn, "stop", new System.Diagnostics.Stopwatch());
+            MainWindow.Set(conn, "_isConnected", true);
+            MainWindow.Set(conn, "LastConnectionCheck", DateTime.Now.AddDays(1));
+            MainWindow.Set(conn, "LastProxyCheck", DateTime.Now.AddDays(1));
+            MainApp.InternetConn = conn;
+        }
+
+        [Fact]
+        public void ARefusedRegistrationEndsInTheDialogsMessageAndGrantsNoLicence()
+        {
+            MainWindow.Start();
+            var saved = LicenceCollection.AllLicences;
+            using (LicenceServiceStandIn service = StartLicenceService())
+            {
+                try
+                {
+                    Connected();
+                    LicenceCollection.AllLicences = new LicenceCollection();
+                    DateTime unregistered = DateTime.UtcNow.AddMinutes(-1); // as the dialog inserts a new licence
+                    var licence = new Licence { LicenceType = 11, LicenceNumber = 4711, ValidUntil = unregistered };
+                    LicenceCollection.AllLicences.Insert(licence);
+
+                    // the Register button's choice: automatic registration (its connection check answers)
+                    var choice = new FormLicenceSelectTypRegister();
+                    choice.Show();
+                    Application.DoEvents();
+                    Assert.Equal(0, choice.ReturnValue);
+                    choice.Close();
+
+                    // FormLicence's automatic registration (created without its Load: the licence list reads
+                    // Licenceing, whose first use needs WMI, Windows only)
+                    var form = new FormLicence();
+                    Assert.NotEqual(IntPtr.Zero, form.Handle);
+                    MainWindow.Call(form, "updateStatusUIStatusDialog", "Lizenzen werden registriert...", "", "", true, false, "OK");
+                    Exception end = Record.Exception(() => form.automaticRegistration(true));
+                    Assert.True(end == null || end is TypeInitializationException); // Licenceing's re-init at its end: WMI
+
+                    Assert.Contains("Register2", service.Requests);
+                    var status = MainWindow.Get<StatusDialog>(form, "waitForm");
+                    var lines = MainWindow.Get<ListView>(status, "listView_items").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+                    Assert.Contains("Lizenz-Nr.: 4711 ist nicht gültig ! ", lines);
+                    Assert.Equal(unregistered, licence.ValidUntil); // not registered
+                    status.Close();
+                    form.Dispose();
+
+                    // the validation worker MainApp starts: refused, the licence is neither extended nor removed
+                    licence.ValidUntil = DateTime.UtcNow.AddDays(10);
+                    DateTime validUntil = licence.ValidUntil;
+                    RegistryUtilsReset();
+                    MainWindow.Call(typeof(MainApp), "worker_validate_licence_DoWork", null, null);
+                    Assert.Contains("ValidateLicense2", service.Requests);
+                    Assert.Equal(validUntil, licence.ValidUntil);
+                    Assert.Same(licence, LicenceCollection.AllLicences.GetLicence(11, 4711));
+
+                    // the version check as its worker asks (the worker itself parses the entry assembly's
+                    // version, here the test host's): no newer version is known
+                    bool answered = new LicenceRegistration().CheckVersionSOAP(MainProperties.ApplicationName, 0, 0, 0, 0, false,
+                        out _, out _, out _, out _, out _, out _, out bool newer, "", "", "", "", "", out _, "DEU", out string link);
+                    Assert.Contains("CheckVersion2", service.Requests);
+                    Assert.False(answered);
+                    Assert.False(newer);
+                    Assert.True(string.IsNullOrEmpty(link));
+                }
+                finally
+                {
+                    LicenceCollection.AllLicences = saved;
+                    MainApp.InternetConn = null;
+                }
+            }
+        }
+
+        /// <summary>The workers wait seven days after their last run: their time stamps are cleared.</summary>
+        private static void RegistryUtilsReset()
+        {
+            foreach (string name in new[] { "lastVal", "lastChkVers" })
+                DradeVik.Tplus.Utils.RegistryUtils.DeleteValue(DradeVik.Tplus.Utils.RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", name);
         }
     }
 }
