@@ -234,13 +234,13 @@ namespace TachoPlus.Tests
                     Assert.Equal(0, choice.ReturnValue);
                     choice.Close();
 
-                    // FormLicence's automatic registration (created without its Load: the licence list reads
-                    // Licenceing, whose first use needs WMI, Windows only)
+                    // the licence dialog, as the Register button's automatic choice runs it: its status dialog, then
+                    // the registration of every unregistered licence
                     var form = new FormLicence();
-                    Assert.NotEqual(IntPtr.Zero, form.Handle);
+                    form.Show();
+                    Assert.Contains("4711", MainWindow.Get<ListBox>(form, "listBox_Licences").Items.Cast<string>().Single());
                     MainWindow.Call(form, "updateStatusUIStatusDialog", "Lizenzen werden registriert...", "", "", true, false, "OK");
-                    Exception end = Record.Exception(() => form.automaticRegistration(true));
-                    Assert.True(end == null || end is TypeInitializationException); // Licenceing's re-init at its end: WMI
+                    form.automaticRegistration(true);
 
                     Assert.Contains("Register2", service.Requests);
                     var status = MainWindow.Get<StatusDialog>(form, "waitForm");

@@ -1,6 +1,6 @@
 /*
  * Keeps the installed licences of LicenceCollection.AllLicences in the registry. The first use of
- * the class computes the hardware sums (LicenceUtils, WMI) into LicenceFlags and reads the stored
+ * the class computes the hardware sums (LicenceUtils, WMI; Windows only) into LicenceFlags and reads the stored
  * licences. Each licence is stored as its licence string (Licence.GetLicenceStr), encrypted, under
  * HKLM SOFTWARE\DradeVik\TachoPlus\{56146_32191_54689_2315} in the values 83651097312<i>95501,
  * i counting from 0; the value after the last licence holds "-". A stored licence is taken back
@@ -46,7 +46,10 @@ namespace TachoPlus.Licensing
 
         private static void Init()
         {
-            // WMI: throws where no WMI exists (Mono), so no licence is read there.
+            // WMI: there is none under Mono, so the hardware sums can't be had there and no stored
+            // licence is read (the checks see none); the class stays usable.
+            if (Type.GetType("Mono.Runtime") != null)
+                return;
             LicenceFlags.HarddiskSum = LicenceUtils.GetHardDiskSum();
             LicenceFlags.ProcessorSum = LicenceUtils.GetProcessorSum();
 
