@@ -22,6 +22,7 @@ using GaltaFen.DataContract.TachoGroups;
 using LicenceService;
 using TachoPlus.Infringements.DriverRules;
 using TachoPlus.Licensing;
+using TachoPlus;
 using TachoPlus.Personal;
 using TachoPlus.Properties;
 using Tplus.Reader;
@@ -160,19 +161,8 @@ namespace TachoPlus.Tests
 
             // the pane's message box, read and closed by its OK button
             string message = null;
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == "Fehlende Eingabe");
-                if (box == null) return;
-                timer.Stop();
-                // Mono's message box draws its text itself: it is one of its fields
-                message = string.Join(" ", box.GetType().GetFields(MainWindow.Any).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(box)));
-                box.Controls.OfType<Button>().First().PerformClick();
-            };
-            timer.Start();
-            MainWindow.Call(form, "ButtonOk_Click", null, EventArgs.Empty);
-            timer.Dispose();
+            using (AnswerBox("Fehlende Eingabe", text => message = text))
+                MainWindow.Call(form, "ButtonOk_Click", null, EventArgs.Empty);
 
             Assert.Contains("darf nicht leer sein", message);
             Assert.False(form.IsDisposed); // the dialog stays open on the user pane
@@ -281,6 +271,85 @@ namespace TachoPlus.Tests
         {
             foreach (string name in new[] { "lastVal", "lastChkVers" })
                 DradeVik.Tplus.Utils.RegistryUtils.DeleteValue(DradeVik.Tplus.Utils.RegistryRootKeys.HKEY_CURRENT_USER, @"Software\Dradevik\TachoPlus", name);
+        }
+
+        /// <summary>
+        /// While the result is not disposed, the message box titled title that the code opens is read (its text to
+        /// read) and closed by its first button, as the user would.
+        /// </summary>
+        private static IDisposable AnswerBox(string title, Action<string> read)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Text == title);
+                if (box == null) return;
+                // Mono's message box draws its text itself: it is one of its fields
+                read(string.Join(" ", box.GetType().GetFields(MainWindow.Any).Where(x => x.FieldType == typeof(string)).Select(x => x.GetValue(box))));
+                box.Controls.OfType<Button>().First().PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void TheChartDiscButtonImportsTheDiscTachoChartLeavesIntoTheWindow()
+        {
+            FormPersonal2 f = MainWindow.Create();
+            string Modules = Path.Combine(FleetProperties.StartupDir.FullName, "Modules"); // MainApp.ModulesDir
+            Directory.CreateDirectory(Modules);
+            string shown = null;
+            using (AnswerBox(Application.ProductName, text => shown = text)) // TachoChart itself is a Windows program, not here
+                MainWindow.Call(f, "bt_chartDiscs_Click", null, EventArgs.Empty);
+            Assert.Contains("TachoChart.exe", shown);
+            Assert.True(File.Exists(Path.Combine(Modules, "TachoPlusChart.exp")));
+
+            // the export TachoChart writes for a scanned disc
+            string disc = Path.Combine(Modules, "disc1.imp");
+            File.WriteAllLines(disc, new[]
+            {
+                "Richtung:0", "Fahrzeug:M-AB 123", "Anzahl:  2", "KmStart: 100000", "KmEnde:  100250", "Datei:  disc1.tif",
+                "2023-03-14 06:00:00 DRIVE", "2023-03-14 10:00:00 PAUSE", "2023-03-14 10:45:00 WORK ", "2023-03-14 12:00:00 PAUSE",
+            });
+            var events = MainWindow.Get<EventsCollection>(f, "_events");
+            for (int i = 0; i < 100 && File.Exists(disc); i++) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+            Application.DoEvents();
+            events = MainWindow.Get<EventsCollection>(f, "_events");
+            events.Reset();
+            Assert.False(File.Exists(disc)); // imported and deleted
+            Assert.Equal(new[] { EventSubtypes.DriverDrive, EventSubtypes.DriverPause, EventSubtypes.DriverWork, EventSubtypes.DriverPause },
+                events.Cast<Event>().Where(e => e.IsActivity).Select(e => e.EventSubType).ToArray());
+            MainWindow.Get<DradeVik.Tplus.Scans.TachoDiscImportJob>(f, "_chartDiscImportJob").Stop();
+        }
+
+        [Fact]
+        public void TheStructureViewShowsTheLoadedCardAndTheLanguageButtonSwitchesBetweenGermanAndEnglish()
+        {
+            FormPersonal2 f = WindowWithCard();
+            MainWindow.Call(f, "TreeView", null, EventArgs.Empty);
+            var tree = Application.OpenForms.OfType<TachoPlus.ParserTreeView.TreeViewForm>().Last();
+            var nodes = tree.Controls.Find("treeView1", true).OfType<TreeView>().Single().Nodes;
+            Assert.Equal("Root", nodes[0].Text.Split(' ')[0]);
+            Assert.Contains(nodes[0].Nodes[0].Nodes[0].Nodes.Cast<TreeNode>(), n => n.Text.StartsWith("EF 0002"));
+            tree.Close();
+
+            string lang = MainProperties.GSetting.PaneView.UserLang;
+            try
+            {
+                MainProperties.GSetting.PaneView.UserLang = "DEU";
+                MainWindow.Call(f, "button_English_Click", null, EventArgs.Empty);
+                Assert.Equal("ENG", MainProperties.GSetting.PaneView.UserLang);
+                Assert.Equal("ENG", DradeVik.Resources.TextResources.CurrentLangCode);
+                Assert.Equal("FreeDriverENG.html", MainWindow.Get<string[]>(f, "filenames")[0]);
+                MainWindow.Call(f, "button_English_Click", null, EventArgs.Empty);
+                Assert.Equal("DEU", DradeVik.Resources.TextResources.CurrentLangCode);
+                Assert.Equal("FreeDriverTPFS.html", MainWindow.Get<string[]>(f, "filenames")[0]);
+            }
+            finally
+            {
+                MainProperties.GSetting.PaneView.UserLang = lang;
+                DradeVik.Resources.TextResources.CurrentLangCode = lang;
+            }
         }
     }
 }

@@ -2,7 +2,8 @@
  * Watches the TachoChart folder for the text exports TachoChart writes for each scanned disc
  * (ImportFilePattern) and imports each through TachoDiscImporter, which deletes the file once it
  * is read; every imported disc is passed on through ChartDiscImported. The events of the disc are
- * given to the actuator handed to the constructor (null: none).
+ * given to the actuator handed to the constructor (null: a new one with no identity of its own; the
+ * importer reads the actuator's identification for every event).
  */
 using System;
 using System.IO;
@@ -72,7 +73,7 @@ namespace DradeVik.Tplus.Scans
             // file that cannot be opened yet is tried again at its next change.
             try
             {
-                _importer.ImportFile(file, _actuator);
+                _importer.ImportFile(file, _actuator ?? Actuator.CreateDeep());
             }
             catch (IOException)
             {
