@@ -219,8 +219,8 @@ namespace TachoPlus.Tests
 
                     // the Register button's choice: automatic registration (its connection check answers)
                     var choice = new FormLicenceSelectTypRegister();
-                    choice.Show();
-                    Application.DoEvents();
+                    choice.Show(); // its Load starts the connection check in the background
+                    MainWindow.Call(choice, "InternetCheckFinished"); // what the check's completion runs
                     Assert.Equal(0, choice.ReturnValue);
                     choice.Close();
 
@@ -297,7 +297,10 @@ namespace TachoPlus.Tests
         {
             FormPersonal2 f = MainWindow.Create();
             string Modules = Path.Combine(FleetProperties.StartupDir.FullName, "Modules"); // MainApp.ModulesDir
+            bool made = !Directory.Exists(Modules);
             Directory.CreateDirectory(Modules);
+            try
+            {
             string shown = null;
             using (AnswerBox(Application.ProductName, text => shown = text)) // TachoChart itself is a Windows program, not here
                 MainWindow.Call(f, "bt_chartDiscs_Click", null, EventArgs.Empty);
@@ -320,6 +323,13 @@ namespace TachoPlus.Tests
             Assert.Equal(new[] { EventSubtypes.DriverDrive, EventSubtypes.DriverPause, EventSubtypes.DriverWork, EventSubtypes.DriverPause },
                 events.Cast<Event>().Where(e => e.IsActivity).Select(e => e.EventSubType).ToArray());
             MainWindow.Get<DradeVik.Tplus.Scans.TachoDiscImportJob>(f, "_chartDiscImportJob").Stop();
+            }
+            finally
+            {
+                // the folder is beside the test host: left as found
+                File.Delete(Path.Combine(Modules, "TachoPlusChart.exp"));
+                if (made) Directory.Delete(Modules, true);
+            }
         }
 
         [Fact]

@@ -70,13 +70,19 @@ namespace DradeVik.Tplus.Scans
         private void Import(FileInfo file)
         {
             // TachoChart may still be writing the file: the importer opens it exclusively, and a
-            // file that cannot be opened yet is tried again at its next change.
-            try
+            // file that cannot be opened yet is tried again at its next change. The watcher reports
+            // one file several times (created, changed) on pool threads: one import at a time, and
+            // a file already imported (deleted) is not read again.
+            lock (_importer)
             {
-                _importer.ImportFile(file, _actuator ?? Actuator.CreateDeep());
-            }
-            catch (IOException)
-            {
+                try
+                {
+                    if (File.Exists(file.FullName))
+                        _importer.ImportFile(file, _actuator ?? Actuator.CreateDeep());
+                }
+                catch (IOException)
+                {
+                }
             }
         }
     }
