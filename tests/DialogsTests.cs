@@ -20,6 +20,7 @@ using DradeVik.Windows.Forms;
 using GaltaFen.DataContract.DayGraphics;
 using GaltaFen.DataContract.TachoGroups;
 using LicenceService;
+using TachoPlus.Infringements;
 using TachoPlus.Infringements.DriverRules;
 using TachoPlus.Licensing;
 using TachoPlus;
@@ -360,6 +361,31 @@ namespace TachoPlus.Tests
                 MainProperties.GSetting.PaneView.UserLang = lang;
                 DradeVik.Resources.TextResources.CurrentLangCode = lang;
             }
+        }
+
+        [Fact]
+        public void AGnssSpotOfTheDayShowsItsPositionAndThePreviousOne()
+        {
+            FormPersonal2 f = WindowWithCard();
+            Event Place(int hour, double latitude, double longitude)
+            {
+                Event e = Event.CreateDeep(-1L, -1L, -1L);
+                e.DateTime = Day.AddHours(hour);
+                e.GnssPlaces = new EventGnssPlaces { GnssTime = e.DateTime, Latitude = latitude, Longitude = longitude, MapsCountriesId = "D" };
+                return e;
+            }
+            // the spots the day view draws for the GNSS places of the day
+            var locations = MainWindow.Get<Illustrator>(f, "_illustrator").GnssLocations;
+            locations.Add(new PanelSpot(100, 40, Place(7, 48.137154, 11.576124), Day.AddHours(7)));
+            var spot = new PanelSpot(300, 40, Place(10, 49.452030, 11.076750), Day.AddHours(10));
+            locations.Add(spot);
+
+            MainWindow.Call(f, "DisplayGpsLocation", spot); // a click on the spot
+            var control = MainWindow.Get<Control>(f, "pn_Rahmen").Controls.OfType<Panel>()
+                .SelectMany(p => p.Controls.OfType<GpsLocationControl>()).Single();
+            string[] lines = control.Controls.Cast<Control>().Select(c => c.Text).ToArray();
+            Assert.Contains(lines, l => l.Contains(" 49.452030,  11.076750"));
+            Assert.Contains(lines, l => l.StartsWith("Vorher") && l.Contains(" 48.137154,  11.576124"));
         }
     }
 }
