@@ -387,5 +387,34 @@ namespace TachoPlus.Tests
             Assert.Contains(lines, l => l.Contains(" 49.452030,  11.076750"));
             Assert.Contains(lines, l => l.StartsWith("Vorher") && l.Contains(" 48.137154,  11.576124"));
         }
+
+        [Fact]
+        public void TheSchedulerIconOfTheDayViewShowsTheRemainingDrivingTimes()
+        {
+            // a card driven 07:30-12:00, then rest
+            FormPersonal2 f = MainWindow.Create();
+            string card = Path.Combine(Path.GetTempPath(), "tp-dlg-" + Guid.NewGuid().ToString("N") + ".DDD");
+            File.WriteAllBytes(card, TachoFileWriter.DriverCard(false, "DF00000123456001", "Mustermann", "Erika", Day, 3, 7 * 60 + 30, "M-AB 123", 12 * 60));
+            var tf = new TransFile();
+            tf.ParseFile(card, MainProperties.GetCurrentParserSettings(false));
+            File.Delete(card);
+            MainWindow.Set(f, "_currentScanData", tf.ScanData);
+            f.LoadCardData();
+
+            // the day view painted (it places the scheduler icon), then a click on the icon
+            var pn = MainWindow.Get<Control>(f, "pn_zf");
+            using (var bmp = new System.Drawing.Bitmap(pn.Width, pn.Height))
+            using (var g = System.Drawing.Graphics.FromImage(bmp))
+                MainWindow.Call(f, "OnPaint_pn_zf", pn, new PaintEventArgs(g, new System.Drawing.Rectangle(0, 0, bmp.Width, bmp.Height)));
+            var icon = MainWindow.Get<DriverInfringementRules>(f, "_dRoules").scheduler.spot;
+            MainWindow.Call(f, "OnMouseDown_pn_zf", pn, new MouseEventArgs(MouseButtons.Left, 1, icon.X + 2, icon.Y + 5, 0));
+
+            var control = MainWindow.Get<Panel>(f, "panel_RemainingTimes").Controls.OfType<RemainingDriveTimesControl>().Single();
+            string[] lines = control.Controls.Cast<Control>().Select(c => c.Text).ToArray();
+            Assert.Contains(lines, l => l.StartsWith("Lenkzeiten per") && l.Contains("12:00"));
+            Assert.Contains("Seit Lenkpause: 4:30   Rest: 0:00", lines);
+            Assert.Contains("Laufende Woche: 4:30   Rest: 51:30", lines);
+            Assert.Contains("Laufende Doppelwoche: 4:30   Rest: 85:30", lines);
+        }
     }
 }
