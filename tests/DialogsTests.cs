@@ -41,15 +41,23 @@ namespace TachoPlus.Tests
     {
         private static readonly DateTime Day = new DateTime(2023, 3, 14, 0, 0, 0, DateTimeKind.Utc);
 
+        /// <summary>A driver card download's name as the card reader gives it, in a folder of its own.</summary>
+        private static string CardFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "tp-dlg-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return Path.Combine(dir, "C_20230314_1200_E_Mustermann_DF00000123456001.DDD");
+        }
+
         /// <summary>The main window with a Gen1 card (rest from 00:00, driving from 07:30) loaded as the window loads it.</summary>
         private static FormPersonal2 WindowWithCard()
         {
             FormPersonal2 f = MainWindow.Create();
-            string card = Path.Combine(Path.GetTempPath(), "tp-dlg-" + Guid.NewGuid().ToString("N") + ".DDD");
+            string card = CardFile();
             File.WriteAllBytes(card, ParserTests.Card(false));
             var tf = new TransFile();
             tf.ParseFile(card, MainProperties.GetCurrentParserSettings(false));
-            File.Delete(card);
+            Directory.Delete(Path.GetDirectoryName(card), true);
             MainWindow.Set(f, "_currentScanData", tf.ScanData);
             f.LoadCardData();
             return f;
@@ -393,11 +401,11 @@ namespace TachoPlus.Tests
         {
             // a card driven 07:30-12:00, then rest
             FormPersonal2 f = MainWindow.Create();
-            string card = Path.Combine(Path.GetTempPath(), "tp-dlg-" + Guid.NewGuid().ToString("N") + ".DDD");
+            string card = CardFile();
             File.WriteAllBytes(card, TachoFileWriter.DriverCard(false, "DF00000123456001", "Mustermann", "Erika", Day, 3, 7 * 60 + 30, "M-AB 123", 12 * 60));
             var tf = new TransFile();
             tf.ParseFile(card, MainProperties.GetCurrentParserSettings(false));
-            File.Delete(card);
+            Directory.Delete(Path.GetDirectoryName(card), true);
             MainWindow.Set(f, "_currentScanData", tf.ScanData);
             f.LoadCardData();
 
