@@ -2,7 +2,8 @@
  * Watches the TachoChart folder for the text exports TachoChart writes for each scanned disc
  * (ImportFilePattern) and imports each through TachoDiscImporter, which deletes the file once it
  * is read; every imported disc is passed on through ChartDiscImported. The events of the disc are
- * given to the actuator handed to the constructor (null: none).
+ * given to the actuator handed to the constructor (null: a new one with no identity of its own; the
+ * importer reads the actuator's identification for every event).
  */
 using System;
 using System.IO;
@@ -69,13 +70,19 @@ namespace DradeVik.Tplus.Scans
         private void Import(FileInfo file)
         {
             // TachoChart may still be writing the file: the importer opens it exclusively, and a
-            // file that cannot be opened yet is tried again at its next change.
-            try
+            // file that cannot be opened yet is tried again at its next change. The watcher reports
+            // one file several times (created, changed) on pool threads: one import at a time, and
+            // a file already imported (deleted) is not read again.
+            lock (_importer)
             {
-                _importer.ImportFile(file, _actuator);
-            }
-            catch (IOException)
-            {
+                try
+                {
+                    if (File.Exists(file.FullName))
+                        _importer.ImportFile(file, _actuator ?? Actuator.CreateDeep());
+                }
+                catch (IOException)
+                {
+                }
             }
         }
     }
