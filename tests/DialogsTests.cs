@@ -105,7 +105,7 @@ namespace TachoPlus.Tests
             }, Corrections(f).Select(e => ((e.DateTime - Day).TotalHours, e.EventSubType)));
 
             MainWindow.Call(f, "bt_view3_Click", null, EventArgs.Empty); // the correction protocol
-            Assert.Equal(ViewModes.CorrectionList, f.ViewModeCurrent);
+            Assert.Equal(ViewModes.CorrectionReport, f.ViewModeCurrent);
             Assert.Equal(new[] { TimeSpan.FromHours(1), TimeSpan.FromHours(1), TimeSpan.FromMinutes(45) }, DayTotals(f));
         }
 
