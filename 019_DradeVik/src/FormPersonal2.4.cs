@@ -830,7 +830,7 @@ public partial class FormPersonal2 : Form
                 }
 
                 // Same trailing-backslash rule as in bt_save_Click.
-                string spath = path.Substring(0, path.LastIndexOf("\\") + 1);
+                string spath = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                 if (!spath.EndsWith(":\\"))
                 {
                     spath = spath.Substring(0, spath.Length - 1);

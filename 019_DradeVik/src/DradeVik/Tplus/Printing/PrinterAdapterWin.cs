@@ -114,6 +114,9 @@ namespace Dradevik.Tplus.Printing
             else
                 area = new Rectangle(0, 0, (int)_printDocument.DefaultPageSettings.PrintableArea.Width,
                     (int)_printDocument.DefaultPageSettings.PrintableArea.Height);
+            // Mono reports no printable area (empty, its printers give no hard margins): the page is the area.
+            if (area.IsEmpty)
+                area = new Rectangle(Point.Empty, _pageBounds.Size);
 
             // Both rectangles go from printer units to _dpi units: at 100 dpi a page 827 wide
             // becomes 861, and at 96 dpi nothing changes.
