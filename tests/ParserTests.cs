@@ -89,6 +89,18 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ManyCardsReadInOneRunEachParse()
+        {
+            // Every read keeps its unresolved CA certificates in one list for the whole run; certificates whose
+            // hash codes are equal (common under Mono once the collector has moved objects) must both go in.
+            for (int i = 0; i < 20; i++)
+            {
+                GC.Collect();
+                new DataParser(Card(false)).ProcessData(out _);
+            }
+        }
+
+        [Fact]
         public void WithoutTheEuropeanRootKeySignaturesAreNotCheckedAndTheScanSaysSo()
         {
             var parser = new DataParser(Card(false));

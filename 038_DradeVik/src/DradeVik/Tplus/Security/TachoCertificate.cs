@@ -161,12 +161,16 @@ namespace TachoPlus.Security.Gen1
 				unresolvedCAs.Add(this, cert.CertificationAuthorityReference.KIDVal);
 		}
 
+		static long created;
+		readonly long number = System.Threading.Interlocked.Increment(ref created);
+
 		/// <summary>
-		/// Orders only by hash code; this ordering is what the static SortedList uses for its keys.
+		/// Orders by creation, the order the static SortedList uses for its keys. (Hash codes are not
+		/// unique: two certificates with the same one made Add throw and the parse of the card fail.)
 		/// </summary>
 		public int CompareTo(Object obj)
 		{
-			return GetHashCode().CompareTo(((TachoCertificateGen1)obj).GetHashCode());
+			return number.CompareTo(((TachoCertificateGen1)obj).number);
 		}
 
 		public ValidationStates ResolveCA()
