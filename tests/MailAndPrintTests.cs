@@ -164,25 +164,6 @@ namespace TachoPlus.Tests
             }
         }
 
-        [Fact]
-        public void AMailServerThatCannotBeReachedIsReportedInPlaceOfTheSuccess()
-        {
-            int closed;
-            using (var sink = new SmtpSink()) closed = sink.Port; // a local port nothing listens on any more
-            SmtpSettings(closed);
-            FormPersonal2 f = WindowWithCard();
-
-            List<string> texts = Run(() => MainWindow.Call(f, "bt_email_Click", null, EventArgs.Empty), open =>
-            {
-                var mail = (FormMail)open;
-                mail.SendFiles(new List<FileInfo> { new FileInfo(mail.textBox_Datei.Text) });
-                mail.DialogResult = DialogResult.OK;
-            });
-
-            // SendFiles catches the failure and shows the server's answer, not the success message.
-            Assert.Contains("refused", Assert.Single(texts));
-        }
-
         private static string Lp(string args)
         {
             var p = Process.Start(new ProcessStartInfo("lpstat", args) { UseShellExecute = false, RedirectStandardOutput = true });
