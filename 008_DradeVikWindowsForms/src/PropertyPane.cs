@@ -72,9 +72,9 @@ namespace DradeVik.Windows.Forms
 
     // A pane defers nothing while the form designer's code runs; the designer brackets it as it
     // does every ISupportInitialize component.
-    void ISupportInitialize.BeginInit() { }
+    public void BeginInit() { }
 
-    void ISupportInitialize.EndInit() { }
+    public void EndInit() { }
 
     private PaneNode mPaneNode;
   }

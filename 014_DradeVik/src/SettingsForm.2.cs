@@ -8,22 +8,16 @@ using System.Net.Sockets;
 using System.Net.NetworkInformation;
 using System.Windows.Forms.Design;
 using System.Windows.Forms.Layout;
-using Microsoft.Practices.EnterpriseLibrary.Data;
-using Tplus.LocalServer;
 
 using StringTable = DradeVik.Resources.TextResources;
 using DradeVik.Crypto;
-using DradeVik.Data.Result;
 using System.Collections.Generic;
-using TachoAnalyzerPlugIn;
-using DradeVik.Server.BookingService;
 using System.Linq;
-using DradeVik.Plugin;
-using Tplus.Config;
-using Tplus.Fleet.Common;
-using DradeVik.CodeDataObjects;
-using Tplus.AppServices.CommonInfos;
+using TachoPlus.Fleet.Tools.ExternalPrograms;
+using TachoPlus.Properties;
 
+namespace TachoPlus.Fleet
+{
 public partial class SettingsForm : System.Windows.Forms.Form
 {
     #region Print Settings Print Options
@@ -440,13 +434,13 @@ public partial class SettingsForm : System.Windows.Forms.Form
 
     private void ShowLicenses()
     {
-        FormLicence frm_licence = new FormLicence();
+        TachoPlus.Personal.FormLicence frm_licence = new TachoPlus.Personal.FormLicence();
         frm_licence.ShowDialog();
     }
 
     private void ShowInfo()
     {
-        DradeVik.Windows.Forms.AboutScreen frm_info = new DradeVik.Windows.Forms.AboutScreen();
+        DradeVik.Windows.Forms.AboutScreen2 frm_info = new DradeVik.Windows.Forms.AboutScreen2();
         frm_info.ShowDialog();
     }
 
@@ -702,7 +696,7 @@ public partial class SettingsForm : System.Windows.Forms.Form
         if (comboBox_lang.Text.Length >= 3)
             StringTable.CurrentLangCode = comboBox_lang.Text.Substring(0, 3);
 
-        MainApp.SetCultureInfo();
+        FleetProperties.SetCultureInfo();
     }
 
     /// <summary>
@@ -715,7 +709,7 @@ public partial class SettingsForm : System.Windows.Forms.Form
         FBDialog.Description = Environment.NewLine + StringTable.GetText(1690, "Datensicherungs-Exportordner");
         if (textBox_BackupPath.Text == "") // use default path
         {
-            FBDialog.SelectedPath = Path.Combine(MainApp.StartupDir.FullName, "Data/Save");
+            FBDialog.SelectedPath = Path.Combine(FleetProperties.StartupDir.FullName, "Data/Save");
             if (!Directory.Exists(FBDialog.SelectedPath))
             {
                 try
@@ -743,13 +737,17 @@ public partial class SettingsForm : System.Windows.Forms.Form
     /// </summary>
     private void button_SaveNow_Click(object sender, EventArgs e)
     {
-        DBBackupForm backup = new DBBackupForm();
-        if (!backup.CanBackup())
+        using (TachoPlus.DbConfigLib.DbBackupForm backup = new TachoPlus.DbConfigLib.DbBackupForm(textBox_BackupPath.Text,
+            Path.Combine(FleetProperties.StartupDir.FullName, @"Data\Backs"), true, true, Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString))
         {
-            MessageBox.Show(this, StringTable.GetText(1658, "Backup nicht erlaubt auf serverseitiger Datenbank!"));
-            return;
+            if (!backup.CanBackupDb)
+            {
+                MessageBox.Show(this, StringTable.GetText(1658, "Backup nicht erlaubt auf serverseitiger Datenbank!"));
+                return;
+            }
+            backup.StartBackupImmediately = true;
+            backup.ShowDialog(this);
         }
-        backup.StartSaving();
     }
 
     private void pane_attestation_Load(object sender, EventArgs e)
@@ -802,15 +800,16 @@ public partial class SettingsForm : System.Windows.Forms.Form
     /// </summary>
     private void SettingsForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
     {
-        if ((MainApp.MainForm.ActiveControl.Name.ToLower() == "bt_settings")
-            && MainApp.ExternalsNeedUpdate && MainApp.MainForm.ActiveMdiChild.GetType() != typeof(StartupForm))
+        if ((FleetProperties.MainForm.ActiveControl.Name.ToLower() == "bt_settings")
+            && Externals.ExternalsNeedUpdate && FleetProperties.MainForm.ActiveMdiChild.GetType() != typeof(StartupForm))
         {
             // The child is kept before hiding it, because ActiveMdiChild may refer to another form
             // afterwards.
-            Form frm = MainApp.MainForm.ActiveMdiChild;
-            ((StartupForm)MainApp.MainForm).HideView(MainApp.MainForm.ActiveMdiChild);
-            ((StartupForm)MainApp.MainForm).ShowMdiChild(frm.Name);
-            MainApp.ExternalsNeedUpdate = false;
+            Form frm = FleetProperties.MainForm.ActiveMdiChild;
+            ((StartupForm)FleetProperties.MainForm).HideView(FleetProperties.MainForm.ActiveMdiChild);
+            ((StartupForm)FleetProperties.MainForm).ShowMdiChild(frm.Name);
+            Externals.ExternalsNeedUpdate = false;
         }
     }
+}
 }

@@ -4,13 +4,28 @@ using System.Windows.Forms;
 using DradeVik.Windows.Forms;
 using System.Management;
 using Microsoft.Win32;
+using TachoPlus.DbConfigLib.Controls;
 
+namespace TachoPlus.Fleet
+{
 /// <summary>
 /// SettingsForm.GUI.cs  holds general Graphical User  Configuration  Interface  items.
 /// </summary>
 public partial class SettingsForm : Form
 {
 	#region variables and initialization
+	public SettingsForm()
+	{
+		InitializeComponent();
+	}
+
+	/// <summary>
+	/// The configuration given by LoadConfig; the printers found by InitPrinterLists; the cipher of
+	/// the stored password (the key the mail sender decrypts it with).
+	/// </summary>
+	private XmlDocument _settingsXml;
+	private System.Collections.Specialized.StringCollection _sysPrinters = new System.Collections.Specialized.StringCollection();
+	private DradeVik.CryptIO _crypter = new DradeVik.CryptIO("CRYPT_KEY_PLACEHOLDER");
 	private MailSettings _mailSettingsCtrl;
 	private ExternalConfig _externalSettingsCtrl;
 	private DbConfigControl _dbCfgCtrl;
@@ -54,7 +69,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.TextBox textBox_header_right;
 	private System.Windows.Forms.TextBox textBox_header_middle;
 	private System.Windows.Forms.TextBox textBox_header_left;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation;
 	private System.Windows.Forms.GroupBox groupBox_color;
 	private System.Windows.Forms.RadioButton radioButton_printColor;
 	private System.Windows.Forms.RadioButton radioButton_printSW;
@@ -67,7 +82,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter;
 	private System.Windows.Forms.Label label_printer;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders;
 	private System.Windows.Forms.Label label_border_top;
 	private System.Windows.Forms.Label label_border_right;
 	private System.Windows.Forms.Label label_border_left;
@@ -96,7 +111,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.TextBox textBox_header_right_view1;
 	private System.Windows.Forms.TextBox textBox_header_middle_view1;
 	private System.Windows.Forms.TextBox textBox_header_left_view1;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view1;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation_view1;
 	private System.Windows.Forms.GroupBox groupBox_color_view1;
 	private System.Windows.Forms.RadioButton radioButton_printColor_view1;
 	private System.Windows.Forms.RadioButton radioButton_printSW_view1;
@@ -109,7 +124,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait_view1;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view1;
 	private System.Windows.Forms.Label label_printer_view1;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders_view1;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders_view1;
 	private System.Windows.Forms.Label label_border_top_view1;
 	private System.Windows.Forms.Label label_border_right_view1;
 	private System.Windows.Forms.Label label_border_left_view1;
@@ -131,7 +146,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.GroupBox border_layout_view1;
 	private System.Windows.Forms.ComboBox comboBox_dayCount_view1;
 	private System.Windows.Forms.Label label_dayCount_view1;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view1;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_dailyGrapicSettings_view1;
 	private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view1;
 	private System.Windows.Forms.CheckBox checkBox_infringements_view1;
 	private System.Windows.Forms.CheckBox checkBox_allDetailedEvents_view1;
@@ -216,23 +231,23 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view2;
 	private System.Windows.Forms.ComboBox comboBox_dayCount_view2;
 	private System.Windows.Forms.Label label_dayCount_view2;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view2;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_dailyGrapicSettings_view2;
 	private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view3;
 	private System.Windows.Forms.ComboBox comboBox_dayCount_view3;
 	private System.Windows.Forms.Label label_dayCount_view3;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view3;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_dailyGrapicSettings_view3;
 	private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view4;
 	private System.Windows.Forms.ComboBox comboBox_dayCount_view4;
 	private System.Windows.Forms.Label label_dayCount_view4;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view4;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_dailyGrapicSettings_view4;
 	private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view5;
 	private System.Windows.Forms.ComboBox comboBox_dayCount_view5;
 	private System.Windows.Forms.Label label_dayCount_view5;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view5;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_dailyGrapicSettings_view5;
 	private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view6;
 	private System.Windows.Forms.ComboBox comboBox_dayCount_view6;
 	private System.Windows.Forms.Label label_dayCount_view6;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view6;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_dailyGrapicSettings_view6;
 	private System.Windows.Forms.GroupBox border_view2;
 	private System.Windows.Forms.GroupBox border_layout_view2;
 	private System.Windows.Forms.CheckBox checkBox_weekTotal_view2;
@@ -437,7 +452,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait_view2;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view2;
 	private System.Windows.Forms.Label label_printer_view2;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders_view2;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders_view2;
 	private System.Windows.Forms.Label label_border_top_view2;
 	private System.Windows.Forms.Label label_border_right_view2;
 	private System.Windows.Forms.Label label_border_left_view2;
@@ -470,7 +485,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait_view3;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view3;
 	private System.Windows.Forms.Label label_printer_view3;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders_view3;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders_view3;
 	private System.Windows.Forms.Label label_border_top_view3;
 	private System.Windows.Forms.Label label_border_right_view3;
 	private System.Windows.Forms.Label label_border_left_view3;
@@ -503,7 +518,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait_view4;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view4;
 	private System.Windows.Forms.Label label_printer_view4;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders_view4;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders_view4;
 	private System.Windows.Forms.Label label_border_top_view4;
 	private System.Windows.Forms.Label label_border_right_view4;
 	private System.Windows.Forms.Label label_border_left_view4;
@@ -536,7 +551,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait_view5;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view5;
 	private System.Windows.Forms.Label label_printer_view5;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders_view5;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders_view5;
 	private System.Windows.Forms.Label label_border_top_view5;
 	private System.Windows.Forms.Label label_border_right_view5;
 	private System.Windows.Forms.Label label_border_left_view5;
@@ -569,7 +584,7 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.PictureBox pictureBox_portrait_view6;
 	private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view6;
 	private System.Windows.Forms.Label label_printer_view6;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_sideBorders_view6;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_sideBorders_view6;
 	private System.Windows.Forms.Label label_border_top_view6;
 	private System.Windows.Forms.Label label_border_right_view6;
 	private System.Windows.Forms.Label label_border_left_view6;
@@ -579,11 +594,11 @@ public partial class SettingsForm : Form
 	private System.Windows.Forms.TextBox textBox_border_left_view6;
 	private System.Windows.Forms.PictureBox pictureBox_sideBorders_view6;
 	private System.Windows.Forms.Label label_border_bottom_view6;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view2;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view3;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view4;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view5;
-	private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view6;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation_view2;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation_view3;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation_view4;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation_view5;
+	private DradeVik.Windows.Forms.Controls.DropDownPanel dropDownPanel_orientation_view6;
 	private DradeVik.Windows.Forms.PropertyPane pane_infringements;
 	private System.Windows.Forms.GroupBox border_infringements;
 	private System.Windows.Forms.CheckBox checkBox_doValidate;
@@ -877,4 +892,5 @@ public partial class SettingsForm : Form
 	/// </summary>
 	private bool _printersSet=false;
 	#endregion
+}
 }

@@ -8,6 +8,8 @@ using DradeVik.Windows.Forms;
 
 
 
+namespace TachoPlus.Fleet
+{
 public partial class SettingsForm : Form
 {
 	/// <summary>
@@ -654,7 +656,7 @@ public partial class SettingsForm : Form
 			this.dropDownPanel_orientation_view2.Controls.Add(this.groupBox_color_view2);
 			this.dropDownPanel_orientation_view2.Controls.Add(this.groupBox_orientation_view2);
 			this.dropDownPanel_orientation_view2.EnableHeaderMenu = true;
-			this.dropDownPanel_orientation_view2.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Medium;
+			this.dropDownPanel_orientation_view2.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
 			this.dropDownPanel_orientation_view2.Expanded = true;
 			this.dropDownPanel_orientation_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.dropDownPanel_orientation_view2.HeaderHeight = 20;
@@ -662,7 +664,7 @@ public partial class SettingsForm : Form
 			this.dropDownPanel_orientation_view2.HeaderIconOver = null;
 			this.dropDownPanel_orientation_view2.HeaderText = "Ausrichtung / Farbe";
 			this.dropDownPanel_orientation_view2.HomeLocation = new System.Drawing.Point(8, 80);
-			this.dropDownPanel_orientation_view2.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.Border;
+			this.dropDownPanel_orientation_view2.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.Border;
 			this.dropDownPanel_orientation_view2.Location = new System.Drawing.Point(8, 80);
 			this.dropDownPanel_orientation_view2.ManageControls = false;
 			this.dropDownPanel_orientation_view2.Moveable = false;
@@ -767,7 +769,7 @@ public partial class SettingsForm : Form
 			this.dropDownPanel_sideBorders_view2.Controls.Add(this.pictureBox_sideBorders_view2);
 			this.dropDownPanel_sideBorders_view2.Controls.Add(this.label_border_bottom_view2);
 			this.dropDownPanel_sideBorders_view2.EnableHeaderMenu = true;
-			this.dropDownPanel_sideBorders_view2.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Medium;
+			this.dropDownPanel_sideBorders_view2.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
 			this.dropDownPanel_sideBorders_view2.Expanded = true;
 			this.dropDownPanel_sideBorders_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.dropDownPanel_sideBorders_view2.HeaderHeight = 20;
@@ -775,7 +777,7 @@ public partial class SettingsForm : Form
 			this.dropDownPanel_sideBorders_view2.HeaderIconOver = null;
 			this.dropDownPanel_sideBorders_view2.HeaderText = "Seitenränder (0-50mm)";
 			this.dropDownPanel_sideBorders_view2.HomeLocation = new System.Drawing.Point(8, 56);
-			this.dropDownPanel_sideBorders_view2.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.Border;
+			this.dropDownPanel_sideBorders_view2.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.Border;
 			this.dropDownPanel_sideBorders_view2.Location = new System.Drawing.Point(8, 56);
 			this.dropDownPanel_sideBorders_view2.ManageControls = true;
 			this.dropDownPanel_sideBorders_view2.Moveable = false;
@@ -856,4 +858,5 @@ public partial class SettingsForm : Form
 			this.border_view3.Controls.Add(this.checkBox_showCaseId_view3);
 			this.border_view3.Controls.Add(this.checkBox_showTitle_view3);
 	}
+}
 }

@@ -12,7 +12,7 @@ using DradeVik.Tplus.Entities;
 using Scripting;
 using Microsoft.Win32;
 
-namespace Plus
+namespace TachoPlus.Fleet
 {    
 	/// <summary>
 	/// Summary description for DBBackupForm.

@@ -5,26 +5,14 @@ using System.Drawing.Printing;
 using System.IO.Ports;
 using System.Windows.Forms;
 
-using Tplus.Entities.Settings;
-using Tplus.Logger;
-using Tplus.Reader.DetailGraphs;
-using Tplus.SCard;
-using TP.VU;
 using DradeVik.Commons;
 using DradeVik.Crypto;
 using DradeVik.Data;
-using DradeVik.GUI;
-using DradeVik.IO;
-using DradeVik.PropertyTree;
 using DradeVik.Resources;
-using DradeVik.Time;
 using DradeVik.Windows.Forms;
-using TopasController = TP.Controller.TopasController;
-using TachoController =TP.Controller.Controller;
-using TPVUController = TP.Controller.Controller;
 
 
-namespace TachoPlus {
+namespace TachoPlus.Fleet {
     public partial class SettingsForm : Form {
 
 		private void InitializeComponentPart7() {
@@ -79,7 +67,7 @@ namespace TachoPlus {
 			this.dropDownPanel_orientation_view4.Controls.Add(this.groupBox_color_view4);
 			this.dropDownPanel_orientation_view4.Controls.Add(this.groupBox_orientation_view4);
 			this.dropDownPanel_orientation_view4.EnableHeaderMenu = true;
-			this.dropDownPanel_orientation_view4.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_orientation_view4.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_orientation_view4.Expanded = true;
 			this.dropDownPanel_orientation_view4.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_orientation_view4.HeaderHeight = 20;
@@ -87,7 +75,7 @@ namespace TachoPlus {
 			this.dropDownPanel_orientation_view4.HeaderIconOver = null;
 			this.dropDownPanel_orientation_view4.HeaderText = "Ausrichtung / Farbe";
 			this.dropDownPanel_orientation_view4.HomeLocation = new System.Drawing.Point(8, 80);
-			this.dropDownPanel_orientation_view4.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_orientation_view4.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_orientation_view4.Location = new System.Drawing.Point(8, 80);
 			this.dropDownPanel_orientation_view4.ManageControls = false;
 			this.dropDownPanel_orientation_view4.Moveable = false;
@@ -214,7 +202,7 @@ namespace TachoPlus {
 			this.dropDownPanel_sideBorders_view4.Controls.Add(this.pictureBox_sideBorders_view4);
 			this.dropDownPanel_sideBorders_view4.Controls.Add(this.label_border_bottom_view4);
 			this.dropDownPanel_sideBorders_view4.EnableHeaderMenu = true;
-			this.dropDownPanel_sideBorders_view4.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_sideBorders_view4.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_sideBorders_view4.Expanded = true;
 			this.dropDownPanel_sideBorders_view4.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_sideBorders_view4.HeaderHeight = 20;
@@ -222,7 +210,7 @@ namespace TachoPlus {
 			this.dropDownPanel_sideBorders_view4.HeaderIconOver = null;
 			this.dropDownPanel_sideBorders_view4.HeaderText = "Seitenränder (0-50mm)";
 			this.dropDownPanel_sideBorders_view4.HomeLocation = new System.Drawing.Point(8, 56);
-			this.dropDownPanel_sideBorders_view4.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_sideBorders_view4.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_sideBorders_view4.Location = new System.Drawing.Point(8, 56);
 			this.dropDownPanel_sideBorders_view4.ManageControls = true;
 			this.dropDownPanel_sideBorders_view4.Moveable = false;
@@ -448,7 +436,7 @@ namespace TachoPlus {
 			this.dropDownPanel_dailyGrapicSettings_view5.Controls.Add(this.checkBox_driveTimePerPeriod_view5);
 			this.dropDownPanel_dailyGrapicSettings_view5.Controls.Add(this.checkBox_drivePeriod_view5);
 			this.dropDownPanel_dailyGrapicSettings_view5.EnableHeaderMenu = true;
-			this.dropDownPanel_dailyGrapicSettings_view5.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_dailyGrapicSettings_view5.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_dailyGrapicSettings_view5.Expanded = true;
 			this.dropDownPanel_dailyGrapicSettings_view5.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_dailyGrapicSettings_view5.HeaderHeight = 20;
@@ -456,7 +444,7 @@ namespace TachoPlus {
 			this.dropDownPanel_dailyGrapicSettings_view5.HeaderIconOver = null;
 			this.dropDownPanel_dailyGrapicSettings_view5.HeaderText = "Tagesgrafik";
 			this.dropDownPanel_dailyGrapicSettings_view5.HomeLocation = new System.Drawing.Point(24, 56);
-			this.dropDownPanel_dailyGrapicSettings_view5.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_dailyGrapicSettings_view5.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_dailyGrapicSettings_view5.Location = new System.Drawing.Point(24, 56);
 			this.dropDownPanel_dailyGrapicSettings_view5.ManageControls = false;
 			this.dropDownPanel_dailyGrapicSettings_view5.Moveable = false;

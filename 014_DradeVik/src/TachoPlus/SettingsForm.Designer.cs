@@ -1,4 +1,4 @@
-namespace TachoPlus
+namespace TachoPlus.Fleet
 {
 	using System.ComponentModel;
 	using System.Windows.Forms;
@@ -40,7 +40,7 @@ namespace TachoPlus
 			this.textBox_header_left = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter = new System.Windows.Forms.ComboBox();
 			this.label_printer = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW = new System.Windows.Forms.RadioButton();
@@ -51,7 +51,7 @@ namespace TachoPlus
 			this.radioButton_portrait = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top = new System.Windows.Forms.Label();
 			this.label_border_right = new System.Windows.Forms.Label();
 			this.label_border_left = new System.Windows.Forms.Label();
@@ -79,7 +79,7 @@ namespace TachoPlus
 			this.label_title_view1 = new System.Windows.Forms.Label();
 			this.pane_layout_view1 = new DradeVik.Windows.Forms.PropertyPane();
 			this.border_layout_view1 = new System.Windows.Forms.GroupBox();
-			this.dropDownPanel_dailyGrapicSettings_view1 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_dailyGrapicSettings_view1 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.checkBox_OutOfScope_view1 = new System.Windows.Forms.CheckBox();
 			this.checkBox_dontShowEmptyDays_view1 = new System.Windows.Forms.CheckBox();
 			this.checkBox_vehicleWithKilometers_view1 = new System.Windows.Forms.CheckBox();
@@ -155,7 +155,7 @@ namespace TachoPlus
 			this.textBox_header_left_view1 = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter_view1 = new System.Windows.Forms.ComboBox();
 			this.label_printer_view1 = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation_view1 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation_view1 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color_view1 = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor_view1 = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW_view1 = new System.Windows.Forms.RadioButton();
@@ -166,7 +166,7 @@ namespace TachoPlus
 			this.radioButton_portrait_view1 = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape_view1 = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait_view1 = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders_view1 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders_view1 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top_view1 = new System.Windows.Forms.Label();
 			this.label_border_right_view1 = new System.Windows.Forms.Label();
 			this.label_border_left_view1 = new System.Windows.Forms.Label();
@@ -188,7 +188,7 @@ namespace TachoPlus
 			this.label_title_view2 = new System.Windows.Forms.Label();
 			this.pane_layout_view2 = new DradeVik.Windows.Forms.PropertyPane();
 			this.border_layout_view2 = new System.Windows.Forms.GroupBox();
-			this.dropDownPanel_dailyGrapicSettings_view2 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_dailyGrapicSettings_view2 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.checkBox_OutOfScope_view2 = new System.Windows.Forms.CheckBox();
 			this.checkBox_dontShowEmptyDays_view2 = new System.Windows.Forms.CheckBox();
 			this.checkBox_vehicleWithKilometers_view2 = new System.Windows.Forms.CheckBox();
@@ -266,7 +266,7 @@ namespace TachoPlus
 			this.textBox_header_left_view2 = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter_view2 = new System.Windows.Forms.ComboBox();
 			this.label_printer_view2 = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation_view2 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation_view2 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color_view2 = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor_view2 = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW_view2 = new System.Windows.Forms.RadioButton();
@@ -277,7 +277,7 @@ namespace TachoPlus
 			this.radioButton_portrait_view2 = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape_view2 = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait_view2 = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders_view2 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders_view2 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top_view2 = new System.Windows.Forms.Label();
 			this.label_border_right_view2 = new System.Windows.Forms.Label();
 			this.label_border_left_view2 = new System.Windows.Forms.Label();
@@ -299,7 +299,7 @@ namespace TachoPlus
 			this.label_title_view3 = new System.Windows.Forms.Label();
 			this.pane_layout_view3 = new DradeVik.Windows.Forms.PropertyPane();
 			this.border_layout_view3 = new System.Windows.Forms.GroupBox();
-			this.dropDownPanel_dailyGrapicSettings_view3 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_dailyGrapicSettings_view3 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.checkBox_OutOfScope_view3 = new System.Windows.Forms.CheckBox();
 			this.checkBox_dontShowEmptyDays_view3 = new System.Windows.Forms.CheckBox();
 			this.checkBox_vehicleWithKilometers_view3 = new System.Windows.Forms.CheckBox();
@@ -377,7 +377,7 @@ namespace TachoPlus
 			this.textBox_header_left_view3 = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter_view3 = new System.Windows.Forms.ComboBox();
 			this.label_printer_view3 = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation_view3 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation_view3 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color_view3 = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor_view3 = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW_view3 = new System.Windows.Forms.RadioButton();
@@ -388,7 +388,7 @@ namespace TachoPlus
 			this.radioButton_portrait_view3 = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape_view3 = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait_view3 = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders_view3 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders_view3 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top_view3 = new System.Windows.Forms.Label();
 			this.label_border_right_view3 = new System.Windows.Forms.Label();
 			this.label_border_left_view3 = new System.Windows.Forms.Label();
@@ -410,7 +410,7 @@ namespace TachoPlus
 			this.label_title_view4 = new System.Windows.Forms.Label();
 			this.pane_layout_view4 = new DradeVik.Windows.Forms.PropertyPane();
 			this.border_layout_view4 = new System.Windows.Forms.GroupBox();
-			this.dropDownPanel_dailyGrapicSettings_view4 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_dailyGrapicSettings_view4 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.checkBox_OutOfScope_view4 = new System.Windows.Forms.CheckBox();
 			this.checkBox_dontShowEmptyDays_view4 = new System.Windows.Forms.CheckBox();
 			this.checkBox_vehicleWithKilometers_view4 = new System.Windows.Forms.CheckBox();
@@ -486,7 +486,7 @@ namespace TachoPlus
 			this.textBox_header_left_view4 = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter_view4 = new System.Windows.Forms.ComboBox();
 			this.label_printer_view4 = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation_view4 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation_view4 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color_view4 = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor_view4 = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW_view4 = new System.Windows.Forms.RadioButton();
@@ -497,7 +497,7 @@ namespace TachoPlus
 			this.radioButton_portrait_view4 = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape_view4 = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait_view4 = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders_view4 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders_view4 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top_view4 = new System.Windows.Forms.Label();
 			this.label_border_right_view4 = new System.Windows.Forms.Label();
 			this.label_border_left_view4 = new System.Windows.Forms.Label();
@@ -519,7 +519,7 @@ namespace TachoPlus
 			this.label_title_view5 = new System.Windows.Forms.Label();
 			this.pane_layout_view5 = new DradeVik.Windows.Forms.PropertyPane();
 			this.border_layout_view5 = new System.Windows.Forms.GroupBox();
-			this.dropDownPanel_dailyGrapicSettings_view5 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_dailyGrapicSettings_view5 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.checkBox_OutOfScope_view5 = new System.Windows.Forms.CheckBox();
 			this.checkBox_dontShowEmptyDays_view5 = new System.Windows.Forms.CheckBox();
 			this.checkBox_vehicleWithKilometers_view5 = new System.Windows.Forms.CheckBox();
@@ -595,7 +595,7 @@ namespace TachoPlus
 			this.textBox_header_left_view5 = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter_view5 = new System.Windows.Forms.ComboBox();
 			this.label_printer_view5 = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation_view5 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation_view5 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color_view5 = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor_view5 = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW_view5 = new System.Windows.Forms.RadioButton();
@@ -606,7 +606,7 @@ namespace TachoPlus
 			this.radioButton_portrait_view5 = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape_view5 = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait_view5 = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders_view5 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders_view5 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top_view5 = new System.Windows.Forms.Label();
 			this.label_border_right_view5 = new System.Windows.Forms.Label();
 			this.label_border_left_view5 = new System.Windows.Forms.Label();
@@ -628,7 +628,7 @@ namespace TachoPlus
 			this.label_title_view6 = new System.Windows.Forms.Label();
 			this.pane_layout_view6 = new DradeVik.Windows.Forms.PropertyPane();
 			this.border_layout_view6 = new System.Windows.Forms.GroupBox();
-			this.dropDownPanel_dailyGrapicSettings_view6 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_dailyGrapicSettings_view6 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.checkBox_OutOfScope_view6 = new System.Windows.Forms.CheckBox();
 			this.checkBox_dontShowEmptyDays_view6 = new System.Windows.Forms.CheckBox();
 			this.checkBox_vehicleWithKilometers_view6 = new System.Windows.Forms.CheckBox();
@@ -704,7 +704,7 @@ namespace TachoPlus
 			this.textBox_header_left_view6 = new System.Windows.Forms.TextBox();
 			this.comboBox_selectedPrinter_view6 = new System.Windows.Forms.ComboBox();
 			this.label_printer_view6 = new System.Windows.Forms.Label();
-			this.dropDownPanel_orientation_view6 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_orientation_view6 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.groupBox_color_view6 = new System.Windows.Forms.GroupBox();
 			this.radioButton_printColor_view6 = new System.Windows.Forms.RadioButton();
 			this.radioButton_printSW_view6 = new System.Windows.Forms.RadioButton();
@@ -715,7 +715,7 @@ namespace TachoPlus
 			this.radioButton_portrait_view6 = new System.Windows.Forms.RadioButton();
 			this.pictureBox_landscape_view6 = new System.Windows.Forms.PictureBox();
 			this.pictureBox_portrait_view6 = new System.Windows.Forms.PictureBox();
-			this.dropDownPanel_sideBorders_view6 = new DradeVik.Windows.Forms.DropDownPanel();
+			this.dropDownPanel_sideBorders_view6 = new DradeVik.Windows.Forms.Controls.DropDownPanel();
 			this.label_border_top_view6 = new System.Windows.Forms.Label();
 			this.label_border_right_view6 = new System.Windows.Forms.Label();
 			this.label_border_left_view6 = new System.Windows.Forms.Label();

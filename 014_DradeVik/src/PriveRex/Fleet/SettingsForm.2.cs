@@ -9,7 +9,7 @@ using DradeVik.Resources;
 
 
 
-namespace PriveRex.Fleet
+namespace TachoPlus.Fleet
 
 
 {
@@ -412,7 +412,7 @@ namespace PriveRex.Fleet
 
 			this.dropDownPanel_orientation_view5.EnableHeaderMenu = true;
 
-			this.dropDownPanel_orientation_view5.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Normal;
+			this.dropDownPanel_orientation_view5.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Normal;
 
 			this.dropDownPanel_orientation_view5.Expanded = true;
 
@@ -428,7 +428,7 @@ namespace PriveRex.Fleet
 
 			this.dropDownPanel_orientation_view5.HomeLocation = new System.Drawing.Point(8, 80);
 
-			this.dropDownPanel_orientation_view5.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.FlatBorder;
+			this.dropDownPanel_orientation_view5.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.FlatBorder;
 
 			this.dropDownPanel_orientation_view5.Location = new System.Drawing.Point(8, 80);
 
@@ -682,7 +682,7 @@ namespace PriveRex.Fleet
 
 			this.dropDownPanel_sideBorders_view5.EnableHeaderMenu = true;
 
-			this.dropDownPanel_sideBorders_view5.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Normal;
+			this.dropDownPanel_sideBorders_view5.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Normal;
 
 			this.dropDownPanel_sideBorders_view5.Expanded = true;
 
@@ -698,7 +698,7 @@ namespace PriveRex.Fleet
 
 			this.dropDownPanel_sideBorders_view5.HomeLocation = new System.Drawing.Point(8, 56);
 
-			this.dropDownPanel_sideBorders_view5.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.FlatBorder;
+			this.dropDownPanel_sideBorders_view5.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.FlatBorder;
 
 			this.dropDownPanel_sideBorders_view5.Location = new System.Drawing.Point(8, 56);
 
@@ -1153,7 +1153,7 @@ namespace PriveRex.Fleet
 
 			this.dropDownPanel_dailyGrapicSettings_view6.EnableHeaderMenu = true;
 
-			this.dropDownPanel_dailyGrapicSettings_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Normal;
+			this.dropDownPanel_dailyGrapicSettings_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Normal;
 
 			this.dropDownPanel_dailyGrapicSettings_view6.Expanded = true;
 
@@ -1169,7 +1169,7 @@ namespace PriveRex.Fleet
 
 			this.dropDownPanel_dailyGrapicSettings_view6.HomeLocation = new System.Drawing.Point(24, 56);
 
-			this.dropDownPanel_dailyGrapicSettings_view6.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.FlatBorder;
+			this.dropDownPanel_dailyGrapicSettings_view6.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.FlatBorder;
 
 			this.dropDownPanel_dailyGrapicSettings_view6.Location = new System.Drawing.Point(24, 56);
 

@@ -2,18 +2,13 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using DradeVik.GUI;
-using DradeVik.Typography;
 using ICSharpCode.SharpZipLib.Zip;
-using DradeVik.PropertyTree;
 using DradeVik.Commons;
 using Tplus.Entities;
-using Tplus.Converter;
-using Tplus.DeviceReader;
 using DradeVik.Windows.Forms;
 using DradeVik.Printing;
 
-namespace PriveRex.Fleet
+namespace TachoPlus.Fleet
 {
 	public partial class SettingsForm : System.Windows.Forms.Form
 	{
@@ -256,7 +251,7 @@ namespace PriveRex.Fleet
             this.dropDownPanel_orientation_view6.Controls.Add(this.groupBox_color_view6);
             this.dropDownPanel_orientation_view6.Controls.Add(this.groupBox_orientation_view6);
             this.dropDownPanel_orientation_view6.EnableHeaderMenu = true;
-            this.dropDownPanel_orientation_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Medium;
+            this.dropDownPanel_orientation_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
             this.dropDownPanel_orientation_view6.Expanded = true;
             this.dropDownPanel_orientation_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dropDownPanel_orientation_view6.HeaderHeight = 20;
@@ -264,7 +259,7 @@ namespace PriveRex.Fleet
             this.dropDownPanel_orientation_view6.HeaderIconOver = null;
             this.dropDownPanel_orientation_view6.HeaderText = "Ausrichtung / Farbe";
             this.dropDownPanel_orientation_view6.HomeLocation = new System.Drawing.Point(8, 80);
-            this.dropDownPanel_orientation_view6.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+            this.dropDownPanel_orientation_view6.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
             this.dropDownPanel_orientation_view6.Location = new System.Drawing.Point(8, 80);
             this.dropDownPanel_orientation_view6.ManageControls = false;
             this.dropDownPanel_orientation_view6.Moveable = false;
@@ -358,7 +353,7 @@ namespace PriveRex.Fleet
             this.dropDownPanel_sideBorders_view6.Controls.Add(this.pictureBox_sideBorders_view6);
             this.dropDownPanel_sideBorders_view6.Controls.Add(this.label_border_bottom_view6);
             this.dropDownPanel_sideBorders_view6.EnableHeaderMenu = true;
-            this.dropDownPanel_sideBorders_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Medium;
+            this.dropDownPanel_sideBorders_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
             this.dropDownPanel_sideBorders_view6.Expanded = true;
             this.dropDownPanel_sideBorders_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.dropDownPanel_sideBorders_view6.HeaderHeight = 20;
@@ -366,7 +361,7 @@ namespace PriveRex.Fleet
             this.dropDownPanel_sideBorders_view6.HeaderIconOver = null;
             this.dropDownPanel_sideBorders_view6.HeaderText = "Seitenränder (0-50mm)";
             this.dropDownPanel_sideBorders_view6.HomeLocation = new System.Drawing.Point(8, 56);
-            this.dropDownPanel_sideBorders_view6.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+            this.dropDownPanel_sideBorders_view6.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
             this.dropDownPanel_sideBorders_view6.Location = new System.Drawing.Point(8, 56);
             this.dropDownPanel_sideBorders_view6.ManageControls = true;
             this.dropDownPanel_sideBorders_view6.Moveable = false;

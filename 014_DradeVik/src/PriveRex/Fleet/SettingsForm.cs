@@ -5,13 +5,10 @@ using System.Windows.Forms;
 
 using DradeVik.Resources;
 using DradeVik.Crypto;
-using DradeVik.Windows.Forms.PropertyTree;
 
 using Tplus.Reader;
-using Tplus.Reader.Dialogs;
-using Tplus.Commons.Controls;
 
-namespace PriveRex.Fleet
+namespace TachoPlus.Fleet
 {
 	public partial class SettingsForm : System.Windows.Forms.Form
 	{
@@ -21,7 +18,7 @@ namespace PriveRex.Fleet
 		/// </summary>
 		private void InitializeComponentPart2()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(PriveRex.Fleet.SettingsForm));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
 			this.pane_layout_view2.BeginInit();
 			this.pane_layout_view2.SuspendLayout();
 			this.border_layout_view2.SuspendLayout();
@@ -169,7 +166,7 @@ namespace PriveRex.Fleet
 			this.PropertyTree.SplitterLeft = 196;
 			this.PropertyTree.TabIndex = 19;
 			this.PropertyTree.Click += new System.EventHandler(this.button_PropEdit_Click);
-			this.PropertyTree.PaneActivated += new PaneActivatedEventHandler(this.PropertyTree_PaneActivated);
+			this.PropertyTree.PaneActivated += new DradeVik.Windows.Forms.PropertyTree.PaneActivatedEventHandler(this.PropertyTree_PaneActivated);
 			this.PropertyTree.PaneNodes.Add(this.pane_user, 0, -1, -1);
 			this.PropertyTree.PaneNodes.Add(this.pane_printer, 1, -1, -1);
 			this.PropertyTree.PaneNodes.Add(this.pane_view, 2, -1, -1);
@@ -497,7 +494,7 @@ namespace PriveRex.Fleet
 			this.dropDownPanel_orientation.Controls.Add(this.groupBox_color);
 			this.dropDownPanel_orientation.Controls.Add(this.groupBox_orientation);
 			this.dropDownPanel_orientation.EnableHeaderMenu = true;
-			this.dropDownPanel_orientation.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Optimum;
+			this.dropDownPanel_orientation.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Optimum;
 			this.dropDownPanel_orientation.Expanded = true;
 			this.dropDownPanel_orientation.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.dropDownPanel_orientation.HeaderHeight = 20;
@@ -505,7 +502,7 @@ namespace PriveRex.Fleet
 			this.dropDownPanel_orientation.HeaderIconOver = null;
 			this.dropDownPanel_orientation.HeaderText = "Ausrichtung / Farbe";
 			this.dropDownPanel_orientation.HomeLocation = new System.Drawing.Point(8, 80);
-			this.dropDownPanel_orientation.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_orientation.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_orientation.Location = new System.Drawing.Point(8, 80);
 			this.dropDownPanel_orientation.ManageControls = false;
 			this.dropDownPanel_orientation.Moveable = false;
@@ -632,7 +629,7 @@ namespace PriveRex.Fleet
 			this.dropDownPanel_sideBorders.Controls.Add(this.pictureBox_sideBorders);
 			this.dropDownPanel_sideBorders.Controls.Add(this.label_border_bottom);
 			this.dropDownPanel_sideBorders.EnableHeaderMenu = true;
-			this.dropDownPanel_sideBorders.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Optimum;
+			this.dropDownPanel_sideBorders.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Optimum;
 			this.dropDownPanel_sideBorders.Expanded = true;
 			this.dropDownPanel_sideBorders.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.dropDownPanel_sideBorders.HeaderHeight = 20;
@@ -640,7 +637,7 @@ namespace PriveRex.Fleet
 			this.dropDownPanel_sideBorders.HeaderIconOver = null;
 			this.dropDownPanel_sideBorders.HeaderText = "Seitenränder (0-50mm)";
 			this.dropDownPanel_sideBorders.HomeLocation = new System.Drawing.Point(8, 56);
-			this.dropDownPanel_sideBorders.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_sideBorders.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_sideBorders.Location = new System.Drawing.Point(8, 56);
 			this.dropDownPanel_sideBorders.ManageControls = true;
 			this.dropDownPanel_sideBorders.Moveable = false;
@@ -927,7 +924,7 @@ namespace PriveRex.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view1.Controls.Add(this.checkBox_driveTimePerPeriod_view1);
 			this.dropDownPanel_dailyGrapicSettings_view1.Controls.Add(this.checkBox_drivePeriod_view1);
 			this.dropDownPanel_dailyGrapicSettings_view1.EnableHeaderMenu = true;
-			this.dropDownPanel_dailyGrapicSettings_view1.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Optimum;
+			this.dropDownPanel_dailyGrapicSettings_view1.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Optimum;
 			this.dropDownPanel_dailyGrapicSettings_view1.Expanded = true;
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderHeight = 20;
@@ -935,7 +932,7 @@ namespace PriveRex.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderIconOver = null;
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderText = "Tagesgrafik";
 			this.dropDownPanel_dailyGrapicSettings_view1.HomeLocation = new System.Drawing.Point(24, 56);
-			this.dropDownPanel_dailyGrapicSettings_view1.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_dailyGrapicSettings_view1.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_dailyGrapicSettings_view1.Location = new System.Drawing.Point(24, 56);
 			this.dropDownPanel_dailyGrapicSettings_view1.ManageControls = false;
 			this.dropDownPanel_dailyGrapicSettings_view1.Moveable = false;

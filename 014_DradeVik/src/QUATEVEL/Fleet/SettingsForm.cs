@@ -1,10 +1,7 @@
-namespace QUATEVEL.Fleet
+namespace TachoPlus.Fleet
 {
-    using QUATEVEL.Fleet.Base;
-    using QUATEVEL.Fleet.Graphics;
     using DradeVik.Commons;
     using DradeVik.Data;
-    using DradeVik.GUI;
     using DradeVik.Resources;
     using DradeVik.Windows.Forms;
     using System;
@@ -15,13 +12,7 @@ namespace QUATEVEL.Fleet
     using System.Web;
     using System.Windows.Forms;
     using Tplus;
-    using Tplus.Common;
-    using Tplus.Configuration;
-    using Tplus.Data;
     using Tplus.Entities;
-    using Tplus.Reader.Helper;
-    using Tplus.Reader.WIN32.Backup;
-    using Tplus.SCard;
 
     public partial class SettingsForm : System.Windows.Forms.Form
     {
@@ -68,7 +59,7 @@ namespace QUATEVEL.Fleet
             this.dropDownPanel_sideBorders_view3.Controls.Add(this.pictureBox_sideBorders_view3);
             this.dropDownPanel_sideBorders_view3.Controls.Add(this.label_border_bottom_view3);
             this.dropDownPanel_sideBorders_view3.EnableHeaderMenu = true;
-            this.dropDownPanel_sideBorders_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Medium;
+            this.dropDownPanel_sideBorders_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
             this.dropDownPanel_sideBorders_view3.Expanded = true;
             this.dropDownPanel_sideBorders_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.dropDownPanel_sideBorders_view3.HeaderHeight = 20;
@@ -76,7 +67,7 @@ namespace QUATEVEL.Fleet
             this.dropDownPanel_sideBorders_view3.HeaderIconOver = null;
             this.dropDownPanel_sideBorders_view3.HeaderText = "Seitenränder (0-50mm)";
             this.dropDownPanel_sideBorders_view3.HomeLocation = new System.Drawing.Point(8, 0x38);
-            this.dropDownPanel_sideBorders_view3.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.Border;
+            this.dropDownPanel_sideBorders_view3.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.Border;
             this.dropDownPanel_sideBorders_view3.Location = new System.Drawing.Point(8, 0x38);
             this.dropDownPanel_sideBorders_view3.ManageControls = true;
             this.dropDownPanel_sideBorders_view3.Moveable = false;
@@ -235,7 +226,7 @@ namespace QUATEVEL.Fleet
             this.dropDownPanel_dailyGrapicSettings_view4.Controls.Add(this.checkBox_driveTimePerPeriod_view4);
             this.dropDownPanel_dailyGrapicSettings_view4.Controls.Add(this.checkBox_drivePeriod_view4);
             this.dropDownPanel_dailyGrapicSettings_view4.EnableHeaderMenu = true;
-            this.dropDownPanel_dailyGrapicSettings_view4.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Medium;
+            this.dropDownPanel_dailyGrapicSettings_view4.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
             this.dropDownPanel_dailyGrapicSettings_view4.Expanded = true;
             this.dropDownPanel_dailyGrapicSettings_view4.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.dropDownPanel_dailyGrapicSettings_view4.HeaderHeight = 20;
@@ -243,7 +234,7 @@ namespace QUATEVEL.Fleet
             this.dropDownPanel_dailyGrapicSettings_view4.HeaderIconOver = null;
             this.dropDownPanel_dailyGrapicSettings_view4.HeaderText = "Tagesgrafik";
             this.dropDownPanel_dailyGrapicSettings_view4.HomeLocation = new System.Drawing.Point(0x18, 0x38);
-            this.dropDownPanel_dailyGrapicSettings_view4.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.Border;
+            this.dropDownPanel_dailyGrapicSettings_view4.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.Border;
             this.dropDownPanel_dailyGrapicSettings_view4.Location = new System.Drawing.Point(0x18, 0x38);
             this.dropDownPanel_dailyGrapicSettings_view4.ManageControls = false;
             this.dropDownPanel_dailyGrapicSettings_view4.Moveable = false;

@@ -9,7 +9,8 @@
  */
 namespace TachoPlus.Fleet
 {
-    using DradeVik.RegistryUtility;
+    using Dradevik.Tplus.CustomConfig;
+    using DradeVik.Tplus.Utils;
     using DradeVik.Resources;
     using DradeVik.Tplus;
     using DradeVik.Tplus.Server;
@@ -152,7 +153,7 @@ namespace TachoPlus.Fleet
                 // All six statements go to the server as one batch and run in order. Removing
                 // identification rows first lets the later statements find groups, drivers,
                 // organisation links and actuators that have just lost their last identification.
-                SqlConnection connection = DataStoreService.GetInstance().getSqlConnection();
+                SqlConnection connection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
                 string newLine = Environment.NewLine;
                 string sql = "DELETE FROM t_actuators_ids " + newLine + "WHERE not exists (select * from t_events WHERE t_events.actuatorid = t_actuators_ids.ix_identification) " + newLine + "AND not exists (select * from t_references WHERE t_references.source_id = t_actuators_ids.ix_identification) " + newLine + "AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_actuators_ids.actuator); " + newLine;
                 sql = sql + "DELETE FROM t_driver_day_activities " + newLine + "WHERE not exists (select * from t_actuators_ids WHERE t_actuators_ids.actuator = t_driver_day_activities.driverid) " + newLine + "AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_driver_day_activities.driverid); " + newLine;
@@ -184,7 +185,7 @@ namespace TachoPlus.Fleet
             if (MessageBox.Show(TextResources.GetText(0x950, "Sind Sie sicher das Sie alle Fahrzeuge ohne Daten löschen möchten?", new object[0]), TextResources.GetText(0x94f, "Sicherheitsabfrage", new object[0]), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 Application.DoEvents();
-                SqlConnection connection = DataStoreService.GetInstance().getSqlConnection();
+                SqlConnection connection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
                 string newLine = Environment.NewLine;
                 // Same pattern for vehicles. Identification rows without events or references go
                 // first, then groups, vehicles, organisation links and event sources that no
@@ -220,7 +221,7 @@ namespace TachoPlus.Fleet
             this.progress.Value = 10;
             this.label_percent.Text = "10%";
             Application.DoEvents();
-            SqlConnection connection = DataStoreService.GetInstance().getSqlConnection();
+            SqlConnection connection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
             string newLine = Environment.NewLine;
             string sql = "";
             int count;
@@ -238,7 +239,7 @@ namespace TachoPlus.Fleet
                 sql = string.Format("where is_activ = 1 and start_calculation < '{0}'", upto.AddDays(1.0).ToString("s"));
                 // Runs before the deletion batch is built and executed, so whatever it reads is
                 // still present.
-                ClientAdapter.UpdateDBDriverSaldo(connection, sql);
+                ClientAdapter.UpdateDBDriverSaldo(connection, sql, null, false);
                 this.progress.Value = 50;
                 this.label_percent.Text = "50%";
                 Application.DoEvents();
@@ -376,9 +377,9 @@ namespace TachoPlus.Fleet
             this.numericUpDown = new NumericUpDown();
             this.toolTip = new ToolTip(this.components);
             this.groupBox_options.SuspendLayout();
-            this.pictureBox_helpRes.BeginInit();
-            this.pictureBox_helpRefEve.BeginInit();
-            this.pictureBox_helpRef.BeginInit();
+            ((System.ComponentModel.ISupportInitialize)this.pictureBox_helpRes).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)this.pictureBox_helpRefEve).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)this.pictureBox_helpRef).BeginInit();
             this.numericUpDown.BeginInit();
             base.SuspendLayout();
             this.radioButton_ch.AutoSize = true;
@@ -540,9 +541,9 @@ namespace TachoPlus.Fleet
             base.Paint += new PaintEventHandler(this.DBReorganisation_Paint);
             this.groupBox_options.ResumeLayout(false);
             this.groupBox_options.PerformLayout();
-            this.pictureBox_helpRes.EndInit();
-            this.pictureBox_helpRefEve.EndInit();
-            this.pictureBox_helpRef.EndInit();
+            ((System.ComponentModel.ISupportInitialize)this.pictureBox_helpRes).EndInit();
+            ((System.ComponentModel.ISupportInitialize)this.pictureBox_helpRefEve).EndInit();
+            ((System.ComponentModel.ISupportInitialize)this.pictureBox_helpRef).EndInit();
             this.numericUpDown.EndInit();
             base.ResumeLayout(false);
             base.PerformLayout();

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using DradeVik.Resources;
 using TachoPlus.Fleet.Tools.ExternalPrograms;
+using TachoPlus.Properties;
 
 namespace TachoPlus.Fleet
 {
@@ -87,7 +88,7 @@ namespace TachoPlus.Fleet
 
 		private void LoadExternalsFile()
 		{
-			string available_locales_dir = MainApp.AppDataDir.FullName;
+			string available_locales_dir = FleetProperties.AppDataDir.FullName;
 
 			available_locales_dir.TrimEnd(Path.DirectorySeparatorChar);
 			available_locales_dir = available_locales_dir + Path.DirectorySeparatorChar + "conf";
@@ -202,7 +203,7 @@ namespace TachoPlus.Fleet
 				// instead.
 				this.listView_externals.Items.Remove(this.listView_externals.SelectedItems[0]);
 				this.UpdateConfigFile();
-				MainApp.ExternalsNeedUpdate = true;
+				Externals.ExternalsNeedUpdate = true;
 			}
 			catch
 			{
@@ -275,7 +276,7 @@ namespace TachoPlus.Fleet
 					this.comboBox_type.SelectedIndex = 1;
 					_mainMenuItem = null;
 				}
-				MainApp.ExternalsNeedUpdate = true;
+				Externals.ExternalsNeedUpdate = true;
 			}
 		}
 
@@ -339,7 +340,9 @@ namespace TachoPlus.Fleet
 			sw.Close();
 
 			Externals externalCreator = new Externals();
-            ArchiveView._externalsCreated = false;
+            // The archive view (out of the build) rebuilt its externals button from its own flag here
+            // (ArchiveView._externalsCreated = false); the menus built from the list follow this one.
+            Externals.ExternalsNeedUpdate = true;
 
 			listView_externals.Columns[0].Width = -2;
 			listView_externals.Columns[1].Width = -2;

@@ -7,7 +7,10 @@ using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Windows.Forms;
 using System.Management;
-using DradeVik.Tplus.Licenses.LicenceUtils;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.DbConfigLib.Controls;
+using TachoPlus.Licensing;
+using TachoPlus.SharedControls;
 
 namespace TachoPlus.Fleet
 {
@@ -529,7 +532,7 @@ namespace TachoPlus.Fleet
 		#region Auto created events
 		private void SettingsForm_Load(object sender, EventArgs e)
 		{
-			_keys = new PrinterKeywordList(this);
+			_keys = new PrinterKeywordList(this, DradeVik.Tplus.Entities.PrinterKeywords.GetDescriptions());
 			// The wait window is shown and DoEvents lets it paint before the slow loading below
 			// blocks the UI thread.
 			WaitWindow ww = new WaitWindow();
@@ -549,26 +552,26 @@ namespace TachoPlus.Fleet
 			pane_driverOverview1.Visible = false;
 			// This runs after LoadSettings so the enabled states follow the loaded check values.
 			checkControlStates();
-			// The delete buttons start disabled. Either the DbAdmin role or one of the two
-			// driver-write licence counts turns all three on, and neither check turns them back
+			// The delete buttons start disabled. Either the DbAdmin role or the expert licence with
+			// deleting (LicenceFlags.IsExpertWithDelete) turns all three on, and neither check turns them back
 			// off.
 			button_delDriver.Enabled = false;
 			button_delVehicles.Enabled = false;
 			button_delRef.Enabled = false;
-			if (Credential.Check(Credential.Role.DbAdmin))
+			if (Credential.Check(Role.DbAdmin))
 			{
 				button_delDriver.Enabled = true;
 				button_delVehicles.Enabled = true;
 				button_delRef.Enabled = true;
 			}
-            if (Licenceing.CheckCount(Licenceing.Flags.WRITE_DRIVER_WITH_EASY, 1) || Licenceing.CheckCount(Licenceing.Flags.WRITE_DRIVER_WITH_PROEXPERT, 1))
+            if (LicenceFlags.IsExpertWithDelete)
 			{
 				button_delDriver.Enabled = true;
 				button_delVehicles.Enabled = true;
 				button_delRef.Enabled = true;
 			}
 			// The property editor needs both the admin role and an enterprise licence.
-			button_PropEdit.Visible = Credential.Check(Credential.Role.DbAdmin) && Licenceing.IsEnterprise;
+			button_PropEdit.Visible = Credential.Check(Role.DbAdmin) && LicenceFlags.IsEnterprise;
             ww.Dispose();
 		}
 		#endregion
@@ -792,7 +795,7 @@ namespace TachoPlus.Fleet
                 if (_dbCfgCtrl == null)
                     _dbCfgCtrl = new DbConfigControl();
                 // Saving the settings also triggers the database control's own save.
-                button_save_settings.Click += new EventHandler(_dbCfgCtrl.OnSave);
+                button_save_settings.Click += delegate { _dbCfgCtrl.SaveConfig(); };
                 if (!pane_DB.Controls.Contains(_dbCfgCtrl))
                     pane_DB.Controls.Add(_dbCfgCtrl);
                 pane_DB.Refresh();

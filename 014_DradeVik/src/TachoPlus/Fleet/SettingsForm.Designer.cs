@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
-using DradeVik.PropertyTree;
 using System;
-using DradeVik.GUI;
 
 namespace TachoPlus.Fleet
 {

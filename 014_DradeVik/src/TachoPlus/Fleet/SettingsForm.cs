@@ -3,13 +3,10 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using DradeVik.GUI;
 using DradeVik.Windows.Forms;
 using DradeVik.Commons;
 using DradeVik.Resources;
 using DradeVik.Data;
-using DradeVik.Data.Commons;
-using DradeVik.Data.GUI;
 
 namespace TachoPlus.Fleet
 {
@@ -638,7 +635,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_orientation_view1.Controls.Add(this.groupBox_color_view1);
 			this.dropDownPanel_orientation_view1.Controls.Add(this.groupBox_orientation_view1);
 			this.dropDownPanel_orientation_view1.EnableHeaderMenu = true;
-			this.dropDownPanel_orientation_view1.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.AnimationSpeed)(2));
+			this.dropDownPanel_orientation_view1.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.Controls.AnimationSpeed)(2));
 			this.dropDownPanel_orientation_view1.Expanded = true;
 			this.dropDownPanel_orientation_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_orientation_view1.HeaderHeight = 20;
@@ -646,7 +643,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_orientation_view1.HeaderIconOver = null;
 			this.dropDownPanel_orientation_view1.HeaderText = "Ausrichtung / Farbe";
 			this.dropDownPanel_orientation_view1.HomeLocation = new System.Drawing.Point(8, 80);
-			this.dropDownPanel_orientation_view1.HotTrackStyle = ((DradeVik.Windows.Forms.HotTrackStyle)(0));
+			this.dropDownPanel_orientation_view1.HotTrackStyle = ((DradeVik.Windows.Forms.Controls.HotTrackStyle)(0));
 			this.dropDownPanel_orientation_view1.Location = new System.Drawing.Point(8, 80);
 			this.dropDownPanel_orientation_view1.ManageControls = false;
 			this.dropDownPanel_orientation_view1.Moveable = false;
@@ -773,7 +770,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_sideBorders_view1.Controls.Add(this.pictureBox_sideBorders_view1);
 			this.dropDownPanel_sideBorders_view1.Controls.Add(this.label_border_bottom_view1);
 			this.dropDownPanel_sideBorders_view1.EnableHeaderMenu = true;
-			this.dropDownPanel_sideBorders_view1.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.AnimationSpeed)(2));
+			this.dropDownPanel_sideBorders_view1.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.Controls.AnimationSpeed)(2));
 			this.dropDownPanel_sideBorders_view1.Expanded = true;
 			this.dropDownPanel_sideBorders_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_sideBorders_view1.HeaderHeight = 20;
@@ -781,7 +778,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_sideBorders_view1.HeaderIconOver = null;
 			this.dropDownPanel_sideBorders_view1.HeaderText = "Seitenränder (0-50mm)";
 			this.dropDownPanel_sideBorders_view1.HomeLocation = new System.Drawing.Point(8, 56);
-			this.dropDownPanel_sideBorders_view1.HotTrackStyle = ((DradeVik.Windows.Forms.HotTrackStyle)(0));
+			this.dropDownPanel_sideBorders_view1.HotTrackStyle = ((DradeVik.Windows.Forms.Controls.HotTrackStyle)(0));
 			this.dropDownPanel_sideBorders_view1.Location = new System.Drawing.Point(8, 56);
 			this.dropDownPanel_sideBorders_view1.ManageControls = true;
 			this.dropDownPanel_sideBorders_view1.Moveable = false;
@@ -1008,7 +1005,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view2.Controls.Add(this.checkBox_drivePeriod_view2);
 			this.dropDownPanel_dailyGrapicSettings_view2.Controls.Add(this.checkBox_steerAndWorkTimePerDay_view2);
 			this.dropDownPanel_dailyGrapicSettings_view2.EnableHeaderMenu = true;
-			this.dropDownPanel_dailyGrapicSettings_view2.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.AnimationSpeed)(2));
+			this.dropDownPanel_dailyGrapicSettings_view2.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.Controls.AnimationSpeed)(2));
 			this.dropDownPanel_dailyGrapicSettings_view2.Expanded = true;
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderHeight = 20;
@@ -1016,7 +1013,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderIconOver = null;
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderText = "Tagesgrafik";
 			this.dropDownPanel_dailyGrapicSettings_view2.HomeLocation = new System.Drawing.Point(24, 56);
-			this.dropDownPanel_dailyGrapicSettings_view2.HotTrackStyle = ((DradeVik.Windows.Forms.HotTrackStyle)(0));
+			this.dropDownPanel_dailyGrapicSettings_view2.HotTrackStyle = ((DradeVik.Windows.Forms.Controls.HotTrackStyle)(0));
 			this.dropDownPanel_dailyGrapicSettings_view2.Location = new System.Drawing.Point(24, 56);
 			this.dropDownPanel_dailyGrapicSettings_view2.ManageControls = false;
 			this.dropDownPanel_dailyGrapicSettings_view2.Moveable = false;

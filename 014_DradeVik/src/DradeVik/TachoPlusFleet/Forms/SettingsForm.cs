@@ -1,10 +1,11 @@
 using DradeVik.Windows.Forms;
+using DradeVik.Windows.Forms.Controls;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using System;
 using System.Windows.Forms;
 
-namespace DradeVik.TachoPlusFleet.Forms
+namespace TachoPlus.Fleet
 {
 	/// <summary>
 	/// Eine Formular zur Einstellung der Nutzerdaten.

@@ -4,50 +4,21 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using DradeVik;
-using DradeVik.L10n;
-using DradeVik.DebugLogging;
-using DradeVik.IO;
 using DradeVik.Data;
 using DradeVik.Crypto;
-using DradeVik.DataProcessing;
 using DradeVik.Resources;
 using DradeVik.Windows;
 using DradeVik.Windows.Forms;
-using DradeVik.Xml;
-using DradeVik.PropertyTree;
 
 using Tplus;
-using Tplus.Data.Typed;
 using Tplus.Entities;
-using Tplus.CollectionFrames;
-using Tplus.Frames;
 using Tplus.Reader;
-using Tplus.RmtMemFrames;
 using Tplus.Server;
-using Tplus.Server.DSS;
-using Tplus.Support;
-using Tplus.Translation;
-using Tplus.DataMapping;
-using Tplus.DataReduction;
-using Tplus.DataVerification;
-using Tplus.Interfaces;
-using Tplus.Patterns;
-using Tplus.Signature;
-
-using Tplus.BusinessApp.Utils;
-using Tplus.BusinessApp.VehicleUnit.Frames;
-
-using Tplus.BusinessApp.Fleet.PerPerson;
-using Tplus.BusinessApp.Fleet.Reading;
-using Tplus.BusinessApp.Fleet.PerVehicle;
-using Tplus.BusinessApp.Fleet.PerDriver;
-using Tplus.BusinessApp.Fleet.PerVu;
-using Tplus.BusinessApp.Fleet.List;
-using Tplus.BusinessApp.Fleet.Import;
-using Tplus.BusinessApp.Fleet.Retry;
 
 
-namespace Tplus.BusinessApp.VehicleUnit
+
+
+namespace TachoPlus.Fleet
 {
 	/// <summary>
 	/// Zusammenfassung für SettingsForm.
@@ -58,158 +29,6 @@ namespace Tplus.BusinessApp.VehicleUnit
 
 		//###################### begin of designable code ######################
 
-		#region control variables
-		private DradeVik.Windows.Forms.BasicPanel border_view3;
-		/// <summary>
-		/// Anchored left and right, so it stretches with the page. A TextChanged handler is wired.
-		/// </summary>
-		private System.Windows.Forms.TextBox textBox_title_view3;
-		private System.Windows.Forms.CheckBox checkBox_showVehicleDetail_view3;
-		/// <summary>
-		/// Hidden from the start; only code can make it visible.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkBox_showVUSpeed_view3;
-		private System.Windows.Forms.CheckBox checkBox_showVehicleCollection_view3;
-		private System.Windows.Forms.CheckBox checkBox_showNameAndCardId_view3;
-		private System.Windows.Forms.CheckBox checkBox_showCaseId_view3;
-		private System.Windows.Forms.CheckBox checkBox_showTitle_view3;
-		private System.Windows.Forms.Label label_title_view3;
-		private DradeVik.Windows.Forms.BasicPanel border_layout_view3;
-		/// <summary>
-		/// Holds the twelve daily graphic options. It starts expanded, and an AutoCollapseDelay of
-		/// -1 is passed to the panel.
-		/// </summary>
-		private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_dailyGrapicSettings_view3;
-		/// <summary>
-		/// Shares text resource 1585 with checkBox_weekOutOfScope_view3. This one sits in the daily
-		/// graphic panel and the other on the layout page.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkBox_OutOfScope_view3;
-		private System.Windows.Forms.CheckBox checkBox_dontShowEmptyDays_view3;
-		private System.Windows.Forms.CheckBox checkBox_vehicleWithKilometers_view3;
-		private System.Windows.Forms.CheckBox checkBox_correctDrivePeriod_view3;
-		private System.Windows.Forms.CheckBox checkBox_pausesAsWorkTime_view3;
-		private System.Windows.Forms.CheckBox checkBox_showInfringementGraphs_view3;
-		private System.Windows.Forms.CheckBox checkBox_restingTime_view3;
-		private System.Windows.Forms.CheckBox checkBox_steerAndWorkTimePerDay_view3;
-		private System.Windows.Forms.CheckBox checkBox_workingTimePerDay_view3;
-		private System.Windows.Forms.CheckBox checkBox_driveTimePerDay_view3;
-		private System.Windows.Forms.CheckBox checkBox_driveTimePerPeriod_view3;
-		private System.Windows.Forms.CheckBox checkBox_drivePeriod_view3;
-		private System.Windows.Forms.CheckBox checkBox_weekOutOfScope_view3;
-		private System.Windows.Forms.CheckBox checkBox_CorrectionEvents_view3;
-		private System.Windows.Forms.CheckBox checkBox_weekTotal_view3;
-		/// <summary>
-		/// Despite the name, its text is the table view option. Its CheckedChanged handler is
-		/// wired.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkBox_dailySums_view3;
-		/// <summary>
-		/// Hidden, but its CheckedChanged handler is still wired, so setting Checked from code
-		/// still raises the event.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkBox_DrivePeriodSum_view3;
-		private System.Windows.Forms.CheckBox checkBox_allDetailedEvents_view3;
-		private System.Windows.Forms.CheckBox checkBox_infringements_view3;
-		/// <summary>
-		/// Sized 16x16 with no text, it sits just left of the daily graphic panel's header, which
-		/// acts as its label.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkBox_dailyGraphic_view3;
-		/// <summary>
-		/// Items 0 to 10 stand for that many days, so only there does SelectedIndex equal the day
-		/// count. Indices 11 to 15 are week and month spans. DropDownList style limits the choice
-		/// to these entries.
-		/// </summary>
-		private System.Windows.Forms.ComboBox comboBox_dayCount_view3;
-		private System.Windows.Forms.Label label_dayCount_view3;
-		/// <summary>
-		/// Column toggles drawn as push buttons, each with its column number in its text. The left
-		/// column runs 0 to 19 and the right one 20 to 37.
-		/// </summary>
-		private DradeVik.Windows.Forms.BasicPanel border_rows_view3;
-		private System.Windows.Forms.CheckBox checkButton_Remarks_view3;
-		private System.Windows.Forms.CheckBox checkButton_balanceHoliday_view3;
-		private System.Windows.Forms.CheckBox checkButton_vehicleEndKilometersvh_view3;
-		private System.Windows.Forms.CheckBox checkButton_vehicleBeginKilometersvh_view3;
-		private System.Windows.Forms.CheckBox checkButton_vehicleDrivenKilometersvh_view3;
-		private System.Windows.Forms.CheckBox checkButton_presenceTimevh_view3;
-		private System.Windows.Forms.CheckBox checkButton_pausesvh_view3;
-		private System.Windows.Forms.CheckBox checkButton_steerWorkStandTimevh_view3;
-		private System.Windows.Forms.CheckBox checkButton_standByTimevh_view3;
-		private System.Windows.Forms.CheckBox checkButton_workTimevh_view3;
-		private System.Windows.Forms.CheckBox checkButton_driveTimevh_view3;
-		private System.Windows.Forms.CheckBox checkButton_endvh_view3;
-		private System.Windows.Forms.CheckBox checkButton_beginvh_view3;
-		/// <summary>
-		/// Heads the right-hand column buttons 26 to 37, placed below it.
-		/// </summary>
-		private System.Windows.Forms.Label label9;
-		private System.Windows.Forms.CheckBox checkButton_vehicleKilometersAtMidnight_view3;
-		/// <summary>
-		/// Column 26 is the only column besides the date that starts checked, and unlike the date
-		/// it can be turned off.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkButton_vehicle_view3;
-		private System.Windows.Forms.CheckBox checkButton_overTimeLaw_view3;
-		private System.Windows.Forms.CheckBox checkButton_optionalTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_vehicleEndKilometers_view3;
-		private System.Windows.Forms.CheckBox checkButton_vehicleBeginKilometers_view3;
-		private System.Windows.Forms.CheckBox checkButton_vehicleDrivenKilometers_view3;
-		private System.Windows.Forms.CheckBox checkButton_overTimeSaldo_view3;
-		private System.Windows.Forms.CheckBox checkButton_overTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_shouldTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_relevantSoldTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_absTimeType_view3;
-		private System.Windows.Forms.CheckBox checkButton_abscenceTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_optTimeType_view3;
-		private System.Windows.Forms.CheckBox checkButton_driveInterruptTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_presenceTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_pauses_view3;
-		private System.Windows.Forms.CheckBox checkButton_totalWorkTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_standByTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_workTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_driveTime_view3;
-		private System.Windows.Forms.CheckBox checkButton_end_view3;
-		private System.Windows.Forms.CheckBox checkButton_begin_view3;
-		private System.Windows.Forms.CheckBox checkButton_weekDay_view3;
-		/// <summary>
-		/// Column 0, the date, starts checked and disabled, so the user can never turn it off.
-		/// </summary>
-		private System.Windows.Forms.CheckBox checkButton_staticDate_view3;
-		private DradeVik.Windows.Forms.BasicPanel border_printer_view3;
-		private System.Windows.Forms.Button button_showKeyWords_view3;
-		private System.Windows.Forms.Button button_resetDefaults_view3;
-		private System.Windows.Forms.Label label_footer_view3;
-		/// <summary>
-		/// Each header and footer box has its own Enter handler.
-		/// </summary>
-		private System.Windows.Forms.TextBox textBox_footer_right_view3;
-		private System.Windows.Forms.TextBox textBox_footer_middle_view3;
-		private System.Windows.Forms.TextBox textBox_footer_left_view3;
-		private System.Windows.Forms.Label label_header_view3;
-		private System.Windows.Forms.TextBox textBox_header_right_view3;
-		private System.Windows.Forms.TextBox textBox_header_middle_view3;
-		private System.Windows.Forms.TextBox textBox_header_left_view3;
-		/// <summary>
-		/// No DropDownStyle is set, so the default DropDown style lets a printer name be typed as
-		/// well as picked.
-		/// </summary>
-		private System.Windows.Forms.ComboBox comboBox_selectedPrinter_view3;
-		private System.Windows.Forms.Label label_printer_view3;
-		private DradeVik.Windows.Forms.DropDownPanel dropDownPanel_orientation_view3;
-		private System.Windows.Forms.GroupBox groupBox_color_view3;
-		/// <summary>
-		/// Starts checked. Because it shares a group box with the S/W button, selecting either one
-		/// clears the other.
-		/// </summary>
-		private System.Windows.Forms.RadioButton radioButton_printColor_view3;
-		private System.Windows.Forms.RadioButton radioButton_printSW_view3;
-		private System.Windows.Forms.PictureBox pictureBox_printColor_view3;
-		private System.Windows.Forms.PictureBox pictureBox_printSW_view3;
-		private System.Windows.Forms.GroupBox groupBox_orientation_view3;
-		private System.Windows.Forms.RadioButton radioButton_landscape_view3;
-		#endregion
 
 		#region view 3
 		/// <summary>
@@ -344,7 +163,7 @@ namespace Tplus.BusinessApp.VehicleUnit
 			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_driveTimePerPeriod_view3);
 			this.dropDownPanel_dailyGrapicSettings_view3.Controls.Add(this.checkBox_drivePeriod_view3);
 			this.dropDownPanel_dailyGrapicSettings_view3.EnableHeaderMenu = true;
-			this.dropDownPanel_dailyGrapicSettings_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_dailyGrapicSettings_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_dailyGrapicSettings_view3.Expanded = true;
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderHeight = 20;
@@ -352,7 +171,7 @@ namespace Tplus.BusinessApp.VehicleUnit
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderIconOver = null;
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderText = "Tagesgrafik";
 			this.dropDownPanel_dailyGrapicSettings_view3.HomeLocation = new System.Drawing.Point(24, 56);
-			this.dropDownPanel_dailyGrapicSettings_view3.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_dailyGrapicSettings_view3.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_dailyGrapicSettings_view3.Location = new System.Drawing.Point(24, 56);
 			this.dropDownPanel_dailyGrapicSettings_view3.ManageControls = false;
 			this.dropDownPanel_dailyGrapicSettings_view3.Moveable = false;
@@ -1140,7 +959,7 @@ namespace Tplus.BusinessApp.VehicleUnit
 			this.dropDownPanel_orientation_view3.Controls.Add(this.groupBox_color_view3);
 			this.dropDownPanel_orientation_view3.Controls.Add(this.groupBox_orientation_view3);
 			this.dropDownPanel_orientation_view3.EnableHeaderMenu = true;
-			this.dropDownPanel_orientation_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.AnimationSpeed.Fast;
+			this.dropDownPanel_orientation_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_orientation_view3.Expanded = true;
 			this.dropDownPanel_orientation_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.dropDownPanel_orientation_view3.HeaderHeight = 20;
@@ -1148,7 +967,7 @@ namespace Tplus.BusinessApp.VehicleUnit
 			this.dropDownPanel_orientation_view3.HeaderIconOver = null;
 			this.dropDownPanel_orientation_view3.HeaderText = "Ausrichtung / Farbe";
 			this.dropDownPanel_orientation_view3.HomeLocation = new System.Drawing.Point(8, 80);
-			this.dropDownPanel_orientation_view3.HotTrackStyle = DradeVik.Windows.Forms.HotTrackStyle.None;
+			this.dropDownPanel_orientation_view3.HotTrackStyle = DradeVik.Windows.Forms.Controls.HotTrackStyle.None;
 			this.dropDownPanel_orientation_view3.Location = new System.Drawing.Point(8, 80);
 			this.dropDownPanel_orientation_view3.ManageControls = false;
 			this.dropDownPanel_orientation_view3.Moveable = false;

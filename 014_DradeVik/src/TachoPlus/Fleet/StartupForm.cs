@@ -1,0 +1,42 @@
+using System.Windows.Forms;
+
+namespace TachoPlus.Fleet
+{
+	/// <summary>
+	/// The MDI main window of the Fleet edition ("TachoPlus-Archiv"), which hosts the start menu
+	/// (FormMenu) and the views as MDI children. Its own source is not in the repository; only the
+	/// members the Fleet forms call are here.
+	/// </summary>
+	public class StartupForm : Form
+	{
+		public StartupForm()
+		{
+			IsMdiContainer = true;
+			Text = "TachoPlus-Archiv";
+		}
+
+		/// <summary>
+		/// Hides an MDI view; it stays open and can be shown again by its name.
+		/// </summary>
+		public void HideView(Form view)
+		{
+			view.Hide();
+		}
+
+		/// <summary>
+		/// Shows and activates the MDI view of that name.
+		/// </summary>
+		public void ShowMdiChild(string name)
+		{
+			foreach (Form child in MdiChildren)
+			{
+				if (child.Name == name)
+				{
+					child.Show();
+					child.Activate();
+					return;
+				}
+			}
+		}
+	}
+}
