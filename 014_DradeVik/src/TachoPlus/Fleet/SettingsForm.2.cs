@@ -417,11 +417,24 @@ namespace TachoPlus.Fleet
                                                                   "1" + TextResources.GetText(1135, "Monat")});
             comboBox_dayCount_view6.SelectedIndex = 0;
 
-			// No language is preselected. It is left to LoadSettings.
+			// The language codes in the order of TextResources.LANGS, whose index LoadSettings
+			// selects (the list's filling was lost with the designer part). No language is
+			// preselected. It is left to LoadSettings.
+			comboBox_lang.Items.Clear();
+			comboBox_lang.Items.AddRange(TextResources.LANGS);
 			comboBox_lang.SelectedIndex = -1;
 
+			// The law and default-view lists (lost with the designer part that filled them): the
+			// laws in the order of their numbers, as the newer settings store the law index, and the
+			// newer settings' three start views (daily chart, weekly overview, driver overview).
+			comboBox_CurrentLaw.Items.Clear();
+			comboBox_CurrentLaw.Items.AddRange(Enum.GetNames(typeof(GaltaFen.DataContract.Infringements.Laws)));
 			comboBox_CurrentLaw.SelectedIndex = 0;
-			
+
+			comboBox_DefaultViewMode.Items.Clear();
+			comboBox_DefaultViewMode.Items.Add(TextResources.GetText(730, "Tagesgrafik"));
+			comboBox_DefaultViewMode.Items.Add(TextResources.GetText(295, "Wochenübersicht"));
+			comboBox_DefaultViewMode.Items.Add(TextResources.GetText(2409, "Fahrerübersicht"));
 			comboBox_DefaultViewMode.SelectedIndex = 0;
 
             // Selecting index 0 throws if the country list is empty, and that case is ignored.
