@@ -31,7 +31,7 @@ namespace TachoPlus.Fleet
 			InitializeComponent();
 			// Replaces the designer title from text 732 with the application name and localized
 			// text 1482.
-			this.Text = MainApp.ApplicationName + " [" + TextResources.GetText( 1482, "Tachoscheiben löschen") +"]";
+			this.Text = TachoPlus.Properties.MainProperties.ApplicationName + " [" + TextResources.GetText( 1482, "Tachoscheiben löschen") +"]";
 
 			}
 

@@ -16,6 +16,26 @@ namespace TachoPlus.Fleet
 		}
 
 		/// <summary>
+		/// Opens the settings dialog over the shell.
+		/// </summary>
+		public void ShowSettings()
+		{
+			ShowSettings(this);
+		}
+
+		/// <summary>
+		/// Opens the settings dialog on the current configuration, modal over the given window.
+		/// </summary>
+		public static void ShowSettings(Form owner)
+		{
+			using (SettingsForm settings = new SettingsForm())
+			{
+				settings.LoadConfig(DradeVik.Tplus.Settings.GetXmlSource());
+				settings.ShowDialog(owner);
+			}
+		}
+
+		/// <summary>
 		/// Hides an MDI view; it stays open and can be shown again by its name.
 		/// </summary>
 		public void HideView(Form view)

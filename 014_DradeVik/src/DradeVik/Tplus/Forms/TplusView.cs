@@ -76,7 +76,7 @@ namespace DradeVik.Tplus.Forms {
             this.bt_settings.Name = "bt_settings";
             this.bt_settings.Size = new System.Drawing.Size(152, 32);
             this.bt_settings.TabIndex = 20;
-            this.bt_settings.Text = Resources.TextResources.GetText(255, "Einstellung", new object[0]);
+            this.bt_settings.Text = DradeVik.Resources.TextResources.GetText(255, "Einstellung", new object[0]);
             this.bt_settings.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.bt_settings.Click += new System.EventHandler(this.OnClick_bt_settings);
             // 
@@ -92,7 +92,7 @@ namespace DradeVik.Tplus.Forms {
             this.bt_close.Name = "bt_close";
             this.bt_close.Size = new System.Drawing.Size(152, 32);
             this.bt_close.TabIndex = 19;
-            this.bt_close.Text = Resources.TextResources.GetText(78, "Ende", new object[0]);
+            this.bt_close.Text = DradeVik.Resources.TextResources.GetText(78, "Ende", new object[0]);
             this.bt_close.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.bt_close.Click += new System.EventHandler(this.OnClick_bt_close);
             // 
@@ -132,7 +132,7 @@ namespace DradeVik.Tplus.Forms {
             this.Controls.Add(this.pn_InnerMenu);
             this.Controls.Add(this._toolBar);
             this.Name = "TplusView";
-            this.Text = Resources.TextResources.GetText(332, "TplusView", new object[0]);
+            this.Text = DradeVik.Resources.TextResources.GetText(332, "TplusView", new object[0]);
             this.pn_InnerMenu.ResumeLayout(false);
             this.ResumeLayout(false);
         }
@@ -142,8 +142,8 @@ namespace DradeVik.Tplus.Forms {
             // Exact type match, so an MDI parent derived from StartupForm takes the else branch
             // and the view closes instead of being hidden.
             if (MdiParent != null
-                && MdiParent.GetType() == typeof(StartupForm)) {
-                ((StartupForm)MdiParent).HideView(this);
+                && MdiParent.GetType() == typeof(TachoPlus.Fleet.StartupForm)) {
+                ((TachoPlus.Fleet.StartupForm)MdiParent).HideView(this);
             } else {
                 Close();
             }
@@ -155,10 +155,10 @@ namespace DradeVik.Tplus.Forms {
         /// </summary>
         private void OnClick_bt_settings(object sender, System.EventArgs e) {
             if (MdiParent != null
-                && MdiParent.GetType() == typeof(StartupForm)) {
-                ((StartupForm)MdiParent).ShowSettings();
+                && MdiParent.GetType() == typeof(TachoPlus.Fleet.StartupForm)) {
+                ((TachoPlus.Fleet.StartupForm)MdiParent).ShowSettings();
             } else {
-                StartupForm.ShowSettings(this);
+                TachoPlus.Fleet.StartupForm.ShowSettings(this);
             }
         }
     }
