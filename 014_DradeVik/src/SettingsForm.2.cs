@@ -750,6 +750,14 @@ public partial class SettingsForm : System.Windows.Forms.Form
         }
     }
 
+    /// <summary>
+    /// Shows the attestation pane (company and signer of the attestation of activities).
+    /// </summary>
+    public void OpenAttestationPane()
+    {
+        PropertyTree.SelectedPaneNode = pane_attestation.PaneNode;
+    }
+
     private void pane_attestation_Load(object sender, EventArgs e)
     {
 

@@ -9,10 +9,9 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Entities.Org.Extensions;
 using DradeVik.Tplus.Roules;
-using DradeVik.GUI;
 using DradeVik.Resources;
 
-namespace fleet
+namespace TachoPlus.Fleet
 {
 	public class SupplementEntry : Form
 	{

@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Printing;
+using Dradevik.Tplus.CustomConfig;
 
 namespace TachoPlus.Fleet
 {
@@ -83,7 +84,7 @@ namespace TachoPlus.Fleet
 
 
 		private SettingsForm		_SETTINGS_FRM = null;
-		private PrinterStatusDialog	_statusDialog = null;
+		private DradeVik.Windows.Forms.PrinterStatusDialog2	_statusDialog = null;
 
 
 		private System.Windows.Forms.Label label_company;
@@ -418,7 +419,7 @@ namespace TachoPlus.Fleet
 		private void LoadEventsFromDateToDate()
 		{
 			//Constants
-			SqlConnection conn = DataStoreService.GetInstance().getSqlConnection();
+			SqlConnection conn = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
 			string lf = Environment.NewLine;
 
 			//locals
@@ -573,7 +574,7 @@ namespace TachoPlus.Fleet
 		/// </summary>
 		private void getDriverInfos()
 		{
-			SqlConnection conn = DataStoreService.GetInstance().getSqlConnection();
+			SqlConnection conn = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
 
 			string statementText;
 			SqlCommand comReader;
@@ -1818,9 +1819,9 @@ namespace TachoPlus.Fleet
             }
             else
             {
-                DataStoreService srv = DataStoreService.GetInstance();
                 string sql = "UPDATE t_drivers SET drvlicnr = '" + textBox_id.Text.Replace("'", "''") + "' WHERE ix_driver = " + _ixDriver + ";";
-                srv.ExecNonQuerySql(sql);
+                using (SqlConnection srv = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+                    new SqlCommand(sql, srv).ExecuteNonQuery();
                 this.PrintDocument();
             }
         }
@@ -1853,7 +1854,7 @@ namespace TachoPlus.Fleet
             {
 				string ssprache = TextResources.CurrentLangCode;
 
-                PrinterStatusDialog statusDialog = new PrinterStatusDialog(listView_langs.CheckedItems.Count);
+                DradeVik.Windows.Forms.PrinterStatusDialog2 statusDialog = new DradeVik.Windows.Forms.PrinterStatusDialog2(listView_langs.CheckedItems.Count);
                 statusDialog.Show();
                 foreach (ListViewItem item in listView_langs.CheckedItems)
                 {
@@ -1866,7 +1867,7 @@ namespace TachoPlus.Fleet
                         if (!this._multiPrint)
                             this._multiPrint = true;
 
-                        statusDialog.StatusUpdate();
+                        statusDialog.updatePrinterSiteStatus();
                     }
                 }
 

@@ -16,22 +16,22 @@ namespace TachoPlus.Fleet
 		}
 
 		/// <summary>
-		/// Opens the settings dialog over the shell.
+		/// Opens the settings dialog over the shell; its result (the menu ends the program on Abort).
 		/// </summary>
-		public void ShowSettings()
+		public DialogResult ShowSettings()
 		{
-			ShowSettings(this);
+			return ShowSettings(this);
 		}
 
 		/// <summary>
 		/// Opens the settings dialog on the current configuration, modal over the given window.
 		/// </summary>
-		public static void ShowSettings(Form owner)
+		public static DialogResult ShowSettings(Form owner)
 		{
 			using (SettingsForm settings = new SettingsForm())
 			{
 				settings.LoadConfig(DradeVik.Tplus.Settings.GetXmlSource());
-				settings.ShowDialog(owner);
+				return settings.ShowDialog(owner);
 			}
 		}
 

@@ -254,8 +254,8 @@ namespace TachoPlus.Fleet {
 			event1.DateTime = new System.DateTime(day.Year, day.Month, day.Day, time.Hour, time.Minute, time.Second);
 			event2.DateTime = new System.DateTime(day2.Year, day2.Month, day2.Day, time2.Hour, time2.Minute, time2.Second);
 
-			event1.EventType = DradeVik.Tplus.EventTypes.Customer;
-			event2.EventType = DradeVik.Tplus.EventTypes.Customer;
+			event1.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Customer;
+			event2.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Customer;
 
 			// The pickers hold local time; both events are converted to UTC.
 			event1.DateTime = event1.DateTime.ToUniversalTime();
@@ -264,11 +264,11 @@ namespace TachoPlus.Fleet {
 			// A type outside these two cases leaves both subtypes at their default.
 			switch(this._type) {
 				case RegisterType.Mitternacht:
-					event1.EventSubType = DradeVik.Tplus.EventSubtypes.MidnightRegStart;
-					event2.EventSubType = DradeVik.Tplus.EventSubtypes.MidnightRegEnd; break;
+					event1.EventSubType = GaltaFen.DataContract.TachoGroups.EventSubtypes.MidnightRegStart;
+					event2.EventSubType = GaltaFen.DataContract.TachoGroups.EventSubtypes.MidnightRegEnd; break;
 				case RegisterType.Folgetag:
-					event1.EventSubType = DradeVik.Tplus.EventSubtypes.TomorowRegStart;
-					event2.EventSubType = DradeVik.Tplus.EventSubtypes.TomorowRegEnd; break;
+					event1.EventSubType = GaltaFen.DataContract.TachoGroups.EventSubtypes.TomorowRegStart;
+					event2.EventSubType = GaltaFen.DataContract.TachoGroups.EventSubtypes.TomorowRegEnd; break;
 			}
 			
 			// Handlers receive both events before DialogResult is set, which closes the modal
