@@ -478,6 +478,20 @@ namespace TachoPlus.DbConfigLib
         }
 
         /// <summary>
+        /// Item1: the server has geometry support (2008 and later); Item2: it can calculate the distance to a border
+        /// (2012 and later); read from the version of the server the connection string names (SettingsWrapper).
+        /// </summary>
+        public static Tuple<bool, bool> GetSupportForGeometryAndDistanceCalculation(string connectionString)
+        {
+            using (var conn = new SqlConnection(connectionString))
+            {
+                conn.Open();
+                return Tuple.Create(DradeVik.Tplus.Utils.StringUtils.HasSqlServerGeometrySupport(conn.ServerVersion),
+                    DradeVik.Tplus.Utils.StringUtils.HasSqlServerSupportForCalculationToBorder(conn.ServerVersion));
+            }
+        }
+
+        /// <summary>
         /// The server's default folder for new data files; before SQL Server 2012 (no
         /// InstanceDefaultDataPath) the folder of master's data file.
         /// </summary>

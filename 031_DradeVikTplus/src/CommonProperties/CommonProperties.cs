@@ -20,6 +20,8 @@ namespace DradeVik.Tplus.CommonProperties
 
         public bool HasSqlServerGeometrySupport { get; set; }
 
+        public bool HasSupportForCalcDistanceToBorder { get; set; }
+
         public string GeoSupportDatabaseName { get; set; }
 
         public bool CalculateImpreciseGeoLocationsOnSave { get; set; }

@@ -715,16 +715,16 @@ namespace DradeVik.GlobalSetting
         /// <param name="userIdOrigin"></param>
         /// <param name="userIdTarget"></param>
         /// <returns></returns>
-        public bool CopyUserSettings(SqlConnection dbConnection, long userIdOrigin, long userIdTarget)
+        public bool CopyUserSettings(SqlConnection dbConnection, long userIdOrigin, long userIdTarget, string excludeSection = "")
         {
-            // Both ids are wrapped with empty labels and role 0 and passed to CopyUsers with no
-            // excluded section and setGlobal true, so the target also receives the role bit set
+            // Both ids are wrapped with empty labels and role 0 and passed to CopyUsers with the
+            // excluded section (none by default) and setGlobal true, so the target also receives the role bit set
             // there.
             UserSelector origin = new UserSelector(string.Empty, userIdOrigin, 0, true);
             List<UserSelector> target = new List<UserSelector>();
             target.Add(new UserSelector(string.Empty, userIdTarget, 0, true));
 
-            return CopyUsers(dbConnection, origin, target, string.Empty, true);
+            return CopyUsers(dbConnection, origin, target, excludeSection, true);
         }
 
         /// <summary>
@@ -1194,6 +1194,14 @@ namespace DradeVik.GlobalSetting
                 result = new GlobalSettingItem("", name, type, value);
             }
             return result;
+        }
+
+        /// <summary>
+        /// Every item loaded, of every section and kind (SettingsWrapper.LoadUserGSettings).
+        /// </summary>
+        public List<GlobalSettingItem> GetAll()
+        {
+            return _paramList;
         }
 
         /// <summary>

@@ -89,9 +89,9 @@ namespace TPlus.Wrapper.Settings
                 // Load, save everything, then load again, so the returned list reflects what is
                 // actually stored after the save rather than only what was read.
                 var settings = new CommonSettings();
-                settings.LoadFromDatabase(wrapper.Connection, _userId);
-                settings.SaveAll(wrapper.Connection);
-                settings.LoadFromDatabase(wrapper.Connection, _userId);
+                settings.LoadFromDatabase(wrapper.Connection, _userId, STypes.All);
+                settings.SaveAll(wrapper.Connection, true);
+                settings.LoadFromDatabase(wrapper.Connection, _userId, STypes.All);
                 return settings.GetAll();
             }
         }
@@ -150,7 +150,7 @@ namespace TPlus.Wrapper.Settings
         private CommonSettings LoadFromDatabase(SqlConnectionWrapper wrapper)
         {
             var settings = new CommonSettings();
-            settings.LoadFromDatabase(wrapper.Connection, _userId);
+            settings.LoadFromDatabase(wrapper.Connection, _userId, STypes.All);
             return settings;
         }
     }
