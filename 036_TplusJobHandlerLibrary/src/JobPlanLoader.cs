@@ -210,6 +210,7 @@ EXECUTE sp_executesql @sqlString;
                     if (obj is JobExportUniversal)
                     {
                         webJobAction.ActionType = ActionType.Export;
+                        webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.Export;
                         webJobAction.ExportUniversal = (JobExportUniversal)obj;
                     }
                     else if (obj.GetType().BaseType == typeof(JobReport))
@@ -219,7 +220,7 @@ EXECUTE sp_executesql @sqlString;
                         Type t = obj.GetType();
                         if (t == typeof(JobReportInternalAnalyseView))
                         {
-                            webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.ReportsRoad;
+                            webJobAction.ReportType = GaltaFen.DataContract.Report.Enums.ReportType.AnalyseView;
                             webJobAction.ReportInternalAnalyseView = (JobReportInternalAnalyseView)obj;
                         }
                         else if (t == typeof(JobReportInternalArchivView))

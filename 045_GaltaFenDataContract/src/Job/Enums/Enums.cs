@@ -61,7 +61,11 @@ namespace GaltaFen.DataContract.Job.Enums
         Generated = 201,
 
         [Description("Report failed")] // CreateJobReport() in ReportBase.cs returns ActionResultStatus.
-        Failed = 204       // Report failed to generate with non recovering error e.g. that database access was denies
+        Failed = 204,       // Report failed to generate with non recovering error e.g. that database access was denies
+
+        // A name the tree uses that has no counterpart above: a member of its own (044's JobWrapper: a job with
+        // no result after its status-checking time, or one that can't be read).
+        STATUS_NO_DOWNLOAD_NO_FAIL = 205
     }
 
     /// <summary>

@@ -15,8 +15,7 @@ namespace GaltaFen.DataContract.Report.Enums
         Export,
 
         // Names the tree uses that have no counterpart above: members of their own.
-        Driver_Card_Offences_Translate = 5,
-        ReportsRoad = 6
+        Driver_Card_Offences_Translate = 5
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using DradeVik.Tplus;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Queries;
+using static DradeVik.Tplus.Utils.TimeUtils;
 using Tplus.JobHandlerLibrary;
 using Tplus.JobPlanCreator;
 using GaltaFen.DataContract;
@@ -84,7 +85,7 @@ namespace TPlus.Wrapper.Job
                 // The call succeeds only when the result row save returns a non-blank value.
                 return !string.IsNullOrWhiteSpace(JobResultSet.SaveIntoResultJobTable(ref st, 
                     reportJob.JobResultId.ToString(),
-                    EnumUtils.GetDescription(ActionResultStatus.STATUS_CHECK_RESULT),
+                    EnumUtils.GetDescription(ActionResultStatus.Created),
                     reportJob.ReportId,
                     reportJob.ConnectionString, 
                     ms.GetBuffer(),
@@ -111,7 +112,7 @@ namespace TPlus.Wrapper.Job
             AdHocJob adHocJob = (AdHocJob) JobPlanHandler.DeserializeObjectInMemoryStream(new MemoryStream(jobResult.AdHocJobObject));
             // Jobs that came from the archive auto-import keep that job type on rerun; all others
             // are requeued as ReportApp.
-            var result = CreateAdHocJob(adHocJob, adHocJob.OriginSource == OriginSource.ArchiveWebAppAutoImport ? JobType.AutoImportFromArchive : JobType.ReportApp);
+            var result = CreateAdHocJob(adHocJob, adHocJob.OriginSource == OriginSource.ImportAutoReport ? JobType.AutoImportReport : JobType.AdHocReport);
             JobResultSet.UpdateCreationDate(connectionString, jobResult.Id, DateTime.Now.ToUniversalTime());
             return result;
         }
@@ -207,14 +208,14 @@ namespace TPlus.Wrapper.Job
                 // waiting.
                 if (jobResult.ResultObject != null)
                 {
-                    jobResult.AdHocJob.Status = ActionResultStatus.STATUS_DONE;
+                    jobResult.AdHocJob.Status = ActionResultStatus.Generated;
                 }
                 else
                 {
-                    jobResult.AdHocJob.Status = ActionResultStatus.STATUS_CHECK_RESULT;
+                    jobResult.AdHocJob.Status = ActionResultStatus.Created;
                 }
 
-                if (jobResult.AdHocJob.Status == ActionResultStatus.STATUS_CHECK_RESULT)
+                if (jobResult.AdHocJob.Status == ActionResultStatus.Created)
                 {
                     var creationDate =
                         DateTime.SpecifyKind(jobResult.CreationDate, DateTimeKind.Unspecified);
@@ -279,7 +280,7 @@ namespace TPlus.Wrapper.Job
             string sqlScript = $@"
 SELECT TOP(1) [creation_date]
 FROM [t_jobs]
-WHERE [count_retries] < 6 AND [type] in ({(int)JobType.ReportApp},{(int)JobType.AutoScheduledReport},{(int)JobType.AutoImportFromArchive})
+WHERE [count_retries] < 6 AND [type] in ({(int)JobType.AdHocReport},{(int)JobType.ScheduledReport},{(int)JobType.AutoImportReport})
 ORDER BY [creation_date]";
 
             using (SqlConnectionWrapper connectionWrapper = new SqlConnectionWrapper(_connectionString, IsolationLevel.Unspecified))
@@ -315,8 +316,8 @@ ORDER BY [creation_date]";
 
             string sqlScript = $@"
 SELECT 
-	(SELECT COUNT(id) FROM [t_jobs] as j WHERE j.[count_retries] < 6 AND [type] in ({(int)JobType.ReportApp},{(int)JobType.AutoScheduledReport},{(int)JobType.AutoImportFromArchive})) + 
-	(SELECT COUNT(id) FROM [t_jobs_split] as j WHERE j.[count_retries] < 6 AND [type] in ({(int)JobType.ReportApp},{(int)JobType.AutoScheduledReport},{(int)JobType.AutoImportFromArchive}))
+	(SELECT COUNT(id) FROM [t_jobs] as j WHERE j.[count_retries] < 6 AND [type] in ({(int)JobType.AdHocReport},{(int)JobType.ScheduledReport},{(int)JobType.AutoImportReport})) + 
+	(SELECT COUNT(id) FROM [t_jobs_split] as j WHERE j.[count_retries] < 6 AND [type] in ({(int)JobType.AdHocReport},{(int)JobType.ScheduledReport},{(int)JobType.AutoImportReport}))
 as reportsCount
 ";
             using (SqlConnectionWrapper connectionWrapper = new SqlConnectionWrapper(_connectionString, IsolationLevel.Unspecified))
@@ -346,11 +347,11 @@ as reportsCount
             // list.
             bool all = !adHoc && !autoImport && !scheduled;
             if (adHoc || all)
-                jobTypes.Add(JobType.ReportApp);
+                jobTypes.Add(JobType.AdHocReport);
             if (autoImport || all)
-                jobTypes.Add(JobType.AutoImportFromArchive);
+                jobTypes.Add(JobType.AutoImportReport);
             if (scheduled || all)
-                jobTypes.Add(JobType.AutoScheduledReport);
+                jobTypes.Add(JobType.ScheduledReport);
 
             // The end date is taken as a whole day. A midnight value becomes 23:59:59 of the same
             // day, so that day's logs fall inside the inclusive upper bound.
@@ -479,7 +480,8 @@ ORDER BY
             });
             webJobPlan.Actions?.ForEach(webJobAction =>
             {
-                if (webJobAction.ActionType == ActionType.AdHoc || webJobAction.ActionType == ActionType.AutoScheduledReport)
+                // Reports, and exports (an action of their own in 045, reports of type Export before).
+                if (webJobAction.ActionType == ActionType.Report || webJobAction.ActionType == ActionType.Export)
                 {
                     if (webJobAction.ReportType == ReportType.AnalyseView ||
                         webJobAction.ReportType == ReportType.ArchiveView ||
@@ -493,7 +495,7 @@ ORDER BY
                             webJobAction.ReportType = ReportType.AnalyseView;
                             webJobAction.ReportInternalAnalyseView.ConnectionString = connectionString;
                             webJobAction.ReportInternalAnalyseView.CustomerDatabaseId = customerDatabaseId;
-                            webJobAction.ReportInternalAnalyseView.OriginSource = OriginSource.ReportWebApp;
+                            webJobAction.ReportInternalAnalyseView.OriginSource = OriginSource.JobPlanReport;
                             webJobAction.ReportInternalAnalyseView.TplusUserId = tplusUserId;
                             webJobAction.ReportInternalAnalyseView.TplusUser = tplusUser;
                             webJobAction.ReportInternalAnalyseView.TplusPassword = tplusPassword;
@@ -510,7 +512,7 @@ ORDER BY
                             webJobAction.ReportType = ReportType.ArchiveView;
                             webJobAction.ReportInternalArchivView.ConnectionString = connectionString;
                             webJobAction.ReportInternalArchivView.CustomerDatabaseId = customerDatabaseId;
-                            webJobAction.ReportInternalArchivView.OriginSource = OriginSource.ReportWebApp;
+                            webJobAction.ReportInternalArchivView.OriginSource = OriginSource.JobPlanReport;
                             webJobAction.ReportInternalArchivView.TplusUserId = tplusUserId;
                             webJobAction.ReportInternalArchivView.TplusUser = tplusUser;
                             webJobAction.ReportInternalArchivView.TplusPassword = tplusPassword;
@@ -526,7 +528,7 @@ ORDER BY
                             webJobAction.ReportType = ReportType.ArchiveView;
                             webJobAction.ReportTrp.ConnectionString = connectionString;
                             webJobAction.ReportTrp.CustomerDatabaseId = customerDatabaseId;
-                            webJobAction.ReportTrp.OriginSource = OriginSource.ReportWebApp;
+                            webJobAction.ReportTrp.OriginSource = OriginSource.JobPlanReport;
                             webJobAction.ReportTrp.TplusUserId = tplusUserId;
                             webJobAction.ReportTrp.TplusUser = tplusUser;
                             webJobAction.ReportTrp.TplusPassword = tplusPassword;
@@ -538,19 +540,19 @@ ORDER BY
                     }
                     else if (webJobAction.ReportType == ReportType.Export)
                     {
-                        // ExportJob must be non-null when ReportType is Export; unlike the views
+                        // ExportUniversal must be non-null when ReportType is Export; unlike the views
                         // above, it is not checked.
-                        webJobAction.ExportJob.ConnectionString = connectionString;
-                        webJobAction.ExportJob.CustomerDatabaseId = customerDatabaseId;
-                        webJobAction.ExportJob.OriginSource = OriginSource.ReportWebApp;
-                        webJobAction.ExportJob.TplusUserId = tplusUserId;
-                        webJobAction.ExportJob.TplusUser = tplusUser;
-                        webJobAction.ExportJob.TplusPassword = tplusPassword;
-                        webJobAction.ExportJob.ExpertMode = webJobPlan.ExpertMode;
-                        webJobAction.ExportJob.NotificationAction = notificationAction;
-                        webJobAction.JobObject = JobPlanHandler.SerializeObject(webJobAction.ExportJob);
+                        webJobAction.ExportUniversal.ConnectionString = connectionString;
+                        webJobAction.ExportUniversal.CustomerDatabaseId = customerDatabaseId;
+                        webJobAction.ExportUniversal.OriginSource = OriginSource.JobPlanReport;
+                        webJobAction.ExportUniversal.TplusUserId = tplusUserId;
+                        webJobAction.ExportUniversal.TplusUser = tplusUser;
+                        webJobAction.ExportUniversal.TplusPassword = tplusPassword;
+                        webJobAction.ExportUniversal.ExpertMode = webJobPlan.ExpertMode;
+                        webJobAction.ExportUniversal.NotificationAction = notificationAction;
+                        webJobAction.JobObject = JobPlanHandler.SerializeObject(webJobAction.ExportUniversal);
                     }
-                } else if (webJobAction.ActionType == ActionType.ExecELDDownload)
+                } else if (webJobAction.ActionType == ActionType.ApiTask)
                 {
                     webJobAction.ApiTask.CustomerDatabaseId = customerDatabaseId;
                     webJobAction.ApiTask.TplusUserId = tplusUserId;
@@ -666,7 +668,7 @@ ORDER BY
 
             // Only unread auto-import results that carry a summary are counted. ToList ends the
             // database-side part before the JSON summaries are deserialized in memory.
-            return _masterDataDetails.GetJobResults(commonProperties, customerDatabaseId, lastPlanExecution, System.Data.SqlTypes.SqlDateTime.MaxValue.Value, false, OriginSource.ArchiveWebAppAutoImport)
+            return _masterDataDetails.GetJobResults(commonProperties, customerDatabaseId, lastPlanExecution, System.Data.SqlTypes.SqlDateTime.MaxValue.Value, false, OriginSource.ImportAutoReport)
                 .Where(x=> !string.IsNullOrEmpty(x.SummaryInfo) && !x.SummaryRead)
                 .Select(x=>x.SummaryInfo)
                 .ToList()
@@ -698,7 +700,7 @@ ORDER BY
             // The count covers all dates and passes true for showAllFiles, while
             // GetAutoReportSummary passes false and a start date. The two numbers can therefore
             // differ.
-            return _masterDataDetails.GetJobResults(commonProperties, customerDatabaseId, System.Data.SqlTypes.SqlDateTime.MinValue.Value, System.Data.SqlTypes.SqlDateTime.MaxValue.Value, true, OriginSource.ArchiveWebAppAutoImport)
+            return _masterDataDetails.GetJobResults(commonProperties, customerDatabaseId, System.Data.SqlTypes.SqlDateTime.MinValue.Value, System.Data.SqlTypes.SqlDateTime.MaxValue.Value, true, OriginSource.ImportAutoReport)
                 .Where(x=> !string.IsNullOrEmpty(x.SummaryInfo) && !x.SummaryRead)
                 .Count();
         }
