@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Reflection;
+using System.Runtime.Serialization;
+using GaltaFen.DataContract.CommonProperties;
 using GaltaFen.DataContract.Job;
 using GaltaFen.DataContract.Notification;
 using GaltaFen.DataContract.Report.Enums;
+using GaltaFen.DataContract.TachoGroups;
 using Tplus.JobHandlerLibrary;
+using TPlus.Wrapper.Calendar;
 using TPlus.Wrapper.Job;
 using Xunit;
 
@@ -52,6 +56,30 @@ namespace TachoPlus.Tests
             var export = Assert.IsType<JobExportUniversal>(JobPlanHandler.DeserializeObject(web.Actions[1].JobObject));
             Assert.Equal((';', customer, "disponent", OriginSource.JobPlanReport), (export.DelimitedChar, export.CustomerDatabaseId, export.TplusUser, export.OriginSource));
             Assert.Equal("dispo@localhost", ((NotificationAction)JobPlanHandler.DeserializeObject(web.Notifications[0].NotificationObject)).CustomEmail);
+        }
+
+        private static T Attestation<T>(string rule, params object[] args) =>
+            (T)typeof(AttestationOfActivitiesWrapper).GetMethod(rule, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(FormatterServices.GetUninitializedObject(typeof(AttestationOfActivitiesWrapper)), args);
+
+        [Fact]
+        public void AnAttestationRunsFromTheEndOfTheLastActivityBeforeItToTheFirstActivityAfterIt()
+        {
+            // The driver's events as Init loads them (display time): work and driving on Monday until 11:00,
+            // a pause (recorded twice), driving again on Saturday at 05:30.
+            EventDateTimeSubType At(int day, int hour, int minute, EventSubtypes subtype) =>
+                new EventDateTimeSubType { EventDateTime = new DateTime(2026, 3, day, hour, minute, 0), Subtype = subtype };
+            var events = Attestation<List<EventDateTimeSubType>>("LinkDoubleEvents", new List<EventDateTimeSubType>
+            {
+                At(9, 6, 0, EventSubtypes.DriverWork), At(9, 7, 0, EventSubtypes.DriverDrive), At(9, 11, 0, EventSubtypes.DriverPause),
+                At(9, 11, 30, EventSubtypes.CoDriverPause), At(14, 5, 30, EventSubtypes.DriverDrive), At(14, 6, 0, EventSubtypes.DriverDrive),
+            });
+
+            Assert.Equal(4, events.Count);
+            Assert.Equal(new DateTime(2026, 3, 9, 11, 0, 0), Attestation<DateTime>("GetFromDate", events, new DateTime(2026, 3, 9)));
+            Assert.Equal(new DateTime(2026, 3, 14, 5, 30, 0), Attestation<DateTime>("GetToDate", events, new DateTime(2026, 3, 13)));
+            // With no activity around the period it covers the requested days whole.
+            Assert.Equal(new DateTime(2026, 3, 2), Attestation<DateTime>("GetFromDate", events, new DateTime(2026, 3, 2)));
         }
     }
 }

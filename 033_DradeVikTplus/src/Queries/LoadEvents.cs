@@ -120,6 +120,26 @@ namespace DradeVik.Tplus.Queries
             return DateTime.SpecifyKind(userTime, DateTimeKind.Unspecified).ToUtctime(ShowUtc, timeZoneInfo);
         }
 
+        /// <summary>
+        /// The driver's events (its cards' identifications, as Load) from fromDate up to toDate, both ends
+        /// included, in time order: a reader of edatetime and esubtype on the caller's connection, which
+        /// stays open until the caller closes it.
+        /// </summary>
+        public static SqlDataReader LoadEventsFromDateToDate(SqlConnection connection, long driverId, DateTime fromDate, DateTime toDate)
+        {
+            var command = new SqlCommand(@"
+                select e.edatetime, e.esubtype
+                from t_events e
+                inner join t_actuators_ids ai on ai.id = e.actuator_id
+                where ai.actuator = @id and e.edatetime >= @from and e.edatetime <= @to
+                order by e.edatetime, e.ix_event", connection);
+            command.CommandTimeout = 180;
+            command.Parameters.AddWithValue("@id", driverId);
+            command.Parameters.Add("@from", SqlDbType.DateTime).Value = fromDate;
+            command.Parameters.Add("@to", SqlDbType.DateTime).Value = toDate;
+            return command.ExecuteReader();
+        }
+
         private static Event Create(SqlDataReader reader)
         {
             var e = Event.CreateDeep(reader.GetFieldValue<long>("ix_event"), reader.GetFieldValue<long>("stamp"), reader.GetFieldValue<long>("reference"));

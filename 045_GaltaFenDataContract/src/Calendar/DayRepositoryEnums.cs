@@ -115,6 +115,10 @@ namespace GaltaFen.DataContract.Calendar
         OtherActivityThanDrive = 16,
         VacationOrRest = 17,
         Standby = 18,
+
+        // A name the tree uses that has no counterpart above: a member of its own (044's AttestationOfActivitiesWrapper:
+        // a day with no absence to attest).
+        NoAttestation = 19
     }
 
     /// <summary>
