@@ -24,6 +24,8 @@ using DradeVik.Tplus.Reader;
 using DradeVik.Tplus.Entities.SmartCards;
 using DradeVik.Tplus.SCard;
 
+namespace TachoPlus.Fleet
+{
 public partial class ArchiveView : System.Windows.Forms.Form
 {
     private void UpdateDriverVehicleFilter()
@@ -827,4 +829,5 @@ public partial class ArchiveView : System.Windows.Forms.Form
     }
 
 
+}
 }

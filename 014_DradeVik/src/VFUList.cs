@@ -6,7 +6,8 @@ using System.Windows.Forms;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Scans;
+using TachoPlus.Parser;
+using GaltaFen.DataContract.TachoGroups;
 
 /// <summary>
 /// Summary description for VFUList.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using DradeVik.Melrilin;
+using GaltaFen.DataContract.TachoGroups;
 
 /// <summary>
 /// Removes manual corrections between the two times; startDTime is expected to precede endDTime.

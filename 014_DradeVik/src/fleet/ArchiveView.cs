@@ -26,7 +26,7 @@ using DradeVik.Tplus.Scans;
 using DradeVik.Windows.Forms;
 using SpecialRuleImageFromServerForm = fleet.SpecialRuleImageFromServerForm;
 
-namespace fleet
+namespace TachoPlus.Fleet
 {
 	public partial class ArchiveView : System.Windows.Forms.Form
 	{

@@ -1,4 +1,4 @@
-namespace DradeVik.Melrilin
+namespace DradeVik.Tplus
 {
     /// <summary>
     /// Values index into the toolbar image list, so member order must match the order of the images

@@ -15,7 +15,7 @@ using DradeVik.GUI;
 using Org = DradeVik.Tplus.Entities.Org;
 using DataRelation = DradeVik.Tplus.Data.DataRelation;
 
-namespace DradeVik.Tplus
+namespace TachoPlus.Fleet
 {
 	public partial class ArchiveView  : System.Windows.Forms.Form
 	{

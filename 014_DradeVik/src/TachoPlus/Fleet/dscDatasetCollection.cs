@@ -1,4 +1,5 @@
 using System;
+using TplusPersonal.Exporting.DSC;
 using System.Collections;
 
 namespace TachoPlus.Fleet
@@ -606,14 +607,14 @@ namespace TachoPlus.Fleet
                     line += ((DSCDataset)_list[cnt]).DriverFirstName;
                     line += ((DSCDataset)_list[cnt]).VehicleRegistration;
                     line += ((DSCDataset)_list[cnt]).TachoID;
-                    line += ((DSCDataset)_list[cnt]).getFieldString(((int)((DSCDataset)_list[cnt]).DSCEventSubType).ToString(), 2, "0", DSCDataset.fillAlign.alignRight);
+                    line += DSCDataset.getFieldString(((int)((DSCDataset)_list[cnt]).DSCEventSubType).ToString(), 2, "0", DSCDataset.fillAlign.alignRight);
                     line += ((DSCDataset)_list[cnt]).EventStartDate;
                     line += ((DSCDataset)_list[cnt]).EventStartTime;
                     line += ((DSCDataset)_list[cnt]).Duration;
                     line += ((DSCDataset)_list[cnt]).PlaceBegin;
                     line += ((DSCDataset)_list[cnt]).PlaceEnd;
                     line += ((DSCDataset)_list[cnt]).OdoMeter;
-                    line += ((DSCDataset)_list[cnt]).getFieldString(((int)((DSCDataset)_list[cnt]).DSCEventType).ToString(), 2, "0", DSCDataset.fillAlign.alignRight);
+                    line += DSCDataset.getFieldString(((int)((DSCDataset)_list[cnt]).DSCEventType).ToString(), 2, "0", DSCDataset.fillAlign.alignRight);
                     line += ((DSCDataset)_list[cnt]).TeamFlag;
 
                     // Lines are separated by a newline, and there is no newline after the last

@@ -1,4 +1,4 @@
-namespace DradeVik.Melrilin.Archive
+namespace DradeVik.Tplus.Archive
 {
     /// <summary>
     /// Explicit values suggest the codes are stored per day, so existing numbers should stay fixed.
