@@ -11,18 +11,19 @@ using System.Globalization;
 
 using DradeVik.Windows.Forms;
 using DradeVik.Printing;
-using DradeVik.Tplus.UserAccounts;
 using DradeVik.Tplus.Licenses.LicenceUtils;
-using DradeVik.Tplus.Settings;
 using DradeVik.Tplus.Data;
-using DradeVik.String;
-using DradeVik.RegistryUtility;
 using DradeVik.Resources;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Logger;
-using DradeVik.Tplus.Reader;
-using DradeVik.Tplus.Entities.SmartCards;
-using DradeVik.Tplus.SCard;
+using DradeVik.Tplus;
+using DradeVik.Tplus.Utils;
+using Tplus.Reader;
+using TachoPlus.Parser;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
+using TachoPlus.Licensing;
+using Credential = TachoPlus.SharedControls.Credential;
 
 namespace TachoPlus.Fleet
 {

@@ -9,9 +9,7 @@ using Microsoft.Win32;
 
 using DradeVik;
 using DradeVik.Resources;
-using DradeVik.GUI;
 using DradeVik.Data;
-using DradeVik.RegistryUtility;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Roules;
@@ -19,12 +17,20 @@ using DradeVik.Tplus.Licenses.LicenceUtils;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Events;
-using DradeVik.Tplus.Scan;
 using DradeVik.Crypto;
 using DradeVik.Tplus.Scans;
 using DradeVik.Windows.Forms;
-using SpecialRuleImageFromServerForm = fleet.SpecialRuleImageFromServerForm;
+using DradeVik.Tplus.Utils;
+using Tplus.Reader;
+using TachoPlus.Parser;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using Illustrator = TachoPlus.Personal.Illustrator;
+using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
+using ReferenceTypes = GaltaFen.DataContract.ReferenceTypes;
+using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
+using EventTypes = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes;
+using TachoPlus.Licensing;
+using Credential = TachoPlus.SharedControls.Credential;
 
 namespace TachoPlus.Fleet
 {

@@ -3,17 +3,23 @@ using System.Windows.Forms;
 using System.Data;
 using System.Resources;
 
-using DradeVik.Tplus.DriverSupplement;
 
 using DradeVik.Tplus;
 using DradeVik.Tplus.Archive;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.Components;
 using DradeVik.Tplus.Entities;
-using DradeVik.GUI;
 
 using Org = DradeVik.Tplus.Entities.Org;
 using DataRelation = DradeVik.Tplus.Data.DataRelation;
+using DradeVik.Tplus.Utils;
+using Tplus.Reader;
+using TachoPlus.Parser;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using ReferenceTypes = GaltaFen.DataContract.ReferenceTypes;
+using DBParsedStates = GaltaFen.DataContract.DBParsedStates;
+using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
+using EventTypes = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes;
+using ArchiveCodes = GaltaFen.DataContract.Calendar.ArchiveCodes;
 
 namespace TachoPlus.Fleet
 {

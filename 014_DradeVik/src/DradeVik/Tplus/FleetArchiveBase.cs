@@ -6,15 +6,14 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
 using DradeVik.Commons;
-using DradeVik.Commons.Forms;
 using DradeVik.Resources;
 using DradeVik.Tplus;
-using DradeVik.Tplus.Dbaccess;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Cache;
 using DradeVik.Tplus.Archive;
 using DradeVik.Tplus.Roules;
 using DradeVik.Data;
+using GaltaFen.DataContract.Calendar;
+using Illustrator = TachoPlus.Personal.Illustrator;
 
 namespace DradeVik.Tplus
 {
@@ -44,7 +43,7 @@ namespace DradeVik.Tplus
 		private int _daysWidth;
 		private Font _font;
 		private Font _fontB;
-		private DriverSupplement.DriverSupplementTyps _supplType = new DriverSupplement.DriverSupplementTyps();
+		private DradeVik.Tplus.Queries.DriverSupplementTyps _supplType = new DradeVik.Tplus.Queries.DriverSupplementTyps();
 		public System.Windows.Forms.ImageList _imageList_events;
 		public string Title;
 
@@ -498,8 +497,8 @@ namespace DradeVik.Tplus
 
 		public void SetEmptyCode(DateTime from, DateTime to)
 		{
-			SetWorkCode(from,to,DriverSupplement.SupplementsCategory.SupplementWork,0);
-			SetWorkCode(from,to,DriverSupplement.SupplementsCategory.SupplementAbcence,0);
+			SetWorkCode(from,to,SupplementsCategory.SupplementWork,0);
+			SetWorkCode(from,to,SupplementsCategory.SupplementAbcence,0);
 		}
 
 		/// <summary>
@@ -507,7 +506,7 @@ namespace DradeVik.Tplus
 		/// sets it even on weekends. Each date must exist in every key's collection, or dayData is
 		/// null.
 		/// </summary>
-		public void SetWorkCode(DateTime from, DateTime to, DriverSupplement.SupplementsCategory cat, int code)
+		public void SetWorkCode(DateTime from, DateTime to, SupplementsCategory cat, int code)
 		{
 			for(DateTime dat = from; dat <= to; dat = dat.AddDays(1))
 			{

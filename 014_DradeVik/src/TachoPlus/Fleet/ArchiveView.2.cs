@@ -10,9 +10,15 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org.Extensions;
 using DradeVik.Tplus.Licenses;
 using DradeVik.Tplus.Roules;
-using DradeVik.Tplus.Wrc.Form;
 using System.Data.SqlClient;
 using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
+using DradeVik.Tplus.Utils;
+using Tplus.Reader;
+using TachoPlus.Parser;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using Illustrator = TachoPlus.Personal.Illustrator;
+using SupplementsCategory = GaltaFen.DataContract.Calendar.SupplementsCategory;
+using TachoPlus.Licensing;
 
 namespace TachoPlus.Fleet
 {
@@ -244,7 +250,7 @@ namespace TachoPlus.Fleet
                 keyVehicle = _cKey;
                 // The day code is written to the view and then the same range is stored as
                 // supplements with the per-day target time, so both stay in step.
-                _archill.SetWorkCode(_cursorDateA, _cursorDateE, DriverSupplement.SupplementsCategory.SupplementAbcence, 1);
+                _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 1);
 
                 System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
                 // The target is one fifth of the driver's weekly target time, truncated to whole
@@ -256,7 +262,7 @@ namespace TachoPlus.Fleet
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
-                    DriverSupplement.SupplementsCategory.SupplementAbcence,
+                    SupplementsCategory.SupplementAbcence,
                     1,
                     SupplementModes.ForAccounting,
                     DriverRoules.FormatTimeSpan(target),
@@ -274,7 +280,7 @@ namespace TachoPlus.Fleet
             else if (_comboBox_Filter.SelectedIndex > 0)
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-                _archill.SetWorkCode(_cursorDateA, _cursorDateE, DriverSupplement.SupplementsCategory.SupplementAbcence, 1);
+                _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 1);
 
                 System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
@@ -284,7 +290,7 @@ namespace TachoPlus.Fleet
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
-                    DriverSupplement.SupplementsCategory.SupplementAbcence,
+                    SupplementsCategory.SupplementAbcence,
                     1,
                     SupplementModes.ForAccounting,
                     DriverRoules.FormatTimeSpan(target),
@@ -335,7 +341,7 @@ namespace TachoPlus.Fleet
                 keyVehicle = _cKey;
                 // Non-driving work is stored with SupplementModes.None, unlike annual leave, which
                 // uses ForAccounting.
-                _archill.SetWorkCode(_cursorDateA, _cursorDateE, DriverSupplement.SupplementsCategory.SupplementWork, 1);
+                _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementWork, 1);
                 System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
@@ -344,7 +350,7 @@ namespace TachoPlus.Fleet
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
-                    DriverSupplement.SupplementsCategory.SupplementWork,
+                    SupplementsCategory.SupplementWork,
                     1,
                     SupplementModes.None,
                     DriverRoules.FormatTimeSpan(target),
@@ -359,7 +365,7 @@ namespace TachoPlus.Fleet
             else if (_comboBox_Filter.SelectedIndex > 0)
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-                _archill.SetWorkCode(_cursorDateA, _cursorDateE, DriverSupplement.SupplementsCategory.SupplementWork, 1);
+                _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementWork, 1);
 
                 System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
@@ -369,7 +375,7 @@ namespace TachoPlus.Fleet
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
-                    DriverSupplement.SupplementsCategory.SupplementWork,
+                    SupplementsCategory.SupplementWork,
                     1,
                     SupplementModes.None,
                     DriverRoules.FormatTimeSpan(target),
@@ -721,7 +727,7 @@ namespace TachoPlus.Fleet
                 keyVehicle = _cKey;
                 // Sick leave uses absence code 4, where annual leave uses 1, and is stored with
                 // SupplementModes.None.
-                _archill.SetWorkCode(_cursorDateA, _cursorDateE, DriverSupplement.SupplementsCategory.SupplementAbcence, 4);
+                _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 4);
                 System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
@@ -730,7 +736,7 @@ namespace TachoPlus.Fleet
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
-                    DriverSupplement.SupplementsCategory.SupplementAbcence,
+                    SupplementsCategory.SupplementAbcence,
                     4,
                     SupplementModes.None,
                     DriverRoules.FormatTimeSpan(target),
@@ -744,7 +750,7 @@ namespace TachoPlus.Fleet
             else if (_comboBox_Filter.SelectedIndex > 0)
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-                _archill.SetWorkCode(_cursorDateA, _cursorDateE, DriverSupplement.SupplementsCategory.SupplementAbcence, 4);
+                _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 4);
                 System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
@@ -753,7 +759,7 @@ namespace TachoPlus.Fleet
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
-                    DriverSupplement.SupplementsCategory.SupplementAbcence,
+                    SupplementsCategory.SupplementAbcence,
                     4,
                     SupplementModes.None,
                     DriverRoules.FormatTimeSpan(target),

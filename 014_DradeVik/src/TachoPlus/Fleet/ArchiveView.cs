@@ -7,31 +7,23 @@ using System.Diagnostics;
 
 using DradeVik.Resources;
 using DradeVik.Printing;
-using DradeVik.Tplus.Base;
 using DradeVik.Tplus.Archive;
-using DradeVik.Tplus.DefaultTableStyles;
-using DradeVik.Tplus.DefaultForms;
 using DradeVik.Tplus.Roules;
 using DradeVik.Tplus.Licenses;
 using DradeVik.Tplus.Entities.Collections;
-using DradeVik.Tplus.Entities.Retrieve;
 using DradeVik.Data;
 using DradeVik.Windows.Forms;
-using DradeVik.Tplus.Entities.Data;
-using DradeVik.Tplus.Entities.Bussiness;
-using DradeVik.Tplus.Entities.Configuration;
-using DradeVik.Tplus.Reader.Base;
-using DradeVik.Tplus.VehicleManagement;
-using DradeVik.Tplus.Archive.Exporter;
-using DradeVik.Tplus.Archive.Report;
-using DradeVik.Tplus.Scan;
 using DradeVik.Tplus.Scans;
-using DradeVik.Tplus.Wrc;
-using DradeVik.Tplus.Wrc.Form;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
-using DradeVik.Tplus.Import;
 using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
+using DradeVik.Tplus;
+using DradeVik.Tplus.Utils;
+using Tplus.Reader;
+using TachoPlus.Parser;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using Illustrator = TachoPlus.Personal.Illustrator;
+using TachoPlus.Licensing;
 
 namespace TachoPlus.Fleet
 {

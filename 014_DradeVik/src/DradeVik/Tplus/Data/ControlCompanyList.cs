@@ -1,3 +1,6 @@
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using Illustrator = TachoPlus.Personal.Illustrator;
+using GaltaFen.DataContract.Calendar;
 using System;
 using System.Data;
 using System.Data.SqlClient;
@@ -8,8 +11,8 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
-using DradeVik.Tplus.Entities.Roules;
 using DradeVik.Resources;
+using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
 
 namespace DradeVik.Tplus.Data
 {
