@@ -35,5 +35,30 @@ namespace DradeVik.Tplus.Factories
                 return command.ExecuteNonQuery();
             }
         }
+
+        /// <summary>
+        /// The drivers' side of DeleteAllByVehicleIds (driverIds: a list of ids or a select of ix_driver).
+        /// </summary>
+        public static int DeleteAllByDriverIds(string driverIds, SqlConnection conn)
+        {
+            string sql = string.Format(@"
+                DECLARE @scheduleItemIds table(id int)
+                INSERT INTO @scheduleItemIds
+                SELECT distinct schedule_item_id FROM t_schedule_item_drivers WHERE driver_id in ({0});
+
+                DELETE FROM t_schedule_item_drivers WHERE driver_id in ({0});
+
+                DELETE FROM t_schedule_item
+                    WHERE id in (select id from @scheduleItemIds)
+                    and not exists (select 1 from t_schedule_item_vehicles v where v.schedule_item_id = t_schedule_item.id)
+                    and not exists (select 1 from t_schedule_item_drivers d where d.schedule_item_id = t_schedule_item.id);
+            ", driverIds);
+
+            using (var command = new SqlCommand(sql, conn))
+            {
+                command.CommandTimeout = 3600;
+                return command.ExecuteNonQuery();
+            }
+        }
     }
 }

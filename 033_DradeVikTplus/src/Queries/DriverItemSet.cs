@@ -414,6 +414,63 @@ namespace DradeVik.Tplus.Queries
             }
         }
 
+        /// <summary>
+        /// The driver side of VehicleItemSet.DeleteVehicleDependentData (driverIds: a list of ids or a select of
+        /// ix_driver, as GroupItemSet's group delete passes it; their events are deleted before): the drivers' tasks,
+        /// notes, supplements, attestations, licence checks and cards, day and week tables, Tima exceptions, log
+        /// entries, group links, card references and card ids, and then the drivers themselves.
+        /// </summary>
+        internal static int DeleteDriverDependentData(string driverIds, SqlConnection conn, SqlInfoMessageEventHandler onMessage = null)
+        {
+            Factories.ScheduleItemLoader.DeleteAllByDriverIds(driverIds, conn);
+
+            string sql = string.Format(@"
+            if exists (select * from t_drivers where ix_driver in ({0}))
+            begin
+                delete from t_driver_notes where driverid in ({0});
+                delete from t_driver_supplement where ix_driver in ({0});
+                delete from t_attestations where ix_driver in ({0});
+                delete from t_driving_licenses_checks where ix_driver in ({0});
+                delete from t_driving_licenses_RFID where ix_driver in ({0});
+                delete from t_timadayexceptions where id_driver in ({0});
+                delete from t_timarouleexceptions where id_driver in ({0});
+                delete from t_driver_day_messages where id_driver in ({0});
+                delete from t_driver_day_activity_status where id_driver in ({0});
+                delete from t_driver_day_activity_details where id_driver in ({0});
+                delete from t_driver_day_activities where driverid in ({0});
+                delete from t_driver_week_activities where driverid in ({0});
+                delete from t_driver_speeds_loaded where actuator in ({0});
+                delete from t_drivers_to_update where ix_driver in ({0});
+                delete from t_log where driverid in ({0});
+                update t_vehicle_supplement set ix_driver = null where ix_driver in ({0});
+                delete from t_driver_group where driverid in ({0});
+
+                delete from t_references where source_id in
+                    (select ix_identification from t_actuators_ids where actuator in ({0}) );
+
+                begin try
+                    -- will not delete if there are still referenced events
+                    DELETE FROM t_actuators_ids where actuator in ({0})
+
+                    delete from t from t_drivers t where not exists
+                        (select 1 from t_actuators_ids ai where actuator = t.ix_driver)
+                        and t.ix_driver in ({0});
+
+                    DELETE FROM t_actuators where ix_actuator in ({0})
+                end try
+                begin catch
+                    --ignore exception
+                end catch
+            end
+            ", driverIds);
+
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 3600;
+                return myCommand.ExecuteNonQuery();
+            }
+        }
+
         public static int DeleteDriversInImportLogTable(long driverId, SqlConnection conn)
         {
             string sql = @"IF	EXISTS (SELECT * FROM sysobjects WHERE id = OBJECT_ID(N't_log_import_drivers') AND OBJECTPROPERTY(id, N'IsUserTable') = 1)
