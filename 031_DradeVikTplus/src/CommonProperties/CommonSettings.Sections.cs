@@ -159,6 +159,7 @@ namespace DradeVik.Tplus.CommonProperties
         public SectionKeyScanner KeyScanner => new SectionKeyScanner(this);
         public SectionBkrFQ BkrFQ => new SectionBkrFQ(this);
         public SectionReport108 Report108 => new SectionReport108(this);
+        public SectionReport109 Report109 => new SectionReport109(this);
         public SectionDriverMonthlyExtendedFilter DriverMonthlyExtendedFilter => new SectionDriverMonthlyExtendedFilter(this);
         public SectionInstantViewOptions InstantViewOptions => new SectionInstantViewOptions(this);
         public SectionExportImportGroup ExportImportGroup => new SectionExportImportGroup(this);
@@ -751,6 +752,15 @@ namespace DradeVik.Tplus.CommonProperties
             public void SetText1Lang(object languageId, string value) => Set("text1_" + languageId, value);
             public string GetText2Lang(object languageId, string defaultValue) => Get("text2_" + languageId, defaultValue);
             public void SetText2Lang(object languageId, string value) => Set("text2_" + languageId, value);
+        }
+
+        /// <summary> The rides-without-card report (044's RideWithoutCardLoader).</summary>
+        public class SectionReport109 : SettingsSection
+        {
+            public SectionReport109(CommonSettings settings) : base(settings, "Report109", STypes.UserGlobal) { }
+
+            /// <summary> Leaves out the periods of cards that are not driver cards (workshop cards).</summary>
+            public bool HideDriversFromWorkshopCards { get { return Get("hideDriversFromWorkshopCards", false); } set { Set("hideDriversFromWorkshopCards", value); } }
         }
 
         public class SectionDriverMonthlyExtendedFilter : SettingsSection

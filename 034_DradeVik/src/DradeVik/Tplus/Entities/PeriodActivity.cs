@@ -43,6 +43,9 @@ namespace DradeVik.Tplus.Entities
 
         /// <summary> The distance backed by vehicle unit data (set with VuData).</summary>
         public int VuDataKm;
+        /// <summary> The distance of the vehicle unit data for the card in the second slot (044's rides-without-card
+        /// table shows it); no rule of the build computes it yet.</summary>
+        public int VuDataSlot2Km;
         public bool VuData;
 
         public TimeSpan Drive;
@@ -458,6 +461,7 @@ namespace DradeVik.Tplus.Entities
             target.KmEnde = KmEnde;
             target.KmStartUtc = KmStartUtc;
             target.VuDataKm = VuDataKm;
+            target.VuDataSlot2Km = VuDataSlot2Km;
             target.VuData = VuData;
             target.Drive = Drive;
             target.OutDrive = OutDrive;
