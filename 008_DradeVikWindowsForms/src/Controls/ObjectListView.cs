@@ -71,6 +71,16 @@ namespace DradeVik.Windows.Forms.Controls
         /// <summary> Whether long cell text wraps over the row's lines.</summary>
         public bool WordWrap { get; set; }
 
+        /// <summary> The column takes the width the other columns leave free (a FreeSpaceProportion of 1).</summary>
+        public bool FillsFreeSpace
+        {
+            get => FreeSpaceProportion > 0;
+            set => FreeSpaceProportion = value ? 1 : 0;
+        }
+
+        /// <summary> Whether RebuildColumns shows the column (of the list's AllColumns).</summary>
+        public bool IsVisible { get; set; } = true;
+
         public object GetValue(object rowObject)
         {
             if (rowObject == null)
@@ -123,6 +133,26 @@ namespace DradeVik.Windows.Forms.Controls
         public object Model => Item?.RowObject;
     }
 
+    /// <summary> A cell of an ObjectListView and the object of its row.</summary>
+    public class CellEventArgs : EventArgs
+    {
+        public object Model { get; set; }
+
+        public OLVColumn Column { get; set; }
+    }
+
+    /// <summary> Asks for the tool tip of a cell: Text (null for none).</summary>
+    public class ToolTipShowingEventArgs : CellEventArgs
+    {
+        public string Text { get; set; }
+    }
+
+    /// <summary> How many row objects are looked at when a column's filter menu is built.</summary>
+    public class FilterMenuBuilder
+    {
+        public int MaxObjectsToConsider { get; set; } = 10000;
+    }
+
     /// <summary>
     /// A details ListView that shows a list of objects, one row each, through OLVColumn columns,
     /// with an optional model filter and cell images drawn on any column.
@@ -143,6 +173,52 @@ namespace DradeVik.Windows.Forms.Controls
         }
 
         public event EventHandler<CellClickEventArgs> CellClick;
+
+        /// <summary> Raised (with ShowItemToolTips) when the mouse rests on a row; the handler sets the tip's Text.</summary>
+        public event EventHandler<ToolTipShowingEventArgs> CellToolTipShowing;
+
+        public enum ColumnSelectBehaviour
+        {
+            None,
+            InlineMenu,
+            Submenu,
+            ModelDialog
+        }
+
+        /// <summary> Every column of the list, shown or not; RebuildColumns shows those IsVisible.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public List<OLVColumn> AllColumns { get; } = new List<OLVColumn>();
+
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public FilterMenuBuilder FilterMenuBuildStrategy { get; } = new FilterMenuBuilder();
+
+        /// <summary> A right click on the header offers the columns of AllColumns to show or hide.</summary>
+        [DefaultValue(false)]
+        public bool SelectColumnsOnRightClick { get; set; }
+
+        [DefaultValue(ColumnSelectBehaviour.None)]
+        public ColumnSelectBehaviour SelectColumnsOnRightClickBehaviour { get; set; }
+
+        /// <summary> The rows are shown in groups of this column's value.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public OLVColumn AlwaysGroupByColumn { get; set; }
+
+        /// <summary> The shown columns become the visible ones of AllColumns, in their order.</summary>
+        public void RebuildColumns()
+        {
+            BeginUpdate();
+            try
+            {
+                Columns.Clear();
+                foreach (var column in AllColumns.Where(c => c.IsVisible))
+                    Columns.Add(column);
+            }
+            finally
+            {
+                EndUpdate();
+            }
+            BuildList();
+        }
 
         /// <summary> The objects given by SetObjects, filtered or not.</summary>
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -247,7 +323,7 @@ namespace DradeVik.Windows.Forms.Controls
             return _useFiltering && _modelFilter != null && !_modelFilter.Filter(model);
         }
 
-        private void BuildList()
+        protected void BuildList()
         {
             if (_initializing)
                 return;
@@ -256,12 +332,19 @@ namespace DradeVik.Windows.Forms.Controls
             try
             {
                 Items.Clear();
+                Groups.Clear();
+                ShowGroups = AlwaysGroupByColumn != null;
                 foreach (var model in _objects)
                 {
                     if (IsFilteredOut(model))
                         continue;
                     var item = new OLVListItem(model);
                     FillItem(item);
+                    if (AlwaysGroupByColumn != null)
+                    {
+                        string key = AlwaysGroupByColumn.GetStringValue(model);
+                        item.Group = Groups[key] ?? Groups.Add(key, key);
+                    }
                     Items.Add(item);
                 }
             }
@@ -342,6 +425,53 @@ namespace DradeVik.Windows.Forms.Controls
                 return;
             int columnIndex = hit.SubItem == null ? 0 : hit.Item.SubItems.IndexOf(hit.SubItem);
             CellClick?.Invoke(this, new CellClickEventArgs(hit.Item as OLVListItem, columnIndex, clickCount));
+        }
+
+        private ToolTip _cellToolTip;
+        private OLVListItem _toolTipItem;
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (!ShowItemToolTips || CellToolTipShowing == null)
+                return;
+            var hit = HitTest(e.Location);
+            var item = hit.Item as OLVListItem;
+            if (item == _toolTipItem)
+                return;
+            _toolTipItem = item;
+            _cellToolTip ??= new ToolTip();
+            _cellToolTip.Hide(this);
+            if (item == null)
+                return;
+            int columnIndex = hit.SubItem == null ? 0 : item.SubItems.IndexOf(hit.SubItem);
+            var args = new ToolTipShowingEventArgs { Model = item.RowObject, Column = columnIndex >= 0 && columnIndex < Columns.Count ? Columns[columnIndex] as OLVColumn : null };
+            CellToolTipShowing(this, args);
+            if (!string.IsNullOrEmpty(args.Text))
+                _cellToolTip.Show(args.Text, this, e.X + 12, e.Y + 12);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            // A right click on the header row (above the first item's top) offers AllColumns to show or hide.
+            if (e.Button != MouseButtons.Right || !SelectColumnsOnRightClick || SelectColumnsOnRightClickBehaviour == ColumnSelectBehaviour.None || AllColumns.Count == 0)
+                return;
+            if (Items.Count > 0 && e.Y >= Items[0].Bounds.Top)
+                return;
+            var menu = new ContextMenuStrip();
+            foreach (var column in AllColumns)
+            {
+                var menuItem = new ToolStripMenuItem(column.Text) { Checked = column.IsVisible, Tag = column };
+                menuItem.Click += (sender, args) =>
+                {
+                    var c = (OLVColumn)((ToolStripMenuItem)sender).Tag;
+                    c.IsVisible = !c.IsVisible;
+                    RebuildColumns();
+                };
+                menu.Items.Add(menuItem);
+            }
+            menu.Show(this, e.Location);
         }
 
         protected override void OnResize(EventArgs e)

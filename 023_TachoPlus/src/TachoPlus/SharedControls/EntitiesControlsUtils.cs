@@ -22,17 +22,17 @@ namespace TachoPlus.SharedControls
             Bitmap image = null;
             switch (entityType)
             {
-                case EntityType.GROUP_ENTITY:
+                case EntityType.Group:
                     image = DradeVik.Resources.ResourceTPlusV3.gruppe_20;
                     break;
-                case EntityType.DRIVER_ENTITY:
+                case EntityType.Driver:
                     image = DradeVik.Resources.ResourceTPlusV3.fahrer_20;
                     break;
-                case EntityType.VEHICLE_ENTITY:
+                case EntityType.Vehicle:
                     // The vehicle icon is 16 pixels high while the others are 20.
                     image = DradeVik.Resources.ResourceTPlusV3.fahrzeug_16;
                     break;
-                case EntityType.USER_ENTITY:
+                case EntityType.User:
                     image = DradeVik.Resources.ResourceTPlusV3.benutzer_20;
                     break;
                 default:
@@ -57,14 +57,14 @@ namespace TachoPlus.SharedControls
             {
                 entityTreeForm.SetMaxNumberOfSelectedItems(maxNumberOfSelectedEntities);
                 // With a selection limit, the groups panel is hidden for group selection only.
-                if (entityType == EntityType.GROUP_ENTITY)
+                if (entityType == EntityType.Group)
                     entityTreeForm.ShowGroupsSelectionPanelOfGroupsEntities = false;
             }
             // The current selection is applied before the group predicate and the filter
             // conditions are set.
             entityTreeForm.SetEntitiesSelectedForType(entityType, currentList);
 
-            if (entityType == EntityType.GROUP_ENTITY)
+            if (entityType == EntityType.Group)
             {
                 // Only groups with a positive key can be picked, which excludes key 0 and negative
                 // keys.
@@ -75,11 +75,11 @@ namespace TachoPlus.SharedControls
             // other types.
             if (filterCondition != null)
             {
-                if (entityType == EntityType.DRIVER_ENTITY)
+                if (entityType == EntityType.Driver)
                 {
                     entityTreeForm.DriversFilterCondition = filterCondition;
                 }
-                else if (entityType == EntityType.VEHICLE_ENTITY)
+                else if (entityType == EntityType.Vehicle)
                 {
                     entityTreeForm.VehiclesFilterCondition = filterCondition;
                 }

@@ -556,7 +556,7 @@ namespace TachoPlus.SharedControls.TreeControls
         private static async Task<List<EntityFilter>> GetListOfGroups(string searchQuery = null)
         {
             using (var wrapper = new SqlConnectionWrapper(ConnectionString))
-                return await GroupItemSet.GetGroupFilterAsync(UserId, connection: wrapper.Connection, searchColumn: searchQuery);
+                return await GroupItemSet.GetGroupFilterAsync(UserId, null, wrapper.Connection, searchQuery: searchQuery);
         }
 
         private static List<EntityFilter> GetListOfUsers(string searchQuery = null)
@@ -609,7 +609,7 @@ namespace TachoPlus.SharedControls.TreeControls
             }
 
             using (var wrapper = new SqlConnectionWrapper(ConnectionString))
-                return VehicleItemSet.GetFilter(UserId, where, null, EntityFilter.FilterOptions.None, wrapper.Connection, searchColumn: searchQuery);
+                return VehicleItemSet.GetFilter(UserId, where, null, EntityFilter.FilterOptions.None, wrapper.Connection, searchQuery: searchQuery);
         }
 
         public void SetRootList(DradeVik.Windows.Forms.Controls.DataSearchTreeView treeview)

@@ -21,7 +21,7 @@ namespace TachoPlus.SharedControls.TreeControls
             entitiesTreeControlDrivers.EntitiesTypesToShow = new HashSet<EntityType>() { EntityType.Driver };
             entitiesTreeControlVehicles.EntitiesTypesToShow = new HashSet<EntityType>() { EntityType.Vehicle };
             entitiesTreeControlUsers.EntitiesTypesToShow = new HashSet<EntityType>() { EntityType.User };
-            entitiesTreeControlGroups.EntitiesTypesToShow = new HashSet<EntityType>() { EntityType.GROUP };
+            entitiesTreeControlGroups.EntitiesTypesToShow = new HashSet<EntityType>() { EntityType.Group };
 
             SetTabIcons();
         }
@@ -167,7 +167,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 case EntityType.Vehicle:
                     SetEntityTabVisible(tabPageVehicles, entitiesTreeControlVehicles, type, isVisible);
                     break;
-                case EntityType.GROUP:
+                case EntityType.Group:
                     SetEntityTabVisible(tabPageGroups, entitiesTreeControlGroups, type, isVisible);
                     break;
                 case EntityType.User:
@@ -188,7 +188,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 case EntityType.Vehicle:
                     tabControlEntities.SelectedTab = tabPageVehicles;
                     break;
-                case EntityType.GROUP:
+                case EntityType.Group:
                     tabControlEntities.SelectedTab = tabPageGroups;
                     break;
                 case EntityType.User:
@@ -218,7 +218,7 @@ namespace TachoPlus.SharedControls.TreeControls
             imageList.Images.Add("driver", EntitiesControlsUtils.GetEntityTypeImage(EntityType.Driver));
             imageList.Images.Add("vehicle", EntitiesControlsUtils.GetEntityTypeImage(EntityType.Vehicle));
             imageList.Images.Add("user", EntitiesControlsUtils.GetEntityTypeImage(EntityType.User));
-            imageList.Images.Add("group", EntitiesControlsUtils.GetEntityTypeImage(EntityType.GROUP));
+            imageList.Images.Add("group", EntitiesControlsUtils.GetEntityTypeImage(EntityType.Group));
 
             // Each tab finds its icon by key, so these keys must match the names added to the
             // image list above.
@@ -245,7 +245,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 case EntityType.Vehicle:
                     entitiesTreeControlVehicles.SelectedItems = list;
                     break;
-                case EntityType.GROUP:
+                case EntityType.Group:
                     entitiesTreeControlGroups.SelectedItems = list;
                     break;
                 case EntityType.User:
@@ -269,7 +269,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 case EntityType.Vehicle:
                     list = entitiesTreeControlVehicles.SelectedItems;
                     break;
-                case EntityType.GROUP:
+                case EntityType.Group:
                     list = entitiesTreeControlGroups.SelectedItems;
                     break;
                 case EntityType.User:

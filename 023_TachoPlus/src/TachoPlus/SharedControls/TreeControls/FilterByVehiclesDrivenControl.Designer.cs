@@ -24,7 +24,7 @@ partial class FilterByVehiclesDrivenControl
         dataSearchTreeView1.Dock = System.Windows.Forms.DockStyle.Fill;
         dataSearchTreeView1.Location = new System.Drawing.Point(0, 0);
         dataSearchTreeView1.Name = "dataSearchTreeView1";
-        dataSearchTreeView1.SearchResultsView = DradeVik.Windows.Forms.Controls.DataSearchTreeView.SearchResultsViewType.ListView;
+        dataSearchTreeView1.SearchResultsView = DradeVik.Windows.Forms.Controls.DataSearchTreeView.SearchResultsViewType.SearchResultsList;
         dataSearchTreeView1.Size = new System.Drawing.Size(414, 450);
         dataSearchTreeView1.TabIndex = 0;
         dataSearchTreeView1.UniqueItemsSelection = true;

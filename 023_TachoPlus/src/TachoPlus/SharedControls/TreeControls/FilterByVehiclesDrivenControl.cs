@@ -272,7 +272,7 @@ public partial class FilterByVehiclesDrivenControl : UserControl
             // The search covers all groups at once, restricted only by VehiclesFilter.
             var entitiesVehicleItems = GetListOfVehicles(null, search, VehiclesFilter);
 
-            if (treeview.SearchResultsView == DataSearchTreeView.SearchResultsViewType.ListView)
+            if (treeview.SearchResultsView == DataSearchTreeView.SearchResultsViewType.SearchResultsList)
             {
                 ChangeColumnVisibility(_treeGroupColumn, true);
                 treeview.TreeListView.SetObjects(entitiesVehicleItems);
@@ -280,7 +280,7 @@ public partial class FilterByVehiclesDrivenControl : UserControl
             else
             {
                 // Any other view type leaves the current display unchanged.
-                if (treeview.SearchResultsView == DataSearchTreeView.SearchResultsViewType.TreeView)
+                if (treeview.SearchResultsView == DataSearchTreeView.SearchResultsViewType.SearchResultsTree)
                 {
                     ChangeColumnVisibility(_treeGroupColumn, false);
                     SetSearchRootList(treeview, entitiesVehicleItems);
@@ -356,7 +356,7 @@ public partial class FilterByVehiclesDrivenControl : UserControl
         // The connection is disposed when the method returns, after the list has been built.
         using var sqlWrapper = new SqlConnectionWrapper(MainProperties.ConnectionString);
         return VehicleItemSet.GetFilter(MainProperties.UserId,
-            condition, null, EntityFilter.FilterOptions.NoOptions, sqlWrapper.Connection, null, searchQuery);
+            condition, null, EntityFilter.FilterOptions.None, sqlWrapper.Connection, null, searchQuery);
     }
 
     public void SetRootList(DataSearchTreeView treeview)
