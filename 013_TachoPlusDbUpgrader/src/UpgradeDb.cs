@@ -26,6 +26,8 @@ using Tplus.Server.DBEntities.SqlLoaders;
 using Tplus.Server.DbMaintenance;
 using GaltaFen.DataContract.Enums;
 using GaltaFen.DataContract.Message;
+using ClrAssemblies = Tplus.Server.DbMaintenance.ClrAssemblies;
+using Step = GaltaFen.DataContract.Message.Step;
 
 namespace TachoPlus.DbUpgrader
 {
@@ -350,7 +352,7 @@ namespace TachoPlus.DbUpgrader
 				{
 					Version = version2,
 					Message = TextResources.GetText(5160, "Sichten aktualiseren"),
-					Step = Step.Step_0
+					Step = Step.Start
 				};
 				Db_Upgrader_Events.SendEventInfo(message);
 				// Any status other than 0 ends the upgrade with an exception. Views, triggers and
@@ -367,7 +369,7 @@ namespace TachoPlus.DbUpgrader
 					{
 						Version = version2,
 						Message = TextResources.GetText(6453, "Server Assembly aktualisieren"),
-						Step = Step.Step_1
+						Step = Step.Next
 					};
 					Db_Upgrader_Events.SendEventInfo(message);
 				}
@@ -380,7 +382,7 @@ namespace TachoPlus.DbUpgrader
 				{
 					Version = version2,
 					Message = TextResources.GetText(6545, "Gespeicherte Prozeduren aktualiseren"),
-					Step = Step.Step_1
+					Step = Step.Next
 				};
 				Db_Upgrader_Events.SendEventInfo(message);
 				UpdateStoredProcedures(sqlCommand, _connectionString);
@@ -436,7 +438,7 @@ namespace TachoPlus.DbUpgrader
 				{
 					Version = version,
 					Message = "1",
-					Step = Step.Step_0
+					Step = Step.Start
 				};
 				Db_Upgrader_Events.SendEventInfo(message);
 				// A null action still records the version, so an empty step only moves the stored
@@ -469,7 +471,7 @@ namespace TachoPlus.DbUpgrader
 			// newer software. Nothing further is checked in that case.
 			if (Db_compatible_ver.CompareTo(updateToVersion) > 0)
 			{
-				return DbUpgradeStatus.ClientIsOutdated;
+				return DbUpgradeStatus.Incompatible;
 			}
 			// The target gets revision 1 to match GetLatestVersionInCode and the commit at the end
 			// of DBUpgrade. Without it, a database with every step applied but no final rebuild
@@ -478,21 +480,21 @@ namespace TachoPlus.DbUpgrader
 			if (Db_current_ver.CompareTo(Db_updateTo_ver) < 0)
 			{
 				// The locked flag only blocks an upgrade that is actually pending. An up-to-date
-				// locked database still reports DbIsUpToDate.
+				// locked database still reports UpToDate.
 				if (dataSet.Tables[0].Columns.Contains("locked") && (int)dataSet.Tables[0].Rows[0]["locked"] > 0)
 				{
-					return DbUpgradeStatus.DbIsLocked;
+					return DbUpgradeStatus.IsLocked;
 				}
-				return DbUpgradeStatus.UpgradePossible;
+				return DbUpgradeStatus.NeedsUpdate;
 			}
 			// When the DbVersion app setting is absent, serverVersion stays null and this
 			// comparison is false. Only a configured setting above the stored version forces
 			// another run.
 			if (serverVersion > Db_current_ver)
 			{
-				return DbUpgradeStatus.UpgradePossible;
+				return DbUpgradeStatus.NeedsUpdate;
 			}
-			return DbUpgradeStatus.DbIsUpToDate;
+			return DbUpgradeStatus.UpToDate;
 		}
 
 		private void UpdateViewVVehiclesTree(SqlCommand sqlCmd)

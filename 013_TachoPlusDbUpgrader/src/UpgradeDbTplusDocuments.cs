@@ -35,7 +35,7 @@ namespace TachoPlus.DbUpgrader
 		public const int DefaultTimeoutSeconds = 3600;
 		/// <summary>
 		/// The last step in DBUpgrade is registered under this constant. GetDbUpgradeStatus reports
-		/// Ok only once a database has reached it.
+		/// OK only once a database has reached it.
 		/// </summary>
 		public const int LatestDbTplusDocumentsVersion = 21; 
 		/// <summary>
@@ -72,14 +72,14 @@ namespace TachoPlus.DbUpgrader
         }
 
         /// <summary>
-        /// Reports NotPresent when the database does not exist or its version cannot be read. It
-        /// reports ToUpgrade when the version is below the latest, and Ok when it is at or above
+        /// Reports Inexisting when the database does not exist or its version cannot be read. It
+        /// reports NeedsUpdate when the version is below the latest, and OK when it is at or above
         /// it, including a newer database. The caller's builder is changed: its InitialCatalog is
         /// left as "master" or as documentsDatabase.
         /// </summary>
         public static Tuple<DbAddonStatus, int?> GetDbUpgradeStatus(SqlConnectionStringBuilder connectionStringBuilder, string documentsDatabase)
         {
-            DbAddonStatus status = DbAddonStatus.NotPresent;
+            DbAddonStatus status = DbAddonStatus.Inexisting;
             int? documentsDbVersion = null;
 
             string connectionString;
@@ -101,16 +101,16 @@ namespace TachoPlus.DbUpgrader
                     {
                         if (documentsDbVersion.Value < LatestDbTplusDocumentsVersion)
                         {
-                            status = DbAddonStatus.ToUpgrade;
+                            status = DbAddonStatus.NeedsUpdate;
                         }
                         else
                         {
-                            status = DbAddonStatus.Ok;
+                            status = DbAddonStatus.OK;
                         }
                     }
                     else
                     {
-                        status = DbAddonStatus.NotPresent;
+                        status = DbAddonStatus.Inexisting;
                     }
                 }
 
@@ -464,7 +464,7 @@ namespace TachoPlus.DbUpgrader
 
             SqlConnectionStringBuilder sqlConnectionStringBuilder = new SqlConnectionStringBuilder(this.GetDataBaseConnectionString);
             DocumentLoader documentLoader = new DocumentLoader(GetDataBaseConnectionString, null, () => { return ""; });
-            Dictionary<DocumentType, List<DocumentTypeProperty>> documentTypes = await documentLoader.LoadDocumentTypes();
+            Dictionary<DocumentType, List<DocumentTypeProperty>> documentTypes = await documentLoader.LoadDocumentTypes(null, true);
             List<DocumentTypeValue> existingValues = await documentLoader.LoadDocumentTypesValues();
             // Values whose property is no longer among the loaded types are skipped, and their
             // typed columns stay null.
@@ -481,29 +481,29 @@ namespace TachoPlus.DbUpgrader
                         command.CommandText = String.Format("UPDATE t_document_type_values SET ");
                         switch (currentProperty.Type)
                         {
-                            case DocumentPropertyType.BOOL:
+                            case DocumentPropertyType.Boolean:
                                 command.CommandText += "bool_value";
                                 command.Parameters.AddWithNullableValue("@val", existingValue.OBoolValue);
                                 break;
-                            case DocumentPropertyType.STRING:
+                            case DocumentPropertyType.String:
                                 command.CommandText += "string_value";
                                 command.Parameters.AddWithNullableValue("@val", existingValue.OStringValue);
                                 break;
-                            case DocumentPropertyType.INT:
+                            case DocumentPropertyType.Int:
                                 command.CommandText += "int_value";
                                 command.Parameters.AddWithNullableValue("@val", existingValue.OIntValue);
                                 break;
-                            case DocumentPropertyType.DOUBLE:
+                            case DocumentPropertyType.Double:
                                 command.CommandText += "double_value";
                                 command.Parameters.AddWithNullableValue("@val", existingValue.ODoubleValue);
                                 break;
                             // DATE and DATETIME both land in datetime_value. The property type
                             // decides which loaded value is taken.
-                            case DocumentPropertyType.DATE:
+                            case DocumentPropertyType.Date:
                                 command.CommandText += "datetime_value";
                                 command.Parameters.AddWithNullableValue("@val", existingValue.ODateValue);
                                 break;
-                            case DocumentPropertyType.DATETIME:
+                            case DocumentPropertyType.DateTime:
                                 command.CommandText += "datetime_value";
                                 command.Parameters.AddWithNullableValue("@val", existingValue.ODateTimeValue);
                                 break;

@@ -2,12 +2,8 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using DradeVik.Tplus;
-using DradeVik.Rd;
 using TachoPlus.DbConfigLib;
-using TachoPlus.DbConfigLib.Interface;
 using TachoPlus.DbConfigLib.DbTmaps;
-using Tplus.Logger;
-using Tplus.Common;
 
 namespace TachoPlus.DbUpgrader
 {
@@ -56,7 +52,7 @@ namespace TachoPlus.DbUpgrader
         /// <returns></returns>
         public static Tuple<DbAddonStatus, int?> GetDbUpgradeStatus(SqlConnectionStringBuilder connectionStringBuilder, string geoSupportDatabaseName)
         {
-            DbAddonStatus dbStatus = DbAddonStatus.NotInstallled;
+            DbAddonStatus dbStatus = DbAddonStatus.Inexisting;
             int? mapsDbVersionNumber = null;
 
             // The existence check connects to master because the maps database may not exist yet;
@@ -81,17 +77,17 @@ namespace TachoPlus.DbUpgrader
                         {
                             Version v = MinimumSqlServerMajorVersionForMapsDbVersion(LatestDbTplusMapsVersion);
                             if (new Version(sqlConn.ServerVersion) < v)
-                                dbStatus = DbAddonStatus.OldSQlServerIsPresent;
+                                dbStatus = DbAddonStatus.NoSupportForUpdate;
                             else
-                                dbStatus = DbAddonStatus.OldVersionIsPresent;
+                                dbStatus = DbAddonStatus.NeedsUpdate;
                         }
-                        else dbStatus = DbAddonStatus.LatestVersionIsPresent;
+                        else dbStatus = DbAddonStatus.OK;
                     }
                     //else *GetCurrentVersion == null* ; ERROR did not get DbTmaps version
                 }
             }
 
-            // Status stays NotInstallled when the database is absent, and also when the version
+            // Status stays Inexisting when the database is absent, and also when the version
             // could not be read, with a null version in that case.
             return new Tuple<DbAddonStatus, int?>(dbStatus, mapsDbVersionNumber);
         }

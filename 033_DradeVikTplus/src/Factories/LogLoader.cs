@@ -7,12 +7,15 @@ using GaltaFen.DataContract.Logging;
 namespace DradeVik.Tplus.Factories
 {
     /// <summary>
-    /// The log table t_log (GaltaFen.DataContract.Logging.LogEntity). Only the members that callers
-    /// in the build use are here.
+    /// The activity log (GaltaFen.DataContract.Logging.LogEntity): created as t_log by the upgrader's
+    /// 3.5.47 step, after 3.5.46 has moved the older acknowledgement log t_log away to t_ack_log, and
+    /// renamed t_log_activities by 3.7.02, which gives the acknowledgement log its name t_log back (the
+    /// t_log the day and event queries read: driverid, enum_type, date_log ...). The table steps below
+    /// run before that rename, so they name t_log. Only the members that callers in the build use are here.
     /// </summary>
     public class LogLoader
     {
-        public const string TableName = "t_log";
+        public const string TableName = "t_log_activities";
 
         public string ConnectionString { get; private set; }
 
@@ -114,5 +117,85 @@ namespace DradeVik.Tplus.Factories
                 return command.ExecuteNonQuery();
             }
         }
-    }
+    
+
+
+        /// <summary>
+        /// Upgrader step (3.5.47): the activity log as first created (the group and entity columns come
+        /// with the later steps).
+        /// </summary>
+        public static void CreateTable(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = $@"
+                IF NOT EXISTS(SELECT 1 FROM sysobjects WHERE id = OBJECT_ID(N't_log') AND OBJECTPROPERTY(id, N'IsUserTable') = 1)
+                BEGIN
+                    CREATE TABLE [t_log](
+                        [{LogEntity.IdColumn}] [bigint] IDENTITY(1,1) NOT NULL,
+                        [{LogEntity.DateCreatedColumn}] [datetime] NOT NULL,
+                        [{LogEntity.LoggedByUserIdColumn}] [bigint] NULL,
+                        [{LogEntity.LoggedByUserNameColumn}] [nvarchar](200) NULL,
+                        [{LogEntity.LoggedByWinUserNameColumn}] [nvarchar](200) NULL,
+                        [{LogEntity.AffectedDriverIdColumn}] [bigint] NULL,
+                        [{LogEntity.AffectedVehicleIdColumn}] [bigint] NULL,
+                        [{LogEntity.AffectedUserIdColumn}] [bigint] NULL,
+                        [{LogEntity.TypeColumn}] [int] NOT NULL,
+                        [{LogEntity.LevelColumn}] [int] NOT NULL,
+                        [{LogEntity.ActionColumn}] [int] NOT NULL,
+                        [{LogEntity.ModuleColumn}] [nvarchar](200) NULL,
+                        [{LogEntity.CommentColumn}] [nvarchar](max) NULL,
+                     CONSTRAINT [PK_t_log] PRIMARY KEY CLUSTERED ([{LogEntity.IdColumn}] ASC)
+                    ) ON [PRIMARY];
+
+                    CREATE NONCLUSTERED INDEX [ix_t_log_date_created] ON [t_log] ([{LogEntity.DateCreatedColumn}]);
+                END;
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Upgrader step (3.5.48): the affected group and its name.
+        /// </summary>
+        public static void AddColumnGroupIdAndGroupName(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = $@"
+                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_log') AND name = '{LogEntity.AffectedGroupIdColumn}')
+                    ALTER TABLE t_log ADD {LogEntity.AffectedGroupIdColumn} bigint NULL;
+                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_log') AND name = '{LogEntity.AffectedEntityNameColumn}')
+                    ALTER TABLE t_log ADD {LogEntity.AffectedEntityNameColumn} nvarchar(200) NULL;
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Upgrader step (3.5.49): a text column declared nvarchar without a length holds one character;
+        /// each such column of the log (2 bytes long) is widened to 200.
+        /// </summary>
+        public static void FixNVarchar1Length(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = $@"
+                IF (COL_LENGTH('t_log', '{LogEntity.LoggedByUserNameColumn}') = 2)
+                    ALTER TABLE t_log ALTER COLUMN {LogEntity.LoggedByUserNameColumn} nvarchar(200) NULL;
+                IF (COL_LENGTH('t_log', '{LogEntity.LoggedByWinUserNameColumn}') = 2)
+                    ALTER TABLE t_log ALTER COLUMN {LogEntity.LoggedByWinUserNameColumn} nvarchar(200) NULL;
+                IF (COL_LENGTH('t_log', '{LogEntity.AffectedEntityNameColumn}') = 2)
+                    ALTER TABLE t_log ALTER COLUMN {LogEntity.AffectedEntityNameColumn} nvarchar(200) NULL;
+                IF (COL_LENGTH('t_log', '{LogEntity.ModuleColumn}') = 2)
+                    ALTER TABLE t_log ALTER COLUMN {LogEntity.ModuleColumn} nvarchar(200) NULL;
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Upgrader step (3.5.50): the kind of the affected entity (LogEntity.AffectedEntityType), so the
+        /// name column names a driver, vehicle, user or group.
+        /// </summary>
+        public static void AddColumnAffectedEntityType(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = $@"
+                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_log') AND name = '{LogEntity.AffectedEntityTypeColumn}')
+                    ALTER TABLE t_log ADD {LogEntity.AffectedEntityTypeColumn} int NULL;
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+}
 }

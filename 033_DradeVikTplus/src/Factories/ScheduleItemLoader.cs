@@ -35,5 +35,19 @@ namespace DradeVik.Tplus.Factories
                 return command.ExecuteNonQuery();
             }
         }
-    }
+    
+
+        /// <summary>
+        /// Upgrader step (3.3.10): the system tasks (is_system 1, the reminders TasksSync keeps) apart
+        /// from the user's own.
+        /// </summary>
+        public static void UpdateTable_3_3_10(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = @"
+                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_schedule_item') AND name = 'is_system')
+                    ALTER TABLE t_schedule_item ADD is_system bit NOT NULL CONSTRAINT DF_t_schedule_item_is_system DEFAULT (0);
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+}
 }

@@ -267,5 +267,32 @@ namespace DradeVik.Tplus.Factories
         {
             return date < System.Data.SqlTypes.SqlDateTime.MinValue.Value ? (DateTime?)null : date;
         }
-    }
+    
+
+        /// <summary>
+        /// Upgrader step: whether the vehicle is the company's own (is_vehicle_external 0) or an outside
+        /// one; SaveAsync sets it for a new vehicle, s_change_internal_status_of_vehicles changes it.
+        /// </summary>
+        public static void Update1(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = @"
+                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_vehicles') AND name = 'is_vehicle_external')
+                    ALTER TABLE t_vehicles ADD is_vehicle_external bit NOT NULL CONSTRAINT DF_t_vehicles_is_vehicle_external DEFAULT (0);
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+
+        /// <summary>
+        /// Upgrader step: the vehicle's country of establishment (the group's country_establishment_vehicles
+        /// when null, v_vehicles_tree's inh_country_establishment_vehicle).
+        /// </summary>
+        public static void Update3(SqlCommand sqlCmd)
+        {
+            sqlCmd.CommandText = @"
+                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_vehicles') AND name = 'country_establishment')
+                    ALTER TABLE t_vehicles ADD country_establishment tinyint NULL;
+            ";
+            sqlCmd.ExecuteNonQuery();
+        }
+}
 }

@@ -403,6 +403,24 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
         /// Runs the scripts in array order on one command. The first script that fails throws, and
         /// the scripts after it are not run, while the objects already created stay in place.
         /// </summary>
+        /// <summary>
+        /// Drops the one function name and creates it from its script (the scripts that name it in
+        /// brackets), as the upgrader re-creates each function after its steps.
+        /// </summary>
+        internal static void Create(SqlCommand sqlCommand, string name, string assemblyName)
+        {
+            sqlCommand.CommandText = "IF OBJECT_ID(N'[" + name + "]') IS NOT NULL DROP FUNCTION [" + name + "]";
+            sqlCommand.ExecuteNonQuery();
+            foreach (string sqlScript in GetSqlScripts(assemblyName))
+            {
+                if (sqlScript.Contains("[" + name + "]"))
+                {
+                    sqlCommand.CommandText = sqlScript;
+                    sqlCommand.ExecuteNonQuery();
+                }
+            }
+        }
+
         internal static void Create(SqlConnection sqlConnection, string assemblyName)
 		{
 			using (SqlCommand sqlCommand = sqlConnection.CreateCommand())

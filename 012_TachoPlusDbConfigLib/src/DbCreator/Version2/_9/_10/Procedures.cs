@@ -462,6 +462,22 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
         "
     };
 
+        /// <summary>
+        /// Creates or alters the one procedure name (the scripts that name it in brackets), as the
+        /// upgrader re-creates each procedure after its steps.
+        /// </summary>
+        internal static void Create(SqlCommand command, string name)
+        {
+            foreach (var scriptText in sqlScripts)
+            {
+                if (scriptText.Contains("[" + name + "]"))
+                {
+                    command.CommandText = scriptText;
+                    command.ExecuteNonQuery();
+                }
+            }
+        }
+
         internal static void Create(SqlConnection sqlConnection)
         {
             using (var command = sqlConnection.CreateCommand())
