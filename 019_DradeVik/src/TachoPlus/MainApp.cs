@@ -1911,6 +1911,45 @@ namespace TachoPlus
         }
 
         /// <summary>
+        /// -upgradeDbAndExit: checks the configured database (DbRepair.Check, which may repair the user
+        /// with the admin login of -sa_uid/-sa_pwd; left out with -nodbcheck) and brings it to the code's
+        /// version (013's UpgradeDb, the server assembly from the program's folder). NoDatabase when the
+        /// check fails, ErrorUpgrading when the database is locked, newer than the program or a step fails.
+        /// </summary>
+        internal static ExitCode UpgradeDatabase(string connectionString)
+        {
+            try {
+                var builder = new System.Data.SqlClient.SqlConnectionStringBuilder(connectionString);
+                if (!_nodbcheck && new TachoPlus.DbConfigLib.DbRepair(builder).Check(out _, notify: false) < TachoPlus.DbConfigLib.DbStatus.OK) {
+                    return ExitCode.NoDatabase;
+                }
+                using (var connection = new System.Data.SqlClient.SqlConnection(builder.ConnectionString)) {
+                    connection.Open();
+                    var upgradeDb = new TachoPlus.DbUpgrader.UpgradeDb(builder.ConnectionString);
+                    var status = upgradeDb.LoadDBVersion(connection, TachoPlus.DbUpgrader.UpgradeDb.GetLatestVersionInCode());
+                    if (status == GaltaFen.DataContract.Message.DbUpgradeStatus.UpToDate) {
+                        return ExitCode.Ok;
+                    }
+                    if (status != GaltaFen.DataContract.Message.DbUpgradeStatus.NeedsUpdate) {
+                        return ExitCode.ErrorUpgrading;
+                    }
+                    var serverDllVersion = Tplus.Server.DbMaintenance.ClrAssemblies.GetTplusServerDllVersionSupportedInSqlServer(connection);
+                    var reload = upgradeDb.DBUpgrade(connection, FleetProperties.StartupDir.FullName, upgradeDb.Db_current_ver,
+                        upgradeDb.Db_updateTo_ver, upgradeDb.Db_compatible_ver, serverDllVersion);
+                    return reload == Tplus.Server.DbMaintenance.ReloadAssemblyStatus.allok ? ExitCode.Ok : ExitCode.ErrorUpgrading;
+                }
+            }
+            catch (System.Data.SqlClient.SqlException ex) {
+                new Log().Error("-upgradeDbAndExit: {0}", ex);
+                return ExitCode.NoDatabase;
+            }
+            catch (Exception ex) {
+                new Log().Error("-upgradeDbAndExit: {0}", ex);
+                return ExitCode.ErrorUpgrading;
+            }
+        }
+
+        /// <summary>
         /// Starts a new instance with the current arguments, then ends this one. Exit only asks a
         /// running message loop to stop and then returns, so the following Environment.Exit(-5),
         /// the same value as NoDatabase, ends the process at once in either case.
@@ -2052,6 +2091,10 @@ namespace TachoPlus
 
             //Enable TLS1.2
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls12;
+
+            if (FleetProperties.UpgradeDbAndExit) {
+                Exit(UpgradeDatabase(Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString));
+            }
 
             if (!MainProperties.IfWebservice) {
                 // EnableModelessKeyboardInterop lets the WPF window receive keyboard input while
