@@ -11,7 +11,7 @@ namespace DradeVik.Tplus.Factories
     /// <summary>
     /// Loaders helpers
     /// </summary>
-    public static class LoaderHelpers
+    public static partial class LoaderHelpers
     {
         /// <summary>
         /// Allocate ids
@@ -201,14 +201,6 @@ namespace DradeVik.Tplus.Factories
             cmd.CommandTimeout = 300;
             var ret = (int)cmd.ExecuteScalar();
             return ret;
-        }
-
-        internal static T Def<T>(this object val, T def = default(T))
-        {
-            // Both null and DBNull give the default. Any other value is cast directly, so a type
-            // mismatch throws InvalidCastException.
-            if (val == null || val is DBNull) return def;
-            return (T)val;
         }
     }
 }

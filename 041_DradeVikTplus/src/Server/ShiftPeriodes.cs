@@ -2,10 +2,8 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.TachographBaseTypes.Enums;
 using global::Tplus.Server.CommonInfringments;
 #if TPLUS_SQLSERVER // the SQL Server CLR assembly's own entities; the client build (015's engine) runs on 034's
-using global::Tplus.SQLServer;
 using global::Tplus.SQLServer.Entities;
 using global::Tplus.SQLServer.Entities.Collections;
-using global::Tplus.SQLServer.Functions;
 #else
 using DradeVik.Tplus.Entities.Collections;
 #endif
@@ -81,6 +79,7 @@ namespace DradeVik.Tplus.Server
             _conn = conn;
         }
 
+#if !TPLUS_SQLSERVER // in the SQL Server CLR assembly the constructor above takes these events
         /// <summary>
         /// The same over the saldo engine's events (EventLoaderServer.LoadDriverEvents).
         /// </summary>
@@ -90,6 +89,7 @@ namespace DradeVik.Tplus.Server
         {
             _events = new global::Tplus.SQLServer.Entities.Collections.EventsCollection(events);
         }
+#endif
 
         internal void Calculate(DateTime start, DateTime end, DBTimeZone _dbtz, long _actuator, Driver_day_activity_detailsTbl _activities, bool isOfScopeStart)
         {

@@ -2,7 +2,6 @@
 
 using System.Text;
 using Tplus;
-using Tplus.Utils;
 using DradeVik.Tplus.Utils;
 
 #endregion

@@ -139,9 +139,9 @@ EXTERNAL NAME [{0}].[DradeVik.Tplus.Server.StoredProcedures].[IxIdentificationTo
 			}
 
 
-			// The time zone conversion functions are created only for TplusServerDllVersion_3. For
-			// other versions they do not exist in the database.
-			if (serverDllVersion == TplusServerDllVersion.TplusServerDllVersion_3)
+			// The time zone conversion functions are created only for the .NET 4 build. For
+			// the other build they do not exist in the database.
+			if (serverDllVersion == TplusServerDllVersion.TplusSQLServerDotNet4)
 			{
 				using (SqlCommand sqlCmd = sqlConnection.CreateCommand())
 				{

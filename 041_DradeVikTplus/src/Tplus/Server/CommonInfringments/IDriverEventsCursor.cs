@@ -19,6 +19,7 @@ namespace DradeVik.Tplus.Entities.Interfaces
     }
 }
 
+#if !TPLUS_SQLSERVER // the client's collection is not in the SQL Server CLR assembly
 namespace DradeVik.Tplus.Entities.Collections
 {
     using DradeVik.Tplus.Entities.Interfaces;
@@ -35,6 +36,7 @@ namespace DradeVik.Tplus.Entities.Collections
         }
     }
 }
+#endif
 
 namespace Tplus.SQLServer.Entities.Collections
 {

@@ -1,5 +1,4 @@
 using System;
-using GaltaFen.DataContract.Equipments;
 using DradeVik.Tplus.Common.Tima;
 
 namespace DradeVik.Tplus.Entities

@@ -1,5 +1,4 @@
 using System;
-using GaltaFen.DataContract.Equipments;
 
 namespace DradeVik.Tplus.Entities
 {

@@ -1,5 +1,4 @@
 using System;
-using GaltaFen.DataContract.Equipments;
 using DradeVik.Tplus.Utils.KellermannCompareNetObjects;
 
 namespace DradeVik.Tplus.Entities

@@ -11,7 +11,6 @@ using DradeVik.Tplus.Entities.Interfaces;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Common.Tima;
 using Tplus.Server;
-using GaltaFen.DataContract.Tacho;
 using Tplus.Server.Tima;
 using Tplus.Server.DBEntities.SqlLoaders;
 

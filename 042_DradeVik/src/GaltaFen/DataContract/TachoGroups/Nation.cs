@@ -2,6 +2,7 @@ using System;
 
 namespace GaltaFen.DataContract.TachoGroups
 {
+#if SERVER_OLDER_COPIES // out of the build: an older numbering (A = 0); NationNumeric.cs has the regulation's (UNK = 0), which the loaders read
   /// <summary>
   /// Only A and AL have explicit values. The members that follow count up from 1 in order, so
   /// inserting or reordering members shifts every later id. UNK stays fixed at 99.
@@ -58,6 +59,7 @@ namespace GaltaFen.DataContract.TachoGroups
     V,
     UNK = 99
   }
+#endif
 
   [Serializable]
   public class Nation

@@ -2,6 +2,7 @@ using System;
 
 namespace GaltaFen.DataContract.TachoGroups
 {
+#if SERVER_OLDER_COPIES // out of the build: an older copy without NormalPause, which DriverActivity uses; 045's ActivityDetailFlags is built
     [Flags]
     public enum ActivityDetailFlags : uint
     {
@@ -54,6 +55,7 @@ namespace GaltaFen.DataContract.TachoGroups
         /// </summary>
         AllActivities                  = AllTimeActivities | (1u << 20) | (1u << 21)
     }
+#endif
 
     [Flags]
     public enum ActivityMap : byte
