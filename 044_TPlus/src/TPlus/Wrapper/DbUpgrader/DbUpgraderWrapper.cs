@@ -11,6 +11,8 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.CommonProperties;
 using GaltaFen.DataContract.Job;
 using GaltaFen.DataContract.Message;
+using Tplus.Server.DbMaintenance;
+using DbUpgradeStatus = GaltaFen.DataContract.Message.DbUpgradeStatus;
 
 namespace TPlus.Wrapper.DbUpgrader
 {
@@ -42,24 +44,24 @@ namespace TPlus.Wrapper.DbUpgrader
                     TplusServerDllVersion tdllVer = ClrAssemblies.GetTplusServerDllVersionSupportedInSqlServer(connection);
                     string tplusServerDllName = ClrAssemblies.GetTplusServerDllName(tdllVer, out bool bSqlAsync);
                     if (!File.Exists(Path.Combine(basePath, tplusServerDllName + ".dll")))
-                        return DbUpgradeStatus.Failed_DowngradeAborted; // dlls are downgraded
+                        return DbUpgradeStatus.MissingFile; // dlls are downgraded
 
                     var reqVer = UpgradeDb.GetLatestVersionInCode();
                     ret = _dbUpgrade.LoadDBVersion(connection, reqVer);
 
-                    if (ret == DbUpgradeStatus.OK_StartUpgrade)
+                    if (ret == DbUpgradeStatus.NeedsUpdate)
                     {
                         var reloadStatus = _dbUpgrade.DBUpgrade(connection, basePath, _dbUpgrade.Db_current_ver, _dbUpgrade.Db_updateTo_ver, _dbUpgrade.Db_compatible_ver, tdllVer);
                         switch (reloadStatus)
                         {
-                            case ReloadAssemblyStatus.Done:
-                                ret = DbUpgradeStatus.OK_Done;
+                            case ReloadAssemblyStatus.allok:
+                                ret = DbUpgradeStatus.Upgraded;
                                 break;
-                            case ReloadAssemblyStatus.Failed:
-                                ret = DbUpgradeStatus.Failed_Upgrade;
+                            case ReloadAssemblyStatus.unknownerror:
+                                ret = DbUpgradeStatus.AssemblyReloadFailed;
                                 break;
-                            case ReloadAssemblyStatus.Aborted:
-                                ret = DbUpgradeStatus.Warning_UpgradeAborted;
+                            case ReloadAssemblyStatus.filenotfound:
+                                ret = DbUpgradeStatus.MissingFile;
                                 break;
                         }
                     }
@@ -67,7 +69,7 @@ namespace TPlus.Wrapper.DbUpgrader
                     {
                         var dbTplusDocumentsBuilder = new SqlConnectionStringBuilder(_connectionString);
                         var dbStatus = UpgradeDbTplusDocuments.GetDbUpgradeStatus(dbTplusDocumentsBuilder, _documentsDatabaseName);
-                        if (dbStatus.Item1 == DbAddonStatus.NotExists)
+                        if (dbStatus.Item1 == DbAddonStatus.Inexisting)
                         {
                             dbTplusDocumentsBuilder = new SqlConnectionStringBuilder(_connectionString)
                             {
@@ -76,34 +78,34 @@ namespace TPlus.Wrapper.DbUpgrader
                             };
                             using (var conn = new SqlConnectionWrapper(dbTplusDocumentsBuilder.ConnectionString).Connection)
                             {
-                                string dbDefaultDataFilePath = DbAccessHelper.GetSqlServerDataFilePath(conn);
+                                string dbDefaultDataFilePath = DbAccessHelper.GetSqlServerDefaultDataFilePath(conn);
                                 dbDefaultDataFilePath = Path.Combine(dbDefaultDataFilePath, _documentsDatabaseName + ".mdf");
-                                string dbDefaultLogFilePath = DbAccessHelper.GetSqlServerLogFilePath(conn);
+                                string dbDefaultLogFilePath = DbAccessHelper.GetSqlServerDefaultLogFilePath(conn);
                                 dbDefaultLogFilePath = Path.Combine(dbDefaultLogFilePath, _documentsDatabaseName + ".ldf");
                                 dbTplusDocumentsBuilder.InitialCatalog = "master";
                                 DbTdocumentsUtils.CreateDatabase(dbTplusDocumentsBuilder.ConnectionString, _documentsDatabaseName, _databaseName, dbDefaultDataFilePath, dbDefaultLogFilePath, "tplus");
                             }
                             dbStatus = UpgradeDbTplusDocuments.GetDbUpgradeStatus(dbTplusDocumentsBuilder, _documentsDatabaseName);
                         }
-                        if (DbAddonStatus.NeedUpgrade == dbStatus.Item1)
+                        if (DbAddonStatus.NeedsUpdate == dbStatus.Item1)
                         {
                             dbTplusDocumentsBuilder.InitialCatalog = _documentsDatabaseName;
                             (new UpgradeDbTplusDocuments(dbTplusDocumentsBuilder.ConnectionString)).DBUpgrade().GetAwaiter().GetResult();
-                            if (ret == DbUpgradeStatus.OK_Done || ret == DbUpgradeStatus.OK_NoUpgradeNeeded)
+                            if (ret == DbUpgradeStatus.Upgraded || ret == DbUpgradeStatus.UpToDate)
                             {
-                                ret = DbUpgradeStatus.OK_Done;
+                                ret = DbUpgradeStatus.Upgraded;
                             }
                         }
                     }
                     catch
                     {
-                        ret = DbUpgradeStatus.Failed_UpgradeTplusDocuments;
+                        ret = DbUpgradeStatus.DocumentsUpgradeFailed;
                     }
                 }
             }
             catch
             {
-                ret = DbUpgradeStatus.Failed_Exception;
+                ret = DbUpgradeStatus.Failed;
             }
 
             return ret;
