@@ -425,7 +425,7 @@ namespace TachoPlus.Tests
 
         // ---------------------------------------------------------------- FleetBoard (006, SOAP)
 
-        [NotOnMonoFact("Mono's WCF asks ClientCredentials for a user name for the Windows transport credential the client factory sets")]
+        [Fact]
         public void FleetboardWritesEachDriverAndVehicleDownloadUnderTheNameItBuilds()
         {
             // Driver folders are named first.last.card, vehicle folders registration.chassis.
@@ -457,7 +457,7 @@ namespace TachoPlus.Tests
             Assert.Equal(new DateTime(2024, 3, 6, 11, 0, 1), result.VehiclesLastDownloadeDateTime);
         }
 
-        [NotOnMonoFact("Mono's WCF asks ClientCredentials for a user name for the Windows transport credential the client factory sets")]
+        [Fact]
         public void FleetboardRefusedLoginEndsInTheLoginErrorAndDownloadsNothing()
         {
             Serve("drivers/Anna.Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0));
@@ -466,7 +466,12 @@ namespace TachoPlus.Tests
             var result = Fleetboard("pw").DownloadData("fleet", "user", "bad", new DateTime(2024, 3, 1), new DateTime(2024, 3, 10),
                 new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), target);
 
-            Assert.Equal("Login failed: Invalid credentials (Error 1007002)", result.ErrorMsg);
+            // Mono's WCF reads the detail of a fault the contract does not declare as an ExceptionDetail and fails there, so
+            // under Mono the login ends in the code's other branch, "Login failed: <that error>" (README, Known limits under Mono).
+            if (Type.GetType("Mono.Runtime") == null)
+                Assert.Equal("Login failed: Invalid credentials (Error 1007002)", result.ErrorMsg);
+            else
+                Assert.StartsWith("Login failed: ", result.ErrorMsg);
             Assert.Null(result.SessionId);
             Assert.Null(result.DriversLastDownloadeDateTime);
             Assert.Empty(target.GetFiles());

@@ -26,6 +26,9 @@ namespace FleetboardSoap
             // 10 * 1024 * 1024 = 10,485,760 bytes; a larger reply fails instead of being read.
             myBinding.MaxReceivedMessageSize = 10 * 1024 * 1024;
             var bindingChannel = new ChannelFactory<T>(myBinding, new EndpointAddress(url));
+            // Mono's WCF has no logged-on Windows user to offer and sends nothing without a user name in ClientCredentials;
+            // there the transport goes without credentials (.NET Framework sends the Windows ones only when the server asks).
+            if (System.Type.GetType("Mono.Runtime") == null)
             myBinding.Security.Transport.ClientCredentialType = HttpClientCredentialType.Windows;
 
             // ServicePointManager.SecurityProtocol is static, so this assignment affects every
