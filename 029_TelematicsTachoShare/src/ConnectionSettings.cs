@@ -13,6 +13,10 @@ namespace Telematics.TachoShare
         public String TokenPath { get; set; }
         public String AuthorizePath { get; set; }
         public String RedirectUri { get; set; }
+        /// <summary>
+        /// The OAuth scope the authorization asks for (offline_access: a refresh token to keep).
+        /// </summary>
+        public String Scope { get; set; }
         public Token Token { get; set; }
         public Uri TachoShareUrl { get; set; }
         

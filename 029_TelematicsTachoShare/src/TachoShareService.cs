@@ -6,7 +6,9 @@
  * vehicles and then drivers, and reduces their last dates to a single resume point.
  */
 using System;
+using System.Collections.Generic;
 using DradeVik.Tplus.Logger;
+using GaltaFen.DataContract.TachoGroups;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
@@ -113,6 +115,22 @@ namespace Telematics.TachoShare
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// The same run with the dates stored per vehicle and driver card: each resumes from the date its entry in the
+        /// given lists holds, and after its file is fetched its entry (added if new) takes the service's date, marked
+        /// HasChanges, for the caller to store.
+        /// </summary>
+        public async Task StartDownload(string filesDestinationFolder, List<TelematicsWebfleetVehicle> vehicles, List<TelematicsWebfleetDriver> drivers)
+        {
+            var vehicleService = new VehicleService(restClient, CreateFileService(filesDestinationFolder), vehicles);
+            var driverService = new DriverService(restClient, CreateFileService(filesDestinationFolder), drivers);
+
+            cancelToken = new CancellationTokenSource();
+            await vehicleService.GetVehiclesData(cancelToken);
+            await driverService.GetDriversData(cancelToken);
+            cancelToken = null;
         }
 
         private IFileService CreateFileService(string filesDestinationFolder)

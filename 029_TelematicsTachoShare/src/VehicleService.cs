@@ -7,6 +7,7 @@
 using NodaTime;
 using System;
 using System.Collections.Generic;
+using GaltaFen.DataContract.TachoGroups;
 using System.Threading;
 using System.Threading.Tasks;
 using Telematics.TachoShare.Model;
@@ -23,6 +24,10 @@ namespace Telematics.TachoShare
         /// so every vehicle gets the capped range.
         /// </summary>
         private LocalDate? lastDownloadDate;
+        /// <summary>
+        /// The stored vehicles of a run with a date per vehicle; null in a run from one date.
+        /// </summary>
+        private List<TelematicsWebfleetVehicle> storedVehicles;
 
         public VehicleService(ITachoShareClient client, IFileService fservice, DateTime? lastDownloadDateTime)
         {
@@ -32,6 +37,12 @@ namespace Telematics.TachoShare
             {
                 lastDownloadDate = LocalDateTime.FromDateTime((DateTime)lastDownloadDateTime).Date;
             }
+        }
+
+        public VehicleService(ITachoShareClient client, IFileService fservice, List<TelematicsWebfleetVehicle> vehicles)
+            : this(client, fservice, (DateTime?)null)
+        {
+            storedVehicles = vehicles;
         }
 
         // Download vehicles
@@ -46,6 +57,10 @@ namespace Telematics.TachoShare
                 {
                     var vehicleFile = items.Current;
                     LocalDate? from = this.lastDownloadDate;
+                    // A stored vehicle resumes the day after the last activity fetched for it.
+                    var stored = storedVehicles?.Find(v => v.Vin == vehicleFile.vin);
+                    if (stored?.LastActivityDate != null)
+                        from = LocalDateTime.FromDateTime(stored.LastActivityDate.Value).Date.PlusDays(1);
                     if (vehicleFile.lastActivityDate != null)
                     {
                         // One day past the last activity, so activity on day D gives toDate D+1.
@@ -55,7 +70,15 @@ namespace Telematics.TachoShare
                             // If the range is larger than allowed, limit it to the maximum range
                             from = (DateUtils.GetMaxRangeToDate((LocalDate)vehicleFile.lastActivityDate)).PlusDays(1);
                         }
-                        await fileService.RequestFile(vehicleFile.vin, from, toDate);
+                        var fetched = await fileService.RequestFile(vehicleFile.vin, from, toDate);
+                        var activity = ((LocalDate)vehicleFile.lastActivityDate).ToDateTimeUnspecified();
+                        if (storedVehicles != null && fetched && stored?.LastActivityDate != activity)
+                        {
+                            if (stored == null)
+                                storedVehicles.Add(stored = new TelematicsWebfleetVehicle { Vin = vehicleFile.vin });
+                            stored.LastActivityDate = activity;
+                            stored.HasChanges = true;
+                        }
                         // Keeps the earliest activity date seen. Vehicles without a date never
                         // change it.
                         if (maxLastDownloadDate == null || ((LocalDate)vehicleFile.lastActivityDate) < maxLastDownloadDate)

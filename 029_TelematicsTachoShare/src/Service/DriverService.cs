@@ -7,6 +7,7 @@
 using NodaTime;
 using System;
 using System.Collections.Generic;
+using GaltaFen.DataContract.TachoGroups;
 using System.Threading;
 using System.Threading.Tasks;
 using Telematics.TachoShare.Model;
@@ -22,6 +23,10 @@ namespace Telematics.TachoShare.Service
         /// capped range.
         /// </summary>
         private LocalDate? lastDownloadDate;
+        /// <summary>
+        /// The stored driver cards of a run with a date per card; null in a run from one date.
+        /// </summary>
+        private List<TelematicsWebfleetDriver> storedDrivers;
 
         public DriverService(ITachoShareClient client, IFileService fservice, DateTime? lastDownloadDateTime)
         {
@@ -31,6 +36,12 @@ namespace Telematics.TachoShare.Service
             {
                 lastDownloadDate = LocalDateTime.FromDateTime((DateTime)lastDownloadDateTime).Date;
             }
+        }
+
+        public DriverService(ITachoShareClient client, IFileService fservice, List<TelematicsWebfleetDriver> drivers)
+            : this(client, fservice, (DateTime?)null)
+        {
+            storedDrivers = drivers;
         }
 
         public async Task<LocalDate?> GetDriversData(CancellationTokenSource cancelToken)
@@ -44,6 +55,10 @@ namespace Telematics.TachoShare.Service
                 {
                     var driverFile = items.Current;
                     LocalDate? from = this.lastDownloadDate; 
+                    // A stored card resumes the day after the last download fetched for it.
+                    var stored = storedDrivers?.Find(d => d.CardNumber == driverFile.cardNumber && d.CardCountry == driverFile.countryCode);
+                    if (stored?.LastDownloadDate != null)
+                        from = LocalDateTime.FromDateTime(stored.LastDownloadDate.Value).Date.PlusDays(1);
                     if (driverFile.lastDownloadDate != null)
                     {
                         LocalDate toDate = ((LocalDate)driverFile.lastDownloadDate).PlusDays(1);
@@ -54,7 +69,15 @@ namespace Telematics.TachoShare.Service
                             // If the range is larger than allowed, limit it to the maximum range
                             from = (DateUtils.GetMaxRangeToDate((LocalDate)driverFile.lastDownloadDate)).PlusDays(1);
                         }
-                        await fileService.RequestFile(driverFile.cardNumber, driverFile.countryCode, from, toDate);
+                        var fetched = await fileService.RequestFile(driverFile.cardNumber, driverFile.countryCode, from, toDate);
+                        var download = ((LocalDate)driverFile.lastDownloadDate).ToDateTimeUnspecified();
+                        if (storedDrivers != null && fetched && stored?.LastDownloadDate != download)
+                        {
+                            if (stored == null)
+                                storedDrivers.Add(stored = new TelematicsWebfleetDriver { CardNumber = driverFile.cardNumber, CardCountry = driverFile.countryCode });
+                            stored.LastDownloadDate = download;
+                            stored.HasChanges = true;
+                        }
                         // Tracks the smallest card date, so one card with an old download holds
                         // the next sync start back.
                         if (maxLastDownloadDate == null || ((LocalDate)driverFile.lastDownloadDate) < maxLastDownloadDate)

@@ -26,10 +26,10 @@ namespace TachoPlus.Telematics
             _log = log;
             var connectionSettings = new ConnectionSettings()
             {
-                AuthServer = "https://login.webfleet.com/auth/realms/webfleet/protocol/openid-connect",
+                AuthServer = settings.AuthUrl,
                 ClientId = "YOUR_CLIENT_ID",
                 ClientSecret = "YOUR_CLIENT_SECRET",
-                TachoShareUrl = new Uri("https://tachoshareapi.webfleet.com"),
+                TachoShareUrl = new Uri(settings.BaseUrl),
                 TokenPath = "/token",
                 AuthorizePath = "/auth",
                 Scope = "offline_access",

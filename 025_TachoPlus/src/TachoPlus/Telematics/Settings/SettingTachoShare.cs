@@ -15,6 +15,8 @@ namespace TachoPlus.Telematics.Settings
     public class SettingTachoShare : SettingsBase
     {
         private string _refreshToken;
+        private string _authUrl = "https://login.webfleet.com/auth/realms/webfleet/protocol/openid-connect";
+        private string _baseUrl = "https://tachoshareapi.webfleet.com";
 
         public SettingTachoShare()
         {
@@ -31,6 +33,33 @@ namespace TachoPlus.Telematics.Settings
             {
                 _refreshToken = value;
                 OnPropertyChanged(nameof(RefreshToken));
+            }
+        }
+
+        /// <summary>
+        /// The OAuth server; its token endpoint is this address plus "/token".
+        /// </summary>
+        [XmlElement("AuthUrl")]
+        [DataMember]
+        public string AuthUrl
+        {
+            get { return _authUrl; }
+            set
+            {
+                _authUrl = value;
+                OnPropertyChanged(nameof(AuthUrl));
+            }
+        }
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged(nameof(BaseUrl));
             }
         }
     }
