@@ -423,6 +423,77 @@ namespace TachoPlus.Tests
                 res.StatusCode = 404;
         }
 
+        // ---------------------------------------------------------------- Volvo
+
+        [Fact]
+        public void VolvoSavesTheReceivedFilesPageByPageAndReturnsTheLastReceivedTime()
+        {
+            // Received times within the service's 13 days; the first file before the requested start.
+            var day = DateTime.UtcNow.Date.AddDays(-3);
+            Serve("vehicles/VIN1/M_old_VIN1.DDD", day.AddHours(6));
+            Serve("vehicles/VIN1/M_a_VIN1.DDD", day.AddHours(8));
+            Serve("drivers/CARD1/C_b_CARD1.DDD", day.AddHours(9));
+            Serve("vehicles/VIN2/M_c_VIN2.DDD", day.AddHours(10));
+            service = Volvo;
+            var settings = new SettingVolvo { Username = "user", Password = "pw", BaseUrl = baseUrl + "volvo", ContentFilter = new List<string> { "VEHICLE", "DRIVER" }, FileNameType = "LONG" };
+
+            var last = new CommunicationVolvo(settings, null).GetData(target, day.AddHours(7).ToLocalTime(), null);
+
+            AssertSaved("M_a_VIN1.DDD", "C_b_CARD1.DDD", "M_c_VIN2.DDD");
+            Assert.Equal(day.AddHours(10).ToLocalTime(), last);
+            // Pages of two; the second starts one second after the last file of the first.
+            var start = day.AddHours(9).AddSeconds(1).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z";
+            Assert.Contains("GET /volvo/tachofiles?starttime=" + start + "&contentFilter=VEHICLE,DRIVER&fileNameType=LONG&includeFileContent=true",
+                requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void VolvoRefusedLoginEndsInTheApiError()
+        {
+            Serve("vehicles/VIN1/M_a_VIN1.DDD", DateTime.UtcNow.AddHours(-2));
+            service = Volvo;
+            var settings = new SettingVolvo { Username = "user", Password = "bad", BaseUrl = baseUrl + "volvo" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationVolvo(settings, null).GetData(target, DateTime.Now.AddDays(-1), null));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void Volvo(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            if (req.Headers["Authorization"] != "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("user:pw")))
+                res.StatusCode = 401;
+            else if (req.Url.AbsolutePath == "/volvo/tachofiles")
+            {
+                // The files received from starttime on (up to stoptime), oldest first, in pages of two.
+                var start = DateTime.Parse(req.QueryString["starttime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                var stop = req.QueryString["stoptime"] == null ? DateTime.MaxValue : DateTime.Parse(req.QueryString["stoptime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                var files = Owners("vehicles").SelectMany(v => Files("vehicles", v).Select(f => new { f, vin = v }))
+                    .Concat(Owners("drivers").SelectMany(d => Files("drivers", d).Select(f => new { f, vin = (string)null })))
+                    .Where(x => x.f.LastWriteTimeUtc >= start && x.f.LastWriteTimeUtc <= stop).OrderBy(x => x.f.LastWriteTimeUtc).ToList();
+                var page = files.Take(2).ToList();
+                Func<System.IO.FileInfo, JObject> file = f => new JObject
+                {
+                    ["filename"] = f.Name,
+                    ["receivedDateTime"] = f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                    ["fileContent"] = Convert.ToBase64String(File.ReadAllBytes(f.FullName)),
+                };
+                Json(res, 200, new JObject
+                {
+                    ["tachoFilesResponse"] = new JObject
+                    {
+                        ["tachoFiles"] = new JArray(page.Where(x => x.vin != null).Select(x => { var o = file(x.f); o["vin"] = x.vin; return o; })),
+                        ["driverCardFiles"] = new JArray(page.Where(x => x.vin == null).Select(x => file(x.f))),
+                    },
+                    ["moreDataAvailable"] = files.Count > page.Count,
+                    ["requestServerDateTime"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                });
+            }
+            else
+                res.StatusCode = 404;
+        }
+
         // ---------------------------------------------------------------- FleetBoard (006, SOAP)
 
         [Fact]

@@ -4,7 +4,7 @@ using System.IO;
 using DradeVik.Tplus.Utils;
 using TachoPlus.Telematics.Settings;
 using global::Telematics.VolvoRestApi.Api;
-using global::Telematics.VolvoRestApi.Model;
+using global::Telematics.RenaultRestApi.Model;
 
 namespace TachoPlus.Telematics
 {
@@ -29,7 +29,7 @@ namespace TachoPlus.Telematics
 
         public DateTime? GetData(DirectoryInfo fileSourceDirInfo, DateTime startDateTime, DateTime? endDateTime)
         {
-            TachographFilesApi tachographFileApi = new TachographFilesApi();
+            TachographFilesApi tachographFileApi = new TachographFilesApi(Settings.BaseUrl);
             tachographFileApi.Configuration.Username = Settings.Username;
             tachographFileApi.Configuration.Password = Settings.Password;
             tachographFileApi.Configuration.ApiClient.RestClient.Proxy = ProxyUtils.GetWebProxy(Settings, tachographFileApi.GetBasePath(), out _);

@@ -20,11 +20,27 @@ namespace TachoPlus.Telematics.Settings
         private DateTime? _lastDownloadedDatetime;
         private List<string> _contentFilter;
         private string _fileNameType;
+        private string _baseUrl;
 
         public SettingVolvo()
         {
             IntervalMinutes = 30;
             IsEnabled = false;
+        }
+
+        /// <summary>
+        /// The address of the tachograph file service (the generated client's own default is not in the repository).
+        /// </summary>
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged(nameof(BaseUrl));
+            }
         }
 
         [XmlElement("Username")]
