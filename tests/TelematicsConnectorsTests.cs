@@ -494,6 +494,83 @@ namespace TachoPlus.Tests
                 res.StatusCode = 404;
         }
 
+        // ---------------------------------------------------------------- Samsara
+
+        [Fact]
+        public void SamsaraSavesEachListedFileUnderTheNameItBuildsFromDriverAndVehicle()
+        {
+            // Driver folders are name.card, vehicle folders name.id; the listing pages one driver or vehicle at a time.
+            Serve("drivers/Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0, DateTimeKind.Utc));
+            Serve("drivers/Miller.CARD1/old.DDD", new DateTime(2024, 2, 1, 8, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/Smith.CARD2/b.DDD", new DateTime(2024, 3, 7, 8, 0, 0, DateTimeKind.Utc));
+            Serve("vehicles/Truck1.281/c.DDD", new DateTime(2024, 3, 6, 11, 0, 0, DateTimeKind.Utc));
+            service = Samsara;
+            var settings = new SettingSamsara { ApiToken = "token", BaseUrl = baseUrl + "samsara/" };
+
+            Assert.True(new CommunicationSamsara(settings, null).GetData(target.FullName, new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc)));
+
+            var names = new Dictionary<string, string>
+            {
+                { "C_20240305_1015_Miller_CARD1.DDD", "drivers/Miller.CARD1/a.DDD" },
+                { "C_20240307_0800_Smith_CARD2.DDD", "drivers/Smith.CARD2/b.DDD" },
+                { "M_20240306_1100_Truck1_281.DDD", "vehicles/Truck1.281/c.DDD" },
+            };
+            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
+            foreach (var pair in names)
+                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            Assert.Contains("GET /samsara/fleet/drivers/tachograph-files/history?startTime=2024-03-01T00:00:00Z&endTime=2024-03-10T00:00:00Z&after=1",
+                requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void SamsaraRefusedTokenEndsInTheApiError()
+        {
+            Serve("drivers/Miller.CARD1/a.DDD", DateTime.UtcNow.AddHours(-2));
+            service = Samsara;
+            var settings = new SettingSamsara { ApiToken = "bad", BaseUrl = baseUrl + "samsara/" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationSamsara(settings, null).GetData(target.FullName, DateTime.Now.AddDays(-1), DateTime.Now));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void Samsara(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var segments = req.Url.AbsolutePath.Split('/');
+            var all = AllFiles();
+            if (segments.Length == 4 && segments[2] == "file")
+                Send(res, all[int.Parse(segments[3]) - 1]);
+            else if (req.Headers["Authorization"] != "Bearer token")
+                res.StatusCode = 401;
+            else if (segments.Length == 6 && segments[2] == "fleet" && segments[4] == "tachograph-files" && segments[5] == "history")
+            {
+                // One driver (vehicle) a page, its files created within the time range; the cursor is the next one's place.
+                var kind = segments[3];
+                DateTime start = DateTime.Parse(req.QueryString["startTime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal),
+                    end = DateTime.Parse(req.QueryString["endTime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                var owners = Owners(kind).ToList();
+                var at = int.Parse(req.QueryString["after"] ?? "0");
+                var owner = owners.Skip(at).Take(1).ToList();
+                Json(res, 200, new JObject
+                {
+                    ["data"] = new JArray(owner.Select(o => new JObject
+                    {
+                        [kind == "drivers" ? "driver" : "vehicle"] = new JObject { ["id"] = o.Split('.')[1], ["name"] = o.Split('.')[0] },
+                        ["files"] = new JArray(Files(kind, o).Where(f => f.LastWriteTimeUtc >= start && f.LastWriteTimeUtc <= end).Select(f => new JObject
+                        {
+                            ["createdAtTime"] = f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                            ["url"] = baseUrl + "samsara/file/" + (all.FindIndex(a => a.FullName == f.FullName) + 1),
+                            ["cardNumber"] = kind == "drivers" ? o.Split('.')[1] : null,
+                        })),
+                    })),
+                    ["pagination"] = new JObject { ["endCursor"] = (at + 1).ToString(CultureInfo.InvariantCulture), ["hasNextPage"] = at + 1 < owners.Count },
+                });
+            }
+            else
+                res.StatusCode = 404;
+        }
+
         // ---------------------------------------------------------------- FleetBoard (006, SOAP)
 
         [Fact]

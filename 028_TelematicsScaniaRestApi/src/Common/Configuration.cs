@@ -22,6 +22,11 @@ namespace Telematics.Common.Client
         public string Username { get; set; }
 
         public string Password { get; set; }
+
+        /// <summary>
+        /// The API token the token-authorized clients (Samsara) send as Bearer authorization.
+        /// </summary>
+        public string AccessToken { get; set; }
     }
 
     /// <summary>

@@ -35,8 +35,8 @@ namespace TachoPlus.Telematics
         {
             Settings = settings;
             _log = log;
-            _driverFilesApi = new DriverFilesApi();
-            _vehicleFilesApi = new VehicleFilesApi();
+            _driverFilesApi = new DriverFilesApi(settings.BaseUrl);
+            _vehicleFilesApi = new VehicleFilesApi(settings.BaseUrl);
 
             _driverFilesApi.Configuration.AccessToken = settings.ApiToken;
             _vehicleFilesApi.Configuration.AccessToken = settings.ApiToken;

@@ -16,13 +16,13 @@ namespace TachoPlus.Telematics.Settings
         public const string SettingName = "netboxparam_samsaraSetting";
         public const string UpdateSettingsName = "netboxparam_samsaraUpdateSettings";
         public const string SectionName = "Global_SamsaraService";
-        public const string BaseUrl = "https://api.eu.samsara.com/";
         public const int DefaultMonthsBack = 3;
         public const int DefaultRequestDelayHours = 4;
 
         private string _apiToken;
         private DateTime? _lastDownloadedDatetime;
         private short _requestDelayHours;
+        private string _baseUrl = "https://api.eu.samsara.com/";
 
         public SettingSamsara()
         {
@@ -31,6 +31,18 @@ namespace TachoPlus.Telematics.Settings
             // Written as a literal 4 rather than via DefaultRequestDelayHours; keep the two in
             // step if either changes.
             RequestDelayHours = 4;
+        }
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged(nameof(BaseUrl));
+            }
         }
 
         [XmlElement("ApiToken")]
