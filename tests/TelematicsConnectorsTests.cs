@@ -571,6 +571,88 @@ namespace TachoPlus.Tests
                 res.StatusCode = 404;
         }
 
+        // ---------------------------------------------------------------- CleverGps
+
+        [Fact]
+        public void CleverGpsSavesEachListedFileUnderTheNameItBuildsFromCardAndVin()
+        {
+            Serve("drivers/CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0, DateTimeKind.Utc));
+            Serve("drivers/CARD1/b.DDD", new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/CARD2/c.DDD", new DateTime(2024, 3, 7, 8, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/CARD2/old.DDD", new DateTime(2024, 2, 7, 8, 0, 0, DateTimeKind.Utc));
+            Serve("vehicles/VIN1/d.DDD", new DateTime(2024, 3, 6, 11, 0, 0, DateTimeKind.Utc));
+            service = CleverGps;
+            var settings = new SettingCleverGps { ApiToken = "token", BaseUrl = baseUrl + "clevergps" };
+
+            Assert.True(new CommunicationCleverGps(settings, null).GetData(target.FullName, new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc)));
+
+            var names = new Dictionary<string, string>
+            {
+                { "C_20240305_1015__CARD1.DDD", "drivers/CARD1/a.DDD" },
+                { "C_20240306_0900__CARD1.DDD", "drivers/CARD1/b.DDD" },
+                { "C_20240307_0800__CARD2.DDD", "drivers/CARD2/c.DDD" },
+                { "M_20240306_1100__VIN1.DDD", "vehicles/VIN1/d.DDD" },
+            };
+            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
+            foreach (var pair in names)
+                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            // The second page of the drivers' listing goes on after the time of the first page's last file.
+            Assert.Contains("GET /clevergps/Tachograph/GetDriverFiles?after=2024-03-06T09:00:00Z&startTime=2024-03-01T00:00:00Z&endTime=2024-03-10T00:00:00Z",
+                requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void CleverGpsRefusedTokenEndsInTheApiError()
+        {
+            Serve("drivers/CARD1/a.DDD", DateTime.UtcNow.AddHours(-2));
+            service = CleverGps;
+            var settings = new SettingCleverGps { ApiToken = "bad", BaseUrl = baseUrl + "clevergps" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationCleverGps(settings, null).GetData(target.FullName, DateTime.Now.AddDays(-1), DateTime.Now));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void CleverGps(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var segments = req.Url.AbsolutePath.Split('/');
+            var all = AllFiles();
+            if (segments.Length == 4 && segments[2] == "file")
+                Send(res, all[int.Parse(segments[3]) - 1]);
+            else if (req.Headers["Authorization"] != "Bearer token")
+                res.StatusCode = 401;
+            else if (segments.Length == 4 && segments[2] == "Tachograph" && (segments[3] == "GetDriverFiles" || segments[3] == "GetVehicleFiles"))
+            {
+                // The files created within the time range and after the cursor, oldest first, two a page, grouped by card (VIN).
+                var kind = segments[3] == "GetDriverFiles" ? "drivers" : "vehicles";
+                Func<string, DateTime> time = q => DateTime.Parse(req.QueryString[q], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                DateTime start = time("startTime"), end = time("endTime"), after = req.QueryString["after"] == null ? DateTime.MinValue : time("after");
+                var files = Owners(kind).SelectMany(o => Files(kind, o).Select(f => new { f, o }))
+                    .Where(x => x.f.LastWriteTimeUtc >= start && x.f.LastWriteTimeUtc <= end && x.f.LastWriteTimeUtc > after).OrderBy(x => x.f.LastWriteTimeUtc).ToList();
+                var page = files.Take(2).ToList();
+                Json(res, 200, new JObject
+                {
+                    ["data"] = new JArray(page.GroupBy(x => x.o).Select(g => new JObject
+                    {
+                        ["files"] = new JArray(g.Select(x => new JObject
+                        {
+                            ["createdAtTime"] = x.f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                            ["url"] = baseUrl + "clevergps/file/" + (all.FindIndex(a => a.FullName == x.f.FullName) + 1),
+                            [kind == "drivers" ? "cardNumber" : "vehicleIdentificationNumber"] = x.o,
+                        })),
+                    })),
+                    ["pagination"] = new JObject
+                    {
+                        ["endCursor"] = page.Count == 0 ? null : page.Last().f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                        ["hasNextPage"] = files.Count > page.Count,
+                    },
+                });
+            }
+            else
+                res.StatusCode = 404;
+        }
+
         // ---------------------------------------------------------------- FleetBoard (006, SOAP)
 
         [Fact]

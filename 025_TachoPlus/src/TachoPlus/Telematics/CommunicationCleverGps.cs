@@ -51,7 +51,7 @@ namespace TachoPlus.Telematics
         {
             _settings = settings;
             _log = log;
-            _tachographApi = new TachographApi("https://api.clevergps.de");
+            _tachographApi = new TachographApi(settings.BaseUrl);
             _tachographApi.Configuration.AccessToken = settings.ApiToken;
             NextPossibleExecution = null;
             _driverDataEndCursor = null;

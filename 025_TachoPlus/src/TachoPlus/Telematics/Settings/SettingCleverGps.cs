@@ -14,7 +14,6 @@ namespace TachoPlus.Telematics.Settings
     [DataContract]
     public class SettingCleverGps : SettingsBase
     {
-        public const string BaseUrl = "https://api.clevergps.de";
         public const int DefaultMonthsBack = 12;
         /// <summary>
         /// Default delay in hours, set in the constructor and overwritten by any stored value.
@@ -26,6 +25,20 @@ namespace TachoPlus.Telematics.Settings
             IsEnabled = false;
 
             RequestDelayHours = DefaultRequestDelayHours;
+        }
+
+        string _baseUrl = "https://api.clevergps.de";
+
+        [XmlElement("BaseUrl")]
+        [DataMember]
+        public string BaseUrl
+        {
+            get { return _baseUrl; }
+            set
+            {
+                _baseUrl = value;
+                OnPropertyChanged("BaseUrl");
+            }
         }
 
         string _apiToken;
