@@ -653,6 +653,81 @@ namespace TachoPlus.Tests
                 res.StatusCode = 404;
         }
 
+        // ---------------------------------------------------------------- GeoTab (V2, JSON-RPC over https)
+
+        [Fact]
+        public async Task GeoTabV2SavesTheFilesOfTheRequestedPeriodUnderTheirServedNames()
+        {
+            Serve("vehicles/V1/M_a.DDD", new DateTime(2024, 3, 5, 10, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/D1/C_b.DDD", new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/D1/C_old.DDD", new DateTime(2024, 2, 6, 9, 0, 0, DateTimeKind.Utc));
+            service = GeoTab;
+            var end = new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc);
+
+            var result = await GeoTabV2("pw").GetData(target, new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), end);
+
+            Assert.Equal(end, result);
+            AssertSaved("M_a.DDD", "C_b.DDD");
+            Assert.Equal(new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc), File.GetLastWriteTimeUtc(Path.Combine(target.FullName, "C_b.DDD")));
+        }
+
+        [Fact]
+        public async Task GeoTabV2RefusedLoginReturnsNoTimeAndFetchesNothing()
+        {
+            Serve("drivers/D1/C_b.DDD", new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc));
+            service = GeoTab;
+
+            Assert.Null(await GeoTabV2("bad").GetData(target, new DateTime(2024, 3, 1), new DateTime(2024, 3, 10)));
+
+            Assert.Empty(target.GetFiles());
+            Assert.Equal(1, requests.Count);
+        }
+
+        private CommunicationGeoTabV2 GeoTabV2(string password)
+        {
+            // The client speaks https to the server the settings name: the stand-in is reached through the TLS front.
+            tls = tls ?? new TlsFront(new Uri(baseUrl).Port);
+            return new CommunicationGeoTabV2(new SettingGeoTabV2 { Username = "user", Password = password, Database = "db", Server = new Uri(tls.Url).Authority }, null);
+        }
+
+        private void GeoTab(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var call = JObject.Parse(new StreamReader(req.InputStream).ReadToEnd());
+            var p = call["params"];
+            JToken result;
+            if (req.Url.AbsolutePath != "/apiv1")
+            {
+                res.StatusCode = 404;
+                return;
+            }
+            if ((string)call["method"] == "Authenticate")
+            {
+                if ((string)p["userName"] != "user" || (string)p["password"] != "pw" || (string)p["database"] != "db")
+                {
+                    Json(res, 200, new { error = new { name = "JSONRPCError", message = "Incorrect login credentials" } });
+                    return;
+                }
+                result = new JObject { ["credentials"] = new JObject { ["database"] = "db", ["sessionId"] = "session-1", ["userName"] = "user" }, ["path"] = "ThisServer" };
+            }
+            else if ((string)call["method"] == "Get" && (string)p["typeName"] == "TachographDataFile" && (string)p["credentials"]?["sessionId"] == "session-1")
+            {
+                // Every served file whose time lies in the range, its content base64.
+                DateTime from = p["search"]["fromDate"].ToObject<DateTime>().ToUniversalTime(), to = p["search"]["toDate"].ToObject<DateTime>().ToUniversalTime();
+                result = new JArray(AllFiles().Where(f => f.LastWriteTimeUtc >= from && f.LastWriteTimeUtc <= to).Select(f => new JObject
+                {
+                    ["fileNameDdd"] = f.Name,
+                    ["binaryData"] = Convert.ToBase64String(File.ReadAllBytes(f.FullName)),
+                    ["timestamp"] = f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                }));
+            }
+            else
+            {
+                Json(res, 200, new { error = new { name = "JSONRPCError", message = "Invalid call" } });
+                return;
+            }
+            Json(res, 200, new JObject { ["result"] = result });
+        }
+
         // ---------------------------------------------------------------- FleetBoard (006, SOAP)
 
         [Fact]
