@@ -423,9 +423,314 @@ namespace TachoPlus.Tests
                 res.StatusCode = 404;
         }
 
+        // ---------------------------------------------------------------- Volvo
+
+        [Fact]
+        public void VolvoSavesTheReceivedFilesPageByPageAndReturnsTheLastReceivedTime()
+        {
+            // Received times within the service's 13 days; the first file before the requested start.
+            var day = DateTime.UtcNow.Date.AddDays(-3);
+            Serve("vehicles/VIN1/M_old_VIN1.DDD", day.AddHours(6));
+            Serve("vehicles/VIN1/M_a_VIN1.DDD", day.AddHours(8));
+            Serve("drivers/CARD1/C_b_CARD1.DDD", day.AddHours(9));
+            Serve("vehicles/VIN2/M_c_VIN2.DDD", day.AddHours(10));
+            service = Volvo;
+            var settings = new SettingVolvo { Username = "user", Password = "pw", BaseUrl = baseUrl + "volvo", ContentFilter = new List<string> { "VEHICLE", "DRIVER" }, FileNameType = "LONG" };
+
+            var last = new CommunicationVolvo(settings, null).GetData(target, day.AddHours(7).ToLocalTime(), null);
+
+            AssertSaved("M_a_VIN1.DDD", "C_b_CARD1.DDD", "M_c_VIN2.DDD");
+            Assert.Equal(day.AddHours(10).ToLocalTime(), last);
+            // Pages of two; the second starts one second after the last file of the first.
+            var start = day.AddHours(9).AddSeconds(1).ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z";
+            Assert.Contains("GET /volvo/tachofiles?starttime=" + start + "&contentFilter=VEHICLE,DRIVER&fileNameType=LONG&includeFileContent=true",
+                requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void VolvoRefusedLoginEndsInTheApiError()
+        {
+            Serve("vehicles/VIN1/M_a_VIN1.DDD", DateTime.UtcNow.AddHours(-2));
+            service = Volvo;
+            var settings = new SettingVolvo { Username = "user", Password = "bad", BaseUrl = baseUrl + "volvo" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationVolvo(settings, null).GetData(target, DateTime.Now.AddDays(-1), null));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void Volvo(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            if (req.Headers["Authorization"] != "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("user:pw")))
+                res.StatusCode = 401;
+            else if (req.Url.AbsolutePath == "/volvo/tachofiles")
+            {
+                // The files received from starttime on (up to stoptime), oldest first, in pages of two.
+                var start = DateTime.Parse(req.QueryString["starttime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                var stop = req.QueryString["stoptime"] == null ? DateTime.MaxValue : DateTime.Parse(req.QueryString["stoptime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                var files = Owners("vehicles").SelectMany(v => Files("vehicles", v).Select(f => new { f, vin = v }))
+                    .Concat(Owners("drivers").SelectMany(d => Files("drivers", d).Select(f => new { f, vin = (string)null })))
+                    .Where(x => x.f.LastWriteTimeUtc >= start && x.f.LastWriteTimeUtc <= stop).OrderBy(x => x.f.LastWriteTimeUtc).ToList();
+                var page = files.Take(2).ToList();
+                Func<System.IO.FileInfo, JObject> file = f => new JObject
+                {
+                    ["filename"] = f.Name,
+                    ["receivedDateTime"] = f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                    ["fileContent"] = Convert.ToBase64String(File.ReadAllBytes(f.FullName)),
+                };
+                Json(res, 200, new JObject
+                {
+                    ["tachoFilesResponse"] = new JObject
+                    {
+                        ["tachoFiles"] = new JArray(page.Where(x => x.vin != null).Select(x => { var o = file(x.f); o["vin"] = x.vin; return o; })),
+                        ["driverCardFiles"] = new JArray(page.Where(x => x.vin == null).Select(x => file(x.f))),
+                    },
+                    ["moreDataAvailable"] = files.Count > page.Count,
+                    ["requestServerDateTime"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                });
+            }
+            else
+                res.StatusCode = 404;
+        }
+
+        // ---------------------------------------------------------------- Samsara
+
+        [Fact]
+        public void SamsaraSavesEachListedFileUnderTheNameItBuildsFromDriverAndVehicle()
+        {
+            // Driver folders are name.card, vehicle folders name.id; the listing pages one driver or vehicle at a time.
+            Serve("drivers/Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0, DateTimeKind.Utc));
+            Serve("drivers/Miller.CARD1/old.DDD", new DateTime(2024, 2, 1, 8, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/Smith.CARD2/b.DDD", new DateTime(2024, 3, 7, 8, 0, 0, DateTimeKind.Utc));
+            Serve("vehicles/Truck1.281/c.DDD", new DateTime(2024, 3, 6, 11, 0, 0, DateTimeKind.Utc));
+            service = Samsara;
+            var settings = new SettingSamsara { ApiToken = "token", BaseUrl = baseUrl + "samsara/" };
+
+            Assert.True(new CommunicationSamsara(settings, null).GetData(target.FullName, new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc)));
+
+            var names = new Dictionary<string, string>
+            {
+                { "C_20240305_1015_Miller_CARD1.DDD", "drivers/Miller.CARD1/a.DDD" },
+                { "C_20240307_0800_Smith_CARD2.DDD", "drivers/Smith.CARD2/b.DDD" },
+                { "M_20240306_1100_Truck1_281.DDD", "vehicles/Truck1.281/c.DDD" },
+            };
+            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
+            foreach (var pair in names)
+                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            Assert.Contains("GET /samsara/fleet/drivers/tachograph-files/history?startTime=2024-03-01T00:00:00Z&endTime=2024-03-10T00:00:00Z&after=1",
+                requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void SamsaraRefusedTokenEndsInTheApiError()
+        {
+            Serve("drivers/Miller.CARD1/a.DDD", DateTime.UtcNow.AddHours(-2));
+            service = Samsara;
+            var settings = new SettingSamsara { ApiToken = "bad", BaseUrl = baseUrl + "samsara/" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationSamsara(settings, null).GetData(target.FullName, DateTime.Now.AddDays(-1), DateTime.Now));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void Samsara(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var segments = req.Url.AbsolutePath.Split('/');
+            var all = AllFiles();
+            if (segments.Length == 4 && segments[2] == "file")
+                Send(res, all[int.Parse(segments[3]) - 1]);
+            else if (req.Headers["Authorization"] != "Bearer token")
+                res.StatusCode = 401;
+            else if (segments.Length == 6 && segments[2] == "fleet" && segments[4] == "tachograph-files" && segments[5] == "history")
+            {
+                // One driver (vehicle) a page, its files created within the time range; the cursor is the next one's place.
+                var kind = segments[3];
+                DateTime start = DateTime.Parse(req.QueryString["startTime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal),
+                    end = DateTime.Parse(req.QueryString["endTime"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                var owners = Owners(kind).ToList();
+                var at = int.Parse(req.QueryString["after"] ?? "0");
+                var owner = owners.Skip(at).Take(1).ToList();
+                Json(res, 200, new JObject
+                {
+                    ["data"] = new JArray(owner.Select(o => new JObject
+                    {
+                        [kind == "drivers" ? "driver" : "vehicle"] = new JObject { ["id"] = o.Split('.')[1], ["name"] = o.Split('.')[0] },
+                        ["files"] = new JArray(Files(kind, o).Where(f => f.LastWriteTimeUtc >= start && f.LastWriteTimeUtc <= end).Select(f => new JObject
+                        {
+                            ["createdAtTime"] = f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                            ["url"] = baseUrl + "samsara/file/" + (all.FindIndex(a => a.FullName == f.FullName) + 1),
+                            ["cardNumber"] = kind == "drivers" ? o.Split('.')[1] : null,
+                        })),
+                    })),
+                    ["pagination"] = new JObject { ["endCursor"] = (at + 1).ToString(CultureInfo.InvariantCulture), ["hasNextPage"] = at + 1 < owners.Count },
+                });
+            }
+            else
+                res.StatusCode = 404;
+        }
+
+        // ---------------------------------------------------------------- CleverGps
+
+        [Fact]
+        public void CleverGpsSavesEachListedFileUnderTheNameItBuildsFromCardAndVin()
+        {
+            Serve("drivers/CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0, DateTimeKind.Utc));
+            Serve("drivers/CARD1/b.DDD", new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/CARD2/c.DDD", new DateTime(2024, 3, 7, 8, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/CARD2/old.DDD", new DateTime(2024, 2, 7, 8, 0, 0, DateTimeKind.Utc));
+            Serve("vehicles/VIN1/d.DDD", new DateTime(2024, 3, 6, 11, 0, 0, DateTimeKind.Utc));
+            service = CleverGps;
+            var settings = new SettingCleverGps { ApiToken = "token", BaseUrl = baseUrl + "clevergps" };
+
+            Assert.True(new CommunicationCleverGps(settings, null).GetData(target.FullName, new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc)));
+
+            var names = new Dictionary<string, string>
+            {
+                { "C_20240305_1015__CARD1.DDD", "drivers/CARD1/a.DDD" },
+                { "C_20240306_0900__CARD1.DDD", "drivers/CARD1/b.DDD" },
+                { "C_20240307_0800__CARD2.DDD", "drivers/CARD2/c.DDD" },
+                { "M_20240306_1100__VIN1.DDD", "vehicles/VIN1/d.DDD" },
+            };
+            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
+            foreach (var pair in names)
+                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            // The second page of the drivers' listing goes on after the time of the first page's last file.
+            Assert.Contains("GET /clevergps/Tachograph/GetDriverFiles?after=2024-03-06T09:00:00Z&startTime=2024-03-01T00:00:00Z&endTime=2024-03-10T00:00:00Z",
+                requests.Select(Uri.UnescapeDataString));
+        }
+
+        [Fact]
+        public void CleverGpsRefusedTokenEndsInTheApiError()
+        {
+            Serve("drivers/CARD1/a.DDD", DateTime.UtcNow.AddHours(-2));
+            service = CleverGps;
+            var settings = new SettingCleverGps { ApiToken = "bad", BaseUrl = baseUrl + "clevergps" };
+
+            var ex = Assert.Throws<global::Telematics.Common.Client.ApiException>(() => new CommunicationCleverGps(settings, null).GetData(target.FullName, DateTime.Now.AddDays(-1), DateTime.Now));
+
+            Assert.Equal(401, ex.ErrorCode);
+            Assert.Empty(target.GetFiles());
+        }
+
+        private void CleverGps(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var segments = req.Url.AbsolutePath.Split('/');
+            var all = AllFiles();
+            if (segments.Length == 4 && segments[2] == "file")
+                Send(res, all[int.Parse(segments[3]) - 1]);
+            else if (req.Headers["Authorization"] != "Bearer token")
+                res.StatusCode = 401;
+            else if (segments.Length == 4 && segments[2] == "Tachograph" && (segments[3] == "GetDriverFiles" || segments[3] == "GetVehicleFiles"))
+            {
+                // The files created within the time range and after the cursor, oldest first, two a page, grouped by card (VIN).
+                var kind = segments[3] == "GetDriverFiles" ? "drivers" : "vehicles";
+                Func<string, DateTime> time = q => DateTime.Parse(req.QueryString[q], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
+                DateTime start = time("startTime"), end = time("endTime"), after = req.QueryString["after"] == null ? DateTime.MinValue : time("after");
+                var files = Owners(kind).SelectMany(o => Files(kind, o).Select(f => new { f, o }))
+                    .Where(x => x.f.LastWriteTimeUtc >= start && x.f.LastWriteTimeUtc <= end && x.f.LastWriteTimeUtc > after).OrderBy(x => x.f.LastWriteTimeUtc).ToList();
+                var page = files.Take(2).ToList();
+                Json(res, 200, new JObject
+                {
+                    ["data"] = new JArray(page.GroupBy(x => x.o).Select(g => new JObject
+                    {
+                        ["files"] = new JArray(g.Select(x => new JObject
+                        {
+                            ["createdAtTime"] = x.f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                            ["url"] = baseUrl + "clevergps/file/" + (all.FindIndex(a => a.FullName == x.f.FullName) + 1),
+                            [kind == "drivers" ? "cardNumber" : "vehicleIdentificationNumber"] = x.o,
+                        })),
+                    })),
+                    ["pagination"] = new JObject
+                    {
+                        ["endCursor"] = page.Count == 0 ? null : page.Last().f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                        ["hasNextPage"] = files.Count > page.Count,
+                    },
+                });
+            }
+            else
+                res.StatusCode = 404;
+        }
+
+        // ---------------------------------------------------------------- GeoTab (V2, JSON-RPC over https)
+
+        [Fact]
+        public async Task GeoTabV2SavesTheFilesOfTheRequestedPeriodUnderTheirServedNames()
+        {
+            Serve("vehicles/V1/M_a.DDD", new DateTime(2024, 3, 5, 10, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/D1/C_b.DDD", new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc));
+            Serve("drivers/D1/C_old.DDD", new DateTime(2024, 2, 6, 9, 0, 0, DateTimeKind.Utc));
+            service = GeoTab;
+            var end = new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc);
+
+            var result = await GeoTabV2("pw").GetData(target, new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), end);
+
+            Assert.Equal(end, result);
+            AssertSaved("M_a.DDD", "C_b.DDD");
+            Assert.Equal(new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc), File.GetLastWriteTimeUtc(Path.Combine(target.FullName, "C_b.DDD")));
+        }
+
+        [Fact]
+        public async Task GeoTabV2RefusedLoginReturnsNoTimeAndFetchesNothing()
+        {
+            Serve("drivers/D1/C_b.DDD", new DateTime(2024, 3, 6, 9, 0, 0, DateTimeKind.Utc));
+            service = GeoTab;
+
+            Assert.Null(await GeoTabV2("bad").GetData(target, new DateTime(2024, 3, 1), new DateTime(2024, 3, 10)));
+
+            Assert.Empty(target.GetFiles());
+            Assert.Equal(1, requests.Count);
+        }
+
+        private CommunicationGeoTabV2 GeoTabV2(string password)
+        {
+            // The client speaks https to the server the settings name: the stand-in is reached through the TLS front.
+            tls = tls ?? new TlsFront(new Uri(baseUrl).Port);
+            return new CommunicationGeoTabV2(new SettingGeoTabV2 { Username = "user", Password = password, Database = "db", Server = new Uri(tls.Url).Authority }, null);
+        }
+
+        private void GeoTab(HttpListenerRequest req, HttpListenerResponse res)
+        {
+            var call = JObject.Parse(new StreamReader(req.InputStream).ReadToEnd());
+            var p = call["params"];
+            JToken result;
+            if (req.Url.AbsolutePath != "/apiv1")
+            {
+                res.StatusCode = 404;
+                return;
+            }
+            if ((string)call["method"] == "Authenticate")
+            {
+                if ((string)p["userName"] != "user" || (string)p["password"] != "pw" || (string)p["database"] != "db")
+                {
+                    Json(res, 200, new { error = new { name = "JSONRPCError", message = "Incorrect login credentials" } });
+                    return;
+                }
+                result = new JObject { ["credentials"] = new JObject { ["database"] = "db", ["sessionId"] = "session-1", ["userName"] = "user" }, ["path"] = "ThisServer" };
+            }
+            else if ((string)call["method"] == "Get" && (string)p["typeName"] == "TachographDataFile" && (string)p["credentials"]?["sessionId"] == "session-1")
+            {
+                // Every served file whose time lies in the range, its content base64.
+                DateTime from = p["search"]["fromDate"].ToObject<DateTime>().ToUniversalTime(), to = p["search"]["toDate"].ToObject<DateTime>().ToUniversalTime();
+                result = new JArray(AllFiles().Where(f => f.LastWriteTimeUtc >= from && f.LastWriteTimeUtc <= to).Select(f => new JObject
+                {
+                    ["fileNameDdd"] = f.Name,
+                    ["binaryData"] = Convert.ToBase64String(File.ReadAllBytes(f.FullName)),
+                    ["timestamp"] = f.LastWriteTimeUtc.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) + "Z",
+                }));
+            }
+            else
+            {
+                Json(res, 200, new { error = new { name = "JSONRPCError", message = "Invalid call" } });
+                return;
+            }
+            Json(res, 200, new JObject { ["result"] = result });
+        }
+
         // ---------------------------------------------------------------- FleetBoard (006, SOAP)
 
-        [NotOnMonoFact("Mono's WCF asks ClientCredentials for a user name for the Windows transport credential the client factory sets")]
+        [Fact]
         public void FleetboardWritesEachDriverAndVehicleDownloadUnderTheNameItBuilds()
         {
             // Driver folders are named first.last.card, vehicle folders registration.chassis.
@@ -457,7 +762,7 @@ namespace TachoPlus.Tests
             Assert.Equal(new DateTime(2024, 3, 6, 11, 0, 1), result.VehiclesLastDownloadeDateTime);
         }
 
-        [NotOnMonoFact("Mono's WCF asks ClientCredentials for a user name for the Windows transport credential the client factory sets")]
+        [Fact]
         public void FleetboardRefusedLoginEndsInTheLoginErrorAndDownloadsNothing()
         {
             Serve("drivers/Anna.Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0));
@@ -466,7 +771,12 @@ namespace TachoPlus.Tests
             var result = Fleetboard("pw").DownloadData("fleet", "user", "bad", new DateTime(2024, 3, 1), new DateTime(2024, 3, 10),
                 new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), target);
 
-            Assert.Equal("Login failed: Invalid credentials (Error 1007002)", result.ErrorMsg);
+            // Mono's WCF reads the detail of a fault the contract does not declare as an ExceptionDetail and fails there, so
+            // under Mono the login ends in the code's other branch, "Login failed: <that error>" (README, Known limits under Mono).
+            if (Type.GetType("Mono.Runtime") == null)
+                Assert.Equal("Login failed: Invalid credentials (Error 1007002)", result.ErrorMsg);
+            else
+                Assert.StartsWith("Login failed: ", result.ErrorMsg);
             Assert.Null(result.SessionId);
             Assert.Null(result.DriversLastDownloadeDateTime);
             Assert.Empty(target.GetFiles());
