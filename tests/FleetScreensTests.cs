@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Xml;
 using DradeVik.Tplus;
 using TachoPlus.Fleet;
+using TachoPlus.Properties;
 using Xunit;
 
 namespace TachoPlus.Tests
@@ -15,6 +16,7 @@ namespace TachoPlus.Tests
         [Fact]
         public void SettingsSaveOnceTakesTheEnteredUserIntoTheRunningSettings()
         {
+            FleetProperties.Product = new DradeVik.Tplus.Apps.Personal();
             var config = new XmlDocument();
             config.LoadXml("<?xml version='1.0'?><config></config>");
             Settings.SetXmlSource(config);
@@ -33,6 +35,32 @@ namespace TachoPlus.Tests
                 Assert.Equal("Mustermann", Settings.GetParam("name", ""));
                 Assert.Equal("Erika", Settings.GetParam("fname", ""));
                 Assert.Equal("Spedition Beispiel", Settings.GetParam("company", ""));
+            }
+        }
+
+        [Fact]
+        public void SettingsStoreTheSmtpPasswordSoTheMailSenderCanDecryptIt()
+        {
+            FleetProperties.Product = new DradeVik.Tplus.Apps.Personal();
+            var config = new XmlDocument();
+            config.LoadXml("<?xml version='1.0'?><config></config>");
+            Settings.SetXmlSource(config);
+            using (var form = new SettingsForm())
+            {
+                form.LoadConfig(config);
+                form.Show();
+                Application.DoEvents();
+                MainWindow.Get<TextBox>(form, "textBox_fname").Text = "Erika";
+                MainWindow.Get<TextBox>(form, "textBox_name").Text = "Mustermann";
+                var mail = MainWindow.Get<MailSettings>(form, "_mailSettingsCtrl");
+                MainWindow.Get<TextBox>(mail, "textBox_password").Text = "geheim 123";
+
+                MainWindow.Call(form, "button_save_once_Click", form, System.EventArgs.Empty);
+
+                string stored = Settings.GetParam("password", "");
+                Assert.NotEqual("geheim 123", stored);
+                // The key 044's MailWorker decrypts the SMTP password with.
+                Assert.Equal("geheim 123", new DradeVik.CryptIO("CRYPT_KEY_PLACEHOLDER").decryptString(stored));
             }
         }
     }

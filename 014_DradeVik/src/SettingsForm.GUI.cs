@@ -17,6 +17,14 @@ public partial class SettingsForm : Form
 	public SettingsForm()
 	{
 		InitializeComponent();
+		// The SMTP pane holds the mail settings control (its fields are saved with the pane) and
+		// the external programs pane the list of external programs.
+		_mailSettingsCtrl = new MailSettings();
+		_mailSettingsCtrl.Dock = DockStyle.Fill;
+		pane_smtp.Controls.Add(_mailSettingsCtrl);
+		_externalSettingsCtrl = new ExternalConfig();
+		_externalSettingsCtrl.Dock = DockStyle.Fill;
+		pane_externals.Controls.Add(_externalSettingsCtrl);
 	}
 
 	/// <summary>
