@@ -12,7 +12,7 @@ using DradeVik.Tplus.Entities;
 using Scripting;
 using Microsoft.Win32;
 
-namespace TachoPlus.Fleet
+namespace Plus
 {    
 	/// <summary>
 	/// Summary description for DBBackupForm.

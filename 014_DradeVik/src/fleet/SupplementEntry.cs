@@ -9,9 +9,10 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Entities.Org.Extensions;
 using DradeVik.Tplus.Roules;
+using DradeVik.GUI;
 using DradeVik.Resources;
 
-namespace TachoPlus.Fleet
+namespace fleet
 {
 	public class SupplementEntry : Form
 	{

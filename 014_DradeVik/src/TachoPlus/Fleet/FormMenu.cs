@@ -1,7 +1,7 @@
 namespace TachoPlus.Fleet
 {
-    using ExternalProg = TachoPlus.Fleet.Tools.ExternalPrograms.Externals.ExternalProg;
-    using DradeVik.Tplus.Utils;
+    using Externals;
+    using DradeVik.RegistryUtility;
     using DradeVik.Resources;
     using DradeVik.Tplus;
     using DradeVik.Tplus.Licenses;

@@ -6,9 +6,12 @@ using System.Windows.Forms;
 
 using DradeVik.Resources;
 using DradeVik.Tplus.Data;
+using DradeVik.Tplus.Data.TBMeta;
 using DradeVik.Tplus.Entities.Org.Extensions;
 using DradeVik.Tplus.Application;
+using DradeVik.Tplus.Entities.Local;
 using DradeVik.Tplus.Entities.Org;
+using DradeVik.Tplus.Org.Drivers;
 
 namespace TachoPlus.Fleet
 {

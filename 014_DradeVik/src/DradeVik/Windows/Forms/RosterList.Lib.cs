@@ -3,11 +3,16 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 
+using DradeVik.GUI;
+using DradeVik.Global;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Data;
+using DradeVik.Tplus.GUI;
+using DradeVik.Tplus.Archive;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
+using DradeVik.Tplus.DDS.Common;
 
 namespace DradeVik.Windows.Forms
 {
