@@ -13,18 +13,29 @@ namespace TachoPlus.Tests
     [Collection("WinForms")]
     public class FleetScreensTests
     {
-        [Fact]
-        public void SettingsSaveOnceTakesTheEnteredUserIntoTheRunningSettings()
+        /// <summary>
+        /// The dialog shown on an empty configuration, in German (the language list it selects from and saves holds the
+        /// current language; other tests leave another one behind).
+        /// </summary>
+        private static SettingsForm OpenSettings()
         {
             FleetProperties.Product = new DradeVik.Tplus.Apps.Personal();
+            DradeVik.Resources.TextResources.CurrentLangCode = "DEU";
             var config = new XmlDocument();
             config.LoadXml("<?xml version='1.0'?><config></config>");
             Settings.SetXmlSource(config);
-            using (var form = new SettingsForm())
+            var form = new SettingsForm();
+            form.LoadConfig(config);
+            form.Show();
+            Application.DoEvents();
+            return form;
+        }
+
+        [Fact]
+        public void SettingsSaveOnceTakesTheEnteredUserIntoTheRunningSettings()
+        {
+            using (var form = OpenSettings())
             {
-                form.LoadConfig(config);
-                form.Show();
-                Application.DoEvents();
                 MainWindow.Get<TextBox>(form, "textBox_fname").Text = "Erika";
                 MainWindow.Get<TextBox>(form, "textBox_name").Text = "Mustermann";
                 MainWindow.Get<TextBox>(form, "textBox_company").Text = "Spedition Beispiel";
@@ -41,15 +52,8 @@ namespace TachoPlus.Tests
         [Fact]
         public void SettingsStoreTheSmtpPasswordSoTheMailSenderCanDecryptIt()
         {
-            FleetProperties.Product = new DradeVik.Tplus.Apps.Personal();
-            var config = new XmlDocument();
-            config.LoadXml("<?xml version='1.0'?><config></config>");
-            Settings.SetXmlSource(config);
-            using (var form = new SettingsForm())
+            using (var form = OpenSettings())
             {
-                form.LoadConfig(config);
-                form.Show();
-                Application.DoEvents();
                 MainWindow.Get<TextBox>(form, "textBox_fname").Text = "Erika";
                 MainWindow.Get<TextBox>(form, "textBox_name").Text = "Mustermann";
                 var mail = MainWindow.Get<MailSettings>(form, "_mailSettingsCtrl");
