@@ -98,7 +98,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
         }
     }
 
-    private static DriverDayActivityExtendedViewTbl GetDriverDayActivities(long driverId, DateTime from, System.DateTime to, bool updateDbDriverListSaldo = false, DriverDayActivityExtendedViewTbl.LoadSelector loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.DriverDayActivity)
+    private static DriverDayActivityExtendedViewTbl GetDriverDayActivities(long driverId, DateTime from, System.DateTime to, bool updateDbDriverListSaldo = false, DriverDayActivityExtendedViewTbl.LoadSelector loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.DayActivties)
     {
 
         using SqlConnection connection = new SqlConnectionWrapper(MainProperties.ConnectionString, System.Data.IsolationLevel.Unspecified).Connection;
