@@ -487,6 +487,90 @@ namespace DradeVik.Tplus.Queries
         }
 
         /// <summary>
+        /// The driver side of VehicleItemSet.DeleteVehicleAndLinks: removes the driver's links into the groups the
+        /// user sees; a driver the user still sees then moves to its latest remaining link (a link outside the
+        /// user's groups), or, without one, is deleted with its events and dependent data. Returns 0 when the user
+        /// no longer sees the driver.
+        /// </summary>
+        public static int DeleteDriverAndLinks(long driverId, SqlConnection conn, long userid = 0, SqlInfoMessageEventHandler onMessage = null)
+        {
+            int n;
+            string sql = @"
+                delete from dg from t_driver_group dg
+                    inner join v_drivers_tree d on d.ix_group = dg.groupid
+                where d.ix_user = @user and dg.driverid = @driver;
+                select count(*) from v_drivers_tree where ix_user = @user and ix_driver = @driver;
+            ";
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 300;
+                myCommand.Parameters.AddWithValue("@user", userid);
+                myCommand.Parameters.AddWithValue("@driver", driverId);
+                n = (int)myCommand.ExecuteScalar();
+            }
+            if (n == 0)
+                return 0;
+
+            sql = @"
+                declare @link bigint;
+                set @link = (select max(ix_driver_group) from t_driver_group where driverid = @driver)
+                if(@link is not null) -- has link
+                begin
+                    update t_drivers set groupid = (select groupid from t_driver_group where ix_driver_group = @link) where ix_driver = @driver
+                    delete from t_driver_group where ix_driver_group = @link
+                    select 1 -- moved to link
+                end
+                else
+                    select 0 -- no links, delete driver
+            ";
+            using (SqlCommand myCommand = new SqlCommand(sql, conn))
+            {
+                myCommand.CommandTimeout = 3600;
+                myCommand.Parameters.AddWithValue("@driver", driverId);
+                n = (int)myCommand.ExecuteScalar();
+            }
+            if (n == 0)
+            {
+                n = Factories.EventLoader.BatchDeleteUpTo(null, driverId.ToString(), null, conn, null);
+                n += DeleteDriverDependentData(driverId.ToString(), conn, onMessage);
+            }
+            return n;
+        }
+
+        /// <summary>
+        /// The driver side of VehicleItemSet.DeleteEmptyVehicles: card ids with no events, references or
+        /// supplements of their driver go, then the day activities, group links, drivers and actuators left
+        /// without any card id (as the database reorganisation of drivers without data does).
+        /// </summary>
+        public static async System.Threading.Tasks.Task<int> DeleteEmptyDrivers(SqlConnection conn)
+        {
+            string sql = @"
+                DELETE FROM t_actuators_ids
+                    WHERE not exists (select * from t_events WHERE t_events.actuator_id = t_actuators_ids.id)
+                    AND not exists (select * from t_references WHERE t_references.source_id = t_actuators_ids.ix_identification)
+                    AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_actuators_ids.actuator);
+                DELETE FROM t_driver_day_activities
+                    WHERE not exists (select * from t_actuators_ids WHERE t_actuators_ids.actuator = t_driver_day_activities.driverid)
+                    AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_driver_day_activities.driverid);
+                DELETE FROM t_driver_group
+                    WHERE not exists (select * from t_actuators_ids WHERE t_actuators_ids.actuator = t_driver_group.driverid)
+                    AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_driver_group.driverid);
+                DELETE FROM t_drivers
+                    WHERE not exists (select * from t_actuators_ids WHERE t_actuators_ids.actuator = t_drivers.ix_driver)
+                    AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_drivers.ix_driver);
+                DELETE FROM t_actuators
+                    WHERE not exists (select * from t_actuators_ids WHERE t_actuators_ids.actuator = t_actuators.ix_actuator)
+                    AND not exists (select * from t_driver_supplement WHERE t_driver_supplement.ix_driver = t_actuators.ix_actuator);
+            ";
+
+            using (SqlCommand comm = new SqlCommand(sql, conn))
+            {
+                comm.CommandTimeout = 3600;
+                return await comm.ExecuteNonQueryAsync();
+            }
+        }
+
+        /// <summary>
         /// The time of the drivers' latest stored event up to maxDate (default: the end of the
         /// current month); null for no drivers or no events.
         /// </summary>

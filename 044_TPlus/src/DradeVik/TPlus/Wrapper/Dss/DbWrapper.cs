@@ -112,8 +112,8 @@ namespace DradeVik.TPlus.Wrapper.Dss
 
 
             var notificationGroupRepo = new global::TPlus.Wrapper.Notification.NotificationWrapper(_connectionString);
-            group.NotificationGroups = notificationGroupRepo.GetNotificationGroups(groupId);
-            group.ParentNotificationGroups = notificationGroupRepo.GetParentNotificationGroups(group.ParentId.Value);
+            group.NotificationGroups = notificationGroupRepo.GetNotificationGroups(groupId, false);
+            group.ParentNotificationGroups = notificationGroupRepo.GetParentNotificationGroups(group.ParentId.Value, false);
 
             return group;
         }
@@ -760,7 +760,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
             DradeVik.Tplus.DataStoreService store = new DradeVik.Tplus.DataStoreService(_connectionString);
             using (SqlConnection con = store.GetSqlConnection())
             {
-                List<ActuatorsIdentifications> list = ActuatorsIdentificationsLoader.RetreiveIdentificationsOfActuator(driverId, ReferenceTypesFilters.None, con);
+                List<ActuatorsIdentifications> list = ActuatorsIdentificationsLoader.RetreiveIdentificationsOfActuator(driverId, ReferenceTypesFilters.All, con);
                 if (!DriverItemSet.CanAccess(userId, driverId, con))
                 {
                     return null;
@@ -1184,7 +1184,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
                 {
                     return null;
                 }
-                var vehicleUnitSet = new VehicleUnitSet(vehicleUnit.IxEventSource, true, con);
+                var vehicleUnitSet = new VehicleUnitSet(vehicleUnit.IxEventSource, true, con, null);
                 vehicleUnitItems = vehicleUnitSet.GetVehicleUnitItems(store.DbCodepage);
             }
 
