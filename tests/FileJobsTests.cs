@@ -90,6 +90,37 @@ namespace TachoPlus.Tests
             }
         }
 
+        [Fact]
+        public void AThirdDriverCardIsRefusedWithTheFreeEditionsLimitAndNothingIsStored()
+        {
+            CompilationFlags.IsFreeDriver = true;
+            var f = MainWindow.Create();
+            // The limiter's list as two other cards left it (the list is machine-wide; a refusal saves nothing, so the
+            // run's own list is only swapped in memory and put back).
+            var useList = typeof(PersonalLimiter).GetField("UseList", MainWindow.Any);
+            object kept = useList.GetValue(null);
+            var usage = typeof(PersonalLimiter).GetNestedType("CardUsage", MainWindow.Any);
+            var two = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(usage));
+            foreach (string other in new[] { "DF00000999991001", "DF00000999992001" })
+                two.Add(Activator.CreateInstance(usage, MainWindow.Any, null, new object[] { other }, null));
+            useList.SetValue(null, two);
+            try
+            {
+                using (var boxes = new MessageBoxes())
+                {
+                    MainWindow.Call(f, "ScanFile", Card("DF00000123456001", "Mustermann"));
+                    Assert.Contains(boxes.Texts, t => t.StartsWith("TachoPlus Driver kann maximal 2 verschiedene Fahrerkarten anzeigen.")
+                        && t.Contains("DF00000999991xxx, DF00000999992xxx"));
+                    Assert.Equal(2, two.Count);
+                    Assert.DoesNotContain("DF00000123456", PersonalLimiter.GetCardIDs());
+                }
+            }
+            finally
+            {
+                useList.SetValue(null, kept);
+            }
+        }
+
         private static object Events(ScanData scan) =>
             scan.Events.Cast<Event>().Select(e => new { e.DateTime, e.EventType, e.EventSubType }).ToList();
 
