@@ -4,14 +4,16 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
+using System.Collections.Generic;
 using DradeVik.Resources;
-using DradeVik.Tplus.Data;
-using DradeVik.Tplus.Data.TBMeta;
-using DradeVik.Tplus.Entities.Org.Extensions;
-using DradeVik.Tplus.Application;
-using DradeVik.Tplus.Entities.Local;
-using DradeVik.Tplus.Entities.Org;
-using DradeVik.Tplus.Org.Drivers;
+using DradeVik.Tplus;
+using DradeVik.Tplus.Queries;
+using GaltaFen.DataContract.Calendar;
+using GaltaFen.DataContract.TachoGroups;
+using TachoPlus.Licensing;
+using TachoPlus.Properties;
+using TachoPlus.SharedControls.TreeControls;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
 
 namespace TachoPlus.Fleet
 {
@@ -49,10 +51,10 @@ namespace TachoPlus.Fleet
 		private System.Windows.Forms.ImageList imageList_Filter;
 		private System.Windows.Forms.CheckedListBox checkedLB_drivers;
 
-        private DriverSupplement.DriverSupplementTyps _sTypes;
+        private DriverSupplementTyps _sTypes;
 
-        private ArrayList _groupFilter;
-        private EntityFilter[] _driversFilter;
+        private List<EntityFilter> _groupFilter;
+        private List<EntityFilter> _driversFilter;
         private PropFilter _propFilter;
         /// <summary>
         /// Unless the caller sets DateFrom and DateTo, the range covers all dates.
@@ -97,8 +99,8 @@ namespace TachoPlus.Fleet
         private void InitControls()
         {
             combo_types.DisplayMember = "Value";
-            _sTypes = new DriverSupplement.DriverSupplementTyps();
-            combo_types.DataSource = _sTypes.GetComboList(DriverSupplement.SupplementsCategory.SupplementAbcence);
+            _sTypes = new DriverSupplementTyps(MainProperties.ToConnectionAndLangAndUser());
+            combo_types.DataSource = GetComboList(SupplementsCategory.SupplementAbcence);
 
             // Groups must be loaded before LoadDrivers, which reads comboBox_groups.SelectedItem.
             LoadGroups();
@@ -109,7 +111,7 @@ namespace TachoPlus.Fleet
 
             // Without an enterprise licence the property filter is forced off and its controls are
             // hidden.
-            if (!DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsEnterprise)
+            if (!LicenceFlags.IsEnterprise)
             {
                 _propFilter.SetState(false);
                 checkBox_PropFilter.Visible = false;
@@ -168,11 +170,11 @@ namespace TachoPlus.Fleet
         {
             if (((RadioButton)sender).Checked)
             {
-                combo_types.DataSource = _sTypes.GetComboList(DriverSupplement.SupplementsCategory.SupplementWork);
+                combo_types.DataSource = GetComboList(SupplementsCategory.SupplementWork);
             }
             else
             {
-                combo_types.DataSource = _sTypes.GetComboList(DriverSupplement.SupplementsCategory.SupplementAbcence);
+                combo_types.DataSource = GetComboList(SupplementsCategory.SupplementAbcence);
             }
         }
 
@@ -222,7 +224,7 @@ namespace TachoPlus.Fleet
 
         private void LoadGroups()
         {
-            _groupFilter = GroupSet.GetGroupFilter(TextResources.GetText(827, "Alle Gruppen"), TextResources.GetText(1797, "Nicht zugerordnet"));
+            _groupFilter = GroupFilter.GetGroupFilter(TextResources.GetText(827, "Alle Gruppen"));
             comboBox_groups.DataSource = _groupFilter;
             comboBox_groups.DisplayMember = "Value";
         }
@@ -241,10 +243,14 @@ namespace TachoPlus.Fleet
                 _propFilter = new PropFilter();
             }
 
-            _driversFilter = DriverSet.GetFilter(((EntityFilter)comboBox_groups.SelectedItem).Group,
-                                                    TextResources.GetText(1817, "Alle"), 
-                                                    TextResources.GetText(1818, "Anz. aktive Fahrer übersteigt Lizenz"),
-                                                    _propFilter.ActiveCondition);
+            // The group's drivers (all groups: key 0) that pass the property filter.
+            EntityFilter group = (EntityFilter)comboBox_groups.SelectedItem;
+            string cond = _propFilter.ActiveCondition.SqlCondition;
+            if (group != null && group.Key > 0)
+                cond = (cond.Length > 0 ? cond + " AND " : "") + "groupid = " + group.Key;
+            using (SqlConnectionWrapper wrapper = new SqlConnectionWrapper(MainProperties.ConnectionString))
+                _driversFilter = DriverItemSet.GetFilter(MainProperties.UserId, cond.Length > 0 ? cond : null, TextResources.GetText(1817, "Alle"),
+                                                    EntityFilter.FilterOptions.None, wrapper.Connection);
 
             // Rebinding replaces the items, so any drivers checked before are unchecked again.
             checkedLB_drivers.DataSource = _driversFilter;
@@ -332,7 +338,7 @@ namespace TachoPlus.Fleet
         {
             long[] driverIndexes; 
             long di;
-            DriverSupplement.DriverSupplements tripSups;
+            DriverSupplements tripSups;
 
             driverIndexes = GetSelectedDriverIndexes();
 
@@ -340,7 +346,7 @@ namespace TachoPlus.Fleet
             {
                 di = driverIndexes[i];
                 // A fresh DriverSupplements is created for every driver.
-                tripSups = new DriverSupplement.DriverSupplements();
+                tripSups = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 // Index 0 in the type list means no type is chosen, and that is treated as a
                 // delete over the date range.
                 if (combo_types.SelectedIndex == 0)
@@ -348,14 +354,14 @@ namespace TachoPlus.Fleet
                     if (checkBox_overwrite.Checked)
                     {
                         //Überschreiben -> alles löschen im Bereich
-                        tripSups.deleteFromTo(di, this.DateFrom, this.DateTo);
+                        tripSups.deleteWorkAbsenceCommentFromTo(di, this.DateFrom, this.DateTo);
                     }
                     else
                     {
                         //nicht überschreiben -> nur löschen, wenn nichts vorhanden ist
-                        if (!tripSups.ExistsSupplement(di, this.DateFrom, this.DateTo))
+                        if (!ExistsSupplement(tripSups, di))
                         {
-                            tripSups.deleteFromTo(di, this.DateFrom, this.DateTo);
+                            tripSups.deleteWorkAbsenceCommentFromTo(di, this.DateFrom, this.DateTo);
                         }
                     }
                 }
@@ -364,32 +370,32 @@ namespace TachoPlus.Fleet
                     //Hinzufügenvorgang, löschen nur wenn überschreiben gewählt
                     if (checkBox_overwrite.Checked)
                     {
-                        tripSups.deleteFromTo(di, this.DateFrom, this.DateTo);
+                        tripSups.deleteWorkAbsenceCommentFromTo(di, this.DateFrom, this.DateTo);
                     }
 
                     if (radioButton_absence.Checked)
                     {
                         // Absenz hinzufügen
-                        DradeVik.Tplus.Entities.Org.Extensions.SupplementModes mode = DradeVik.Tplus.Entities.Org.Extensions.SupplementModes.Hour;
+                        SupplementModes mode = SupplementModes.ValueSet;
 
                         if (radioButton_FillHalf.Checked)
-                            mode = SupplementModes.HalfDay;
+                            mode = SupplementModes.FillHalf;
                         if (radioButton_FillFull.Checked)
-                            mode = SupplementModes.Day;
+                            mode = SupplementModes.FillFull;
 
-                        tripSups.setFromTo(di, this.DateFrom, this.DateTo, DriverSupplement.SupplementsCategory.SupplementAbcence, (int)((EntityFilter)combo_types.SelectedItem).Key, mode, textBox_duration.Text, textBox_remark.Text);
+                        tripSups.setFromTo(di, this.DateFrom, this.DateTo, SupplementsCategory.SupplementAbcence, (int)((EntityFilter)combo_types.SelectedItem).Key, mode, textBox_duration.Text, textBox_remark.Text, MainProperties.UserId);
                     }
                     else
                     {
                         // Zuschlag hinzufügen
-                        DradeVik.Tplus.Entities.Org.Extensions.SupplementModes mode = DradeVik.Tplus.Entities.Org.Extensions.SupplementModes.Hour;
+                        SupplementModes mode = SupplementModes.ValueSet;
 
                         if (radioButton_FillHalf.Checked)
-                            mode = SupplementModes.HalfDay;
+                            mode = SupplementModes.FillHalf;
                         if (radioButton_FillFull.Checked)
-                            mode = SupplementModes.Day;
+                            mode = SupplementModes.FillFull;
 
-                        tripSups.setFromTo(di, this.DateFrom, this.DateTo, DriverSupplement.SupplementsCategory.SupplementWork, (int)((EntityFilter)combo_types.SelectedItem).Key, mode, textBox_duration.Text, textBox_remark.Text);
+                        tripSups.setFromTo(di, this.DateFrom, this.DateTo, SupplementsCategory.SupplementWork, (int)((EntityFilter)combo_types.SelectedItem).Key, mode, textBox_duration.Text, textBox_remark.Text, MainProperties.UserId);
                     }
                 }
             }
@@ -433,6 +439,37 @@ namespace TachoPlus.Fleet
                         this.Dispose();
                 }
             }
+        }
+
+        /// <summary>
+        /// The supplement types of a category for the type combo: "< keine >" (code 0) first, then
+        /// each type with a position, its long text and short name, keyed by its code.
+        /// </summary>
+        private List<EntityFilter> GetComboList(SupplementsCategory category)
+        {
+            List<EntityFilter> list = new List<EntityFilter>();
+            list.Add(new EntityFilter(0, "< " + TextResources.GetText(186, "keine") + " >"));
+            foreach (SupplementTyp type in _sTypes.GetSupplementByType(category))
+                if (type.Position != 0)
+                    list.Add(new EntityFilter(type.CodeId, type.Text + "  (" + type.ShortName + ")"));
+            return list;
+        }
+
+        /// <summary>
+        /// Whether the driver has a supplement on a day of DateFrom..DateTo; in a range of more than
+        /// one day the weekends are not looked at.
+        /// </summary>
+        private bool ExistsSupplement(DriverSupplements supplements, long driver)
+        {
+            supplements.DaysSuppl.Load(driver, this.DateFrom, this.DateTo, null);
+            for (DateTime day = this.DateFrom.Date; day <= this.DateTo; day = day.AddDays(1))
+            {
+                if (this.DateFrom != this.DateTo && (day.DayOfWeek == DayOfWeek.Saturday || day.DayOfWeek == DayOfWeek.Sunday))
+                    continue;
+                if (supplements.DaysSuppl[day] != null && supplements.DaysSuppl[day].Count > 0)
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>
