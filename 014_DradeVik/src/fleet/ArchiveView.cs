@@ -617,7 +617,7 @@ namespace TachoPlus.Fleet
 
 			_infringements = new Infringements();
 			
-			if (dbStatus == null) dbStatus = new DradeVik.Printing.PrinterStatusDialog(500);
+			if (dbStatus == null) dbStatus = new PrinterStatusDialog2(500);
 			dbStatus.CustomMessage = string.Empty;
 			dbStatus.AllowAbort = true;
 			dbStatus.Show();

@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Collections;
+using System.Collections.Generic;
+using TachoPlus.Infringements;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 
@@ -43,7 +45,7 @@ namespace DradeVik.Tplus
 		private int _daysWidth;
 		private Font _font;
 		private Font _fontB;
-		private DradeVik.Tplus.Queries.DriverSupplementTyps _supplType = new DradeVik.Tplus.Queries.DriverSupplementTyps();
+		private DradeVik.Tplus.Queries.DriverSupplementTyps _supplType = new DradeVik.Tplus.Queries.DriverSupplementTyps(new DradeVik.Tplus.CommonProperties.ConnectionAndLang { ConnectionString = Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString, CurrentLangCode = TextResources.CurrentLangCode });
 		public System.Windows.Forms.ImageList _imageList_events;
 		public string Title;
 
@@ -171,7 +173,7 @@ namespace DradeVik.Tplus
 			// If even 60 % of the font is too wide, only the day number is drawn, at 80 %.
 			if(graph.MeasureString(fmtDay,smallFont).Width > _daysWidth)
 			{
-				day0 = day.ToString("dd", MainApp.DateTimeFormatInfo);
+				day0 = day.ToString("dd", TachoPlus.MainApp.DateTimeFormatInfo);
 				smallFont = new Font(_font.Name,_font.Size*0.8f);
 			}
 			graph.DrawString(day0,smallFont,_brshForeGround,spot.X+3,spot.Y+1);
@@ -311,12 +313,12 @@ namespace DradeVik.Tplus
         /// Paged like DrawMonth: returns true when the page is full, and the next call continues
         /// from _infringementListItem.
         /// </summary>
-        public bool DrawInfringementList(Graphics graph, ref Rectangle zf, int maxY, Illustrator illustrator, Infringements infringements, bool newPageEachDriver)
+        public bool DrawInfringementList(Graphics graph, ref Rectangle zf, int maxY, Illustrator illustrator, List<KeyValuePair<string, Infringement>> infringements, bool newPageEachDriver)
         {
             string drvLabel = "";
 
             illustrator.SetPos(zf.Y, zf.Width, zf.Height);
-            illustrator.SetLeftBorder(zf.X);
+            illustrator.SetLeftBorder(zf.X, zf.Width);
 
             SolidBrush brshGray = new SolidBrush(Color.WhiteSmoke);
             bool fillGray = true;
@@ -334,26 +336,25 @@ namespace DradeVik.Tplus
 
                 fillGray = !fillGray;
 
-				Infringement inf = (Infringement)infringements.Get(_infringementListItem);
-				
-                // Repeated driver labels are blanked for drawing, so the name appears only on the
-                // first row of each driver group.
-                if(drvLabel == inf.DriverLabel)
-                {
-                    inf.DriverLabel = "";
-                }
-                else
+				Infringement inf = infringements[_infringementListItem].Value;
+				string infDriverLabel = infringements[_infringementListItem].Key;
+
+                // The driver's name is drawn only on the first row of each driver group.
+                if(drvLabel != infDriverLabel)
                 {
                     // With newPageEachDriver, a new driver after the first group ends the page;
                     // _infringementListItem is not advanced, so this row starts the next page.
                     if(newPageEachDriver && drvLabel != "") return true;
-                    drvLabel = inf.DriverLabel;
+                    drvLabel = infDriverLabel;
+                    if(drvLabel.Length > 0)
+                    {
+                        illustrator.pos.Y += 3;
+                        graph.DrawString(drvLabel, _font, Brushes.Black, illustrator.pos.X, illustrator.pos.Y);
+                        illustrator.pos.Y += _font.Height;
+                    }
                 }
 
-				illustrator.InfringementLine(graph,ref zf,inf);
-                // Restore the label that was blanked for drawing, because inf is a shared object
-                // in the infringements list.
-                inf.DriverLabel = drvLabel;
+				illustrator.InfringementLine(graph,ref zf,inf,null);
 
                 _infringementHeight = Math.Max(illustrator.pos.Y - zf.Y,_infringementHeight);
                 zf.Y = illustrator.pos.Y;

@@ -196,7 +196,7 @@ namespace TachoPlus.Fleet
             DialogResult dr = DialogResult.OK;
             if (dr == DialogResult.OK)
             {
-                _statusDialog = new PrinterStatusDialog(-1, 0);
+                _statusDialog = new PrinterStatusDialog2(-1, 0);
                 // Page count is estimated from the panel height over the printable height, plus
                 // one for the remainder.
                 _statusDialog.setMax(
@@ -477,7 +477,7 @@ namespace TachoPlus.Fleet
             // later.
             date = date.AddDays(21);
             aForm.ExpandedEndDate = date;
-            StatusDlg = new PrinterStatusDialog(500);
+            StatusDlg = new PrinterStatusDialog2(500);
             StatusDlg.Show();
 
             // The two flags are computed separately; the Tachograph and infringement modes count

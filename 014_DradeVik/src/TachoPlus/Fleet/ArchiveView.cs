@@ -97,8 +97,8 @@ namespace TachoPlus.Fleet
 		private DrawMatrix			_drawMatrix							= null;
 		private long				_selectionKey						= -1;
 
-		private PrinterStatusDialog	dbStatus							= null;
-		private PrinterStatusDialog	StatusDlg							= null;
+		private PrinterStatusDialog2	dbStatus							= null;
+		private PrinterStatusDialog2	StatusDlg							= null;
 		private bool				_displayInUse						= false;
 		private DataScanned			_callBackOnScanned					= null;
 		private WaitForOperation	waitForm							= null;
@@ -132,7 +132,7 @@ namespace TachoPlus.Fleet
 		private System.Windows.Forms.MenuItem menuShowWeekDetailsVh;
 		private System.Windows.Forms.ComboBox comboBox_dayCount_view;
 		private System.Windows.Forms.Label label_dayCount_view;
-		private PrinterStatusDialog _statusDialog = null;
+		private PrinterStatusDialog2 _statusDialog = null;
 		private System.Windows.Forms.ImageList image_List_toolBox;
 		private System.Windows.Forms.MenuItem menuItemInfringementList;
 		private System.Windows.Forms.ToolBar toolBarTop;

@@ -12,6 +12,9 @@ using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Resources;
+using ValidationStates = GaltaFen.DataContract.ValidationStates;
+using DradeVik.Windows.Forms;
+using Dradevik.Tplus.CustomConfig;
 using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
 
 namespace DradeVik.Tplus.Data
@@ -22,13 +25,13 @@ namespace DradeVik.Tplus.Data
         int _eventPos = 0;
         private string _vehiclePlate = "";
 
-        internal ControlCompanyList(EntityFilter vehiclesFilter, DradeVik.Printing.PrinterStatusDialog p)
+        internal ControlCompanyList(EntityFilter vehiclesFilter, PrinterStatusDialog2 p)
         {
             ReloadList(vehiclesFilter,p);
         }
 
 
-        internal void ReloadList(EntityFilter vehiclesFilter, DradeVik.Printing.PrinterStatusDialog p)
+        internal void ReloadList(EntityFilter vehiclesFilter, PrinterStatusDialog2 p)
         {
 
             // Resets the paging position so the next DrawList starts at the first event.
@@ -48,7 +51,7 @@ namespace DradeVik.Tplus.Data
             this._vehiclePlate = vehiclesFilter.Value;
 
 
-            SqlConnection _cnn = DataStoreService.GetInstance().getSqlConnection();
+            SqlConnection _cnn = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
             string sqlstmt = @"SELECT t_events.ix_event,t_events.etype,t_events.evalue,t_events.edatetime,t_events.comment,t_events.validstate,t_vehicles.label,t_events.esubtype 
                                         FROM  t_events INNER JOIN t_evntsources_ids ON t_events.eventsourceid = t_evntsources_ids.ix_identification 
                                         LEFT OUTER JOIN t_vehicles ON t_evntsources_ids.eventsource = t_vehicles.ix_vehicle
@@ -81,7 +84,7 @@ namespace DradeVik.Tplus.Data
 
                     this._events.Add(evv);
 
-                    p.StatusUpdate();
+                    p.updatePrinterSiteStatus();
 
                 }
                 catch
@@ -114,7 +117,7 @@ namespace DradeVik.Tplus.Data
             Font ff = new Font("Arial", 10f, FontStyle.Regular);
             RectangleF brPosF = new RectangleF(zf.Location, zf.Size);
 
-            Illustrator _illu = new Illustrator(null, null, null, null);
+            Illustrator _illu = new Illustrator((uint)graph.DpiX, null, null, null, null, GaltaFen.DataContract.DayGraphics.ViewModes.NoInfo, null);
 
             _illu.pos = new Rectangle(zf.Location, zf.Size);
 

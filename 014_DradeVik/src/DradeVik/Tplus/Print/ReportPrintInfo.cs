@@ -1,8 +1,9 @@
 using System;
 using System.Data.SqlClient;
-using Illustrator;
-using DradeVik.Printing;
-using Settings = Tplus.Data.Settings;
+using DradeVik.Windows.Forms;
+using Dradevik.Tplus.CustomConfig;
+using TachoPlus.Fleet;
+using ViewModes = GaltaFen.DataContract.DayGraphics.ViewModes;
 
 namespace DradeVik.Tplus.Print
 {
@@ -47,9 +48,8 @@ namespace DradeVik.Tplus.Print
         {
             bool retVal = true;
             
-            var con = new SqlConnection();
-            DataStoreService.GetInstance().getSqlConnection();
-			var dlgPrinting = new PrinterStatusDialog(500);			
+            var con = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
+			var dlgPrinting = new PrinterStatusDialog2(500);			
             var repository = new ArchiveView();
 
 			var analyse = new AnalyseView(NeedsVehicleList, ViewMode);
@@ -104,7 +104,7 @@ namespace DradeVik.Tplus.Print
             // without printing.
             if (sDriverSQL != "")
             {
-                var cmd = new SqlCommand(sDriverSQL, DataStoreService.GetInstance().getSqlConnection());
+                var cmd = new SqlCommand(sDriverSQL, con);
                 cmd.Parameters.AddWithValue("@key", key);
                 // Dates are passed as yyyyMMdd strings, so the comparison against date_start and
                 // date_end follows that text form.
@@ -142,10 +142,10 @@ namespace DradeVik.Tplus.Print
             // Driver reports set only the driver flag and vehicle reports only the vehicle flag,
             // matching the single query chosen in Print.
             retValue = new ReportPrintInfo[] {
-                new ReportPrintInfo(ViewModes.CorrectionList, true, false),
-                new ReportPrintInfo(ViewModes.WeekReport, true, false),
-                new ReportPrintInfo(ViewModes.VuCorrectionList, false, true),
-                new ReportPrintInfo(ViewModes.VuWeekReport, false, true)};
+                new ReportPrintInfo(ViewModes.Driver, true, false),
+                new ReportPrintInfo(ViewModes.DriverWeek, true, false),
+                new ReportPrintInfo(ViewModes.Vehicle, false, true),
+                new ReportPrintInfo(ViewModes.VehicleWeek, false, true)};
             return retValue;
         }
 

@@ -3,16 +3,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 
-using DradeVik.GUI;
-using DradeVik.Global;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Data;
-using DradeVik.Tplus.GUI;
 using DradeVik.Tplus.Archive;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
-using DradeVik.Tplus.DDS.Common;
+using DradeVik.Tplus.Queries;
+using Dradevik.Tplus.CustomConfig;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
 
 namespace DradeVik.Windows.Forms
 {
@@ -21,7 +20,7 @@ namespace DradeVik.Windows.Forms
 		DriversListItem[]	_dsList;
 		int					_dsIdx=-1;
 		
-		internal DriversList(DateTime from,DateTime to,EntityFilter[] driversFilter,DradeVik.Printing.PrinterStatusDialog p)
+		internal DriversList(DateTime from,DateTime to,EntityFilter[] driversFilter,PrinterStatusDialog2 p)
 		{		
 			InitCol(true,TextResources.GetText(367,"Nachname"),			ScaledList.Align.leftAlignClipCenter,100);
 			InitCol(true,TextResources.GetText(369,"Vorname"),				ScaledList.Align.leftAlignClipCenter,100);
@@ -37,13 +36,13 @@ namespace DradeVik.Windows.Forms
 			ReloadList(from, to,driversFilter,p);
 		}
 
-		internal void ReloadList(DateTime from,DateTime to,EntityFilter[] driversFilter,DradeVik.Printing.PrinterStatusDialog p)
+		internal void ReloadList(DateTime from,DateTime to,EntityFilter[] driversFilter,PrinterStatusDialog2 p)
 		{
 			// Stays -1 until loading completes, so DrawList draws nothing if loading throws part
 			// way.
 			_dsIdx = -1;
 
-			DataStoreService.GetInstance().getSqlConnection();
+			DataStoreService dss = new DataStoreService(CustomConfig.DefaultDbConnectionString);
 
 			// With more than one filter the first entry is skipped, so 3 filters give 2 rows; a
 			// single filter is used as is. An empty array gives an empty list.
@@ -51,8 +50,10 @@ namespace DradeVik.Windows.Forms
 			_dsList = new DriversListItem[driversFilter.Length-i];
 			for(int j=0;j<_dsList.Length;j++,i++){
 				EntityFilter f=driversFilter[i];
-				Driver d=DataStoreService.GetInstance().RetrieveDriverByPK(f.Key);
-				string path=DradeVik.Tplus.Data.GroupSet.GetUnrestrictedFullPath(d.Groupid);
+				Driver d=dss.RetrieveDriverByPKSync(f.Key);
+				string path;
+				using (var conn = dss.GetSqlConnection())
+					path=GroupItemSet.GetUnrestrictedFullPath(d.Groupid, conn);
                 _dsList[j] =new DriversListItem(f.Value,path,d);
 
 				// Percent of drivers loaded, e.g. the 3rd of 4 reports 75; the second argument is

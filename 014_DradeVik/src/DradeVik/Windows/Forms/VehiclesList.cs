@@ -6,7 +6,10 @@ using DradeVik.Tplus;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org;
-using DradeVik.Printing;
+using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Utils;
+using Dradevik.Tplus.CustomConfig;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
 using DradeVik.Resources;
 
 namespace DradeVik.Windows.Forms
@@ -19,7 +22,7 @@ namespace DradeVik.Windows.Forms
 		private VehiclesListItem[] _dsList;
 		private int _dsIdx = -1;
 
-		internal VehiclesList(DateTime from, DateTime to, EntityFilter[] vehiclesFilter, PrinterStatusDialog p): base()
+		internal VehiclesList(DateTime from, DateTime to, EntityFilter[] vehiclesFilter, PrinterStatusDialog2 p): base()
 		{
             // Each header and each row spans two text lines, to fit the two-line captions below.
             _headerLines = 2;
@@ -38,11 +41,11 @@ namespace DradeVik.Windows.Forms
             ReloadList(from, to, vehiclesFilter, p);
 		}
 
-        internal void ReloadList(DateTime from, DateTime to, EntityFilter[] vehiclesFilter, PrinterStatusDialog p)
+        internal void ReloadList(DateTime from, DateTime to, EntityFilter[] vehiclesFilter, PrinterStatusDialog2 p)
 		{
 			this._dsIdx = -1;
 
-			SqlConnection scon = DataStoreService.GetInstance().getSqlConnection();
+			DataStoreService dss = new DataStoreService(CustomConfig.DefaultDbConnectionString);
 
 			// With more than one filter entry, the first one is the "all" entry and is skipped. A
 			// single-entry filter is used as a vehicle.
@@ -52,8 +55,10 @@ namespace DradeVik.Windows.Forms
 			for (int i = 0; i < this._dsList.Length; i++)
 			{
 				EntityFilter vehFilter = vehiclesFilter[i+addEntries];
-				Vehicle vehicle = DataStoreService.GetInstance().RetrieveVehicleByPk(vehFilter.Key);
-				string fullpath = GroupSet.GetUnrestrictedFullPath(vehicle.Groupid);
+				Vehicle vehicle = dss.RetrieveVehicleByPk(vehFilter.Key);
+				string fullpath;
+				using (SqlConnection conn = dss.GetSqlConnection())
+					fullpath = GroupItemSet.GetUnrestrictedFullPath(vehicle.Groupid, conn);
 
 				_dsList[i] = new VehiclesListItem(vehFilter.Value, fullpath, vehicle);
 				// Progress in percent, e.g. item 3 of 12 reports 25.
@@ -85,10 +90,10 @@ namespace DradeVik.Windows.Forms
 				VehiclesListItem vehiclesRows = this._dsList[this._dsIdx];
 				int colDex = 0;
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.Labelling);
-				this.DrawCol(colDex++, VehicleUnitSet.IdToText(VehicleSet.convert(vehiclesRows.Vehicle.RegistrationNumber)));
+				this.DrawCol(colDex++, EventSourceIdentificationUtils.IdToText(vehiclesRows.Vehicle.RegistrationNumber));
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.Model);
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.Superstructure);
-				this.DrawCol(colDex++, VehicleSet.convert(vehiclesRows.Vehicle.IdentificationNumber));
+				this.DrawCol(colDex++, vehiclesRows.Vehicle.IdentificationNumber);
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.FirstUse);
 				int icol = colDex++;
                 // A negative odometer is printed as empty.

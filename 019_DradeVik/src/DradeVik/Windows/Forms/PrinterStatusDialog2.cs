@@ -159,6 +159,29 @@ namespace DradeVik.Windows.Forms
             }
         }
 
+        /// <summary>
+        /// The older form the Fleet archive (014) calls: moves the bar to the step reached (its dialogs are
+        /// made with the number of steps), shows a page from 1 up (a page below 1 leaves the page shown), and
+        /// answers whether the user cancelled.
+        /// </summary>
+        public bool updatePrinterSiteStatus(int step, int page)
+        {
+            _progressBar.Value = Math.Max(_progressBar.Minimum, Math.Min(step, _progressBar.Maximum));
+            if (page > 0)
+            {
+                _page = page;
+                if (_page > _maxPages)
+                    _maxPages = _page;
+                ShowStatus();
+            }
+            if (Visible)
+            {
+                Refresh();
+                Application.DoEvents();
+            }
+            return Abort;
+        }
+
         private void ShowStatus()
         {
             _labelStatus.Text = TextResources.GetText("PrintPageOfPages", "Seite {0} von {1}", Math.Max(_page, 1), _maxPages);
