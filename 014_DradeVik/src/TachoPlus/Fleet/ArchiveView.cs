@@ -103,7 +103,7 @@ namespace TachoPlus.Fleet
 		private DataScanned			_callBackOnScanned					= null;
 		private WaitForOperation	waitForm							= null;
 		private Illustrator			_illustrator;
-		private Infringements		 _infringements						= null;
+		private System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>> _infringements = null;
 		private bool				_dataUpToDate						= false;
 		public ArrayList			_externals							= null;
 		private System.Windows.Forms.Label lb_anzDatum;

@@ -7,7 +7,7 @@ namespace TachoPlus.Fleet
 	/// (FormMenu) and the views as MDI children. Its own source is not in the repository; only the
 	/// members the Fleet forms call are here.
 	/// </summary>
-	public class StartupForm : Form
+	public partial class StartupForm : Form
 	{
 		public StartupForm()
 		{
