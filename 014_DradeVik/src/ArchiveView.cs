@@ -24,6 +24,9 @@ using EntityFilter = GaltaFen.DataContract.EntityFilter;
 using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes; // the archive view's modes (045 settles them there)
 using TachoPlus.Licensing;
 using Credential = TachoPlus.SharedControls.Credential;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
 
 namespace TachoPlus.Fleet
 {
@@ -75,7 +78,7 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
         if (_driversFilter == null)
         {
-            _driversFilter = DriverSet.GetFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).Group,
+            _driversFilter = DriverSet.GetFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).SqlCondition,
                 TextResources.GetText(1817, "Alle"), TextResources.GetText(1818, "Anz. aktive Fahrer übersteigt Lizenz"), 
                 _propFilter.ActiveCondition);
 
@@ -84,7 +87,7 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
         if (_vehiclesFilter == null)
         {
-            _vehiclesFilter = VehicleSet.GetFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).Group,
+            _vehiclesFilter = VehicleSet.GetFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).SqlCondition,
                 TextResources.GetText(1817, "Alle"),
                 _propFilter.ActiveCondition);
 
@@ -542,8 +545,8 @@ public partial class ArchiveView : System.Windows.Forms.Form
         _needsFreshMasterData = true;
         _viewModePrevious = _viewModeCurrent;
 
-        button_newRefGroupSelector.Visible = (Licenceing.IsEnterprise || Licenceing.IsPoliceControl)
-            && DradeVik.Tplus.Credential.Check(DradeVik.Tplus.Credential.Role.ArchSelGroups);
+        button_newRefGroupSelector.Visible = (LicenceFlags.IsEnterprise || LicenceFlags.IsPoliceControl)
+            && Credential.Check(Role.ArchSelGroups);
         textBox_newRefGroup.Text = NewRefGroupSelectorForm.InitNewRefGroup();
 
         InitScanCard();

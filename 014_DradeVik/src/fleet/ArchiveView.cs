@@ -31,6 +31,9 @@ using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
 using EventTypes = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes;
 using TachoPlus.Licensing;
 using Credential = TachoPlus.SharedControls.Credential;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
 
 namespace TachoPlus.Fleet
 {
@@ -344,7 +347,7 @@ namespace TachoPlus.Fleet
 			if (asInfriOverview)
 			{
 				AnalyseView av;
-				av = new AnalyseView(false, Illustrator.ViewModes.ExpertInfringementReport);
+				av = new AnalyseView(false, ViewModesG.ExpertInfringementReport);
 				ShowDetails(av);
 			} else
 				ShowDetails();
@@ -441,7 +444,7 @@ namespace TachoPlus.Fleet
 			String wherexp = "";
 			String andgrp = "";
 			
-			String grp = ((EntityFilter)_comboBox_FilterGrp.SelectedItem).Group.Trim();
+			String grp = ((EntityFilter)_comboBox_FilterGrp.SelectedItem).SqlCondition.Trim();
 			wherexp = String.Format(" where is_activ = 1 and {0} ",grp);
 			
 			// Appended to each gap join: only transfers with both dates set, a start before the
@@ -602,7 +605,7 @@ namespace TachoPlus.Fleet
 		
 		private void LoadInfringementList()
 		{
-			AnalyseView av = new AnalyseView(false, Illustrator.ViewModes.WeekReport);
+			AnalyseView av = new AnalyseView(false, ViewModesG.DriverWeek);
 			av.EndDate = _selectedDay;
 			av.StartDate = _selectedDay_from;
 			av.ExpandedStartDate = _selectedDay_from;
@@ -674,10 +677,10 @@ namespace TachoPlus.Fleet
 		{
 			// Runs again when a different user is logged in, so group rights and filters follow
 			// the new user.
-			if (_userName == null || _userName != Credential.UserName)
+			if (_userName == null || _userName != MainProperties.UserName)
 			{
-				_userName = Credential.UserName;
-				button_newRefGroupSelector.Visible = (Licenceing.IsEnterprise || Licenceing.IsEnterprise) && Credential.Check(Credential.Role.ArchSelGroups);
+				_userName = MainProperties.UserName;
+				button_newRefGroupSelector.Visible = (LicenceFlags.IsEnterprise || LicenceFlags.IsEnterprise) && Credential.Check(Role.ArchSelGroups);
 				textBox_newRefGroup.Text = NewRefGroupSelectorForm.InitNewRefGroup();
 
 				_filterGrp = null;
@@ -689,7 +692,7 @@ namespace TachoPlus.Fleet
 			
 			// The extra button is added once, on the first activation where external collections
 			// exist.
-			if (!_externalsCreated && MainApp.ExternalCollection != null)
+			if (!_externalsCreated && TachoPlus.Fleet.Tools.ExternalPrograms.Externals.ExternalCollection != null)
 			{
 				Button bt_Externals = new Button();
 				bt_Externals.Width = 136;
@@ -711,7 +714,7 @@ namespace TachoPlus.Fleet
 			if (asInfriOverview)
 			{
 				AnalyseView av;
-				av = new AnalyseView(false, Illustrator.ViewModes.ExpertInfringementReport);
+				av = new AnalyseView(false, ViewModesG.ExpertInfringementReport);
 				ShowDetails(av);
 			} else
 				ShowDetails();

@@ -19,6 +19,11 @@ using EntityFilter = GaltaFen.DataContract.EntityFilter;
 using Illustrator = TachoPlus.Personal.Illustrator;
 using SupplementsCategory = GaltaFen.DataContract.Calendar.SupplementsCategory;
 using TachoPlus.Licensing;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using DradeVik.Windows.Forms;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
+using Credential = TachoPlus.SharedControls.Credential;
 
 namespace TachoPlus.Fleet
 {
@@ -386,22 +391,22 @@ namespace TachoPlus.Fleet
 
         private void OnClick_menuShowDetails(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(false, Illustrator.ViewModes.CorrectionList));
+            ShowDetails(new AnalyseView(false, ViewModesG.Driver));
         }
 
         private void OnClick_menuShowWeekReport(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(false, Illustrator.ViewModes.WeekReport));
+            ShowDetails(new AnalyseView(false, ViewModesG.DriverWeek));
         }
 
         private void OnClick_menuShowVuCorrectionList(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(true, Illustrator.ViewModes.VuCorrectionList));
+            ShowDetails(new AnalyseView(true, ViewModesG.Vehicle));
         }
 
         private void OnClick_menuShowVuWeekReport(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(true, Illustrator.ViewModes.VuWeekReport));
+            ShowDetails(new AnalyseView(true, ViewModesG.VehicleWeek));
         }
 
         private void menuItem_Attestation_Click(object sender, EventArgs e)
@@ -422,9 +427,9 @@ namespace TachoPlus.Fleet
             {
                 switch (show_mode)
                 {
-                    case 0: aForm = new AnalyseView(false, Illustrator.ViewModes.VuCorrectionList); break;
-                    case 1: aForm = new AnalyseView(false, Illustrator.ViewModes.VuWeekReport); break;
-                    case 2: aForm = new AnalyseView(false, Illustrator.ViewModes.CorrectionReport); break;
+                    case 0: aForm = new AnalyseView(false, ViewModesG.Vehicle); break;
+                    case 1: aForm = new AnalyseView(false, ViewModesG.VehicleWeek); break;
+                    case 2: aForm = new AnalyseView(false, ViewModesG.CorrectionReport); break;
                     default: break;
                 }
             }
@@ -432,9 +437,9 @@ namespace TachoPlus.Fleet
             {
                 switch (show_mode)
                 {
-                    case 0: aForm = new AnalyseView(false, Illustrator.ViewModes.CorrectionList); break;
-                    case 1: aForm = new AnalyseView(false, Illustrator.ViewModes.WeekReport); break;
-                    case 2: aForm = new AnalyseView(false, Illustrator.ViewModes.CorrectionReport); break;
+                    case 0: aForm = new AnalyseView(false, ViewModesG.Driver); break;
+                    case 1: aForm = new AnalyseView(false, ViewModesG.DriverWeek); break;
+                    case 2: aForm = new AnalyseView(false, ViewModesG.CorrectionReport); break;
                     default: break;
                 }
             }
@@ -486,7 +491,7 @@ namespace TachoPlus.Fleet
             if (GetDetailsData(aForm, keyVehicle, _viewModeCurrent == ViewModes.DriversMonthly || _viewModeCurrent == ViewModes.Tachograph || _viewModeCurrent == ViewModes.InfringementList || _viewModeCurrent == ViewModes.InfringementDriverList, _viewModeCurrent == ViewModes.VehiclesMonthly || _viewModeCurrent == ViewModes.VehiclesYearly))
             {
                 StatusDlg.Hide();
-                if (LicenceUtils.Licenceing.IsExpert || LicenceUtils.Licenceing.IsPoliceControl)
+                if (LicenceFlags.IsExpert || LicenceFlags.IsPoliceControl)
                 {
                     aForm.Show();
                 }

@@ -24,6 +24,10 @@ using TachoPlus.Parser;
 using EntityFilter = GaltaFen.DataContract.EntityFilter;
 using Illustrator = TachoPlus.Personal.Illustrator;
 using TachoPlus.Licensing;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
+using Credential = TachoPlus.SharedControls.Credential;
 
 namespace TachoPlus.Fleet
 {
@@ -285,7 +289,7 @@ namespace TachoPlus.Fleet
 			lb_cursor8.BackColor = Color.FromArgb(100, Color.Magenta);
 
 			_cAnfang = DateTime.MinValue;
-			this.Text = string.Format("{0} [{1}]", MainApp.ApplicationName, TextResources.GetText(1445, "Archivübersicht"));
+			this.Text = string.Format("{0} [{1}]", MainProperties.ApplicationName, TextResources.GetText(1445, "Archivübersicht"));
 
 			// The frame panel takes the client width left over beside the toolbar panel.
 			pn_Rahmen.Width = this.ClientRectangle.Right - _pn_toolBar.Width;
@@ -331,7 +335,7 @@ namespace TachoPlus.Fleet
 			this.toolBarTop.Visible = true;
 			// Infringement overview, planning and menuItem2 are offered only with an expert or
 			// police-control licence.
-			if (DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsExpert || DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsPoliceControl)
+			if (LicenceFlags.IsExpert || LicenceFlags.IsPoliceControl)
 			{
 				menuItem_InfringementOverview.Visible = true;
 				this.menuItem_planning.Visible = true;
@@ -346,7 +350,7 @@ namespace TachoPlus.Fleet
 			this.weeklyRestComp.Text = TextResources.GetText(2111, "Analyse Wochenruhezeit");
 			// A count of zero from the licence check hides the weekly rest analysis. Any other
 			// value shows it.
-			if (DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.CheckCount(91) == 0)
+			if (LicenceCollection.CheckCount(91) == 0)
 			{
 				this.weeklyRestComp.Visible = false;
 			}
@@ -366,7 +370,7 @@ namespace TachoPlus.Fleet
 			checkBox_PropFilter.Checked = _propFilter.PropFilterActive;
 			// Without an enterprise or police-control licence the property filter is switched off,
 			// and its check box and button are hidden.
-			if  ( !DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsEnterprise && !DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsPoliceControl)
+			if  ( !LicenceFlags.IsEnterprise && !LicenceFlags.IsPoliceControl)
 			{
 				_propFilter.SetState(false);
 				checkBox_PropFilter.Visible = false;
