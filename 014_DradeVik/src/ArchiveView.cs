@@ -226,7 +226,7 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
             rectBoundRel = graphDoc.PageSettings.BodyArea;
             _illustrator.SetPos(rectBoundRel.Y, rectBoundRel.Width);
-            _illustrator.SetLeftBorder(rectBoundRel.Left);
+            _illustrator.SetLeftBorder(rectBoundRel.Left, rectBoundRel.Width);
 
             _statusDialog.updatePrinterSiteStatus(_pageCounter + 1, 1);
         }

@@ -805,23 +805,13 @@ namespace TachoPlus.Fleet
 			ScanData currentScanData = _currentScanData;
 			
 			//Import VU-Data
-			DTCOScanner DTCO20Scanner = new DTCOScanner();
-			DTCO20Scanner.OnDataScanned += new DataScanned(OnDataScanned);
-			ScanForm scanDialog = StartupForm.GetScanDialog();
-            scanDialog.Scanner = DTCO20Scanner;
-			scanDialog.OnFileParsed += new ScanForm.FileParsed(OnFileParsed);
-			scanDialog.FilePath = MainApp.Path2DBoxFiles;
-			DialogResult dr = scanDialog.ShowDialog(this);
+			DialogResult dr = ScanFile(MainApp.Path2DBoxFiles);
 			
 			// On cancel the previous scan data is put back, so a later import action cannot pick
 			// up data parsed by this dialog run instead of the data it had before.
 			if (dr != DialogResult.OK)
 			    _currentScanData = currentScanData; //reset otherwise a later Import Collect Action would use wrong data the error occurs in this order: 1st NightlyScan (ok), 2nd Dbox_import (ok) 3rd DBox_import (!ok - the data of the nightlyscan were imported)
 				
-			// The handler is detached again because the scan dialog comes from
-			// StartupForm.GetScanDialog and may be reused; without this each run would add another
-			// OnFileParsed subscription.
-			scanDialog.OnFileParsed -= new ScanForm.FileParsed(OnFileParsed);
 			MainApp.DumpDBoxStarted = false;
 		}
 

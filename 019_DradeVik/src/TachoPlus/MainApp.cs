@@ -2038,6 +2038,8 @@ namespace TachoPlus
         internal static string Path2DBRappSQLExe = Path.Combine(ModulesDir.FullName, "DBRappSQL.exe");
         internal static string Path2DumpDBoxExe = Path.Combine(FleetProperties.StartupDir.FullName, @"DumpDBox\DumpDBox.exe");
         internal static string Path2DBoxFiles = Path.Combine(FleetProperties.StartupDir.FullName, @"DumpDBox\DownloadDBox");
+        /// <summary>Set while a DumpDBox run and its import go on (the Fleet archive view starts one at a time).</summary>
+        internal static bool DumpDBoxStarted;
 
 
         private const int _BTNSCOUNT = 45;

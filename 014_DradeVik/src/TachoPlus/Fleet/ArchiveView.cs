@@ -304,7 +304,7 @@ namespace TachoPlus.Fleet
 			_archill._imageList_events = _imageList_events;
 
 			// The illustrator starts with no data; every constructor argument is null.
-			_illustrator		= new Illustrator(null, null, null, null, null);
+			_illustrator		= new Illustrator(96, null, null, null, null, GaltaFen.DataContract.DayGraphics.ViewModes.NoInfo, null);
 
 			// Times are in milliseconds. A tooltip appears after 1 s, stays for 5 s and reappears
 			// after 0.5 s when moving between controls. ShowAlways shows tooltips even while the

@@ -1,0 +1,253 @@
+/*
+ * The archive view's load and scan members, lost with its designer part, written from their calls in
+ * the other pieces: LoadData (Display ends in it) fills the data of the current view mode from the
+ * pieces' own loaders (LoadDriversData, LoadVehiclesData2, LoadTodoList, LoadInfringementList,
+ * LoadEmptyDaysList) and the printed lists, for the months DrawYear and DrawMonth draw;
+ * CreateDrawMatrix gives the empty day matrix the loaders fill; ReloadMasterData fetches the driver
+ * and vehicle filters anew when a view change asked for it. The card and file reading are 019's: the
+ * shell's one ScanForm (its smart card scanner reports to OnDataScanned) and a file parsed by
+ * TransFile with the program's parser settings (OnFileParsed), as FormPersonal2 does for one card.
+ */
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+using DradeVik.Resources;
+using DradeVik.Tplus.Archive;
+using DradeVik.Tplus.Entities.Collections;
+using DradeVik.Tplus.Utils;
+using TachoPlus.Parser;
+using TachoPlus.Properties;
+using EntityFilter = GaltaFen.DataContract.EntityFilter;
+using ViewModes = GaltaFen.DataContract.DayGraphics.ArchiveViewModes;
+
+namespace TachoPlus.Fleet
+{
+	public partial class ArchiveView
+	{
+		/// <summary>
+		/// The "from" date of the range (its text box and buttons) is offered only in the views that read a range.
+		/// </summary>
+		private void DateShowing_from_enable(bool enable)
+		{
+			_txtBox_dateShowing_from.Enabled = enable;
+			bt_DateM_from.Enabled = enable;
+			bt_DateP_from.Enabled = enable;
+			bt_DateCalender_from.Enabled = enable;
+		}
+
+		/// <summary>
+		/// An empty day matrix from dtimeFrom to dtimeTo: for the one driver or vehicle of key, or for every one of the
+		/// current filter (drivers or vehicles by the view mode) when key is negative. The "all" entry has no key.
+		/// </summary>
+		private DrawMatrix CreateDrawMatrix(long key, DateTime dtimeFrom, DateTime dtimeTo)
+		{
+			DrawMatrix drawMatrix = new DrawMatrix();
+			EntityFilter[] filter = IsVehicleMode() ? _vehiclesFilter : _driversFilter;
+			if (filter == null)
+				return drawMatrix;
+			foreach (EntityFilter entity in filter)
+			{
+				if (entity.Key <= 0 || (key >= 0 && entity.Key != key))
+					continue;
+				drawMatrix.Add(new DayDataCollection(dtimeFrom, dtimeTo), entity.Key, entity.Value);
+			}
+			return drawMatrix;
+		}
+
+		private bool IsVehicleMode()
+		{
+			return _viewModeCurrent == ViewModes.VehiclesMonthly || _viewModeCurrent == ViewModes.VehiclesYearly ||
+				_viewModeCurrent == ViewModes.Vehicles || _viewModeCurrent == ViewModes.Calibrations ||
+				_viewModeCurrent == ViewModes.ControlCompany;
+		}
+
+		/// <summary>
+		/// After a change of view, group or user the driver and vehicle filters are read anew.
+		/// </summary>
+		private void ReloadMasterData()
+		{
+			if (!_needsFreshMasterData)
+				return;
+			_needsFreshMasterData = false;
+			_driversFilter = null;
+			_vehiclesFilter = null;
+			_drawMatrix = null;
+			_dataUpToDate = false;
+			UpdateDriverVehicleFilter();
+		}
+
+		/// <summary>
+		/// Loads the data of the current view mode (load: read again even if the data is up to date) and repaints.
+		/// The year view runs over the twelve months up to the shown day, the month view over its month.
+		/// </summary>
+		private void LoadData(bool load)
+		{
+			ReloadMasterData();
+			if (load)
+				_dataUpToDate = false;
+
+			EntityFilter selected = _comboBox_Filter.SelectedIndex > 0 ? _comboBox_Filter.SelectedItem as EntityFilter : null;
+			_selectionKey = selected != null ? selected.Key : -1;
+
+			if (!_dataUpToDate)
+			{
+				DateTime monthStart = new DateTime(_selectedDay.Year, _selectedDay.Month, 1);
+				switch (_viewModeCurrent)
+				{
+					case ViewModes.DriversYearly:
+					case ViewModes.VehiclesYearly:
+						_monthsBegin = monthStart.AddMonths(-11);
+						_monthsEnd = monthStart.AddMonths(1).AddDays(-1);
+						break;
+					default:
+						_monthsBegin = monthStart;
+						_monthsEnd = monthStart.AddMonths(1).AddDays(-1);
+						break;
+				}
+
+				switch (_viewModeCurrent)
+				{
+					case ViewModes.DriversYearly:
+					case ViewModes.DriversMonthly:
+						LoadDriversData(ref _drawMatrix, _viewModeCurrent == ViewModes.DriversYearly ? _selectionKey : -1, _monthsBegin, _monthsEnd);
+						_archill.DataToDraw = _drawMatrix;
+						break;
+					case ViewModes.VehiclesYearly:
+					case ViewModes.VehiclesMonthly:
+						_drawMatrix = CreateDrawMatrix(_viewModeCurrent == ViewModes.VehiclesYearly ? _selectionKey : -1, _monthsBegin, _monthsEnd);
+						LoadVehiclesData2(ref _drawMatrix, _viewModeCurrent == ViewModes.VehiclesYearly ? _selectionKey : -1, _monthsBegin, _monthsEnd);
+						_archill.DataToDraw = _drawMatrix;
+						break;
+					case ViewModes.TodoList:
+						LoadTodoList(_archill.TodoListVal);
+						break;
+					case ViewModes.InfringementList:
+					case ViewModes.InfringementDriverList:
+						LoadInfringementList();
+						break;
+					case ViewModes.EmptyDaysList:
+						LoadEmptyDaysList();
+						break;
+					case ViewModes.Drivers:
+						if (_driversList == null)
+							_driversList = new DradeVik.Windows.Forms.DriversList(_selectedDay_from, _selectedDay, _driversFilter, StatusDialog());
+						else
+							_driversList.ReloadList(_selectedDay_from, _selectedDay, _driversFilter, StatusDialog());
+						break;
+					case ViewModes.Vehicles:
+						if (_vehiclesList == null)
+							_vehiclesList = new DradeVik.Windows.Forms.VehiclesList(_selectedDay_from, _selectedDay, _vehiclesFilter, StatusDialog());
+						else
+							_vehiclesList.ReloadList(_selectedDay_from, _selectedDay, _vehiclesFilter, StatusDialog());
+						break;
+					case ViewModes.ControlCompany:
+						if (_controlCompanyList == null)
+							_controlCompanyList = new DradeVik.Tplus.Data.ControlCompanyList(selected, StatusDialog());
+						else
+							_controlCompanyList.ReloadList(selected, StatusDialog());
+						break;
+				}
+				if (_statusDialog != null)
+					_statusDialog.Hide();
+				_dataUpToDate = true;
+			}
+			pn_zf.Invalidate();
+		}
+
+		private DradeVik.Windows.Forms.PrinterStatusDialog2 StatusDialog()
+		{
+			if (_statusDialog == null || _statusDialog.IsDisposed)
+				_statusDialog = new DradeVik.Windows.Forms.PrinterStatusDialog2(100);
+			_statusDialog.CustomMessage = string.Empty;
+			_statusDialog.Show();
+			return _statusDialog;
+		}
+
+		/// <summary>
+		/// Hands the callback of this view to the shell's scan dialog's card scanner (once).
+		/// </summary>
+		private void InitScanCard()
+		{
+			ScanForm scanDialog = StartupForm.GetScanDialog();
+			scanDialog.SmartCardScanner.OnDataScanned -= _callBackOnScanned;
+			scanDialog.SmartCardScanner.OnDataScanned += _callBackOnScanned;
+		}
+
+		/// <summary>
+		/// Reads a card through the shell's scan dialog; OnDataScanned takes the result.
+		/// </summary>
+		private void ScanCard()
+		{
+			InitScanCard();
+			StartupForm.GetScanDialog().ShowDialog(this);
+		}
+
+		/// <summary>
+		/// Chooses a tachograph file (in the last folder opened, else the card archive) and reads it.
+		/// </summary>
+		private void ScanFile()
+		{
+			string scanPath = (string)RegistryUtils.ReadValue(RegistryRootKeys.HKEY_CURRENT_USER, "Software\\Dradevik\\TachoPlus", "openPath", MainApp.CardArchiveDir.FullName);
+			if (string.IsNullOrEmpty(scanPath) || !Directory.Exists(scanPath))
+				scanPath = MainApp.CardArchiveDir.FullName;
+			ScanFile(scanPath);
+		}
+
+		/// <summary>
+		/// Chooses a tachograph file in folder, parses it with the program's parser settings and hands it to
+		/// OnFileParsed; the dialog's result.
+		/// </summary>
+		private DialogResult ScanFile(string folder)
+		{
+			using (OpenFileDialog openFileDialog = new OpenFileDialog())
+			{
+				openFileDialog.Filter = string.Format("Digital Download Data|{0}", string.Join(";", ScanData.FileExtensionsDTCO));
+				openFileDialog.Filter += "|" + string.Format("Tacho+ Data|{0}", string.Join(";", ScanData.FileExtensionsTPlus));
+				openFileDialog.Filter += "|" + TextResources.GetText(1790, "Alle Dateien") + "(*.*)|*.*";
+				openFileDialog.InitialDirectory = folder;
+				DialogResult dr = openFileDialog.ShowDialog(this);
+				if (dr != DialogResult.OK)
+					return dr;
+
+				Cursor.Current = Cursors.WaitCursor;
+				TransFile tf = new TransFile();
+				tf.ParseFile(openFileDialog.FileName, MainProperties.GetCurrentParserSettings(false));
+				OnFileParsed(openFileDialog.FileName, tf.ScanData, tf.CorrectionEvents);
+				return dr;
+			}
+		}
+
+		/// <summary>
+		/// A card was read: its data is the current scan data, and the view is loaded anew.
+		/// </summary>
+		private void OnDataScanned(ScanData scanData)
+		{
+			if (InvokeRequired)
+			{
+				Invoke((MethodInvoker)delegate { OnDataScanned(scanData); });
+				return;
+			}
+			if (scanData == null)
+				return;
+			_currentScanData = scanData;
+			_drawMatrix = null;
+			_dataUpToDate = false;
+			Display(true);
+		}
+
+		/// <summary>
+		/// A file was read: its data and correction events are the current ones, and the view is loaded anew.
+		/// </summary>
+		private void OnFileParsed(string filename, ScanData scanData, EventsCollection corrections)
+		{
+			if (scanData == null)
+				return;
+			_currentScanData = scanData;
+			_correctionsEvents = corrections;
+			_drawMatrix = null;
+			_dataUpToDate = false;
+			Display(true);
+		}
+	}
+}
