@@ -34,6 +34,11 @@ using Credential = TachoPlus.SharedControls.Credential;
 using DradeVik.Tplus.Credentials;
 using TachoPlus.Properties;
 using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
+using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Factories;
+using Dradevik.Tplus.CustomConfig;
+using AsyncBridge;
+using System.Data.SqlClient;
 
 namespace TachoPlus.Fleet
 {
@@ -752,20 +757,12 @@ namespace TachoPlus.Fleet
 			if (_viewModeCurrent == ViewModes.DriversMonthly)
 			{
 				Key = _cKey;
-				SupplementEntry se1 = new SupplementEntry();
-				se1.DateFrom = _cursorDateA;
-				se1.DateTo = _cursorDateE;
-				se1.Driver = Key;
-				se1.ShowDialog(this);
+				ShowSupplementEntry(Key);
 				Display(false);
 			} else if (_comboBox_Filter.SelectedIndex > 0)
 			{
 				Key = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-				SupplementEntry se1 = new SupplementEntry();
-				se1.DateFrom = _cursorDateA;
-				se1.DateTo = _cursorDateE;
-				se1.Driver = Key;
-				se1.ShowDialog(this);
+				ShowSupplementEntry(Key);
 				Display(false);
 			}
 		}

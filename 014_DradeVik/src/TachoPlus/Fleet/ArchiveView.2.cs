@@ -24,6 +24,10 @@ using TachoPlus.Properties;
 using DradeVik.Windows.Forms;
 using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
 using Credential = TachoPlus.SharedControls.Credential;
+using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Factories;
+using Dradevik.Tplus.CustomConfig;
+using AsyncBridge;
 
 namespace TachoPlus.Fleet
 {
@@ -257,21 +261,22 @@ namespace TachoPlus.Fleet
                 // supplements with the per-day target time, so both stay in step.
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 1);
 
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 // The target is one fifth of the driver's weekly target time, truncated to whole
                 // minutes, e.g. 40 h = 2400 min gives 480 min, 8 h per day.
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     1,
-                    SupplementModes.ForAccounting,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.ValueSet,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
 
                 this.lb_cursor.Visible = false;
 
@@ -287,19 +292,20 @@ namespace TachoPlus.Fleet
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 1);
 
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     1,
-                    SupplementModes.ForAccounting,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.ValueSet,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
 
                 this.lb_cursor.Visible = false;
             }
@@ -314,8 +320,8 @@ namespace TachoPlus.Fleet
                 // Clearing the code also deletes the stored supplements over the whole cursor
                 // range.
                 _archill.SetEmptyCode(_cursorDateA, _cursorDateE);
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
-                Supplements.deleteFromTo(
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
+                Supplements.deleteWorkAbsenceCommentFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE
@@ -327,8 +333,8 @@ namespace TachoPlus.Fleet
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetEmptyCode(_cursorDateA, _cursorDateE);
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
-                Supplements.deleteFromTo(
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
+                Supplements.deleteWorkAbsenceCommentFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE
@@ -344,22 +350,23 @@ namespace TachoPlus.Fleet
             if (_viewModeCurrent == ViewModes.DriversMonthly)
             {
                 keyVehicle = _cKey;
-                // Non-driving work is stored with SupplementModes.None, unlike annual leave, which
+                // Non-driving work is stored with SupplementModes.notUsed, unlike annual leave, which
                 // uses ForAccounting.
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementWork, 1);
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementWork,
                     1,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
 
                 _filterGrp = null;
@@ -372,19 +379,20 @@ namespace TachoPlus.Fleet
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementWork, 1);
 
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementWork,
                     1,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
             }
         }
@@ -523,7 +531,7 @@ namespace TachoPlus.Fleet
             aForm.FromDate = this._cursorDateA;
             aForm.ToDate = this._cursorDateE;
 
-            SqlConnection con = DataStoreService.GetInstance().getSqlConnection();
+            SqlConnection con = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
 
             string eol = System.Environment.NewLine;
             string qs = "SELECT t_driver_supplement.date_d," + eol + 
@@ -621,8 +629,9 @@ namespace TachoPlus.Fleet
                     // Two more week Infos needed
                     wrc.StartDataDate = wrc.StartDataDate.AddDays(-14);
                     wrc.EventSource = null;
-                    wrc.Actuator = DataStoreService.GetInstance().RetrieveActuatorByPK(key);
-                    wrc.Driver = DataStoreService.GetInstance().RetrieveDriverByPK(key);
+                    using (SqlConnection actuatorConnection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+                        wrc.Actuator = ActuatorsLoader.RetrieveActuatorByPK(key, actuatorConnection);
+                    wrc.Driver = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(key);
 
                     // Start calculation 
                     if (wrc.Driver.StartCalculation > DateTime.Parse("1/1/1900") && wrc.Driver.StartCalculation < wrc.StartDataDate)
@@ -637,11 +646,12 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    wrc.EventsSQL = GetEventsSQL(-1, key, wrc.StartDataDate, wrc.EndDataDate);
                 }
                 if (vehicleView)
                 {         // Get Data for vehicle view
-                    EventSource es = DataStoreService.GetInstance().RetrieveEventSourceByPK(key);
+                    EventSource es = null;
+                    using (AsyncHelper.Wait)
+                        AsyncHelper.Wait.Run(EventSourceLoader.RetrieveEventSourceByPKAsync(key, CustomConfig.DefaultDbConnectionString), result => es = result);
                     wrc.EventSource = es;
                     wrc.Actuator = null;
                     wrc.Driver = null;
@@ -650,7 +660,6 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    wrc.EventsSQL = GetEventsSQL(key, -1, wrc.StartDataDate, wrc.EndDataDate);
                 }
                 return true;
             }
@@ -687,8 +696,9 @@ namespace TachoPlus.Fleet
                     // Two more week Infos needed
                     analysisForm.StartDataDate = analysisForm.StartDataDate.AddDays(-14);
                     analysisForm.EventSource = null;
-                    analysisForm.Actuator = DataStoreService.GetInstance().RetrieveActuatorByPK(key);
-                    analysisForm.Driver = DataStoreService.GetInstance().RetrieveDriverByPK(key);
+                    using (SqlConnection actuatorConnection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+                        analysisForm.Actuator = ActuatorsLoader.RetrieveActuatorByPK(key, actuatorConnection);
+                    analysisForm.Driver = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(key);
 
                     while (analysisForm.StartDataDate.DayOfWeek != DayOfWeek.Sunday) { analysisForm.StartDataDate = analysisForm.StartDataDate.AddDays(-1); }
 
@@ -702,12 +712,13 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    analysisForm.EventsSQL = GetEventsSQL(-1, key, analysisForm.StartDataDate, analysisForm.EndDataDate);
                 }
                 if (vehicleView)
                 {
                     // Get Data for vehicle view
-                    EventSource es = DataStoreService.GetInstance().RetrieveEventSourceByPK(key);
+                    EventSource es = null;
+                    using (AsyncHelper.Wait)
+                        AsyncHelper.Wait.Run(EventSourceLoader.RetrieveEventSourceByPKAsync(key, CustomConfig.DefaultDbConnectionString), result => es = result);
                     analysisForm.EventSource = es;
                     analysisForm.Actuator = null;
                     analysisForm.Driver = null;
@@ -716,7 +727,6 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    analysisForm.EventsSQL = GetEventsSQL(key, -1, analysisForm.StartDataDate, analysisForm.EndDataDate);
                 }
                 return true;
             }
@@ -731,21 +741,22 @@ namespace TachoPlus.Fleet
             {
                 keyVehicle = _cKey;
                 // Sick leave uses absence code 4, where annual leave uses 1, and is stored with
-                // SupplementModes.None.
+                // SupplementModes.notUsed.
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 4);
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     4,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
                 _filterGrp = null;
                 _baseViewModeChanged = true;
@@ -756,19 +767,20 @@ namespace TachoPlus.Fleet
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 4);
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     4,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
             }
         }

@@ -249,5 +249,22 @@ namespace TachoPlus.Fleet
 			_dataUpToDate = false;
 			Display(true);
 		}
+			/// <summary>
+		/// The supplement entry of one driver over the cursor range: 023's AddSupplementEntryDialog (the newer copy of
+		/// 014's SupplementEntry), given the driver's supplements of the range, logging to the driver's log.
+		/// </summary>
+		private void ShowSupplementEntry(long driver)
+		{
+			DradeVik.Tplus.Queries.DaysSupplements daysSupplements = new DradeVik.Tplus.Queries.DaysSupplements(MainProperties.ToConnectionAndLangAndUser());
+			daysSupplements.Load(driver, _cursorDateA, _cursorDateE, null);
+			System.Collections.Generic.List<DradeVik.Tplus.Entities.DaySupplement> current = new System.Collections.Generic.List<DradeVik.Tplus.Entities.DaySupplement>();
+			foreach (System.Collections.Generic.List<DradeVik.Tplus.Entities.DaySupplement> day in daysSupplements.Values)
+				current.AddRange(day);
+			TPlus.Wrapper.Logging.Logger logger = new TPlus.Wrapper.Logging.Logger(TextResources.GetText(581, "Benutzer"), MainProperties.ConnectionString, Environment.UserName);
+			using (TachoPlus.SharedControls.AddSupplementEntryDialog dialog = new TachoPlus.SharedControls.AddSupplementEntryDialog(driver, _cursorDateA, _cursorDateE, current, logger))
+			{
+				dialog.ShowDialog(this);
+			}
+		}
 	}
 }

@@ -105,7 +105,7 @@ namespace TachoPlus.Fleet
 		private PrinterStatusDialog2	StatusDlg							= null;
 		private bool				_displayInUse						= false;
 		private DataScanned			_callBackOnScanned					= null;
-		private WaitForOperation	waitForm							= null;
+		private WaitWindow	waitForm							= null;
 		private Illustrator			_illustrator;
 		private System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>> _infringements = null;
 		private bool				_dataUpToDate						= false;
