@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Printing;
@@ -53,7 +54,7 @@ public partial class ArchiveView : System.Windows.Forms.Form
                 filter = new EntityFilter(selectedGroupId, selectedGroupName);
             }
 
-            _filterGrp = GroupSet.GetGroupFilter(TextResources.GetText(827, "Alle Gruppen"), TextResources.GetText(1797, "Nicht zugerordnet"), true);
+            _filterGrp = new System.Collections.ArrayList(GroupsFilter(TextResources.GetText(827, "Alle Gruppen")));
             _comboBox_FilterGrp.DataSource = _filterGrp;
             _comboBox_FilterGrp.DisplayMember = "Value";
             _comboBox_FilterGrp.SelectedIndex = 0;
@@ -78,18 +79,17 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
         if (_driversFilter == null)
         {
-            _driversFilter = DriverSet.GetFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).SqlCondition,
-                TextResources.GetText(1817, "Alle"), TextResources.GetText(1818, "Anz. aktive Fahrer übersteigt Lizenz"), 
-                _propFilter.ActiveCondition);
+            _driversFilter = DriversFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).SqlCondition,
+                TextResources.GetText(1817, "Alle"), _propFilter.ActiveCondition).ToArray();
 
             _filterChanged = true;
         }
 
         if (_vehiclesFilter == null)
         {
-            _vehiclesFilter = VehicleSet.GetFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).SqlCondition,
+            _vehiclesFilter = VehiclesFilter((_comboBox_FilterGrp.SelectedItem as EntityFilter).SqlCondition,
                 TextResources.GetText(1817, "Alle"),
-                _propFilter.ActiveCondition);
+                _propFilter.ActiveCondition).ToArray();
 
             _filterChanged = true;
         }
@@ -473,8 +473,8 @@ public partial class ArchiveView : System.Windows.Forms.Form
             txt[i] = txt[i].Replace("[city]", "");
             txt[i] = txt[i].Replace("[birthdate]", "");
             txt[i] = txt[i].Replace("[identificationnr]", "");
-            txt[i] = txt[i].Replace("[cardname]", this._illustrator._cardName);
-            txt[i] = txt[i].Replace("[cardid]", this._illustrator._cardIdentNb);
+            txt[i] = txt[i].Replace("[cardname]", this._illustrator.CardName);
+            txt[i] = txt[i].Replace("[cardid]", this._illustrator.CardIdentNb);
         }
 
         graph.DrawString(txt[0], font, b, x, y);

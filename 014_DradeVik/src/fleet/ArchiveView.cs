@@ -855,8 +855,8 @@ namespace TachoPlus.Fleet
 			frmEdit.DateFrom = _cursorDateA;
 			frmEdit.DateTo = _cursorDateE;
 			//berkalkulierte Fahrer aufgrund der Lizenz sperren:
-			frmEdit.lDriver = DriverSet.GetFilter(null, null, TextResources.GetText(1818, "Anz. aktive Fahrer übersteigt Lizenz") );
-			frmEdit.lVehicle = VehicleSet.GetFilter(null,null);
+			frmEdit.lDriver = DriversFilter(null, null, null);
+			frmEdit.lVehicle = VehiclesFilter(null, null, null);
 			frmEdit.Driver = Key;
 			frmEdit.ShowDialog(this);
 			if (frmEdit.DialogResult == System.Windows.Forms.DialogResult.OK)

@@ -8,6 +8,7 @@ using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org.Extensions;
+using SupplementModes = GaltaFen.DataContract.TachoGroups.SupplementModes;
 using DradeVik.Tplus.Licenses;
 using DradeVik.Tplus.Roules;
 using System.Data.SqlClient;

@@ -249,7 +249,8 @@ namespace TachoPlus.Fleet
 			_dataUpToDate = false;
 			Display(true);
 		}
-			/// <summary>
+
+		/// <summary>
 		/// The supplement entry of one driver over the cursor range: 023's AddSupplementEntryDialog (the newer copy of
 		/// 014's SupplementEntry), given the driver's supplements of the range, logging to the driver's log.
 		/// </summary>
@@ -265,6 +266,41 @@ namespace TachoPlus.Fleet
 			{
 				dialog.ShowDialog(this);
 			}
+		}
+
+		/// <summary>
+		/// The groups the user may see, "all" first (033's GroupItemSet); each carries its drivers' and vehicles' SQL condition.
+		/// </summary>
+		private static System.Collections.Generic.List<EntityFilter> GroupsFilter(string allName)
+		{
+			using (System.Data.SqlClient.SqlConnection conn = new DradeVik.Tplus.DataStoreService(Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+				return DradeVik.Tplus.Queries.GroupItemSet.GetGroupFilter(MainProperties.UserId, allName, conn);
+		}
+
+		/// <summary>
+		/// The drivers of the group condition and the property filter, "all" first when allName is given (033's DriverItemSet).
+		/// </summary>
+		private static System.Collections.Generic.List<EntityFilter> DriversFilter(string groupCondition, string allName, DradeVik.Tplus.Entities.FilterCondition propCondition)
+		{
+			using (System.Data.SqlClient.SqlConnection conn = new DradeVik.Tplus.DataStoreService(Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+				return DradeVik.Tplus.Queries.DriverItemSet.GetFilter(MainProperties.UserId, JoinCondition(groupCondition, propCondition), allName, EntityFilter.FilterOptions.None, conn);
+		}
+
+		/// <summary>
+		/// The vehicles of the group condition and the property filter, "all" first when allName is given (033's VehicleItemSet).
+		/// </summary>
+		private static System.Collections.Generic.List<EntityFilter> VehiclesFilter(string groupCondition, string allName, DradeVik.Tplus.Entities.FilterCondition propCondition)
+		{
+			using (System.Data.SqlClient.SqlConnection conn = new DradeVik.Tplus.DataStoreService(Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+				return DradeVik.Tplus.Queries.VehicleItemSet.GetFilter(MainProperties.UserId, JoinCondition(groupCondition, propCondition), allName, EntityFilter.FilterOptions.None, conn);
+		}
+
+		private static string JoinCondition(string groupCondition, DradeVik.Tplus.Entities.FilterCondition propCondition)
+		{
+			string cond = string.IsNullOrEmpty(groupCondition) ? " 1=1 " : groupCondition;
+			if (propCondition != null && propCondition.IsActive && !string.IsNullOrEmpty(propCondition.SqlCondition))
+				cond += " AND " + propCondition.SqlCondition;
+			return cond;
 		}
 	}
 }
