@@ -461,7 +461,7 @@ namespace TachoPlus.Fleet
 			AddTodoStatus(0,
 			              DradeVik.Tplus.Settings.GetParam("todo_driver_warn_days", 14),
 			              DradeVik.Tplus.Settings.GetParam("todo_driver_missed_days", 22),
-			              DriverSet.TodoList(wherexp).Tables[0],
+			              DriversTodoSet(wherexp),
 			              todoList);
 
 			andgrp = String.Format(" and {0} ",grp);
@@ -561,7 +561,7 @@ namespace TachoPlus.Fleet
 			ds.Tables[0].Columns.Add("lastgapstart", typeof(DateTime));
 			ds.Tables[0].Columns.Add("lastgapend", typeof(DateTime));
 
-			DataStoreService.GetInstance().RetrieveCommand(sql, ds, 300);
+			new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveCommand(sql, ds, 300);
 
 			return ds.Tables[0];
 		}
@@ -623,7 +623,7 @@ namespace TachoPlus.Fleet
     		endDate = endDate.AddDays(21);
     		av.ExpandedEndDate = endDate;
 
-			_infringements = new Infringements();
+			_infringements = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>>();
 			
 			if (dbStatus == null) dbStatus = new PrinterStatusDialog2(500);
 			dbStatus.CustomMessage = string.Empty;
@@ -669,7 +669,8 @@ namespace TachoPlus.Fleet
 			
 			// Infringements are counted only for StartDate to EndDate; the wider expanded range is
 			// there so rules spanning weeks see their surrounding days.
-			av.DRoules.DaysInfringements(av.StartDate, av.EndDate, filter.Value, _infringements);
+			foreach (TachoPlus.Infringements.Infringement infringement in av.DRoules.DaysInfringements(av.StartDate, av.EndDate, new System.Collections.Generic.List<TachoPlus.Infringements.Infringement>()))
+				_infringements.Add(new System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>(filter.Value, infringement));
 			
 			return true;
 		}
@@ -733,8 +734,7 @@ namespace TachoPlus.Fleet
 			if (_viewModeCurrent == ViewModes.DriversMonthly)
 			{
 				Key = _cKey;
-				DriverSupplement.DriverSupplements dsup = new DriverSupplement.DriverSupplements();
-				dsup.deleteDiskFromTo(Key, _cursorDateA, _cursorDateE);
+				DeleteDiscs(Key, _cursorDateA, _cursorDateE);
 				lb_cursor.Visible = false;
 
 				_drawMatrix = null;
@@ -742,8 +742,7 @@ namespace TachoPlus.Fleet
 			} else if (_comboBox_Filter.SelectedIndex > 0)
 			{
 				Key = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-				DriverSupplement.DriverSupplements dsup = new DriverSupplement.DriverSupplements();
-				dsup.deleteDiskFromTo(Key, _cursorDateA, _cursorDateE);
+				DeleteDiscs(Key, _cursorDateA, _cursorDateE);
 				lb_cursor.Visible = false;
 
 				_drawMatrix = null;

@@ -9,7 +9,9 @@ using DradeVik.Tplus.Archive;
 using DradeVik.Tplus.Data;
 using DradeVik.Tplus.Entities;
 
-using Org = DradeVik.Tplus.Entities.Org;
+using OrgEntities = DradeVik.Tplus.Entities.Org;
+using Comparison = GaltaFen.DataContract.Comparison;
+using Dradevik.Tplus.CustomConfig;
 using DataRelation = DradeVik.Tplus.Data.DataRelation;
 using DradeVik.Tplus.Utils;
 using Tplus.Reader;
@@ -43,8 +45,8 @@ namespace TachoPlus.Fleet
 			/*********************************************************************/
 			/* PROJECT query colss and set constraints  **************************/
 			SelectionRule query_g = new SelectionRule("vehiclesArchive");
-			EntityBase entityDummy_h = new Org.Vehicle();
-			EntityBase entityDummy_j = new ReferenceData();
+			object entityDummy_h = new OrgEntities.Vehicle();
+			object entityDummy_j = new ReferenceRow();
 			EventSourcesIdentifications entityDummy_l = new EventSourcesIdentifications();
 
 			/* PROJECT columns ***********************************************/
@@ -65,11 +67,11 @@ namespace TachoPlus.Fleet
 			propInfo_a = entityDummy_j.GetType().GetProperty("LastDateTime");
 			query_g.AddElement(propInfo_a);
 
-			ValueConstraint valtCst1 = new ValueConstraint(propInfo_a, dtimeFrom, Comparison.GreaterOrEqualThan);
+			ValueConstraint valtCst1 = new ValueConstraint(propInfo_a, dtimeFrom, Comparison.GreaterEqualThan);
 
 			propInfo_a = entityDummy_j.GetType().GetProperty("FirstDateTime");
 			query_g.AddElement(propInfo_a);
-			ValueConstraint valtCst2 = new ValueConstraint(propInfo_a, dtimeTo, Comparison.LessOrEqualThan);
+			ValueConstraint valtCst2 = new ValueConstraint(propInfo_a, dtimeTo, Comparison.LessEqualThan);
 
 			// The two bounds are OR-joined: a record is kept when it ends on or after dtimeFrom or
 			// starts on or before dtimeTo.
@@ -107,7 +109,7 @@ namespace TachoPlus.Fleet
 			int cntr5 = -1;
 
 			// The same DataSet variable is reused for the event query further down.
-			DataSet data_1 = DataStoreService.GetInstance().RetrieveTable(query_g, true);
+			DataSet data_1 = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveTable(query_g, true);
 			foreach (DataRow cardRow in data_1.Tables[0].Rows)
 			{
 				cntr5++;
@@ -176,7 +178,7 @@ namespace TachoPlus.Fleet
 					}
 				               
 				    /* Card state */
-				    if (parseState == DBParsedStates.ParsedOrgReadOnly)
+				    if (parseState == DBParsedStates.Parsed)
 				   	    dayData.ArchiveCode = ArchiveCodes.Archived;
 				    else if (dayData.ArchiveCode != ArchiveCodes.Archived)
 				        dayData.ArchiveCode = ArchiveCodes.Partial;
@@ -196,8 +198,8 @@ namespace TachoPlus.Fleet
 			/* PROJECT query colss and set constraints  **************************/
 			query_g = new SelectionRule("vehicleDriver");
 			
-			EntityBase entityDummy_veh = new Org.Vehicle();
-			EntityBase entityDummy_evnt = new Event();
+			object entityDummy_veh = new OrgEntities.Vehicle();
+			object entityDummy_evnt = new Event();
 
 			/* PROJECT columns ***********************************************/
 		
@@ -224,7 +226,7 @@ namespace TachoPlus.Fleet
 
 			propInfo_a = entityDummy_evnt.GetType().GetProperty("DateTime");
 			query_g.AddElement(propInfo_a);
-			query_g.AddConstraintOnVal(propInfo_a, dtimeFrom, Comparison.GreaterOrEqualThan);
+			query_g.AddConstraintOnVal(propInfo_a, dtimeFrom, Comparison.GreaterEqualThan);
 			// The upper bound is exclusive here, unlike the inclusive FirstDateTime bound of the
 			// archive query above.
 			query_g.AddConstraintOnVal(propInfo_a, dtimeTo, Comparison.LessThan);
@@ -253,7 +255,7 @@ namespace TachoPlus.Fleet
 			long ixVehicle_vv;
 			DateTime date12;
 
-		    data_1 = DataStoreService.GetInstance().RetrieveTable(query_g, true);
+		    data_1 = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveTable(query_g, true);
 			foreach (DataRow cardRow in data_1.Tables[0].Rows)
 			{
 				cntr9++;
@@ -343,9 +345,9 @@ namespace TachoPlus.Fleet
 				strSentence += " AND actuator = " + ixDriver;
 				// For a driver, time slot change events are kept only for the two driver subtypes;
 				// all other event types pass.
-				strSentence += " AND ( t_events.etype != " + (int)Tplus.EventTypes.TimeSlotChange;
-				strSentence += " OR t_events.esubtype = " + (int)Tplus.EventSubtypes.TimeSlotChangeDriver1;
-				strSentence += " OR t_events.esubtype = " + (int)Tplus.EventSubtypes.TimeSlotChangeDriver2;
+				strSentence += " AND ( t_events.etype != " + (int)EventTypes.TimeSlotChange;
+				strSentence += " OR t_events.esubtype = " + (int)EventSubtypes.TimeSlotChangeDriver1;
+				strSentence += " OR t_events.esubtype = " + (int)EventSubtypes.TimeSlotChangeDriver2;
 				strSentence += " )"; 
 			}
 			// A vehicle id of 0 still filters, unlike a driver id of 0.
@@ -390,24 +392,24 @@ namespace TachoPlus.Fleet
 			/* PROJECT query colss and set constraints  **************************/
 			SelectionRule query_g = new SelectionRule("DriversEvents");
 			
-			EntityBase entityDummy_h = new Org.Driver();
-			EntityBase entityDummy_veh = new Org.Vehicle();
-			EntityBase entityDummy_j = new Event();
-			EntityBase entityDummy_k = new EventSourcesIdentifications();
-			EntityBase entityDummy_m = new ReferenceData();
-			EntityBase entityDummy_n = new ActuatorsIdentifications();
+			object entityDummy_h = new OrgEntities.Driver();
+			object entityDummy_veh = new OrgEntities.Vehicle();
+			object entityDummy_j = new Event();
+			object entityDummy_k = new EventSourcesIdentifications();
+			object entityDummy_m = new ReferenceRow();
+			object entityDummy_n = new ActuatorsIdentifications();
 			DataRelation dataRel_r; 
 			System.Reflection.PropertyInfo propInfo_a; 
 			System.Reflection.PropertyInfo propInfo_b; 
 			/* PROJECT columns ***********************************************/
 			
-			query_g.AddElements(entityDummy_j);
+			query_g.AddElements((IEntity)entityDummy_j);
 			propInfo_a = entityDummy_m.GetType().GetProperty("ParseState");
 			query_g.AddElement(propInfo_a);
 			propInfo_a = entityDummy_m.GetType().GetProperty("Type");
 			query_g.AddElement(propInfo_a);
 
-			query_g.AddElements(entityDummy_k);
+			query_g.AddElements((IEntity)entityDummy_k);
 
 			propInfo_a = entityDummy_j.GetType().GetProperty("EventSourceIdentification");
 			propInfo_b = entityDummy_k.GetType().GetProperty("Identification");
@@ -418,7 +420,7 @@ namespace TachoPlus.Fleet
 			propInfo_a = entityDummy_k.GetType().GetProperty("IxEventSource");
 			propInfo_b = entityDummy_veh.GetType().GetProperty("IxVehicle"); 
 			// Only this relation states an explicit inner join.
-			dataRel_r = new DataRelation(propInfo_a, propInfo_b, Comparison.Equal, RelationJoin.InnerJoin);
+			dataRel_r = new DataRelation(propInfo_a, propInfo_b, Comparison.Equal, RelationJoin.None);
 			string stringTest=dataRel_r.Name;
 			query_g.AddRelation(dataRel_r);
 
@@ -453,7 +455,7 @@ namespace TachoPlus.Fleet
 
 			/* PROJECT constraints ***********************************************/
 			propInfo_a = entityDummy_j.GetType().GetProperty("DateTime");
-			query_g.AddConstraintOnVal(propInfo_a, dtimeFrom, Comparison.GreaterOrEqualThan);
+			query_g.AddConstraintOnVal(propInfo_a, dtimeFrom, Comparison.GreaterEqualThan);
 			query_g.AddConstraintOnVal(propInfo_a, dtimeTo, Comparison.LessThan);
 			
 			if (ixDriver > 0)
@@ -489,20 +491,19 @@ namespace TachoPlus.Fleet
 			// The ref matrix is replaced by a fresh one before anything is filled.
 			drawMatrix = CreateDrawMatrix (ixDriver, dtimeFrom, dtimeTo);
 			
-			DriverSupplements driverSupplements = new DriverSupplements();
 			
 			// A single driver returns at once; a negative id fills every driver in _driversFilter
 			// into the same matrix.
 			if (ixDriver >= 0)
 			{
 				// Supplement data is filled before the archive pass for the same driver.
-				driverSupplements.fillYearMatixData (drawMatrix, dtimeFrom, dtimeTo, ixDriver, null);
+				FillSupplements(drawMatrix, dtimeFrom, dtimeTo, ixDriver);
 				return LoadDriversData2(ref drawMatrix, ixDriver, dtimeFrom, dtimeTo);
 			}
 		
 			foreach (EntityFilter driverFilter in _driversFilter)
 			{
-				driverSupplements.fillYearMatixData (drawMatrix, dtimeFrom, dtimeTo, driverFilter.Key, null);
+				FillSupplements(drawMatrix, dtimeFrom, dtimeTo, driverFilter.Key);
 				drawMatrix = LoadDriversData2(ref drawMatrix, driverFilter.Key, dtimeFrom, dtimeTo);
 			}
 			return drawMatrix;
@@ -526,9 +527,9 @@ namespace TachoPlus.Fleet
 			/*********************************************************************/
 			/* PROJECT query colss and set constraints  **************************/
 			SelectionRule query_g = new SelectionRule("driversArchive");
-			EntityBase entityDummy_h = new Org.Driver();
-			EntityBase entityDummy_j = new ReferenceData();
-			EntityBase entityDummy_l = new ActuatorsIdentifications();
+			object entityDummy_h = new OrgEntities.Driver();
+			object entityDummy_j = new ReferenceRow();
+			object entityDummy_l = new ActuatorsIdentifications();
 
 			/* PROJECT columns ***********************************************/
 			propInfo_a = entityDummy_j.GetType().GetProperty("IxReference");
@@ -546,11 +547,11 @@ namespace TachoPlus.Fleet
 			propInfo_a = entityDummy_j.GetType().GetProperty("LastDateTime");
 			query_g.AddElement(propInfo_a);
 
-			ValueConstraint valtCst1 = new ValueConstraint(propInfo_a, dtimeFrom, Comparison.GreaterOrEqualThan);
+			ValueConstraint valtCst1 = new ValueConstraint(propInfo_a, dtimeFrom, Comparison.GreaterEqualThan);
 
 			propInfo_a = entityDummy_j.GetType().GetProperty("FirstDateTime");
 			query_g.AddElement(propInfo_a);
-			ValueConstraint valtCst2 = new ValueConstraint(propInfo_a, dtimeTo, Comparison.LessOrEqualThan);
+			ValueConstraint valtCst2 = new ValueConstraint(propInfo_a, dtimeTo, Comparison.LessEqualThan);
 
 			// Same OR-joined date overlap as the vehicle archive query.
 			query_g.AddCompoundValConstraint(valtCst1, valtCst2, JunctionBool.Or);
@@ -600,7 +601,7 @@ namespace TachoPlus.Fleet
 			DateTime date2;
 
 			// Unlike the vehicle query, the second argument here is false.
-			DataSet data_1 = DataStoreService.GetInstance().RetrieveTable(query_g, false);
+			DataSet data_1 = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveTable(query_g, false);
 
 			foreach (DataRow cardRow in data_1.Tables[0].Rows)
 			{
@@ -660,7 +661,7 @@ namespace TachoPlus.Fleet
 				    if (refType == ReferenceTypes.TachoTransfer)
 				   	    dayData.TachoDisc = true;
 				    /* Card state */
-				    else if (parseState == DBParsedStates.ParsedOrgReadOnly)
+				    else if (parseState == DBParsedStates.Parsed)
 				   	    dayData.ArchiveCode = ArchiveCodes.Archived;
 				    else if (dayData.ArchiveCode != ArchiveCodes.Archived)
 				        dayData.ArchiveCode = ArchiveCodes.Partial;
@@ -675,7 +676,7 @@ namespace TachoPlus.Fleet
 			/*****************************/
 
 			/* PROJECT query colss and set constraints  **************************/
-			EntityBase ent_event = new Event();
+			object ent_event = new Event();
 			
 			propInfo_a = ent_event.GetType().GetProperty("DateTime");
 			tableType = Util.GetTableName(propInfo_a);
@@ -712,7 +713,7 @@ namespace TachoPlus.Fleet
 			test.Tables.Add ("sql_join");
 			test.Tables[0].Columns.Add ("t_events_edatetime", typeof(DateTime));
 			test.Tables[0].Columns.Add ("t_drivers_ix_driver", typeof(Int64));
-			DataStoreService.GetInstance().RetrieveCommand (Zqrry, test);
+			new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveCommand (Zqrry, test);
 			
 			long ixDriver_vv;
 			DateTime date12;

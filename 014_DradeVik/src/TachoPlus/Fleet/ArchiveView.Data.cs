@@ -302,5 +302,148 @@ namespace TachoPlus.Fleet
 				cond += " AND " + propCondition.SqlCondition;
 			return cond;
 		}
+
+		/// <summary>
+		/// Writes the short texts and colour of the driver's work and absence supplements (033's DaysSupplements and
+		/// DriverSupplementTyps) into the driver's days of the matrix.
+		/// </summary>
+		private void FillSupplements(DrawMatrix drawMatrix, DateTime dtimeFrom, DateTime dtimeTo, long driver)
+		{
+			DradeVik.Tplus.Queries.DaysSupplements daysSupplements = new DradeVik.Tplus.Queries.DaysSupplements(MainProperties.ToConnectionAndLangAndUser());
+			daysSupplements.Load(driver, dtimeFrom, dtimeTo, null);
+			DradeVik.Tplus.Queries.DriverSupplementTyps types = new DradeVik.Tplus.Queries.DriverSupplementTyps(MainProperties.ToConnectionAndLangAndUser());
+			foreach (System.Collections.Generic.KeyValuePair<DateTime, System.Collections.Generic.List<DradeVik.Tplus.Entities.DaySupplement>> day in daysSupplements)
+			{
+				foreach (DradeVik.Tplus.Entities.DaySupplement supplement in day.Value)
+				{
+					string shortText = "";
+					System.Drawing.Color shortColor = System.Drawing.Color.White;
+					if (supplement.AbsenceCode > 0)
+					{
+						shortText = types.GetShort(GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementAbcence, supplement.AbsenceCode);
+						shortColor = types.GetColor(GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementAbcence, supplement.AbsenceCode);
+					}
+					if (supplement.WorkCode > 0)
+					{
+						shortText = types.GetShort(GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementWork, supplement.WorkCode);
+						shortColor = types.GetColor(GaltaFen.DataContract.Calendar.SupplementsCategory.SupplementWork, supplement.WorkCode);
+					}
+					DayData dayData = drawMatrix[driver][day.Key.Date];
+					if (shortText != "" && dayData != null)
+					{
+						dayData.SupplementCodes = dayData.SupplementCodes + shortText + " ";
+						dayData.SupplementColor = shortColor;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// The driver's tacho discs (references of type 33 and 244) starting from fromDate to the end of toDate; each is
+		/// asked for and, confirmed, deleted with its events.
+		/// </summary>
+		private void DeleteDiscs(long driver, DateTime fromDate, DateTime toDate)
+		{
+			System.Data.DataTable discs = new System.Data.DataTable();
+			using (System.Data.SqlClient.SqlConnection conn = new DradeVik.Tplus.DataStoreService(Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+			{
+				using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("SELECT DISTINCT ix_reference, firstdtime, lastdtime FROM t_references LEFT JOIN t_events ON ix_reference = t_events.reference LEFT JOIN t_actuators_ids ON t_events.eventsourceid = t_actuators_ids.ix_identification WHERE t_actuators_ids.actuator = @driver AND (reftype = 33 OR reftype = 244) AND firstdtime >= @from AND firstdtime < @to", conn))
+				{
+					cmd.Parameters.AddWithValue("@driver", driver);
+					cmd.Parameters.AddWithValue("@from", fromDate.Date);
+					cmd.Parameters.AddWithValue("@to", toDate.Date.AddDays(1));
+					new System.Data.SqlClient.SqlDataAdapter(cmd).Fill(discs);
+				}
+				foreach (System.Data.DataRow dRow in discs.Rows)
+				{
+					string msg = TextResources.GetText(1392, "Tachoscheibe von {0:dd.MM.yyyy HH:mm} bis {1:dd.MM.yyyy HH:mm} löschen?", (DateTime)dRow["firstdtime"], (DateTime)dRow["lastdtime"]);
+					if (MessageBox.Show(msg, TextResources.GetText(1393, "L Ö S C H E N ? ? ?"), MessageBoxButtons.OKCancel) != DialogResult.OK)
+						continue;
+					using (System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand("DELETE FROM t_events WHERE reference = @reference; DELETE FROM t_references WHERE ix_reference = @reference", conn))
+					{
+						cmd.Parameters.AddWithValue("@reference", (long)dRow["ix_reference"]);
+						cmd.ExecuteNonQuery();
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// The t_references columns the archive queries select, mapped for 033's query builder as 014's (older)
+		/// ReferenceData mapped them; 045's ReferenceData, the one in the build, carries no mapping.
+		/// </summary>
+		private class ReferenceRow
+		{
+			[DradeVik.Data.DBMap("tplus", "t_references", "ix_reference", "PRIMARY, AUTOINCREMENT_0_1")]
+			public long IxReference { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "reftype")]
+			public GaltaFen.DataContract.ReferenceTypes Type { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "firstdtime")]
+			public DateTime FirstDateTime { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "lastdtime")]
+			public DateTime LastDateTime { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "collection_dtime")]
+			public DateTime CollectionDateTime { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "parse_state")]
+			public GaltaFen.DataContract.DBParsedStates ParseState { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "org", "REFERENCES t_organisations#ix_organisation")]
+			public long OrganisationId { get; set; }
+			[DradeVik.Data.DBMap("tplus", "t_references", "source_id")]
+			public byte[] Source { get; set; }
+		}
+
+		/// <summary>
+		/// The drivers' download state for the to-do list (014's DriverSet.TodoList, whose query it keeps): per driver
+		/// card the last download and event, the first event and the last gap in the downloads; cond is the list's
+		/// group condition.
+		/// </summary>
+		private static System.Data.DataTable DriversTodoSet(string cond)
+		{
+			string cmd = @"
+				select substring(d.surname,0,30) as label1, substring(d.fname,0,30) as label2, 
+					a.ix_identification,
+					max(r.lastdtime) as lastevent,
+					min(r.firstdtime) as firstevent,
+					(	
+						select max(r1.collection_dtime) from t_references r1 
+						where r1.source_id = a.ix_identification  and r1.reftype = 1
+					) as lastcollection,
+					(	
+						select min(r2.firstdtime) from t_references r2 
+						where r2.source_id = a.ix_identification  and r2.reftype = 1  and r2.lastdtime > '19700101'
+						and not exists (select * from t_references r22 where r22.source_id = r2.source_id and r22.reftype = 1  
+											and r22.lastdtime > '19700101' and r2.firstdtime > r22.firstdtime and r2.firstdtime < r22.lastdtime)
+						and exists (select * from t_references r23 where r23.source_id = r2.source_id and r23.reftype = 1  
+											and r23.lastdtime > '19700101' and r2.firstdtime > r23.lastdtime)
+					) as lastgapend,
+					(
+						select max(r3.lastdtime) from t_references r3
+						where r3.source_id = a.ix_identification   and r3.reftype = 1 and r3.lastdtime > '19700101'
+						and not exists (select * from t_references r32 where r32.source_id = r3.source_id  and r32.reftype = 1  
+											and r32.lastdtime > '19700101' and r3.lastdtime > r32.firstdtime and r3.lastdtime < r32.lastdtime)
+						and exists (select * from t_references r33 where r33.source_id = r3.source_id  and r33.reftype = 1  
+											and r33.lastdtime > '19700101' and r3.lastdtime < r33.firstdtime)
+					) as lastgapstart
+				from v_drivers_tree d
+					inner join t_actuators_ids a on d.ix_driver = a.actuator 
+					left outer join t_references r on r.source_id = a.ix_identification and r.reftype = 1 and r.lastdtime > '19700101'
+			" + cond +
+				" group by " + 
+				"	substring(d.surname,0,30), " +
+				"	substring(d.fname,0,30), " +
+				"	d.date_end, " +
+				"	a.ix_identification " +
+				" having datediff( day," +
+				"( " +
+				"		select max(r1.collection_dtime) from t_references r1 " +
+				"		where r1.source_id = a.ix_identification  and r1.reftype = 1" +
+				"	), d.date_end ) > 1 " +
+				"";
+			System.Data.DataTable table = new System.Data.DataTable();
+			using (System.Data.SqlClient.SqlConnection conn = new DradeVik.Tplus.DataStoreService(Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+			using (System.Data.SqlClient.SqlDataAdapter dap = new System.Data.SqlClient.SqlDataAdapter(cmd, conn))
+				dap.Fill(table);
+			return table;
+		}
 	}
 }
