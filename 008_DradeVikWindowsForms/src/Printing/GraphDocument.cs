@@ -49,6 +49,42 @@ namespace DradeVik.Printing
         }
 
         /// <summary>
+        /// The document's page orientation, colour and margins (its default page settings).
+        /// </summary>
+        public bool Landscape
+        {
+            get { return _document.DefaultPageSettings.Landscape; }
+            set { _document.DefaultPageSettings.Landscape = value; }
+        }
+
+        public bool Color
+        {
+            get { return _document.DefaultPageSettings.Color; }
+            set { _document.DefaultPageSettings.Color = value; }
+        }
+
+        public Margins Margins
+        {
+            get { return _document.DefaultPageSettings.Margins; }
+            set { _document.DefaultPageSettings.Margins = value; }
+        }
+
+        /// <summary>
+        /// The whole page.
+        /// </summary>
+        public Rectangle Bounds
+        {
+            get { return _document.DefaultPageSettings.Bounds; }
+        }
+
+        /// <summary>
+        /// The bands the page's header and footer texts are drawn into (the archive view sets them per page).
+        /// </summary>
+        public Stripe HeaderArea { get; set; }
+
+        public Stripe FooterArea { get; set; }
+
+        /// <summary>
         /// The page inside its margins.
         /// </summary>
         public Rectangle BodyArea

@@ -54,7 +54,7 @@ namespace TachoPlus.Fleet
 
 		private void HandInput()
 		{
-			FormHandinput fh;
+			TachoPlus.Personal.FormHandinput fh;
 			
 			// Without a cursor date the hand input starts at the current time.
 			DateTime dt=_cursorDateA>DateTime.MinValue?_cursorDateA:DateTime.Now;
@@ -62,9 +62,9 @@ namespace TachoPlus.Fleet
 			// first one, so the dialog knows whether it is a vehicle or a driver.
 			if ((_viewModeCurrent==ViewModes.VehiclesMonthly) || (_viewModeCurrent==ViewModes.VehiclesYearly) || (_viewModeCurrent==ViewModes.Vehicles) || (_viewModeCurrent==ViewModes.Calibrations) || (_viewModeCurrent==ViewModes.ControlCompany))
 			{
-				fh=new FormHandinput(dt, 0, ((EntityFilter)_comboBox_Filter.SelectedItem).Key);
+				fh=new TachoPlus.Personal.FormHandinput(dt, 0, ((EntityFilter)_comboBox_Filter.SelectedItem).Key);
 			} else
-				fh=new FormHandinput(dt, ((EntityFilter)_comboBox_Filter.SelectedItem).Key, 0);
+				fh=new TachoPlus.Personal.FormHandinput(dt, ((EntityFilter)_comboBox_Filter.SelectedItem).Key, 0);
 
 			fh.ShowDialog(this);
 			
@@ -78,20 +78,19 @@ namespace TachoPlus.Fleet
 				fh.NewEvents._fromDate = DateTime.MinValue;
 				fh.NewEvents._toDate = DateTime.MaxValue;
 				
-				ReferenceData rd=new ReferenceData();
+				GaltaFen.DataContract.ReferenceData rd=new GaltaFen.DataContract.ReferenceData();
 				rd.Type=ReferenceTypes.ManualCorrection;
 				rd.Data=new byte[0];
-				rd.Organisation=MainApp.Organisation;
 				rd.FirstDateTime=fh.NewEvents[0].DateTime;
 				rd.LastDateTime=fh.NewEvents[fh.NewEvents.Count-1].DateTime;
 				rd.CollectionDateTime=DateTime.UtcNow;
 				
 				// The stored reference is used further on, as the events are stored against it.
-				rd = DataStoreService.GetInstance().StoreReferenceData(rd);
+				rd = new DataStoreService(CustomConfig.DefaultDbConnectionString).StoreReferenceData(rd);
 				
-				ActuatorsDictionnary actuatorId = new ActuatorsDictionnary();
-				EventSourcesDictionnary eventSrcId = new EventSourcesDictionnary();
-				DataStoreService.GetInstance().StoreEvents(fh.NewEvents, rd, eventSrcId, actuatorId);
+				ActuatorsDictionary actuatorId = new ActuatorsDictionary();
+				EventSourcesDictionary eventSrcId = new EventSourcesDictionary();
+				new DataStoreService(CustomConfig.DefaultDbConnectionString).StoreEvents(fh.NewEvents, rd, eventSrcId, actuatorId);
 			}
 			fh.Dispose();
 		}
