@@ -312,10 +312,11 @@ namespace TachoPlus.Fleet
 			//
 			// _toolBar: the import, export and close buttons, chosen by image index in OnClickButton_toolBar
 			//
-			this._toolBar.Dock = System.Windows.Forms.DockStyle.Top;
+			this._toolBar.Dock = System.Windows.Forms.DockStyle.Left;
 			this._toolBar.Appearance = System.Windows.Forms.ToolBarAppearance.Flat;
 			this._toolBar.ImageList = this.image_List_toolBox;
 			this._toolBar.Width = 40;
+			this._toolBar.Wrappable = true;
 			this._toolBar.ButtonClick += new System.Windows.Forms.ToolBarButtonClickEventHandler(this.OnClickButton_toolBar);
 			//
 			// toolBarTop: the to-do view with its drop-down of lists
