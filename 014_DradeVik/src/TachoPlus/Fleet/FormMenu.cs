@@ -1,10 +1,15 @@
 namespace TachoPlus.Fleet
 {
-    using Externals;
-    using DradeVik.RegistryUtility;
+    using TachoPlus.Fleet.Tools.ExternalPrograms;
+    using DradeVik.Tplus.Utils;
     using DradeVik.Resources;
     using DradeVik.Tplus;
     using DradeVik.Tplus.Licenses;
+    using DradeVik.Tplus.Credentials;
+    using TachoPlus.Licensing;
+    using TachoPlus.Properties;
+    using System.IO;
+    using Credential = TachoPlus.SharedControls.Credential;
     using System;
     using System.ComponentModel;
     using System.Diagnostics;
@@ -64,12 +69,12 @@ namespace TachoPlus.Fleet
             this.InitializeComponent();
             this.pn_login.Visible = false;
             // The login entry is offered only to enterprise or police-control licences.
-            if (LicenceUtils.Licenceing.IsEnterprise || LicenceUtils.Licenceing.IsPoliceControl)
+            if (LicenceFlags.IsEnterprise || LicenceFlags.IsPoliceControl)
             {
                 this.pn_login.Visible = true;
             }
             this.label_5ScanTacho.Text = TextResources.GetText(0x368, "Analyse und Korrektur");
-            if (LicenceUtils.Licenceing.IsPoliceControl)
+            if (LicenceFlags.IsPoliceControl)
             {
                 this.label_4ScanForms.Text = TextResources.GetText(0x9ca, "Police-Funktionen");
                 this.pictureBox_Police.Visible = true;
@@ -77,7 +82,7 @@ namespace TachoPlus.Fleet
                 // Option 0x10 below 9 hides the data-interfaces item and the first two expert
                 // entries; the remaining items are moved up by taking the position of the item
                 // above.
-                if (LicenceUtils.Licenceing.GetOption(0x10) < 9)
+                if (LicenceUtils.GetOption(0x10) < 9)
                 {
                     this.pn_MenuP2.Visible = false;
                     // Order matters: item 0 must take item 1's position before item 1 takes item
@@ -99,7 +104,7 @@ namespace TachoPlus.Fleet
             // Without expert or police licence item 4 is hidden and items 0 to 3 each move into
             // the slot of the next higher item, again in ascending order so no position is read
             // after being overwritten.
-            if (!LicenceUtils.Licenceing.IsExpert && !LicenceUtils.Licenceing.IsPoliceControl)
+            if (!LicenceFlags.IsExpert && !LicenceFlags.IsPoliceControl)
             {
                 this.pn_MenuP4.Visible = false;
                 this.pn_MenuP0.Location = this.pn_MenuP1.Location;
@@ -107,12 +112,12 @@ namespace TachoPlus.Fleet
                 this.pn_MenuP2.Location = this.pn_MenuP3.Location;
                 this.pn_MenuP3.Location = this.pn_MenuP4.Location;
             }
-            base.Text = string.Format("{0} [{1}]", MainApp.ApplicationName, TextResources.GetText(0xb2, "Start"));
+            base.Text = string.Format("{0} [{1}]", MainProperties.ApplicationName, TextResources.GetText(0xb2, "Start"));
             this.labelExpert1.Text = TextResources.GetText(0x6aa, "Übertretungsbericht");
             this.labelExpert2.Text = TextResources.GetText(0x6ab, "Fahrerkarten-Explorer");
         }
 
-        public void ChangeExportButton(ExternalProg prog)
+        public void ChangeExportButton(Externals.ExternalProg prog)
         {
             this.label_2ExportImport.Text = prog.MenuCaption;
             // Both handlers are removed before adding openExternal, so calling this repeatedly
@@ -120,13 +125,13 @@ namespace TachoPlus.Fleet
             this.label_2ExportImport.Click -= new EventHandler(this.label_2ExportImport_Click);
             this.label_2ExportImport.Click -= new EventHandler(this.openExternal);
             this.label_2ExportImport.Click += new EventHandler(this.openExternal);
-            // openExternal reads the program back from Tag, so Tag must hold an ExternalProg
+            // openExternal reads the program back from Tag, so Tag must hold an Externals.ExternalProg
             // whenever openExternal is attached.
             this.label_2ExportImport.Tag = prog;
             // Under the option threshold the constructor hid item 2 and shifted items 0 and 1 up;
             // this restores item 2 and moves Close back to its designer position (16, 440),
             // reversing that shift.
-            if ((LicenceUtils.Licenceing.GetOption(0x10) < 9) && !this.pn_MenuP2.Visible)
+            if ((LicenceUtils.GetOption(0x10) < 9) && !this.pn_MenuP2.Visible)
             {
                 this.pn_MenuP2.Visible = true;
                 this.pn_MenuP1.Location = this.pn_MenuP0.Location;
@@ -137,7 +142,7 @@ namespace TachoPlus.Fleet
         private void openExternal(object sender, EventArgs e)
         {
             Process process = new Process();
-            ExternalProg tag = (ExternalProg) ((Control) sender).Tag;
+            Externals.ExternalProg tag = (Externals.ExternalProg) ((Control) sender).Tag;
             process.StartInfo.FileName = tag.ExecutablePath;
             process.StartInfo.FileName = "\"" + process.StartInfo.FileName + "\"";
             // The working directory is everything up to and including the last backslash, e.g.
@@ -153,7 +158,7 @@ namespace TachoPlus.Fleet
             {
                 // Database parameters are appended after any configured arguments, each as a
                 // -key=value switch.
-                process.StartInfo.Arguments = process.StartInfo.Arguments + " -c=" + MainApp.DBConnection + " -l=" + MainApp.GetCurrentLangCode() + " -u=" + Credential.UserId;
+                process.StartInfo.Arguments = process.StartInfo.Arguments + " -c=" + MainApp.DBConnection + " -l=" + FleetProperties.GetCurrentLangCode() + " -u=" + MainProperties.UserId;
             }
             process.Start();
         }
@@ -618,7 +623,8 @@ namespace TachoPlus.Fleet
         {
             // The dialog is created even when BackupOnDispose is off; it is only used when a
             // backup is actually started.
-            DBBackupForm form = new DBBackupForm();
+            TachoPlus.DbConfigLib.DbBackupForm form = new TachoPlus.DbConfigLib.DbBackupForm(MainApp.BackupDir.FullName,
+                Path.Combine(FleetProperties.StartupDir.FullName, @"Data\Backs"), true, true, Dradevik.Tplus.CustomConfig.CustomConfig.DefaultDbConnectionString);
             if (Settings.GetParam("BackupOnDispose", true))
             {
                 try
@@ -631,7 +637,8 @@ namespace TachoPlus.Fleet
                     // 23.5 hours the user just gets a message instead.
                     if ((DateTime.Now - time).TotalHours > 24.0)
                     {
-                        form.StartSaving();
+                        form.StartBackupImmediately = true;
+                        form.ShowDialog();
                     }
                     else
                     {
@@ -642,7 +649,8 @@ namespace TachoPlus.Fleet
                 {
                     // Any failure reading or parsing the timestamp falls back to making the backup
                     // rather than skipping it.
-                    form.StartSaving();
+                    form.StartBackupImmediately = true;
+                        form.ShowDialog();
                 }
             }
             // The chart process is only stopped when hosted inside StartupForm; a standalone menu
@@ -829,7 +837,7 @@ namespace TachoPlus.Fleet
         {
             this.Reset_Menue();
             // The export dialog opens only when the current user holds the exporter role.
-            if (Credential.CheckMsg(Credential.Role.Exporter))
+            if (Credential.CheckMsg(Role.Exporter))
             {
                 ExportDialog dialog = new ExportDialog();
                 // The dialog is owned by the MDI parent when there is one so it stays above the

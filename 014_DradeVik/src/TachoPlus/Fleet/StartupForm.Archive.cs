@@ -10,7 +10,8 @@ namespace TachoPlus.Fleet
 {
 	/// <summary>
 	/// The shell members the archive view and the start menu call, written from their calls: the archive view as an
-	/// MDI child (once; the menu's infringement report opens it as the infringement overview), the master data
+	/// MDI child (once; the menu's infringement report opens it as the infringement overview), the analysis and
+	/// correction of a card (019's FormPersonal2), the master data
 	/// (the user manager, the one view in the tree that keeps users and their groups), the tool bar handler of the
 	/// view shown, the analogue chart program TachoChart and the one scan dialog the views share.
 	/// </summary>
@@ -19,6 +20,7 @@ namespace TachoPlus.Fleet
 		private static ScanForm _scanDialog;
 		private static Process _tachoChart;
 		private ArchiveView _archiveView;
+		private Form _analyseView;
 
 		/// <summary>
 		/// The tool bar handler of the view that is shown; each view sets it when it becomes visible.
@@ -38,6 +40,21 @@ namespace TachoPlus.Fleet
 			_archiveView.asInfriOverview = asInfriOverview;
 			_archiveView.Show();
 			_archiveView.Activate();
+		}
+
+		/// <summary>
+		/// Shows the analysis and correction of one driver card ("Analyse und Korrektur"): 019's FormPersonal2, the newer
+		/// copy of 014's FormPersonal, as an MDI child, created on the first call.
+		/// </summary>
+		public void ShowViewAnalyser()
+		{
+			if (_analyseView == null || _analyseView.IsDisposed)
+			{
+				_analyseView = new TachoPlus.Personal.FormPersonal2();
+				_analyseView.MdiParent = this;
+			}
+			_analyseView.Show();
+			_analyseView.Activate();
 		}
 
 		/// <summary>
