@@ -670,6 +670,8 @@ namespace TachoPlus.Fleet
 			// there so rules spanning weeks see their surrounding days.
 			foreach (TachoPlus.Infringements.Infringement infringement in av.DRoules.DaysInfringements(av.StartDate, av.EndDate, new System.Collections.Generic.List<TachoPlus.Infringements.Infringement>()))
 				_infringements.Add(new System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>(filter.Value, infringement));
+			// 019's Illustrator writes each line's article and short text by its rules' law settings.
+			_illustrator.Rules = av.DRoules;
 			
 			return true;
 		}
