@@ -31,6 +31,14 @@ using EventSubtypes = GaltaFen.DataContract.TachoGroups.EventSubtypes;
 using EventTypes = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes;
 using TachoPlus.Licensing;
 using Credential = TachoPlus.SharedControls.Credential;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
+using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Factories;
+using Dradevik.Tplus.CustomConfig;
+using AsyncBridge;
+using System.Data.SqlClient;
 
 namespace TachoPlus.Fleet
 {
@@ -46,7 +54,7 @@ namespace TachoPlus.Fleet
 
 		private void HandInput()
 		{
-			FormHandinput fh;
+			TachoPlus.Personal.FormHandinput fh;
 			
 			// Without a cursor date the hand input starts at the current time.
 			DateTime dt=_cursorDateA>DateTime.MinValue?_cursorDateA:DateTime.Now;
@@ -54,9 +62,9 @@ namespace TachoPlus.Fleet
 			// first one, so the dialog knows whether it is a vehicle or a driver.
 			if ((_viewModeCurrent==ViewModes.VehiclesMonthly) || (_viewModeCurrent==ViewModes.VehiclesYearly) || (_viewModeCurrent==ViewModes.Vehicles) || (_viewModeCurrent==ViewModes.Calibrations) || (_viewModeCurrent==ViewModes.ControlCompany))
 			{
-				fh=new FormHandinput(dt, 0, ((EntityFilter)_comboBox_Filter.SelectedItem).Key);
+				fh=new TachoPlus.Personal.FormHandinput(dt, 0, ((EntityFilter)_comboBox_Filter.SelectedItem).Key);
 			} else
-				fh=new FormHandinput(dt, ((EntityFilter)_comboBox_Filter.SelectedItem).Key, 0);
+				fh=new TachoPlus.Personal.FormHandinput(dt, ((EntityFilter)_comboBox_Filter.SelectedItem).Key, 0);
 
 			fh.ShowDialog(this);
 			
@@ -70,20 +78,19 @@ namespace TachoPlus.Fleet
 				fh.NewEvents._fromDate = DateTime.MinValue;
 				fh.NewEvents._toDate = DateTime.MaxValue;
 				
-				ReferenceData rd=new ReferenceData();
+				GaltaFen.DataContract.ReferenceData rd=new GaltaFen.DataContract.ReferenceData();
 				rd.Type=ReferenceTypes.ManualCorrection;
 				rd.Data=new byte[0];
-				rd.Organisation=MainApp.Organisation;
 				rd.FirstDateTime=fh.NewEvents[0].DateTime;
 				rd.LastDateTime=fh.NewEvents[fh.NewEvents.Count-1].DateTime;
 				rd.CollectionDateTime=DateTime.UtcNow;
 				
 				// The stored reference is used further on, as the events are stored against it.
-				rd = DataStoreService.GetInstance().StoreReferenceData(rd);
+				rd = new DataStoreService(CustomConfig.DefaultDbConnectionString).StoreReferenceData(rd);
 				
-				ActuatorsDictionnary actuatorId = new ActuatorsDictionnary();
-				EventSourcesDictionnary eventSrcId = new EventSourcesDictionnary();
-				DataStoreService.GetInstance().StoreEvents(fh.NewEvents, rd, eventSrcId, actuatorId);
+				ActuatorsDictionary actuatorId = new ActuatorsDictionary();
+				EventSourcesDictionary eventSrcId = new EventSourcesDictionary();
+				new DataStoreService(CustomConfig.DefaultDbConnectionString).StoreEvents(fh.NewEvents, rd, eventSrcId, actuatorId);
 			}
 			fh.Dispose();
 		}
@@ -344,7 +351,7 @@ namespace TachoPlus.Fleet
 			if (asInfriOverview)
 			{
 				AnalyseView av;
-				av = new AnalyseView(false, Illustrator.ViewModes.ExpertInfringementReport);
+				av = new AnalyseView(false, ViewModesG.ExpertInfringementReport);
 				ShowDetails(av);
 			} else
 				ShowDetails();
@@ -441,7 +448,7 @@ namespace TachoPlus.Fleet
 			String wherexp = "";
 			String andgrp = "";
 			
-			String grp = ((EntityFilter)_comboBox_FilterGrp.SelectedItem).Group.Trim();
+			String grp = ((EntityFilter)_comboBox_FilterGrp.SelectedItem).SqlCondition.Trim();
 			wherexp = String.Format(" where is_activ = 1 and {0} ",grp);
 			
 			// Appended to each gap join: only transfers with both dates set, a start before the
@@ -453,7 +460,7 @@ namespace TachoPlus.Fleet
 			AddTodoStatus(0,
 			              DradeVik.Tplus.Settings.GetParam("todo_driver_warn_days", 14),
 			              DradeVik.Tplus.Settings.GetParam("todo_driver_missed_days", 22),
-			              DriverSet.TodoList(wherexp).Tables[0],
+			              DriversTodoSet(wherexp),
 			              todoList);
 
 			andgrp = String.Format(" and {0} ",grp);
@@ -553,7 +560,7 @@ namespace TachoPlus.Fleet
 			ds.Tables[0].Columns.Add("lastgapstart", typeof(DateTime));
 			ds.Tables[0].Columns.Add("lastgapend", typeof(DateTime));
 
-			DataStoreService.GetInstance().RetrieveCommand(sql, ds, 300);
+			new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveCommand(sql, ds, 300);
 
 			return ds.Tables[0];
 		}
@@ -602,7 +609,7 @@ namespace TachoPlus.Fleet
 		
 		private void LoadInfringementList()
 		{
-			AnalyseView av = new AnalyseView(false, Illustrator.ViewModes.WeekReport);
+			AnalyseView av = new AnalyseView(false, ViewModesG.DriverWeek);
 			av.EndDate = _selectedDay;
 			av.StartDate = _selectedDay_from;
 			av.ExpandedStartDate = _selectedDay_from;
@@ -615,9 +622,9 @@ namespace TachoPlus.Fleet
     		endDate = endDate.AddDays(21);
     		av.ExpandedEndDate = endDate;
 
-			_infringements = new Infringements();
+			_infringements = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>>();
 			
-			if (dbStatus == null) dbStatus = new DradeVik.Printing.PrinterStatusDialog(500);
+			if (dbStatus == null) dbStatus = new PrinterStatusDialog2(500);
 			dbStatus.CustomMessage = string.Empty;
 			dbStatus.AllowAbort = true;
 			dbStatus.Show();
@@ -661,7 +668,10 @@ namespace TachoPlus.Fleet
 			
 			// Infringements are counted only for StartDate to EndDate; the wider expanded range is
 			// there so rules spanning weeks see their surrounding days.
-			av.DRoules.DaysInfringements(av.StartDate, av.EndDate, filter.Value, _infringements);
+			foreach (TachoPlus.Infringements.Infringement infringement in av.DRoules.DaysInfringements(av.StartDate, av.EndDate, new System.Collections.Generic.List<TachoPlus.Infringements.Infringement>()))
+				_infringements.Add(new System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>(filter.Value, infringement));
+			// 019's Illustrator writes each line's article and short text by its rules' law settings.
+			_illustrator.Rules = av.DRoules;
 			
 			return true;
 		}
@@ -674,10 +684,10 @@ namespace TachoPlus.Fleet
 		{
 			// Runs again when a different user is logged in, so group rights and filters follow
 			// the new user.
-			if (_userName == null || _userName != Credential.UserName)
+			if (_userName == null || _userName != MainProperties.UserName)
 			{
-				_userName = Credential.UserName;
-				button_newRefGroupSelector.Visible = (Licenceing.IsEnterprise || Licenceing.IsEnterprise) && Credential.Check(Credential.Role.ArchSelGroups);
+				_userName = MainProperties.UserName;
+				button_newRefGroupSelector.Visible = (LicenceFlags.IsEnterprise || LicenceFlags.IsEnterprise) && Credential.Check(Role.ArchSelGroups);
 				textBox_newRefGroup.Text = NewRefGroupSelectorForm.InitNewRefGroup();
 
 				_filterGrp = null;
@@ -689,7 +699,7 @@ namespace TachoPlus.Fleet
 			
 			// The extra button is added once, on the first activation where external collections
 			// exist.
-			if (!_externalsCreated && MainApp.ExternalCollection != null)
+			if (!_externalsCreated && TachoPlus.Fleet.Tools.ExternalPrograms.Externals.ExternalCollection != null)
 			{
 				Button bt_Externals = new Button();
 				bt_Externals.Width = 136;
@@ -711,7 +721,7 @@ namespace TachoPlus.Fleet
 			if (asInfriOverview)
 			{
 				AnalyseView av;
-				av = new AnalyseView(false, Illustrator.ViewModes.ExpertInfringementReport);
+				av = new AnalyseView(false, ViewModesG.ExpertInfringementReport);
 				ShowDetails(av);
 			} else
 				ShowDetails();
@@ -725,8 +735,7 @@ namespace TachoPlus.Fleet
 			if (_viewModeCurrent == ViewModes.DriversMonthly)
 			{
 				Key = _cKey;
-				DriverSupplement.DriverSupplements dsup = new DriverSupplement.DriverSupplements();
-				dsup.deleteDiskFromTo(Key, _cursorDateA, _cursorDateE);
+				DeleteDiscs(Key, _cursorDateA, _cursorDateE);
 				lb_cursor.Visible = false;
 
 				_drawMatrix = null;
@@ -734,8 +743,7 @@ namespace TachoPlus.Fleet
 			} else if (_comboBox_Filter.SelectedIndex > 0)
 			{
 				Key = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-				DriverSupplement.DriverSupplements dsup = new DriverSupplement.DriverSupplements();
-				dsup.deleteDiskFromTo(Key, _cursorDateA, _cursorDateE);
+				DeleteDiscs(Key, _cursorDateA, _cursorDateE);
 				lb_cursor.Visible = false;
 
 				_drawMatrix = null;
@@ -749,20 +757,12 @@ namespace TachoPlus.Fleet
 			if (_viewModeCurrent == ViewModes.DriversMonthly)
 			{
 				Key = _cKey;
-				SupplementEntry se1 = new SupplementEntry();
-				se1.DateFrom = _cursorDateA;
-				se1.DateTo = _cursorDateE;
-				se1.Driver = Key;
-				se1.ShowDialog(this);
+				ShowSupplementEntry(Key);
 				Display(false);
 			} else if (_comboBox_Filter.SelectedIndex > 0)
 			{
 				Key = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
-				SupplementEntry se1 = new SupplementEntry();
-				se1.DateFrom = _cursorDateA;
-				se1.DateTo = _cursorDateE;
-				se1.Driver = Key;
-				se1.ShowDialog(this);
+				ShowSupplementEntry(Key);
 				Display(false);
 			}
 		}
@@ -802,23 +802,13 @@ namespace TachoPlus.Fleet
 			ScanData currentScanData = _currentScanData;
 			
 			//Import VU-Data
-			DTCOScanner DTCO20Scanner = new DTCOScanner();
-			DTCO20Scanner.OnDataScanned += new DataScanned(OnDataScanned);
-			ScanForm scanDialog = StartupForm.GetScanDialog();
-            scanDialog.Scanner = DTCO20Scanner;
-			scanDialog.OnFileParsed += new ScanForm.FileParsed(OnFileParsed);
-			scanDialog.FilePath = MainApp.Path2DBoxFiles;
-			DialogResult dr = scanDialog.ShowDialog(this);
+			DialogResult dr = ScanFile(MainApp.Path2DBoxFiles);
 			
 			// On cancel the previous scan data is put back, so a later import action cannot pick
 			// up data parsed by this dialog run instead of the data it had before.
 			if (dr != DialogResult.OK)
 			    _currentScanData = currentScanData; //reset otherwise a later Import Collect Action would use wrong data the error occurs in this order: 1st NightlyScan (ok), 2nd Dbox_import (ok) 3rd DBox_import (!ok - the data of the nightlyscan were imported)
 				
-			// The handler is detached again because the scan dialog comes from
-			// StartupForm.GetScanDialog and may be reused; without this each run would add another
-			// OnFileParsed subscription.
-			scanDialog.OnFileParsed -= new ScanForm.FileParsed(OnFileParsed);
 			MainApp.DumpDBoxStarted = false;
 		}
 
@@ -865,8 +855,8 @@ namespace TachoPlus.Fleet
 			frmEdit.DateFrom = _cursorDateA;
 			frmEdit.DateTo = _cursorDateE;
 			//berkalkulierte Fahrer aufgrund der Lizenz sperren:
-			frmEdit.lDriver = DriverSet.GetFilter(null, null, TextResources.GetText(1818, "Anz. aktive Fahrer übersteigt Lizenz") );
-			frmEdit.lVehicle = VehicleSet.GetFilter(null,null);
+			frmEdit.lDriver = DriversFilter(null, null, null);
+			frmEdit.lVehicle = VehiclesFilter(null, null, null);
 			frmEdit.Driver = Key;
 			frmEdit.ShowDialog(this);
 			if (frmEdit.DialogResult == System.Windows.Forms.DialogResult.OK)

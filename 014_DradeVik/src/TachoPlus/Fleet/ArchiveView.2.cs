@@ -8,6 +8,7 @@ using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Org.Extensions;
+using SupplementModes = GaltaFen.DataContract.TachoGroups.SupplementModes;
 using DradeVik.Tplus.Licenses;
 using DradeVik.Tplus.Roules;
 using System.Data.SqlClient;
@@ -19,6 +20,15 @@ using EntityFilter = GaltaFen.DataContract.EntityFilter;
 using Illustrator = TachoPlus.Personal.Illustrator;
 using SupplementsCategory = GaltaFen.DataContract.Calendar.SupplementsCategory;
 using TachoPlus.Licensing;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using DradeVik.Windows.Forms;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
+using Credential = TachoPlus.SharedControls.Credential;
+using DradeVik.Tplus.Queries;
+using DradeVik.Tplus.Factories;
+using Dradevik.Tplus.CustomConfig;
+using AsyncBridge;
 
 namespace TachoPlus.Fleet
 {
@@ -196,7 +206,7 @@ namespace TachoPlus.Fleet
             DialogResult dr = DialogResult.OK;
             if (dr == DialogResult.OK)
             {
-                _statusDialog = new PrinterStatusDialog(-1, 0);
+                _statusDialog = new PrinterStatusDialog2(-1, 0);
                 // Page count is estimated from the panel height over the printable height, plus
                 // one for the remainder.
                 _statusDialog.setMax(
@@ -252,21 +262,22 @@ namespace TachoPlus.Fleet
                 // supplements with the per-day target time, so both stay in step.
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 1);
 
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 // The target is one fifth of the driver's weekly target time, truncated to whole
                 // minutes, e.g. 40 h = 2400 min gives 480 min, 8 h per day.
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     1,
-                    SupplementModes.ForAccounting,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.ValueSet,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
 
                 this.lb_cursor.Visible = false;
 
@@ -282,19 +293,20 @@ namespace TachoPlus.Fleet
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 1);
 
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     1,
-                    SupplementModes.ForAccounting,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.ValueSet,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
 
                 this.lb_cursor.Visible = false;
             }
@@ -309,8 +321,8 @@ namespace TachoPlus.Fleet
                 // Clearing the code also deletes the stored supplements over the whole cursor
                 // range.
                 _archill.SetEmptyCode(_cursorDateA, _cursorDateE);
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
-                Supplements.deleteFromTo(
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
+                Supplements.deleteWorkAbsenceCommentFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE
@@ -322,8 +334,8 @@ namespace TachoPlus.Fleet
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetEmptyCode(_cursorDateA, _cursorDateE);
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
-                Supplements.deleteFromTo(
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
+                Supplements.deleteWorkAbsenceCommentFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE
@@ -339,22 +351,23 @@ namespace TachoPlus.Fleet
             if (_viewModeCurrent == ViewModes.DriversMonthly)
             {
                 keyVehicle = _cKey;
-                // Non-driving work is stored with SupplementModes.None, unlike annual leave, which
+                // Non-driving work is stored with SupplementModes.notUsed, unlike annual leave, which
                 // uses ForAccounting.
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementWork, 1);
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementWork,
                     1,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
 
                 _filterGrp = null;
@@ -367,41 +380,42 @@ namespace TachoPlus.Fleet
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementWork, 1);
 
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementWork,
                     1,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
             }
         }
 
         private void OnClick_menuShowDetails(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(false, Illustrator.ViewModes.CorrectionList));
+            ShowDetails(new AnalyseView(false, ViewModesG.Driver));
         }
 
         private void OnClick_menuShowWeekReport(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(false, Illustrator.ViewModes.WeekReport));
+            ShowDetails(new AnalyseView(false, ViewModesG.DriverWeek));
         }
 
         private void OnClick_menuShowVuCorrectionList(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(true, Illustrator.ViewModes.VuCorrectionList));
+            ShowDetails(new AnalyseView(true, ViewModesG.Vehicle));
         }
 
         private void OnClick_menuShowVuWeekReport(object sender, EventArgs e)
         {
-            ShowDetails(new AnalyseView(true, Illustrator.ViewModes.VuWeekReport));
+            ShowDetails(new AnalyseView(true, ViewModesG.VehicleWeek));
         }
 
         private void menuItem_Attestation_Click(object sender, EventArgs e)
@@ -422,9 +436,9 @@ namespace TachoPlus.Fleet
             {
                 switch (show_mode)
                 {
-                    case 0: aForm = new AnalyseView(false, Illustrator.ViewModes.VuCorrectionList); break;
-                    case 1: aForm = new AnalyseView(false, Illustrator.ViewModes.VuWeekReport); break;
-                    case 2: aForm = new AnalyseView(false, Illustrator.ViewModes.CorrectionReport); break;
+                    case 0: aForm = new AnalyseView(false, ViewModesG.Vehicle); break;
+                    case 1: aForm = new AnalyseView(false, ViewModesG.VehicleWeek); break;
+                    case 2: aForm = new AnalyseView(false, ViewModesG.CorrectionReport); break;
                     default: break;
                 }
             }
@@ -432,9 +446,9 @@ namespace TachoPlus.Fleet
             {
                 switch (show_mode)
                 {
-                    case 0: aForm = new AnalyseView(false, Illustrator.ViewModes.CorrectionList); break;
-                    case 1: aForm = new AnalyseView(false, Illustrator.ViewModes.WeekReport); break;
-                    case 2: aForm = new AnalyseView(false, Illustrator.ViewModes.CorrectionReport); break;
+                    case 0: aForm = new AnalyseView(false, ViewModesG.Driver); break;
+                    case 1: aForm = new AnalyseView(false, ViewModesG.DriverWeek); break;
+                    case 2: aForm = new AnalyseView(false, ViewModesG.CorrectionReport); break;
                     default: break;
                 }
             }
@@ -477,7 +491,7 @@ namespace TachoPlus.Fleet
             // later.
             date = date.AddDays(21);
             aForm.ExpandedEndDate = date;
-            StatusDlg = new PrinterStatusDialog(500);
+            StatusDlg = new PrinterStatusDialog2(500);
             StatusDlg.Show();
 
             // The two flags are computed separately; the Tachograph and infringement modes count
@@ -486,7 +500,7 @@ namespace TachoPlus.Fleet
             if (GetDetailsData(aForm, keyVehicle, _viewModeCurrent == ViewModes.DriversMonthly || _viewModeCurrent == ViewModes.Tachograph || _viewModeCurrent == ViewModes.InfringementList || _viewModeCurrent == ViewModes.InfringementDriverList, _viewModeCurrent == ViewModes.VehiclesMonthly || _viewModeCurrent == ViewModes.VehiclesYearly))
             {
                 StatusDlg.Hide();
-                if (LicenceUtils.Licenceing.IsExpert || LicenceUtils.Licenceing.IsPoliceControl)
+                if (LicenceFlags.IsExpert || LicenceFlags.IsPoliceControl)
                 {
                     aForm.Show();
                 }
@@ -518,7 +532,7 @@ namespace TachoPlus.Fleet
             aForm.FromDate = this._cursorDateA;
             aForm.ToDate = this._cursorDateE;
 
-            SqlConnection con = DataStoreService.GetInstance().getSqlConnection();
+            SqlConnection con = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection();
 
             string eol = System.Environment.NewLine;
             string qs = "SELECT t_driver_supplement.date_d," + eol + 
@@ -616,8 +630,9 @@ namespace TachoPlus.Fleet
                     // Two more week Infos needed
                     wrc.StartDataDate = wrc.StartDataDate.AddDays(-14);
                     wrc.EventSource = null;
-                    wrc.Actuator = DataStoreService.GetInstance().RetrieveActuatorByPK(key);
-                    wrc.Driver = DataStoreService.GetInstance().RetrieveDriverByPK(key);
+                    using (SqlConnection actuatorConnection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+                        wrc.Actuator = ActuatorsLoader.RetrieveActuatorByPK(key, actuatorConnection);
+                    wrc.Driver = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(key);
 
                     // Start calculation 
                     if (wrc.Driver.StartCalculation > DateTime.Parse("1/1/1900") && wrc.Driver.StartCalculation < wrc.StartDataDate)
@@ -632,11 +647,12 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    wrc.EventsSQL = GetEventsSQL(-1, key, wrc.StartDataDate, wrc.EndDataDate);
                 }
                 if (vehicleView)
                 {         // Get Data for vehicle view
-                    EventSource es = DataStoreService.GetInstance().RetrieveEventSourceByPK(key);
+                    EventSource es = null;
+                    using (AsyncHelper.Wait)
+                        AsyncHelper.Wait.Run(EventSourceLoader.RetrieveEventSourceByPKAsync(key, CustomConfig.DefaultDbConnectionString), result => es = result);
                     wrc.EventSource = es;
                     wrc.Actuator = null;
                     wrc.Driver = null;
@@ -645,7 +661,6 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    wrc.EventsSQL = GetEventsSQL(key, -1, wrc.StartDataDate, wrc.EndDataDate);
                 }
                 return true;
             }
@@ -682,8 +697,9 @@ namespace TachoPlus.Fleet
                     // Two more week Infos needed
                     analysisForm.StartDataDate = analysisForm.StartDataDate.AddDays(-14);
                     analysisForm.EventSource = null;
-                    analysisForm.Actuator = DataStoreService.GetInstance().RetrieveActuatorByPK(key);
-                    analysisForm.Driver = DataStoreService.GetInstance().RetrieveDriverByPK(key);
+                    using (SqlConnection actuatorConnection = new DataStoreService(CustomConfig.DefaultDbConnectionString).GetSqlConnection())
+                        analysisForm.Actuator = ActuatorsLoader.RetrieveActuatorByPK(key, actuatorConnection);
+                    analysisForm.Driver = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(key);
 
                     while (analysisForm.StartDataDate.DayOfWeek != DayOfWeek.Sunday) { analysisForm.StartDataDate = analysisForm.StartDataDate.AddDays(-1); }
 
@@ -697,12 +713,13 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    analysisForm.EventsSQL = GetEventsSQL(-1, key, analysisForm.StartDataDate, analysisForm.EndDataDate);
                 }
                 if (vehicleView)
                 {
                     // Get Data for vehicle view
-                    EventSource es = DataStoreService.GetInstance().RetrieveEventSourceByPK(key);
+                    EventSource es = null;
+                    using (AsyncHelper.Wait)
+                        AsyncHelper.Wait.Run(EventSourceLoader.RetrieveEventSourceByPKAsync(key, CustomConfig.DefaultDbConnectionString), result => es = result);
                     analysisForm.EventSource = es;
                     analysisForm.Actuator = null;
                     analysisForm.Driver = null;
@@ -711,7 +728,6 @@ namespace TachoPlus.Fleet
                     {
                         throw new ApplicationException("User Abort");
                     }
-                    analysisForm.EventsSQL = GetEventsSQL(key, -1, analysisForm.StartDataDate, analysisForm.EndDataDate);
                 }
                 return true;
             }
@@ -726,21 +742,22 @@ namespace TachoPlus.Fleet
             {
                 keyVehicle = _cKey;
                 // Sick leave uses absence code 4, where annual leave uses 1, and is stored with
-                // SupplementModes.None.
+                // SupplementModes.notUsed.
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 4);
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     4,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
                 _filterGrp = null;
                 _baseViewModeChanged = true;
@@ -751,19 +768,20 @@ namespace TachoPlus.Fleet
             {   // => must be specific driver
                 keyVehicle = ((EntityFilter)_comboBox_Filter.SelectedItem).Key;
                 _archill.SetWorkCode(_cursorDateA, _cursorDateE, SupplementsCategory.SupplementAbcence, 4);
-                System.TimeSpan twh = DataStoreService.GetInstance().RetrieveDriverByPK(keyVehicle).TargetTime;
+                System.TimeSpan twh = new DataStoreService(CustomConfig.DefaultDbConnectionString).RetrieveDriverByPKSync(keyVehicle).TargetTime;
                 System.TimeSpan target = new System.TimeSpan(0, (int)((double)twh.TotalMinutes / 5d), 0);
 
-                DriverSupplement.DriverSupplements Supplements = new DriverSupplement.DriverSupplements();
+                DriverSupplements Supplements = new DriverSupplements(MainProperties.ToConnectionAndLangAndUser());
                 Supplements.setFromTo(
                     keyVehicle,
                     _cursorDateA,
                     _cursorDateE,
                     SupplementsCategory.SupplementAbcence,
                     4,
-                    SupplementModes.None,
-                    DriverRoules.FormatTimeSpan(target),
-                    "");
+                    SupplementModes.notUsed,
+                    TplusConverter.FormatTimeSpan(target),
+                    "",
+                    MainProperties.UserId);
                 this.lb_cursor.Visible = false;
             }
         }

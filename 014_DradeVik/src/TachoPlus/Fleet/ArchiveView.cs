@@ -24,6 +24,10 @@ using TachoPlus.Parser;
 using EntityFilter = GaltaFen.DataContract.EntityFilter;
 using Illustrator = TachoPlus.Personal.Illustrator;
 using TachoPlus.Licensing;
+using DradeVik.Tplus.Credentials;
+using TachoPlus.Properties;
+using ViewModesG = GaltaFen.DataContract.DayGraphics.ViewModes;
+using Credential = TachoPlus.SharedControls.Credential;
 
 namespace TachoPlus.Fleet
 {
@@ -97,13 +101,13 @@ namespace TachoPlus.Fleet
 		private DrawMatrix			_drawMatrix							= null;
 		private long				_selectionKey						= -1;
 
-		private PrinterStatusDialog	dbStatus							= null;
-		private PrinterStatusDialog	StatusDlg							= null;
+		private PrinterStatusDialog2	dbStatus							= null;
+		private PrinterStatusDialog2	StatusDlg							= null;
 		private bool				_displayInUse						= false;
 		private DataScanned			_callBackOnScanned					= null;
-		private WaitForOperation	waitForm							= null;
+		private WaitWindow	waitForm							= null;
 		private Illustrator			_illustrator;
-		private Infringements		 _infringements						= null;
+		private System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, TachoPlus.Infringements.Infringement>> _infringements = null;
 		private bool				_dataUpToDate						= false;
 		public ArrayList			_externals							= null;
 		private System.Windows.Forms.Label lb_anzDatum;
@@ -132,7 +136,7 @@ namespace TachoPlus.Fleet
 		private System.Windows.Forms.MenuItem menuShowWeekDetailsVh;
 		private System.Windows.Forms.ComboBox comboBox_dayCount_view;
 		private System.Windows.Forms.Label label_dayCount_view;
-		private PrinterStatusDialog _statusDialog = null;
+		private PrinterStatusDialog2 _statusDialog = null;
 		private System.Windows.Forms.ImageList image_List_toolBox;
 		private System.Windows.Forms.MenuItem menuItemInfringementList;
 		private System.Windows.Forms.ToolBar toolBarTop;
@@ -285,7 +289,7 @@ namespace TachoPlus.Fleet
 			lb_cursor8.BackColor = Color.FromArgb(100, Color.Magenta);
 
 			_cAnfang = DateTime.MinValue;
-			this.Text = string.Format("{0} [{1}]", MainApp.ApplicationName, TextResources.GetText(1445, "Archivübersicht"));
+			this.Text = string.Format("{0} [{1}]", MainProperties.ApplicationName, TextResources.GetText(1445, "Archivübersicht"));
 
 			// The frame panel takes the client width left over beside the toolbar panel.
 			pn_Rahmen.Width = this.ClientRectangle.Right - _pn_toolBar.Width;
@@ -300,7 +304,7 @@ namespace TachoPlus.Fleet
 			_archill._imageList_events = _imageList_events;
 
 			// The illustrator starts with no data; every constructor argument is null.
-			_illustrator		= new Illustrator(null, null, null, null, null);
+			_illustrator		= new Illustrator(96, null, null, null, null, GaltaFen.DataContract.DayGraphics.ViewModes.NoInfo, null);
 
 			// Times are in milliseconds. A tooltip appears after 1 s, stays for 5 s and reappears
 			// after 0.5 s when moving between controls. ShowAlways shows tooltips even while the
@@ -331,7 +335,7 @@ namespace TachoPlus.Fleet
 			this.toolBarTop.Visible = true;
 			// Infringement overview, planning and menuItem2 are offered only with an expert or
 			// police-control licence.
-			if (DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsExpert || DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsPoliceControl)
+			if (LicenceFlags.IsExpert || LicenceFlags.IsPoliceControl)
 			{
 				menuItem_InfringementOverview.Visible = true;
 				this.menuItem_planning.Visible = true;
@@ -346,7 +350,7 @@ namespace TachoPlus.Fleet
 			this.weeklyRestComp.Text = TextResources.GetText(2111, "Analyse Wochenruhezeit");
 			// A count of zero from the licence check hides the weekly rest analysis. Any other
 			// value shows it.
-			if (DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.CheckCount(91) == 0)
+			if (LicenceCollection.CheckCount(91) == 0)
 			{
 				this.weeklyRestComp.Visible = false;
 			}
@@ -366,7 +370,7 @@ namespace TachoPlus.Fleet
 			checkBox_PropFilter.Checked = _propFilter.PropFilterActive;
 			// Without an enterprise or police-control licence the property filter is switched off,
 			// and its check box and button are hidden.
-			if  ( !DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsEnterprise && !DradeVik.Tplus.Licenses.LicenceUtils.Licenceing.IsPoliceControl)
+			if  ( !LicenceFlags.IsEnterprise && !LicenceFlags.IsPoliceControl)
 			{
 				_propFilter.SetState(false);
 				checkBox_PropFilter.Visible = false;
