@@ -66,6 +66,27 @@ namespace TachoPlus.Fleet
 		}
 
 		/// <summary>
+		/// The driver's events (a driver key above 0), else the vehicle's, of dataFrom to dataTo, sorted, and the rules
+		/// over them with infringements checked for from to to (the analysis and the weekly rest compensation).
+		/// </summary>
+		internal static DriverRules LoadRules(long driverId, long vehicleId, DateTime dataFrom, DateTime dataTo, DateTime from, DateTime to, out EventsCollection events)
+		{
+			DataStoreService dss = new DataStoreService(CustomConfig.DefaultDbConnectionString);
+			var loader = dss.CreateLoadEvents();
+			if (driverId > 0)
+			{
+				events = loader.LoadDriver(driverId, dataFrom, dataTo, false, false);
+			}
+			else
+			{
+				using (SqlConnection connection = dss.GetSqlConnection())
+					events = loader.LoadVehicle(vehicleId, dataFrom, dataTo, connection, false, false);
+			}
+			events.Sort();
+			return new DriverRules(MainProperties.ToCommonProperties(), events, from.Date, to.Date.AddDays(1), driverId <= 0, driverId, false, null);
+		}
+
+		/// <summary>
 		/// Loads the driver's (else the vehicle's) events of StartDataDate to EndDataDate and runs
 		/// the rules over them; infringements are checked for StartDate to EndDate.
 		/// </summary>
@@ -73,19 +94,7 @@ namespace TachoPlus.Fleet
 		{
 			long driverId = Driver != null ? Driver.IxDriver : (_vehicleMode || EventSource != null ? -1 : ixVehicle);
 			long vehicleId = EventSource != null ? EventSource.IxEventSource : (_vehicleMode ? ixVehicle : -1);
-			DataStoreService dss = new DataStoreService(CustomConfig.DefaultDbConnectionString);
-			var loader = dss.CreateLoadEvents();
-			if (driverId > 0)
-			{
-				_events = loader.LoadDriver(driverId, StartDataDate, EndDataDate, false, false);
-			}
-			else
-			{
-				using (SqlConnection connection = dss.GetSqlConnection())
-					_events = loader.LoadVehicle(vehicleId, StartDataDate, EndDataDate, connection, false, false);
-			}
-			_events.Sort();
-			DRoules = new DriverRules(MainProperties.ToCommonProperties(), _events, StartDate.Date, EndDate.Date.AddDays(1), driverId <= 0, driverId, false, null);
+			DRoules = LoadRules(driverId, vehicleId, StartDataDate, EndDataDate, StartDate, EndDate, out _events);
 			_illustrator = new Illustrator(96u, DRoules, new PanelSpots(), _iSpots, new PanelSpots(), _viewMode, DRoules.DriveActivities);
 			_illustrator.CardName = Driver != null ? Driver.LongName : string.Empty;
 			_illustrator.CardIdentNb = Actuator != null && Actuator.CurrentIdentification != null ? Actuator.CurrentIdentification.IdentificationStr : string.Empty;

@@ -1,7 +1,5 @@
 using System;
-using System.Data.SqlClient;
 using System.Windows.Forms;
-using Dradevik.Tplus.CustomConfig;
 using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
@@ -50,20 +48,8 @@ namespace TachoPlus.Fleet
 		private void OnLoad_Form(object sender, EventArgs e)
 		{
 			long driverId = Driver != null ? Driver.IxDriver : -1;
-			DataStoreService dss = new DataStoreService(CustomConfig.DefaultDbConnectionString);
-			var loader = dss.CreateLoadEvents();
 			EventsCollection events;
-			if (driverId > 0)
-			{
-				events = loader.LoadDriver(driverId, StartDataDate, EndDataDate, false, false);
-			}
-			else
-			{
-				using (SqlConnection connection = dss.GetSqlConnection())
-					events = loader.LoadVehicle(EventSource != null ? EventSource.IxEventSource : -1, StartDataDate, EndDataDate, connection, false, false);
-			}
-			events.Sort();
-			DriverRules rules = new DriverRules(MainProperties.ToCommonProperties(), events, StartDate.Date, EndDate.Date.AddDays(1), driverId <= 0, driverId, false, null);
+			DriverRules rules = AnalyseView.LoadRules(driverId, EventSource != null ? EventSource.IxEventSource : -1, StartDataDate, EndDataDate, StartDate, EndDate, out events);
 			TimeZoneInfo timeZone = MainProperties.GSetting.PaneUser.UserTimeZone;
 			foreach (RestTime rest in rules.WeeklyRests)
 			{
