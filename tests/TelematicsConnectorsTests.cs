@@ -515,9 +515,7 @@ namespace TachoPlus.Tests
                 { "C_20240307_0800_Smith_CARD2.DDD", "drivers/Smith.CARD2/b.DDD" },
                 { "M_20240306_1100_Truck1_281.DDD", "vehicles/Truck1.281/c.DDD" },
             };
-            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
-            foreach (var pair in names)
-                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            AssertSaved(names);
             Assert.Contains("GET /samsara/fleet/drivers/tachograph-files/history?startTime=2024-03-01T00:00:00Z&endTime=2024-03-10T00:00:00Z&after=1",
                 requests.Select(Uri.UnescapeDataString));
         }
@@ -593,9 +591,7 @@ namespace TachoPlus.Tests
                 { "C_20240307_0800__CARD2.DDD", "drivers/CARD2/c.DDD" },
                 { "M_20240306_1100__VIN1.DDD", "vehicles/VIN1/d.DDD" },
             };
-            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
-            foreach (var pair in names)
-                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            AssertSaved(names);
             // The second page of the drivers' listing goes on after the time of the first page's last file.
             Assert.Contains("GET /clevergps/Tachograph/GetDriverFiles?after=2024-03-06T09:00:00Z&startTime=2024-03-01T00:00:00Z&endTime=2024-03-10T00:00:00Z",
                 requests.Select(Uri.UnescapeDataString));
@@ -754,9 +750,7 @@ namespace TachoPlus.Tests
                 { "C_20240302_0630_C_Jones_CARD3.DDD", "drivers/Carl.Jones.CARD3/d.DDD" },
                 { "M_20240306_1100_B-XY12_WDB123.DDD", "vehicles/B-XY12.WDB123/e.DDD" },
             };
-            Assert.Equal(names.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
-            foreach (var pair in names)
-                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
+            AssertSaved(names);
             // The newest server time of each kind, plus one second.
             Assert.Equal(new DateTime(2024, 3, 7, 8, 0, 1), result.DriversLastDownloadeDateTime);
             Assert.Equal(new DateTime(2024, 3, 6, 11, 0, 1), result.VehiclesLastDownloadeDateTime);
@@ -997,6 +991,14 @@ namespace TachoPlus.Tests
             Assert.Equal(names.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
             foreach (var name in names)
                 Assert.Equal(File.ReadAllBytes(Find(name).FullName), File.ReadAllBytes(Path.Combine(target.FullName, name)));
+        }
+
+        /// <summary>The saved files are these names, each the served file (its path under the service's folders) it names.</summary>
+        private void AssertSaved(Dictionary<string, string> servedAs)
+        {
+            Assert.Equal(servedAs.Keys.OrderBy(n => n, StringComparer.Ordinal), target.GetFiles().Select(f => f.Name).OrderBy(n => n, StringComparer.Ordinal));
+            foreach (var pair in servedAs)
+                Assert.Equal(Encoding.ASCII.GetBytes("tacho:" + pair.Value), File.ReadAllBytes(Path.Combine(target.FullName, pair.Key)));
         }
 
         private async Task Listen()
