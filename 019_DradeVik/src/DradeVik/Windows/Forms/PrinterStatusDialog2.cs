@@ -83,6 +83,14 @@ namespace DradeVik.Windows.Forms
         {
         }
 
+        /// <summary>
+        /// The dialog for a job of unknown length (marquee style and texts set by the caller, or the server's messages
+        /// through OnServerInfo).
+        /// </summary>
+        public PrinterStatusDialog2() : this(1, 1)
+        {
+        }
+
         /// <summary>The caption, what the job is ("Drucken" unless set).</summary>
         public string CustomMessage
         {
@@ -180,6 +188,21 @@ namespace DradeVik.Windows.Forms
                 Application.DoEvents();
             }
             return Abort;
+        }
+
+        /// <summary>
+        /// The info handler of a server job (ClientAdapter's UpdateInfo): shows the server's message in the status line
+        /// and hands the cancel button on as abort.
+        /// </summary>
+        public void OnServerInfo(string info, ref bool abort)
+        {
+            _labelStatus.Text = info;
+            if (Visible)
+            {
+                Refresh();
+                Application.DoEvents();
+            }
+            abort = abort || Abort;
         }
 
         private void ShowStatus()
