@@ -1,3 +1,4 @@
+using System.Data.SqlClient;
 using TachoPlus.DbConfigLib;
 using Xunit;
 
@@ -30,6 +31,18 @@ namespace TachoPlus.Tests
             Assert.Equal("", sa.UserID);
             Assert.Equal("", sa.Password);
             Assert.Equal("master", sa.InitialCatalog);
+        }
+
+        [Fact]
+        public void ConnectNoUser_AHostThatDoesNotResolve_IsNoServerWithItsMessage()
+        {
+            using (var conn = new SqlConnection(@"Data Source=dbhost.invalid\INST2;Initial Catalog=db_tplus;User ID=tplus;Password=x;Connect Timeout=3"))
+            {
+                var result = DbAccessHelper.ConnectNoUser(conn, out string message);
+
+                Assert.Equal(DbAccessHelper.ConnectionResult.NoServer, result);
+                Assert.False(string.IsNullOrEmpty(message));
+            }
         }
     }
 }

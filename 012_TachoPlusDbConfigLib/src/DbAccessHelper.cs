@@ -226,6 +226,12 @@ namespace TachoPlus.DbConfigLib
                 message = e.Message;
                 return ConnectionResult.NotConnected;
             }
+            catch (Exception e) when (e.InnerException is System.Net.Sockets.SocketException)
+            {
+                // Mono's SqlClient: a host that does not resolve (asked for an instance's port) throws no SqlException.
+                message = e.Message;
+                return ConnectionResult.NoServer;
+            }
 
             int major;
             if (!int.TryParse(conn.ServerVersion.Split('.')[0], out major) || major < MinSqlServerMajorVersion)
