@@ -21,9 +21,10 @@ namespace Galvira.SmartCard
 
     /// <summary>
     /// A PC/SC card reader with one slot. Subclasses change how a card is connected and talked to
-    /// through the Internal* methods (see MCardCardTerminal).
+    /// through the Internal* methods (see MCardCardTerminal). A class 2 terminal: secure PIN entry
+    /// where the reader has a PIN pad (CardPcScTerminalBase.VerifyPinSecure).
     /// </summary>
-    public class CardPcScTerminal : CardPcScTerminalBase
+    public class CardPcScTerminal : CardPcScTerminalBase, ICardTerminalClass2
     {
         public CardPcScTerminal()
             : base(CardResourceManager.ResourceManager)
