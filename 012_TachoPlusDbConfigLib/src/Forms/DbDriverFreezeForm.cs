@@ -176,6 +176,8 @@ namespace TachoPlus.DbConfigLib.Forms
             catch (Exception ex)
             {
                 MessageBox.Show(TextResources.GetText(3666, "Fehler:") + " " + ex.Message, TextResources.GetText(6897, "Abbruch"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                // The job has ended: the bar leaves its running (Marquee) style, or SetReady would keep the form running.
+                progressBar1.Style = ProgressBarStyle.Continuous;
                 SetReady();
             }
         }
