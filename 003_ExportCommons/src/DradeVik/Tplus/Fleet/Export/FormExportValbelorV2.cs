@@ -65,7 +65,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
         // Disabling the whole form blocks a second export and the buttons while the task runs.
         // DoEvents lets the bar paint first.
         Enabled = false;
-        Application.DoEvents();
+        System.Windows.Forms.Application.DoEvents();
 
         // The continuation runs whether RunExport succeeded or threw.
         Task.Run(RunExport)
@@ -196,7 +196,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
                                 progressBar.Value++;
                                 progressBar.Update();
                                 progressBar.Invalidate();
-                                Application.DoEvents();
+                                System.Windows.Forms.Application.DoEvents();
                             }));
                         }
                     }
@@ -208,7 +208,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
                         progressBar.Value++;
                         progressBar.Update();
                         progressBar.Invalidate();
-                        Application.DoEvents();
+                        System.Windows.Forms.Application.DoEvents();
                     }
                     ));
 
@@ -275,7 +275,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
 
     private void InitializeComponent()
     {
-            ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(FormExportValbelor));
+            ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(FormExportValbelorV2));
             this.progressBar = new System.Windows.Forms.ProgressBar();
             this.button_close = new System.Windows.Forms.Button();
             this.button_export = new System.Windows.Forms.Button();
@@ -407,7 +407,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
             this.entitiesTreeControl1.Margin = new System.Windows.Forms.Padding(3, 3, 3, 0);
             this.entitiesTreeControl1.MaxNumberOfSelectedItems = null;
             this.entitiesTreeControl1.Name = "entitiesTreeControl1";
-            this.entitiesTreeControl1.SearchResultsView = DradeVik.Windows.Forms.Controls.DataSearchTreeView.SearchResultsViewType.PageSizeDependent;
+            this.entitiesTreeControl1.SearchResultsView = DradeVik.Windows.Forms.Controls.DataSearchTreeView.SearchResultsViewType.SearchResultsList;
             this.entitiesTreeControl1.SelectedItems = null;
             this.entitiesTreeControl1.ShowGroupsSelectionPanel = true;
             this.entitiesTreeControl1.ShowSelectControls = false;
