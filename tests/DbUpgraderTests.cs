@@ -72,7 +72,7 @@ namespace TachoPlus.Tests
                 from = step;
             }
 
-            Assert.Equal(115, steps.Count);
+            Assert.Equal(116, steps.Count);
             var last = steps.Last();
             Assert.Equal(new Version(last.Major, last.Minor, last.Build, 1), UpgradeDb.GetLatestVersionInCode());
         }

@@ -23,7 +23,7 @@ namespace TachoPlus.Tests
     public class MailAndPrintTests
     {
         /// <summary>An SMTP sink on a free local port that keeps each message it receives in a Maildir.</summary>
-        private sealed class SmtpSink : IDisposable
+        internal sealed class SmtpSink : IDisposable
         {
             private readonly Process _process;
             internal readonly int Port;
@@ -59,7 +59,7 @@ namespace TachoPlus.Tests
         /// Plays the user while the window's code runs (a modal dialog would hang the run): a forms timer, polled from
         /// the modal loops, closes each message box (keeping its text) and hands every other open dialog to answer once.
         /// </summary>
-        private static List<string> Run(Action windowCode, Action<Form> answer = null)
+        internal static List<string> Run(Action windowCode, Action<Form> answer = null)
         {
             var texts = new List<string>();
             var answered = new HashSet<Form>();
@@ -97,7 +97,7 @@ namespace TachoPlus.Tests
             return f;
         }
 
-        private static void SmtpSettings(int port)
+        internal static void SmtpSettings(int port)
         {
             MainProperties.GSetting.PaneSmtp.Host = "127.0.0.1";
             MainProperties.GSetting.PaneSmtp.Port = port;

@@ -345,6 +345,8 @@ namespace TachoPlus.DbUpgrader
 				UpgradeToVersion(current_ver, version2, version, sqlCommand, DBUpdate_4_0_88);
 				version2 = new Version(4, 0, 89, 0);
 				UpgradeToVersion(current_ver, version2, version, sqlCommand, DBUpdate_4_0_89);
+				version2 = new Version(4, 0, 90, 0);
+				UpgradeToVersion(current_ver, version2, version, sqlCommand, DBUpdate_4_0_90);
 				// The timeout is set again before the rebuild, so a step that changed it on the
 				// shared command does not shorten the view and procedure rebuild.
 				sqlCommand.CommandTimeout = 3600;
@@ -1505,6 +1507,11 @@ namespace TachoPlus.DbUpgrader
 			string cmdText = "\r\n                IF NOT EXISTS (SELECT * FROM dbo.syscolumns WHERE id = OBJECT_ID(N't_license_monitor') AND name = 'windows_user')\r\n                    ALTER TABLE t_license_monitor ADD windows_user nvarchar(200) NULL;\r\n            ";
 			sqlCmd.CommandText = cmdText;
 			sqlCmd.ExecuteNonQuery();
+		}
+
+		private void DBUpdate_4_0_90(SqlCommand sqlCmd)
+		{
+			EmailTemplateLoader.CreateTable(sqlCmd);
 		}
 	}
 }

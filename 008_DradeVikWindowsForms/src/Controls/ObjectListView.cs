@@ -157,7 +157,7 @@ namespace DradeVik.Windows.Forms.Controls
     /// A details ListView that shows a list of objects, one row each, through OLVColumn columns,
     /// with an optional model filter and cell images drawn on any column.
     /// </summary>
-    public class ObjectListView : ListView, ISupportInitialize
+    public partial class ObjectListView : ListView, ISupportInitialize
     {
         private IEnumerable _objects = new List<object>();
         private bool _useFiltering;
@@ -367,6 +367,7 @@ namespace DradeVik.Windows.Forms.Controls
                 else
                     item.SubItems.Add(text);
             }
+            FillItemState(item);
         }
 
         protected override void OnDrawColumnHeader(DrawListViewColumnHeaderEventArgs e)
@@ -388,7 +389,7 @@ namespace DradeVik.Windows.Forms.Controls
                 e.Graphics.FillRectangle(brush, e.Bounds);
             }
 
-            var bounds = e.Bounds;
+            var bounds = DrawCheckBox(e);
             Image image = null;
             if (column != null && item != null && (e.ColumnIndex == 0 || ShowImagesOnSubItems))
             {

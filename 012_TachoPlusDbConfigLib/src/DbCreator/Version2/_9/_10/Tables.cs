@@ -47,6 +47,8 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                     sqlCommand.CommandText = sqlScript;
                     sqlCommand.ExecuteNonQuery();
                 }
+                // The e-mail templates (023's SendEmailControl), as the upgrader's step 4.0.90 creates them.
+                DradeVik.Tplus.Factories.EmailTemplateLoader.CreateTable(sqlCommand);
             }
         }
 
