@@ -91,8 +91,6 @@ namespace TachoPlus.Tests
         private static ScanForm OpenReader(out FormPersonal2 window)
         {
             MainWindow.Start();
-            // Readers whose name has this word are contactless (UID only); the default, empty, makes every reader so.
-            MainProperties.GSetting.PaneCardReader.CardReaderRFIDCondition = "Contactless";
             window = MainWindow.Create();
             MainWindow.Call(window, "bt_cardReader_Click", null, EventArgs.Empty);
             var form = MainWindow.Get<ScanForm>(window, "CardReaderForm");
@@ -123,6 +121,50 @@ namespace TachoPlus.Tests
             {
                 PullCard(card, form);
                 File.Delete(file);
+                form.Dispose();
+                window.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A contactless reader, named as the ccid driver names it, with a card on it: it answers the PC/SC GET DATA of
+        /// the card's UID (FF CA 00 00), as such a reader does itself, and nothing else.
+        /// </summary>
+        private sealed class ContactlessReader : CardPcScTerminal
+        {
+            public ContactlessReader() { m_sInternalName = "SCM Microsystems Inc. SCL01x Contactless Reader 00 00"; }
+
+            protected override CardActivationResult InternalConnectCard(int nSlot, out byte[] vbATR)
+            {
+                vbATR = new byte[] { 0x3B, 0x80, 0x80, 0x01, 0x01 };
+                return CardActivationResult.Success;
+            }
+
+            protected override CardResponseAPDU InternalSendCommand(int nSlot, CardCommandAPDU aCommand) =>
+                aCommand.CLA == 0xFF && aCommand.INS == 0xCA ? new CardResponseAPDU(new byte[] { 0x04, 0xA2, 0x3B, 0x7C }, 0x9000) : new CardResponseAPDU(0x6D00);
+
+            protected override void InternalDisconnectCard(int nSlot) { }
+        }
+
+        [Fact]
+        public void CardOnAContactlessReaderGivesItsUidOnly()
+        {
+            var form = OpenReader(out var window);
+            var server = MainWindow.Get<SmartcardServer>(form, "_server");
+            // the reader's card as the card terminal manager reports it to the card server
+            var slot = (CardTerminalSlot)Activator.CreateInstance(typeof(CardTerminalSlot), MainWindow.Any, null, new object[] { new ContactlessReader(), 1 }, null);
+            try
+            {
+                server.InsertedEvent(CardTerminalManager.Singleton, new CardTerminalEventArgs(slot));
+                var status = MainWindow.Get<Label>(form, "statusRow");
+                Assert.True(Pump(() => status.Text.StartsWith("RFID"), 10), status.Text);
+                Assert.Equal("RFID UID: 7C-3B-A2-04", status.Text);
+                Assert.Null(MainWindow.Get<ScanData>(window, "_currentScanData"));
+            }
+            finally
+            {
+                server.RemovedEvent(CardTerminalManager.Singleton, new CardTerminalEventArgs(slot));
+                Pump(() => false, 1);
                 form.Dispose();
                 window.Dispose();
             }

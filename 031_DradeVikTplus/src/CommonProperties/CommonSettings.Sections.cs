@@ -471,7 +471,7 @@ namespace DradeVik.Tplus.CommonProperties
             public SectionPaneCardReader(CommonSettings settings) : base(settings, "pane_cardReader", STypes.UserGlobal) { }
 
             public bool AutoSaveDDDFiles { get { return Get("autoSaveDDDFiles", false); } set { Set("autoSaveDDDFiles", value); } }
-            public string CardReaderRFIDCondition { get { return Get("cardReaderRFIDCondition", ""); } set { Set("cardReaderRFIDCondition", value); } }
+            public string CardReaderRFIDCondition { get { return Get("cardReaderRFIDCondition", "Contactless"); } set { Set("cardReaderRFIDCondition", value); } }
         }
 
         public class SectionPaneDB : SettingsSection
