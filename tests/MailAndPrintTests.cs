@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using MimeKit;
@@ -183,16 +186,16 @@ namespace TachoPlus.Tests
             Assert.Contains("refused", Assert.Single(texts));
         }
 
-        private static string Lp(string args)
+        private static string Output(string program, string args)
         {
-            var p = Process.Start(new ProcessStartInfo("lpstat", args) { UseShellExecute = false, RedirectStandardOutput = true });
+            var p = Process.Start(new ProcessStartInfo(program, args) { UseShellExecute = false, RedirectStandardOutput = true });
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             return output;
         }
 
         private static HashSet<string> PdfJobs(string which) =>
-            new HashSet<string>(Lp("-W " + which + " -o PDF").Split('\n').Where(l => l.StartsWith("PDF-")).Select(l => l.Split(' ')[0]));
+            new HashSet<string>(Output("lpstat", "-W " + which + " -o PDF").Split('\n').Where(l => l.StartsWith("PDF-")).Select(l => l.Split(' ')[0]));
 
         [Fact]
         public void ThePrintButtonPrintsTheShownCardOnThePrinterOfTheSettings()
@@ -217,11 +220,33 @@ namespace TachoPlus.Tests
             for (int i = 0; i < 100 && pdf == null; i++, Thread.Sleep(100))
                 pdf = Directory.Exists(Path.Combine(home, "PDF")) ? Directory.GetFiles(Path.Combine(home, "PDF"), "*job_" + job.Substring(4) + ".pdf").SingleOrDefault() : null;
             Assert.NotNull(pdf);
-            var text = Process.Start(new ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true });
-            string printed = text.StandardOutput.ReadToEnd();
-            text.WaitForExit();
+            string printed = Output("pdftotext", "\"" + pdf + "\" -");
             Assert.Contains("Diese Auswertung wurde mit TachoPlus", printed);
             Assert.Contains("Mustermann, Erika", printed);
+
+            // The pages themselves, laid out as the PDF export lays them: their words with their boxes (points).
+            string[] pages = Output("pdftotext", "-bbox \"" + pdf + "\" -").Split(new[] { "<page " }, StringSplitOptions.None).Skip(1).ToArray();
+            float width = float.Parse(Regex.Match(pages[0], "width=\"([0-9.]+)\"").Groups[1].Value, CultureInfo.InvariantCulture);
+            var words = Regex.Matches(pages[0], "<word xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\" xMax=\"([0-9.]+)\" yMax=\"([0-9.]+)\">([^<]*)<").Cast<Match>()
+                .ToLookup(m => m.Groups[5].Value, m => Enumerable.Range(1, 4).Select(i => (int)float.Parse(m.Groups[i].Value, CultureInfo.InvariantCulture)).ToArray());
+            // The first day's hour scale ends with its 24 h mark on the page, and every page's scale ends where it does.
+            Assert.Contains(words["24"], b => b[2] <= width);
+            Func<string, string> mark24 = p => Regex.Match(p, "xMax=\"([0-9.]+)\" yMax=\"[0-9.]+\">24<").Groups[1].Value;
+            Assert.All(pages, p => Assert.Equal(mark24(pages[0]), mark24(p)));
+            // The page's drawing without its text (one pixel a point): the header lines lie on blank paper, the first
+            // day's line on no more than its own light row box, not on the bar or the hour scale.
+            string drawing = pdf + ".png";
+            Output("gs", "-q -dBATCH -dNOPAUSE -dFILTERTEXT -dFirstPage=1 -dLastPage=1 -r72 -sDEVICE=pnggray -sOutputFile=\"" + drawing + "\" \"" + pdf + "\"");
+            using (var under = new Bitmap(drawing))
+            {
+                Func<string, int> darkest = word =>
+                {
+                    int[] b = words[word].First();
+                    return Enumerable.Range(b[0], b[2] - b[0] + 1).SelectMany(x => Enumerable.Range(b[1], b[3] - b[1] + 1).Select(y => (int)under.GetPixel(x, y).R)).Min();
+                };
+                Assert.All(new[] { "Fahrerkarte:", "Aktivitäten:", "Validierung:" }, w => Assert.Equal(255, darkest(w)));
+                Assert.InRange(darkest("Tuesday"), 200, 255);
+            }
         }
     }
 }

@@ -153,8 +153,9 @@ namespace Dradevik.Tplus.Printing
 
         /// <summary>
         /// Called by PrintDocument once per page. An abort stops the job before the page is drawn.
-        /// Otherwise progress advances, the graphics is scaled by _winDpi / _dpi (0.96 at 100 dpi),
-        /// and the callback's result decides whether another page follows.
+        /// Otherwise progress advances, under Mono the graphics is set to 1/100 inch in points, it is
+        /// scaled by _winDpi / _dpi (0.96 at 100 dpi), and the callback's result decides whether
+        /// another page follows.
         /// </summary>
         private void _printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
@@ -168,6 +169,16 @@ namespace Dradevik.Tplus.Printing
                 _statusDialog.updatePrinterSiteStatus();
             }
 
+            // Mono draws text on the printer's page in points, past the page unit that lines and shapes are converted
+            // from (Display, 1/100 inch, as on .NET Framework): text and its measures came out 100/72 too far and wide.
+            // In points scaled by 72/100 both keep 1/100 inch. Mono hands every page the same Graphics, so its scale
+            // is reset first, not compounded page by page.
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                e.Graphics.ResetTransform();
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.ScaleTransform(0.72f, 0.72f);
+            }
             if (_winDpi != _dpi)
                 e.Graphics.ScaleTransform(_winDpi / _dpi, _winDpi / _dpi);
             e.HasMorePages = Illustrator((PGraphics)e.Graphics, this);
