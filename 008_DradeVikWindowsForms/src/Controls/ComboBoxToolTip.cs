@@ -16,6 +16,17 @@ namespace DradeVik.Windows.Forms.Controls
         /// </summary>
         public bool ToolTipAlignRight { get; set; }
 
+        /// <summary>
+        /// Rows tall enough for a finger (as ComboBoxEx's). The forms that use this box set it off.
+        /// </summary>
+        public bool TabletMode { get; set; }
+
+        /// <summary>
+        /// The list opens in a window of its own above all others. The forms that use this box set
+        /// it off: the list opens as a combo box's does.
+        /// </summary>
+        public bool UseTopLevelDropDown { get; set; }
+
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             e.DrawBackground();

@@ -165,8 +165,9 @@ namespace DradeVik.Tplus.controls
 				label_Prop2.Enabled = false;
 				label_Prop3.Enabled = false;
 				label_Prop4.Enabled = false;
-				// The tariff model stays available only when both tariff options are licensed.
-				if (!LicenceUtils.AllowOptions(Licence.OptionCategory.TarifmodelValheiroGPS) || !LicenceUtils.AllowOptions(Licence.OptionCategory.Tarifmodel))
+				// The tariff model (the supplements of each tariff) stays available only when the
+				// supplements option is licensed.
+				if (!LicenceUtils.AllowOptions(Licence.OptionCategory.Supplements))
 				{
 					label_Tariffmodel.Enabled = false;
 				}
@@ -229,14 +230,13 @@ namespace DradeVik.Tplus.controls
 			}
 			if (_prop.Law == 0)
 			{
-				// The setting holds an index and the stored value is one higher. For example,
-				// index 0 is stored as 1.
-				_prop.Law = MainProperties.GSetting.PaneInfringements.CurrentLawV2_idx + 1;
+				// The program's default law: the setting holds the law's id (LawSettings.StoreParLaw).
+				_prop.Law = (long)LawSettings.GetDefaultLaw(MainProperties.GSetting);
 			}
 		}
 
 		/// <summary>Writes the the changes into the group</summary>
-		public void ParseForm(Group dest, Logger _logger)
+		public void ParseForm(Group dest, global::TPlus.Wrapper.Logging.Logger _logger)
 		{
 			if (checkBox_Tariffmodel.Enabled)
 			{
@@ -259,7 +259,7 @@ namespace DradeVik.Tplus.controls
 							dest.Tariffmodel == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Tariffmodel.Items.Cast<DataRowView>().First(x => (int)x.Row.ItemArray[0] == dest.Tariffmodel).Row.ItemArray.Last().ToString(),
 							checkBox_Tariffmodel.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Tariffmodel.SelectedItem as DataRowView).Row.ItemArray.Last().ToString()
 						);
-						_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+						_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 
 						// The log entry is built before this write, so the old value text still
 						// comes from dest.
@@ -279,7 +279,7 @@ namespace DradeVik.Tplus.controls
 						if (!IsMulti || _multi.GetVal(comboBox_Lang) != null)
 						{
 							LogChange logC = new LogChange(TextResources.GetText(8748, "Dokumentensprache"), dest.Lang == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LangSelection)comboBox_Lang.Items.Cast<LangSelection>().First(x => x.DbId == dest.Lang)).Name, checkBox_Lang.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Lang.SelectedItem as LangSelection).Name);
-							_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+							_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 							dest.Lang = checkBox_Lang.Checked ? 0 : (long)comboBox_Lang.SelectedValue;
 						}
 					}
@@ -296,7 +296,7 @@ namespace DradeVik.Tplus.controls
 					if (!IsMulti || _multi.GetVal(comboBox_Law) != null)
 					{
 						LogChange logC = new LogChange(TextResources.GetText(8749, "Gesetzesgrundlage"), dest.Law == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LawSelection)comboBox_Law.Items.Cast<LawSelection>().First(x => x.Id == dest.Law)).Name, checkBox_Law.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Law.SelectedItem as LawSelection).Name);
-						_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+						_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 
 						dest.Law = checkBox_Law.Checked ? 0 : (long) comboBox_Law.SelectedValue;
 					}
@@ -332,7 +332,7 @@ namespace DradeVik.Tplus.controls
 		}
 
 		/// <summary>Writes the the changes into the driver</summary>
-		public void ParseForm(Driver dest, Logger _logger)
+		public void ParseForm(Driver dest, global::TPlus.Wrapper.Logging.Logger _logger)
 		{
 			if (checkBox_Tariffmodel.Enabled)
 			{
@@ -345,7 +345,7 @@ namespace DradeVik.Tplus.controls
 							dest.Tariffmodel == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Tariffmodel.Items.Cast<DataRowView>().First(x => (int)x.Row.ItemArray[0] == dest.Tariffmodel).Row.ItemArray.Last().ToString(),
 							checkBox_Tariffmodel.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Tariffmodel.SelectedItem as DataRowView).Row.ItemArray.Last().ToString()
 						);
-						_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+						_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 
 						dest.Tariffmodel = checkBox_Tariffmodel.Checked ? 0 : (int) comboBox_Tariffmodel.SelectedValue;
 					}
@@ -360,7 +360,7 @@ namespace DradeVik.Tplus.controls
 						if (!IsMulti || _multi.GetVal(comboBox_Lang) != null)
 						{
 							LogChange logC = new LogChange(TextResources.GetText(8748, "Dokumentensprache"), dest.Lang == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LangSelection)comboBox_Lang.Items.Cast<LangSelection>().First(x => x.DbId == dest.Lang)).Name, checkBox_Lang.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Lang.SelectedItem as LangSelection).Name);
-							_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+							_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 							dest.Lang = checkBox_Lang.Checked ? 0 : (long)comboBox_Lang.SelectedValue;
 						}
 					}
@@ -377,7 +377,7 @@ namespace DradeVik.Tplus.controls
 					if (!IsMulti || _multi.GetVal(comboBox_Law) != null)
 					{
 						LogChange logC = new LogChange(TextResources.GetText(8749, "Gesetzesgrundlage"), dest.Law == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LawSelection)comboBox_Law.Items.Cast<LawSelection>().First(x => x.Id == dest.Law)).Name, checkBox_Law.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Law.SelectedItem as LawSelection).Name);
-						_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+						_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 
 						dest.Law = checkBox_Law.Checked ? 0 : (long) comboBox_Law.SelectedValue;
 					}
@@ -411,7 +411,7 @@ namespace DradeVik.Tplus.controls
 		}
 
 		/// <summary>Writes the the changes into the vehicle</summary>
-		public void ParseForm(Vehicle dest, Logger _logger)
+		public void ParseForm(Vehicle dest, global::TPlus.Wrapper.Logging.Logger _logger)
 		{
 			if (checkBox_Tariffmodel.Enabled)
 			{
@@ -424,7 +424,7 @@ namespace DradeVik.Tplus.controls
 							dest.Tariffmodel == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Tariffmodel.Items.Cast<DataRowView>().First(x => (int)x.Row.ItemArray[0] == dest.Tariffmodel).Row.ItemArray.Last().ToString(),
 							checkBox_Tariffmodel.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Tariffmodel.SelectedItem as DataRowView).Row.ItemArray.Last().ToString()
 						);
-						_logger.AddVehicleLog(MainProperties.UserId, MainProperties.UserName, dest.IxVehicle, dest.Labelling ?? "", LogTypes.Settings, LogLevel.Important, LogAction.Change, logC);
+						_logger.AddVehicleLog(MainProperties.UserId, MainProperties.UserName, dest.IxVehicle, dest.Labelling ?? "", LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 						dest.Tariffmodel = checkBox_Tariffmodel.Checked ? 0 : (int) comboBox_Tariffmodel.SelectedValue;
 					}
 				}
