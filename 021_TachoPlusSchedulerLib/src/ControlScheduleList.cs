@@ -7,12 +7,11 @@ using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities.Org;
 using DradeVik.Tplus.Factories;
-using DradeVik.Tplus.Static;
 using DradeVik.Windows.Forms.Controls;
-using DradeVik.Windows.Forms.Controls.Filter;
-using TachoPlus.Features;
 using TachoPlus.Properties;
 using GaltaFen.DataContract;
+using Driver = DradeVik.Tplus.Entities.Org.Driver;
+using Vehicle = DradeVik.Tplus.Entities.Org.Vehicle;
 namespace TachoPlus.SchedulerLib
 {
     /// <summary>
@@ -117,11 +116,11 @@ namespace TachoPlus.SchedulerLib
             {
                 var it = rowObject as ScheduleItem;
                 Image img = null;
-                if (it != null && it.Type == ScheduleItemType.ScheduleDate)
+                if (it != null && it.Type == ScheduleItemType.Task)
                 {
                     img = ResourceTPlusV3.kalender_haken_48;
                 }
-                else if (it != null && it.Type == ScheduleItemType.SimpleDate)
+                else if (it != null && it.Type == ScheduleItemType.Appointment)
                 {
                     img = ResourceTPlusV3.kalender_48;
                 }
@@ -145,7 +144,7 @@ namespace TachoPlus.SchedulerLib
                 var it = rowObject as ScheduleItem;
                 // The type test runs first, so a row that is not a ScheduleItem never reaches the
                 // OccurrenceType access.
-                bool isRepetion = rowObject is ScheduleItem && it.OccurrenceType != RecurrenceOccurrenceType.None;
+                bool isRepetion = rowObject is ScheduleItem && it.OccurrenceType != ScheduleItemOccurrenceType.Once;
                 return isRepetion ? ResourceTPlusV3.aktualisieren_20 : null;
             };
             olvList.Columns.Add(col);

@@ -2,7 +2,6 @@ using DradeVik.Resources;
 using DradeVik.Tplus;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Factories;
-using DradeVik.Tplus.Models;
 using DradeVik.Tplus.Utils;
 using DradeVik.Windows.Forms;
 using DradeVik.Windows.Forms.Controls;
@@ -95,9 +94,9 @@ namespace TachoPlus.SchedulerLib {
 				var item = rowObject as ScheduleItem;
 				Image image = null;
 				if (item != null) {
-					if (item.Type == ScheduleItemType.TASK) {
+					if (item.Type == ScheduleItemType.Task) {
 						image = ResourceTPlusV3.kalender_haken_48;
-					} else if (item.Type == ScheduleItemType.APPOINTMENT) {
+					} else if (item.Type == ScheduleItemType.Appointment) {
 						image = ResourceTPlusV3.kalender_48;
 					}
 				}
@@ -124,7 +123,7 @@ namespace TachoPlus.SchedulerLib {
 			recurrentIconColumn.ImageGetter = rowObject => {
 				// Any occurrence type above NORMAL counts as recurring. This relies on the order
 				// of the enum values.
-				if (rowObject is ScheduleItem && ((ScheduleItem)rowObject).OccurrenceType > ScheduleItemOccurrenceType.NORMAL) {
+				if (rowObject is ScheduleItem && ((ScheduleItem)rowObject).OccurrenceType > ScheduleItemOccurrenceType.Once) {
 					return ResourceTPlusV3.aktualisieren_20;
 				}
 
@@ -138,7 +137,7 @@ namespace TachoPlus.SchedulerLib {
 			categoryColumn.ImageGetter = rowObject => {
 				var item = rowObject as ScheduleItem;
 				if (item != null && item.Category != null && item.Category.ColorAsRgb.HasValue) {
-					return Utils.GetImageWithColor(Color.FromArgb(item.Category.ColorAsRgb.Value));
+					return Utils.GetImageWithColor(Color.FromArgb(item.Category.ColorAsRgb.Value), 16, 16);
 				}
 
 				return null;
@@ -257,9 +256,9 @@ namespace TachoPlus.SchedulerLib {
 		private void LoadScheduleItems() {
 			ScheduleItemType? type = null;
 			if (radioButtonTask.Checked) {
-				type = ScheduleItemType.TASK;
+				type = ScheduleItemType.Task;
 			} else if (radioButtonAppointment.Checked) {
-				type = ScheduleItemType.APPOINTMENT;
+				type = ScheduleItemType.Appointment;
 			}
 
 			// Only the dates are used; the time of day set in the pickers is dropped.
@@ -278,7 +277,7 @@ namespace TachoPlus.SchedulerLib {
 			bool? isDone = null;
 			// The status filter only applies when the type is Task. Otherwise it is null, which
 			// means done and undone items are both returned. "All" also gives null.
-			if (type == ScheduleItemType.TASK) {
+			if (type == ScheduleItemType.Task) {
 				if (!radioButtonAllStatuses.Checked) {
 					isDone = radioButtonDone.Checked;
 				}
@@ -348,7 +347,7 @@ namespace TachoPlus.SchedulerLib {
 		}
 
 		private void SetCurrentUser() {
-			var entityFilter = new EntityFilter(MainProperties.UserId, MainProperties.UserLogin) {Type = EntityType.OWN_USER};
+			var entityFilter = new EntityFilter(MainProperties.UserId, MainProperties.UserLogin) {Type = EntityType.User};
 			_selectedUsers = new List<EntityFilter> {entityFilter};
 			SetFilterEntities();
 		}
@@ -534,17 +533,17 @@ namespace TachoPlus.SchedulerLib {
 
 		private void linkLabelUser_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			var entitiesTreeForm = new EntitiesTreeForm();
-			entitiesTreeForm.SetEntityTabVisible(EntityType.OWN_USER, true);
-			entitiesTreeForm.SetEntityTabVisible(EntityType.DRIVER, true);
-			entitiesTreeForm.SetEntityTabVisible(EntityType.VEHICLE, true);
-			entitiesTreeForm.SetEntitiesSelectedForType(EntityType.OWN_USER, _selectedUsers);
-			entitiesTreeForm.SetEntitiesSelectedForType(EntityType.DRIVER, _selectedDrivers);
-			entitiesTreeForm.SetEntitiesSelectedForType(EntityType.VEHICLE, _selectedVehicles);
+			entitiesTreeForm.SetEntityTabVisible(EntityType.User, true);
+			entitiesTreeForm.SetEntityTabVisible(EntityType.Driver, true);
+			entitiesTreeForm.SetEntityTabVisible(EntityType.Vehicle, true);
+			entitiesTreeForm.SetEntitiesSelectedForType(EntityType.User, _selectedUsers);
+			entitiesTreeForm.SetEntitiesSelectedForType(EntityType.Driver, _selectedDrivers);
+			entitiesTreeForm.SetEntitiesSelectedForType(EntityType.Vehicle, _selectedVehicles);
 			entitiesTreeForm.StartPosition = FormStartPosition.CenterParent;
 			if (entitiesTreeForm.ShowDialog(this) == DialogResult.OK) {
-				_selectedUsers = entitiesTreeForm.GetEntitiesSelectedForType(EntityType.OWN_USER);
-				_selectedDrivers = entitiesTreeForm.GetEntitiesSelectedForType(EntityType.DRIVER);
-				_selectedVehicles = entitiesTreeForm.GetEntitiesSelectedForType(EntityType.VEHICLE);
+				_selectedUsers = entitiesTreeForm.GetEntitiesSelectedForType(EntityType.User);
+				_selectedDrivers = entitiesTreeForm.GetEntitiesSelectedForType(EntityType.Driver);
+				_selectedVehicles = entitiesTreeForm.GetEntitiesSelectedForType(EntityType.Vehicle);
 				SetFilterEntities();
 				// Once the user picks entities, the IDs passed in from outside no longer apply.
 				_usedUserIDs = null;

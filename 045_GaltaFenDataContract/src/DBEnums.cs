@@ -246,7 +246,11 @@ namespace GaltaFen.DataContract
     public enum ScheduleItemType
     {
        Appointment = 1,
-       Task = 2
+       Task = 2,
+       // 021's Scheduler (the calendar's items) reads these two; no code in the repository shows their stored numbers
+       // or saves items of them: the next free ones.
+       QUARIREX = 3,
+       WorkingStatus = 4
     }
 
     /// <summary>

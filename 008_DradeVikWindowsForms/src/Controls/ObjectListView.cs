@@ -41,7 +41,7 @@ namespace DradeVik.Windows.Forms.Controls
     /// A column of an ObjectListView: its value comes from AspectGetter, or else from the row
     /// object's property named AspectName; ImageGetter gives an image drawn in the cell.
     /// </summary>
-    public class OLVColumn : ColumnHeader
+    public partial class OLVColumn : ColumnHeader
     {
         public OLVColumn()
         {
@@ -95,7 +95,12 @@ namespace DradeVik.Windows.Forms.Controls
 
         public string GetStringValue(object rowObject)
         {
-            return Convert.ToString(GetValue(rowObject)) ?? "";
+            object value = GetValue(rowObject);
+            if (CheckBoxes)
+                return "";
+            if (AspectToStringFormat != null && value != null)
+                return string.Format(AspectToStringFormat, value);
+            return Convert.ToString(value) ?? "";
         }
 
         public Image GetImage(object rowObject)
@@ -157,7 +162,7 @@ namespace DradeVik.Windows.Forms.Controls
     /// A details ListView that shows a list of objects, one row each, through OLVColumn columns,
     /// with an optional model filter and cell images drawn on any column.
     /// </summary>
-    public class ObjectListView : ListView, ISupportInitialize
+    public partial class ObjectListView : ListView, ISupportInitialize
     {
         private IEnumerable _objects = new List<object>();
         private bool _useFiltering;
@@ -320,10 +325,10 @@ namespace DradeVik.Windows.Forms.Controls
 
         private bool IsFilteredOut(object model)
         {
-            return _useFiltering && _modelFilter != null && !_modelFilter.Filter(model);
+            return _useFiltering && (_modelFilter != null && !_modelFilter.Filter(model) || AdditionalFilter != null && !AdditionalFilter.Filter(model));
         }
 
-        protected void BuildList()
+        public void BuildList()
         {
             if (_initializing)
                 return;
@@ -334,7 +339,7 @@ namespace DradeVik.Windows.Forms.Controls
                 Items.Clear();
                 Groups.Clear();
                 ShowGroups = AlwaysGroupByColumn != null;
-                foreach (var model in _objects)
+                foreach (var model in Sorted(_objects))
                 {
                     if (IsFilteredOut(model))
                         continue;
@@ -389,6 +394,8 @@ namespace DradeVik.Windows.Forms.Controls
             }
 
             var bounds = e.Bounds;
+            if (column != null && item != null && DrawCell(e, column, item.RowObject, fore))
+                return;
             Image image = null;
             if (column != null && item != null && (e.ColumnIndex == 0 || ShowImagesOnSubItems))
             {
@@ -410,6 +417,7 @@ namespace DradeVik.Windows.Forms.Controls
         {
             base.OnMouseClick(e);
             RaiseCellClick(e, 1);
+            ClickCell(e);
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
@@ -484,6 +492,8 @@ namespace DradeVik.Windows.Forms.Controls
         private void ResizeFreeSpaceColumns()
         {
             var columns = Columns.OfType<OLVColumn>().ToList();
+            foreach (var column in columns.Where(c => c.Width < c.MinimumWidth))
+                column.Width = column.MinimumWidth;
             var free = columns.Where(c => c.FreeSpaceProportion > 0).ToList();
             if (free.Count == 0)
                 return;

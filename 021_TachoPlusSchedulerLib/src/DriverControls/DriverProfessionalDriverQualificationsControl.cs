@@ -18,6 +18,7 @@ using TPlus.Wrapper.Driver;
 using TPlus.Wrapper.Logging;
 using GaltaFen.DataContract;
 using GaltaFen.DataContract.Logging;
+using Driver = DradeVik.Tplus.Entities.Org.Driver;
 using DataResources = DradeVik.Resources.ResourceTPlusV3;
 
 namespace TachoPlus.SchedulerLib.DriverControls
@@ -284,7 +285,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 string text = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7668, "Grund Qualifikation", Array.Empty<object>());
                 LogChange change = new LogChange(text, oldBaseQualificationDate, newBaseQualificationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.BaseQualificationDate = newBaseQualificationDate;
             }
@@ -297,7 +298,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 string text2 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7671, "Letzte Qualifikation", Array.Empty<object>());
                 LogChange change2 = new LogChange(text2, oldLastQualificationDate, newLastQualificationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change2);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change2);
 
                 DriverProfessionalQualificationsHeader.LastQualificationDate = newLastQualificationDate;
             }
@@ -310,7 +311,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 string text3 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7672, "Nächste Qualifikation", Array.Empty<object>());
                 LogChange change3 = new LogChange(text3, oldNextQualificationDate, newNextQualificationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change3);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change3);
 
                 DriverProfessionalQualificationsHeader.NextQualificationDate = newNextQualificationDate;
             }
@@ -323,7 +324,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 string text4 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8498, "Ablauf Fahrerqualifizierungsnachweis", Array.Empty<object>());
                 LogChange change4 = new LogChange(text4, oldCardExpirationDate, newCardExpirationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change4);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change4);
 
                 DriverProfessionalQualificationsHeader.BKFQCardExpirationDate = newCardExpirationDate;
             }
@@ -336,7 +337,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             {
                 LogChange change6 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7673, "Ausbildungsmodule Anzahl", Array.Empty<object>()), string.Format("{0}", DriverProfessionalQualificationsHeader.RequiredModulesNumber), string.Format("{0}", newRequiredModulesNumber));
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change6);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change6);
 
                 DriverProfessionalQualificationsHeader.RequiredModulesNumber = newRequiredModulesNumber;
             }
@@ -347,7 +348,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             {
                 LogChange change7 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8742, "Vorlaufzeit pro Modul", Array.Empty<object>()), string.Format("{0} {1}", DriverProfessionalQualificationsHeader.WarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())), string.Format("{0} {1}", newWarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())));
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change7);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change7);
 
                 DriverProfessionalQualificationsHeader.WarningMonthsUntilNextRegistration = newWarningMonthsUntilNextRegistration;
             }
@@ -362,7 +363,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 string text5 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7516, "Anmeldetermin", Array.Empty<object>());
                 LogChange change5 = new LogChange(text5, oldNextQualificationRegistrationDate, newNextQualificationRegistrationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.ProfessionalDriverQualification, LogLevel.SimpleChangeWithoutBefore, LogAction.Edited, change5);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change5);
 
                 DriverProfessionalQualificationsHeader.NextQualificationRegistrationDate = newNextQualificationRegistrationDate;
             }
@@ -510,7 +511,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             // Only the first task of this category for the driver is used, which keeps one
             // reminder per driver.
-            var items = taskSync.ScheduleItemLoader.GetTasksItemsDriver(TaskCategoryType.ProfessionalQualification, _driver.IxDriver);
+            var items = taskSync.ScheduleItemLoader.GetTasksItemsDriver(TaskCategoryType.DriverQualificationWarning, _driver.IxDriver);
 
             ScheduleItem item = items.FirstOrDefault();
 
@@ -519,7 +520,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             {
                 if (item == null)
                 {
-                    item = taskSync.GetNewScheduleTaskItem(TaskCategoryType.ProfessionalQualification);
+                    item = taskSync.GetNewScheduleTaskItem(TaskCategoryType.DriverQualificationWarning);
                     item.IsSystem = false;
                     item.DriverList = new List<EntityFilter> { DriverItemSet.GetDriverEntityFilterNoGroupInfo(_driver) };
                 }
@@ -531,7 +532,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
                 string text = DriverProfessionalQualificationsHeader.NextQualificationDate?.ToShortDateString()?.ToString() ?? "";
                 item.Description = TextResources.GetText(7517, "Es fehlen noch {0} Module bis zum Termin {1}, ", new object[] { nrModulesToBeCompleted, text });
-                item.OccurrenceType = ScheduleItemOccurrenceType.OneTime;
+                item.OccurrenceType = ScheduleItemOccurrenceType.Once;
 
                 // Start and stop are both the date part only, giving a one-day task.
                 DateTime dateTime = ((DateTime)DriverProfessionalQualificationsHeader.NextQualificationRegistrationDate).Date;

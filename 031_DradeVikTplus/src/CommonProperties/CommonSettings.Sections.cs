@@ -737,9 +737,9 @@ namespace DradeVik.Tplus.CommonProperties
         {
             public SectionBkrFQ(CommonSettings settings) : base(settings, "pane_BkrFQ", STypes.UserGlobal) { }
 
-            public int NumberOfModulesNecessaryPerQualification { get { return Get("numberOfModulesNecessaryPerQualification", 5); } set { Set("numberOfModulesNecessaryPerQualification", value); } }
-            public int NumberOfYearsUntilNextQualification { get { return Get("numberOfYearsUntilNextQualification", 5); } set { Set("numberOfYearsUntilNextQualification", value); } }
-            public int WarningMonthsUntilNextRegistration { get { return Get("warningMonthsUntilNextRegistration", 6); } set { Set("warningMonthsUntilNextRegistration", value); } }
+            public short NumberOfModulesNecessaryPerQualification { get { return (short)Get("numberOfModulesNecessaryPerQualification", 5); } set { Set("numberOfModulesNecessaryPerQualification", value); } }
+            public short NumberOfYearsUntilNextQualification { get { return (short)Get("numberOfYearsUntilNextQualification", 5); } set { Set("numberOfYearsUntilNextQualification", value); } }
+            public short WarningMonthsUntilNextRegistration { get { return (short)Get("warningMonthsUntilNextRegistration", 6); } set { Set("warningMonthsUntilNextRegistration", value); } }
         }
 
         public class SectionReport108 : SettingsSection

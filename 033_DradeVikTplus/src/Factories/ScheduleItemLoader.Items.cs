@@ -27,11 +27,12 @@ namespace DradeVik.Tplus.Factories
         }
 
         /// <summary>
-        /// Inserts the new items (they get their identity Id) and updates the stored ones, in one transaction.
+        /// Inserts the new items (they get their identity Id) and updates the stored ones, in one transaction; gives
+        /// the number of items saved.
         /// </summary>
         /// <param name="seriesOccurrences">Passed true for the generated occurrences of a series, whose audit fields
         /// the caller has set; what else it selected is not known from the caller, so it changes nothing here.</param>
-        public void Save(List<ScheduleItem> items, bool seriesOccurrences)
+        public int Save(List<ScheduleItem> items, bool seriesOccurrences)
         {
             using (var wrapper = new SqlConnectionWrapper(_connectionString, IsolationLevel.ReadCommitted))
             {
@@ -41,6 +42,7 @@ namespace DradeVik.Tplus.Factories
                 }
                 wrapper.CommitAndClose();
             }
+            return items.Count;
         }
 
         private static void Save(ScheduleItem item, SqlConnection connection, SqlTransaction transaction)

@@ -28,6 +28,10 @@ namespace GaltaFen.DataContract.Logging
         public LogChange(string valueName, bool oldValue, bool newValue, string trueText, string falseText) 
         : this(valueName, oldValue ? trueText : falseText, newValue ? trueText : falseText) { }
 
+        /// <summary>Dates as their short date texts; no date is no text.</summary>
+        public LogChange(string valueName, DateTime? oldValue, DateTime? newValue)
+        : this(valueName, oldValue?.ToShortDateString(), newValue?.ToShortDateString()) { }
+
         public string OldValue { get; set; }
         public string NewValue { get; set; }
         public string ValueName { get; set; }

@@ -18,6 +18,12 @@ namespace DradeVik.Tplus
             return index >= 0 && index < list.Count ? list[index] : defaultValue;
         }
 
+        /// <summary> The elements of the list that the other list does not contain (021's schedule lists: the items an edit dialog dropped).</summary>
+        public static List<T> GetListOfObjectsNotInList<T>(this List<T> list, List<T> other)
+        {
+            return list.FindAll(x => !other.Contains(x));
+        }
+
         /// <summary> Removes the last n elements, or all of them when the list has fewer.</summary>
         public static void RemoveLastNElementsOrLess<T>(this List<T> list, int n)
         {
