@@ -91,6 +91,7 @@ namespace TachoPlus.SchedulerLib
 
         private void InitializeComponent()
         {
+            ClientSize = new Size(384, 322);
             olvCategories = new ObjectListView { Location = new Point(12, 12), Size = new Size(360, 260), Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right, FullRowSelect = true, HideSelection = false, GridLines = true };
             btnAdd = new Button { Text = TextResources.GetText(1535, "Hinzufügen"), Location = new Point(12, 282), Size = new Size(90, 28), FlatStyle = FlatStyle.Popup, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
             btnDelete = new Button { Text = TextResources.GetText(2066, "Entfernen"), Location = new Point(108, 282), Size = new Size(90, 28), FlatStyle = FlatStyle.Popup, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
@@ -101,7 +102,6 @@ namespace TachoPlus.SchedulerLib
             btnColor.Click += btnColor_Click;
             btnOk.Click += btnOk_Click;
             Controls.AddRange(new Control[] { olvCategories, btnAdd, btnDelete, btnColor, btnOk });
-            ClientSize = new Size(384, 322);
             Name = "FormScheduleCategoriesList";
             Text = TextResources.GetText(4929, "Kategorie");
         }

@@ -8,7 +8,7 @@ namespace DradeVik.Windows.Forms.Controls
     public class LabelWithCloseButton : FlowLayoutPanel
     {
         private readonly Label _label = new Label { AutoSize = true, Margin = new Padding(0, 4, 0, 0) };
-        private readonly Button _closeButton = new Button { Text = "x", Size = new Size(20, 20), FlatStyle = FlatStyle.Flat, Margin = new Padding(2, 0, 0, 0) };
+        private readonly Button _closeButton = new Button { Text = "x", AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlatStyle = FlatStyle.Flat, Margin = new Padding(2, 0, 0, 0) };
 
         public LabelWithCloseButton()
         {

@@ -319,7 +319,7 @@ namespace DradeVik.Windows.Forms.Controls
         }
 
         /// <summary> Puts the editor CellEditStarting gives (a text box unless it sets another) over the cell.</summary>
-        public void StartCellEdit(OLVListItem item, int columnIndex)
+        private void StartCellEdit(OLVListItem item, int columnIndex)
         {
             PossibleFinishCellEditing();
             var column = (OLVColumn)Columns[columnIndex];

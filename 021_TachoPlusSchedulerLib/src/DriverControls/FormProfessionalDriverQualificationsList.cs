@@ -73,6 +73,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
         private void InitializeComponent()
         {
+            ClientSize = new Size(464, 322);
             olvQualifications = new ObjectListView { Location = new Point(12, 12), Size = new Size(440, 260), Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right, FullRowSelect = true, HideSelection = false, GridLines = true };
             btnAdd = new Button { Text = TextResources.GetText(1535, "Hinzufügen"), Location = new Point(12, 282), Size = new Size(110, 28), FlatStyle = FlatStyle.Popup, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
             btnDelete = new Button { Text = TextResources.GetText(2066, "Entfernen"), Location = new Point(128, 282), Size = new Size(110, 28), FlatStyle = FlatStyle.Popup, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
@@ -81,7 +82,6 @@ namespace TachoPlus.SchedulerLib.DriverControls
             btnDelete.Click += btnDelete_Click;
             btnOk.Click += btnOk_Click;
             Controls.AddRange(new Control[] { olvQualifications, btnAdd, btnDelete, btnOk });
-            ClientSize = new Size(464, 322);
             Name = "FormProfessionalDriverQualificationsList";
             Text = DriverProfessionalDriverQualificationsControl.GetProfessionalQualificationTitle();
         }
