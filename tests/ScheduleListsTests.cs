@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
 using DradeVik.Tplus.Credentials;
 using User = DradeVik.Tplus.Entities.Org.User;
@@ -12,6 +13,7 @@ using TachoPlus.Properties;
 using TachoPlus.SchedulerLib;
 using TachoPlus.SchedulerLib.DriverControls;
 using TPlus.Wrapper.Logging;
+using TPlus.Wrapper.Schedule;
 using Xunit;
 using Driver = DradeVik.Tplus.Entities.Org.Driver;
 
@@ -170,6 +172,30 @@ namespace TachoPlus.Tests
             Assert.ThrowsAny<SqlException>(() => control.Save(logger));
             Assert.Equal(new DateTime(2027, 3, 15), control.DriverProfessionalQualificationsHeader.NextQualificationRegistrationDate);
             Assert.Contains(logger.TempLogs, l => l.Comment.Contains("Anmeldetermin: - --> " + new DateTime(2027, 3, 15).ToShortDateString()));
+        }
+
+        [Fact]
+        public void TheSchedulerIsRefusedWithoutAServerAndFindsTheDaysOfTheItemsItWouldRead()
+        {
+            DateTime from = new DateTime(2026, 5, 1), to = new DateTime(2026, 5, 31);
+            Assert.ThrowsAny<SqlException>(() => new Scheduler(from, to));
+            // the items as GetScheduleForPeriod pairs them with their run times: a task every Monday, a working status
+            // over two days (its start only)
+            var weekly = new ScheduleItemRules(new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0))
+                { Type = ScheduleItemType.QUARIREX, OccurrenceType = ScheduleItemOccurrenceType.Weekly, FrequencyWeekDays = WeekDay.Monday, OcurrenceStopDateTime = to });
+            var status = new ScheduleItemRules(new ScheduleItem
+                { Type = ScheduleItemType.WorkingStatus, StartDateTime = new DateTime(2026, 5, 12, 6, 0, 0), StopDateTime = new DateTime(2026, 5, 13, 18, 0, 0) });
+            var scheduler = (Scheduler)FormatterServices.GetUninitializedObject(typeof(Scheduler));
+            scheduler.DictonaryScheduleItemsTime = new Dictionary<ScheduleItemRules, List<DateTime>>
+            {
+                { weekly, weekly.GetExecutionDateTimesInPeriod(from, to) },
+                { status, new List<DateTime> { status.ScheduleItem.StartDateTime } },
+            };
+
+            Assert.Equal(new[] { weekly }, scheduler.ScheduleItemsContainedOnDay(new DateTime(2026, 5, 11)));
+            Assert.Equal(new[] { status }, scheduler.ScheduleItemsContainedOnDay(new DateTime(2026, 5, 13)));
+            Assert.Empty(scheduler.ScheduleItemsStartingOnDay(new DateTime(2026, 5, 13)));
+            Assert.False(scheduler.HasDataForDay(new DateTime(2026, 5, 14)));
         }
 
         [Fact]
