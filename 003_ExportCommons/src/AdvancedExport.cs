@@ -257,7 +257,7 @@ namespace ExportCommons
 
             switch (_exportConfiguration.GroupBy)
             {
-                case ExportConfigurationGroupBy.NoGroup:
+                case ExportConfigurationGroupBy.NoGrouping:
                     if (_exportConfiguration.IsLinePerExportCode)
                     {
                         FillTableLinePerExportCodeNoGrouping(parameters, helper);
@@ -292,7 +292,7 @@ namespace ExportCommons
                         }
                     }
                     break;
-                case ExportConfigurationGroupBy.Period:
+                case ExportConfigurationGroupBy.SelectedPeriod:
                     // Period grouping sums over the whole driver range, so the Period lists are
                     // the full lists themselves and not copies.
                     helper.PeriodDriverSupplementList = helper.DriverSupplementList;
@@ -363,7 +363,7 @@ namespace ExportCommons
                 if (helper.NeedsToLoadDataSource(AdvancedExportDataSourceType.DriverDayActivityExtended))
                 {
                     helper.DriverDayActivityExtendedList = DriverDayActivityExtendedViewTbl.UpdateAndLoad(conn, new long[] { driverId },
-                        result.FromDate, result.ToDate, _gsettings, DriverDayActivityExtendedViewTbl.LoadSelector.Load, null, null,
+                        result.FromDate, result.ToDate, _gsettings, DriverDayActivityExtendedViewTbl.LoadSelector.DayActivties, null, null,
                         parameters.DisplayTimeZoneInfo.Id).ToList();
                 }
 
@@ -597,13 +597,13 @@ namespace ExportCommons
 
                 switch (configuredColumn.ExportColumn.DataSourceType)
                 {
-                    case AdvancedExportDataSourceType.Empty:
+                    case AdvancedExportDataSourceType.Undefined:
                         dtRow[dataRowColumnIndex] = "";
                         break;
                     case AdvancedExportDataSourceType.Parameters:
                         dtRow[dataRowColumnIndex] = GetObjectValueForDataRow(parameters, configuredColumn.ExportColumn.ParameterName, configuredColumn.ExportColumn);
                         break;
-                    case AdvancedExportDataSourceType.DriverObject:
+                    case AdvancedExportDataSourceType.Driver:
                         dtRow[dataRowColumnIndex] = GetObjectValueForDataRow(helper.Driver, configuredColumn.ExportColumn.DataSourceFieldName, configuredColumn.ExportColumn);
                         break;
 
@@ -721,7 +721,7 @@ namespace ExportCommons
                         break;
                     // Only expressions with multiple sources are evaluated here. Any other
                     // Expression column stays empty.
-                    case AdvancedExportDataSourceType.Expression: {
+                    case AdvancedExportDataSourceType.MultipleSources: {
                             if (hasPostSumExpressionHelper && postSumExpressionHelper?.HasMultipleSources == true)
                             {
                                 dtRow[dataRowColumnIndex] = CalculateTotalForExpressionMultipleSources(exportCodeRow, helper, postSumExpressionHelper);
@@ -749,10 +749,10 @@ namespace ExportCommons
         {
             switch (configuredColumn.ExportColumn.SpecialValue.Value)
             {
-                case SpecialColumnValue.CustomColumnName:
+                case SpecialColumnValue.ColumnName:
                     dtRow[dataRowColumnIndex] = exportCodeRow.ColumnName ?? exportCodeRow.ExportColumn.ColumnName;
                     break;
-                case SpecialColumnValue.TranslatedColumnName:
+                case SpecialColumnValue.HelperName:
                     dtRow[dataRowColumnIndex] = exportCodeRow.ExportColumn.HelperName;
                     break;
                 case SpecialColumnValue.DayDate: {
@@ -1346,7 +1346,7 @@ namespace ExportCommons
 
                 //for support old configurations, didnt want to change ExportConfigurationColumnLoader when same config used different calculations
                 //we need and empty datasource, so this marks the configurations that need this adjustment
-                bool isFindOldDataSourceConfiguration = !exportConfiguration.IsLinePerExportCode && exportColumn.DataSourceType == AdvancedExportDataSourceType.Empty;
+                bool isFindOldDataSourceConfiguration = !exportConfiguration.IsLinePerExportCode && exportColumn.DataSourceType == AdvancedExportDataSourceType.Undefined;
 
                 string postCalcError;
                 Func<string, string> postCalcFunc = GetPostCalculationFuncFromScript(configColumn.PostCalculationScript, out postCalcError);
@@ -1482,7 +1482,7 @@ namespace ExportCommons
 
             // Expression-type columns are marked as multi-source. Where multiple sources are not
             // allowed, the expression is rejected, or dropped when errors are ignored.
-            if (exportColumn.DataSourceType == AdvancedExportDataSourceType.Expression)
+            if (exportColumn.DataSourceType == AdvancedExportDataSourceType.MultipleSources)
             {
                 if (allowMultipleSources)
                 {
@@ -1503,7 +1503,7 @@ namespace ExportCommons
 
         public static Dictionary<string, Type> GetListOfDataFieldsDriverObject()
         {
-            return GetListOfFieldsForType(typeof(Driver));
+            return GetListOfFieldsForType(typeof(DradeVik.Tplus.Entities.Org.Driver));
         }
 
         public static Dictionary<string, Type> GetListOfDataFieldsParameters()
@@ -1665,7 +1665,7 @@ namespace ExportCommons
                 switch (exportColumn.DataSourceType)
                 {
                     case AdvancedExportDataSourceType.Parameters:
-                    case AdvancedExportDataSourceType.DriverObject:
+                    case AdvancedExportDataSourceType.Driver:
                     case AdvancedExportDataSourceType.DriverTimeActivities:
                     case AdvancedExportDataSourceType.DriverDayActivityExtended:
                     case AdvancedExportDataSourceType.VehiclesDrivenByDriver:
@@ -1712,7 +1712,7 @@ namespace ExportCommons
             bool canGroup = false;
             // Parameter, driver and special value columns, and text-like or bool fields, stay as
             // table columns in export code mode. They are not summed into rows.
-            if (dataSource == AdvancedExportDataSourceType.Parameters || dataSource == AdvancedExportDataSourceType.DriverObject || dataSource == AdvancedExportDataSourceType.SpecialValue)
+            if (dataSource == AdvancedExportDataSourceType.Parameters || dataSource == AdvancedExportDataSourceType.Driver || dataSource == AdvancedExportDataSourceType.SpecialValue)
             {
                 canGroup = true;
             }

@@ -168,8 +168,8 @@ namespace ExportCommons
         }
 
         /// <summary>
-        /// Day totals are the default. Shift times select the general or the individual shift view,
-        /// and any other shift date type falls back to Day.
+        /// Day totals are the default. Shift times select the shift view dated by the shift's start
+        /// (predate) or by its end (postdate).
         /// </summary>
         private static DriverDayActivityExtendedViewTbl.LoadSelector GetDriverDayActivityLoadSelector(DriverTimeActivitiesListSettings listSettings)
         {
@@ -178,14 +178,14 @@ namespace ExportCommons
             {
                 switch (listSettings.ShiftDateSetting)
                 {
-                    case ShiftDateType.General:
+                    case ShiftDateType.DateIsStartOfShift:
                     {
-                        loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.Shift;
+                        loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.ShiftPreDate;
                         break;
                     }
-                    case ShiftDateType.Individual:
+                    case ShiftDateType.DateIsEndOfShift:
                     {
-                        loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.IndividualShift;
+                        loadSelector = DriverDayActivityExtendedViewTbl.LoadSelector.ShiftPostDate;
                         break;
                     }
                 }

@@ -1,6 +1,5 @@
 using DradeVik.Resources;
 using DradeVik.Tplus.Factories;
-using DradeVik.Tplus.Fleet.Export;
 using DradeVik.Tplus.Utils;
 using DradeVik.Windows.Forms;
 using DradeVik.Windows.Forms.Controls;
@@ -423,8 +422,7 @@ namespace ExportCommons.Controls {
 
             parameters.FilterDriversByEntryDates = checkBoxFilterDriversByEntryDates.Checked;
 
-            AdvancedExport advancedExport = new AdvancedExport(exportConfiguration: exportConfiguration, MainProperties.ConnectionString,
-                logger: null);
+            AdvancedExport advancedExport = new AdvancedExport(exportConfiguration: exportConfiguration, MainProperties.ConnectionString);
 
             // The Progress is created on the worker thread, which has no Windows Forms
             // synchronization context, so its callbacks run on thread-pool threads. Without a

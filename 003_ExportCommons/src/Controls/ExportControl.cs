@@ -11,6 +11,7 @@ using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using TachoPlus.Fleet;
 using TachoPlus.Properties;
 
 namespace ExportCommons.Controls

@@ -231,7 +231,7 @@ namespace ExportCommons.Controls
                     {
                         status.ProgressStyle = ProgressBarStyle.Marquee;
                         status.LabelStatus = string.Concat(TextResources.GetText(0, "Gruppe exportieren", []), "...");
-                        status.LabelStatusTitle = TextResources.GetText(0, "Gruppe exportieren", []);
+                        status.LabelInfo = TextResources.GetText(0, "Gruppe exportieren", []);
                         status.Show(this);
                         status.BringToFront();
 
@@ -239,7 +239,7 @@ namespace ExportCommons.Controls
                         {
                             if (MainProperties.GSetting.PaneLog.LogDataExport)
                             {
-                                await this._logger.LogGroup(MainProperties.UserId, MainProperties.UserName, SelectedGroupForExport.GroupId, SelectedGroupForExport.GroupName, LogTypes.Group, LogLevel.Debug, LogAction.EXPORT, TextResources.GetText(0, "Gruppe exportiert", []));
+                                await this._logger.LogGroup(MainProperties.UserId, MainProperties.UserName, SelectedGroupForExport.GroupId, SelectedGroupForExport.GroupName, LogTypes.DataExport, LogLevel.Debug, LogAction.Read, TextResources.GetText(0, "Gruppe exportiert", []));
                             }
 
                             MessageBox.Show(TextResources.GetText(0, "Gruppendateien erfolgreich exportiert", []), TextResources.GetText(0, "Export erfolgreich", []), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -305,7 +305,7 @@ namespace ExportCommons.Controls
                 {
                     status.ProgressStyle = ProgressBarStyle.Marquee;
                     status.LabelStatus = string.Concat(TextResources.GetText(0, "Gruppe importieren", []), "...");
-                    status.LabelStatusTitle = TextResources.GetText(0, "Gruppe importieren", []);
+                    status.LabelInfo = TextResources.GetText(0, "Gruppe importieren", []);
                     status.Show(this);
                     status.BringToFront();
 
@@ -313,7 +313,7 @@ namespace ExportCommons.Controls
 
                     await Task.Run(async () =>
                     {
-                        new DradeVik.Tplus.ExportMergeLibrary.Import(MainProperties.ConnectionString, pathToUnzippedFiles, DradeVik.Tplus.ExportMergeLibrary.Import.Mode.ImportComplete)
+                        new DradeVik.Tplus.ExportMergeLibrary.Import(MainProperties.ConnectionString, pathToUnzippedFiles, DradeVik.Tplus.ExportMergeLibrary.Import.Mode.Merge)
                             .ImportToGroup(baseGroupId, Credential.NewGroup);
 
                         string fileToParse = Path.Combine(pathToUnzippedFiles, "DDD");
@@ -334,9 +334,9 @@ namespace ExportCommons.Controls
                 if (MainProperties.GSetting.PaneLog.LogDataRead)
                 {
                     await this._logger.Log(MainProperties.UserId,
-                                           MainProperties.UserName, null, null, null, null, null, null, GaltaFen.DataContract.Logging.LogTypes.Import,
+                                           MainProperties.UserName, null, null, null, null, null, null, GaltaFen.DataContract.Logging.LogTypes.FileParse,
                                            GaltaFen.DataContract.Logging.LogLevel.Debug,
-                                           GaltaFen.DataContract.Logging.LogAction.IMPORT,
+                                           GaltaFen.DataContract.Logging.LogAction.Write,
                                            TextResources.GetText(0, "Gruppe importiert", []) + ": " + fileName);
 
                 }

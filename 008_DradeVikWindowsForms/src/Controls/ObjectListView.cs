@@ -78,6 +78,9 @@ namespace DradeVik.Windows.Forms.Controls
             set => FreeSpaceProportion = value ? 1 : 0;
         }
 
+        /// <summary> The width the column is not made narrower than when it takes free space.</summary>
+        public int MinimumWidth { get; set; }
+
         /// <summary> Whether RebuildColumns shows the column (of the list's AllColumns).</summary>
         public bool IsVisible { get; set; } = true;
 
@@ -176,6 +179,18 @@ namespace DradeVik.Windows.Forms.Controls
 
         /// <summary> Raised (with ShowItemToolTips) when the mouse rests on a row; the handler sets the tip's Text.</summary>
         public event EventHandler<ToolTipShowingEventArgs> CellToolTipShowing;
+
+        /// <summary> How a cell's editing starts; no cell editor is built here, so only None is honoured.</summary>
+        public enum CellEditActivateMode
+        {
+            None,
+            SingleClick,
+            DoubleClick,
+            F2Only
+        }
+
+        [DefaultValue(CellEditActivateMode.None)]
+        public CellEditActivateMode CellEditActivation { get; set; }
 
         public enum ColumnSelectBehaviour
         {
@@ -283,6 +298,25 @@ namespace DradeVik.Windows.Forms.Controls
         {
             _objects = objects ?? new List<object>();
             BuildList();
+        }
+
+        /// <summary> Shows the objects; preserveState keeps the selected objects selected.</summary>
+        public void SetObjects(IEnumerable objects, bool preserveState)
+        {
+            var selected = preserveState ? SelectedObjects : new List<object>();
+            SetObjects(objects);
+            foreach (var model in selected)
+                SelectObject(model);
+        }
+
+        /// <summary> The objects of the selected rows.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public IList SelectedObjects => SelectedItems.Cast<OLVListItem>().Select(i => i.RowObject).ToList();
+
+        /// <summary> Scrolls the object's row into view.</summary>
+        public void EnsureModelVisible(object model)
+        {
+            ModelToItem(model)?.EnsureVisible();
         }
 
         public OLVListItem ModelToItem(object model)
@@ -494,7 +528,7 @@ namespace DradeVik.Windows.Forms.Controls
                 return;
             foreach (var column in free)
             {
-                column.Width = space * column.FreeSpaceProportion / total;
+                column.Width = Math.Max(column.MinimumWidth, space * column.FreeSpaceProportion / total);
             }
         }
 

@@ -699,5 +699,38 @@ namespace DradeVik.Tplus.Queries
             }
             return list;
         }
+
+        /// <summary>
+        /// Per day (display time) from to to, the country of the driver's first place entry that day (the begin and end
+        /// of day entries of its cards: subtypes 0x600 to 0x605), as the exports show where the driver worked.
+        /// </summary>
+        public static SortedDictionary<DateTime, string> GetListOfDriverPlaceOfEntriesPerDay(long driverId, DateTime from, DateTime to, SqlConnection conn, bool showUtc, TimeZoneInfo timeZoneInfo)
+        {
+            var days = new SortedDictionary<DateTime, string>();
+            string sql = @"
+				select e.etype, e.edatetime, cast(e.evalue as nvarchar(200)) as evalue from t_events e
+					inner join t_actuators_ids a on a.id = e.actuator_id
+				where a.actuator = @ix_driver and e.esubtype between 1536 and 1541
+					and e.edatetime >= @from and e.edatetime <= @to
+				order by e.edatetime";
+            using (SqlCommand cmd = new SqlCommand(sql, conn))
+            {
+                cmd.CommandTimeout = 300;
+                cmd.Parameters.AddWithValue("@ix_driver", driverId);
+                cmd.Parameters.AddWithValue("@from", from.ToUtctime(showUtc, timeZoneInfo));
+                cmd.Parameters.AddWithValue("@to", to.ToUtctime(showUtc, timeZoneInfo));
+                using (SqlDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                    {
+                        DateTime day = ((DateTime)reader["edatetime"]).ToDisplaytime(showUtc, timeZoneInfo).Date;
+                        string country = EventBase.GetCountryCodeFromEventValue(reader["evalue"] as string, (DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes)Convert.ToUInt16(reader["etype"]));
+                        if (!string.IsNullOrEmpty(country) && !days.ContainsKey(day))
+                            days.Add(day, country);
+                    }
+                }
+            }
+            return days;
+        }
     }
 }

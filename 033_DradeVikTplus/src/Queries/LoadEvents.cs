@@ -51,7 +51,7 @@ namespace DradeVik.Tplus.Queries
                 return Load(connection, driverId, vehicleId, fromUtc, toUtc, deactivateMirroring, ignoreOverlappedManualEntries);
         }
 
-        private static EventsCollection Load(SqlConnection connection, long driverId, long vehicleId, DateTime fromUtc, DateTime toUtc, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
+        internal static EventsCollection Load(SqlConnection connection, long driverId, long vehicleId, DateTime fromUtc, DateTime toUtc, bool deactivateMirroring, bool ignoreOverlappedManualEntries)
         {
             string condition = driverId > 0
                 ? "ai.actuator = @id" + (deactivateMirroring ? " and e.etype <> @vehicleType" : "")

@@ -122,6 +122,9 @@ namespace DradeVik.Windows.Forms
         /// <summary>True once the user cancelled; the adapters stop after the current page.</summary>
         public bool Abort { get; private set; }
 
+        /// <summary>Called when the user cancels (a job on another thread cancels its token).</summary>
+        public Action IsAbortedAction { get; set; }
+
         /// <summary>Line above the page count, e.g. what is being printed.</summary>
         public string LabelInfo
         {
@@ -214,6 +217,7 @@ namespace DradeVik.Windows.Forms
         {
             Abort = true;
             _buttonAbort.Enabled = false;
+            IsAbortedAction?.Invoke();
         }
     }
 }

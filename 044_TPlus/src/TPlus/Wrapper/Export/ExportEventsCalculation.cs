@@ -14,6 +14,21 @@ namespace TPlus.Wrapper.Export
     public class ExportEventsCalculation
     {
         /// <summary>
+        /// The advanced export's driver events: the driver's events from fromDate to toDate (user time) read on conn,
+        /// their periods within the given shifts as CalculateEvents builds them; a pause under 15 minutes counts as
+        /// work where the settings count short pauses as paid work.
+        /// </summary>
+        public static List<EventExport> GetDriverEventExportList(long driverId, List<DriverDayActivitiesPostdateShiftRow> shiftsList, DateTime fromDate, DateTime toDate,
+            EventSubtypes[] sumConsecutiveEventSubTypes, bool ignoreNoCardEvents, bool groupConsecutiveSameTypeEvents, DradeVik.Tplus.CommonProperties.CommonSettings gsettings,
+            TimeZoneInfo timeZoneInfo, System.Data.SqlClient.SqlConnection conn)
+        {
+            var events = DradeVik.Tplus.Queries.LoadEvents.Load(conn, driverId, -1, fromDate.ToUtctime(false, timeZoneInfo), toDate.ToUtctime(false, timeZoneInfo), false,
+                gsettings.PaneDDDFileSaveOptions.IgnoreOverlappedManualEntriesInRenewalCards);
+            return CalculateEvents(driverId, shiftsList, fromDate, toDate, sumConsecutiveEventSubTypes, ignoreNoCardEvents, groupConsecutiveSameTypeEvents, timeZoneInfo,
+                events, gsettings.PaneInfringements.ShortPauseIsSoldWork, false, TimeSpan.FromMinutes(15));
+        }
+
+        /// <summary>
         /// Sorts shiftsList in place by ShiftStart, so the caller's list is reordered. Events are
         /// assumed to be ordered by time, because one cursor walks them across all shifts.
         /// </summary>
