@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Configuration;
 using System.IO;
 using System.Reflection;
@@ -67,8 +68,11 @@ namespace ExportCommons
         {
             InitializeSettings();
             var root = File.Exists(ConfigFilePath) ? XDocument.Load(ConfigFilePath).Root : new XElement("settings");
+            // Each value in the invariant form it is read back in; one never read nor set is its default (its serialized
+            // form is then empty or null, and an empty date came back as DateTime.MinValue, which no date picker takes).
             foreach (SettingsPropertyValue value in collection)
-                root.SetElementValue(value.Name, value.SerializedValue?.ToString() ?? string.Empty);
+                root.SetElementValue(value.Name, value.PropertyValue == null ? string.Empty
+                    : TypeDescriptor.GetConverter(value.Property.PropertyType).ConvertToInvariantString(value.PropertyValue));
             Directory.CreateDirectory(_configFolder);
             root.Save(ConfigFilePath);
         }
