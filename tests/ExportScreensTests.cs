@@ -78,7 +78,7 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
-        public void TheExportPanelHandsTheExportOnOnlyWithAConfiguredExportPath()
+        public void TheExportPanelHandsTheExportOnWithAConfiguredExportPath()
         {
             CustomSettingsProvider.SetGlobalConfigPath("tp-export-test-" + Guid.NewGuid().ToString("N"));
             // The path as the settings panel saves it.
