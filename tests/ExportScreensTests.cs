@@ -205,8 +205,8 @@ namespace TachoPlus.Tests
             }
         }
 
-        [Fact]
-        public void AGroupFileIsUnpackedWithSafeNamesAndNothingOutsideItsFolder()
+        /// <summary>A group file with its group list, a card file under DDD and an entry that leads out of its folder.</summary>
+        private static string GroupFile()
         {
             string source = NewFolder();
             File.WriteAllText(Path.Combine(source, "data.txt"), "x");
@@ -217,7 +217,32 @@ namespace TachoPlus.Tests
                 storer.AddFile(ZipStorer.Compression.Deflate, Path.Combine(source, "data.txt"), "DDD/C_Muster?1.DDD", "");
                 storer.AddFile(ZipStorer.Compression.Deflate, Path.Combine(source, "data.txt"), "../../outside.txt", "");
             }
+            return zip;
+        }
 
+        [Fact]
+        public void TheGroupImportWithoutADatabaseStopsBeforeParsingTheCardFiles()
+        {
+            MainProperties.ConnectionString = NoServer;
+            using (var dialog = new FormExportImportGroup())
+            {
+                var parsed = new List<string>();
+                dialog.ParseFilesFunc = files => { parsed.AddRange(files); return Task.FromResult(new List<Tuple<string, string>>()); };
+
+                var import = (Task<List<Tuple<string, string>>>)MainWindow.Call(dialog, "ImportGroup", GroupFile(), 0L);
+                // Its awaits come back on this (the window's) thread.
+                while (!import.IsCompleted)
+                    Application.DoEvents();
+
+                Assert.ThrowsAny<SqlException>(() => import.GetAwaiter().GetResult());
+                Assert.Empty(parsed);
+            }
+        }
+
+        [Fact]
+        public void AGroupFileIsUnpackedWithSafeNamesAndNothingOutsideItsFolder()
+        {
+            string zip = GroupFile();
             using (var dialog = new FormExportImportGroup())
             {
                 string folder = (string)MainWindow.Call(dialog, "UnzipGroupFile", zip);
