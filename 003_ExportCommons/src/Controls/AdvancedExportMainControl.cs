@@ -423,8 +423,7 @@ namespace ExportCommons.Controls {
 
             parameters.FilterDriversByEntryDates = checkBoxFilterDriversByEntryDates.Checked;
 
-            AdvancedExport advancedExport = new AdvancedExport(exportConfiguration: exportConfiguration, MainProperties.ConnectionString,
-                logger: null);
+            AdvancedExport advancedExport = new AdvancedExport(exportConfiguration: exportConfiguration, MainProperties.ConnectionString);
 
             // The Progress is created on the worker thread, which has no Windows Forms
             // synchronization context, so its callbacks run on thread-pool threads. Without a

@@ -505,7 +505,7 @@ namespace DradeVik.Windows.Forms.Controls
                 return;
             foreach (var column in free)
             {
-                column.Width = space * column.FreeSpaceProportion / total;
+                column.Width = Math.Max(column.MinimumWidth, space * column.FreeSpaceProportion / total);
             }
         }
 
