@@ -27,8 +27,13 @@ namespace TachoPlus.Tests
     /// query would give.
     /// </summary>
     [Collection("WinForms")]
-    public class ExportScreensTests
+    public class ExportScreensTests : IDisposable
     {
+        // The tests set the program's connection; the next test class finds it as it was.
+        private readonly string _connection = MainProperties.ConnectionString;
+
+        public void Dispose() => MainProperties.ConnectionString = _connection;
+
         private const string NoServer = "Data Source=127.0.0.1,1;Initial Catalog=db_tplus_base;User ID=tplus;Password=x;Connect Timeout=3";
         private static readonly DateTime Monday = new DateTime(2024, 3, 4, 0, 0, 0, DateTimeKind.Utc);
 

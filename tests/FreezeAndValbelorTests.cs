@@ -24,8 +24,13 @@ namespace TachoPlus.Tests
     /// the Valbelor V2 file is written from rows as the dialog fills them.
     /// </summary>
     [Collection("WinForms")]
-    public class FreezeAndValbelorTests
+    public class FreezeAndValbelorTests : IDisposable
     {
+        // The tests set the program's connection; the next test class finds it as it was.
+        private readonly string _connection = MainProperties.ConnectionString;
+
+        public void Dispose() => MainProperties.ConnectionString = _connection;
+
         private const string NoServer = "Data Source=127.0.0.1,1;Initial Catalog=db_tplus_base;User ID=tplus;Password=x;Connect Timeout=3";
 
         /// <summary>
