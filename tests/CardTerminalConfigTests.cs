@@ -46,20 +46,16 @@ namespace TachoPlus.Tests
             using (var form = Open(new CardTerminalRegistry(_file)))
             {
                 // Plays the user in the CT-API dialog: name, DLL, port, OK.
-                var timer = new Timer { Interval = 50 };
-                timer.Tick += (s, e) =>
+                using (ScheduleListsTests.OnDialog<CtApiConfiguratorForm2>(dialog =>
                 {
-                    Form dialog = Application.OpenForms.OfType<CtApiConfiguratorForm2>().FirstOrDefault(f => f.Visible);
-                    if (dialog == null) return;
-                    timer.Stop();
                     dialog.Controls["m_aNameTextBox"].Text = "Kartenleser Büro";
                     dialog.Controls["m_aDllTextBox"].Text = "/usr/lib/libctapi-cyberjack.so";
                     ((NumericUpDown)dialog.Controls["m_aPortUpDown"]).Value = 2;
                     ((Button)dialog.Controls["m_aOkButton"]).PerformClick();
-                };
-                timer.Start();
-                MainWindow.Get<Button>(form, "m_aAddCtApiButton").PerformClick();
-                timer.Dispose();
+                }))
+                {
+                    MainWindow.Get<Button>(form, "m_aAddCtApiButton").PerformClick();
+                }
 
                 ListViewItem row = List(form).Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { "Kartenleser Büro", "CT-API", "", "libctapi-cyberjack.so", "2" },

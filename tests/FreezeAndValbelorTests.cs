@@ -37,31 +37,13 @@ namespace TachoPlus.Tests
         /// Runs the screen's code, pumping until done holds, while a forms timer closes each message box (keeping its
         /// text): a modal box would hang the run.
         /// </summary>
-        private static List<string> Run(Action code, Func<bool> done)
-        {
-            var texts = new List<string>();
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    texts.Add(MainWindow.Get<string>(box, "msgbox_text"));
-                    box.Close();
-                }
-            };
-            timer.Start();
-            try
+        private static List<string> Run(Action code, Func<bool> done) =>
+            MailAndPrintTests.Run(() =>
             {
                 code();
                 for (var watch = Stopwatch.StartNew(); !done() && watch.Elapsed.TotalSeconds < 30; Thread.Sleep(20))
                     Application.DoEvents();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-            return texts;
-        }
+            });
 
         [Fact]
         public void AFreezeOfADriverListIsRefusedWithoutAServerAndTheFormIsReadyAgain()

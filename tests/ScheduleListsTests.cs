@@ -58,7 +58,7 @@ namespace TachoPlus.Tests
         }
 
         /// <summary> While the result lives, the dialog of type T the code opens is handled by the action.</summary>
-        private static IDisposable OnDialog<T>(Action<T> act) where T : Form
+        internal static IDisposable OnDialog<T>(Action<T> act) where T : Form
         {
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
