@@ -490,7 +490,7 @@ namespace DradeVik.Windows.Forms.Controls
         }
 
         /// <summary> Shares the width the fixed columns leave free among the FreeSpaceProportion columns.</summary>
-        private void ResizeFreeSpaceColumns()
+        internal void ResizeFreeSpaceColumns()
         {
             var columns = Columns.OfType<OLVColumn>().ToList();
             foreach (var column in columns.Where(c => c.Width < c.MinimumWidth))

@@ -184,7 +184,7 @@ namespace DradeVik.Windows.Forms.Controls
         {
             foreach (var column in list.Columns.OfType<OLVColumn>().Where(c => c.IsVisible && !c.FillsFreeSpace))
                 column.AutoResize(ColumnHeaderAutoResizeStyle.HeaderSize);
-            list.ResizeFreeSpace();
+            list.ResizeFreeSpaceColumns();
         }
     }
 
@@ -266,11 +266,6 @@ namespace DradeVik.Windows.Forms.Controls
                 return list;
             var comparer = Comparer<object>.Create((a, b) => Comparer.Default.Compare(a, b));
             return _sortOrder == SortOrder.Ascending ? list.OrderBy(_sortColumn.GetValue, comparer) : list.OrderByDescending(_sortColumn.GetValue, comparer);
-        }
-
-        internal void ResizeFreeSpace()
-        {
-            ResizeFreeSpaceColumns();
         }
 
         /// <summary> Draws a check box or a described cell; false for a plain one.</summary>
