@@ -23,6 +23,11 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                             continue;
                     }
                 }
+                // The event details' tables (the loaders' own steps, as Tables.Create joins the others): their foreign
+                // keys reference t_events_base's ix_event, a candidate key only once uk_event_ix_event above exists.
+                DradeVik.Tplus.Factories.EventGnssPlacesLoader.TableCreate(cmd);
+                DradeVik.Tplus.Factories.EventVehicleUnitsUsedLoader.TableCreate(cmd);
+                DradeVik.Tplus.Factories.EventVuCardIWRecordsLoader.TableCreate(cmd);
             }
         }
 

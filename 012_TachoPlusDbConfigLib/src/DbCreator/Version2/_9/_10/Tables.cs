@@ -47,6 +47,38 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                     sqlCommand.CommandText = sqlScript;
                     sqlCommand.ExecuteNonQuery();
                 }
+                // The loaders' own table steps for what the scripts above lack (the upgrader starts at 3.1.1 and alters
+                // several of these tables), a table's creation before the steps that alter it, by their version names.
+                // Stored infringements: sets, weeks, delivered stamps, the store (with the columns of 13_5, Update5 to 7)
+                // and s_infri_recalculate_from; Update1/2 give the keys IGNORE_DUP_KEY, Update4 the delivered table by driver.
+                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTables(sqlCommand);
+                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate1(sqlCommand);
+                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate2(sqlCommand);
+                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate4(sqlCommand);
+                // Task categories (021) and the drivers' qualification modules and licence categories.
+                DradeVik.Tplus.Factories.ScheduleCategoryLoader.CreateTable(sqlCommand);
+                DradeVik.Tplus.Factories.ScheduleCategoryLoader.UpdateTableAddColor_2_15_16(sqlCommand);
+                DradeVik.Tplus.Factories.ScheduleCategoryLoader.UpdateTable_2_15_22(sqlCommand);
+                DradeVik.Tplus.Factories.ProfessionalDriverQualificationLoader.UpdateTable_2_15_22(sqlCommand);
+                DradeVik.Tplus.Factories.DriverProfessionalDriverQualificationsLoader.CreateTable_2_15_22(sqlCommand);
+                DradeVik.Tplus.Factories.DriverProfessionalDriverQualificationsHeaderLoader.CreateTable(sqlCommand);
+                DradeVik.Tplus.Factories.LicencecardDriverCategoryLoader.CreateTable_2_15_22(sqlCommand);
+                DradeVik.Tplus.Factories.DriverLicencecardDriverCategoriesLoader.CreateTable_2_15_22(sqlCommand);
+                DradeVik.Tplus.Factories.DriverLicencecardDriverCategoriesLoader.TableChange_2_15_24(sqlCommand);
+                DradeVik.Tplus.Factories.ProfessionalDriverQualificationLoader.UpdateTable_2_15_45(sqlCommand);
+                // distance and s_distance of the day activities.
+                DradeVik.Tplus.Server.ClientAdapter.DBUpdate_2_17_05(sqlCommand);
+                // The vehicle identification number of the event sources, the task sync settings (the event details'
+                // tables come after Constraints' uk_event_ix_event, which their foreign keys reference).
+                DradeVik.Tplus.Factories.EventSourcesIdentificationsLoader.TableUpdate(sqlCommand);
+                DradeVik.Tplus.Factories.TasksParamsForSyncLoader.CreateTable(sqlCommand);
+                // Shifts (with from_date/to_date of the activity details), shift corrections and rests.
+                DradeVik.Tplus.Data.DriverDayShiftItemLoader.CreateTable(sqlCommand);
+                DradeVik.Tplus.Data.DriverDayShiftCorrectionLoader.CreateTable(sqlCommand);
+                DradeVik.Tplus.Data.DriverRestTimeLoader.CreateTable(sqlCommand);
+                // The system task categories, whose rows TasksSync takes its reminders' category from: after 2_15_22 (which
+                // sets every row to a user category), and after the table steps, as it leaves its @name parameter on the command.
+                DradeVik.Tplus.Factories.ScheduleCategoryLoader.CreateSystemCategories(sqlCommand, DradeVik.Tplus.CompilationFlags.IsObrebex);
                 // The e-mail templates (023's SendEmailControl), as the upgrader's step 4.0.90 creates them.
                 DradeVik.Tplus.Factories.EmailTemplateLoader.CreateTable(sqlCommand);
             }
