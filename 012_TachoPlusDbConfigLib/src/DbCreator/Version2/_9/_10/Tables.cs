@@ -1666,6 +1666,133 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
             )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
             ) ON [PRIMARY]
             END
+        ",
+        // The group tree that 013's trigger r_group_insert_delete fills from v_base_tree_loader and its views (v_base_tree,
+        // v_groups_tree, v_drivers_tree ...) and 033's group queries read; 013's steps 3.3.7, 3.5.13, 3.5.45 and 4.0.86
+        // add its country, last-changed and terminal display columns.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_base_tree]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_base_tree](
+	            [ix_group] [bigint] NOT NULL,
+	            [parent] [bigint] NULL,
+	            [name] [nvarchar](max) NULL,
+	            [tariffmodel] [int] NULL,
+	            [id_timamodel] [bigint] NULL,
+	            [lang] [bigint] NULL,
+	            [law] [bigint] NULL,
+	            [prop0] [bigint] NULL,
+	            [prop1] [bigint] NULL,
+	            [prop2] [bigint] NULL,
+	            [prop3] [bigint] NULL,
+	            [prop4] [bigint] NULL,
+	            [milog_base_salary_cent] [int] NULL,
+	            [milog_min_salary_cent] [int] NULL,
+	            [milog_flags] [int] NULL,
+	            [stamp] [binary](8) NULL,
+	            [inh_tariff_stamp] [binary](8) NULL,
+	            [inh_tima_stamp] [binary](8) NULL,
+	            [inh_tariffmodel] [int] NULL,
+	            [inh_id_timamodel] [bigint] NULL,
+	            [inh_milog_base_salary_cent] [int] NULL,
+	            [inh_milog_min_salary_cent] [int] NULL,
+	            [inh_milog_flags] [int] NULL,
+	            [inh_lang] [bigint] NULL,
+	            [inh_law] [bigint] NULL,
+	            [inh_prop0] [bigint] NULL,
+	            [inh_prop1] [bigint] NULL,
+	            [inh_prop2] [bigint] NULL,
+	            [inh_prop3] [bigint] NULL,
+	            [inh_prop4] [bigint] NULL,
+	            [fullpath] [nvarchar](500) NULL,
+	            [parentlist] [varchar](500) NULL,
+             CONSTRAINT [pk_t_base_tree] PRIMARY KEY CLUSTERED 
+            (
+	            [ix_group] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY] TEXTIMAGE_ON [PRIMARY]
+            END
+        ",
+        // A vehicle's missing days (033's VehicleDaySummaryLoader reads them, VehicleItemSet's delete removes them).
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_data_missing]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_data_missing](
+	            [eventsourceid_id] [int] NOT NULL,
+	            [day] [datetime] NOT NULL,
+             CONSTRAINT [pk_t_data_missing] PRIMARY KEY CLUSTERED 
+            (
+	            [eventsourceid_id] ASC,
+	            [day] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY]
+            END
+        ",
+        // The drivers' pending recalculations: 013's trigger r_actuators_ids_moved writes them, v_drivers_tree, 042's
+        // DriverSaldo and EventLoaderServer read them, 012's maintenance and 033's driver delete remove them.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_drivers_to_update]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_drivers_to_update](
+	            [ix_driver] [bigint] NOT NULL,
+	            [id_actuators_ids] [int] NULL,
+	            [affectedfrom] [datetime] NULL,
+	            [flag_reason] [int] NOT NULL,
+	            [updated] [datetime] NOT NULL DEFAULT (getdate()),
+	            [stamp] [timestamp] NOT NULL
+            ) ON [PRIMARY]
+            END
+        ",
+        // The groups' tariff (1) and time model (2) change stamps that 013's v_base_tree_loader reads, one per reason.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_groups_to_update]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_groups_to_update](
+	            [ix_group] [bigint] NOT NULL,
+	            [flag_reason] [int] NOT NULL,
+	            [stamp] [timestamp] NOT NULL,
+             CONSTRAINT [pk_t_groups_to_update] PRIMARY KEY CLUSTERED 
+            (
+	            [ix_group] ASC,
+	            [flag_reason] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY]
+            END
+        ",
+        // The stored job results (033's JobResultSet and MasterDataDetails); 013's steps 3.1.27 to 4.0.15 add the other columns.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_job_results]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_job_results](
+	            [id] [uniqueidentifier] NOT NULL,
+	            [creation_date] [datetime] NOT NULL,
+	            [comment] [varchar](max) NOT NULL,
+	            [result_object] [varbinary](max) NULL,
+	            [reportid] [int] NOT NULL,
+             CONSTRAINT [pk_t_job_results] PRIMARY KEY CLUSTERED 
+            (
+	            [id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY] TEXTIMAGE_ON [PRIMARY]
+            END
+        ",
+        // The organisation links of drivers and vehicles (t_org_evntsources below); 014's DBReorganisation (the settings'
+        // delete buttons) only empties them.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_org_actuators]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_org_actuators](
+	            [actuator] [bigint] NOT NULL
+            ) ON [PRIMARY]
+            END
+        ",
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_org_evntsources]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_org_evntsources](
+	            [eventsource] [bigint] NOT NULL
+            ) ON [PRIMARY]
+            END
         "};
 #pragma warning restore CA1861
     }
