@@ -1666,6 +1666,70 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
             )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
             ) ON [PRIMARY]
             END
+        ",
+        // The scheduler's tasks and their driver and vehicle links (033's ScheduleItemLoader); is_system is added by
+        // the upgrader's step 3.3.10.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_schedule_item]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_schedule_item](
+	            [Id] [int] IDENTITY(1,1) NOT NULL,
+	            [Title] [nvarchar](max) NULL,
+	            [Description] [nvarchar](max) NULL,
+	            [Type] [int] NOT NULL,
+	            [Category] [int] NULL,
+	            [Additional_emails] [nvarchar](max) NULL,
+	            [Is_active] [bit] NOT NULL,
+	            [Is_complete] [bit] NOT NULL,
+	            [Is_whole_day] [bit] NOT NULL,
+	            [Start_datetime] [datetime] NOT NULL,
+	            [Stop_datetime] [datetime] NOT NULL,
+	            [Ocurrence_stop_datetime] [datetime] NULL,
+	            [Occurrence_type] [int] NOT NULL,
+	            [Frequency_daily_interval] [int] NULL,
+	            [Frequency_week_days] [int] NULL,
+	            [Frequency_month_day] [smallint] NULL,
+	            [Frequency_Repeat_Every_X_Years] [smallint] NULL,
+	            [Last_alarm_execution] [datetime] NULL,
+	            [Parent_id] [int] NULL,
+	            [Created_userid] [bigint] NULL,
+	            [Created_date] [datetime] NULL,
+	            [Modified_userid] [bigint] NULL,
+	            [Modified_date] [datetime] NULL,
+             CONSTRAINT [pk_t_schedule_item] PRIMARY KEY CLUSTERED 
+            (
+	            [Id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY] TEXTIMAGE_ON [PRIMARY]
+            END
+        ",
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_schedule_item_drivers]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_schedule_item_drivers](
+	            [schedule_item_id] [int] NOT NULL,
+	            [driver_id] [bigint] NOT NULL,
+             CONSTRAINT [pk_t_schedule_item_drivers] PRIMARY KEY CLUSTERED 
+            (
+	            [schedule_item_id] ASC,
+	            [driver_id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY]
+            END
+        ",
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_schedule_item_vehicles]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_schedule_item_vehicles](
+	            [schedule_item_id] [int] NOT NULL,
+	            [vehicle_id] [bigint] NOT NULL,
+             CONSTRAINT [pk_t_schedule_item_vehicles] PRIMARY KEY CLUSTERED 
+            (
+	            [schedule_item_id] ASC,
+	            [vehicle_id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY]
+            END
         "};
 #pragma warning restore CA1861
     }
