@@ -51,14 +51,22 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                 // several of these tables), a table's creation before the steps that alter it, by their version names.
                 // Stored infringements: sets, weeks, delivered stamps, the store (with the columns of 13_5, Update5 to 7)
                 // and s_infri_recalculate_from; Update1/2 give the keys IGNORE_DUP_KEY, Update4 the delivered table by driver.
+                // Update1 to 4, the categories' 2_15_22 and the task sync table rebuild what they find, so they run only
+                // on a database without these tables yet: a second run keeps its data.
+                sqlCommand.CommandText = "SELECT OBJECT_ID(N't_infri_sets')";
+                bool newDatabase = sqlCommand.ExecuteScalar() == DBNull.Value;
                 DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTables(sqlCommand);
-                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate1(sqlCommand);
-                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate2(sqlCommand);
-                DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate4(sqlCommand);
+                if (newDatabase)
+                {
+                    DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate1(sqlCommand);
+                    DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate2(sqlCommand);
+                    DradeVik.Tplus.Factories.InfringementBaseLoader.CreateTablesUpdate4(sqlCommand);
+                }
                 // Task categories (021) and the drivers' qualification modules and licence categories.
                 DradeVik.Tplus.Factories.ScheduleCategoryLoader.CreateTable(sqlCommand);
                 DradeVik.Tplus.Factories.ScheduleCategoryLoader.UpdateTableAddColor_2_15_16(sqlCommand);
-                DradeVik.Tplus.Factories.ScheduleCategoryLoader.UpdateTable_2_15_22(sqlCommand);
+                if (newDatabase)
+                    DradeVik.Tplus.Factories.ScheduleCategoryLoader.UpdateTable_2_15_22(sqlCommand);
                 DradeVik.Tplus.Factories.ProfessionalDriverQualificationLoader.UpdateTable_2_15_22(sqlCommand);
                 DradeVik.Tplus.Factories.DriverProfessionalDriverQualificationsLoader.CreateTable_2_15_22(sqlCommand);
                 DradeVik.Tplus.Factories.DriverProfessionalDriverQualificationsHeaderLoader.CreateTable(sqlCommand);
@@ -71,7 +79,8 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                 // The vehicle identification number of the event sources, the task sync settings (the event details'
                 // tables come after Constraints' uk_event_ix_event, which their foreign keys reference).
                 DradeVik.Tplus.Factories.EventSourcesIdentificationsLoader.TableUpdate(sqlCommand);
-                DradeVik.Tplus.Factories.TasksParamsForSyncLoader.CreateTable(sqlCommand);
+                if (newDatabase)
+                    DradeVik.Tplus.Factories.TasksParamsForSyncLoader.CreateTable(sqlCommand);
                 // Shifts (with from_date/to_date of the activity details), shift corrections and rests.
                 DradeVik.Tplus.Data.DriverDayShiftItemLoader.CreateTable(sqlCommand);
                 DradeVik.Tplus.Data.DriverDayShiftCorrectionLoader.CreateTable(sqlCommand);
@@ -1823,6 +1832,86 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
             BEGIN
             CREATE TABLE [t_org_evntsources](
 	            [eventsource] [bigint] NOT NULL
+            ) ON [PRIMARY]
+            END
+        ",
+        // The scheduler's tasks and their driver and vehicle links (033's ScheduleItemLoader); is_system is added by
+        // the upgrader's step 3.3.10.
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_schedule_item]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_schedule_item](
+	            [Id] [int] IDENTITY(1,1) NOT NULL,
+	            [Title] [nvarchar](max) NULL,
+	            [Description] [nvarchar](max) NULL,
+	            [Type] [int] NOT NULL,
+	            [Category] [int] NULL,
+	            [Additional_emails] [nvarchar](max) NULL,
+	            [Is_active] [bit] NOT NULL,
+	            [Is_complete] [bit] NOT NULL,
+	            [Is_whole_day] [bit] NOT NULL,
+	            [Start_datetime] [datetime] NOT NULL,
+	            [Stop_datetime] [datetime] NOT NULL,
+	            [Ocurrence_stop_datetime] [datetime] NULL,
+	            [Occurrence_type] [int] NOT NULL,
+	            [Frequency_daily_interval] [int] NULL,
+	            [Frequency_week_days] [int] NULL,
+	            [Frequency_month_day] [smallint] NULL,
+	            [Frequency_Repeat_Every_X_Years] [smallint] NULL,
+	            [Last_alarm_execution] [datetime] NULL,
+	            [Parent_id] [int] NULL,
+	            [Created_userid] [bigint] NULL,
+	            [Created_date] [datetime] NULL,
+	            [Modified_userid] [bigint] NULL,
+	            [Modified_date] [datetime] NULL,
+             CONSTRAINT [pk_t_schedule_item] PRIMARY KEY CLUSTERED 
+            (
+	            [Id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY] TEXTIMAGE_ON [PRIMARY]
+            END
+        ",
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_schedule_item_drivers]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_schedule_item_drivers](
+	            [schedule_item_id] [int] NOT NULL,
+	            [driver_id] [bigint] NOT NULL,
+             CONSTRAINT [pk_t_schedule_item_drivers] PRIMARY KEY CLUSTERED 
+            (
+	            [schedule_item_id] ASC,
+	            [driver_id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY]
+            END
+        ",
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_schedule_item_vehicles]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [t_schedule_item_vehicles](
+	            [schedule_item_id] [int] NOT NULL,
+	            [vehicle_id] [bigint] NOT NULL,
+             CONSTRAINT [pk_t_schedule_item_vehicles] PRIMARY KEY CLUSTERED 
+            (
+	            [schedule_item_id] ASC,
+	            [vehicle_id] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
+            ) ON [PRIMARY]
+            END
+        ",
+        // The table registrations that DataRows reads and adds DIRECT_EVENT_DATA to (schema, table name, finish date).
+        @"
+            IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[o2t_reg]') AND type in (N'U'))
+            BEGIN
+            CREATE TABLE [o2t_reg](
+	            [schema_nb] [int] NOT NULL,
+	            [tbl_name] [nvarchar](128) NOT NULL,
+	            [fin_dt] [datetime] NULL,
+             CONSTRAINT [pk_o2t_reg] PRIMARY KEY CLUSTERED 
+            (
+	            [schema_nb] ASC,
+	            [tbl_name] ASC
+            )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
             ) ON [PRIMARY]
             END
         "};
