@@ -248,5 +248,32 @@ namespace TachoPlus.Tests
                 Assert.InRange(darkest("Tuesday"), 200, 255);
             }
         }
+
+        [Fact]
+        public void WithNoPrinterInTheSettingsThePrintButtonPrintsOnThePrinterPickedInThePrintDialog()
+        {
+            FormPersonal2 f = WindowWithCard();
+            MainProperties.GSetting.PanePrintView.SetSelectedPrinter_idx(((int)f.ViewModeCurrent).ToString(), 0); // no printer
+            HashSet<string> before = PdfJobs("all");
+            string shown = null;
+
+            // Mono's print dialog: the user picks "PDF" in its printer list and confirms.
+            List<string> texts = Run(() => MainWindow.Call(f, "bt_print_Click", null, EventArgs.Empty), open =>
+            {
+                IEnumerable<Control> all(Control c) => c.Controls.Cast<Control>().SelectMany(k => all(k).Prepend(k));
+                ComboBox printers = all(open).OfType<ComboBox>().SingleOrDefault();
+                if (printers == null) return;
+                shown = open.Text;
+                printers.SelectedItem = "PDF";
+                ((Button)open.AcceptButton).PerformClick();
+            });
+
+            Assert.Equal("Print", shown);
+            Assert.Empty(texts);
+            string job = null;
+            for (int i = 0; i < 300 && job == null; i++, Thread.Sleep(100))
+                job = PdfJobs("completed").Except(before).SingleOrDefault();
+            Assert.NotNull(job);
+        }
     }
 }

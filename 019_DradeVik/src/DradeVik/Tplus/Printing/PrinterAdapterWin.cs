@@ -139,6 +139,16 @@ namespace Dradevik.Tplus.Printing
         public static bool CheckSpoolerServiceRunning()
         {
             ServiceController ssc = new ServiceController("Spooler");
+            try
+            {
+                if (ssc.Status == ServiceControllerStatus.Running)
+                    return true;
+            }
+            catch (NotImplementedException)
+            {
+                // No service manager to ask (Mono, which prints through CUPS): the print dialog opens.
+                return true;
+            }
             if (ssc.Status != ServiceControllerStatus.Running)
             {
                 string message = TextResources.GetText("QueueServicIsntRunning",
