@@ -155,9 +155,9 @@ namespace TachoPlus.Personal
                 {
                     text2 += ", " + TextResources.GetText(5137, "nicht kompensiert");
                 }
-                // A start of MinValue marks a rest with no known start, so only "until end" is
-                // printed, without a duration or compensation text.
-                if (r.Start == DateTime.MinValue)
+                // A start of SqlDateTime.MinValue (041's rest calculation) marks a rest with no known
+                // start, so only "until end" is printed, without a duration or compensation text.
+                if (r.Start == System.Data.SqlTypes.SqlDateTime.MinValue.Value)
                 {
                     graph.DrawString(text +
                                      string.Format(": {0} {1:ddd HH:mm}", TextResources.GetText(4747, "bis"), r.End.ToDisplaytime(false, TimeZoneInfo)), nFont,
