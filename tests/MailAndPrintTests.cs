@@ -186,7 +186,7 @@ namespace TachoPlus.Tests
             Assert.Contains("refused", Assert.Single(texts));
         }
 
-        private static string Output(string program, string args)
+        internal static string Output(string program, string args)
         {
             var p = Process.Start(new ProcessStartInfo(program, args) { UseShellExecute = false, RedirectStandardOutput = true });
             string output = p.StandardOutput.ReadToEnd();

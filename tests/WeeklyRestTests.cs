@@ -1,12 +1,8 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DradeVik.Tplus;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.IO;
 using TachoPlus.Properties;
 using Xunit;
 
@@ -40,14 +36,10 @@ namespace TachoPlus.Tests
                 MainWindow.Call(f, "PrintDocument", true, pdf, (bool?)false);
             });
 
-            PdfDocument doc = PdfReader.Open(pdf, PdfDocumentOpenMode.Import);
-            string content = string.Concat(doc.Pages.Cast<PdfPage>().SelectMany(page => page.Contents.Elements.Select(e => Encoding.GetEncoding(1252).GetString(
-                ((PdfDictionary)((PdfSharp.Pdf.Advanced.PdfReference)e).Value).Stream.UnfilteredValue))));
-            // The page's text, drawn word by word.
-            string text = string.Join(" ", Regex.Matches(content, @"\((.*?)\) Tj").Cast<Match>().Select(m => m.Groups[1].Value));
+            string text = MailAndPrintTests.Output("pdftotext", "-layout \"" + pdf + "\" -");
 
-            // The weekly rest's line up to its end, no start and no duration (then the day graphic's hour scale), on every day.
-            Assert.Contains("Wochenruhezeit: bis Tue 06:00 0 1 2", text);
+            // The weekly rest's line ends at the rest's end: no start and no duration, on every day.
+            Assert.Matches(new Regex(@"Wochenruhezeit: bis Tue 06:00\r?$", RegexOptions.Multiline), text);
             Assert.DoesNotContain("Std.", text);
         }
     }
