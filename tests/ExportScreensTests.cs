@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Data.SqlClient;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using DradeVik.Tplus.Entities;
@@ -42,6 +45,19 @@ namespace TachoPlus.Tests
             string path = Path.Combine(Path.GetTempPath(), "tp-export-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(path);
             return path;
+        }
+
+        private sealed class ThisThreadContext : SynchronizationContext
+        {
+            private readonly ConcurrentQueue<Tuple<SendOrPostCallback, object>> _posted = new ConcurrentQueue<Tuple<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state) => _posted.Enqueue(Tuple.Create(d, state));
+
+            public void RunPosted()
+            {
+                while (_posted.TryDequeue(out var posted))
+                    posted.Item1(posted.Item2);
+            }
         }
 
         private static T Shown<T>(T control) where T : Control
@@ -234,12 +250,29 @@ namespace TachoPlus.Tests
                 var parsed = new List<string>();
                 dialog.ParseFilesFunc = files => { parsed.AddRange(files); return Task.FromResult(new List<Tuple<string, string>>()); };
 
-                var import = (Task<List<Tuple<string, string>>>)MainWindow.Call(dialog, "ImportGroup", GroupFile(), 0L);
-                // Its awaits come back on this (the window's) thread.
-                while (!import.IsCompleted)
-                    Application.DoEvents();
+                // Its awaits come back on this (the window's) thread, as in the program. Mono's forms context, which
+                // each new control installs, posts to the thread that first used it, which need not be this test's:
+                // this thread's own queue is installed and run here.
+                var thisThread = new ThisThreadContext();
+                SynchronizationContext kept = SynchronizationContext.Current;
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(thisThread);
+                try
+                {
+                    var import = (Task<List<Tuple<string, string>>>)MainWindow.Call(dialog, "ImportGroup", GroupFile(), 0L);
+                    for (var watch = Stopwatch.StartNew(); !import.IsCompleted && watch.Elapsed.TotalSeconds < 60; Thread.Sleep(10))
+                    {
+                        thisThread.RunPosted();
+                        Application.DoEvents();
+                    }
 
-                Assert.ThrowsAny<SqlException>(() => import.GetAwaiter().GetResult());
+                    Assert.ThrowsAny<SqlException>(() => import.GetAwaiter().GetResult());
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(kept);
+                    WindowsFormsSynchronizationContext.AutoInstall = true;
+                }
                 Assert.Empty(parsed);
             }
         }

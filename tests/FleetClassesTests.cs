@@ -79,6 +79,8 @@ namespace TachoPlus.Tests
         public void MailSettingsSavesWhatItLoadedWithoutTheDefaultMark()
         {
             string dir = Path.Combine(Path.GetTempPath(), "TachoPlus.Tests." + Guid.NewGuid().ToString("N"));
+            // The edition is put back after the test: the program's start names its files after it.
+            IApplication product = FleetProperties.Product;
             FleetProperties.Product = new TestApplication();
             SettingsStore.StartupDir = dir;
             try
@@ -96,6 +98,7 @@ namespace TachoPlus.Tests
             }
             finally
             {
+                FleetProperties.Product = product;
                 Directory.Delete(dir, true);
             }
         }
