@@ -42,7 +42,7 @@ namespace DradeVik.Tplus.Queries
 					, fname
 					, ix_driver
 					, UniqueId
-					, stamp as StampByte
+					, v_drivers_tree.stamp as StampByte
 					, is_activ
 					, id_personal
 					, date_end
@@ -68,7 +68,7 @@ namespace DradeVik.Tplus.Queries
 					, fname
 					, ix_driver
 					, UniqueId
-					, stamp
+					, v_drivers_tree.stamp
 					, is_activ
 					, id_personal
 					, date_end

@@ -134,7 +134,7 @@ namespace Tplus.Server.DbMaintenance
         ";
 
         /// <summary>
-        /// The start-value columns the procedure writes beyond those of the 2.9.10 table (idempotent).
+        /// The start-value columns the procedure writes beyond those of tables made by older creators (idempotent).
         /// </summary>
         const string SqlTablesScript = @"
             IF NOT EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities_init' AND name = 'init_type')

@@ -131,6 +131,9 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 	            [barredsince] [datetime] NULL,
 	            [comment] [nvarchar](max) NULL,
 	            [id] [int] IDENTITY(1,1) NOT NULL,
+	            [refcount] [int] NOT NULL DEFAULT(0),
+	            [disccount] [int] NOT NULL DEFAULT(0),
+	            [lastCollectionDateTime] [datetime] NULL,
              CONSTRAINT [pk_actuators_ids] PRIMARY KEY CLUSTERED 
             (
 	            [id] ASC
@@ -271,8 +274,14 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
             IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[t_driver_day_activities_init]') AND type in (N'U'))
             BEGIN
             CREATE TABLE [t_driver_day_activities_init](
-	            [id_driver] [bigint] NOT NULL,
+	            [init_type] [tinyint] NOT NULL,
+	            [store_date] [datetime] NOT NULL,
+	            [stamp] [timestamp] NOT NULL,
+	            [driverid] [bigint] NOT NULL,
 	            [day_date] [datetime] NOT NULL,
+	            [timezone] [int] NOT NULL,
+	            [to_stamp] [binary](8) NOT NULL,
+	            [target] [int] NOT NULL,
 	            [s_target] [int] NULL,
 	            [s_drive] [int] NULL,
 	            [s_work] [int] NULL,
@@ -292,8 +301,18 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 	            [s_report_3] [float] NULL,
 	            [s_report_4] [float] NULL,
 	            [s_timawork] [int] NULL,
-	            [s_timaworkshort] [int] NULL,
+	            [s_timashortwork] [int] NULL,
 	            [s_timaroule] [int] NULL,
+	            [timarouleweek] [int] NOT NULL,
+	            [s_timarouleweek] [int] NOT NULL,
+	            [s_rule_ctr_0] [int] NOT NULL,
+	            [s_rule_ctr_1] [int] NOT NULL,
+	            [s_rule_ctr_2] [int] NOT NULL,
+	            [s_rule_ctr_3] [int] NOT NULL,
+	            [s_rule_ctr_4] [int] NOT NULL,
+	            [s_rule_ctr_5] [int] NOT NULL,
+	            [timapending] [tinyint] NOT NULL,
+	            [flag_info] [int] NOT NULL,
 	            [saldo] [int] NULL,
 	            [saldo_law] [int] NULL,
 	            [saldo_standby] [int] NOT NULL,
@@ -301,31 +320,14 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 	            [saldo_vacation] [int] NOT NULL,
 	            [allow_week_law] [int] NOT NULL,
 	            [allow_standby_week_law] [int] NOT NULL,
-	            [saldo_upto] [int] NULL,
-	            [saldo_new] [int] NULL,
-	            [saldo_correction] [int] NULL,
-	            [saldo_vacation_upto] [int] NULL,
-	            [saldo_vacation_new] [int] NULL,
-	            [saldo_vacation_correction] [int] NULL,
-	            [s_report0_upto] [float] NULL,
-	            [s_report0_new] [float] NULL,
-	            [s_report0_correction] [float] NULL,
-	            [s_report1_upto] [float] NULL,
-	            [s_report1_new] [float] NULL,
-	            [s_report1_correction] [float] NULL,
-	            [s_report2_upto] [float] NULL,
-	            [s_report2_new] [float] NULL,
-	            [s_report2_correction] [float] NULL,
-	            [s_report3_upto] [float] NULL,
-	            [s_report3_new] [float] NULL,
-	            [s_report3_correction] [float] NULL,
-	            [s_report4_upto] [float] NULL,
-	            [s_report4_new] [float] NULL,
-	            [s_report4_correction] [float] NULL,
+	            [comment] [nvarchar](500) NULL,
              CONSTRAINT [pk_t_driver_day_activities_init] PRIMARY KEY CLUSTERED 
             (
-	            [id_driver] ASC,
-	            [day_date] ASC
+	            [driverid] ASC,
+	            [day_date] ASC,
+	            [timezone] ASC,
+	            [init_type] ASC,
+	            [store_date] ASC
             )WITH (PAD_INDEX = OFF, STATISTICS_NORECOMPUTE = OFF, IGNORE_DUP_KEY = OFF, ALLOW_ROW_LOCKS = ON, ALLOW_PAGE_LOCKS = ON) ON [PRIMARY]
             ) ON [PRIMARY]
             END
@@ -723,6 +725,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 	            [validuntil] [datetime] NOT NULL,
 	            [comment] [nvarchar](max) NULL,
 	            [id] [int] IDENTITY(1,1) NOT NULL,
+	            [lastCollectionDateTime] [datetime] NULL,
              CONSTRAINT [pk_evntsources_ids] PRIMARY KEY CLUSTERED 
             (
 	            [id] ASC
@@ -1541,6 +1544,8 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 	            [new_group] [bigint] NULL,
 	            [new_group_mode] [smallint] NULL,
 	            [lastin] [datetime] NULL,
+	            [email] [nvarchar](max) NULL,
+	            [lastPasswordChange] [datetime] NULL,
              CONSTRAINT [pk_t_users] PRIMARY KEY CLUSTERED 
             (
 	            [ix_user] ASC
