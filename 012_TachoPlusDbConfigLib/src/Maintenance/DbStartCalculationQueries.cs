@@ -418,12 +418,10 @@ namespace TachoPlus.DbConfigLib.Maintenance
                         command.CommandTimeout = 36000;
                         command.CommandType = CommandType.StoredProcedure;
                         command.Parameters.Add("ret", SqlDbType.Int).Direction = ParameterDirection.ReturnValue;
-                        // @db is sent as an empty string.
-                        command.Parameters.Add("@db", SqlDbType.VarChar, 1).Value = "";
                         // The parameter sizes are taken from the actual string lengths; a null
                         // condition throws here.
                         command.Parameters.Add("@cond", SqlDbType.VarChar, condition.Length).Value = condition;
-                        command.Parameters.Add("@timezoneid", SqlDbType.VarChar, DBTimeZoneID.Length).Value = DBTimeZoneID;
+                        command.Parameters.Add("@timezoneinfoid", SqlDbType.VarChar, DBTimeZoneID.Length).Value = DBTimeZoneID;
 
                         await command.ExecuteNonQueryAsync(cancellationToken);
 

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using DradeVik.Tplus.Server;
 using GaltaFen.DataContract.Enums;
 
 namespace Tplus.Server.DbMaintenance
@@ -35,18 +36,21 @@ namespace Tplus.Server.DbMaintenance
         }
 
         /// <summary>
-        /// Loads folder\Tplus.SQLServer.dll into the command's database: created when missing, else
-        /// replaced in place (the functions, procedures and types bound to it stay).
+        /// Loads folder\Tplus.SQLServer.dll into the command's database: the functions, procedures and
+        /// types bound to it are dropped, the assembly created when missing, else replaced in place,
+        /// and the objects created again over it (040's StoredProcedures, DLL Installation).
         /// </summary>
         public static ReloadAssemblyStatus DBReloadAssembly(SqlCommand cmd, string folder, TplusServerDllVersion version)
         {
             bool sqlAsync;
-            var file = Path.Combine(folder ?? "", GetTplusServerDllName(version, out sqlAsync) + ".dll");
+            var assemblyName = GetTplusServerDllName(version, out sqlAsync);
+            var file = Path.Combine(folder ?? "", assemblyName + ".dll");
             if (!File.Exists(file))
             {
                 return ReloadAssemblyStatus.filenotfound;
             }
 
+            StoredProcedures.DropProcedures(cmd.Connection, version);
             var permissionSet = sqlAsync ? "UNSAFE" : "SAFE";
             cmd.CommandType = CommandType.Text;
             cmd.Parameters.Clear();
@@ -72,6 +76,7 @@ namespace Tplus.Server.DbMaintenance
             {
                 cmd.Parameters.Clear();
             }
+            StoredProcedures.CreateProcedures(cmd.Connection, assemblyName, version);
             return ReloadAssemblyStatus.allok;
         }
     }

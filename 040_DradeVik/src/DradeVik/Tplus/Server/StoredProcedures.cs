@@ -252,6 +252,9 @@ EXTERNAL NAME [{0}].[DradeVik.Tplus.Server.StoredProcedures].[ConvertUserToUtcTi
             return EventSourceIdentificationUtils.IdToText(ixIdentification, true);
         }
 
+#if TPLUS_SQLSERVER
+		// The string-zone conversions are the CLR assembly's TimeUtils (042's copy); the main assembly
+		// builds this class for its DLL Installation region, which the database tools run.
 		[SqlFunction]
 		public static SqlDateTime ConvertUtcToUserTime(SqlDateTime fromDateUtc, string timeZoneId)
 		{
@@ -267,6 +270,7 @@ EXTERNAL NAME [{0}].[DradeVik.Tplus.Server.StoredProcedures].[ConvertUserToUtcTi
 			return TimeUtils.ConvertUserToUtcTime(fromDate.Value, originTimeZoneInfoId);
 		}
 
+#endif
 		#endregion
 	}
 }
