@@ -329,6 +329,12 @@ namespace Galvira
 		_UpdateDetails()
 		{
 			CardTerminalConfig aCtConfig;
+			Image aOldStatusImage = m_aStatusPictureBox.Image;
+			m_aStatusPictureBox.Image = null;
+			if (aOldStatusImage != null)
+			{
+				aOldStatusImage.Dispose();
+			}
 			if (m_aRegistryListView.SelectedItems.Count == 1)
 			{
 				aCtConfig = _GetSelected();
@@ -528,6 +534,8 @@ namespace Galvira
 						aCtConfigOld.ClassName;
 					aCtConfigNew.Enabled =
 						aCtConfigOld.Enabled;
+					aCtConfigNew.UseSecurePin =
+						aCtConfigOld.UseSecurePin;
 					aCtConfigNew.Config =
 						aCtConfigOld.Config;
 					m_aRegistry.Revoke(aCtConfigOld);
@@ -655,6 +663,14 @@ namespace Galvira
 				if (components != null)
 				{
 					components.Dispose();
+				}
+				if (m_aComponentContainer != null)
+				{
+					m_aComponentContainer.Dispose();
+				}
+				if (m_aCtApiForm != null)
+				{
+					m_aCtApiForm.Dispose();
 				}
 			}
 			base.Dispose(disposing);
@@ -881,6 +897,7 @@ namespace Galvira
 			this.m_aUseMCardCheckBox.TabIndex = 2;
 			this.m_aUseMCardCheckBox.Text = "Use &MCARD API for memory cards"; //$NON-NLS-1$
 			this.m_aUseMCardCheckBox.UseVisualStyleBackColor = true;
+			this.m_aUseMCardCheckBox.Click += new System.EventHandler(this.UseMCardCheckBox_Click);
 			// 
 			// m_aUseSecurePinCheckBox
 			//
