@@ -339,10 +339,9 @@ namespace ExportCommons
 
             //load used loaders
             parameters.DriverTimeListSettings.DriverIds = new[] { driverId };
-            // The activity list starts from the driver's clamped FromDate but always ends at
-            // parameters.ToDate. The other sources end at result.ToDate.
+            // The activity list uses the driver's clamped range, like the other sources.
             parameters.DriverTimeListSettings.From = result.FromDate.Date;
-            parameters.DriverTimeListSettings.To = parameters.ToDate.Date;
+            parameters.DriverTimeListSettings.To = result.ToDate.Date;
 
             if (helper.NeedsToLoadDataSource(AdvancedExportDataSourceType.DriverTimeActivities))
             {
@@ -724,7 +723,7 @@ namespace ExportCommons
                     case AdvancedExportDataSourceType.MultipleSources: {
                             if (hasPostSumExpressionHelper && postSumExpressionHelper?.HasMultipleSources == true)
                             {
-                                dtRow[dataRowColumnIndex] = CalculateTotalForExpressionMultipleSources(exportCodeRow, helper, postSumExpressionHelper);
+                                dtRow[dataRowColumnIndex] = CalculateTotalForExpressionMultipleSources(exportCodeRow ?? configuredColumn, helper, postSumExpressionHelper);
                             }
                         }
                         break;
