@@ -173,7 +173,7 @@ namespace ExportCommons
                 {
                     // The quotes are added before width fitting, so they count toward the fixed
                     // width and may be cut off.
-                    tmpString = $"{_quotesChar}{tmpString ?? ""}{_quotesChar}";
+                    tmpString = $"{_quotesChar}{(tmpString ?? "").Replace(_quotesChar.ToString(), new string(_quotesChar, 2))}{_quotesChar}";
                 }
                 // If out current text should have fixed column width, fill it now
                 if (column.FixedWidthLength != null && (tmpString?.Length ?? 0) != column.FixedWidthLength.Value)
