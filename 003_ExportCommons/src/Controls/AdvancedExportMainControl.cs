@@ -46,6 +46,7 @@ namespace ExportCommons.Controls {
         private const string AdvancedExportRegistryName = "AdvancedExportControl";
         private PrinterStatusDialog2 _waitDialog;
         private CancellationTokenSource _cancellationToken;
+        private AdvancedExportParameters _exportParameters;
         private string SettingsPathPrefix = "AdvancedExportControl_Path";
         public List<EntityFilter> Entities {
             get {
@@ -183,6 +184,7 @@ namespace ExportCommons.Controls {
 
             SetEntities(Entities);
 
+            textBoxExportPath.TextChanged -= textBoxExportPath_TextChanged;
             textBoxExportPath.TextChanged += textBoxExportPath_TextChanged;
         }
 
@@ -283,7 +285,7 @@ namespace ExportCommons.Controls {
                 // check for valid exportpath
                 try {
                     String fn = Path.GetFileName(textBoxExportPath.Text);
-                    if (File.Exists(fn)) {
+                    if (File.Exists(textBoxExportPath.Text)) {
                         filename = fn;
                     }
                     String d = Path.GetDirectoryName(textBoxExportPath.Text);
@@ -342,6 +344,23 @@ namespace ExportCommons.Controls {
             btnExport.Enabled = false;
             Cursor.Current = Cursors.WaitCursor;
             Application.DoEvents();
+
+            // The result is ignored because ValidateForm ran the same parse just before.
+            ParseExportPathText(out string path, out string fileName);
+
+            // Control values and the entity lists are read here on the UI thread; the worker only
+            // uses these copies. Dates are cut to midnight, so any time part in the calendars is
+            // dropped. Entities of any other type end up in neither list.
+            _exportParameters = new AdvancedExportParameters {
+                FromDate = calendarFromdate.DateTime.Date,
+                ToDate = calendarTodate.DateTime.Date,
+                DriverList = Entities.Where(x => x.Type == EntityType.Driver).ToList(),
+                GroupList = Entities.Where(x => x.Type == EntityType.Group).ToList(),
+                DriverTimeListMode = DriverTimeActivitiesList.ListMode.DriverDayActivityExtended,
+                ExportFileName = fileName,
+                ExportPath = path
+            };
+            _exportParameters.FilterDriversByEntryDates = checkBoxFilterDriversByEntryDates.Checked;
 
             ExportConfiguration ec = comboBoxExportConfigurations.SelectedItem as ExportConfiguration;
             _worker.RunWorkerAsync(ec);
@@ -404,24 +423,9 @@ namespace ExportCommons.Controls {
                 throw new ArgumentException("DriverTimeActivitiesListSettings needs to be set");
             }
 
-            // The result is ignored because ValidateForm ran the same parse before the worker
-            // started.
-            ParseExportPathText(out string path, out string fileName);
-
-            // Dates are cut to midnight, so any time part in the calendars is dropped. Entities of
-            // any other type end up in neither list.
-            var parameters = new AdvancedExportParameters {
-                FromDate = calendarFromdate.DateTime.Date,
-                ToDate = calendarTodate.DateTime.Date,
-                DriverList = Entities.Where(x => x.Type == EntityType.Driver).ToList(),
-                GroupList = Entities.Where(x => x.Type == EntityType.Group).ToList(),
-                DriverTimeListSettings = settingsCallback,
-                DriverTimeListMode = DriverTimeActivitiesList.ListMode.DriverDayActivityExtended,
-                ExportFileName = fileName,
-                ExportPath = path
-            };
-
-            parameters.FilterDriversByEntryDates = checkBoxFilterDriversByEntryDates.Checked;
+            // The parameters were captured on the UI thread in btnExport_Click.
+            var parameters = _exportParameters;
+            parameters.DriverTimeListSettings = settingsCallback;
 
             AdvancedExport advancedExport = new AdvancedExport(exportConfiguration: exportConfiguration, MainProperties.ConnectionString);
 
