@@ -106,7 +106,7 @@ namespace ExportCommons.Controls
             if (!useFolderDialog)
             {
                 // configure OpenFileDialog and show it to the user
-                openFileDialog.InitialDirectory = Application.ExecutablePath;
+                openFileDialog.InitialDirectory = Application.StartupPath;
                 openFileDialog.FileName = "Export.csv";
                 openFileDialog.Filter = "All files (*.*)|*.*";
                 openFileDialog.RestoreDirectory = true;
@@ -121,7 +121,7 @@ namespace ExportCommons.Controls
             else
             {
                 var dialog = new FolderBrowserDialog();
-                dialog.SelectedPath = Application.ExecutablePath;
+                dialog.SelectedPath = Application.StartupPath;
                 if (dialog.ShowDialog() == DialogResult.OK)
                 {
                     textBoxExportPath.Text = dialog.SelectedPath;                    
