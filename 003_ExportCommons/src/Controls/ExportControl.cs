@@ -156,8 +156,8 @@ namespace ExportCommons.Controls
                 SqlCondition = ((GaltaFen.DataContract.EntityFilter)comboBoxGroups.SelectedItem).SqlCondition
             };
 
-            // The property filter is merged only when the group condition is non-empty; with an
-            // empty group condition the property filter is ignored.
+            // The property filter is merged with a non-empty group condition; with an empty group
+            // condition the property filter is used on its own.
             if (filter.IsFilterEmpty == false)
             {
                 if (CurrentFilterCondition?.IsFilterEmpty == false)
@@ -167,6 +167,11 @@ namespace ExportCommons.Controls
                     filter.SqlCondition = StringUtils.GetInclusiveCondition(filter.SqlCondition, CurrentFilterCondition.SqlCondition);
                     filter.VehiclesIds = CurrentFilterCondition.VehiclesIds;
                 }
+            }
+            else if (CurrentFilterCondition?.IsFilterEmpty == false)
+            {
+                filter.SqlCondition = CurrentFilterCondition.SqlCondition;
+                filter.VehiclesIds = CurrentFilterCondition.VehiclesIds;
             }
             return filter;
         }
