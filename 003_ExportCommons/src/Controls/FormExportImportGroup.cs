@@ -180,7 +180,7 @@ namespace ExportCommons.Controls
 
             string groupName = GetGroupZipFileName();
 
-            SaveFileDialog dlgSave = new SaveFileDialog();
+            using SaveFileDialog dlgSave = new SaveFileDialog();
             dlgSave.Filter = TextResources.GetText(0, "Gruppedateien (*.ZIP)|*.ZIP", []);
             dlgSave.FileName = groupName;
             dlgSave.InitialDirectory = baseSavePath;
@@ -264,14 +264,28 @@ namespace ExportCommons.Controls
                 return;
             }
 
+            List<Tuple<string, string>>? errors;
+
             try
             {
                 UseWaitCursor = true;
-                await ImportGroup(zipFile, this.SelectedParentGroupForImport?.Key ?? 0);
+                errors = await ImportGroup(zipFile, this.SelectedParentGroupForImport?.Key ?? 0);
             }
             finally
             {
                 UseWaitCursor = false;
+            }
+
+            // ImportGroup has already shown its error box when it returns null.
+            if (errors == null)
+            {
+                return;
+            }
+
+            if (errors.Count > 0)
+            {
+                MessageBoxEx.Show(this, TextResources.GetText(7227, "Fehler beim importieren", []) + Environment.NewLine + string.Join(Environment.NewLine, errors.Select(err => err.Item1 + ": " + err.Item2)));
+                return;
             }
 
             MessageBox.Show(TextResources.GetText(0, "Gruppendateien erfolgreich importiert", []), TextResources.GetText(0, "Import erfolgreich", []), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
