@@ -54,7 +54,7 @@ public class FormExportValbelorV2 : System.Windows.Forms.Form
     }
     private void ExportFiles()
     {
-        if (dateTimePicker1.Value > dateTimePicker2.Value)
+        if (dateTimePicker1.Value.Date > dateTimePicker2.Value.Date)
         {
             MessageBox.Show("Startdatum darf nicht nach Enddatum liegen", "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
             return;
