@@ -133,9 +133,9 @@ namespace ExportCommons
                         var difference = nextEvent.DateTime - driverEvent.DateTime.ToUniversalTime();
                         if (difference.Seconds < 0)
                             difference = difference.Subtract(new TimeSpan(0, 0, difference.Seconds));
-                        // The parts are not zero-padded and whole days are dropped. For example, 1
-                        // day 2 h 5 min 0 s becomes "2:5:0".
-                        return difference.Hours + ":" + difference.Minutes + ":" + difference.Seconds; 
+                        // The parts are not zero-padded and whole days are counted in the hours. For
+                        // example, 1 day 2 h 5 min 0 s becomes "26:5:0".
+                        return (int)difference.TotalHours + ":" + difference.Minutes + ":" + difference.Seconds; 
                     } catch {
                         return "00:00:00";
                     }
