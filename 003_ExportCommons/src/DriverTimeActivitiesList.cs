@@ -676,7 +676,8 @@ namespace ExportCommons
                     {
                         // this supplement has to be on another line so we add a new line in that day
                         DriverTimeActivities emptyLineWithSupplement = driverTimeActivities.FirstOrDefault(x =>
-                            x.Date == day && string.IsNullOrEmpty(x.SupplementType1Description + x.SupplementType1Value));
+                            x.Date == day && x.PersonalNumber == activity.PersonalNumber && x.FullName == activity.FullName &&
+                            string.IsNullOrEmpty(x.SupplementType1Description + x.SupplementType1Value));
 
                         if (emptyLineWithSupplement == null)
                         {
@@ -712,7 +713,8 @@ namespace ExportCommons
                     {
                         // this supplement has to be on another line so we add a new line in that day
                         DriverTimeActivities emptyLineWithSupplement = driverTimeActivities.FirstOrDefault(x =>
-                            x.Date == day && string.IsNullOrEmpty(x.SupplementType2Description + x.SupplementType2Value));
+                            x.Date == day && x.PersonalNumber == activity.PersonalNumber && x.FullName == activity.FullName &&
+                            string.IsNullOrEmpty(x.SupplementType2Description + x.SupplementType2Value));
 
                         if (emptyLineWithSupplement == null)
                         {
@@ -771,11 +773,11 @@ namespace ExportCommons
                 PauseLessThan15MinAsWork = false
             };
             
-            var list = GetDriverTimeActivitiesList(settings);
             var fileName = System.IO.Path.Combine(Directory.GetCurrentDirectory(), "export.csv");
             var columns = DriverTimeActivitiesColumns.GetColumnsForExport(false);
-            // The load flags are set from the columns only after the list has been built.
+            // The load flags are set from the columns before the list is built.
             settings.SetLoadFlags(columns);
+            var list = GetDriverTimeActivitiesList(settings);
             
             var exportSettings = new GenericListExportSettings()
             {
