@@ -43,8 +43,8 @@ namespace ExportCommons
 
         /// <summary>
         /// Resolves each card key to a driver id and exports that driver's infringements. Cards
-        /// whose driver id is 0 or less are dropped without being reported. Only a card that
-        /// resolves to an id already taken by an earlier card goes into the returned list.
+        /// whose driver id is 0 or less go into the returned list, as does a card that
+        /// resolves to an id already taken by an earlier card.
         /// </summary>
         public static List<string> ExportInfringementsToFile(Dictionary<string, string> driverCardIdDictionary, DateTime fromDay, DateTime toDay, string destinationFilePath)
         {
@@ -68,6 +68,10 @@ namespace ExportCommons
                         {
                             unknownDriversList.Add(item.Key);
                         }
+                    }
+                    else
+                    {
+                        unknownDriversList.Add(item.Key);
                     }
                 }
             }
