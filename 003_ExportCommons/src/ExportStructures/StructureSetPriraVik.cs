@@ -30,11 +30,10 @@ namespace ExportCommons.ExportStructures
                         foreach (DriverDayActivitiesPostdateShiftRow shift in driversShift.Shifts)
                         {
                             var asd = shift;
-                            // A vehicle period matches if the shift starts or ends inside it. A
-                            // period lying fully inside a shift matches neither test and is left
-                            // out. The indexer throws if the driver has no entry in
-                            // vehiclesPeriods.
-                            foreach (var period in vehiclesPeriods[driversShift.IdDriver].Where((z) => (asd.ShiftStart >= z.Start && asd.ShiftStart <= z.End) || (asd.ShiftEnd >= z.Start && asd.ShiftEnd <= z.End)))
+                            // A vehicle period matches if the shift starts or ends inside it, or
+                            // if the period lies fully inside the shift. The indexer throws if the
+                            // driver has no entry in vehiclesPeriods.
+                            foreach (var period in vehiclesPeriods[driversShift.IdDriver].Where((z) => (asd.ShiftStart >= z.Start && asd.ShiftStart <= z.End) || (asd.ShiftEnd >= z.Start && asd.ShiftEnd <= z.End) || (z.Start >= asd.ShiftStart && z.End <= asd.ShiftEnd)))
                             {
                                 Add(new StructurePriraVik()
                                 {
