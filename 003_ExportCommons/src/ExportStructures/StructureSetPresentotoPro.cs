@@ -12,17 +12,17 @@ namespace ExportCommons.ExportStructures
     public class StructureSetPresentotoPro : StructureSetBase
     {
         /// <summary>
-        /// async void cannot be awaited, and its exceptions cannot be caught by the caller.
+        /// Runs synchronously, so callers observe when it finishes and can catch its exceptions.
         /// </summary>
-        public async void AddStamps(List<DriverDayActivityDetailsLoader> activities)
+        public void AddStamps(List<DriverDayActivityDetailsLoader> activities)
         {
             if (activities?.Count > 0)
             {
                 foreach (DriverDayActivityDetailsLoader act in activities)
                 {
                     // Drivers need at least one activity, a personnel number and bookings. A null
-                    // ActivityDetails throws at Count.
-                    if (act.ActivityDetails.Count != 0 && !string.IsNullOrEmpty(act.PersonalId) && act.Bookings != null)
+                    // ActivityDetails is skipped.
+                    if (act.ActivityDetails != null && act.ActivityDetails.Count != 0 && !string.IsNullOrEmpty(act.PersonalId) && act.Bookings != null)
                     {
                         foreach (DateTime dateTime in act.Bookings)
                         {

@@ -14,10 +14,9 @@ namespace ExportCommons.ExportStructures
     public class StructureSetPriraVik : StructureSetBase
     {
         /// <summary>
-        /// async void returns to the caller at once and cannot be awaited. Any exception goes to
-        /// the synchronization context and not to the caller.
+        /// Runs synchronously, so callers observe when it finishes and can catch its exceptions.
         /// </summary>
-        public async void AddData(List<DriverDayActivitiesPostdateShifts> driversShifts, List<DriverDayActivityDetailsLoader> activities, Dictionary<long, PeriodActivityCollection> vehiclesPeriods)
+        public void AddData(List<DriverDayActivitiesPostdateShifts> driversShifts, List<DriverDayActivityDetailsLoader> activities, Dictionary<long, PeriodActivityCollection> vehiclesPeriods)
         {
 
             if (driversShifts?.Count > 0)

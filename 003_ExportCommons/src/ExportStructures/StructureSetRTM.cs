@@ -15,18 +15,18 @@ namespace ExportCommons.ExportStructures
     public class StructureSetRTM : StructureSetBase
     {
         /// <summary>
-        /// async void cannot be awaited, so callers cannot observe when it finishes or catch its
+        /// Runs synchronously, so callers observe when it finishes and can catch its
         /// exceptions.
         /// </summary>
-        public async void AddStamps(List<DriverDayActivityDetailsLoader> activities)
+        public void AddStamps(List<DriverDayActivityDetailsLoader> activities)
         {
             if (activities?.Count > 0)
             {
                 foreach (DriverDayActivityDetailsLoader act in activities)
                 {
-                    // Count is read before the null test, so a null ActivityDetails throws rather
-                    // than being skipped.
-                    if (act.ActivityDetails.Count != 0 && !string.IsNullOrEmpty(act.PersonalId) && act.ActivityDetails != null)
+                    // The null test comes before Count is read, so a null ActivityDetails is
+                    // skipped.
+                    if (act.ActivityDetails != null && act.ActivityDetails.Count != 0 && !string.IsNullOrEmpty(act.PersonalId))
                     {
                         foreach (DriverDayActivityDetailsRow actDetail in act.ActivityDetails)
                         {
@@ -45,15 +45,15 @@ namespace ExportCommons.ExportStructures
                         }
                     }
                 }
-                // Runs after all drivers are added, so it compares neighbours across driver
-                // boundaries in insertion order.
+                // Runs after all drivers are added and compares neighbours in insertion order;
+                // the 02:00 rule applies only within the same driver.
                 FilterEvents();
             }
         }
 
         /// <summary>
         /// Drops a record that repeats the previous record's event index. It also drops a record
-        /// that starts at exactly 02:00 with the same type as the previous one. The comparison is
+        /// that starts at exactly 02:00 with the same type as the previous one of the same driver. The comparison is
         /// against the list as it was before any removal.
         /// </summary>
         private void FilterEvents()
@@ -65,7 +65,8 @@ namespace ExportCommons.ExportStructures
                 StructureRTM act = (StructureRTM)Records[i];
                 if (i > 0)
                 {
-                    if ((((StructureRTM)Records[i - 1]).Type == act.Type && act.Start.TimeOfDay == TimeSpan.Parse("02:00")) ||
+                    if ((((StructureRTM)Records[i - 1]).Type == act.Type && act.Start.TimeOfDay == TimeSpan.Parse("02:00") &&
+                         ((StructureRTM)Records[i - 1]).PersonnelNumber == act.PersonnelNumber) ||
                         ((StructureRTM)Records[i - 1]).Index == act.Index)
                     {
                         deletes.Add(act);
