@@ -44,10 +44,11 @@ namespace DradeVik.Tplus.Logger
 		{
             // Lower enum values are more severe, so the message passes only if it is at least as
             // severe as showLevel. No args are built when nobody listens.
-            if (logEvent != null && level <= showLevel)
+            LogEventHandler handler = logEvent;
+            if (handler != null && level <= showLevel)
 			{
                 LogEventArgs logArgs = new LogEventArgs(level, message);
-                logEvent(sender, logArgs);				
+                handler(sender, logArgs);				
 			}
 		}
     }
