@@ -16,6 +16,8 @@ namespace DradeVik.Tplus
         public Progress(string name, int start, int end)
         {
             this.startTicks = Environment.TickCount;
+            // The first update passes at once, also when the tick count has wrapped negative.
+            this.currentTicks = unchecked(this.startTicks - 101);
             log = new Logger.Log(this);
             this.name = name;
             this.start = start;

@@ -65,11 +65,11 @@ namespace DradeVik.Tplus.Logger
 
 			// Scrolling and focusing run at most once per 100 ms, so a burst of messages does not
 			// scroll on every line.
-			if(this.updateLogTicks < Environment.TickCount)
+			if(unchecked(Environment.TickCount - this.updateLogTicks) > 0)
 			{
                 this.LogBox.ScrollToCaret();
                 this.LogBox.Focus();
-				updateLogTicks = Environment.TickCount + 100;
+				updateLogTicks = unchecked(Environment.TickCount + 100);
 			}
 		}
 
