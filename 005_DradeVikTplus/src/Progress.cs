@@ -39,7 +39,7 @@ namespace DradeVik.Tplus
             if ((Environment.TickCount - currentTicks) > 100)
             {
                 currentTicks = Environment.TickCount;
-                progress = (int)(progress * step);
+                progress = (int)((progress - start) * step);
                 current = progress;
                 ProgressHandler.getInstance().Update(this, current);
                 log.Debug3("progress: {0} {1} %", name, current);
