@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Threading;
 
 namespace DradeVik.Tplus
 {
@@ -47,14 +48,14 @@ namespace DradeVik.Tplus
         {
             // A Start while another progress is active is ignored, so a nested task does not move
             // the bar.
-            if (this.currprogress == null)
+            if (Interlocked.CompareExchange(ref this.currprogress, sender, null) == null)
             {
-                this.currprogress = sender;
-                if (progressEvent != null)
+                ProgressEventHandler handler = progressEvent;
+                if (handler != null)
                 {
                     // Start reports 1, matching the initial current of a new Progress.
                     ProgressEventArgs progressArgs = new ProgressEventArgs(1);
-                    progressEvent(sender, progressArgs);
+                    handler(sender, progressArgs);
                 }
             }
         }
@@ -62,20 +63,22 @@ namespace DradeVik.Tplus
         {
             if (sender == this.currprogress)
             {
-                if (progressEvent != null)
+                ProgressEventHandler handler = progressEvent;
+                if (handler != null)
                 {
                     ProgressEventArgs progressArgs = new ProgressEventArgs(100);
-                    progressEvent(sender, progressArgs);
+                    handler(sender, progressArgs);
                 }
                 currprogress = null;
             }
         }
         public void Update(Progress sender, int current)
         {
-            if (sender == this.currprogress && progressEvent != null)
+            ProgressEventHandler handler = progressEvent;
+            if (sender == this.currprogress && handler != null)
             {
                 ProgressEventArgs progressArgs = new ProgressEventArgs(current);
-                progressEvent(sender, progressArgs);
+                handler(sender, progressArgs);
             }
         }
     }
