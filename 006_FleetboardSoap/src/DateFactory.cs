@@ -83,8 +83,8 @@ namespace FleetboardSoap
         private static string Format(DateTime dateTime)
         {
             // No zone is written and Kind is ignored, so local and UTC values go out as their own
-            // clock time. The ":" in the pattern is the current culture's time separator.
-            return dateTime.ToString(DATE_FORMAT);
+            // clock time. The ":" in the pattern is the invariant culture's time separator.
+            return dateTime.ToString(DATE_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }

@@ -152,7 +152,7 @@ namespace FleetboardSoap.ServiceFacade
         }
 
         /// <summary>
-        /// Formats both ends as year-month-day and 24-hour time with seconds, using the current
+        /// Formats both ends as year-month-day and 24-hour time with seconds, using the invariant
         /// culture's calendar and separators, for the TPDate begin and end strings the service
         /// reads.
         /// </summary>
@@ -160,8 +160,8 @@ namespace FleetboardSoap.ServiceFacade
         {
             return new TPDate
             {
-                Begin = start.ToString("yyyy-MM-dd HH:mm:ss"),
-                End = end.ToString("yyyy-MM-dd HH:mm:ss")
+                Begin = start.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture),
+                End = end.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)
             };
         }
 
