@@ -27,12 +27,17 @@ namespace FleetboardSoap.ServiceFacade
             // The first proxy has no session segment; it is the one Login goes through.
             _basicService = ClientFactory.CreateClient<BasicService.BasicService>(webserviceUrl);
 
-            // The handler is attached to the singleton and never removed. Every facade ever
-            // constructed therefore keeps rebuilding its proxy on each session change and stays
-            // referenced by SessionManager.
+            // The handler is attached to the singleton and never removed. It holds the facade only
+            // weakly, so a facade that is no longer used can be collected and stops rebuilding
+            // its proxy.
+            var weakSelf = new WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
             {
-                _basicService = ClientFactory.CreateClient<BasicService.BasicService>(webserviceUrl, args.SessionId);
+                var self = weakSelf.Target as BasicServiceFacade;
+                if (self != null)
+                {
+                    self._basicService = ClientFactory.CreateClient<BasicService.BasicService>(webserviceUrl, args.SessionId);
+                }
             };
         }
 

@@ -45,9 +45,14 @@ namespace FleetboardSoap.ServiceFacade
             _downloadService = ClientFactory.CreateClient<DownloadServiceInterface>(webserviceUrl);
             // The lambda captures webserviceUrl, so the rebuilt client targets the same endpoint
             // with only the session id changed.
+            var weakSelf = new WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
             {
-                _downloadService = ClientFactory.CreateClient<DownloadServiceInterface>(webserviceUrl, args.SessionId);
+                var self = weakSelf.Target as DownloadServiceFacade;
+                if (self != null)
+                {
+                    self._downloadService = ClientFactory.CreateClient<DownloadServiceInterface>(webserviceUrl, args.SessionId);
+                }
             };
         }
      

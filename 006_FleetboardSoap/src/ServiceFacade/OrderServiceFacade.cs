@@ -27,9 +27,14 @@ namespace FleetboardSoap.ServiceFacade
             // below, with the id just set.
             _orderService = ClientFactory.CreateClient<OrderService.OrderService>(webserviceUrl);
 
+            var weakSelf = new WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
             {
-                _orderService = ClientFactory.CreateClient<OrderService.OrderService>(webserviceUrl, args.SessionId);
+                var self = weakSelf.Target as OrderServiceFacade;
+                if (self != null)
+                {
+                    self._orderService = ClientFactory.CreateClient<OrderService.OrderService>(webserviceUrl, args.SessionId);
+                }
             };
         }
 

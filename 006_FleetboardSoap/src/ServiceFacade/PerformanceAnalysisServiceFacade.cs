@@ -17,9 +17,14 @@ namespace FleetboardSoap.ServiceFacade
         {
             _perfService = ClientFactory.CreateClient<PerformanceAnalysisServiceInterface>(webserviceUrl);
 
+            var weakSelf = new System.WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (sender, e) =>
             {
-                _perfService = ClientFactory.CreateClient<PerformanceAnalysisServiceInterface>(webserviceUrl, e.SessionId);
+                var self = weakSelf.Target as PerformanceAnalysisServiceFacade;
+                if (self != null)
+                {
+                    self._perfService = ClientFactory.CreateClient<PerformanceAnalysisServiceInterface>(webserviceUrl, e.SessionId);
+                }
             };
         }
 

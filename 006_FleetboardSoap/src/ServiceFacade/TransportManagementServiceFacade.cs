@@ -33,9 +33,14 @@ namespace FleetboardSoap.ServiceFacade
             // Rebuilds the client for the same URL with the new session id. A GetTmObjectRequest
             // already created keeps the old client, because it copied the reference in its
             // constructor.
+            var weakSelf = new WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (object sender, SessionIdEventArgs args) =>
             {
-                this._tmService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementService.TransportManagementService>(webserviceUrl, args.SessionId);
+                var self = weakSelf.Target as TransportManagementServiceFacade;
+                if (self != null)
+                {
+                    self._tmService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementService.TransportManagementService>(webserviceUrl, args.SessionId);
+                }
             };
         }
 
