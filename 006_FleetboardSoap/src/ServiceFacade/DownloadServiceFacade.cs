@@ -77,7 +77,10 @@ namespace FleetboardSoap.ServiceFacade
             // Only the first element is read, so at most the first page is requested from the
             // service.
             var result = query.GetAllResults().GetEnumerator();
-            result.MoveNext();
+            if (!result.MoveNext())
+            {
+                return;
+            }
 
             var data = result.Current;
             var size = data.DCTPTimestamp + " " + data.DriverCardID + "  " + data.DownloadType;
