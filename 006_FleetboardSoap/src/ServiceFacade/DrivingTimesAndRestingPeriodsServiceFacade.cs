@@ -372,7 +372,7 @@ namespace FleetboardSoap.ServiceFacade
             // ToUniversalTime treats Local and Unspecified kinds as local time and leaves Utc
             // values as they are. For example, 14:30:00 local at UTC+2 is sent as 12:30:00 with
             // its date, as yyyy-MM-dd HH:mm:ss with no zone marker.
-            return dateTime.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss");
+            return dateTime.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 }
