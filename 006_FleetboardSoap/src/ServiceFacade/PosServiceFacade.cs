@@ -26,9 +26,14 @@ namespace FleetboardSoap.ServiceFacade
         {
             _posService = ClientFactory.CreateClient<FleetboardSoap.PosService.PosService>(webserviceUrl);
 
+            var weakSelf = new WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
             {
-                _posService = ClientFactory.CreateClient<FleetboardSoap.PosService.PosService>(webserviceUrl, args.SessionId);
+                var self = weakSelf.Target as PosServiceFacade;
+                if (self != null)
+                {
+                    self._posService = ClientFactory.CreateClient<FleetboardSoap.PosService.PosService>(webserviceUrl, args.SessionId);
+                }
             };
         }
 
