@@ -25,9 +25,14 @@ namespace FleetboardSoap.ServiceFacade
         public TripRecordServiceFacade(string webserviceUrl)
         {
             _tripRecordService = ClientFactory.CreateClient<FleetboardSoap.TripRecordService.TripRecordServiceInterface>(webserviceUrl);
+            var weakSelf = new WeakReference(this);
             SessionManager.Instance.OnSessionIdChanged += (object sender, SessionIdEventArgs args) =>
             {
-                this._tripRecordService = ClientFactory.CreateClient<TripRecordService.TripRecordServiceInterface>(webserviceUrl, args.SessionId);
+                var self = weakSelf.Target as TripRecordServiceFacade;
+                if (self != null)
+                {
+                    self._tripRecordService = ClientFactory.CreateClient<TripRecordService.TripRecordServiceInterface>(webserviceUrl, args.SessionId);
+                }
             };
         }
 
