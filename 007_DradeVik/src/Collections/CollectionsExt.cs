@@ -39,9 +39,9 @@ namespace DradeVik.Collections
             // comes back is not fixed.
             foreach (DictionaryEntry entry in this)
             {
-                // Uses == on object, which compares references, so an equal but distinct value
-                // (for example a separately built string) is not found.
-                if (entry.Value == val) return entry.Key;
+                // Uses object.Equals, which compares values, so an equal but distinct value
+                // (for example a separately built string) is found.
+                if (object.Equals(entry.Value, val)) return entry.Key;
             }
             return null;
         }
@@ -80,9 +80,9 @@ namespace DradeVik.Collections
         {
             foreach (DictionaryEntry entry in this)
             {
-                // Reference comparison as above; with duplicate values the key that sorts lowest
+                // Value comparison as above; with duplicate values the key that sorts lowest
                 // is returned.
-                if (entry.Value == val) return entry.Key;
+                if (object.Equals(entry.Value, val)) return entry.Key;
             }
             return null;
         }
