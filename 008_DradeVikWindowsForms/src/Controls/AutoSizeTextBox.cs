@@ -83,6 +83,7 @@ namespace DradeVik.Windows.Forms.Controls
         {
             Graphics g      = Graphics.FromHwnd( this.Handle );
             SizeF    strlen = g.MeasureString( this.Text, this.Font );
+            g.Dispose();
 
             if( strlen.Width > this.Width )
             {
@@ -109,6 +110,7 @@ namespace DradeVik.Windows.Forms.Controls
             {
                 lineHeight = lineHeight +  Math.Max( g.MeasureString( line, this.Font, width ).Height, strHeight );
             }
+            g.Dispose();
 
             // Minimum of 1 Character Height.
 
