@@ -28,8 +28,8 @@ namespace DradeVik.Windows.Forms.Controls
         /// <summary>
         /// Both start at the same instant, so previous equals current until the first change.
         /// </summary>
-        private DateTime _current = DateTime.UtcNow;
-        private DateTime _previous = DateTime.UtcNow;
+        private DateTime _current = DateTime.Now;
+        private DateTime _previous = DateTime.Now;
         private string _dateFormat = Thread.CurrentThread.CurrentCulture.DateTimeFormat.ShortDatePattern;
 
         public Control CalendarParentControl { get; set; }
