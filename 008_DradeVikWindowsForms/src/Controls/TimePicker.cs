@@ -44,6 +44,7 @@ namespace DradeVik.Windows.Forms.Controls
         public TimePickerMode Mode {
             get => _mode;
             set {
+                _mode = value;
                 switch (value) {
                     case TimePickerMode.ModeTime:
                         // 1440 minutes is 24 h, the upper end of clock-time mode.
@@ -68,8 +69,6 @@ namespace DradeVik.Windows.Forms.Controls
                         label_timeSeparator.Visible = false;
                         break;
                 }
-
-                _mode = value;
             }
         }
 
@@ -278,7 +277,7 @@ namespace DradeVik.Windows.Forms.Controls
                 }
                 else
                     textBox_hour.Text = (Format == TimePickerFormat.LeadingZero) ? "00" : "0";
-                Value = int.Parse(textBox_hour.Text) * 60 + int.Parse(textBox_minute.Text);
+                Value = (int.TryParse(textBox_hour.Text, out int hours) && int.TryParse(textBox_minute.Text, out int minutes)) ? hours * 60 + minutes : _minutes;
             }
         }
 
