@@ -18,6 +18,7 @@ namespace DradeVik.Windows.Forms.Controls
                     throw new System.ArgumentException("Opacity: Value must be between 0 and 100");
                 }
                 this.opacity = value;
+                this.Invalidate();
             }
         }
 
@@ -40,7 +41,10 @@ namespace DradeVik.Windows.Forms.Controls
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             // Opacity 0-100 is scaled to alpha 0-255 with integer division, e.g. 50 gives 127.
-            e.Graphics.DrawRectangle(new Pen(System.Drawing.Color.FromArgb((Opacity * 255 / 100), this.BackColor.R, this.BackColor.G, this.BackColor.B)), 0, 0, this.Width, this.Height);
+            using (var brush = new SolidBrush(System.Drawing.Color.FromArgb((Opacity * 255 / 100), this.BackColor.R, this.BackColor.G, this.BackColor.B)))
+            {
+                e.Graphics.FillRectangle(brush, this.ClientRectangle);
+            }
         }
     }
 }
