@@ -326,6 +326,7 @@ namespace DradeVik.Windows.Forms.Design
                 // The index is read before the dragged node leaves its collection.
                 newIndex = dropTargetNode.Index;
             }
+            RaiseComponentChanging(TypeDescriptor.GetProperties(typeof(PropertyTree))["PaneNodes"]);
             dragPaneNode.Parent.PaneNodes.Remove(dragPaneNode);
             dragPaneNode.IndexInternal = newIndex;
             newCollection.Add(dragPaneNode);
@@ -333,7 +334,6 @@ namespace DradeVik.Windows.Forms.Design
             mPropertyTree.SelectedPaneNode = dragPaneNode;
 
             //Notify the designer host that the wrappedtree changed.
-            RaiseComponentChanging(TypeDescriptor.GetProperties(typeof(PropertyTree))["PaneNodes"]);
             // Passing null for the old and new values only reports that PaneNodes changed, so the
             // host re-reads the property.
             RaiseComponentChanged(TypeDescriptor.GetProperties(typeof(PropertyTree))["PaneNodes"], null, null);
@@ -455,7 +455,7 @@ namespace DradeVik.Windows.Forms.Design
                         // the verbs act on that pane.
                         case WM_RBUTTONUP:
                             pt = new Point(m.LParam.ToInt32());
-                            Point ptScr = mPropertyTree.PointToScreen(pt);
+                            Point ptScr = (m.HWnd == mPropertyTree.TreeView.Handle ? (Control)mPropertyTree.TreeView : mPropertyTree).PointToScreen(pt);
                             treeNode = mPropertyTree.TreeView.GetNodeAt(pt);
                             mPropertyTree.SelectPaneByNode(treeNode);
                             EnsureSelected();
@@ -507,7 +507,7 @@ namespace DradeVik.Windows.Forms.Design
         {
             Point p = mPropertyTree.TreeView.PointToClient(point);
 
-            if (mPropertyTree.TreeView.Bounds.Contains(p))
+            if (mPropertyTree.TreeView.ClientRectangle.Contains(p))
                 return true;
 
             return false;
@@ -553,13 +553,13 @@ namespace DradeVik.Windows.Forms.Design
                 string newName = GenerateNewPaneName();
                 PropertyPane pane = mDesignerHost.CreateComponent(type, newName) as PropertyPane;
                 pane.Text = newName;
+                RaiseComponentChanging(TypeDescriptor.GetProperties(typeof(PropertyTree))["PaneNodes"]);
                 PaneNode node = collection.Add(pane);
                 mPropertyTree.SelectedPaneNode = node;
                 // Tells the toolbox that the selected item has been consumed.
                 mToolboxService.SelectedToolboxItemUsed();
 
                 //Notify the designer host that the wrappedtree changed.
-                RaiseComponentChanging(TypeDescriptor.GetProperties(typeof(PropertyTree))["PaneNodes"]);
                 RaiseComponentChanged(TypeDescriptor.GetProperties(typeof(PropertyTree))["PaneNodes"], null, null);
             }
             // Cleared after every drop, whether or not it was a toolbox item.
