@@ -327,6 +327,7 @@ namespace DradeVik.Windows.Forms
             s = "Bitte senden sie diese Seite an:\t\t" + _install.SupportCenter.Fax + Environment.NewLine + Environment.NewLine + Environment.NewLine + s;
 
             graph.DrawString(s,this.Font,b,r);
+            b.Dispose();
 
             // The report always fits on one page. DrawString clips any text beyond the rectangle.
             return false;
@@ -438,8 +439,8 @@ namespace DradeVik.Windows.Forms
                 subject = subject + " von : " + _install.ClientInfo.Company;
             }
 
-            sb.Append("subject=" + HttpUtility.UrlEncode(subject) + "&");
-            sb.Append("body=" + HttpUtility.UrlEncode(textBox_msg.Text));
+            sb.Append("subject=" + Uri.EscapeDataString(subject) + "&");
+            sb.Append("body=" + Uri.EscapeDataString(textBox_msg.Text));
 
             System.Diagnostics.Process maa = new System.Diagnostics.Process();
             // Process.Start uses the shell by default on .NET Framework, so the mailto link opens
@@ -452,6 +453,9 @@ namespace DradeVik.Windows.Forms
         private void SendEmailWithSmtp()
         {
             MailMessage message = new MailMessage();
+            SmtpClient client = new SmtpClient();
+            try
+            {
 
             // Without a client address, the support address becomes the sender. This writes back
             // into the shared ClientInfo.
@@ -476,7 +480,6 @@ namespace DradeVik.Windows.Forms
             message.Subject = "TPlus Fehlerbericht von:\t" + _install.ClientInfo.Company;
             message.Body = _errorText;
 
-            SmtpClient client = new SmtpClient();
             client.Host = _install.ErrorReportSettings.Host;
             client.Port = _install.ErrorReportSettings.Port;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
@@ -490,8 +493,6 @@ namespace DradeVik.Windows.Forms
                     new CryptIO("TachoScan+").decryptString(
                     _install.ErrorReportSettings.Password));
             }
-            try
-            {
                 client.Send(message);
             }
             catch (Exception exc)
@@ -511,6 +512,11 @@ namespace DradeVik.Windows.Forms
                     PrintReport();
                 }
             }
+            finally
+            {
+                client.Dispose();
+                message.Dispose();
+            }
             
         }
 
@@ -524,6 +530,12 @@ namespace DradeVik.Windows.Forms
             if (result == DialogResult.OK)
             {
                 doc.Print();
+            }
+            pd.Dispose();
+            IDisposable disposableDoc = (object)doc as IDisposable;
+            if (disposableDoc != null)
+            {
+                disposableDoc.Dispose();
             }
         }
     }
