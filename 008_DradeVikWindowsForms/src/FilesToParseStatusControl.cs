@@ -70,7 +70,7 @@ namespace DradeVik.Windows.Forms
             if (!olvFileList.UseFiltering)
             {
                 //Get issue via tests, where the items seems to be not in the correct positon. Probably https://sourceforge.net/p/objectlistview/bugs/163/
-                olvFileList.EnsureVisible(ix);
+                olvFileList.EnsureVisible(ix == -1 ? List.Count - 1 : ix);
             }
             return ix;
         }
@@ -218,6 +218,12 @@ namespace DradeVik.Windows.Forms
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                if (_errorIcon != null) _errorIcon.Dispose();
+                if (_okIcon != null) _okIcon.Dispose();
+                if (_folderIcon != null) _folderIcon.Dispose();
             }
             base.Dispose(disposing);
         }

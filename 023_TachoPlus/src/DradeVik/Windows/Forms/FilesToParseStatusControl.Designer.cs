@@ -10,6 +10,12 @@ namespace DradeVik.Windows.Forms
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                if (_errorIcon != null) _errorIcon.Dispose();
+                if (_okIcon != null) _okIcon.Dispose();
+                if (_folderIcon != null) _folderIcon.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -56,7 +56,7 @@ namespace DradeVik.Windows.Forms
             // With filtering on, the row may be hidden, so no scrolling is attempted.
             if(olvFileList.UseFiltering == false)
             {
-                olvFileList.EnsureVisible(index);
+                olvFileList.EnsureVisible(index == -1 ? List.Count - 1 : index);
             }
 
             return index;
