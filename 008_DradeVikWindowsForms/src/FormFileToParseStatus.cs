@@ -234,6 +234,7 @@ namespace DradeVik.Windows.Forms
                     {
                         StopCountDown();
                     }
+                    return;
                 }
                 // Integer division drops the fraction: 3000 ms shows "(03)" and 2500 ms would show
                 // "(02)".
@@ -311,11 +312,12 @@ namespace DradeVik.Windows.Forms
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 // Stops the countdown so no tick fires on a disposed form.
                 StopCountDown();
-                components.Dispose();
+                _closeTimer?.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -6,10 +6,11 @@ namespace DradeVik.Windows.Forms
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (components != null))
+            if (disposing)
             {
                 StopCountDown();
-                components.Dispose();
+                _closeTimer?.Dispose();
+                components?.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -179,6 +179,7 @@ namespace DradeVik.Windows.Forms
                     {
                         StopCountDown();
                     }
+                    return;
                 }
 
                 buttonClose.Text = string.Format("{0} ({1:00})", _initialCloseText, _timeLeft / 1000);
