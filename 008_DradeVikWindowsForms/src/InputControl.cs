@@ -40,6 +40,10 @@ namespace DradeVik.Windows.Forms
             {
                 components.Dispose();
             }
+            if (disposing && _g != null)
+            {
+                _g.Dispose();
+            }
             base.Dispose(disposing);
         }
         #region Designer generated code
@@ -97,7 +101,7 @@ namespace DradeVik.Windows.Forms
 
             //control pos
             Point pt = new Point(Padding, Padding);
-            pt.Y += (_label.Location.X + TitlePadding);
+            pt.Y += (_label.Height + TitlePadding);
             _control.Location = pt;
         }
         [System.ComponentModel.Browsable(true)]
@@ -174,16 +178,16 @@ namespace DradeVik.Windows.Forms
                     pt.Y = TitlePadding;
                     break;
                 case LabelPosition.Bottom:
-                    pt.X = Height - TitlePadding - _control.Height - _labelSize.Height;
-                    pt.Y = TitlePadding;
+                    pt.X = TitlePadding;
+                    pt.Y = Height - TitlePadding - _control.Height - _labelSize.Height;
                     break;
                 case LabelPosition.Left:
                     pt.X = TitlePadding;
                     pt.Y = TitlePadding;
                     break;
                 case LabelPosition.Right:
-                    pt.X = TitlePadding;
-                    pt.Y = Width - TitlePadding - _control.Width - _labelSize.Width;
+                    pt.X = Width - TitlePadding - _control.Width - _labelSize.Width;
+                    pt.Y = TitlePadding;
                     break;
             }
             _label.Location = pt;
