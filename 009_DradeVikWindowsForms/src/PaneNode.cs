@@ -177,9 +177,11 @@ namespace DradeVik.Windows.Forms
             PropertyTree.AddPaneNodeToTree(this, childNode);
 
           // This runs after the children are added, so the expand acts on an item that already
-          // holds them. Image indices are not re-applied here.
+          // holds them. Image indices are re-applied here as well.
           SyncExpanded();
           SyncText();
+          SyncImageIndex();
+          SyncSelectedImageIndex();
         }
 
         // if mTreeNode changed from a non-null value to a null value
