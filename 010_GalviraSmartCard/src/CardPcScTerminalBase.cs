@@ -373,13 +373,13 @@ namespace Galvira.SmartCard
             {
                 aResponseAPDU = _SendGetResponseT0(aCommandAPDU.CLA, aCommandAPDU.Le);
                 if (0x6C == aResponseAPDU.SW1)
-                    aResponseAPDU = _SendRetryT0(aTempCommandAPDU, aResponseAPDU.SW2);
+                    aResponseAPDU = _SendRetryT0(new CardCommandAPDU(aCommandAPDU.CLA, 0xC0, 0x00, 0x00, aCommandAPDU.Le), aResponseAPDU.SW2);
             }
             else if (0x61 == aResponseAPDU.SW1 && 0 == aResponseAPDU.Lr)
             {
                 // 61xx gives how much is available; asking for no more than the original Le keeps
                 // the caller's limit.
-                aResponseAPDU = _SendGetResponseT0(aCommandAPDU.CLA, Math.Min(aResponseAPDU.SW2, aCommandAPDU.Le));
+                aResponseAPDU = _SendGetResponseT0(aCommandAPDU.CLA, Math.Min((0 == aResponseAPDU.SW2) ? 256 : aResponseAPDU.SW2, aCommandAPDU.Le));
             }
             return aResponseAPDU;
         }
