@@ -74,13 +74,20 @@ namespace TachoPlus.DbConfigLib.Controls
             _updateDaysWithSnapshotsSelectorLock = true;
             comboBox_daysWithSnapshots.Enabled = false;
             List<SnapshotInfoExistingDays> exDays;
-            if (_parentlistFilter == null)
+            try
             {
-                exDays = await DbStartCalculationQueries.GetDaysWithSnapshots(_connectionString, _driverId, _userId, _ignoreFrozenDriver);
+                if (_parentlistFilter == null)
+                {
+                    exDays = await DbStartCalculationQueries.GetDaysWithSnapshots(_connectionString, _driverId, _userId, _ignoreFrozenDriver);
+                }
+                else
+                {
+                    exDays = await DbStartCalculationQueries.GetDaysWithSnapshots(_connectionString, _parentlistFilter, _userId, _ignoreFrozenDriver);
+                }
             }
-            else
+            finally
             {
-                exDays = await DbStartCalculationQueries.GetDaysWithSnapshots(_connectionString, _parentlistFilter, _userId, _ignoreFrozenDriver);
+                _updateDaysWithSnapshotsSelectorLock = false;
             }
 
             foreach (SnapshotInfoExistingDays ex in exDays)
@@ -141,13 +148,26 @@ namespace TachoPlus.DbConfigLib.Controls
             _updateSnapshotSelectorLock = true;
 
             List<SnapshotInfo> snapshots;
-            if (_parentlistFilter == null)
+            DateTime day;
+            try
             {
-                snapshots = await DbStartCalculationQueries.GetSnapshots(_connectionString, _driverId, SelectedDay.Value, _userId, _ignoreFrozenDriver);
+                do
+                {
+                    day = SelectedDay.Value;
+                    if (_parentlistFilter == null)
+                    {
+                        snapshots = await DbStartCalculationQueries.GetSnapshots(_connectionString, _driverId, day, _userId, _ignoreFrozenDriver);
+                    }
+                    else
+                    {
+                        snapshots = await DbStartCalculationQueries.GetSnapshots(_connectionString, _parentlistFilter, day, _userId, _ignoreFrozenDriver);
+                    }
+                }
+                while (SelectedDay.HasValue && SelectedDay.Value != day);
             }
-            else
+            finally
             {
-                snapshots = await DbStartCalculationQueries.GetSnapshots(_connectionString, _parentlistFilter, SelectedDay.Value, _userId, _ignoreFrozenDriver);
+                _updateSnapshotSelectorLock = false;
             }
 
             foreach (SnapshotInfo ex in snapshots)
@@ -178,7 +198,14 @@ namespace TachoPlus.DbConfigLib.Controls
             }
             // Awaited so that SelectedDayChanged is raised only after the snapshot list has been
             // rebound.
-            await UpdateSnapshotSelector();
+            try
+            {
+                await UpdateSnapshotSelector();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             if (SelectedDayChanged != null)
             {
                 SelectedDayChanged(this, SelectedDay);

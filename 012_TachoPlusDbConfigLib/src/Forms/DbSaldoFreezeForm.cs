@@ -79,7 +79,16 @@ namespace TachoPlus.DbConfigLib.Forms
                 dbActivitySnapshotSelectorControl1.Enabled = false;
                 progressBar1.Style = ProgressBarStyle.Marquee;
 
-                await dbActivitySnapshotSelectorControl1.Init(_connectionString, _parentlistFilter, _userid, false);
+                try
+                {
+                    await dbActivitySnapshotSelectorControl1.Init(_connectionString, _parentlistFilter, _userid, false);
+                }
+                catch (Exception X)
+                {
+                    progressBar1.Style = ProgressBarStyle.Continuous;
+                    MessageBox.Show(TextResources.GetText(3666, "Fehler:") + " " + X.Message, TextResources.GetText(6897, "Abbruch"), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
                 progressBar1.Style = ProgressBarStyle.Continuous;
                 progressBar1.Value = progressBar1.Minimum;
