@@ -84,6 +84,7 @@ namespace TachoPlus.DbConfigLib.Controls
             {
                 textBox_BackupPath.Text = dlg.SelectedPath;
             }
+            dlg.Dispose();
         }
 
         private async void button_restoreNow_Click(object sender, EventArgs e)
