@@ -91,7 +91,7 @@ namespace TachoPlus.DbConfigLib.Controls
             if(skipIfLoginAlreadyValid && (_adminConnection!=null))
                 return true;
 
-            var loginForm = new FormLoginSimple(ConnectionStr);
+            using (var loginForm = new FormLoginSimple(ConnectionStr))
             switch (loginForm.ShowDialog())
             {
                 case DialogResult.OK:
@@ -283,7 +283,7 @@ namespace TachoPlus.DbConfigLib.Controls
 
         /// <summary>
         /// Async void: Parent stays disabled and the status dialog stays open until the background
-        /// task returns. An exception thrown inside it skips the restore code below.
+        /// task returns. An exception thrown inside it restores the UI and shows its message.
         /// </summary>
         private async void buttonInstallAddon_Click(object sender, EventArgs e)
         {
@@ -312,7 +312,10 @@ namespace TachoPlus.DbConfigLib.Controls
                 // The sa lookup and the install run off the UI thread so the marquee keeps
                 // animating. installer is assigned inside the lambda and read only after the
                 // await.
-                DbStatus saConnectionStatus = await Task.Run<DbStatus>(() =>
+                DbStatus saConnectionStatus;
+                try
+                {
+                saConnectionStatus = await Task.Run<DbStatus>(() =>
                 {
                     SqlConnectionStringBuilder sqlstringBuilder, saConnectionStringBuilder;
                     DbStatus status = GetSaConnectionString(out sqlstringBuilder, out saConnectionStringBuilder);
@@ -335,6 +338,15 @@ namespace TachoPlus.DbConfigLib.Controls
 
                     return status;
                 });
+                }
+                catch (Exception ex)
+                {
+                    printStatusDlg.Close();
+                    Cursor.Current = Cursors.Default;
+                    Parent.Enabled = true;
+                    MessageBoxEx.Show(this, ex.Message, TextResources.GetText(7727, "nicht erfolgreich"));
+                    return;
+                }
 
                 // The status dialog, cursor and Parent are restored on this path and on the
                 // success path below. Any new exit needs the same three steps.
