@@ -145,7 +145,7 @@ namespace TachoPlus.DbConfigLib.DbCreator
                     IF NOT EXISTS (SELECT 1 FROM sys.server_principals WHERE name = N'{0}') 
                     BEGIN
                         CREATE LOGIN [{1}] WITH PASSWORD=N'{2}', DEFAULT_DATABASE= [{3}], CHECK_EXPIRATION=OFF, CHECK_POLICY=OFF;
-                        GRANT UNSAFE ASSEMBLY TO tplus;
+                        GRANT UNSAFE ASSEMBLY TO [{1}];
                     END
                 ", QuoteString(ConnectionBuilder.UserID), QuoteName(ConnectionBuilder.UserID), QuoteString(ConnectionBuilder.Password), QuoteName(dbName));
             }
