@@ -205,8 +205,12 @@ namespace TachoPlus.DbConfigLib.DbCreator
         {
             if (this._sqlc.State == ConnectionState.Open)
                 return LocSqlReader(commandText, timeout, tran, async, cb);
-            else using (Open())
-                    return LocSqlReader(commandText, timeout, tran, async, cb);
+            else
+            {
+                Open();
+                try { return LocSqlReader(commandText, timeout, tran, async, cb | CommandBehavior.CloseConnection); }
+                catch { Close(); throw; }
+            }
         }
 
         T LocSqlScalar<T>(string commandText, int timeout, SqlTransaction tran, bool async=false)
@@ -263,7 +267,7 @@ namespace TachoPlus.DbConfigLib.DbCreator
                 SqlDataReader dr;
                 if (async)
                 {
-                    var r = cmd.BeginExecuteReader();
+                    var r = cmd.BeginExecuteReader(cb);
                     int i = 0;
                     while (!r.IsCompleted)
                     {
@@ -276,7 +280,12 @@ namespace TachoPlus.DbConfigLib.DbCreator
                             // While a command runs, cancellation is seen only here, at the polling
                             // interval. The synchronous path checks it only once, before the
                             // command starts.
-                            if (_ct != null) _ct.Value.ThrowIfCancellationRequested();
+                            if (_ct != null && _ct.Value.IsCancellationRequested)
+                            {
+                                cmd.Cancel();
+                                try { cmd.EndExecuteReader(r).Dispose(); } catch (Exception) { }
+                                _ct.Value.ThrowIfCancellationRequested();
+                            }
                             // The callback gets the poll count i, not seconds or a percentage.
                             if (Progress != null) Progress(i.ToString());
                         }
@@ -318,7 +327,12 @@ namespace TachoPlus.DbConfigLib.DbCreator
                         // after about 1.8 s and then about every 2 s (100 × 20 ms).
                         if (i % 100 == 99) // раз в 2 секунды
                         {
-                            if (_ct != null) _ct.Value.ThrowIfCancellationRequested();
+                            if (_ct != null && _ct.Value.IsCancellationRequested)
+                            {
+                                cmd.Cancel();
+                                try { cmd.EndExecuteNonQuery(r); } catch (Exception) { }
+                                _ct.Value.ThrowIfCancellationRequested();
+                            }
                             if (Progress != null) Progress(i.ToString());
                         }
                         i++;
