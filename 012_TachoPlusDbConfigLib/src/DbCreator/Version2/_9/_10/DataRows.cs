@@ -13,7 +13,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
         /// </summary>
         private static readonly string[] sqlScripts = {
             @"INSERT INTO o2t_reg(schema_nb,tbl_name,fin_dt)
-SELECT 81,N'DIRECT_EVENT_DATA',NULL
+SELECT DISTINCT 81,N'DIRECT_EVENT_DATA',NULL
 FROM o2t_reg
 WHERE (schema_nb =81 OR (schema_nb BETWEEN 501 AND 799)) AND tbl_name=N'VEHICLE_USAGE' AND NOT EXISTS(SELECT schema_nb,tbl_name FROM o2t_reg WHERE schema_nb=81 AND tbl_name = N'DIRECT_EVENT_DATA')"
        };
