@@ -130,7 +130,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                             }
                             if (!givePermResult)
                             {
-                                Console.WriteLine(string.Format("Permisson UNSAFE ASSEMBLY to user {0} FAILED", currDbUser));
+                                Console.WriteLine(string.Format("Permisson UNSAFE ASSEMBLY to user {0} FAILED", currDbUser.Item1));
                                 Console.WriteLine(string.Format("Error: {0}, errorNum: {1}", ex.Message, ex.Number));
                             }
                         }
@@ -139,7 +139,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                             // A thrown SqlException is reported in the same way as a false result,
                             // so the caller's flow does not change.
                             ex = exp;
-                            Console.WriteLine(string.Format("Permisson UNSAFE ASSEMBLY to user {0} FAILED", currDbUser));
+                            Console.WriteLine(string.Format("Permisson UNSAFE ASSEMBLY to user {0} FAILED", currDbUser.Item1));
                             Console.WriteLine(string.Format("Error: {0}, errorNum: {1}", ex.Message, ex.Number));
                         }
                     }
