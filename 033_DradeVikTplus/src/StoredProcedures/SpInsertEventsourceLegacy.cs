@@ -66,6 +66,7 @@ namespace DradeVik.Tplus.StoredProcedures
 
 	            if(@eventsource < 0)
 	            begin
+		            set @eventsource = @ix_eventsource
 		            if(@ix_eventsource < 0) -- no known eventsource (vehicle)
 		            begin
 			            -- get new id

@@ -123,10 +123,11 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
                     set @ix_identification = 0x4548444C545F + @terminal --> EHDLT_....
                     DECLARE @vehicle int
                     DECLARE @id_out int
+                    DECLARE @ename nvarchar(max); set @ename = cast(@terminal as varchar(20))
                     EXECUTE @vehicle = s_insert_eventsource
                         @ix_identification = @ix_identification
                         ,@etype = 7 --EhDlt
-                        ,@ename = @terminal
+                        ,@ename = @ename
                         ,@comment = 'from s_insert_driving_licenses_checks2'
                         ,@validfrom = @utc_date_creation
                         ,@id_out  = @id_out OUTPUT
@@ -255,6 +256,7 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 
                 if(@eventsource < 0)
                 begin
+                    set @eventsource = @ix_eventsource
                     if(@ix_eventsource < 0) -- no known eventsource (vehicle)
                     begin
                         -- get new id
