@@ -289,8 +289,8 @@ namespace TachoPlus.DbConfigLib.DbCreator.Version2._9._10
 			            where id = @drvSuppId
 
 
-	            select @date = (select max(date_d) from deleted)
-	            select @drvSuppId = (select max(id) from deleted where date_d = @date)
+	            select @date = (select max(date_d) from deleted where is_system_entry = 0)
+	            select @drvSuppId = (select max(id) from deleted where date_d = @date and is_system_entry = 0)
 	            select @driver = (select ix_driver from deleted where id = @drvSuppId)
 
 	            if exists(select * from t_driver_supplement where ix_driver = @driver and date_d = @date and is_system_entry = 0)
