@@ -93,10 +93,10 @@ namespace TachoPlus.DbConfigLib
 
             if (status < DbStatus.OK) return status;
 
-            var dbUserName = dbUserInfo.Item1;
+            var dbUserName = dbUserInfo?.Item1;
             // A value in the second tuple item is what makes the owner-related steps below run. A
             // null value skips the default schema and db_owner handling entirely.
-            var userIsDbOwner = dbUserInfo.Item2.HasValue;
+            var userIsDbOwner = dbUserInfo?.Item2.HasValue == true;
 
 
             // The schema of t_drivers is taken as the installation schema. Null means the table is
@@ -294,7 +294,7 @@ namespace TachoPlus.DbConfigLib
                 using (var sqlc = new SqlConnection(_sqlStringBuilder.ConnectionString))
                 {
                     Connect(sqlc, false, out var dbUserInfo);
-                    dbUserName = dbUserInfo.Item1;
+                    dbUserName = dbUserInfo?.Item1;
                 }
             }
 
@@ -463,7 +463,7 @@ namespace TachoPlus.DbConfigLib
                             // 'clr enabled' takes effect.
                             eEnableClr = DbAccessHelper.TrySqlCmd(sqlc, "RECONFIGURE");
                         }
-                        else
+                        if (eEnableClr != null)
                         {
                             strErrors += TextResources.GetText(6259, "Fehler beim Setzen der CLR Ausführungsrechte:{0}", "\n" + eEnableClr.Message + "\n\n");
                             error = true;
@@ -485,7 +485,7 @@ namespace TachoPlus.DbConfigLib
                         }
                         catch (SqlException ex)
                         {
-                            strErrors += TextResources.GetText(7410, "Fehler beim Einrichten des CLR Zertifikats:", "\n" + ex.Message + "\n\n");
+                            strErrors += TextResources.GetText(7410, "Fehler beim Einrichten des CLR Zertifikats:") + "\n" + ex.Message + "\n\n";
                             error = true;
                         }
                     }
@@ -638,10 +638,10 @@ namespace TachoPlus.DbConfigLib
             catch (SqlException e)
             {
                 // Error 911 means the database does not exist, and the repair is then skipped
-                // silently. Other errors fall through and the commands run in the current
-                // database.
+                // silently. Other errors are passed on to the caller.
                 if (e.Number == 911)
                     return;
+                throw;
             }
             using (var cmd = adminConnection.CreateCommand())
             {
@@ -678,6 +678,7 @@ namespace TachoPlus.DbConfigLib
             {
                 if (e.Number == 911)
                     return;
+                throw;
             }
             using (var cmd = adminConnection.CreateCommand())
             {
@@ -751,7 +752,7 @@ namespace TachoPlus.DbConfigLib
                     if (notifyUser)
                     {
                         DbAccessHelper.Notify(TextResources.GetText(6262, "Der verwendete Login hat nicht genügend Rechte für den Zugriff auf {0}",
-                                                  connectionStringBuilder.InitialCatalog),
+                                                  saConnectionStringBuilder.InitialCatalog),
                                            MessageBoxIcon.Error);
                     }
                 }
@@ -762,7 +763,7 @@ namespace TachoPlus.DbConfigLib
                     if (notifyUser)
                     {
                         DbAccessHelper.Notify(TextResources.GetText(6263, "Die Datenbank {0} scheint auf dem Server nicht vorhanden zu sein.{1} Überprüfen sie den Datenbanknamen (der Standarddatenbankname ist db_tplus).",
-                                                  connectionStringBuilder.InitialCatalog, "\n"),
+                                                  saConnectionStringBuilder.InitialCatalog, "\n"),
                                            MessageBoxIcon.Stop);
                     }
                 }
@@ -848,6 +849,7 @@ namespace TachoPlus.DbConfigLib
 
             using (var saSqlConnWrapper = new SqlConnectionWrapper(saConnectionString))
             {
+                saSqlConnWrapper.Connection.InfoMessage += sqlc_InfoMessage;
                 using (SqlCommandWrapper dbWrapperSa = new SqlCommandWrapper(cmd, saSqlConnWrapper.Connection, saSqlConnWrapper.Transaction))
                 {
                     // Auto_Fix can take long on large databases, so the timeout is raised to 300
