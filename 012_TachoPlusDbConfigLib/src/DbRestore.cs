@@ -114,7 +114,8 @@ namespace TachoPlus.DbConfigLib
                 ).ContinueWith(task =>
                 {
                     // ContinueWith runs this step whether the restore finished, failed or was
-                    // cancelled.
+                    // cancelled. A failed or cancelled restore is rethrown here, before the user repair.
+                    task.GetAwaiter().GetResult();
                     if (fixUserTplus)
                     {
                         var dbRepair = new DbRepair(new SqlConnectionStringBuilder(SaConnectionStringBuilder.ConnectionString));
