@@ -124,6 +124,10 @@ namespace TachoPlus.DbConfigLib.DbTdocuments
         private static void FixDbUser(SqlConnection conn, string documentsDatabaseName, string dbUserName)
         {
             string usernameToUse = dbUserName;
+            if (string.IsNullOrEmpty(usernameToUse))
+            {
+                return;
+            }
             string fixDbUserSql = @"
 			    IF (EXISTS (SELECT name
 			    FROM master.dbo.sysdatabases
