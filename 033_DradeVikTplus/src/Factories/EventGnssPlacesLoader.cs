@@ -759,7 +759,7 @@ AS BEGIN
 		, [maps_provinces_id] = temp.provinceId
 		, [maps_cities_id] = temp.cityId 
 		, place_description = 
-			case when len(countryId) > 0 then countryId end +
+			case when len(countryId) > 0 then countryId else '' end +
 			case when len(provinceName) > 0 then ', ' + provinceName  else '' end +
 			case when len(cityName) > 0 then ', ' + cityName else '' end 
 		, distance_to_city = temp.distanceToCity
