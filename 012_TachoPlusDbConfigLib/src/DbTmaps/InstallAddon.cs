@@ -613,8 +613,8 @@ namespace TachoPlus.DbConfigLib.DbTmaps
         /// <summary>
         /// Sends batches of 5 non-empty lines, dropping blank lines and lines starting with "GO".
         /// This only works when each statement fits on one line; a statement across more lines can
-        /// be cut between batches. The first error stops the file and is only logged, with the
-        /// number of the line last read.
+        /// be cut between batches. The first error stops the file and is logged, with the
+        /// number of the line last read, then rethrown so the install fails.
         /// </summary>
         void ProcessLargeScriptFile(RunSql runsql, string filePath, SqlConnection conn)
         {
@@ -657,7 +657,7 @@ namespace TachoPlus.DbConfigLib.DbTmaps
             catch (Exception exc)
             {
                 Log($"Error exec script file {filePath} linenr {linenr} msg: {exc.Message} ");
-
+                throw;
             }
         }
 
