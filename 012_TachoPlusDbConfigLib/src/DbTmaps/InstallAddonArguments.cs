@@ -83,7 +83,10 @@ namespace TachoPlus.DbConfigLib.DbTmaps
 
             args.PathToLogFile = cmdArgs["log"];
 
-            args.ConnectionString = cmdArgs["conn"];
+            if (cmdArgs["conn"] != null && cmdArgs["conn"] != "true")
+            {
+                args.ConnectionString = cmdArgs["conn"];
+            }
 
             if (cmdArgs["integrated"] != null)
             {
