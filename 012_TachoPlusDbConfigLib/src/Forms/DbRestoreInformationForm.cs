@@ -165,6 +165,7 @@ namespace TachoPlus.DbConfigLib.Forms
                     {
                         MessageBoxEx.Show("Das Backupfile ist schreibgeschützt!");
                         Close();
+                        return;
                     }
                 }
             }
@@ -175,7 +176,15 @@ namespace TachoPlus.DbConfigLib.Forms
             }
 
             // This is the current path for the current database we want to restore
-            await GetPathFromCurrentDatabase();
+            try
+            {
+                await GetPathFromCurrentDatabase();
+            }
+            catch (SqlException ex)
+            {
+                MessageBoxEx.Show(this, ex.Message);
+                return;
+            }
 
             label_OriginalPathMDF.Text = DatabaseRestoreInfo.DatabaseOriginalBackupPathMdf;
             label_OriginalPathLDF.Text = DatabaseRestoreInfo.DatabaseOriginalBackupPathLdf;
@@ -247,6 +256,8 @@ namespace TachoPlus.DbConfigLib.Forms
         /// </summary>
         private bool CheckFolderExist(string PathToFile)
         {
+            if (string.IsNullOrWhiteSpace(PathToFile))
+                return false;
             var file = new FileInfo(PathToFile);
             return file.Directory.Exists;
         }
@@ -311,7 +322,7 @@ namespace TachoPlus.DbConfigLib.Forms
             if (!CheckFolderExist(textBox_DestinationPathMDF.Text))
             {
                 errorProvider.SetIconAlignment(textBox_DestinationPathMDF, ErrorIconAlignment.MiddleLeft);
-                errorProvider.SetError(textBox_DestinationPathMDF, string.Format("Path {0} nicht vorhanden !", new DirectoryInfo(textBox_DestinationPathMDF.Text).FullName));
+                errorProvider.SetError(textBox_DestinationPathMDF, string.Format("Path {0} nicht vorhanden !", string.IsNullOrWhiteSpace(textBox_DestinationPathMDF.Text) ? textBox_DestinationPathMDF.Text : new DirectoryInfo(textBox_DestinationPathMDF.Text).FullName));
             }
             else
             {
@@ -323,8 +334,8 @@ namespace TachoPlus.DbConfigLib.Forms
         {
             if (!CheckFolderExist(textBox_DestinationPathLDF.Text))
             {
-                errorProvider.SetIconAlignment(textBox_DestinationPathMDF, ErrorIconAlignment.MiddleLeft);
-                errorProvider.SetError(textBox_DestinationPathLDF, string.Format("Path {0} nicht vorhanden !", new DirectoryInfo(textBox_DestinationPathLDF.Text).FullName));
+                errorProvider.SetIconAlignment(textBox_DestinationPathLDF, ErrorIconAlignment.MiddleLeft);
+                errorProvider.SetError(textBox_DestinationPathLDF, string.Format("Path {0} nicht vorhanden !", string.IsNullOrWhiteSpace(textBox_DestinationPathLDF.Text) ? textBox_DestinationPathLDF.Text : new DirectoryInfo(textBox_DestinationPathLDF.Text).FullName));
             }
             else
             {
@@ -361,7 +372,15 @@ namespace TachoPlus.DbConfigLib.Forms
         /// </summary>
         private async void textBox_Database_Validated(object sender, EventArgs e)
         {
-            await GetPathFromCurrentDatabase();
+            try
+            {
+                await GetPathFromCurrentDatabase();
+            }
+            catch (SqlException ex)
+            {
+                MessageBoxEx.Show(this, ex.Message);
+                return;
+            }
             textBox_DestinationPathMDF.Text = DatabaseRestoreInfo.DatabaseCurrentPathMdf;
             textBox_DestinationPathLDF.Text = DatabaseRestoreInfo.DatabaseCurrentPathLdf;
         }
