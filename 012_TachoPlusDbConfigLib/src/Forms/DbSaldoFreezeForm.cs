@@ -19,6 +19,7 @@ namespace TachoPlus.DbConfigLib.Forms
         DateTime _saldoStart = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
 
         CancellationTokenSource _cancelMaintenance;
+        bool _isRunning;
 
         public DbSaldoFreezeForm()
         {
@@ -98,7 +99,7 @@ namespace TachoPlus.DbConfigLib.Forms
                 if (dbActivitySnapshotSelectorControl1.SelectedDay != null)
                 {
                     dateTimePicker_StartCalc.Value = dbActivitySnapshotSelectorControl1.SelectedDay.Value;
-                    button_apply.Enabled = true;
+                    button_apply.Enabled = !_isRunning;
                 }
                 dbActivitySnapshotSelectorControl1.Enabled = true;
             }
@@ -106,7 +107,7 @@ namespace TachoPlus.DbConfigLib.Forms
             {
                 dbActivitySnapshotSelectorControl1.Enabled = false;
                 groupBox_action.Enabled = true;
-                button_apply.Enabled = true;
+                button_apply.Enabled = !_isRunning;
             }
         }
 
@@ -188,6 +189,10 @@ namespace TachoPlus.DbConfigLib.Forms
             {
                 dateTimePicker_StartCalc.Value = e.Value;
             }
+            if (checkBox_useSnapshotInit.Checked)
+            {
+                button_apply.Enabled = e != null && !_isRunning;
+            }
         }
 
         async void DbSaldoFreezeForm_Load(object sender, EventArgs e)
@@ -214,18 +219,19 @@ namespace TachoPlus.DbConfigLib.Forms
 
         async void button_apply_Click(object sender, EventArgs e)
         {
+            _isRunning = true;
             button_apply.Enabled = false;
             button_end.Text = TextResources.GetText(176, "Abbrechen");
             await RunStartCalculationProcedure();
-            button_apply.Enabled = true;
+            _isRunning = false;
+            button_apply.Enabled = !checkBox_useSnapshotInit.Checked || dbActivitySnapshotSelectorControl1.SelectedDay != null;
             button_end.Text = TextResources.GetText(770, "Beenden");
         }
 
         void button_end_Click(object sender, EventArgs e)
         {
-            // A disabled apply button is read as a running job, so this button then asks to cancel
-            // instead of closing the form.
-            if (button_apply.Enabled == false)
+            // While a job runs, this button asks to cancel instead of closing the form.
+            if (_isRunning)
             {
                 AskAbort();
                 return;
@@ -237,7 +243,7 @@ namespace TachoPlus.DbConfigLib.Forms
         {
             // Closing during a run needs confirmation. Declining keeps the form open. Accepting
             // cancels the token and lets the form close without waiting for the task.
-            if (button_apply.Enabled == false)
+            if (_isRunning)
             {
                 if (!AskAbort())
                 { e.Cancel = true; }
