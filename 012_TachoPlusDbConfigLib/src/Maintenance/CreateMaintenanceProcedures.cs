@@ -83,9 +83,9 @@ namespace TachoPlus.DbConfigLib.Maintenance
 			{
 				connectionString = CustomConfig.DefaultDbConnectionString;
 			}
-			// This connection is not in a using block, so an exception from the query leaves it
-			// open.
-			var connection = new SqlConnection(connectionString);
+			// The connection is in a using block, so it is released even if the query throws.
+			using (var connection = new SqlConnection(connectionString))
+			{
 			connection.Open();
 			using (SqlCommand retrieveVersion = connection.CreateCommand())
 			{
@@ -102,6 +102,7 @@ namespace TachoPlus.DbConfigLib.Maintenance
 				ret = new Version((string)retrieveVersion.ExecuteScalar());
 			}
 			connection.Close();
+			}
 			return ret;
 		}
 
