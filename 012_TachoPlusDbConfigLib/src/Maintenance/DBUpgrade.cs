@@ -60,7 +60,7 @@ namespace TachoPlus.DbConfigLib.Maintenance
             {
                 cmd.CommandText = @"
                      SELECT
-	                    object_name(s.object_id)  as table_name,
+	                    quotename(object_schema_name(s.object_id)) + '.' + quotename(object_name(s.object_id))  as table_name,
 	                    i.name as index_name,
 	                    s.page_count * 8 as size_kb,
 	                    cast(s.avg_fragmentation_in_percent as tinyint) as frag,
@@ -142,10 +142,10 @@ namespace TachoPlus.DbConfigLib.Maintenance
 
         async Task<int> DefragmentIndex(IndexInfo indexInfo, CancellationToken cancellationToken)
         {
-            // Closing brackets are doubled so that names containing ']' stay inside the bracketed
-            // identifier. The table name is not qualified with a schema, so it resolves through
-            // the connection's default schema.
-            var sqlCommand = "ALTER INDEX ["+indexInfo.IndexName.Replace("]", "]]")+"] ON ["+indexInfo.TableName.Replace("]", "]]")+"] ";
+            // Closing brackets are doubled so that index names containing ']' stay inside the bracketed
+            // identifier. The table name is already schema-qualified and quoted by QUOTENAME in the
+            // loading query.
+            var sqlCommand = "ALTER INDEX ["+indexInfo.IndexName.Replace("]", "]]")+"] ON "+indexInfo.TableName+" ";
             if(indexInfo.FragPercent < _rebuildRate)
             {
                 sqlCommand += " REORGANIZE;";
