@@ -163,7 +163,10 @@ namespace TachoPlus.DbConfigLib.Maintenance
                 // The plate is decoded from the identification bytes as UTF-8 and must match the
                 // stored plate exactly, including padding.
                 string plate = Encoding.UTF8.GetString(vehById.EventSource.CurrentIdentification.Identification);
-                eventsToDelete.AddRange(listDuplicates.Where(x => !x.Plate.Equals(plate)).Select(x => x.EventId));
+                if (listDuplicates.Any(x => x.Plate.Equals(plate)))
+                {
+                    eventsToDelete.AddRange(listDuplicates.Where(x => !x.Plate.Equals(plate)).Select(x => x.EventId));
+                }
             }
         }
         private static List<ActuatorDuplicatedEvent> GetFixDuplicateVehicleInEventsList(string connectionString, DateTime? fromDate, IEnumerable<long> driverIds, bool onlyGen2References, bool ignoreDummyVehicle)
