@@ -211,8 +211,8 @@ namespace TachoPlus.DbConfigLib.Maintenance
                             var dayItem = new SnapshotInfo();
                             dayItem.DayDate = sqlRdr.GetDateTime(0);
                             dayItem.StoreDate = sqlRdr.GetDateTime(1);
-                            // GetString throws if comment is NULL in the database.
-                            dayItem.Comment = sqlRdr.GetString(2);
+                            // A NULL comment in the database is read as null.
+                            dayItem.Comment = sqlRdr.IsDBNull(2) ? null : sqlRdr.GetString(2);
 
                             items.Add(dayItem);
                         }
@@ -276,7 +276,7 @@ namespace TachoPlus.DbConfigLib.Maintenance
                             var dayItem = new SnapshotInfo();
                             dayItem.DayDate = sqlRdr.GetDateTime(0);
                             dayItem.StoreDate = sqlRdr.GetDateTime(1);
-                            dayItem.Comment = sqlRdr.GetString(2);
+                            dayItem.Comment = sqlRdr.IsDBNull(2) ? null : sqlRdr.GetString(2);
 
                             items.Add(dayItem);
                         }
