@@ -87,7 +87,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null, -- wait after 10'000 rows deleted (null for no wait)
 	            @delete_upto -- delete rows up to thid date
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;200;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint20_delete_events_base_collected_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -109,7 +108,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;300;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint30_delete_prepare_vu_day_activities_collected_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -131,7 +129,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;310;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint31_delete_vu_day_activities_collected_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -153,7 +150,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;300;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint31b_delete_prepare_vu_day_activity_details_collected_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -178,7 +174,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;320;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint20_delete_events_base_collected_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -200,7 +195,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;400;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint40_delete_references_collected_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -222,7 +216,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;500;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint50_delete_driver_day_activity_details_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -244,7 +237,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;510;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint51_delete_driver_day_activities_upto '
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -266,7 +258,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;520;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint52_delete_driver_week_activities_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -288,7 +279,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;530;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint53_delete_driver_day_messages_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -310,7 +300,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;530;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint53_delete_driver_day_messages_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -332,7 +321,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;530;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint53_delete_driver_day_messages_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -354,7 +342,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;530;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint53_delete_driver_day_messages_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -377,7 +364,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;600;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint60_delete_infri_set_weeks_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
@@ -400,7 +386,6 @@ namespace TachoPlus.DbConfigLib.Maintenance {
 	            null,
 	            @delete_upto
 
-			set @globalrows = @globalrows + @totalrows
             set @msg = 's_maint_custom_online;600;' + convert(nvarchar(12), getdate(), 114) + ';' + cast(@totalrows as nvarchar(40)) + ';expected rows for s_maint71_delete_completed_schedule_item_upto'
             RAISERROR ('%s', 0, 1, @msg) WITH NOWAIT
             WAITFOR DELAY @loop_delay  
