@@ -46,7 +46,7 @@ namespace TachoPlus.DbConfigLib.Maintenance.StoredProcedures
             @validation_dtime datetime = '19000101',
             @validation_state smallint = 16,
             @parse_state smallint = 2, --parsed
-            @data varbinary = null,
+            @data varbinary(max) = null,
             @source_id varchar(30) = null,
             @initial_group bigint = 1,
             @techdata varbinary(200) = null,
