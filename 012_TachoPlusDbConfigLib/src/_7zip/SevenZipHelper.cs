@@ -38,8 +38,10 @@ namespace TachoPlus.DbConfigLib._7zip
                 // early; -y answers yes to overwrite prompts, and -o takes the folder with no
                 // space.
                 pro.Arguments = "x \"" + StripQuotes(sourceArchive) + "\" -y -o" + "\"" + StripQuotes(destination) + "\"";
-                System.Diagnostics.Process x = System.Diagnostics.Process.Start(pro);
-                x.WaitForExit();
+                using (System.Diagnostics.Process x = System.Diagnostics.Process.Start(pro))
+                {
+                    x.WaitForExit();
+                }
                 return true;
             }
             catch (System.Exception Ex)
@@ -85,6 +87,8 @@ namespace TachoPlus.DbConfigLib._7zip
                 using (Stream resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName))
                 {
                     var outputStream = File.Open(writePath, FileMode.CreateNew, FileAccess.Write, FileShare.Read);
+                    try
+                    {
 
 
                     BinaryWriter w = new BinaryWriter(outputStream);
@@ -103,6 +107,13 @@ namespace TachoPlus.DbConfigLib._7zip
                     resourceStream.Close();
                     w.Close();
                     outputStream.Close();
+                    }
+                    catch
+                    {
+                        outputStream.Close();
+                        File.Delete(writePath);
+                        throw;
+                    }
                 }
             }
         }
