@@ -239,7 +239,7 @@ BEGIN
 	Select @Intersects = shape_geometry.STIntersects(@pointAsGeometry) 
 	, @shape = shape_geography 
 	, @shapeOriented  = shape_geography_reoriented
-	FROM [db_tplus_maps].dbo.t_maps_countries countries
+	FROM dbo.t_maps_countries countries
 	WHERE countries.id = @CountryId
 
 	IF (@shape is null)
