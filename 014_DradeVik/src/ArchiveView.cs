@@ -170,9 +170,6 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
     private bool Illustrate(System.Drawing.Graphics graph, object sender)
     {
-        pn_zf.Height = 600000;
-        System.Drawing.Rectangle rectBoundRel = new System.Drawing.Rectangle(pn_zf.Location.X, pn_zf.Location.Y, pn_zf.Size.Width, pn_zf.Size.Height);
-
         GraphDocument graphDoc = null;
 
         if (sender.GetType() !=
@@ -187,6 +184,9 @@ public partial class ArchiveView : System.Windows.Forms.Form
             return false;
         }
         _semaforRefresh = true;
+
+        pn_zf.Height = 600000;
+        System.Drawing.Rectangle rectBoundRel = new System.Drawing.Rectangle(pn_zf.Location.X, pn_zf.Location.Y, pn_zf.Size.Width, pn_zf.Size.Height);
 
         rectBoundRel.X = 5;
         rectBoundRel.Y = 2;
@@ -223,6 +223,7 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
             graphDoc.PageSettings.FooterArea = printHeadFootStripe;
             DrawHeadFoot(graph, graphDoc.PageSettings.FooterArea, stripeWidth, headFootStrings, headFootFont, color);
+            headFootFont.Dispose();
 
             rectBoundRel = graphDoc.PageSettings.BodyArea;
             _illustrator.SetPos(rectBoundRel.Y, rectBoundRel.Width);
@@ -484,6 +485,7 @@ public partial class ArchiveView : System.Windows.Forms.Form
 
         x = stripe.X + stripeWidth - graph.MeasureString(txt[2], font).Width;
         graph.DrawString(txt[2], font, b, x, y);
+        b.Dispose();
 
     }
 
@@ -531,6 +533,11 @@ public partial class ArchiveView : System.Windows.Forms.Form
         }
 
         Illustrate(graph, this);
+
+        if (e == null)
+        {
+            graph.Dispose();
+        }
 
         _cAnfangA = _cAnfang;
         _cEndeA = _cEnde;
@@ -805,6 +812,11 @@ public partial class ArchiveView : System.Windows.Forms.Form
             lb_cursor.Visible = true;
             lb_cursor2.Visible = false;
             lb_cursor3.Visible = false;
+            lb_cursor4.Visible = false;
+            lb_cursor5.Visible = false;
+            lb_cursor6.Visible = false;
+            lb_cursor7.Visible = false;
+            lb_cursor8.Visible = false;
 
             // right button click display context menu
             if (e.Button == MouseButtons.Right)
