@@ -7,7 +7,7 @@ public enum BeepType : uint
     /// <summary>
     /// A simple Beep. If the sound card is not available, the sound is generated using the speaker. 
     /// </summary>
-    Simple = 1,
+    Simple = 0xFFFFFFFF,
     /// <summary>
     /// The Windows Critical Stop sound. Produces the sound specified in the SystemHand sound event. 
     /// </summary>
