@@ -198,9 +198,9 @@ namespace DradeVik.Tplus.Data
                 foreach (DataRow r in ugs.Rows)
                 {
                     var ug = new TachoPlus.SharedControls.DriverGroupItem(r, userGroups, conn);
-                    // Once ok is false, the && stops further AddDriverGroup calls, so groups after
-                    // the first failure are not copied.
-                    ok = ok && ( await DriverGroupSet.AddDriverGroup(destDriverIx, ug.Groupid, connectionString).ConfigureAwait(true)).IsNotNull;
+                    // The add runs first, so every group is still added after an earlier add
+                    // fails.
+                    ok = ( await DriverGroupSet.AddDriverGroup(destDriverIx, ug.Groupid, connectionString).ConfigureAwait(true)).IsNotNull && ok;
                 }
 
                 // A reference driver with no groups gives true with nothing copied.

@@ -220,9 +220,9 @@ namespace  DradeVik.Melrilin.Data{
             foreach (DataRow row in dgs.Rows)
 			{
 				dg = new DriverGroupItem(row);
-				// Because of the short-circuit, once one add fails, the remaining groups are
-				// skipped and never added.
-				result = result && AddDriverGroup(destDriverIx, dg.Groupid).IsNotNull;
+				// The add runs first, so every group is still added after an earlier add
+				// fails.
+				result = AddDriverGroup(destDriverIx, dg.Groupid).IsNotNull && result;
 			}
 
 			return result;
