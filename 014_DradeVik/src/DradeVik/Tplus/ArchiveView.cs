@@ -157,7 +157,7 @@ namespace TachoPlus.Fleet
 				// Walks one day at a time from the clamped start up to the record's LastDateTime,
 				// stopping at dtimeTo; e.g. a record from 3rd to 5th inside a window of 1st to
 				// 10th marks the 3rd, 4th and 5th.
-				while (dateTmp.CompareTo(dtimeFrom) >= 0 && dateTmp.CompareTo(date2) <= 0 && dateTmp.CompareTo(dtimeTo) <= 0)
+				while (dateTmp.CompareTo(dtimeFrom) >= 0 && dateTmp.Date.CompareTo(date2) <= 0 && dateTmp.CompareTo(dtimeTo) <= 0)
 				{
 					DradeVik.Tplus.Archive.DayData dayData;
 					try
@@ -647,7 +647,7 @@ namespace TachoPlus.Fleet
 				DateTime dateTmp = date1;
 				if (dateTmp.CompareTo(dtimeFrom) <= 0 && dateTmp.CompareTo(dtimeTo) <= 0)
 					dateTmp = dtimeFrom;
-				while (dateTmp.CompareTo(dtimeFrom) >= 0 && dateTmp.CompareTo(date2) <= 0 && dateTmp.CompareTo(dtimeTo) <= 0)
+				while (dateTmp.CompareTo(dtimeFrom) >= 0 && dateTmp.Date.CompareTo(date2) <= 0 && dateTmp.CompareTo(dtimeTo) <= 0)
 				{
 					DradeVik.Tplus.Archive.DayData dayData = drawMatrix[ixDriver_v][dateTmp.Date];
 				
