@@ -106,11 +106,12 @@ ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT uk_<xsl:value-of 
   
   <!--foreignKeys -->
   <xsl:template match=""foreignKey"">
-ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')""/>_<xsl:value-of select=""../@name""/>
+    <xsl:variable name=""dup"" select=""count(preceding-sibling::foreignKey[substring-before(@ref, '#') = substring-before(current()/@ref, '#')])""/>
+ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')""/>_<xsl:value-of select=""../@name""/><xsl:if test=""$dup &gt; 0"">_<xsl:value-of select=""$dup + 1""/></xsl:if>
    FOREIGN KEY (<xsl:value-of select=""@src""/>) REFERENCES <xsl:value-of select=""substring-before(@ref, '#')""/>(<xsl:value-of select=""substring-after(@ref, '#')""/>);
   </xsl:template>
   <!-- default values -->
-  <xsl:template match=""//column[@default]"">
+  <xsl:template match=""//column[@default]"" priority=""0"">
  		ALTER TABLE <xsl:value-of select=""../@name""/>
  		 ALTER COLUMN <xsl:value-of select=""@name""/> DEFAULT <xsl:value-of select=""@default""/>;
  		
@@ -122,8 +123,7 @@ ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT fk_<xsl:value-of 
         /// The Oracle create script differs from the SQL Server one in its type map and in how it
         /// names constraints. String maps to VARCHAR(180), Int64 and the counter column map to
         /// NUMBER(38), and DateTime maps to DATE. Any Default attribute on a column is not copied
-        /// into the script. Varchar3 and Varchar100 have no entry in the type map, so a column of
-        /// either type gets no SQL type at all and its column line ends in nothing. Unique and
+        /// into the script. Varchar3 and Varchar100 map to VARCHAR(3) and VARCHAR(100). Unique and
         /// foreign keys are numbered by position() within the list of all keys of that kind in the
         /// document, not by column name. A uk_ or fk_ name therefore changes whenever a key is
         /// added or removed anywhere earlier in the document. Because fk_ names are built from the
@@ -137,6 +137,8 @@ ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT fk_<xsl:value-of 
 <xsl:template name=""db_type"" xmlns:xsl=""http://www.w3.org/1999/XSL/Transform"">
 <xsl:param name=""sys_type"" />
 <xsl:choose>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar3'"">VARCHAR(3)</xsl:when>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar100'"">VARCHAR(100)</xsl:when>
 <xsl:when test=""$sys_type = 'System.Object'"">BLOB</xsl:when>
 <xsl:when test=""$sys_type = 'System.String'"">VARCHAR(180)</xsl:when>
 <xsl:when test=""$sys_type = 'System.Boolean'"">NUMBER(1)</xsl:when>
@@ -218,8 +220,8 @@ ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT
         /// <summary>
         /// In the Access create script, Int32 maps to INTEGER4, Int64 and the counter column map to
         /// LONG, and both String and Byte[] map to TEXT. The last three enum types are written as
-        /// SMALLINT, while the others are written as SHORT. Varchar3 and Varchar100 are missing
-        /// from the type map, so they produce an empty type, and default values are not written.
+        /// SMALLINT, while the others are written as SHORT. Varchar3 and Varchar100 map to
+        /// VARCHAR(3) and VARCHAR(100), and default values are not written.
         /// Unique keys are named uk_ followed by the column name only, without the table name. Two
         /// tables that both put a unique key on a column with the same name will therefore generate
         /// the same constraint name. Unlike the other stylesheets, output uses indent="yes". The
@@ -233,6 +235,8 @@ ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT
 <xsl:template name=""db_type"" xmlns:xsl=""http://www.w3.org/1999/XSL/Transform"">
 <xsl:param name=""sys_type"" />
 <xsl:choose>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar3'"">VARCHAR(3)</xsl:when>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar100'"">VARCHAR(100)</xsl:when>
 <xsl:when test=""$sys_type = 'System.Object'"">IMAGE</xsl:when>
 <xsl:when test=""$sys_type = 'System.String'"">TEXT</xsl:when>
 <xsl:when test=""$sys_type = 'System.Boolean'"">BIT</xsl:when>
@@ -300,7 +304,8 @@ ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT uk_<xsl:value-of 
   
   <!--foreignKeys -->
   <xsl:template match=""foreignKey"">
-ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')""/>_<xsl:value-of select=""../@name""/>
+    <xsl:variable name=""dup"" select=""count(preceding-sibling::foreignKey[substring-before(@ref, '#') = substring-before(current()/@ref, '#')])""/>
+ALTER TABLE <xsl:value-of select=""../@name""/> ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')""/>_<xsl:value-of select=""../@name""/><xsl:if test=""$dup &gt; 0"">_<xsl:value-of select=""$dup + 1""/></xsl:if>
     FOREIGN KEY (<xsl:value-of select=""@src""/>) REFERENCES <xsl:value-of select=""substring-before(@ref, '#')""/>(<xsl:value-of select=""substring-after(@ref, '#')""/>);
   </xsl:template>
   
@@ -379,8 +384,9 @@ ALTER TABLE <xsl:value-of select='../@name' /> ADD CONSTRAINT uk_<xsl:value-of s
 	</xsl:template>
 	<!--foreignKeys -->
 	<xsl:template match='foreignKey'>
+		<xsl:variable name=""dup"" select=""count(preceding-sibling::foreignKey[substring-before(@ref, '#') = substring-before(current()/@ref, '#')])"" />
 ALTER TABLE <xsl:value-of select='../@name' />
-<xsl:text> </xsl:text>ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')"" />_<xsl:value-of select='../@name' />
+<xsl:text> </xsl:text>ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')"" />_<xsl:value-of select='../@name' /><xsl:if test='$dup &gt; 0'>_<xsl:value-of select='$dup + 1' /></xsl:if>
 <xsl:text>  </xsl:text>FOREIGN KEY (<xsl:value-of select='@src' />) REFERENCES <xsl:value-of select=""substring-before(@ref, '#')"" />(<xsl:value-of select=""substring-after(@ref, '#')"" />);
 	</xsl:template>
 </xsl:stylesheet>
@@ -391,7 +397,7 @@ ALTER TABLE <xsl:value-of select='../@name' />
         /// listed, and then re-adds every key in the document. It does not check what already
         /// exists, so the input should list only the new columns and the new keys. Otherwise each
         /// statement fails on an object that is already there. It uses the same type map as the
-        /// Oracle create script, so Varchar3 and Varchar100 again produce no type. Constraint names
+        /// Oracle create script, which covers Varchar3 and Varchar100 as well. Constraint names
         /// are built by position() in the same way as the create script, so they line up with the
         /// create script's names only when the key lists match. Counter tables, primary keys and
         /// default values are never emitted here.
@@ -403,6 +409,8 @@ ALTER TABLE <xsl:value-of select='../@name' />
 <xsl:template name=""db_type"" xmlns:xsl=""http://www.w3.org/1999/XSL/Transform"">
 <xsl:param name=""sys_type"" />
 <xsl:choose>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar3'"">VARCHAR(3)</xsl:when>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar100'"">VARCHAR(100)</xsl:when>
 <xsl:when test=""$sys_type = 'System.Object'"">BLOB</xsl:when>
 <xsl:when test=""$sys_type = 'System.String'"">VARCHAR(180)</xsl:when>
 <xsl:when test=""$sys_type = 'System.Boolean'"">NUMBER(1)</xsl:when>
@@ -474,7 +482,7 @@ ALTER TABLE <xsl:value-of select='../@name' /> ADD CONSTRAINT
         /// The Access upgrade script writes one ALTER TABLE ... ADD statement per column, followed
         /// by every unique key and foreign key. It does not check what is already in the database,
         /// so the input should describe only the additions. The type map is the same as the Access
-        /// create script, with no entries for Varchar3 or Varchar100. Unique keys here are named
+        /// create script, including its entries for Varchar3 and Varchar100. Unique keys here are named
         /// uk_ followed by the table and then the column. That differs from the Access create
         /// script, which uses uk_ followed by the column only, so a key written by one script
         /// cannot be found by the name the other would give it. Counter tables, primary keys and
@@ -487,6 +495,8 @@ ALTER TABLE <xsl:value-of select='../@name' /> ADD CONSTRAINT
 <xsl:template name=""db_type"" xmlns:xsl=""http://www.w3.org/1999/XSL/Transform"">
 <xsl:param name=""sys_type"" />
 <xsl:choose>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar3'"">VARCHAR(3)</xsl:when>
+<xsl:when test=""$sys_type = 'DradeVik.Tplus.Varchar100'"">VARCHAR(100)</xsl:when>
 <xsl:when test=""$sys_type = 'System.Object'"">IMAGE</xsl:when>
 <xsl:when test=""$sys_type = 'System.String'"">TEXT</xsl:when>
 <xsl:when test=""$sys_type = 'System.Boolean'"">BIT</xsl:when>
@@ -545,8 +555,9 @@ ALTER TABLE <xsl:value-of select='../@name' /> ADD CONSTRAINT uk_<xsl:value-of s
 	</xsl:template>
 	<!--foreignKeys -->
 	<xsl:template match='foreignKey'>
+		<xsl:variable name=""dup"" select=""count(preceding-sibling::foreignKey[substring-before(@ref, '#') = substring-before(current()/@ref, '#')])"" />
 ALTER TABLE <xsl:value-of select='../@name' />
-<xsl:text> </xsl:text>ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')"" />_<xsl:value-of select='../@name' />
+<xsl:text> </xsl:text>ADD CONSTRAINT fk_<xsl:value-of select=""substring-before(@ref, '#')"" />_<xsl:value-of select='../@name' /><xsl:if test='$dup &gt; 0'>_<xsl:value-of select='$dup + 1' /></xsl:if>
 <xsl:text> </xsl:text>FOREIGN KEY (<xsl:value-of select='@src' />) REFERENCES <xsl:value-of select=""substring-before(@ref, '#')"" />(<xsl:value-of select=""substring-after(@ref, '#')"" />);
 	</xsl:template>
 </xsl:stylesheet>
