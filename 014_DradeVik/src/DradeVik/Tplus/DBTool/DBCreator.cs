@@ -363,7 +363,7 @@ CREATE DATABASE {0}
 
 				// The catalog name is used only for the "--name" header line of the script. When
 				// Initial Catalog has no value, the Data Source value is used instead.
-				dbName			= connData.Parameters["Initial Catalog"].Value;
+				dbName			= connData.Parameters["Initial Catalog"] != null ? connData.Parameters["Initial Catalog"].Value : null;
 				if(dbName == null)
 					dbName = connData.Parameters["Data Source"].Value;
 			}
@@ -464,12 +464,15 @@ CREATE DATABASE {0}
 				db =  _dbFactory.CreateDatabase(dbInst.Name);
 
 				IDbTransaction		transact	= null;
+				IDbConnection		conn		= null;
 				
 				try
 				{
 					// On SQL Server and Oracle the whole script is sent as one command inside a
 					// transaction that is started on the connection from GetConnection.
-					transact = db.GetConnection().BeginTransaction();
+					conn = db.GetConnection();
+					conn.Open();
+					transact = conn.BeginTransaction();
 
 					DBCommandWrapper	dbCmd		=  db.GetSqlStringCommandWrapper(createDbScript);
 					// The script is recorded a second time here, after the earlier
@@ -485,6 +488,11 @@ CREATE DATABASE {0}
 					if(transact != null && transact.Connection != null)
 						transact.Rollback();
 					throw e;
+				}
+				finally
+				{
+					if(conn != null && conn.State != ConnectionState.Closed)
+						conn.Close();
 				}
 			}
 		}
@@ -1070,6 +1078,9 @@ VALUES (3, 5,'dan', 5,'UN','Übernachtung','Andere Arbeiten:Werkstatt'   ,0,1,0,
 ";
 			// The seed data and the type swap run only on SQL Server and Oracle. On Access this
 			// method does nothing.
+			if(pretend)
+				return;
+
 			if(IsMsSql(dbInst) || IsOracle(dbInst))
 			{
 				Database			db;
