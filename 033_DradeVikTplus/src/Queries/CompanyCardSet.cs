@@ -95,7 +95,7 @@ namespace DradeVik.Tplus.Queries
 				"from v_company_cards_tree a " +
 				"left outer join t_references b on a.ix_identification = b.source_id and b.reftype = 4  " +
 				"where a.is_activ = 1 and a.ix_user = " + userId.ToString() + " and " + cond +
-				"group by a.label, a.name, a.ix_identification, a.number, a.groupid ";
+				" group by a.label, a.name, a.ix_identification, a.number, a.groupid ";
 			DataSet ds1 = new DataSet();
 			using (var cn = new SqlConnectionWrapper(connectionString).Connection)
 			{

@@ -174,7 +174,7 @@ namespace DradeVik.Tplus.Data
 							"\t\t\t\t\t\tfrom v_company_cards_tree a \r\n" + 
 							"\t\t\t\t\t\tleft outer join t_references b on a.ix_identification = b.source_id and b.reftype = 4  \r\n" +
 							"\t\t\t\t\t\twhere a.is_activ = 1 and a.ix_user = " + Credential.UserId + " and " + cond + 
-							"group by a.label, a.name, a.ix_identification, a.number, a.groupid ";			
+							" group by a.label, a.name, a.ix_identification, a.number, a.groupid ";			
 			dataAdapter.SelectCommand = new SqlCommand(sql, DataStoreService.GetInstance().getSqlConnection());
 			dataAdapter.Fill(ds);
 			return ds.Tables[0].Rows;
