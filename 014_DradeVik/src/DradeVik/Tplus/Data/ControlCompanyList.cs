@@ -23,6 +23,7 @@ namespace DradeVik.Tplus.Data
     {
         private EventsCollection _events;
         int _eventPos = 0;
+        bool _downloadSection = false;
         private string _vehiclePlate = "";
 
         internal ControlCompanyList(EntityFilter vehiclesFilter, PrinterStatusDialog2 p)
@@ -36,6 +37,7 @@ namespace DradeVik.Tplus.Data
 
             // Resets the paging position so the next DrawList starts at the first event.
             _eventPos = 0;
+            _downloadSection = false;
 
             this._vehiclePlate = "";
 
@@ -156,7 +158,7 @@ namespace DradeVik.Tplus.Data
 
 
 
-                while (_eventPos < this._events.Count)
+                while (!_downloadSection && _eventPos < this._events.Count)
                 {
 
                     e = this._events.GetEvent(_eventPos);
@@ -205,6 +207,9 @@ namespace DradeVik.Tplus.Data
                     {
                         _eventPos += 1;
                         //Add Page
+                        brBlack.Dispose();
+                        ffBold.Dispose();
+                        ff.Dispose();
                         return true;
                     }
 
@@ -215,13 +220,17 @@ namespace DradeVik.Tplus.Data
                 // Both sections walk the same event list. Company rows are drawn only for subtypes
                 // COM_CompanyChange_In/Out and download rows only for COM_Download, so each loop
                 // skips the other kind.
-                _eventPos = 0;
+                if (!_downloadSection)
+                {
+                    _eventPos = 0;
+                    _downloadSection = true;
+                }
                 _illu.pos.Y += _illu.pos.Height;
                 _illu.pos.Width = w;
 
-                // _eventPos was set to 0 just above, so this heading is drawn every time this
-                // point is reached. That includes a call that resumes a page break inside the
-                // company section.
+                // _eventPos is set to 0 just above when the download section starts, so this
+                // heading is drawn on entering it. That includes a call that resumes a page break
+                // inside the company section.
                 if (_eventPos == 0)
                 {
                     _illu.DrawClipCenter(graph, TextResources.GetText(2365, "Kontroll - Downloads für Fahrzeug", new object[0]) + " " + this._vehiclePlate, ffBold, brBlack, 0, 600);
@@ -254,12 +263,15 @@ namespace DradeVik.Tplus.Data
                     }
                     
                     // _eventPos is shared by both sections. A call resuming after a break here
-                    // starts again in the first loop at this index, so the company heading is
-                    // skipped and any company events at or after it are drawn again.
+                    // skips the first loop through _downloadSection and continues in this loop
+                    // at the following index.
                     if (_illu.pos.Y + 10 * _illu.pos.Height > maxY)
                     {
                         _eventPos += 1;
                         //Add Page
+                        brBlack.Dispose();
+                        ffBold.Dispose();
+                        ff.Dispose();
 
                         return true;
                     }
@@ -273,6 +285,10 @@ namespace DradeVik.Tplus.Data
 
             zf.Y = _illu.pos.Y;
             _eventPos = 0;
+            _downloadSection = false;
+            brBlack.Dispose();
+            ffBold.Dispose();
+            ff.Dispose();
 
             return false;
 
