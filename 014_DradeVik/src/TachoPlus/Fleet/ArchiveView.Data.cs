@@ -400,7 +400,7 @@ namespace TachoPlus.Fleet
 		private static System.Data.DataTable DriversTodoSet(string cond)
 		{
 			string cmd = @"
-				select substring(d.surname,0,30) as label1, substring(d.fname,0,30) as label2, 
+				select substring(d.surname,1,30) as label1, substring(d.fname,1,30) as label2, 
 					a.ix_identification,
 					max(r.lastdtime) as lastevent,
 					min(r.firstdtime) as firstevent,
@@ -429,8 +429,8 @@ namespace TachoPlus.Fleet
 					left outer join t_references r on r.source_id = a.ix_identification and r.reftype = 1 and r.lastdtime > '19700101'
 			" + cond +
 				" group by " + 
-				"	substring(d.surname,0,30), " +
-				"	substring(d.fname,0,30), " +
+				"	substring(d.surname,1,30), " +
+				"	substring(d.fname,1,30), " +
 				"	d.date_end, " +
 				"	a.ix_identification " +
 				" having datediff( day," +

@@ -103,7 +103,7 @@ namespace DradeVik.Tplus.Data {
 			DataSet ds = new DataSet();
 
 			string cmd = @"
-				select substring(d.surname,0,30) as label1, substring(d.fname,0,30) as label2, 
+				select substring(d.surname,1,30) as label1, substring(d.fname,1,30) as label2, 
 					a.ix_identification,
 					max(r.lastdtime) as lastevent,
 					min(r.firstdtime) as firstevent,
@@ -132,8 +132,8 @@ namespace DradeVik.Tplus.Data {
 					left outer join t_references r on r.source_id = a.ix_identification and r.reftype = 1 and r.lastdtime > '19700101'
 			" + cond +
 				" group by " + 
-				"	substring(d.surname,0,30), " +
-				"	substring(d.fname,0,30), " +
+				"	substring(d.surname,1,30), " +
+				"	substring(d.fname,1,30), " +
 				"	d.date_end, " +
 				"	a.ix_identification " +
 				" having datediff( day," +
