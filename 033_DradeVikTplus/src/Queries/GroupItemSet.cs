@@ -48,6 +48,8 @@ namespace DradeVik.Tplus.Queries
 			string groupIds = GetRootGroupsList(userGroups).Trim();
 			if (groupIds == "0")
 				LoadGroupSet(" parent = 0 ", includeInactive, countCondition, userId);
+			else if (groupIds.Length == 0)
+				LoadGroupSet(" 0 = 1 ", includeInactive, countCondition, userId);
 			else
 				LoadGroupSet(String.Format(" ix_group in ({0}) ", groupIds), includeInactive, countCondition, userId);
 		}
@@ -75,8 +77,8 @@ namespace DradeVik.Tplus.Queries
 		private string GetRootGroupsList(long[] userGroups)
 		{
 			string delim = "";
-			// For { 5, 12 } this yields "5,12"; an empty array yields an empty string, which makes
-			// the later "in ()" invalid SQL.
+			// For { 5, 12 } this yields "5,12"; an empty array yields an empty string, for which
+			// the constructor loads no group.
 			foreach (long groupId in userGroups) delim = StringUtils.DelimJoin(delim, groupId.ToString(), ",");
 			return delim;
 		}

@@ -19,6 +19,9 @@ namespace DradeVik.Tplus.Data
             if(groups == "0")
                 LoadGroupSet
                     (" parent = 0 ") ;
+            else if(groups.Length == 0)
+                LoadGroupSet
+                    (" 0 = 1 ") ;
             else
     			LoadGroupSet
                     (String.Format(" ix_group in ({0}) ", groups ));
