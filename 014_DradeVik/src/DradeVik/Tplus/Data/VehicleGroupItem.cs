@@ -74,11 +74,11 @@ namespace DradeVik.Tplus.Data
 		}
 
         /// <summary>
-        /// Looks up a vehicle by ixVehicleGroup, the key of the group link row, not by vehicleid.
+        /// Looks up the vehicle by vehicleid, not by ixVehicleGroup, the key of the group link row.
         /// </summary>
         public Vehicle ReadVehicle()
         {
-			return DataStoreService.GetInstance().RetrieveVehicleByPk(ixVehicleGroup);
+			return DataStoreService.GetInstance().RetrieveVehicleByPk(vehicleid);
         }
 
 		/// <summary>
