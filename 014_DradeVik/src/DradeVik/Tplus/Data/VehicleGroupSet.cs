@@ -181,7 +181,7 @@ namespace DradeVik.Tplus.Data
             foreach (DataRow row in vehicleGroups.Rows)
             {
                 VehicleGroupItem item = new VehicleGroupItem(row);
-                ok = ok && (AddVehicleGroup(destVehicleIx,item.Groupid).IsNotNull);
+                ok = (AddVehicleGroup(destVehicleIx,item.Groupid).IsNotNull) && ok;
             }
             return ok;
         }
