@@ -244,8 +244,8 @@ namespace DradeVik.Tplus.Illustrator
 			_pictosNames.Insert((int) Pictos.PlusKey, "img_PlusKey");
 			_pictosNames.Insert((int) Pictos.TechnicalFault, "img_fault");
 			_pictosNames.Insert((int) Pictos.PlaceEntryA, "img_placeEntryA");
-			_pictosNames.Insert((int) Pictos.PlaceEntryCH, "img_placeEntryA");
-			_pictosNames.Insert((int) Pictos.PlaceEntryD, "img_placeEntryCH");
+			_pictosNames.Insert((int) Pictos.PlaceEntryCH, "img_placeEntryCH");
+			_pictosNames.Insert((int) Pictos.PlaceEntryD, "img_placeEntryD");
 			_pictosNames.Insert((int) Pictos.PlaceEntryE, "img_placeEntryE");
 			_pictosNames.Insert((int) Pictos.PlaceEntryPT, "img_placeEntryCH");
 			_pictosNames.Insert((int) Pictos.PlaceEntryPO, "img_placeEntryCH");
@@ -740,10 +740,10 @@ namespace DradeVik.Tplus.Illustrator
 			// for hit-testing.
 			if (Roules.scheduler.lastDataTime.Date == day)
 			{
-				i = (int) pos.X + (int) (((TimeSpan) (Roules.scheduler.lastDataTime - day)).TotalMinutes
+				int xScheduler = (int) pos.X + (int) (((TimeSpan) (Roules.scheduler.lastDataTime - day)).TotalMinutes
 					/ 1440 * pos.Width);
-				graph.DrawImage(imageList.Images[(int) Pictos.Scheduler], i-6, pos.Y + 15);
-				Roules.scheduler.spot.X = i;
+				graph.DrawImage(imageList.Images[(int) Pictos.Scheduler], xScheduler-6, pos.Y + 15);
+				Roules.scheduler.spot.X = xScheduler;
 				Roules.scheduler.spot.Y = pos.Y + 15;
 			}
 
@@ -1083,6 +1083,12 @@ namespace DradeVik.Tplus.Illustrator
 			_worktime = TimeSpan.Zero;
 			_absencetime = TimeSpan.Zero;
 			TimeSpan _dailyTargetTime = TimeSpan.Zero;
+			// The holiday balance takes its stored start value on the calculation start day,
+			// before that day's absence is taken from it.
+			if (_weekColumns[(int) WeekCol.balanceHoliday_view] != null && day == Roules._startCalculation)
+			{
+				_balanceHoliday = Roules._balanceHoliday;
+			}
 			if (DSupplement != null)
 			{
 				// Extra work time and absence come from the driver supplements. Without them both
@@ -1296,10 +1302,6 @@ namespace DradeVik.Tplus.Illustrator
 				// value. Days before it show no balance.
 				if (day >= Roules._startCalculation)
 				{
-					if (day == Roules._startCalculation)
-					{
-						_balanceHoliday = Roules._balanceHoliday;
-					}
 					wc.TotSet(_balanceHoliday);
 				}
 			}
@@ -1737,11 +1739,16 @@ namespace DradeVik.Tplus.Illustrator
 					// only true if one of them was set).
 					if (isDone)
 					{
+						if (wc == null)
+						{
+							wc = _weekColumns[(int) WeekCol.begin_view];
+						}
 						// The out-of-scope text begins one standard column width right of the end
 						// column's start.
 						int end = wc.X + pos.Location.X + (int)(_columnRelWidth*_relScale);
 						graphObj.DrawString(text1, iFontW, brushForeGround, end, pos.Location.Y);
-						Zeile = pos.Y + iFontW.Height;
+						pos.Y += iFontW.Height;
+						Zeile = pos.Y;
 					}
 				}
 				pos.Y = Zeile;
@@ -1984,8 +1991,8 @@ namespace DradeVik.Tplus.Illustrator
 				wc = _weekColumns[(int) WeekCol.vehicle_view];
 				if (wc != null)
 				{
-					// In report 6 the detail list shows drivers instead of vehicles.
-					if (report == 6)
+					// In reports 5 and 6 the detail list shows drivers instead of vehicles.
+					if (report == 6 || report == 5)
 						graphObj.DrawString(TextResources.GetText(879, "Fahrer"), iFontW,
 						  brushForeGround, wc.X + pos.Location.X, pos.Location.Y);
 					else
@@ -3079,6 +3086,7 @@ namespace DradeVik.Tplus.Illustrator
 				// An infringement that started before this day is prefixed with "....".
 				if (profile.Start == day)
 					text = "...." + profile.ShortText;
+				int fullLength = text.Length;
 
 				// The text is cut until it fits the box minus a 20 px margin. "..." is added when
 				// it was cut.
@@ -3086,13 +3094,14 @@ namespace DradeVik.Tplus.Illustrator
 				{
 					text = text.Substring(0, text.Length-1);
 				}
-				if (text.Length != profile.ShortText.Length)
+				if (text.Length != fullLength)
 					text += "...";
 				if (text.Length < 6)
 				{
-					text = "";
 					if (text.Length > 2)
 						text = profile.Number.ToString();
+					else
+						text = "";
 				}
 				if (profile.Start > day)
 				{
@@ -3115,7 +3124,7 @@ namespace DradeVik.Tplus.Illustrator
 
 					if (profile.ShowDetail)
 					{
-						Zf.DrawImage((Image) _resources.GetObject("img_warning"), x0-15, pos.Y-8, 32, 32);
+						Zf.DrawImage(_resources != null ? (Image) _resources.GetObject("img_warning") : imageList.Images[(int) Pictos.Warning], x0-15, pos.Y-8, 32, 32);
 					}
 					else
 					{
