@@ -106,6 +106,7 @@ namespace DradeVik.Tplus
             //eliminamos las inconsistencias del tipo that the last is equal than roule events!
             //si existen eventos la media de km registrada por estos.
             lastStartKM = lastStartKM.dTime.Date != DateTime.MinValue.Date ? lastStartKM : nextStartKM;
+            nextStartKM = nextStartKM.dTime.Date != DateTime.MinValue.Date ? nextStartKM : lastStartKM;
 
             // Likewise, with no event after the end, the end falls back to the last event before
             // it.
