@@ -99,6 +99,8 @@ namespace DradeVik.Tplus.Print
             }
 
             dlgPrinting.Show();
+            try
+            {
 
             // With neither flag set no query runs, iTotal stays 0 and the method returns false
             // without printing.
@@ -126,9 +128,13 @@ namespace DradeVik.Tplus.Print
             else
                 retVal = false;
 
-            // The status dialog is hidden only on this path; an exception from the query or the
-            // print leaves it visible.
-            dlgPrinting.Hide();
+            }
+            finally
+            {
+                // The status dialog is hidden on every path, including when the query or the
+                // print throws.
+                dlgPrinting.Hide();
+            }
 
             return retVal;
         }
