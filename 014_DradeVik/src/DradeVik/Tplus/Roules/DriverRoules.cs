@@ -62,6 +62,7 @@ namespace DradeVik.Tplus.Roules {
 		public DateTime FirstVuEvent { get { return _firstVuEvent; } }
 
 		public Parameters _parRoulename;
+		private Parameters _lawOverride = Parameters.None;
 		public TimeSpan _parPeriodeBreak;
 		public TimeSpan _parPeriodeBreakW;
 		public TimeSpan _parSmalPause;
@@ -138,8 +139,10 @@ namespace DradeVik.Tplus.Roules {
 				PropItem prop = new PropItem(ix, PropItem.Source.driver);
 				// A law stored on the driver overrides the global setting loaded in the base
 				// constructor. Zero or less keeps the global one.
-				if (prop.Law > 0)
-					_parRoulename = (Parameters)prop.Law;
+				if (prop.Law > 0) {
+					_lawOverride = (Parameters)prop.Law;
+					LoadParameter();
+				}
 			}
 			// The order matters: periods are built from _drive, which fillEvents fills, and
 			// vehicle and driver assignment read the same events afterwards.
@@ -199,6 +202,8 @@ namespace DradeVik.Tplus.Roules {
 			if (idx >= 2)
 				idx = idx + 2;
 			_parRoulename = (Parameters)(idx + 1);
+			if (_lawOverride != Parameters.None)
+				_parRoulename = _lawOverride;
 			_parPeriodeBreak = TimeSpan.Parse(Settings.GetParam("drivePeriodeBreaktime", "8:00"));
 			_parPeriodeBreakW = TimeSpan.Parse(Settings.GetParam("workHours", "8:00"));
 			_parSmalPause = TimeSpan.FromMinutes(15);
@@ -760,11 +765,11 @@ namespace DradeVik.Tplus.Roules {
 					name = cnumber;
 				}
 			}
-			// A vehicle still open at the last event ends at that event's raw timestamp, not
-			// converted to local time.
+			// A vehicle still open at the last event ends at that event's timestamp, converted
+			// to local time.
 			if (period.Name != null)	{
 				period.KmEnde = -1;
-				period.End = endTime;
+				period.End = endTime.ToLocalTime();
 				_vehicles.Add(period);
 			}
 			_vehicles.Sort();
@@ -2021,7 +2026,7 @@ namespace DradeVik.Tplus.Roules {
 					TraficActivity aTest = new TraficActivity();
 					TraficActivity aTest2 = new TraficActivity();
 					_events.SetFilter(EventTypes.NoOperation);
-					_events.MoveFirst(period.Start);
+					_events.MoveFirst(period.Start.ToUniversalTime());
 					Event actEve = _events.GetActual();
 					Event prevEve = _events.GetPrevious();
 					bool teamDrive = true;
@@ -2283,7 +2288,7 @@ namespace DradeVik.Tplus.Roules {
 									workTimeMinute = workTimeMinute + period.Duration;
 									if (workTimeMinute >= _parWorkTimeWeekly) {
 										if (ok == false)
-											maxTime = period.Start + workTimeMinute - _parWorkTimeWeekly;
+											maxTime = period.End + _parWorkTimeWeekly - workTimeMinute;
 										ok = true;
 									}
 									lastPause = period.End;
@@ -2498,12 +2503,12 @@ namespace DradeVik.Tplus.Roules {
 			foreach (TraficActivity period in _timeOverlaps) {
 				if (period.End > day && period.Start < day.AddDays(1)) {
 					TraficActivity p = new TraficActivity();
-					// Clock changes are shown as one-hour marks from the event. Only the start is
+					// Clock changes are shown as one-hour marks from the event. Start and end are
 					// converted to local time.
 					if (period.Start < day.AddDays(1))
 						p.Start = period.Start;
 					p.Start = p.Start.ToLocalTime();
-					p.End = period.Start.AddHours(1);
+					p.End = period.Start.ToLocalTime().AddHours(1);
 					tmp.Add(p);
 				}
 			}
@@ -3168,11 +3173,10 @@ namespace DradeVik.Tplus.Roules {
 						p2.DiskTeam = p2.DiskTeam || period.DiskTeam;
 						p2.EffKm += period.EffKm;
 						p2.InsertedDuration += period.Duration;
-						// Totals are recalculated over the merged span and added again for each
-						// merge.
-						p2.Drive += Duration(TraficActivity.enumActivity.Drive, p2.Start, p2.End);
-						p2.Work += Duration(TraficActivity.enumActivity.Work, p2.Start, p2.End);
-						p2.Pause += Duration(TraficActivity.enumActivity.Paus, p2.Start, p2.End);
+						// Totals are recalculated over the merged span.
+						p2.Drive = Duration(TraficActivity.enumActivity.Drive, p2.Start, p2.End);
+						p2.Work = Duration(TraficActivity.enumActivity.Work, p2.Start, p2.End);
+						p2.Pause = Duration(TraficActivity.enumActivity.Paus, p2.Start, p2.End);
 					}
 				}
 				if (!found) {
@@ -3217,7 +3221,7 @@ namespace DradeVik.Tplus.Roules {
 				else if (v.Length == 2) {
 					// With a negative hour, the minutes take the sign too. Example: "-1:30" gives
 					// minus 1:30.
-					if (Convert.ToInt32(v[0]) < 0 && Convert.ToInt32(v[1]) > 0)
+					if (v[0].Trim().StartsWith("-") && Convert.ToInt32(v[1]) > 0)
 						v[1] = "-" + v[1];
 					t = new TimeSpan(0, Convert.ToInt32(v[0]), Convert.ToInt32(v[1]), 0);
 				}
