@@ -75,7 +75,7 @@ namespace DradeVik.Tplus.Queries
 			{
 				StartDateCalculation = (DateTime)dr["start_calculation"];
 			}
-			if (StartDateCalculation < new DateTime(1990, 1, 1))
+			if (dr["start_calculation"] == DBNull.Value || StartDateCalculation < new DateTime(1990, 1, 1))
 			{
 				StartDateCalculation = new DateTime(to.Year, 1, 1);
 			}

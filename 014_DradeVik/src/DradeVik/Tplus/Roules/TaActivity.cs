@@ -886,7 +886,7 @@ namespace DriverSupplement
             }
             // A missing or very old start date falls back to 1 January of the year of the period
             // end.
-            if (StartDateCalculation < new DateTime(1990, 1, 1))
+            if (row["start_calculation"] == System.DBNull.Value || StartDateCalculation < new DateTime(1990, 1, 1))
             {
                 StartDateCalculation = new DateTime(to.Year, 1, 1);
             }
