@@ -78,8 +78,9 @@ namespace Tplus.Reader
                 collectTime = lastWriteTimeUtc;
             }
 
-            // Compares against local DateTime.Now even though the fallback value is in UTC.
-            if (collectTime > DateTime.Now) collectTime = DateTime.Now;
+            // A UTC value (the write time fallback) is compared with the UTC clock, a file name time with the local one.
+            DateTime now = collectTime.Kind == DateTimeKind.Utc ? DateTime.UtcNow : DateTime.Now;
+            if (collectTime > now) collectTime = now;
 
             return collectTime;
         }

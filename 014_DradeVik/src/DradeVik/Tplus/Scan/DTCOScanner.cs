@@ -25,8 +25,12 @@ namespace DradeVik.Tplus.Scan
 			DateTime fileCollected = ParseFileCollectionDate(fileInfo);
 
 			FileStream fs = new FileStream(pathToFile, FileMode.Open, FileAccess.Read);
-			ReadStream(parser, fs, fileCollected);
-			fs.Close();
+			try {
+				ReadStream(parser, fs, fileCollected);
+			}
+			finally {
+				fs.Close();
+			}
 			}
 
 
@@ -41,7 +45,7 @@ namespace DradeVik.Tplus.Scan
 		/// </summary>
 		public DateTime ParseFileCollectionDate(System.IO.FileInfo fi) {
 
-			DateTime collectTime = DateTime.Now;
+			DateTime collectTime = DateTime.UtcNow;
 			if (!DtParse(fi.Name, @"^C_.+_C([12][0-9][0-9][0-9])([01][0-9])([0-3][0-9])_F[0-9]+_R.+$", "$1$2$3", "yyyyMMdd", ref collectTime)) {
 				// VU Files: --  yymmddhhmm.C1B
 				if (!DtParse(fi.Name, @"^.+([0-9][0-9])([01][0-9])([0-3][0-9])([0-2][0-9])([0-5][0-9])\.C1B$", "$1$2$3$4$5", "yyMMddHHmm", ref collectTime)) {
@@ -49,7 +53,7 @@ namespace DradeVik.Tplus.Scan
 						// most common: c_yyyymmdd_hhmm_xyz
 						if (!DtParse(fi.Name, @"^C_([12][0-9][0-9][0-9])([01][0-9])([0-3][0-9])_([0-2][0-9])([0-5][0-9])_.*$", "$1$2$3$4$5", "yyyyMMddHHmm", ref collectTime)) {
 							//  filename doesn't contain a valid date or time
-							collectTime = DateTime.Now;
+							collectTime = DateTime.UtcNow;
 						}
 					}
 				}
