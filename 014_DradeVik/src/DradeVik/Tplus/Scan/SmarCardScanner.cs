@@ -101,9 +101,13 @@ namespace DradeVik.Tplus.Scan
 
 			InitCardReader();
 			_scardAdapter.OnCardReadStep += progressUpdaterCallback;
-			bool processed = _scardAdapter.ProcessCardIncremental();
-			// The callback is detached so it is not kept on the adapter for later reads.
-			_scardAdapter.OnCardReadStep -= progressUpdaterCallback;
+			bool processed;
+			try {
+				processed = _scardAdapter.ProcessCardIncremental();
+			} finally {
+				// The callback is detached so it is not kept on the adapter for later reads.
+				_scardAdapter.OnCardReadStep -= progressUpdaterCallback;
+			}
 
 			DradeVik.Tplus.Reader.DBAdapter.DBBuffer buffer = _parser.GetDBBuffer();
 
