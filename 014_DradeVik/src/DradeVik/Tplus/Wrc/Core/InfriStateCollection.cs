@@ -15,9 +15,9 @@ namespace DradeVik.Tplus.Wrc.Core
         {
             if ((index > (List.Count - 1)) || (index < 0))
             {
-                // A bad index only shows a message and throws nothing, so callers can't detect the
+                // A bad index throws, so callers can detect the
                 // failed removal.
-                MessageBox.Show("Index out of range");
+                throw new ArgumentOutOfRangeException("index", "Index out of range");
             }
             else
             {

@@ -160,14 +160,14 @@ namespace DradeVik.Tplus.Wrc.Core
         }
 
         /// <summary>
-        /// An out-of-range index shows a message box and leaves the list unchanged. It does not
-        /// throw.
+        /// An out-of-range index throws and leaves the list unchanged, so callers can detect the
+        /// failed removal.
         /// </summary>
         public void Remove(int index)
         {
             if (index > List.Count - 1 || index < 0)
             {
-                System.Windows.Forms.MessageBox.Show("Index out of range");
+                throw new ArgumentOutOfRangeException("index", "Index out of range");
             }
             else
             {
