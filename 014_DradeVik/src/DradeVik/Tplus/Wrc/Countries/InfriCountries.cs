@@ -660,9 +660,9 @@ namespace DradeVik.Tplus.Wrc.Countries
 					//KORREKTUR 06/2007
 					adaptedDailyRest adapted;
 					adapted = AdaptDailyRestInfri(infri);
-					// Unlike Spain, this uses the remaining gap between the adapted base and the
-					// adapted shortfall, not a percentage.
-					TimeSpan exceed_ = TimeSpan.FromHours(adapted.adaptedInfriOver) - adapted.adaptedInfriOverTime;
+					// Unlike Spain, this grades the adapted shortfall in hours, not a
+					// percentage.
+					TimeSpan exceed_ = adapted.adaptedInfriOverTime;
 					// Under 1h, up to and including 2h, and above 2h give the three Italian
 					// ranges.
 					if (exceed_ < TimeSpan.FromHours(1))
@@ -924,12 +924,12 @@ namespace DradeVik.Tplus.Wrc.Countries
 					break;
 				case 15:
 					int missedAmount;
-					// Overtime itself is taken as the missed time here. Up to half an hour costs
+					// The missed time is Over minus Overtime here. Up to half an hour costs
 					// 15, and beyond that 30 is charged per started hour.
-					if (infri.Overtime.TotalHours <= 0.5)
+					if ((infri.Over - infri.Overtime.TotalHours) <= 0.5)
 						missedAmount = 15;
 					else
-						missedAmount = 30 * ((int)(infri.Overtime.TotalHours) + 1);
+						missedAmount = 30 * ((int)(infri.Over - infri.Overtime.TotalHours) + 1);
 					infri.Amount = new InfriAmount(missedAmount, missedAmount, infriKind.noKind);
 					break;
 				case 16:
@@ -1301,17 +1301,17 @@ namespace DradeVik.Tplus.Wrc.Countries
 		{
 			//Ermittelter Amount ist nicht als INFRI zu verstehen, nur als Berechnung
 			if (d <= TimeSpan.FromHours(20))
-				return new InfriAmount(750, 750, infriKind.contravention4);
+				return new InfriAmount(135, 135, infriKind.contravention4);
 			else
-				return new InfriAmount(135, 135, infriKind.contravention5);
+				return new InfriAmount(750, 750, infriKind.contravention5);
 		}
 		public static InfriAmount wr_FranceNational(TimeSpan d, float over)
 		{
 			//Ermittelter Amount ist nicht als INFRI zu verstehen, nur als Berechnung
 			if (d <= TimeSpan.FromHours(20))
-				return new InfriAmount(750, 1500, infriKind.contravention4);
+				return new InfriAmount(135, 750, infriKind.contravention4);
 			else
-				return new InfriAmount(135, 750, infriKind.contravention5);
+				return new InfriAmount(750, 1500, infriKind.contravention5);
 		}
 		public static InfriAmount wr_Belgium(TimeSpan d, float over)
 		{
