@@ -156,22 +156,22 @@ namespace DradeVik.Tplus.controls
             // id selected in the combo is stored.
             dest.Lang = checkBox_Lang.Checked ? 0 : (long) comboBox_Lang.SelectedValue;
             dest.Law = checkBox_Law.Checked ? 0 : (long) comboBox_Law.SelectedValue;
-            dest.Prop0 = checkBox_Prop0.Checked ? 0 : (long) comboBox_Prop0.SelectedValue;
-            dest.Prop1 = checkBox_Prop1.Checked ? 0 : (long) comboBox_Prop1.SelectedValue;
-            dest.Prop2 = checkBox_Prop2.Checked ? 0 : (long) comboBox_Prop2.SelectedValue;
-            dest.Prop3 = checkBox_Prop3.Checked ? 0 : (long) comboBox_Prop3.SelectedValue;
-            dest.Prop4 = checkBox_Prop4.Checked ? 0 : (long) comboBox_Prop4.SelectedValue;
+            dest.Prop0 = checkBox_Prop0.Checked ? 0 : Convert.ToInt64(comboBox_Prop0.SelectedValue);
+            dest.Prop1 = checkBox_Prop1.Checked ? 0 : Convert.ToInt64(comboBox_Prop1.SelectedValue);
+            dest.Prop2 = checkBox_Prop2.Checked ? 0 : Convert.ToInt64(comboBox_Prop2.SelectedValue);
+            dest.Prop3 = checkBox_Prop3.Checked ? 0 : Convert.ToInt64(comboBox_Prop3.SelectedValue);
+            dest.Prop4 = checkBox_Prop4.Checked ? 0 : Convert.ToInt64(comboBox_Prop4.SelectedValue);
         }
 
         public void ParseForm(Driver dest)
         {
             dest.Lang = checkBox_Lang.Checked ? 0 : (long) comboBox_Lang.SelectedValue;
             dest.Law = checkBox_Law.Checked ? 0 : (long) comboBox_Law.SelectedValue;
-            dest.Prop0 = checkBox_Prop0.Checked ? 0 : (long) comboBox_Prop0.SelectedValue;
-            dest.Prop1 = checkBox_Prop1.Checked ? 0 : (long) comboBox_Prop1.SelectedValue;
-            dest.Prop2 = checkBox_Prop2.Checked ? 0 : (long) comboBox_Prop2.SelectedValue;
-            dest.Prop3 = checkBox_Prop3.Checked ? 0 : (long) comboBox_Prop3.SelectedValue;
-            dest.Prop4 = checkBox_Prop4.Checked ? 0 : (long) comboBox_Prop4.SelectedValue;
+            dest.Prop0 = checkBox_Prop0.Checked ? 0 : Convert.ToInt64(comboBox_Prop0.SelectedValue);
+            dest.Prop1 = checkBox_Prop1.Checked ? 0 : Convert.ToInt64(comboBox_Prop1.SelectedValue);
+            dest.Prop2 = checkBox_Prop2.Checked ? 0 : Convert.ToInt64(comboBox_Prop2.SelectedValue);
+            dest.Prop3 = checkBox_Prop3.Checked ? 0 : Convert.ToInt64(comboBox_Prop3.SelectedValue);
+            dest.Prop4 = checkBox_Prop4.Checked ? 0 : Convert.ToInt64(comboBox_Prop4.SelectedValue);
         }
 
         /// <summary>
@@ -180,11 +180,11 @@ namespace DradeVik.Tplus.controls
         /// </summary>
         public void ParseForm(Vehicle dest)
         {
-            dest.Prop0 = checkBox_Prop0.Checked ? 0 : (long) comboBox_Prop0.SelectedValue;
-            dest.Prop1 = checkBox_Prop1.Checked ? 0 : (long) comboBox_Prop1.SelectedValue;
-            dest.Prop2 = checkBox_Prop2.Checked ? 0 : (long) comboBox_Prop2.SelectedValue;
-            dest.Prop3 = checkBox_Prop3.Checked ? 0 : (long) comboBox_Prop3.SelectedValue;
-            dest.Prop4 = checkBox_Prop4.Checked ? 0 : (long) comboBox_Prop4.SelectedValue;
+            dest.Prop0 = checkBox_Prop0.Checked ? 0 : Convert.ToInt64(comboBox_Prop0.SelectedValue);
+            dest.Prop1 = checkBox_Prop1.Checked ? 0 : Convert.ToInt64(comboBox_Prop1.SelectedValue);
+            dest.Prop2 = checkBox_Prop2.Checked ? 0 : Convert.ToInt64(comboBox_Prop2.SelectedValue);
+            dest.Prop3 = checkBox_Prop3.Checked ? 0 : Convert.ToInt64(comboBox_Prop3.SelectedValue);
+            dest.Prop4 = checkBox_Prop4.Checked ? 0 : Convert.ToInt64(comboBox_Prop4.SelectedValue);
         }
 
         //***********************************************************
