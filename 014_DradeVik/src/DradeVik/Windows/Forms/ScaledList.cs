@@ -83,7 +83,9 @@ namespace DradeVik.Windows.Forms {
                 }
                 graph.DrawString(val, font, color, rect, stringFormat);
 				// The measured height lets callers grow the row to fit text that wraps.
-				return (int)graph.MeasureString(val, font, rect.Size, stringFormat).Height;
+				int measured = (int)graph.MeasureString(val, font, rect.Size, stringFormat).Height;
+				stringFormat.Dispose();
+				return measured;
             }
 			internal void TotAdd(int tot)
 			{
@@ -151,12 +153,17 @@ namespace DradeVik.Windows.Forms {
             // Font size is 10 times the scale, capped at _maxfont.
             float siz = (_scale * 10);
             if (siz > _maxfont) siz = _maxfont;
-            _font = new Font(_font.Name, siz, FontStyle.Bold);
+            Font previous = _font;
+            _font = new Font(previous.Name, siz, FontStyle.Bold);
+            if (previous == _ownedFont) previous.Dispose();
             _rowHeigh = (int)(_font.GetHeight()* _headerLines);
             _curHeight = 0;
             foreach (Column c in _row)
                 _curHeight = Math.Max(_curHeight, c.Draw(_graph, _posX, _posY, _scale, _font, _color, c.Header, _rowHeigh)); 
-            _font = new Font(_font, FontStyle.Regular);
+            Font headerFont = _font;
+            _font = new Font(headerFont, FontStyle.Regular);
+            headerFont.Dispose();
+            _ownedFont = _font;
             _rowHeigh = (int)(_font.GetHeight() * _rowLines);
             // The first data row is shaded.
             _bg = true; 
@@ -173,7 +180,7 @@ namespace DradeVik.Windows.Forms {
             if (_zebra != null && _bg)
                 _graph.FillRectangle(_zebra,_posX,_posY, _width, _rowHeigh);
             else
-                _graph.FillRectangle(new SolidBrush(System.Drawing.Color.White),_posX, _posY, _width, _rowHeigh); 
+                _graph.FillRectangle(Brushes.White,_posX, _posY, _width, _rowHeigh); 
             // Shading alternates on every row that is drawn.
             _bg = !_bg;
 			return true;
@@ -202,6 +209,7 @@ namespace DradeVik.Windows.Forms {
         private float _scale = 1.0F;
         private bool _bg = true;
         private List<Column> _row = new List<Column>();
+        private Font _ownedFont;
 
 		/// <summary>
 		/// tipografia usada al dibujar la linea completa
