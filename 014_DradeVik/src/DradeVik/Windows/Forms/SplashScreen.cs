@@ -100,7 +100,7 @@ namespace DradeVik.Windows.Forms
 
         private void SplashScreen_Load(object sender, EventArgs e)
         {
-            this.Opacity = 1;
+            this.Opacity = 0;
             // Fade steps run every 100 ms.
             timer_fade.Interval = 100;
             timer_fade.Start();
@@ -145,6 +145,7 @@ namespace DradeVik.Windows.Forms
         {
             _exceptionHandler = new System.Threading.ThreadExceptionEventHandler(
                 OnThreadException);
+            Application.ThreadException += _exceptionHandler;
         }
 
         /// <summary>
