@@ -384,14 +384,14 @@ namespace DradeVik.Windows.Forms
 				ListViewItem selectedItem = ((ListView)sender).SelectedItems[0];
 				int IxSubitem = -1;
 
-				// The ranges follow the column widths: 225+1..225+65 = 226..290 is the first
-				// rights column, 291..355 the second, 356..420 the third. Fixed pixels assume no
+				// The ranges follow the column widths: 225..225+64 = 225..289 is the first
+				// rights column, 290..354 the second, 355..419 the third. Fixed pixels assume no
 				// horizontal scrolling; clicks on the group name give -1.
-				if(e.X >= 356 && e.X <= 420)
+				if(e.X >= 355 && e.X <= 419)
 					IxSubitem = 3;
-				else if(e.X >= 291 && e.X <= 355)
+				else if(e.X >= 290 && e.X <= 354)
 					IxSubitem = 2;
-				else if(e.X >= 226 && e.X <= 290)
+				else if(e.X >= 225 && e.X <= 289)
 					IxSubitem = 1;
 					
 				lsv_permissions_checkBoxChanged(selectedItem, IxSubitem);
