@@ -45,12 +45,18 @@ public class EventComparer : IComparer
                 }
                 else
                 {
+                    if (x.EventSubType.Equals(EventSubtypesLO.LockInValidityStart) && (y.EventSubType.Equals(EventSubtypesE.LockInValidityStart) || y.EventSubType.Equals(EventSubtypesF.LockInValidityStart)))
+                        return -1;
+
+                    if (x.EventSubType.Equals(EventSubtypesLO.LockInValidityEnd) && (y.EventSubType.Equals(EventSubtypesE.LockInValidityEnd) || y.EventSubType.Equals(EventSubtypesF.LockInValidityEnd)))
+                        return -1;
+
                     if (x.EventSubType.Equals(EventSubtypesE.LockInValidityStart) || x.EventSubType.Equals(EventSubtypesF.LockInValidityStart))
                     {
                         if (y.EventSubType.Equals(EventSubtypesLO.LockInValidityStart))
                             return 1;
                         else
-                            return -1;
+                            return erg;
                     }
 
                     if (x.EventSubType.Equals(EventSubtypesE.LockInValidityEnd) || x.EventSubType.Equals(EventSubtypesF.LockInValidityEnd))
@@ -58,7 +64,7 @@ public class EventComparer : IComparer
                         if (y.EventSubType.Equals(EventSubtypesLO.LockInValidityEnd))
                             return 1;
                         else
-                            return -1;
+                            return erg;
                     }
                 }
             }
