@@ -188,6 +188,10 @@ namespace Plus
 					{
 						MessageBox.Show(TextResources.GetText(1674, "Kein Zugriff auf das Tachoplus-Installationsverzeichnis möglich"), "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					}
+					catch (UnauthorizedAccessException)
+					{
+						MessageBox.Show(TextResources.GetText(1674, "Kein Zugriff auf das Tachoplus-Installationsverzeichnis möglich"), "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
 				}
 			}
 			else
@@ -468,9 +472,8 @@ namespace Plus
             catch (Exception ex)
             {
                 log.Error("BackupThread Error: {0}", ex.Message);
-                throw ex;
             }
-            // Reached only when no exception was thrown.
+            // Reached after the backup, whether or not it succeeded.
             _backupRuns = false;
         }
 
