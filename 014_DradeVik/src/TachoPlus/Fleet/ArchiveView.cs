@@ -269,12 +269,15 @@ namespace TachoPlus.Fleet
 			// This branch applies only when the view is hosted inside StartupForm as its MDI
 			// parent. In that case the border and own toolbar are dropped and the form is pinned
 			// to the parent's top-left corner.
-			if (this.MdiParent != null && this.MdiParent.GetType() == typeof(StartupForm))
+			this.Load += delegate
 			{
-				this.FormBorderStyle = FormBorderStyle.None;
-				_toolBar.Visible = false;
-				this.Location = new Point(0, 0);
-			}
+				if (this.MdiParent != null && this.MdiParent.GetType() == typeof(StartupForm))
+				{
+					this.FormBorderStyle = FormBorderStyle.None;
+					_toolBar.Visible = false;
+					this.Location = new Point(0, 0);
+				}
+			};
 
 			// Alpha 100 out of 255 makes the cursor labels partly transparent, so the chart
 			// underneath stays visible.
