@@ -328,7 +328,7 @@ namespace TachoPlus.Fleet
 				File.Delete(configFileName);
 
 			}
-			catch(IOException) 
+			catch(Exception x) when (x is IOException || x is UnauthorizedAccessException) 
 			{
 				string message = TextResources.GetText(1372,
 					"Datei \"{0}\" kann nicht gespeichert werden!",
@@ -384,7 +384,7 @@ namespace TachoPlus.Fleet
 					SaveToRegistry();
 				}
 
-				Persist();
+				PersistToDb();
 			}
 			// egal was passiert ==> öffnen
 			finally 

@@ -383,7 +383,7 @@ namespace TachoPlus.Personal
 				File.Delete ( _dataFileName );
 				File.Delete ( _cfgFileName );
 			}
-			catch(System.IO.IOException)
+			catch(System.Exception x) when (x is System.IO.IOException || x is System.UnauthorizedAccessException)
 			{
 				// A failure to create the subfolder is rethrown as IOException, so it also ends up
 				// here.
