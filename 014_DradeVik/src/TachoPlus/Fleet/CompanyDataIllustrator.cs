@@ -37,10 +37,12 @@ namespace TachoPlus.Fleet {
 			Font f = new Font(fam, 18, FontStyle.Bold);
 
 			graph.DrawString("Unternehmenskarte", f, brush, difX+=5, difY+=10);
+			f.Dispose();
 			f = new Font(fam, 11, FontStyle.Bold);
 			graph.DrawString("ID:", f, brush, difX+=5, difY+=40);
 			graph.DrawString("Firma:", f, brush, difX, difY+=20);
 			graph.DrawString("Heruntergeladen:", f, brush, difX, difY+=20);
+			f.Dispose();
 			f = new Font(fam, 10, FontStyle.Regular);
 			difX+=140;
 			// Moves back up to the "ID:" row so each value lines up with its label.
@@ -58,6 +60,7 @@ namespace TachoPlus.Fleet {
 			if(date!=null && !date.Equals("")) {
 				graph.DrawString(date, f, brush, difX, difY);
 			}
+			f.Dispose();
 			drawingArea.X = difX;
 			drawingArea.Y = difY;
 			// Always returns true. The end position is handed back through drawingArea.

@@ -35,10 +35,12 @@ namespace TachoPlus.Personal.Reporting
 			y += 10;
 			Font f = new Font(fam, 18f, FontStyle.Bold);
 			graph.DrawString("Unternehmenskarte", f, brush, (float)(x += 5), (float)(y += 10));
+			f.Dispose();
 			f = new Font(fam, 11f, FontStyle.Bold);
 			graph.DrawString("ID:", f, brush, (float)(x += 5), (float)(y += 40));
 			graph.DrawString("Firma:", f, brush, (float)x, (float)(y += 20));
 			graph.DrawString("Heruntergeladen:", f, brush, (float)x, (float)(y += 20));
+			f.Dispose();
 			f = new Font(fam, 10f, FontStyle.Regular);
 			x += 140;
 			y -= 40;
@@ -56,6 +58,7 @@ namespace TachoPlus.Personal.Reporting
 			{
 				graph.DrawString(dwnldDate, f, brush, (float)x, (float)y);
 			}
+			f.Dispose();
 			drawingArea.X = x;
 			drawingArea.Y = y;
 			return true;
