@@ -145,7 +145,7 @@ namespace TachoPlus.Fleet
 			for(int i=0;i<externals.Count;i++)
 			{
 				// first clean multiple entries of main menu
-				if(((Externals.ExternalProg)externals[i]).Type == Externals.MenuType.MAIN_MENU)
+				if(((Externals.ExternalProg)externals[i]).Type == Externals.MenuType.MAIN_MENU && ((Externals.ExternalProg)externals[i]).Valid)
 				{
 					if(!exists_main_menu)
 						exists_main_menu = true;
@@ -205,9 +205,13 @@ namespace TachoPlus.Fleet
 				this.UpdateConfigFile();
 				Externals.ExternalsNeedUpdate = true;
 			}
-			catch
+			catch(ArgumentOutOfRangeException)
 			{
 				MessageBox.Show(TextResources.GetText(2476, "Bitte wählen Sie erst einen Eintrag aus der Liste."), "TachoPlus");
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(ex.Message, "TachoPlus");
 			}
 		}
 
