@@ -494,15 +494,13 @@ namespace TachoPlus.Fleet
                 // drivers checked gives 5 keys.
                 driverIndexes = new long[items.Count-1];
 
-                enu.MoveNext();
                 int i = 1;
 
-                do
+                while (enu.MoveNext() && enu.Current != null)
                 {
                     driverIndexes[i - 1] = ((EntityFilter)enu.Current).Key;
                     i++;
                 }
-                while (enu.MoveNext() && enu.Current != null);
             }
             else 
             {
