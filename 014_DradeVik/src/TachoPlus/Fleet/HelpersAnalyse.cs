@@ -100,10 +100,9 @@ namespace TachoPlus.Fleet {
 						events.Remove();
 					} else {
 						if(events.GetActual().EventType==EventTypes.DriverCard) {
-							// Matches a UTC time of exactly midnight through the current culture's
-							// default DateTime string. This depends on that format ending in
-							// HH:mm:ss.
-							if(events.GetActual().DateTime.ToString().EndsWith("00:00:00")) {
+							// Matches a UTC time of exactly midnight through an invariant
+							// HH:mm:ss string of the entry's time.
+							if(events.GetActual().DateTime.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture).EndsWith("00:00:00")) {
 							if(	events.GetActual().EventSubType == EventSubtypes.noCardDriverCardIn ||
 								events.GetActual().EventSubType == EventSubtypes.noCardDriverCardOut ||
 								events.GetActual().EventSubType == EventSubtypes.noCardWrongDriverCardIn ||

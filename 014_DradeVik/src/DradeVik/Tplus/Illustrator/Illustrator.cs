@@ -3858,7 +3858,7 @@ namespace DradeVik.Tplus.Illustrator
 									_event.EventSubType == EventSubtypes.ManualPause || 
 									_event.EventSubType == EventSubtypes.ManualStandby)
 								{
-									if (_event.DateTime.ToString().EndsWith("00:00:00"))
+									if (_event.DateTime.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture).EndsWith("00:00:00"))
 									{
 										break;
 									}
