@@ -65,7 +65,7 @@ using DradeVik.Tplus;
 			label_proxy.Text = DradeVik.Resources.TextResources.GetText(1576, "Proxy");
 			checkBox_proxyBypass.Text = DradeVik.Resources.TextResources.GetText(1974, "Bei lokalen Adressen umgehen");
 			label_host.Text = DradeVik.Resources.TextResources.GetText(1975, "SMTP Server");
-			label_def_Port.Text = "Port (Standard=25)";
+			label_def_Port.Text = DradeVik.Resources.TextResources.GetText(1982, "Port (Standard=25)");
 			label_recipients.Text = DradeVik.Resources.TextResources.GetText(1976, "Empfängeradressen");
 			button_newRecipient.Text = DradeVik.Resources.TextResources.GetText(1977, "Neu");
 			// Index 0 is menuItem2 and index 1 is menuItem3, as set by the AddRange order in
@@ -559,10 +559,10 @@ using DradeVik.Tplus;
 			catch
 			{
 			}
-			// Before the default is removed, the mark moves to the first item.
-			if (listView_recipients.Items[index].Tag != null && listView_recipients.Items[index].Tag.Equals("default") && listView_recipients.Items.Count > 0)
+			// Before the default is removed, the mark moves to the first remaining item.
+			if (listView_recipients.Items[index].Tag != null && listView_recipients.Items[index].Tag.Equals("default") && listView_recipients.Items.Count > 1)
 			{
-				listView_recipients.Items[0].Selected = true;
+				listView_recipients.Items[index == 0 ? 1 : 0].Selected = true;
 				menuItem2_Click(sender, new System.EventArgs());				
 			}
 			listView_recipients.Items.Remove(listView_recipients.Items[index]);
