@@ -512,6 +512,7 @@ using Scripting;
                     catch
                     {
                         this.progress_status.Increment(1);
+                        _errorFiles.Add(this._stickFiles[i]);
                         continue;
                     }
                     if (driverString.StartsWith("? ")) //indicates illegal ANSII chars, strip "? " in front
@@ -556,6 +557,7 @@ using Scripting;
             while(driverFilesEnumerator.MoveNext())
             {
                 DictionaryEntry entry = (DictionaryEntry)driverFilesEnumerator.Current;
+                string target = null;
                 try
                 {
                     string[] values = ((string)entry.Value).Split(";".ToCharArray());
@@ -575,7 +577,8 @@ using Scripting;
                                            + " von "
                                            + maxValue;
                         Application.DoEvents();
-                        fso.MoveFile((string)entry.Key, this._driverDir + "\\" + driverDir + "\\" + fileName);
+                        target = this._driverDir + "\\" + driverDir + "\\" + fileName;
+                        fso.MoveFile((string)entry.Key, target);
                         protocol += (string)entry.Key + " --> " 
                                     + TextResources.GetText(1878, "erfolgreich übertragen und gelöscht")
                                     + "\n";
@@ -598,9 +601,9 @@ using Scripting;
                 catch
                 {
                     this._existFiles.Add(entry.Key);
-                    // With delete checked the source is removed even though the transfer failed,
-                    // for example when the archive already holds that file.
-                    if(this.checkBox_deleteKey.Checked == true)
+                    // With delete checked a file the archive already holds is removed from the key;
+                    // after any other failure it stays there.
+                    if (target != null && System.IO.File.Exists(target))
                     {
                         try
                         {
@@ -621,6 +624,7 @@ using Scripting;
             while(vehicleFilesEnumerator.MoveNext())
             {
                 DictionaryEntry entry = (DictionaryEntry)vehicleFilesEnumerator.Current;
+                string target = null;
                 try
                 {
                     string[] values = ((string)entry.Value).Split(";".ToCharArray());
@@ -647,7 +651,8 @@ using Scripting;
                                            + " von "
                                            + maxValue;
                         Application.DoEvents();
-                        fso.MoveFile((string)entry.Key, _vehicleDir + "\\" + vehicleDir + "\\" + fileName);
+                        target = _vehicleDir + "\\" + vehicleDir + "\\" + fileName;
+                        fso.MoveFile((string)entry.Key, target);
                         protocol += (string)entry.Key + " --> " 
                                     + TextResources.GetText(1878, "erfolgreich übertragen und gelöscht")
                                     + "\n";
@@ -670,7 +675,7 @@ using Scripting;
                 catch
                 {
                     this._existFiles.Add(entry.Key);
-                    if(this.checkBox_deleteKey.Checked == true)
+                    if (target != null && System.IO.File.Exists(target))
                     {
                         try
                         {
