@@ -138,7 +138,7 @@ namespace TachoPlus.Fleet
 
                 // A DT input record followed by a logout measures to the record two places ahead,
                 // stepping over the logout.
-                if (dsc.DTInputFlag && ((DSCDataset)_list[cnt + 1]).DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Abmeldung))
+                if (dsc.DTInputFlag && cnt + 2 < _list.Count && ((DSCDataset)_list[cnt + 1]).DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Abmeldung))
                 {
                     dsc.Duration = GetTimeSpan(dsc, (DSCDataset)_list[cnt + 2]);
                     _list[cnt] = dsc;
@@ -313,10 +313,10 @@ namespace TachoPlus.Fleet
 
                 if (
                     (currEvent.Duration.Equals("00000")) &&
-                    (currEvent.DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Arbeitszeit)) ||
+                    ((currEvent.DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Arbeitszeit)) ||
                     (currEvent.DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Lenkzeit)) ||
                     (currEvent.DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Pause)) ||
-                    (currEvent.DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Standby)))
+                    (currEvent.DSCEventSubType.Equals(DSCDataset.DSCEvSubTypes.Standby))))
                 {
                     // Near the end of the list the index lookups throw, and the duration is then
                     // left unchanged.
@@ -424,7 +424,7 @@ namespace TachoPlus.Fleet
                 {
                     int totalDuration = Int32.Parse(evPrev.Duration) +
                         Int32.Parse(evCurr.Duration);
-                    ((DSCDataset)_list[cnt]).Duration = totalDuration.ToString();
+                    ((DSCDataset)_list[cnt]).Duration = totalDuration == 0 ? "00000" : totalDuration.ToString();
                     _list.Remove((DSCDataset)_list[cnt - 1]);
                     // Stepping back compares the merged record with the one that follows it, so
                     // runs of three or more collapse into one.
