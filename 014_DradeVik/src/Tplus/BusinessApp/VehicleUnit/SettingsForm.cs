@@ -647,7 +647,7 @@ namespace TachoPlus.Fleet
 			//
 			this.checkButton_overTimeSaldo_view3.Appearance = System.Windows.Forms.Appearance.Button;
 			this.checkButton_overTimeSaldo_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.checkButton_overTimeSaldo_view3.Location = new System.Drawing.Point(7, 380);
+			this.checkButton_overTimeSaldo_view3.Location = new System.Drawing.Point(7, 400);
 			this.checkButton_overTimeSaldo_view3.Name = "checkButton_overTimeSaldo_view3";
 			this.checkButton_overTimeSaldo_view3.Size = new System.Drawing.Size(132, 19);
 			this.checkButton_overTimeSaldo_view3.TabIndex = 18;
@@ -657,7 +657,7 @@ namespace TachoPlus.Fleet
 			//
 			this.checkButton_overTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
 			this.checkButton_overTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.checkButton_overTime_view3.Location = new System.Drawing.Point(7, 360);
+			this.checkButton_overTime_view3.Location = new System.Drawing.Point(7, 380);
 			this.checkButton_overTime_view3.Name = "checkButton_overTime_view3";
 			this.checkButton_overTime_view3.Size = new System.Drawing.Size(132, 19);
 			this.checkButton_overTime_view3.TabIndex = 17;
@@ -667,7 +667,7 @@ namespace TachoPlus.Fleet
 			//
 			this.checkButton_shouldTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
 			this.checkButton_shouldTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.checkButton_shouldTime_view3.Location = new System.Drawing.Point(7, 340);
+			this.checkButton_shouldTime_view3.Location = new System.Drawing.Point(7, 360);
 			this.checkButton_shouldTime_view3.Name = "checkButton_shouldTime_view3";
 			this.checkButton_shouldTime_view3.Size = new System.Drawing.Size(132, 19);
 			this.checkButton_shouldTime_view3.TabIndex = 16;
@@ -677,7 +677,7 @@ namespace TachoPlus.Fleet
 			//
 			this.checkButton_relevantSoldTime_view3.Appearance = System.Windows.Forms.Appearance.Button;
 			this.checkButton_relevantSoldTime_view3.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.checkButton_relevantSoldTime_view3.Location = new System.Drawing.Point(7, 320);
+			this.checkButton_relevantSoldTime_view3.Location = new System.Drawing.Point(7, 340);
 			this.checkButton_relevantSoldTime_view3.Name = "checkButton_relevantSoldTime_view3";
 			this.checkButton_relevantSoldTime_view3.Size = new System.Drawing.Size(132, 19);
 			this.checkButton_relevantSoldTime_view3.TabIndex = 15;
