@@ -86,7 +86,7 @@ namespace Tplus.ZipUtils
                     
                     if (fileName != String.Empty)
                     {
-                        using (FileStream streamWriter = File.Create(GetEntryTargetPath(destPath, entry.Name)))
+                        using (FileStream streamWriter = File.Create(GetEntryTargetPath(destPath ?? "", entry.Name)))
                         {
                             int size = 2048;
                             byte[] data = new byte[2048];
