@@ -168,6 +168,8 @@ public class TransFile
             return false;
         }
 
+        try
+        {
         // switch encryption keys
         if (filepath.ToLower().EndsWith(".dse"))
             this._ctx = SwitchKey(KeySort.DSE);
@@ -227,11 +229,14 @@ public class TransFile
         }
 
         // write the reference data (serial number)
-        byte[] c = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (byte[])ScanData.ReferenceData.Data, DradeVik.Crypto.StreamCipher.ENCRYPT);
+        byte[] c = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (this.referenceData != null) ? this.referenceData : (byte[])ScanData.ReferenceData.Data, DradeVik.Crypto.StreamCipher.ENCRYPT);
 
         f.Write(c, 0, c.Length);
-
-        f.Close();
+        }
+        finally
+        {
+            f.Close();
+        }
         return true;
     }
 
@@ -251,8 +256,9 @@ public class TransFile
             f = new System.IO.FileStream(filepath, System.IO.FileMode.Create);
 
             if ((referenceData == null) && (ScanData.ReferenceData != null))
-            {
                 referenceData = (byte[]) ScanData.ReferenceData.Data;
+            if (referenceData != null)
+            {
                 f.Write(referenceData, 0, referenceData.Length);
                 success = true;
             }
@@ -381,6 +387,7 @@ public class TransFile
         }
         if (r != 6)
         {
+            f.Close();
             throw new UnknownDataFormat();
         }
 
@@ -391,6 +398,8 @@ public class TransFile
             && (buf[3] == this.header[3])
         )
         {
+            try
+            {
             // read correction events
             for (count = buf[5] + (buf[4] << 8), r = 0; r < count; r++)
             {
@@ -410,10 +419,17 @@ public class TransFile
 
             b = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (byte[])a, DradeVik.Crypto.StreamCipher.DECRYPT);
             tmp.Write(b, 0, b.Length);
+            tmp.Position = 0;
 
             f.Close();
 
             f = tmp;
+            }
+            catch (Exception)
+            {
+                f.Close();
+                throw;
+            }
         }
         else
             f.Position = 0; // reset stream to first position; there are no correction events
