@@ -95,9 +95,9 @@ public class VFUList : System.Windows.Forms.Form
 			DateTime function = _events[i].DateTime;
 		
 
-			// A day matches when the first ten characters of both culture-formatted timestamps
+			// A day matches when the calendar dates of both timestamps
 			// agree. Only Login subtypes are kept.
-			if (function.ToString().StartsWith(date.ToString().Substring(0,10)))
+			if (function.Date == date.Date)
 			{
 				if(_events[i].EventSubType == EventSubtypes.Login)
 				{
@@ -113,8 +113,8 @@ public class VFUList : System.Windows.Forms.Form
 
 			// The Event travels in Tag so button_setFollow_Click can hand it to FlagsChanged.
 			login_item.Tag = this._logins[i];
-			// Hour and minute are not padded, so 8:05 is shown as "8:5".
-			login_item.Text = ((Event)this._logins[i]).DateTime.Hour.ToString() + ":" +((Event)this._logins[i]).DateTime.Minute.ToString();
+			// Hour is not padded; minute is padded to two digits, so 8:05 is shown as "8:05".
+			login_item.Text = ((Event)this._logins[i]).DateTime.Hour.ToString() + ":" +((Event)this._logins[i]).DateTime.Minute.ToString("00");
 			// The first two characters of MatricStr are dropped. A shorter string throws.
 			login_item.SubItems.Add(((Event)this._logins[i]).EventSource.MatricStr.Substring(2).Trim());
 			list.Items.Add(login_item);
@@ -160,7 +160,7 @@ public class VFUList : System.Windows.Forms.Form
 		else
 		{
 			// Subscribers run before DialogResult closes the dialog.
-			OnFlagsChanged((Event)this.listView_logins.FocusedItem.Tag);
+			OnFlagsChanged((Event)this.listView_logins.SelectedItems[0].Tag);
 			this.DialogResult = DialogResult.OK;
 		}
 	}
