@@ -36,6 +36,8 @@ public partial class ArchiveView : System.Windows.Forms.Form
     private void UpdateDriverVehicleFilter()
     {
         _lockDisplay++;
+        try
+        {
         string textFilter = _comboBox_Filter.Text;
 
         if (_filterGrp == null)
@@ -115,7 +117,12 @@ public partial class ArchiveView : System.Windows.Forms.Form
             if (textFilter != null)
                 _comboBox_Filter.Text = textFilter;
         }
-        _lockDisplay--;
+        }
+        finally
+        {
+            // Released also when a filter query throws, so Display still runs afterwards.
+            _lockDisplay--;
+        }
     }
 
 

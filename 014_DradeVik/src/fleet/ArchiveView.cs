@@ -227,11 +227,17 @@ namespace TachoPlus.Fleet
 				bt_DateM.Enabled=true;
 			}
 
-			LoadData(load);
-			pn_zf.Focus();
-			// The lock is only released after LoadData; an exception there leaves it set and
-			// further Display calls do nothing.
-			_lockDisplay=0;
+			try
+			{
+				LoadData(load);
+				pn_zf.Focus();
+			}
+			finally
+			{
+				// The lock is released after LoadData, also when it throws, so further Display
+				// calls still work.
+				_lockDisplay=0;
+			}
 		}
 
 		private void OnClick_bt_masterData(object sender, EventArgs e)
@@ -638,7 +644,7 @@ namespace TachoPlus.Fleet
 				for (int i = 1; i < _comboBox_Filter.Items.Count; i++)
 				{
 					EntityFilter ef = (EntityFilter)_comboBox_Filter.Items[i];
-					dbStatus.CustomMessage = TextResources.GetText(906, "{0} von {1}, {2}", i, _comboBox_Filter.Items.Count, ef.Value);
+					dbStatus.CustomMessage = TextResources.GetText(906, "{0} von {1}, {2}", i, _comboBox_Filter.Items.Count - 1, ef.Value);
 					LoadInfringementDriver(av, ef);
 					// A true result from the status dialog means the user cancelled; the remaining
 					// drivers are not loaded.
@@ -861,6 +867,7 @@ namespace TachoPlus.Fleet
 			frmEdit.ShowDialog(this);
 			if (frmEdit.DialogResult == System.Windows.Forms.DialogResult.OK)
 				Display(false);
+			frmEdit.Dispose();
 		}
 
 		private void StartInfringementView()
