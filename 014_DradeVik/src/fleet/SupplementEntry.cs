@@ -57,6 +57,7 @@ namespace fleet
 		public DateTime DateFrom = DateTime.MinValue;
 		public DateTime DateTo = DateTime.MinValue;
 		private TimeSpan _targetTimeHalfDay = TimeSpan.Zero;
+		private bool _fillingHours = false;
 
 		public SupplementEntry()
 		{
@@ -363,7 +364,7 @@ namespace fleet
 
 		private void textBox_StdArbeit_TextChanged(object sender, EventArgs e)
 		{
-			if (textBox_StdArbeit.Text.Length > 0)
+			if (!_fillingHours && textBox_StdArbeit.Text.Length > 0)
 			{
 				// Typing hours means the time is taken as entered rather than as a full or half
 				// day.
@@ -374,13 +375,19 @@ namespace fleet
 
 		private void radioB_FilWork_CheckedChanged(object sender, EventArgs e)
 		{
+			if (!radioB_FilWork.Checked) return;
 			TimeSpan fullDayTargetTime = (_targetTimeHalfDay + _targetTimeHalfDay);
+			_fillingHours = true;
 			textBox_StdArbeit.Text = String.Format("{0:0}:{1:00}",(int)fullDayTargetTime.TotalHours,fullDayTargetTime.Minutes);
+			_fillingHours = false;
 		}
 
 		private void radioB_fillHalf_CheckedChanged(object sender, EventArgs e)
 		{
+			if (!radioB_fillHalfWork.Checked) return;
+			_fillingHours = true;
 			textBox_StdArbeit.Text = String.Format("{0:0}:{1:00}",(int)_targetTimeHalfDay.TotalHours,_targetTimeHalfDay.Minutes);
+			_fillingHours = false;
 		}
 
 		private void button_ok_Click(object sender, EventArgs e)
@@ -470,18 +477,24 @@ namespace fleet
 
 		private void radioB_FillAbW_CheckedChanged(object sender, EventArgs e)
 		{
+			if (!radioB_FillAbW.Checked) return;
 			TimeSpan fullDayTargetTime = (_targetTimeHalfDay + _targetTimeHalfDay);
+			_fillingHours = true;
 			textBox_StdAbW.Text = String.Format("{0:0}:{1:00}",(int)fullDayTargetTime.TotalHours,fullDayTargetTime.Minutes);
+			_fillingHours = false;
 		}
 
 		private void radioB_FillHalfAbW_CheckedChanged(object sender, EventArgs e)
 		{
+			if (!radioB_FillHalfAbW.Checked) return;
+			_fillingHours = true;
 			textBox_StdAbW.Text = String.Format("{0:0}:{1:00}",(int)_targetTimeHalfDay.TotalHours,_targetTimeHalfDay.Minutes);
+			_fillingHours = false;
 		}
 
 		private void textBox_StdAbW_TextChanged(object sender, EventArgs e)
 		{
-			if (textBox_StdAbW.Text.Length > 0)
+			if (!_fillingHours && textBox_StdAbW.Text.Length > 0)
 			{
 				radioB_FillAbW.Checked = false;
 				radioB_FillHalfAbW.Checked = false;
