@@ -884,7 +884,7 @@ namespace TachoPlus.Infringements.DriverRules
                 var lastCountryEventDateTime = ev.DateTime;
                 if (lastVehicle != null)
                 {
-                    if (ev.EventSubType == EventSubtypes.GnssPlacesEmpty)
+                    if (lastVehicle.EventSubType == EventSubtypes.GnssPlacesEmpty)
                     {
                         lastCountry = lastVehicle.BorderCrossing?.CountryEntered.ToString();
                     }
@@ -2731,11 +2731,10 @@ namespace TachoPlus.Infringements.DriverRules
                                     {
                                         if (!limitReached)
                                         {
-                                            // Unlike the drive sum, this places the start at
-                                            // activity.Start plus the excess, measured from the
-                                            // activity's beginning. Short pauses below SmalPause
-                                            // count as work here.
-                                            infriStart = activity.Start + sum - this._lawSettings.WorkTimeWeekly;
+                                            // Like the drive sum, subtracting the excess from
+                                            // the activity's end gives the crossing time. Short
+                                            // pauses below SmalPause count as work here.
+                                            infriStart = activity.End + this._lawSettings.WorkTimeWeekly - sum;
                                         }
 
                                         limitReached = true;
@@ -2942,9 +2941,9 @@ namespace TachoPlus.Infringements.DriverRules
 
             if (this._lawSettings.Law != Laws.LawSwitzerland && this._lawSettings.Law != Laws.LawSwitzerland2021 && this.WeeklyRests.Count >= 2)
             {
-                // The first weekly rest only provides a reference point; its start, not its end,
-                // is used. The gap check therefore begins at the second rest.
-                var previousRestEnd = this.WeeklyRests.First().Start;
+                // The first weekly rest only provides a reference point; its end is used. The gap
+                // check therefore begins at the second rest.
+                var previousRestEnd = this.WeeklyRests.First().End;
                 for (int i = 1; i < this.WeeklyRests.Count; i++)
                 {
                     var rest = this.WeeklyRests[i];
@@ -3997,7 +3996,7 @@ namespace TachoPlus.Infringements.DriverRules
                 }
                 else
                 {
-                    this.RetrieveDriverByActuatorsIdentificationsFromDss(resultingPeriod.DriverActuator.IxActuator, resultingPeriod.Driver);
+                    resultingPeriod.Driver = this.RetrieveDriverByActuatorsIdentificationsFromDss(resultingPeriod.DriverActuator.IxActuator, resultingPeriod.Driver);
                 }
             }
 
