@@ -46,8 +46,8 @@ namespace TachoPlus.Infringements.DriverRules
                 {
                     // Rule windows are built from period dates in user time, but event times are
                     // UTC. The window must be converted before it is compared with events.
-                    ruleStartDateTime = TimeUtils.ConvertUserToUtcTime(ruleStartDateTime);
-                    ruleEndDateTime = TimeUtils.ConvertUserToUtcTime(ruleEndDateTime);
+                    ruleStartDateTime = TimeUtils.ConvertUserToUtcTime(ruleStartDateTime, _calcValues.TimeZoneInfo);
+                    ruleEndDateTime = TimeUtils.ConvertUserToUtcTime(ruleEndDateTime, _calcValues.TimeZoneInfo);
 
                     if (_settings.CheckVehicleNeedsToBeDrivenInTeam)
                     {
