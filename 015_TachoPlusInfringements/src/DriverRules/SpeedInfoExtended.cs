@@ -284,8 +284,8 @@ namespace TachoPlus.Infringements.DriverRules
             actuatorName = null;
             Event eve = events.GetNext();
             List<SpeedInfoExtended> speeds = new List<SpeedInfoExtended>();
-            // Also stops on the display-time end, as GetNext is given the UTC bounds.
-            while (eve != null && eve.DateTime < end)
+            // Also stops on the end converted to UTC, matching the bounds given to GetNext.
+            while (eve != null && eve.DateTime < TimeUtils.ToUtctime(end, false, timeZoneInfo))
             {
                 if (eventsourceName == null)
                 {
