@@ -228,9 +228,10 @@ namespace TachoPlus.Infringements {
 						}
 					}
 				} else if (trafic.StartUtc == toUtc) {
-					// An activity starting exactly at the range end sets the result to the current
-					// run, even when an earlier run was longer.
-					biggestContiniousWork = duration;
+					// An activity starting exactly at the range end closes the current run; it is
+					// kept if longer than an earlier run.
+					if (duration > biggestContiniousWork)
+						biggestContiniousWork = duration;
 				}
 
 				if (trafic.StartUtc >= toUtc)
@@ -273,16 +274,16 @@ namespace TachoPlus.Infringements {
 			to = to.AddDays(1);
 			foreach (TraficActivity trafic in traficActivityCollection) {
 				if ((trafic.Activity == TraficActivity.enumActivity.Drive || trafic.Activity == TraficActivity.enumActivity.available || trafic.Activity == TraficActivity.enumActivity.Standby)) {
-					if (trafic.End > from && trafic.End < to)
-						if (trafic.End.Date > dayPrev.Date) {
-							cnt++;
-							dayPrev = trafic.End;
-						}
-					
 					if (trafic.Start < to && trafic.Start > from)
 						if (trafic.Start.Date > dayPrev.Date) {
 							cnt++;
 							dayPrev = trafic.Start;
+						}
+					
+					if (trafic.End > from && trafic.End < to)
+						if (trafic.End.Date > dayPrev.Date) {
+							cnt++;
+							dayPrev = trafic.End;
 						}
 				}
 			}
