@@ -512,6 +512,7 @@ namespace TachoPlus.Infringements
                 t.TEBloc = ++bloc;
                 t.TEBlocMarc = false;
                 t.Coincidence = false;
+                t.IsHighestFineInBlock = false;
             }
         }
 
