@@ -598,7 +598,7 @@ namespace TachoPlus.Infringements
                         return TextResources.GetText(7948, "Unterschreitung der Lenkpausen im Linienbetrieb.") + " " + (isCompact ? "" : " (Art.6)");
 
                     case InfringementNumber.I24_Country_entry_different_from_gps_position:
-                        return TextResources.GetText(8125, "Landeingabe stimmt nicht mit der GNSS Position überein.") + (isCompact ? "" : " (" + LocalArticleText(lawSettings, number) + ")");
+                        return TextResources.GetText(8222, "Landeingabe stimmt nicht mit der GNSS Position überein.") + (isCompact ? "" : " (" + LocalArticleText(lawSettings, number) + ")");
                     case InfringementNumber.I31_Country_entry_shift_start_missing:
                         return TextResources.GetText(8125, "Bedienen des Fahrtenschreibers Landeingabe am Schichtbrginn nicht vorhanden") + (isCompact ? "" : " (" + LocalArticleText(lawSettings, number) + ")");
                     case InfringementNumber.I32_Country_entry_shift_end_missing:
