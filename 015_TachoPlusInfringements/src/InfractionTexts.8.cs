@@ -156,9 +156,9 @@ namespace TachoPlus.Infringements
 				case InfringementNumber.NoReducedWeeklyRestsIn2Weeks:
 					return TextResources.GetText(8943, "Art.8.1,6") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
 				case InfringementNumber.SuspectedWeeklyRestBeforeReducedWeeklyRest:
-					// No separator is inserted between the article and the law name here, unlike
-					// the " + " used in the threshold cases below.
-					return TextResources.GetText(8943, "Art.8.1,6") + lawSettings.LawName;
+					// The article and the law name are joined with " + ", as in the threshold
+					// cases below.
+					return TextResources.GetText(8943, "Art.8.1,6") + " + " + lawSettings.LawName;
 				case InfringementNumber.ReducedWeeklyRestOutsideBase:
 					return TextResources.GetText(8944, "Art.8.1,5") + " " + TextResources.GetText(8902, "VO(EG) 561/2006");
 				case InfringementNumber.Art8_3_1a:
