@@ -63,7 +63,7 @@ namespace TachoPlus.Infringements
 
             if (split.Length > 1)
             {
-                return split[0] + " " + (includeDescription ? " " + split[1] : "");
+                return split[0] + (includeDescription ? " " + split[1] : "");
             }
 
             // Without a second part an empty string is returned unless the caller asks for the
