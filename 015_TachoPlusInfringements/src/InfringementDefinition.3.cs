@@ -374,13 +374,13 @@ namespace TachoPlus.Infringements
                 case InfringementNumber.r1:
                 case InfringementNumber.r4:
 
-                    // The band is chosen by BigPausTime, but the loop counts from Overtime, so the
-                    // surcharge follows Overtime.
+                    // The band is chosen by BigPausTime, and the loop counts from BigPausTime too,
+                    // so the surcharge follows BigPausTime.
                     if (infri.BigPausTime.TotalHours > 6.5)
                     {
-                        // Adds 500 per started half hour of Overtime above 6.5, always at least
+                        // Adds 500 per started half hour of BigPausTime above 6.5, always at least
                         // once because of the do-while.
-                        z = infri.Overtime.TotalHours;
+                        z = infri.BigPausTime.TotalHours;
                         do
                         {
                             extra = extra + 500;
@@ -630,18 +630,18 @@ namespace TachoPlus.Infringements
                     }
                     break;
                 case InfringementNumber.s13:
-                    // The else-if below repeats the same > 156 test, so it is never reached;
-                    // exactly 156 hours drops to the D20 band.
-                    if (infri.Overtime.TotalHours > 156)
+                    // The else-if below covers the flat D21 band from 156 up to and including 159
+                    // hours.
+                    if (infri.Overtime.TotalHours > 159)
                     {
-                        // Example: 160 hours loops at 160 and 157, so extra = 1000 and the fee is
+                        // Example: 163 hours loops at 163 and 160, so extra = 1000 and the fee is
                         // 5000.
                         z = infri.Overtime.TotalHours;
                         do
                         {
                             extra = extra + 500;
                             z = z - 3;
-                        } while (z > 156);
+                        } while (z > 159);
                         infri.Amount.Min = 4000 + extra;
                         infri.Amount.Max = 4000 + extra;
                         infri.TBNumber = "D21";
