@@ -444,6 +444,8 @@ namespace TachoPlus.Infringements
         public void WriteToCsv(string path, string[] iText)
         {
             StreamWriter sr = new StreamWriter(path, false, System.Text.Encoding.Unicode);
+            try
+            {
             string asText = "";
             string newline="";
 
@@ -530,9 +532,12 @@ namespace TachoPlus.Infringements
                             break;
                     }
                 }
-            // The writer is closed only here, so an exception inside the loop leaves the file
-            // open.
-            sr.Close();
+            }
+            finally
+            {
+                // The writer is closed here, also when an exception occurs inside the loop.
+                sr.Close();
+            }
         }
 
         /// <summary>
@@ -545,8 +550,15 @@ namespace TachoPlus.Infringements
             XmlSerializer test1 = new XmlSerializer(typeof(List<Tarif>));
             // The file at _path must exist; FileMode.Open throws otherwise.
             FileStream reader = new FileStream(_path,FileMode.Open);
-            List<Tarif>  l  = (List<Tarif>)test1.Deserialize(reader);
-            reader.Close();
+            List<Tarif>  l;
+            try
+            {
+                l  = (List<Tarif>)test1.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             foreach (Tarif tarif in l)
             {
@@ -590,8 +602,14 @@ namespace TachoPlus.Infringements
             XmlSerializer test1 = new XmlSerializer(typeof(List<Tarif>));
             List<Tarif> tarif;
             FileStream reader = new FileStream(_path, FileMode.Open);
-            tarif = (List<Tarif>)test1.Deserialize(reader);
-            reader.Close();
+            try
+            {
+                tarif = (List<Tarif>)test1.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+            }
 
             try
             {
@@ -656,8 +674,15 @@ namespace TachoPlus.Infringements
             {
                 XmlSerializer test1 = new XmlSerializer(typeof(List<Tarif>));
                 FileStream reader = new FileStream(path, FileMode.Open);
-                List<Tarif> tarif = (List<Tarif>)test1.Deserialize(reader);
-                reader.Close();
+                List<Tarif> tarif;
+                try
+                {
+                    tarif = (List<Tarif>)test1.Deserialize(reader);
+                }
+                finally
+                {
+                    reader.Close();
+                }
 
                 return tarif;
             }
