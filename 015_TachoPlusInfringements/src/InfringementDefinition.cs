@@ -122,11 +122,11 @@ namespace TachoPlus.Infringements
       try
       {
         if (infri.Number == InfringementNumber.ReturnHome) infri.Infrikind = InfringementKind.Return;
-        // A zero injury value is never priced; the kind set here is then overwritten from the
-        // empty Infri below, so the amount ends up 0.
+        // A zero injury value is never priced; the kind set here is carried through the empty
+        // Infri below, so the amount ends up 0.
         if (infri.InjuryValue == TimeSpan.Zero)
         {
-          infri.Infrikind = InfringementKind.KindChange;
+          i.Kind = InfringementKind.KindChange;
         }
         else if (_tarif == null)
         {
