@@ -531,8 +531,8 @@ namespace TachoPlus.Infringements
 
                     // The international rest is accepted only when no night-time drive run of more
                     // than 3 h without a qualifying break exists since the last weekly rest.
-                    // lastWeeklyRest must not be null here.
-                    if (NightDrivetimeBusInternational(lastWeeklyRest.End, newWeekRestIntReducedFirst.Start).Count == 0)
+                    // Without a previous weekly rest, the check starts at the start of the week.
+                    if (NightDrivetimeBusInternational(lastWeeklyRest != null ? lastWeeklyRest.End : startOfWeek, newWeekRestIntReducedFirst.Start).Count == 0)
                     {
                         validInternationalWithOrdinaryAndReducedWeeklyRest.MappedWeeklyRest = newWeekRestIntReducedFirst;
                         WeeklyRests.Add(newWeekRestIntReducedFirst);
@@ -566,7 +566,7 @@ namespace TachoPlus.Infringements
                     {
                         newWeekRestIntFirst.Start = validInternational.Interuption1End;
                     }
-                    var nights = NightDrivetimeBusInternational(lastWeeklyRest.End, newWeekRestIntFirst.Start);
+                    var nights = NightDrivetimeBusInternational(lastWeeklyRest != null ? lastWeeklyRest.End : startOfWeek, newWeekRestIntFirst.Start);
                     newWeekRestIntFirst.itype = RestTime.RestType.weekly_international_first;
                     validInternational.MappedWeeklyRest = newWeekRestIntFirst;
                     // The rest is recorded even when there are night-drive faults. In that case it
@@ -1370,7 +1370,7 @@ namespace TachoPlus.Infringements
 
             // The start is moved 3 h earlier so that an event just before the week is still found.
             events._fromDate = from.ToUtctime(showUtc, timeZoneInfo).AddHours(-3); //#667
-            events._toDate = to.ToUtctime(showUtc, null);
+            events._toDate = to.ToUtctime(showUtc, timeZoneInfo);
             events.MoveFirst(null);
 
             Event g = events.GetNext();
@@ -1793,7 +1793,7 @@ namespace TachoPlus.Infringements
                 {
                     if (assignedRest.End >= actualWeek && assignedRest.Start < actualWeek.AddDays(7))
                     {
-                        if (assignedRest.TotalDuration.Hours > 0)
+                        if (assignedRest.TotalDuration.TotalHours > 0)
                         {
                             AddNewWeekRestInWeek(weekRestsInWeeks, assignedRest, actualWeek);
                             ixRest++;
@@ -2223,9 +2223,8 @@ namespace TachoPlus.Infringements
                         int ixPrevious = wRest.index - 1;
 
                         // Counts earlier rests in the same display week that are shorter than 11 h
-                        // and not split. At least one step is taken, because aRest starts as the
-                        // previous rest.
-                        while (aRest.Start.ToDisplaytime(this._showUtc, this._timeZoneInfo) >= startDateThisWeek)
+                        // and not split.
+                        while (ixPrevious >= 0 && this.DriversRestTimes.Get(ixPrevious).Start.ToDisplaytime(this._showUtc, this._timeZoneInfo) >= startDateThisWeek)
                         {
                             aRest = this.DriversRestTimes.Get(ixPrevious);
 
@@ -2396,8 +2395,8 @@ namespace TachoPlus.Infringements
             List<Nightresult> drivetimeAccordingFromTo2 = new List<Nightresult>();
             List<Nightresult> res = new List<Nightresult>();
             // The night check starts with the window from 22:00 to 06:00 that starts on the
-            // display-time day 8 h before `from`.
-            DateTime dt = from.ToDisplaytime(this._showUtc, this._timeZoneInfo).AddHours(-8);
+            // display-time day 6 h before `from`.
+            DateTime dt = from.ToDisplaytime(this._showUtc, this._timeZoneInfo).AddHours(-6);
             dt = new DateTime(dt.Year, dt.Month, dt.Day, 22, 0, 0);
             DateTime dt2 = dt.AddHours(8);
             //check from 22:00 to 06:00
@@ -2711,7 +2710,7 @@ namespace TachoPlus.Infringements
                                 this._nPauses.Add(pause);
                             }
                         }
-                        else if (e.DateTime > event2.DateTime)
+                        else if (event2.DateTime > from)
                         {
                             pause = new EventElement(from, event2.DateTime);
                             if (pause.DurationMin >= _params.PeriodeBreakMinPause.TotalMinutes)
@@ -2733,7 +2732,7 @@ namespace TachoPlus.Infringements
                     drive = new EventElement(e.DateTime, to);
                     this._nDrive.Add(drive);
                 }
-                else if (e.DateTime > to)
+                else
                 {
                     drive = new EventElement(from, to);
                     this._nDrive.Add(drive);
@@ -2804,6 +2803,7 @@ namespace TachoPlus.Infringements
                 }
                 bool searchFF = false;
                 bool endFound = false;
+                search = false;
                 Event eventStart = null;
                 foreach (Event ev in events)
                 {
