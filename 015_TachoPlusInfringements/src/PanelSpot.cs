@@ -70,7 +70,7 @@ namespace TachoPlus.Infringements
                     // occurrence of it is kept.
                     if (spot.Value.GetType() == typeof(Infringement))
                     {
-                        if (((Infringement)spotPoint.Value).Number != ((Infringement)spot.Value).Number || ((Infringement)spot.Value).Number == InfringementNumber.InfringementFunctionNotOk
+                        if (!(spotPoint.Value is Infringement) || ((Infringement)spotPoint.Value).Number != ((Infringement)spot.Value).Number || ((Infringement)spot.Value).Number == InfringementNumber.InfringementFunctionNotOk
                             || spotPoint.X != spot.X
                             || spotPoint.Y != spot.Y)
                             continue;
@@ -105,7 +105,7 @@ namespace TachoPlus.Infringements
                     {
                         // Same identity rule as AddMultiple: match by Number, and
                         // InfringementFunctionNotOk is always added as a new spot.
-                        if (((Infringement)spotPoint.Value).Number != ((Infringement)spot.Value).Number || ((Infringement)spot.Value).Number == InfringementNumber.InfringementFunctionNotOk)
+                        if (!(spotPoint.Value is Infringement) || ((Infringement)spotPoint.Value).Number != ((Infringement)spot.Value).Number || ((Infringement)spot.Value).Number == InfringementNumber.InfringementFunctionNotOk)
                             continue;
                         else
                         {
