@@ -89,14 +89,15 @@ namespace TachoPlus.Parser
 		{
 			var childNode = new TreeNode<T>(value) { Parent = parent };
 			parent._nodes.Add(childNode);
-			RegisterChildForSearch(childNode);
+			parent.RegisterChildForSearch(childNode);
 			return childNode;
 		}
 
 		public virtual bool RemoveChild(TreeNode<T> childNode)
 		{
 			childNode.Parent = null;
-			UnregisterChildForSearch(childNode);
+			foreach (TreeNode<T> node in childNode)
+				UnregisterChildForSearch(node);
 			return _nodes.Remove(childNode);
 		}
 
