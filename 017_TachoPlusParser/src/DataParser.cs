@@ -194,7 +194,7 @@ namespace TachoPlus.Parser
                 // node is missing.
                 if (ParserSettings.CutFileOnError && CutInvalidDataOnParseError()) //again, set isTreeRootValid
                 {
-                    var tree = GetTreeRoot();
+                    var tree = _treeroot;
 
                     if (tree == null
                         || tree.GetMissingRequiredNodes(ref missing) != DradeVik.Tplus.Entities.MissNodeResult.MissRequired)
@@ -240,10 +240,23 @@ namespace TachoPlus.Parser
         {
             // The bytes at finalPos and after are dropped, so the node starting there is no longer
             // read.
+            var oldBuffer = Buffer;
             byte[] newBuffer = new byte[finalPos];
             Array.Copy(Buffer, newBuffer, finalPos);
             Buffer = newBuffer;
-            return ReadBuffer();
+            var result = false;
+            try
+            {
+                result = ReadBuffer();
+            }
+            finally
+            {
+                if (!result)
+                {
+                    Buffer = oldBuffer;
+                }
+            }
+            return result;
         }
 
         /// <summary>
