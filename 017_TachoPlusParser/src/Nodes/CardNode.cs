@@ -471,13 +471,19 @@ public class CardNode : BsNode
         else
         {
             // If the CA certificate fails against the root key, the link certificate is tried
-            // against the same root key instead; its result, or MISSING, becomes the status.
+            // against the same root key instead, and the CA certificate is then checked against the
+            // link certificate; the first failing result, or MISSING, becomes the status.
             var linkCertificateNode = Gen2.GetChildNode<EFC109LinkCertificate>();
             TachographCertificate linkCertificate = linkCertificateNode?.GetChildNode<CertificateNode>()?.CertificateContentGen2;
 
             if (linkCertificate != null)
             {
                 GlobalCertificateValidationStatus = linkCertificate.Verify(caAuthCertificate, out errorDescription);
+
+                if (GlobalCertificateValidationStatus >= ValidationStates.SignatureOk)
+                {
+                    GlobalCertificateValidationStatus = caCertificate.Verify(linkCertificate, out errorDescription);
+                }
             }
             else
             {
