@@ -54,7 +54,7 @@ namespace TachoPlus.Parser.Nodes.EF {
         Text = "EF 0525: ApplicationIdentificationV2";
         // An unknown card type leaves every identification null and marks the node as a parse
         // error.
-        ParseError = !ParseRawData(this);
+        ParseError = !ParseRawData(this) || ParseError;
       }
 
       private bool ParseRawData(IBsBuffer buffer) {
