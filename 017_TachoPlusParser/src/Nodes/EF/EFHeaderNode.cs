@@ -72,8 +72,8 @@ namespace TachoPlus.Parser.Nodes.EF
 
         internal bool ParseRawData(IBsBuffer buffer)
         {
-            // Fails when the position is already past the last byte.
-            if (buffer.Pos > (buffer.Buffer.Length - 1))
+            // Fails when fewer than the five header bytes remain after the position.
+            if (buffer.Pos > (buffer.Buffer.Length - TotalSize))
                 return false;
 
             bool isOk;
