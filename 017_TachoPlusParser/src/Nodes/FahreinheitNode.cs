@@ -322,7 +322,7 @@ namespace TachoPlus.Parser.Nodes
                     }
                     else
                     {
-                        identification = TrepX1.VehicleRegistrationIdentification;
+                        identification = TrepX1?.VehicleRegistrationIdentification;
                     }
                 }
             }
@@ -438,6 +438,10 @@ namespace TachoPlus.Parser.Nodes
         {
             var publicKey = ErcaPublicKeys.ErcaAnnex1CProdCertificate1;
             string msg;
+            if (TrepX1 == null)
+            {
+                return;
+            }
             GlobalCertificateValidationStatus = TrepX1.MemberStateLastCertificate.Verify(publicKey, out msg);
             if (GlobalCertificateValidationStatus >= ValidationStates.SignatureOk)
             {
