@@ -152,7 +152,7 @@ namespace TachoPlus.Parser.Nodes
 
             if (cardSignatureNode.SignatureValidationState < ValidationStates.SignatureOk)
             {
-                this.Text = $"{this.Text} {cardSignatureNode.SignatureValidationState}";
+                cardSignatureNode.Text = $"{cardSignatureNode.Text} {cardSignatureNode.SignatureValidationState}";
 
                 log.Warning("Signature Verification failed for FID:" + Fid.ToString("X"));
             }
