@@ -58,8 +58,8 @@ namespace TachoPlus.Parser.Nodes.TREP
             return ParseRawData(this);
         }
         /// <summary>
-        /// Reads from the given buffer, but positions and the copy use this node's own Pos and
-        /// Buffer.
+        /// Reads from the given buffer; positions come from that buffer and the copy uses this
+        /// node's own Buffer.
         /// </summary>
         bool ParseRawData(IBsBuffer buffer)
         {
@@ -69,13 +69,13 @@ namespace TachoPlus.Parser.Nodes.TREP
                 return false;
             }
 
-            SignDataOffset = Pos;
+            SignDataOffset = buffer.Pos;
             VuIdentification = new VuIdentification(buffer, Gen);
             SensorPaired = new SensorPaired(buffer, Gen);
             // Keeps a copy of the raw identification and sensor bytes; calibration records are
             // left out of this copy.
-            Techdata = new byte[Pos - SignDataOffset];
-            Array.Copy(Buffer, SignDataOffset, Techdata, 0, Pos - SignDataOffset);
+            Techdata = new byte[buffer.Pos - SignDataOffset];
+            Array.Copy(Buffer, SignDataOffset, Techdata, 0, buffer.Pos - SignDataOffset);
 
             VuCalibrations = (byte)new INTEGER_U8(buffer);
             VuCalibrationRecords = new List<VuCalibrationRecord>(VuCalibrations);
@@ -86,7 +86,7 @@ namespace TachoPlus.Parser.Nodes.TREP
 
             // The signed length covers identification, sensor and calibration data, not the
             // 128-byte signature.
-            SignDataLength = Pos - SignDataOffset;
+            SignDataLength = buffer.Pos - SignDataOffset;
             Signature = new OCTET_STRING(buffer, 128);
             return true;
         }

@@ -142,7 +142,7 @@ namespace TachoPlus.Parser.Nodes.TREP
                 return false;
             }
 			// Start of signed data
-			SignDataOffset = Pos;
+			SignDataOffset = buffer.Pos;
 
 			// VuIdentification 
 			VuIdentificationRecordArray = new VuIdentificationRecordArray(buffer, Gen);
@@ -153,8 +153,8 @@ namespace TachoPlus.Parser.Nodes.TREP
 			// Techdata holds only the identification and sensor-paired bytes read since
 			// SignDataOffset. For example, SignDataOffset 2 and Pos 150 copy 148 bytes starting at
 			// offset 2.
-			Techdata = new byte[Pos - SignDataOffset];
-			Array.Copy(Buffer, SignDataOffset, Techdata, 0, Pos - SignDataOffset);
+			Techdata = new byte[buffer.Pos - SignDataOffset];
+			Array.Copy(Buffer, SignDataOffset, Techdata, 0, buffer.Pos - SignDataOffset);
 
 			// VuSensorExternalGNSSCoupledRecordArray
 			VuSensorExternalGNSSCoupledRecordArray = new VuSensorExternalGNSSCoupledRecordArray(buffer);
@@ -173,7 +173,7 @@ namespace TachoPlus.Parser.Nodes.TREP
 
 			// The signed range ends just before the signature record, so SignDataLength must be
 			// measured before SignatureRecordArray advances Pos.
-			SignDataLength = Pos - SignDataOffset;
+			SignDataLength = buffer.Pos - SignDataOffset;
 			SignatureRecordArray = new SignatureRecordArray(buffer);
 
 			return true;

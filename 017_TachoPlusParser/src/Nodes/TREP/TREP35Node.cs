@@ -80,13 +80,13 @@ namespace TachoPlus.Parser.Nodes.TREP {
                 return false;
 
 
-            SignDataOffset = Pos;
+            SignDataOffset = buffer.Pos;
             VuIdentificationRecordArray = new VuIdentificationRecordArray(buffer, Gen);
             VuSensorPairedRecordArray = new VuSensorPairedRecordArray(buffer, Gen);
             // Techdata holds only the identification and paired-sensor bytes read so far, copied
             // before the remaining arrays move Pos on.
-            Techdata = new byte[Pos - SignDataOffset];
-            Array.Copy(Buffer, SignDataOffset, Techdata, 0, Pos - SignDataOffset);
+            Techdata = new byte[buffer.Pos - SignDataOffset];
+            Array.Copy(Buffer, SignDataOffset, Techdata, 0, buffer.Pos - SignDataOffset);
             VuSensorExternalGNSSCoupledRecordArray = new VuSensorExternalGNSSCoupledRecordArray(buffer);
             VuCalibrationRecordArray = new VuCalibrationRecordArray(buffer, Gen);
             VuCardRecordArray = new VuCardRecordArray(buffer, Gen);
@@ -94,7 +94,7 @@ namespace TachoPlus.Parser.Nodes.TREP {
             VuPowerSupplyInterruptionRecordArray = new VuPowerSupplyInterruptionRecordArray(buffer, Gen);
             // The signed range spans all seven arrays, from the identification record up to the
             // signature record.
-            SignDataLength = Pos - SignDataOffset;
+            SignDataLength = buffer.Pos - SignDataOffset;
             SignatureRecordArray = new SignatureRecordArray(buffer);
 
             return true;
