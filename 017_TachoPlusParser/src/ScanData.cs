@@ -547,10 +547,10 @@ namespace TachoPlus.Parser
                         break;
                     case CountrySpec.EU:
                         name = string.Format("C_{0:yyyyMMdd}_{1:HHmm}_", ReferenceData.CollectionDateTime, ReferenceData.CollectionDateTime);
-                        // These lines assume a non-empty first name and a card number of at least
-                        // 14 characters. Substring throws otherwise, for example with the empty
-                        // first name produced by the fallback above.
-                        name += driverFirstName.Substring(0, 1) + "_";
+                        // These lines assume a card number of at least 14 characters. Substring
+                        // throws otherwise. An empty first name, as produced by the fallback
+                        // above, adds only the separator.
+                        name += (driverFirstName.Length > 0 ? driverFirstName.Substring(0, 1) : "") + "_";
                         if (driverSurName.StartsWith("? "))
                         {
                             name += driverSurName.Substring(2) + "_";
@@ -919,7 +919,7 @@ namespace TachoPlus.Parser
                         name = "V_";
                         // Ordinal comparisons against a space detect control bytes at the start.
                         // When found, the first two characters are replaced by "xx".
-                        if (string.Compare(RegistrationNoNation(vRegistrationNumber).Substring(0, 1), " ", StringComparison.Ordinal) < 0 || string.Compare(RegistrationNoNation(vRegistrationNumber).Substring(0, 2), " ", StringComparison.Ordinal) < 0)
+                        if (string.Compare(RegistrationNoNation(vRegistrationNumber).Substring(0, 1), " ", StringComparison.Ordinal) < 0 || string.Compare(RegistrationNoNation(vRegistrationNumber).Substring(1, 1), " ", StringComparison.Ordinal) < 0)
                         {
                             name += "xx" + RegistrationNoNation(vRegistrationNumber).Substring(2).Replace(' ', replacementChar) + "_";
                         }
