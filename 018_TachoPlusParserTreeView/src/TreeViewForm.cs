@@ -455,7 +455,7 @@ namespace TachoPlus.ParserTreeView
 
             string fileName = string.Format("TreeExport{0:yy-MM-dd HH:mm}.csv", System.DateTime.Now);
             saveFileDialog.FileName = DradeVik.Tplus.Utils.FileUtils.AdjustPath(fileName);
-            string defaultPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), fileName);
+            string defaultPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             saveFileDialog.InitialDirectory = defaultPath;
             saveFileDialog.ValidateNames = true;
             saveFileDialog.AddExtension = true;
