@@ -455,7 +455,8 @@ namespace TachoPlus.Personal
                 pos.X = 5;
             }
 
-            graph.DrawString(TextResources.GetText(6560, "Liste der Notizen"), new Font(TFont.FontFamily, GetFontSize(12f)), Brushes.Black, pos);
+            using (Font titleFont = new Font(TFont.FontFamily, GetFontSize(12f)))
+                graph.DrawString(TextResources.GetText(6560, "Liste der Notizen"), titleFont, Brushes.Black, pos);
 
             pos.Y += TFont.Height + (int)(5f * _scaleFactor);
 
@@ -468,6 +469,7 @@ namespace TachoPlus.Personal
             // clip the word.
             var width = (int)(graph.MeasureString(text, bFont).Width * 1.1);
             graph.DrawString(text, bFont, tBrush, new Rectangle(pos.X + _noteTab5, pos.Y, width, bFont.Height));
+            tBrush.Dispose();
 
             pos.Y += bFont.Height + (int)(3f * _scaleFactor);
         }
@@ -491,6 +493,7 @@ namespace TachoPlus.Personal
                     {
                         height = 0;
                     }
+                    lastX = someNoteHeight.Right;
                     height += someNoteHeight.Height;
                     if (height > finalHeight)
                     {
@@ -654,6 +657,7 @@ namespace TachoPlus.Personal
                     else
                         graph.DrawString(". . .", nFont, Brushes.Black, nH.X, startHeight - 3);
                     graph.DrawString(text, nFont, Brushes.Black, new Rectangle(nH.X + minLeft, startHeight + 2, nH.Width - minLeft - 3, nH.Height), sF);
+                    sF.Dispose();
                     if (singleNote.MainView)
                     {
                         singleNote.PosX = nH.X;
@@ -742,6 +746,7 @@ namespace TachoPlus.Personal
                     graphics.DrawString(text, f, _brushForeGround, x + 1, y);
                 }
             }
+            f.Dispose();
         }
     }
 }
