@@ -99,6 +99,7 @@ namespace DradeVik.Tplus.Migration
             }
             catch (System.Exception)
             {
+                sr.Close();
                 return false;
             }
 
