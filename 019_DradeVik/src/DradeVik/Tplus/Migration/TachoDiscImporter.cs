@@ -241,9 +241,11 @@ namespace DradeVik.Tplus.Migration
                     // Reading and vehicle name joined by a semicolon; for example, distance0 =
                     // 12345 and vehicle XY give "12345;XY".
                     odo0.Value = string.Format("{0};{1}", distance0, es.Name);
-                    // Dated one second before the first driving, work or standby event, so it
-                    // sorts ahead of the activities.
-                    odo0.DateTime = startDate.AddSeconds(-1);
+                    // Dated one second before the first driving, work or standby event (or the
+                    // first event if there is none), so it sorts ahead of the activities.
+                    if (startDate == DateTime.MinValue && result.Events.Count > 0)
+                        startDate = result.Events[0].DateTime;
+                    odo0.DateTime = startDate == DateTime.MinValue ? startDate : startDate.AddSeconds(-1);
                     result.Events.Add(odo0);
 
                     //OdometerEnd
@@ -270,7 +272,7 @@ namespace DradeVik.Tplus.Migration
                     if (result.Events.Count > 1)
                     {
                         vehicleCard.FirstUse = result.Events[0].DateTime;
-                        vehicleCard.LastUse = result.Events[0].DateTime;
+                        vehicleCard.LastUse = result.Events[result.Events.Count - 1].DateTime;
                     }
 
                     result.Vehicles.Add(vehicleCard);
