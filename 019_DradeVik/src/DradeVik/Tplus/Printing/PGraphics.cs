@@ -369,7 +369,7 @@ namespace Dradevik.Tplus.Printing
             {
                 // A clone of the current transform is kept so that the translation and rotation
                 // below can be undone afterwards and the caller's transform is unchanged.
-                System.Drawing.Drawing2D.Matrix m = _g.Transform.Clone();
+                System.Drawing.Drawing2D.Matrix m = _g.Transform;
 
                 // Translation comes before rotation because both are applied on top of the world
                 // matrix; in this order the rotation turns about the new origin at the rectangle's
@@ -389,6 +389,7 @@ namespace Dradevik.Tplus.Printing
                 // Putting the saved matrix back ends the rotation here; later drawing uses the
                 // caller's transform again.
                 _g.Transform = m;
+                m.Dispose();
 
 
                 return;
