@@ -239,6 +239,7 @@ namespace Dradevik.Tplus.Printing
         internal void DrawHeaderFooter(PGraphics graph, Font font, PlaceholderReplacer replacer)
         {
             // Without a font, a regular 7-point font in the default font family is used.
+            bool ownFont = font == null;
             if (font == null)
                 font = new Font(MainProperties.DefaultFontName, 7.0f, FontStyle.Regular);
 
@@ -283,6 +284,8 @@ namespace Dradevik.Tplus.Printing
                 fr = "www.vendor.example";
 
             DrawHeaderFooter(graph, font, Color.Black, replacer(hl), replacer(hm), replacer(hr), replacer(fl), replacer(fm), replacer(fr));
+            if (ownFont)
+                font.Dispose();
         }
         /// <summary>
         /// Draws three texts along the top of PrintBounds and three along its bottom: left-aligned,
@@ -320,6 +323,7 @@ namespace Dradevik.Tplus.Printing
 
             x = _printBounds.Right - graph.MeasureString(fr, font).Width;
             graph.DrawString(fr, font, brush, x, y);
+            brush.Dispose();
         }
 
         /// <summary>
@@ -581,6 +585,8 @@ namespace Dradevik.Tplus.Printing
             r2 = r;
             graph.DrawRectangle(pen, r2);
             graph.DrawString(r2.ToString(), font, b, r2.X + 1, r2.Y + 1);
+            pen.Dispose();
+            font.Dispose();
         }
 
         /// <summary>
