@@ -98,9 +98,8 @@ namespace Dradevik.Tplus.Printing
                 // file names cannot hold stripped by AdjustPath.
                 string filename = AdjustPath((Destination ?? "Tplus") + DateTime.Now.ToString("_yyyy_MM_dd_HH_mm_ss"));
                 if (filename.Length > 255)
-                    saveFileDialog.FileName = filename.Substring(0, 255);
-                saveFileDialog.FileName = (Destination ?? "Tplus") + DateTime.Now.ToString("_yyyy_MM_dd_HH_mm_ss");
-                saveFileDialog.FileName = AdjustPath(saveFileDialog.FileName);
+                    filename = filename.Substring(0, 255);
+                saveFileDialog.FileName = filename;
 
                 // Initial folder: the export directory if set, otherwise the stored savePathPDF
                 // value. InitialSavePath is used when that value is missing or the folder no
