@@ -233,9 +233,8 @@ namespace Dradevik.Tplus.Printing
         ///<returns>PdfSharp.Drawing.XGraphics.DrawRectangle(ToX(brush), x, y, width, height)</returns>
         public override void FillRectangle(Brush brush, RectangleF r)
         {
-            // Unlike the float overload, a hatch brush here goes straight to ToX without the
-            // hand-drawn pattern.
-            _x.DrawRectangle(ToX(brush), r);
+            // Same as the float overload, so a hatch brush gets the hand-drawn pattern.
+            FillRectangle(brush, r.X, r.Y, r.Width, r.Height);
         }
 
         ///<returns>PdfSharp.Drawing.XGraphics.DrawRectangle(pen, x, y, width, height)</returns>
@@ -301,8 +300,8 @@ namespace Dradevik.Tplus.Printing
         {
             // Both factors scale with PointToEm: Millimeter uses the first, and Display, Pixel,
             // Inch and Document use the second.
-            float pointToEm = PointToEm * 0.352778f;
-            float inchToEm = PointToEm * 0.013889f;
+            float pointToEm = PointToEm * 72f / 25.4f;
+            float inchToEm = PointToEm * 72f;
 
             float size = 1;
             switch (font.Unit)
@@ -312,21 +311,21 @@ namespace Dradevik.Tplus.Printing
                     // they are.
                     return font.ToXFont(PdfSharp.Drawing.XPdfFontOptions.WinAnsiDefault);
                 case System.Drawing.GraphicsUnit.Display:
-                    size = font.Size * 100f * inchToEm;
+                    size = font.Size / 100f * inchToEm;
                     break;
                 case System.Drawing.GraphicsUnit.Pixel:
                     size = font.Size / DpiX * inchToEm;
                     break;
                 case System.Drawing.GraphicsUnit.Point:
                     // Point sizes take only PointToEm: 10 pt gives 10 at the default factor, while
-                    // 10 in Millimeter gives 10 × 0.352778 ≈ 3.53.
+                    // 10 in Millimeter gives 10 × 72 / 25.4 ≈ 28.35.
                     size = font.Size * PointToEm;
                     break;
                 case System.Drawing.GraphicsUnit.Inch:
                     size = font.Size * inchToEm;
                     break;
                 case System.Drawing.GraphicsUnit.Document:
-                    size = font.Size * 300.0f * inchToEm;
+                    size = font.Size / 300.0f * inchToEm;
                     break;
                 case System.Drawing.GraphicsUnit.Millimeter:
                     size = font.Size * pointToEm;
@@ -401,15 +400,16 @@ namespace Dradevik.Tplus.Printing
                 DrawString(text, font, brush, rectangle);
                 return;
             }
+            var xFormat = ToX(format);
             if (format.Alignment == StringAlignment.Center)
             {
                 // Centring offsets X by half the free width and then draws left-aligned; this sets
-                // Alignment on the caller's StringFormat object itself. Example: X = 10, width 100
-                // and text 40 wide give X = 40.
-                format.Alignment = StringAlignment.Near;
+                // Alignment on the converted format only, not on the caller's StringFormat.
+                // Example: X = 10, width 100 and text 40 wide give X = 40.
+                xFormat.Alignment = PdfSharp.Drawing.XStringAlignment.Near;
                 rectangle.X = (rectangle.X + (rectangle.Width - MeasureString(text, font).Width) / 2);
             }
-            Xtf.DrawString(text, ToEmSize(font, text), ToX(brush), rectangle, ToX(format));
+            Xtf.DrawString(text, ToEmSize(font, text), ToX(brush), rectangle, xFormat);
         }
         ///<summary>Wypisz tekst</summary>
         public override void DrawString(string text, Font font, Brush brush, float x, float y)
