@@ -126,9 +126,9 @@ namespace DradeVik.Tplus.controls.Settings
                 checkBox_PDFEmbedFonts.Checked = MainProperties.GSetting.PanePrinter.PDFEmbedFonts;
 
                 // Index 0 is the printer-dialog entry added by LoadPrinters, and index n is the
-                // n-th installed printer. A stored index beyond the combo's items makes ComboBox
-                // throw ArgumentOutOfRangeException.
-                comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx;
+                // n-th installed printer. A stored index beyond the combo's items leaves the combo
+                // with no selection.
+                comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx < comboBox_selectedPrinter.Items.Count ? MainProperties.GSetting.PanePrinter.SelectedPrinter_idx : -1;
             }
             else //Settings for this Control
             {
@@ -160,7 +160,7 @@ namespace DradeVik.Tplus.controls.Settings
                     // The week-block option is loaded and saved only for per-view settings.
                     checkBox_printWeekDaysTogether.Checked = MainProperties.GSetting.PanePrintView.GetPrintWeekDaysTogether(SubElementId.ToString(), false);
                     // The fallback of -1 leaves the combo with no selection.
-                    comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrintView.GetSelectedPrinter_idx(SubElementId.ToString(), -1);
+                    comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrintView.GetSelectedPrinter_idx(SubElementId.ToString(), -1) < comboBox_selectedPrinter.Items.Count ? MainProperties.GSetting.PanePrintView.GetSelectedPrinter_idx(SubElementId.ToString(), -1) : -1;
                 }
             }
         }
@@ -416,7 +416,7 @@ namespace DradeVik.Tplus.controls.Settings
             // There is no global week-block setting, so the default comes from the licence flag
             // instead.
             checkBox_printWeekDaysTogether.Checked = LicenceFlags.IsPoliceControl;
-            comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx;
+            comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx < comboBox_selectedPrinter.Items.Count ? MainProperties.GSetting.PanePrinter.SelectedPrinter_idx : -1;
         }
 
         #endregion
