@@ -14,6 +14,8 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
 	/// </summary>
 	public partial class ErrorReportSettings : PropertyPane, ISettings
 	{
+		private bool loadingSettings;
+
 		public ErrorReportSettings()
 		{
 			InitializeComponent();
@@ -27,10 +29,18 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
 
 		public void LoadSettings()
 		{
-			this.radioButton_useFax.Checked = MainProperties.GSetting.PaneErrorReport.UseFax;
-			// When UseFax is false, this changes mail from unchecked to checked and raises its
-			// CheckedChanged handler, so the warning can appear while loading.
-			this.radioButton_useMail.Checked = !this.radioButton_useFax.Checked;
+			this.loadingSettings = true;
+			try
+			{
+				this.radioButton_useFax.Checked = MainProperties.GSetting.PaneErrorReport.UseFax;
+				// When UseFax is false, this changes mail from unchecked to checked and raises its
+				// CheckedChanged handler, which is ignored while loading.
+				this.radioButton_useMail.Checked = !this.radioButton_useFax.Checked;
+			}
+			finally
+			{
+				this.loadingSettings = false;
+			}
 		}
 
 		public void PaneActivated()
@@ -53,7 +63,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
 		{
 			// CheckedChanged fires on both checking and unchecking, so only the switch to mail
 			// shows the warning and opens the mail pane.
-			if (this.radioButton_useMail.Checked)
+			if (this.radioButton_useMail.Checked && !this.loadingSettings)
 			{
 				MessageBox.Show(this, DradeVik.Resources.TextResources.GetText(1527, "Bitte versichern Sie Sich, alle nötigen Angaben\nim Register <Benutzer/SMTP> gemacht zu haben.\nTragen Sie diese sonst bitte jetzt nach.\nOhne die benötigten Angaben wird Ihr Standard-Mailprogramm geöffnet."), DradeVik.Resources.TextResources.GetText(678, "Senden per Mail"), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				SettingsForm2.Instance.OpenMailPane();
