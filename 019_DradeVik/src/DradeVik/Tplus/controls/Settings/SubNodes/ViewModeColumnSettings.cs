@@ -147,6 +147,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             {
                 // Subscribes here and applies the current parent height at once, so the list fits
                 // before the first resize event arrives.
+                Parent.Resize -= ParentForm_Resize;
                 Parent.Resize += ParentForm_Resize;
                 ParentForm_Resize(null, null);
             }
@@ -228,7 +229,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
                  new SelectorInfoBase("pausesvh", TextResources.GetText(83, "Pausen"), forVehicle),
                  new SelectorInfoBase("presenceTimevh", TextResources.GetText(2610, "Präsenzzeit"), forVehicle)
             });
-            columnUsageList.AddRange(GetKmColumns(forVehicle, weekreport));
+            columnUsageList.AddRange(GetKmColumns(!forVehicle));
             return columnUsageList.ToArray();
         }
 
@@ -334,6 +335,8 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
         {
             // Releases the components container only when it exists and disposal is explicit, then
             // lets the base pane release its own resources.
+            if (disposing && Parent != null)
+                Parent.Resize -= ParentForm_Resize;
             if (disposing && (components != null))
             {
                 components.Dispose();
