@@ -106,13 +106,16 @@ namespace DradeVik.Tplus.controls.Settings {
 			foreach(string s in DradeVik.Resources.TextResources.LANGS) {
 				// Only the first three characters of the current language code are compared.
 				if(TextResources.CurrentLangCode.Substring(0,3).Equals(s.Substring(0,3))) {
-					System.Globalization.CultureInfo ci = MainProperties.GetCultureInfo(TextResources.CurrentLangCode.Substring(0, 3));
-                    string a = TextResources.CurrentLangCode.Substring(0, 3);
-                    a = a + "  " + ci.NativeName;
-                    // SelectedItem picks an entry only if this text equals the item InitLanguages
-                    // built, in the form code, two spaces, native name, so both places must keep
-                    // that format.
-                    comboBox_lang.SelectedItem = a;
+                    // Every item InitLanguages built starts with its three-letter code, so the
+                    // entry is found by that prefix whatever display name follows it.
+                    foreach (object item in comboBox_lang.Items)
+                    {
+                        if (item.ToString().StartsWith(s.Substring(0, 3), StringComparison.Ordinal))
+                        {
+                            comboBox_lang.SelectedItem = item;
+                            break;
+                        }
+                    }
 					break;
 				}
 			}
