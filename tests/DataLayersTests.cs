@@ -105,6 +105,27 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void RtmExportKeepsTheNextDriversTwoOClockBookingOfTheSameType()
+        {
+            var lines = WriteRtm(
+                Driver("P-17", Row(1, 60, 60, ActivityDetailFlags.NormalPause)),
+                Driver("P-18", Row(2, 120, 300, ActivityDetailFlags.NormalPause)));
+
+            Assert.Equal(new[] { "1;P-17;02.03.2026;0100;3", "2;P-18;02.03.2026;0200;3" }, lines);
+        }
+
+        [Fact]
+        public void DriverEventsExportCountsTheWholeDaysOfAWeeklyRestInItsHours()
+        {
+            var rest = new DradeVik.Tplus.Entities.Event { DateTime = new DateTime(2026, 3, 7, 6, 0, 0, DateTimeKind.Utc), EventSubType = EventSubtypes.DriverPause };
+            var drive = new DradeVik.Tplus.Entities.Event { DateTime = new DateTime(2026, 3, 9, 3, 0, 0, DateTimeKind.Utc), EventSubType = EventSubtypes.DriverDrive };
+
+            string duration = DriverEventsExport.GetColumns()["Dauer"].action(null, rest, new List<DradeVik.Tplus.Entities.Event> { rest, drive });
+
+            Assert.Equal("45:0:0", duration);
+        }
+
+        [Fact]
         public void AttestationTooltipNamesEachCertificateTypeAfterItsPeriod()
         {
             var from = new DateTime(2026, 3, 2, 0, 0, 0, DateTimeKind.Utc);

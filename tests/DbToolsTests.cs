@@ -44,5 +44,13 @@ namespace TachoPlus.Tests
                 Assert.False(string.IsNullOrEmpty(message));
             }
         }
+
+        [Fact]
+        public void UnsafeAssemblyCheck_WithoutUserName_OnAHostThatDoesNotResolve_IsFalse()
+        {
+            var repair = new DbRepair(new SqlConnectionStringBuilder(@"Data Source=dbhost.invalid\INST2;Initial Catalog=db_tplus;User ID=tplus;Password=x;Connect Timeout=3"));
+
+            Assert.False(repair.DoUnsafeAssemblyPermissionCheck());
+        }
     }
 }

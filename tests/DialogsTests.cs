@@ -159,6 +159,26 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void APrinterNoLongerInstalledLeavesNoPrinterChosenAndTheSettingsOpen()
+        {
+            MainWindow.Start();
+            int stored = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx;
+            MainProperties.GSetting.PanePrinter.SelectedPrinter_idx = 99; // its index when it was installed
+            try
+            {
+                SettingsForm2 form = SettingsForm2.Instance;
+                PrinterSettings pane = Pane<PrinterSettings>(form);
+                pane.LoadSettings(); // what showing the dialog does for every pane
+                Assert.Equal(-1, MainWindow.Get<ComboBox>(pane, "comboBox_selectedPrinter").SelectedIndex);
+                form.Dispose();
+            }
+            finally
+            {
+                MainProperties.GSetting.PanePrinter.SelectedPrinter_idx = stored;
+            }
+        }
+
+        [Fact]
         public void AnEmptyUserNameIsRefusedWithItsMessageAndNothingIsSaved()
         {
             MainWindow.Start();
@@ -339,6 +359,23 @@ namespace TachoPlus.Tests
                 File.Delete(Path.Combine(Modules, "TachoPlusChart.exp"));
                 if (made) Directory.Delete(Modules, true);
             }
+        }
+
+        [Fact]
+        public void AChartDiscWithOnlyBreaksBringsItsOdometersAndTheVehicleUsedUntilItsLastLine()
+        {
+            string disc = Path.GetTempFileName();
+            File.WriteAllLines(disc, new[]
+            {
+                "Richtung:0", "Fahrzeug:M-AB 123", "Anzahl:  2", "KmStart: 100000", "KmEnde:  100250", "Datei:  disc2.tif",
+                "2023-03-15 06:00:00 PAUSE", "2023-03-15 18:00:00 PAUSE",
+            });
+            var data = new DradeVik.Tplus.Migration.TachoDiscImporter(new DirectoryInfo(Path.GetTempPath()))
+                .ImportFile(new FileInfo(disc), Actuator.CreateDeep());
+            Assert.False(File.Exists(disc)); // imported to the end and deleted
+            Assert.Equal(new[] { EventSubtypes.Other_OdometerStart, EventSubtypes.Other_OdometerEnd },
+                data.Events.Where(e => !e.IsActivity).Select(e => e.EventSubType).ToArray());
+            Assert.Equal(new DateTime(2023, 3, 15, 18, 0, 0).ToUniversalTime(), Assert.Single(data.Vehicles).LastUse);
         }
 
         [Fact]

@@ -153,6 +153,27 @@ namespace TachoPlus.Tests
             }
         }
 
+        [Fact]
+        public void TheDownloadKeyArchiveKeepsACardFileItCouldNotArchive()
+        {
+            MainWindow.Start();
+            string card = Card("DF00000123456001", "Mustermann");
+            using (new MessageBoxes())
+            using (var dk = new ArchiveDKPersonal())
+            using (var reportCloser = new Timer { Interval = 50 })
+            {
+                // Delete on the key is checked, and the archive's folders cannot be made (they would lie under a file).
+                MainWindow.Get<CheckBox>(dk, "checkBox_deleteKey").Checked = true;
+                MainWindow.Set(dk, "_driverDir", Path.Combine(card, "drivers"));
+                MainWindow.Set(dk, "_vehicleDir", Path.Combine(card, "vehicles"));
+                MainWindow.Get<System.Collections.ArrayList>(dk, "_stickFiles").Add(card);
+                reportCloser.Tick += (s, e) => Application.OpenForms.OfType<ArchiveDKPersonalReport>().ToList().ForEach(r => r.Close());
+                reportCloser.Start();
+                MainWindow.Call(dk, "saveToPersonalFolderStructure");
+            }
+            Assert.True(File.Exists(card));
+        }
+
         private static void SetStatic(string name, object value) =>
             typeof(MainApp).GetField(name, MainWindow.Any).SetValue(null, value);
 

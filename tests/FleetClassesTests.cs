@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using DradeVik.Crypto;
@@ -100,6 +102,64 @@ namespace TachoPlus.Tests
             {
                 FleetProperties.Product = product;
                 Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void ControlCompanyListGoesOnWithTheDownloadsAfterAPageBreakAmongThem()
+        {
+            // One company sign-in and ten control downloads of a vehicle, drawn a page at a time as the archive view prints them.
+            var events = new DradeVik.Tplus.Entities.Collections.EventsCollection();
+            events.Add(DradeVik.Tplus.Entities.Event.CreateDeep(new DateTime(2024, 3, 4, 8, 0, 0), GaltaFen.DataContract.TachoGroups.EventSubtypes.COM_CompanyChange_In));
+            events[0].Value = "Firma;Strasse 1;Ort";
+            for (int i = 1; i <= 10; i++)
+            {
+                events.Add(DradeVik.Tplus.Entities.Event.CreateDeep(new DateTime(2024, 3, 4 + i, 9, 0, 0), GaltaFen.DataContract.TachoGroups.EventSubtypes.COM_Download));
+                events[i].Value = ";Kontrolle " + i;
+            }
+            Type listType = typeof(FleetProperties).Assembly.GetType("DradeVik.Tplus.Data.ControlCompanyList");
+            object list = Activator.CreateInstance(listType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { null, null }, null);
+            listType.GetField("_events", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(list, events);
+            MethodInfo drawList = listType.GetMethod("DrawList", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            using (var page = new Bitmap(800, 400))
+            using (Graphics graph = Graphics.FromImage(page))
+            {
+                int pages = 1;
+                while ((bool)drawList.Invoke(list, new object[] { graph, new Rectangle(0, 0, 800, 400), 400, null }) && pages < 10)
+                {
+                    pages++;
+                }
+                Assert.InRange(pages, 2, 4);
+            }
+        }
+
+        [Fact]
+        public void ExternalProgramsKeepTheValidMainMenuEntryAfterAnInvalidOne()
+        {
+            IApplication product = FleetProperties.Product;
+            FleetProperties.Product = new TestApplication();
+            string conf = Path.Combine(FleetProperties.AppDataDir.FullName, "conf");
+            string file = Path.Combine(conf, "externals.conf");
+            string tool = Path.Combine(Path.GetTempPath(), "TachoPlus.Tests." + Guid.NewGuid().ToString("N") + ".exe");
+            Directory.CreateDirectory(conf);
+            File.WriteAllText(tool, "");
+            // Two main-menu lines: the first names a program that is not there, the second one that is.
+            File.WriteAllLines(file, new[] { "0;" + tool.Replace(".exe", "_missing.exe") + ";Alt;0", "0;" + tool + ";Werkzeug;0" });
+            try
+            {
+                // Loading drops the invalid line and writes the cleaned list back.
+                using (new TachoPlus.Fleet.ExternalConfig())
+                {
+                }
+
+                Assert.Equal(new[] { "0;" + tool + ";Werkzeug;0" }, File.ReadAllLines(file).Where(l => l.Length > 0).ToArray());
+            }
+            finally
+            {
+                FleetProperties.Product = product;
+                File.Delete(file);
+                File.Delete(tool);
             }
         }
     }

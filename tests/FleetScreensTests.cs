@@ -67,5 +67,27 @@ namespace TachoPlus.Tests
                 Assert.Equal("geheim 123", new DradeVik.CryptIO("CRYPT_KEY_PLACEHOLDER").decryptString(stored));
             }
         }
+
+        [Fact]
+        public void UserManagerClickOnARightsColumnsFirstPixelTogglesThatRight()
+        {
+            using (var form = new DradeVik.Windows.Forms.UserManager())
+            {
+                form.Show();
+                Application.DoEvents();
+                var rights = MainWindow.Get<ListView>(form, "lsv_permissions");
+                ListViewItem row = rights.SelectedItems[0];
+                string[] before = { row.SubItems[1].Text, row.SubItems[2].Text, row.SubItems[3].Text };
+
+                // Columns: group 0..224, then three rights of 65 px each; 290 is the second right's first pixel.
+                MainWindow.Call(form, "lsv_permissions_MouseUp", rights, new MouseEventArgs(MouseButtons.Left, 1, 290, 5, 0));
+                // Just past the last column: no right.
+                MainWindow.Call(form, "lsv_permissions_MouseUp", rights, new MouseEventArgs(MouseButtons.Left, 1, 420, 5, 0));
+
+                Assert.Equal(before[0], row.SubItems[1].Text);
+                Assert.NotEqual(before[1], row.SubItems[2].Text);
+                Assert.Equal(before[2], row.SubItems[3].Text);
+            }
+        }
     }
 }

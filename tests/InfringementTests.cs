@@ -192,6 +192,15 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void TheWeeklyWorkTimeInfringementStartsWhereTheLimitIsCrossed()
+        {
+            // Austrian law, 56 h a week: five 10 h days, then on Saturday the 56th hour is 1.5 h into the second drive (11:15).
+            var (rules, _) = Compute(Days(new[] { 0, 1, 2, 3, 4, 5 }.Select(d => ((double)d, 6.0, TenHours)).ToArray()), lawId: Laws.LawAustria);
+            var week = Of(rules, InfringementNumber.I12_Exceeded_day_or_week_work_time).Single();
+            Assert.Equal(Monday.AddDays(5).AddHours(12.75), week.Start);
+        }
+
+        [Fact]
         public void TheWeeklyRestNumbersTheRestCheckGivesShareTheWeeklyRestTitleAndArticle()
         {
             var law = new LawSettings(new CommonSettings(), Laws.EU_561_2006);

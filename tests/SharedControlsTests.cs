@@ -105,6 +105,26 @@ namespace TachoPlus.Tests
             }
         }
 
+        [Fact]
+        public void FileStatusFormStaysOpenWhenTheFilterIsTickedInTheLastSecondOfTheCountdown()
+        {
+            using (var form = new FormFileToParseStatus())
+            {
+                form.Show();
+                form.SetFileList(new List<FileInformation>());
+                form.StartClosingTimer();
+                // Two ticks shown ("(03)", "(02)"): the next tick is the last one.
+                var watch = Stopwatch.StartNew();
+                while (!MainWindow.Get<Button>(form, "buttonClose").Text.EndsWith("(02)") && watch.ElapsedMilliseconds < 8000)
+                    Application.DoEvents();
+                Find<CheckBox>(form).Checked = true;
+                watch.Restart();
+                while (!form.IsDisposed && watch.ElapsedMilliseconds < 2500)
+                    Application.DoEvents();
+                Assert.False(form.IsDisposed);
+            }
+        }
+
         private static T Find<T>(Control parent) where T : Control
         {
             foreach (Control c in parent.Controls)

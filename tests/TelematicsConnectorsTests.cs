@@ -757,6 +757,29 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void FleetboardSendsItsTimeRangeWithColonsUnderACultureWithAnotherTimeSeparator()
+        {
+            Serve("drivers/Anna.Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0));
+            service = Fleetboard;
+            var saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.DateTimeFormat.TimeSeparator = ".";
+            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                var result = Fleetboard("pw").DownloadData("fleet", "user", "pw", new DateTime(2024, 3, 1), new DateTime(2024, 3, 10),
+                    new DateTime(2024, 3, 1), new DateTime(2024, 3, 10), target);
+
+                Assert.Equal("", result.ErrorMsg);
+                AssertSaved(new Dictionary<string, string> { { "C_20240305_1015_A_Miller_CARD1.DDD", "drivers/Anna.Miller.CARD1/a.DDD" } });
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
+        [Fact]
         public void FleetboardRefusedLoginEndsInTheLoginErrorAndDownloadsNothing()
         {
             Serve("drivers/Anna.Miller.CARD1/a.DDD", new DateTime(2024, 3, 5, 10, 15, 0));
