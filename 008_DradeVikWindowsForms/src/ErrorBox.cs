@@ -532,11 +532,7 @@ namespace DradeVik.Windows.Forms
                 doc.Print();
             }
             pd.Dispose();
-            IDisposable disposableDoc = (object)doc as IDisposable;
-            if (disposableDoc != null)
-            {
-                disposableDoc.Dispose();
-            }
+            doc.Dispose();
         }
     }
 }

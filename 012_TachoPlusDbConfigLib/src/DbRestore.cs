@@ -114,16 +114,14 @@ namespace TachoPlus.DbConfigLib
                 ).ContinueWith(task =>
                 {
                     // ContinueWith runs this step whether the restore finished, failed or was
-                    // cancelled. A failed or cancelled restore is rethrown here, before the user repair.
+                    // cancelled. A failed or cancelled restore is rethrown here, before the user
+                    // repair, and passed on to the catch below, so that it is not reported as done.
                     task.GetAwaiter().GetResult();
                     if (fixUserTplus)
                     {
                         var dbRepair = new DbRepair(new SqlConnectionStringBuilder(SaConnectionStringBuilder.ConnectionString));
                         dbRepair.RepairUser("tplus", true, dbRestoreInfo.DatabaseDestination);
                     }
-                    // A failed or cancelled restore is passed on to the catch below, so that it is
-                    // not reported as done.
-                    task.GetAwaiter().GetResult();
                 }
                 ).ConfigureAwait(true);
 

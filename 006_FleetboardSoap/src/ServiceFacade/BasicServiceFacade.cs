@@ -30,15 +30,8 @@ namespace FleetboardSoap.ServiceFacade
             // The handler is attached to the singleton and never removed. It holds the facade only
             // weakly, so a facade that is no longer used can be collected and stops rebuilding
             // its proxy.
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
-            {
-                var self = weakSelf.Target as BasicServiceFacade;
-                if (self != null)
-                {
-                    self._basicService = ClientFactory.CreateClient<BasicService.BasicService>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._basicService = ClientFactory.CreateClient<BasicService.BasicService>(webserviceUrl, sessionId));
         }
 
         /// <summary>

@@ -45,15 +45,8 @@ namespace FleetboardSoap.ServiceFacade
             _downloadService = ClientFactory.CreateClient<DownloadServiceInterface>(webserviceUrl);
             // The lambda captures webserviceUrl, so the rebuilt client targets the same endpoint
             // with only the session id changed.
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
-            {
-                var self = weakSelf.Target as DownloadServiceFacade;
-                if (self != null)
-                {
-                    self._downloadService = ClientFactory.CreateClient<DownloadServiceInterface>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._downloadService = ClientFactory.CreateClient<DownloadServiceInterface>(webserviceUrl, sessionId));
         }
      
         /// <summary>

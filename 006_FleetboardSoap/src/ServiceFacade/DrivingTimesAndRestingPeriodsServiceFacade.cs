@@ -28,15 +28,8 @@ namespace FleetboardSoap.ServiceFacade
             // The handler captures webserviceUrl, so the rebuilt client targets the same endpoint
             // with the new session id. It runs on whatever thread calls
             // SessionManager.UpdateSessionId.
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
-            {
-                var self = weakSelf.Target as DrivingTimesAndRestingPeriodsServiceFacade;
-                if (self != null)
-                {
-                    self._drivingTimesAndRestPeriodsService = ClientFactory.CreateClient<DrivingTimesAndRestPeriodsServiceInterface>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._drivingTimesAndRestPeriodsService = ClientFactory.CreateClient<DrivingTimesAndRestPeriodsServiceInterface>(webserviceUrl, sessionId));
         }
 
         /// <summary>

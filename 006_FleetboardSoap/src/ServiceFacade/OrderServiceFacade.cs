@@ -27,15 +27,8 @@ namespace FleetboardSoap.ServiceFacade
             // below, with the id just set.
             _orderService = ClientFactory.CreateClient<OrderService.OrderService>(webserviceUrl);
 
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
-            {
-                var self = weakSelf.Target as OrderServiceFacade;
-                if (self != null)
-                {
-                    self._orderService = ClientFactory.CreateClient<OrderService.OrderService>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._orderService = ClientFactory.CreateClient<OrderService.OrderService>(webserviceUrl, sessionId));
         }
 
         /// <summary>

@@ -17,15 +17,8 @@ namespace FleetboardSoap.ServiceFacade
         {
             _perfService = ClientFactory.CreateClient<PerformanceAnalysisServiceInterface>(webserviceUrl);
 
-            var weakSelf = new System.WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (sender, e) =>
-            {
-                var self = weakSelf.Target as PerformanceAnalysisServiceFacade;
-                if (self != null)
-                {
-                    self._perfService = ClientFactory.CreateClient<PerformanceAnalysisServiceInterface>(webserviceUrl, e.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._perfService = ClientFactory.CreateClient<PerformanceAnalysisServiceInterface>(webserviceUrl, sessionId));
         }
 
         public GetMBPerformanceAnalysisDriverResponseTypeMBPerformanceAnalysisDriverReport GetRecentPerformanceAnalysisSummary(long driverNameId)

@@ -26,15 +26,8 @@ namespace FleetboardSoap.ServiceFacade
         {
             _posService = ClientFactory.CreateClient<FleetboardSoap.PosService.PosService>(webserviceUrl);
 
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (sender, args) =>
-            {
-                var self = weakSelf.Target as PosServiceFacade;
-                if (self != null)
-                {
-                    self._posService = ClientFactory.CreateClient<FleetboardSoap.PosService.PosService>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._posService = ClientFactory.CreateClient<FleetboardSoap.PosService.PosService>(webserviceUrl, sessionId));
         }
 
         public void ApplyServerProperties(IEnumerable<PropertyType> properties)

@@ -27,6 +27,24 @@ namespace FleetboardSoap.ServiceFacade
         {
         }
 
+        /// <summary>
+        /// Calls rebuild with the owner and each new session id. The owner, a service facade, is
+        /// held only weakly, so a facade that is no longer used can be collected and stops
+        /// rebuilding its client.
+        /// </summary>
+        public void Subscribe<T>(T owner, Action<T, string> rebuild) where T : class
+        {
+            var weakOwner = new WeakReference(owner);
+            OnSessionIdChanged += (sender, args) =>
+            {
+                var target = weakOwner.Target as T;
+                if (target != null)
+                {
+                    rebuild(target, args.SessionId);
+                }
+            };
+        }
+
         public void UpdateSessionId(string sessionId)
         {
             // The id is stored before the event is raised, so handlers that read SessionId see the

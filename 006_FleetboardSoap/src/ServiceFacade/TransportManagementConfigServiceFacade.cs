@@ -30,15 +30,8 @@ namespace FleetboardSoap.ServiceFacade
             _tmConfigService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementConfigService.TransportManagementConfigService>(webserviceUrl);
             // The lambda captures webserviceUrl, so the replacement client targets the same
             // endpoint and now carries the new session id. It holds the facade only weakly.
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (object sender, SessionIdEventArgs args) =>
-            {
-                var self = weakSelf.Target as TransportManagementConfigServiceFacade;
-                if (self != null)
-                {
-                    self._tmConfigService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementConfigService.TransportManagementConfigService>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._tmConfigService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementConfigService.TransportManagementConfigService>(webserviceUrl, sessionId));
         }
 
 

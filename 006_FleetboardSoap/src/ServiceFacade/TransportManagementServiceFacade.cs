@@ -33,15 +33,8 @@ namespace FleetboardSoap.ServiceFacade
             // Rebuilds the client for the same URL with the new session id. A GetTmObjectRequest
             // already created keeps the old client, because it copied the reference in its
             // constructor.
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (object sender, SessionIdEventArgs args) =>
-            {
-                var self = weakSelf.Target as TransportManagementServiceFacade;
-                if (self != null)
-                {
-                    self._tmService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementService.TransportManagementService>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._tmService = ClientFactory.CreateClient<FleetboardSoap.TransportManagementService.TransportManagementService>(webserviceUrl, sessionId));
         }
 
 

@@ -25,15 +25,8 @@ namespace FleetboardSoap.ServiceFacade
         public TripRecordServiceFacade(string webserviceUrl)
         {
             _tripRecordService = ClientFactory.CreateClient<FleetboardSoap.TripRecordService.TripRecordServiceInterface>(webserviceUrl);
-            var weakSelf = new WeakReference(this);
-            SessionManager.Instance.OnSessionIdChanged += (object sender, SessionIdEventArgs args) =>
-            {
-                var self = weakSelf.Target as TripRecordServiceFacade;
-                if (self != null)
-                {
-                    self._tripRecordService = ClientFactory.CreateClient<TripRecordService.TripRecordServiceInterface>(webserviceUrl, args.SessionId);
-                }
-            };
+            SessionManager.Instance.Subscribe(this, (self, sessionId) =>
+                self._tripRecordService = ClientFactory.CreateClient<TripRecordService.TripRecordServiceInterface>(webserviceUrl, sessionId));
         }
 
         /// <summary>

@@ -113,10 +113,10 @@ namespace DradeVik.Tplus.Data
 
             int w = 150;
             Event e = null;
-            Brush brBlack = new SolidBrush(Color.Black);
+            using Brush brBlack = new SolidBrush(Color.Black);
 
-            Font ffBold = new Font("Arial", 10f, FontStyle.Bold);
-            Font ff = new Font("Arial", 10f, FontStyle.Regular);
+            using Font ffBold = new Font("Arial", 10f, FontStyle.Bold);
+            using Font ff = new Font("Arial", 10f, FontStyle.Regular);
             RectangleF brPosF = new RectangleF(zf.Location, zf.Size);
 
             Illustrator _illu = new Illustrator((uint)graph.DpiX, null, null, null, null, GaltaFen.DataContract.DayGraphics.ViewModes.NoInfo, null);
@@ -207,9 +207,6 @@ namespace DradeVik.Tplus.Data
                     {
                         _eventPos += 1;
                         //Add Page
-                        brBlack.Dispose();
-                        ffBold.Dispose();
-                        ff.Dispose();
                         return true;
                     }
 
@@ -269,9 +266,6 @@ namespace DradeVik.Tplus.Data
                     {
                         _eventPos += 1;
                         //Add Page
-                        brBlack.Dispose();
-                        ffBold.Dispose();
-                        ff.Dispose();
 
                         return true;
                     }
@@ -286,9 +280,6 @@ namespace DradeVik.Tplus.Data
             zf.Y = _illu.pos.Y;
             _eventPos = 0;
             _downloadSection = false;
-            brBlack.Dispose();
-            ffBold.Dispose();
-            ff.Dispose();
 
             return false;
 

@@ -128,7 +128,7 @@ namespace DradeVik.Tplus.controls.Settings
                 // Index 0 is the printer-dialog entry added by LoadPrinters, and index n is the
                 // n-th installed printer. A stored index beyond the combo's items leaves the combo
                 // with no selection.
-                comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx < comboBox_selectedPrinter.Items.Count ? MainProperties.GSetting.PanePrinter.SelectedPrinter_idx : -1;
+                SelectPrinter(MainProperties.GSetting.PanePrinter.SelectedPrinter_idx);
             }
             else //Settings for this Control
             {
@@ -160,7 +160,7 @@ namespace DradeVik.Tplus.controls.Settings
                     // The week-block option is loaded and saved only for per-view settings.
                     checkBox_printWeekDaysTogether.Checked = MainProperties.GSetting.PanePrintView.GetPrintWeekDaysTogether(SubElementId.ToString(), false);
                     // The fallback of -1 leaves the combo with no selection.
-                    comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrintView.GetSelectedPrinter_idx(SubElementId.ToString(), -1) < comboBox_selectedPrinter.Items.Count ? MainProperties.GSetting.PanePrintView.GetSelectedPrinter_idx(SubElementId.ToString(), -1) : -1;
+                    SelectPrinter(MainProperties.GSetting.PanePrintView.GetSelectedPrinter_idx(SubElementId.ToString(), -1));
                 }
             }
         }
@@ -349,6 +349,15 @@ namespace DradeVik.Tplus.controls.Settings
         #region private Methods
 
         /// <summary>
+        /// Selects the stored printer entry. A stored index beyond the combo's items, such as a
+        /// printer since uninstalled, leaves the combo with no selection.
+        /// </summary>
+        private void SelectPrinter(int index)
+        {
+            comboBox_selectedPrinter.SelectedIndex = index < comboBox_selectedPrinter.Items.Count ? index : -1;
+        }
+
+        /// <summary>
         /// Applies the orientation, colour and margin pictures; called once from the Load handler.
         /// </summary>
         private void SetImages()
@@ -416,7 +425,7 @@ namespace DradeVik.Tplus.controls.Settings
             // There is no global week-block setting, so the default comes from the licence flag
             // instead.
             checkBox_printWeekDaysTogether.Checked = LicenceFlags.IsPoliceControl;
-            comboBox_selectedPrinter.SelectedIndex = MainProperties.GSetting.PanePrinter.SelectedPrinter_idx < comboBox_selectedPrinter.Items.Count ? MainProperties.GSetting.PanePrinter.SelectedPrinter_idx : -1;
+            SelectPrinter(MainProperties.GSetting.PanePrinter.SelectedPrinter_idx);
         }
 
         #endregion
