@@ -87,6 +87,12 @@ namespace DradeVik.Windows.Forms
 				{
 					components.Dispose();
 				}
+				if(logo_reseller != null && logo_reseller.Image != null)
+				{
+					System.Drawing.Image img = logo_reseller.Image;
+					logo_reseller.Image = null;
+					img.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -527,7 +533,10 @@ namespace DradeVik.Windows.Forms
                         // with the 50-pixel-high logo the height becomes 312 + 50 + 140 = 502.
                         if (System.IO.File.Exists(System.Windows.Forms.Application.StartupPath + "\\" + _ida[0]))
                         {
-                            logo_reseller.Image = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\" + _ida[0]);
+                            using (System.Drawing.Image img = System.Drawing.Image.FromFile(System.Windows.Forms.Application.StartupPath + "\\" + _ida[0]))
+                            {
+                                logo_reseller.Image = new System.Drawing.Bitmap(img);
+                            }
                             logo_reseller.Top = 312;
                             // Centres the 200-pixel logo horizontally; for example, a form width
                             // of 527 gives 263 - 100 = 163.
@@ -659,7 +668,14 @@ namespace DradeVik.Windows.Forms
 		private void labelcurrentVersion_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
             // Opens the address of the newest official version in the shell's default handler.
-            System.Diagnostics.Process.Start( MainApp.LastCurrentSoftwareVersionUrl.AbsoluteUri);
+            try
+            {
+                System.Diagnostics.Process.Start( MainApp.LastCurrentSoftwareVersionUrl.AbsoluteUri);
+            }
+            catch
+            {
+                MessageBox.Show(DradeVik.Resources.TextResources.GetText(2358, "Kein Internet-Browser installiert um dem Link zu folgen"), DradeVik.Resources.TextResources.GetText(205, "Fehler"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
     }
 }
