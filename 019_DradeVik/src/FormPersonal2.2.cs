@@ -201,8 +201,9 @@ public partial class FormPersonal2 : Form
 		_ScaleSpots = new PanelSpots();
 		_infSpots = new PanelSpots();
 
+		using (Graphics dpiGraphics = CreateGraphics())
 		_illustrator = new Illustrator(
-			(uint)CreateGraphics().DpiX,
+			(uint)dpiGraphics.DpiX,
 			_dRoules, _ScaleSpots, _iSpots, _infSpots, 
 			_viewModeCurrent,
 			_dRoules.DriveActivities);
@@ -257,9 +258,9 @@ public partial class FormPersonal2 : Form
 		}
 		else if (tbDtoDisplay.EndsWith(TextResources.GetText(1135, "Monat")))
 		{
-			DateTime refDateTime = new DateTime(DateTime.Parse(anzDatum.Text).Year, DateTime.Parse(anzDatum.Text).Month, 1);
 			try
 			{
+				DateTime refDateTime = new DateTime(DateTime.Parse(anzDatum.Text).Year, DateTime.Parse(anzDatum.Text).Month, 1);
 				_illustrator.NumberOfDays = (int)(DateTime.Parse(anzDatum.Text) - refDateTime).TotalDays + 1;
 				_illustrator.NumberOfDays += 1;
 			}
