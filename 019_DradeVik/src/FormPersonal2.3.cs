@@ -168,11 +168,11 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
         if (ViewModeCurrent == ViewModes.Month)
         {
             _pageCounter++;
+            // The window is 30 days including both ends: a date of 31.03 gives dStart 02.03.
+            dEnde = DateTime.Parse(anzDatum.Text);
+            dStart = dEnde.AddDays(-29);
             if (section == 0)
             {
-                // The window is 30 days including both ends: a date of 31.03 gives dStart 02.03.
-                dEnde = DateTime.Parse(anzDatum.Text);
-                dStart = dEnde.AddDays(-29);
                 pn_cursorLine.Visible = false;
                 if (MainProperties.IfWebservice)
                 {
@@ -241,7 +241,9 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
             {
                 // CAnfang and CEnde are fields, so later calls still see the window: a date of
                 // 20.03 gives CAnfang 05.03.
-                CEnde = DateTime.Parse(anzDatum.Text); dEnde = CEnde;
+                try { CEnde = DateTime.Parse(anzDatum.Text); }
+                catch { CEnde = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+                dEnde = CEnde;
                 CAnfang = dEnde.AddDays(-15);
 
                 string pfad = Path.Combine(System.Windows.Forms.Application.StartupPath, @"Logos\Standard.jpg");
@@ -301,9 +303,11 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     // The left logo is drawn at its own pixel size from the startup folder; if it
                     // is missing or cannot be read, a text line with the path is drawn instead and
                     // 20 px are reserved.
-                    var bmp = new System.Drawing.Bitmap(pfad);
-                    graph.DrawImage(bmp, _illustrator.pos.X, _illustrator.pos.Y, bmp.Width, bmp.Height);
-                    logoH = (int)bmp.Height;
+                    using (var bmp = new System.Drawing.Bitmap(pfad))
+                    {
+                        graph.DrawImage(bmp, _illustrator.pos.X, _illustrator.pos.Y, bmp.Width, bmp.Height);
+                        logoH = (int)bmp.Height;
+                    }
                 }
                 catch
                 {
@@ -312,10 +316,12 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                 }
                 try
                 {
-                    var bmp = new System.Drawing.Bitmap(Path.Combine(System.Windows.Forms.Application.StartupPath, @"Logos\TachoPlusLogo.jpg"));
-                    // The second logo is scaled to 220x64 and placed 10 px from the right edge;
-                    // the header then moves down by the taller of the two logos.
-                    graph.DrawImage(bmp, (int)r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
+                    using (var bmp = new System.Drawing.Bitmap(Path.Combine(System.Windows.Forms.Application.StartupPath, @"Logos\TachoPlusLogo.jpg")))
+                    {
+                        // The second logo is scaled to 220x64 and placed 10 px from the right edge;
+                        // the header then moves down by the taller of the two logos.
+                        graph.DrawImage(bmp, (int)r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
+                    }
                     if (logoH < 64)
                     {
                         logoH = 64;
@@ -410,15 +416,14 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     var tsWeekRest = TimeSpan.FromHours(56) - (_dRoules.scheduler.weeklyDriveDone + ts);
                     var tsFortnightRest = TimeSpan.FromHours(90) - _dRoules.scheduler.fortnightDriveDone - ts;
                     var zusatz = "";
-                    // The day's remainder is capped by the week, or else by the fortnight, and a
-                    // note says which one limited it; the fortnight is checked only when the week
-                    // does not already limit.
+                    // The day's remainder is capped by the week and then by the fortnight, and a
+                    // note says which one limited it last.
                     if (tsWeekRest < tsDayRest)
                     {
                         tsDayRest = tsWeekRest;
                         zusatz = "  (" + TextResources.GetText(5430, "Begrenzt durch laufende Woche") + ")";
                     }
-                    else if (tsFortnightRest < tsDayRest)
+                    if (tsFortnightRest < tsDayRest)
                     {
                         tsDayRest = tsFortnightRest;
                         zusatz = "  (" + TextResources.GetText(5243, "Begrenzt durch laufende Doppelwoche") + ")";
@@ -445,10 +450,10 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     graph.DrawString(TextResources.GetText(5242, "Laufende Woche:"), hotReg, Brushes.Black, _illustrator.pos);
                     var tsDriveWeek = _dRoules.scheduler.weeklyDriveDone + ts;
                     // A new week has started when localStart's weekday is earlier than
-                    // dtRechner's, or when dtRechner is a Sunday and localStart is not (Sunday is
-                    // 0 in DayOfWeek): dtRechner Friday with localStart Monday counts as a new
-                    // week.
-                    if (localStart.Date.DayOfWeek < dtRechner.Date.DayOfWeek ||
+                    // dtRechner's in a Monday-to-Sunday week, or when dtRechner is a Sunday and
+                    // localStart is not (Sunday is 0 in DayOfWeek): dtRechner Friday with
+                    // localStart Monday counts as a new week.
+                    if (((int)localStart.Date.DayOfWeek + 6) % 7 < ((int)dtRechner.Date.DayOfWeek + 6) % 7 ||
                         (dtRechner.Date.DayOfWeek == DayOfWeek.Sunday && localStart.Date.DayOfWeek != DayOfWeek.Sunday))
                     {
                         // In a new week only ts counts: the weekly used time becomes ts and the
@@ -633,7 +638,9 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
             }
             if (section == 0)
             {
-                CEnde = DateTime.Parse(anzDatum.Text); dEnde = CEnde;
+                try { CEnde = DateTime.Parse(anzDatum.Text); }
+                catch { CEnde = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+                dEnde = CEnde;
                 // This report covers 30 days: a date of 31.03 gives CAnfang 02.03.
                 CAnfang = dEnde.AddDays(-29);
 
@@ -671,7 +678,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                             // An infringement that ends after the day following CEnde stretches
                             // the list by its whole days past CEnde: CEnde 20.03 and an end of
                             // 22.03 06:00 give 2 extra days, so the list runs to 22.03.
-                            infriDays = (int)(e - CEnde.Date).TotalDays;
+                            infriDays = Math.Max(infriDays, (int)(e - CEnde.Date).TotalDays);
                         }
                     }
                 }
@@ -692,9 +699,11 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                 // and a text with the path is also drawn when the right logo is missing.
                 try
                 {
-                    var bmp = new System.Drawing.Bitmap(pfad);
-                    graph.DrawImage(bmp, _illustrator.pos.X, _illustrator.pos.Y, bmp.Width, bmp.Height);
-                    logoH = (int)bmp.Height;
+                    using (var bmp = new System.Drawing.Bitmap(pfad))
+                    {
+                        graph.DrawImage(bmp, _illustrator.pos.X, _illustrator.pos.Y, bmp.Width, bmp.Height);
+                        logoH = (int)bmp.Height;
+                    }
                 }
                 catch
                 {
@@ -703,8 +712,10 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                 }
                 try
                 {
-                    var bmp = new System.Drawing.Bitmap(Path.Combine(System.Windows.Forms.Application.StartupPath, @"Logos\TachoPlusLogo.jpg"));
-                    graph.DrawImage(bmp, (int)r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
+                    using (var bmp = new System.Drawing.Bitmap(Path.Combine(System.Windows.Forms.Application.StartupPath, @"Logos\TachoPlusLogo.jpg")))
+                    {
+                        graph.DrawImage(bmp, (int)r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
+                    }
                     if (logoH < 64)
                     {
                         logoH = 64;
