@@ -332,11 +332,22 @@ public partial class FormPersonal2 : Form
         // SubTyp is "_view" plus the numeric mode value; for example, a mode with value 4 gives
         // "_view4".
         string SubTyp = "_view" + ((int)ViewModeCurrent).ToString();
-        _illustrator.Print_internal_PDF = true;
-        // Rendering is delegated through an Illustrator wrapping Illustrate, passing the form's
-        // horizontal DPI and pn_zf's height.
-        PrinterAdapter.PrintDocument(new Dradevik.Tplus.Printing.Illustrator(Illustrate), pageOrientation, toPdf, SubTyp, PdfPath, this.CreateGraphics().DpiX, pn_zf.Size.Height,autolaunch,false,null);
-        _printing = false;
+        try
+        {
+            _illustrator.Print_internal_PDF = true;
+            // Rendering is delegated through an Illustrator wrapping Illustrate, passing the form's
+            // horizontal DPI and pn_zf's height.
+            float dpiX;
+            using (Graphics g = this.CreateGraphics())
+            {
+                dpiX = g.DpiX;
+            }
+            PrinterAdapter.PrintDocument(new Dradevik.Tplus.Printing.Illustrator(Illustrate), pageOrientation, toPdf, SubTyp, PdfPath, dpiX, pn_zf.Size.Height,autolaunch,false,null);
+        }
+        finally
+        {
+            _printing = false;
+        }
     }
 
     /// <summary>
@@ -431,6 +442,7 @@ public partial class FormPersonal2 : Form
                 // gives "xyz" for the message.
                 var pfa = path.Split(".".ToCharArray());
                 err = TextResources.GetText(1415, "Unzulässige Endung {0}", pfa[pfa.Length - 1]);
+                saveSuccess = false;
             }
         }
         // The cursor is restored before any message box opens.
