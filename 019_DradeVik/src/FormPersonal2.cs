@@ -434,7 +434,7 @@ public partial class FormPersonal2 : Form
             txt = "English";
         }
         addMenuButton(this.toolStrip_top, txt, false, "einstellungen_mono_48", new System.EventHandler(button_English_Click), TextResources.GetText(2429, "Sprachwechsel"), "button_English");
-        addMenuButton(this.toolStrip_top, TextResources.GetText(2989, "Handbuch lesen"), false, "pdf_48", new System.EventHandler(toolStripButton_manual_Click), "toolStripButton_manual.Image", "button_Manual");
+        addMenuButton(this.toolStrip_top, TextResources.GetText(2989, "Handbuch lesen"), false, "pdf_48", new System.EventHandler(toolStripButton_manual_Click), TextResources.GetText(2989, "Handbuch lesen"), "button_Manual");
 
     }
 
