@@ -47,7 +47,7 @@ public partial class Illu_Infractions
         {
             if (summery.Count > 0)
             {
-                if (printing && summaryLine == 0 && _zf.Y > _zf.Bottom - 500 && _zf.Y > 200) return true;
+                if (printing && summaryLine == -1 && _zf.Y > pageBottom - 500 && _zf.Y > 200) return true;
 
                 // The title is drawn one bold line below the cursor, and the cursor then moves a
                 // further 1.5 bold lines. With a font height of 12, that is 12 before and 18 after
@@ -536,7 +536,7 @@ public partial class Illu_Infractions
         {
             graph_DrawStringL(tab2, TextResources.GetText(77, "Anfang"), _sFont, Brushes.Black, _zf.X + tab1, _zf.Y);
             graph_DrawStringL(tab6, TextResources.GetText(648, "Ende"), _sFont, Brushes.Black, _zf.X + tab2, _zf.Y);
-            graph_DrawStringL(tab7, TextResources.GetText(165, "Dauer"), _sFont, Brushes.Black, _zf.X + tab6, _zf.Y + _sFont.Height);
+            graph_DrawStringL(tab7, TextResources.GetText(165, "Dauer"), _sFont, Brushes.Black, _zf.X + tab6, _zf.Y);
             graph_DrawStringL(tab8, TextResources.GetText(526, "Fahrzeug"), _sFont, Brushes.Black, _zf.X + tab7, _zf.Y);
             _zf.Y += 2 * _sFont.Height + 2;
             _graph.DrawLine(Pens.Black, _zf.X + tab1, _zf.Y, _zf.X + tab11 + 120, _zf.Y);
