@@ -192,7 +192,7 @@ public partial class Illu_Infractions
             // Begin and end share one header line at tab1 and tab2, with no unit line beneath
             // them.
             graph_DrawStringL(tab2, TextResources.GetText(1641, "Beginn"), _sFont, Brushes.Black, _zf.X + tab1, _zf.Y);
-            graph_DrawStringL(tab2, TextResources.GetText(78, "Ende"), _sFont, Brushes.Black, _zf.X + tab2, _zf.Y);
+            graph_DrawStringL(tab3, TextResources.GetText(78, "Ende"), _sFont, Brushes.Black, _zf.X + tab2, _zf.Y);
 
             graph_DrawStringL(tab5, TextResources.GetText(1710, "Arbeitszeit"), _sFont, Brushes.Black, _zf.X + tab4, _zf.Y);
             graph_DrawStringL(tab5, TextResources.GetText(1640, "Std."), _sFont, Brushes.Black, _zf.X + tab4, _zf.Y + _sFont.Height);
