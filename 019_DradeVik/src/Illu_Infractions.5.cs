@@ -111,9 +111,9 @@ public partial class Illu_Infractions
         _graph.DrawString(TplusConverter.FormatTimeSpan(infri.Overtime, false), _nFont, Brushes.Black, _zf.X + tab3, _zf.Y);
         _graph.DrawString(TplusConverter.FormatTimeSpan(infri.InjuryValue, false), _nFont, Brushes.Black, _zf.X + tab4, _zf.Y);
         var _shift = 0;
-        // `TimeSpan.Hours` is the hour component (0–23), not the total; a span of 13 h 59 min
+        // The whole hours of the total span are compared; a span of 13 h 59 min
         // gives 13 and is not marked, a span of 14 h 0 min gives 14 and is marked.
-        if ((infri.PeriEnd - infri.PeriStart).Hours > 13)         //AMP warnings
+        if ((int)(infri.PeriEnd - infri.PeriStart).TotalHours > 13)         //AMP warnings
         {
             _graph.DrawString("AMP", _bFont, Brushes.Red, _zf.X + tab9 + _shift, _zf.Y);
             // Each marker in the extra-info column takes 17 px, so `_shift` moves the following
