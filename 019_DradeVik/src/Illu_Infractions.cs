@@ -414,8 +414,9 @@ public partial class Illu_Infractions
         
 
 
-        // New font objects are created on every call and the old ones are replaced without being
-        // disposed.
+        // New font objects are created on every call and the old ones are disposed before being
+        // replaced.
+        _sFont?.Dispose(); _nFont?.Dispose(); _bFont?.Dispose(); _b2Font?.Dispose(); _tFont?.Dispose();
         _sFont = new System.Drawing.Font(MainProperties.DefaultFontName, 8 * scaleFactor, System.Drawing.FontStyle.Regular);
         _nFont = new System.Drawing.Font(MainProperties.DefaultFontName, 10 * scaleFactor, System.Drawing.FontStyle.Regular);
         _bFont = new System.Drawing.Font(MainProperties.DefaultFontName, 10 * scaleFactor, System.Drawing.FontStyle.Bold);
