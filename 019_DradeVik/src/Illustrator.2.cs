@@ -462,10 +462,12 @@ public partial class Illustrator : IDisposable
     /// </summary>
     private void DrawWrap(PGraphics graphObj, string str, Font iFont, Brush color, RectangleF writeArea, bool alignRight, bool clipCenter)
     {
-        var sf = new StringFormat();
-        if (alignRight) { sf.Alignment = StringAlignment.Far; }
-        if (clipCenter) { sf.Trimming = StringTrimming.EllipsisPath; }
-        graphObj.DrawString(str, iFont, color, writeArea, sf);
+        using (var sf = new StringFormat())
+        {
+            if (alignRight) { sf.Alignment = StringAlignment.Far; }
+            if (clipCenter) { sf.Trimming = StringTrimming.EllipsisPath; }
+            graphObj.DrawString(str, iFont, color, writeArea, sf);
+        }
     }
 
     /// <summary>
@@ -631,7 +633,9 @@ public partial class Illustrator : IDisposable
             {
                 width = (int)graphObj.MeasureString(str, fUse).Width;
                 if (width <= maxWidth.Value) { break; }
-                fUse = new Font(iFont.FontFamily, fUse.Size - 1, iFont.Style);
+                Font prev = fUse;
+                fUse = new Font(iFont.FontFamily, prev.Size - 1, iFont.Style);
+                prev.Dispose();
             } while (true);
         }
         // The left edge is xPos minus the measured width, so the right end lines up with xPos. For
