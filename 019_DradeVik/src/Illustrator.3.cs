@@ -77,6 +77,7 @@ public partial class Illustrator : IDisposable
                 // A no-card rest uses the no-card brush, and _brushDiagonal is rebuilt as a
                 // black-on-white forward hatch with it.
                 brush = _brushNoCard;
+                if (_brushDiagonal != null) _brushDiagonal.Dispose();
                 _brushDiagonal = new HatchBrush(HatchStyle.ForwardDiagonal, Color.Black, Color.White);
                 return;
             }
@@ -101,6 +102,7 @@ public partial class Illustrator : IDisposable
                 // rest with a card matches no branch and stays foreground, so it is not filled in
                 // vehicle view.
                 brush = _brushNoCard;
+                if (_brushDiagonal != null) _brushDiagonal.Dispose();
                 _brushDiagonal = new HatchBrush(HatchStyle.ForwardDiagonal, Color.Black, Color.White);
                 return;
             }
@@ -143,12 +145,14 @@ public partial class Illustrator : IDisposable
                     if (LastBarGraphEvent.IsNoCardActivity)
                     {
                         brush = _brushNoCard;
+                        if (_brushDiagonal != null) _brushDiagonal.Dispose();
                         _brushDiagonal = new HatchBrush(HatchStyle.ForwardDiagonal, Color.Black, Color.White);
                         return;
                     }
                     else if (LastBarGraphEvent.IsCardWithdraw)
                     {
                         brush = _brushNoCard;
+                        if (_brushDiagonal != null) _brushDiagonal.Dispose();
                         _brushDiagonal = new HatchBrush(HatchStyle.ForwardDiagonal, Color.Black, Color.White);
                         return;
                     }
@@ -447,10 +451,14 @@ public partial class Illustrator : IDisposable
         {
             var httpRequest = (HttpWebRequest)WebRequest.Create(URL);
             httpRequest.Method = "GET";
-            var httpResponse = (HttpWebResponse)httpRequest.GetResponse();
-            var bitmap = new Bitmap(httpResponse.GetResponseStream());
-            httpResponse.Close();
-            return bitmap;
+            using (var httpResponse = (HttpWebResponse)httpRequest.GetResponse())
+            using (var stream = httpResponse.GetResponseStream())
+            using (var image = new Bitmap(stream))
+            {
+                var bitmap = new Bitmap(image);
+                httpResponse.Close();
+                return bitmap;
+            }
         }
         catch (Exception)
         {
