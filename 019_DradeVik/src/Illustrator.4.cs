@@ -438,8 +438,10 @@ public partial class Illustrator : IDisposable
                 // A value starting with "http" is loaded from the web; anything else is opened as
                 // a file path. If loading or drawing fails, the missing-logo text is drawn instead
                 // and result stays 0.
-                var bitmap = partner_logo_url.StartsWith("http") ? BitmapFromWeb(partner_logo_url) : new Bitmap(partner_logo_url);
-                result = ResizeToMaxHeightAndDrawLogo(graph, bitmap, pos.X, pos.Y, 40, partner_logo_url).Height;
+                using (var bitmap = partner_logo_url.StartsWith("http") ? BitmapFromWeb(partner_logo_url) : new Bitmap(partner_logo_url))
+                {
+                    result = ResizeToMaxHeightAndDrawLogo(graph, bitmap, pos.X, pos.Y, 40, partner_logo_url).Height;
+                }
             }
             catch
             {
@@ -468,10 +470,14 @@ public partial class Illustrator : IDisposable
         if (image == null)
         {
             string text = TextResources.GetText(4477, "Fehlendes Logo:") + " " + imageName + ")";
-            graph.DrawString(text, new System.Drawing.Font(MainProperties.DefaultFontName, GetFontSize(9f)), Brushes.Black, pos);
+            using (var missingFont = new System.Drawing.Font(MainProperties.DefaultFontName, GetFontSize(9f)))
+            {
+                graph.DrawString(text, missingFont, Brushes.Black, pos);
+            }
         }
         else
         {
+            Bitmap original = image;
             if (image.Height > maxHeight)
             {
                 image = GraphicsUtils.ResizeBitmap(image, maxHeight);
@@ -485,6 +491,10 @@ public partial class Illustrator : IDisposable
                 x -= width;
             }
             graph.DrawImage(image, x, y, width, height);
+            if (!ReferenceEquals(image, original))
+            {
+                image.Dispose();
+            }
         }
         return new Size(width, height);
     }
