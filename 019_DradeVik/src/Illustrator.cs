@@ -59,7 +59,8 @@ public partial class Illustrator : IDisposable
         if (foundAny)
         {
             pos.Y += (int)(15 * _scaleFactor);
-            graph.DrawLine(new Pen(Color.Black, 2), pos.X, pos.Y, pos.Right, pos.Y);
+            using (var separatorPen = new Pen(Color.Black, 2))
+                graph.DrawLine(separatorPen, pos.X, pos.Y, pos.Right, pos.Y);
         }
         pos.Y += (int)(25 * _scaleFactor);
     }
@@ -98,9 +99,9 @@ public partial class Illustrator : IDisposable
                         graph.DrawString(prevVehicleName, nFont, _brushForeGround, x4 + 22, pos.Y + 2);
                         graph.DrawImage(Resources.ImageLists.Vehicle, x4 + 2, pos.Y, Resources.ImageLists.Vehicle.Width, Resources.ImageLists.Vehicle.Height);
                     }
-                    // Events that fall before the start of the day give a negative x and are
+                    // Events that fall before the start of the day give an x left of the chart and are
                     // pinned to the left edge of the chart.
-                    if (x4 < 0) x4 = 0;
+                    if (x4 < pos.Location.X) x4 = pos.Location.X;
 
                     sW = graph.MeasureString(vehicleName, nFont).Width;
                     graph.FillRectangle(Brushes.LightGray, x4, pos.Y, sW + 25, nFont.Height + 6);
@@ -154,6 +155,8 @@ public partial class Illustrator : IDisposable
         graph.FillRectangle(driversBrush, pos.X + 20, pos.Y, sW + 2, nFont.Height + 4);
         graph.DrawString(driverName, nFont, _brushForeGround, pos.X + 22, pos.Y + 2);
         graph.DrawImage(Resources.ImageLists.Driver, pos.X, pos.Y, Resources.ImageLists.Driver.Width, Resources.ImageLists.Driver.Height);
+        if (driversBrush != Brushes.LightGray)
+            driversBrush.Dispose();
 
     }
     /// <summary>
@@ -188,6 +191,7 @@ public partial class Illustrator : IDisposable
                     graph.DrawString("" + i % 60, tFont, _brushForeGround, (int)(pos.Location.X + (i * withPerHourLine)) - (7 * _scaleFactor), y1);
         }
         graph.DrawLine(Pens.Black, pos.Location.X, yPos, pos.Right, yPos);
+        tFont.Dispose();
     }
     /// <summary>
     /// Writes the full weekday name and the short date in the current culture, in blue on Saturday,
@@ -366,26 +370,26 @@ public partial class Illustrator : IDisposable
         var tsShift = TimeSpan.Zero;
         Rules.CalcDayTimes(day, out driveTime, out standbyTime, out breakTime, out tsExtraWork, out workTime, out tsShift);
         //drive
-        graph.DrawImage(Resources.ImageLists.Drive, (pos.X + 335 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
+        graph.DrawImage(Resources.ImageLists.Drive, (pos.X + 335 * scaleFactor) + (xShift * 2), yPosition + 1, 12, 12);
         graph.DrawString(driveTime.FormatTimeSpan(), nFont, _brushForeGround, (pos.Location.X + 350 * scaleFactor) + (xShift * 2), yPosition);
         //work
         string worktimes = workTime.FormatTimeSpan();
         if (tsExtraWork > TimeSpan.Zero)
             worktimes += $" ({tsExtraWork.FormatTimeSpan()})";
-        graph.DrawImage(Resources.ImageLists.Work, (pos.X + 384 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
+        graph.DrawImage(Resources.ImageLists.Work, (pos.X + 384 * scaleFactor) + (xShift * 2), yPosition + 1, 12, 12);
         graph.DrawString(worktimes, nFont, _brushForeGround, (pos.Location.X + 399 * scaleFactor) + (xShift * 2), yPosition);
         //standby
-        graph.DrawImage(Resources.ImageLists.Standby, (pos.X + 433 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
+        graph.DrawImage(Resources.ImageLists.Standby, (pos.X + 433 * scaleFactor) + (xShift * 2), yPosition + 1, 12, 12);
         graph.DrawString(standbyTime.FormatTimeSpan(), nFont, _brushForeGround, (pos.Location.X + 448 * scaleFactor) + (xShift * 2), yPosition);
         //shift
-        graph.DrawImage(Resources.ImageLists.Drive, (pos.X + 540 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
-        graph.DrawImage(Resources.ImageLists.Work, (pos.X + 554 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
+        graph.DrawImage(Resources.ImageLists.Drive, (pos.X + 540 * scaleFactor) + (xShift * 2), yPosition + 1, 12, 12);
+        graph.DrawImage(Resources.ImageLists.Work, (pos.X + 554 * scaleFactor) + (xShift * 2), yPosition + 1, 12, 12);
         // addOn is 12 only when the standby icon is added to the shift column. The caller passes
         // this value on so every shift row lines up its shift value the same way.
         addOn = 0;
         if (Rules.LawSettings.StandbyIsWork)
         {
-            graph.DrawImage(Resources.ImageLists.Standby, (pos.X + 568 * scaleFactor) + (xShift * 2), pos.Location.Y + 1, 12, 12);
+            graph.DrawImage(Resources.ImageLists.Standby, (pos.X + 568 * scaleFactor) + (xShift * 2), yPosition + 1, 12, 12);
             addOn = 12;
         }
 
@@ -451,8 +455,9 @@ public partial class Illustrator : IDisposable
         if (showEnd > TimeUtils.ToDisplaytime(this._lastSpeed, false, TimeZoneInfo))
             showEnd = TimeUtils.ToDisplaytime(this._lastSpeed, false, TimeZoneInfo).AddSeconds(1);
         graph.FillRectangle(Brushes.White, pos.Location.X, yPosition2, 480, nFont.Height);
-        graph.DrawString(TextResources.GetText(8255, "{0:HH:mm:ss} bis {1:HH:mm:ss}: {2:0.000} Km,  {3} Std. Lenkzeit",
-            showStart, showEnd, ((float)this._meterAtoE) / 3600, new TimeSpan(0, 0, this._driveSecCursor).ToString()),
-            new Font(nFont.Name, GetFontSize(this.nFont.Size), TFont.Style | FontStyle.Bold), Brushes.Purple, pos.Location.X, yPosition2);
+        using (var driveFont = new Font(nFont.Name, GetFontSize(this.nFont.Size), TFont.Style | FontStyle.Bold))
+            graph.DrawString(TextResources.GetText(8255, "{0:HH:mm:ss} bis {1:HH:mm:ss}: {2:0.000} Km,  {3} Std. Lenkzeit",
+                showStart, showEnd, ((float)this._meterAtoE) / 3600, new TimeSpan(0, 0, this._driveSecCursor).ToString()),
+                driveFont, Brushes.Purple, pos.Location.X, yPosition2);
     }
 }
