@@ -126,6 +126,8 @@ namespace TachoPlus.Personal
 					_infSpots.Add(new PanelSpot(x1 + 3, pos.Y + offsety, acti, a.Start));
 				}
 			}
+			f.Dispose();
+			b.Dispose();
 		}
 
 		/// <summary>
@@ -155,6 +157,7 @@ namespace TachoPlus.Personal
 				Zf.FillRectangle(Brushes.White, (float)x1, pos.Location.Y, 4.5f, sizey);
 				Zf.DrawString("!", f, _brushForeGround, x1 - 2.5f, pos.Location.Y - 4);
 			}
+			f.Dispose();
 		}
 
 

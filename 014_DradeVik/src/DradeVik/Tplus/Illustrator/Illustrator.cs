@@ -852,6 +852,8 @@ namespace DradeVik.Tplus.Illustrator
 				// A hover spot is added for each team period, even when its text is empty.
 				_infSpots.Add(new PanelSpot(i1, pos.Y + 29, text, periodActivity.Start));
 			}
+			brushFont.Dispose();
+			brushBackGround.Dispose();
 		}
 
 		/// <summary>
@@ -871,6 +873,7 @@ namespace DradeVik.Tplus.Illustrator
 				Zf.FillRectangle(Brushes.White, i1 , pos.Location.Y, 4.5F, 10);
 				Zf.DrawString("!", brushFont, _brushForeGround, i1 - 2.5F, pos.Location.Y - 4);
 			}
+			brushFont.Dispose();
 		}
 
 		int _weeksLine = -1;
