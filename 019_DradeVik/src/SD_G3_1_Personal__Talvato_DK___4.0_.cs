@@ -332,7 +332,7 @@ public partial class Illustrator : IDisposable
             iniTab = pos.X + 20 * _scaleFactor;
             // The sum row uses an 8-point font in the style of bFont, and it leaves the card
             // number column empty.
-            Font font = new Font(this.nFont.Name, 8, this.bFont.Style);
+            using (Font font = new Font(this.nFont.Name, 8, this.bFont.Style))
             DrawDriverLine(graphics, tabs, formatRight, iniTab, font, driverSum.Name.Trim(), "", driverSum.Start.ToShortDateString(), driverSum.End.ToShortDateString(), TplusConverter.FormatTimeSpan(driverSum.Drive + driverSum.Work + driverSum.Standby, false),
                            driverSum.Km.ToString(),
                            driverSum.KmAnfang >= 0 ? driverSum.KmAnfang.ToString() : "-",
