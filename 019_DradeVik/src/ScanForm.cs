@@ -559,11 +559,11 @@ public class ScanForm : Form
 		}
 		else if (e.Status == ScStatus.EventReadCard)
 		{
+			UpdateStatusStartingSmartCard();
 			cardDriverStatustext = TextResources.GetText(1217, "Lesen aktiv ");
 			BackColor = SystemColors.Control;
 			statusRow.BackColor = SystemColors.Control;
 			progressCount = 0;
-			UpdateStatusStartingSmartCard();
 			BringToFront();
 		}
 		else if (e.Status == ScStatus.EventError)
@@ -1257,11 +1257,11 @@ public class ScanForm : Form
 		ValidationStates valueOrDefault = validationState.GetValueOrDefault();
 		if (valueOrDefault == ValidationStates.OpeningFailed || valueOrDefault == ValidationStates.NOT_LOGGED_IN)
 		{
-			e.Graphics.FillRectangle(new SolidBrush(Color.Red), new RectangleF(0f, 0f, ((Control)sender).Width, ((Control)sender).Height));
+			e.Graphics.FillRectangle(Brushes.Red, new RectangleF(0f, 0f, ((Control)sender).Width, ((Control)sender).Height));
 		}
 		else if (valueOrDefault == ValidationStates.Valid)
 		{
-			e.Graphics.FillRectangle(new SolidBrush(Color.LightGreen), new RectangleF(0f, 0f, ((Control)sender).Width, ((Control)sender).Height));
+			e.Graphics.FillRectangle(Brushes.LightGreen, new RectangleF(0f, 0f, ((Control)sender).Width, ((Control)sender).Height));
 		}
 	}
 
