@@ -172,6 +172,7 @@ namespace Tplus.FTP
             // Must run first, because it sets _useProxy, which decides whether the proxy attempts
             // after a failed direct attempt are made at all.
             getConnectionInfos();
+            if (_hConnection != 0) { CloseConnection(); }
             // connect directly
             if ((ConnectDirect()) == true)
             {
@@ -334,10 +335,12 @@ namespace Tplus.FTP
 
         public void CloseConnection()
         {
-            // The connection handle is closed before its parent session handle, and neither field
-            // is reset afterwards.
+            // The connection handle is closed before its parent session handle, and both fields
+            // are reset to 0 afterwards.
             InternetCloseHandle(_hFTP);
             InternetCloseHandle(_hConnection);
+            _hFTP = 0;
+            _hConnection = 0;
         }
 
 
@@ -379,9 +382,9 @@ namespace Tplus.FTP
         {
             set
             {
-                // Only values from 1 to 99 are stored; any other value, e.g. 8021, leaves the
+                // Only values from 1 to 65535 are stored; any other value leaves the
                 // previous port unchanged.
-                if ((value < 100) && (value > 0)) { _port = value; }
+                if ((value < 65536) && (value > 0)) { _port = value; }
             }
             get { return _port; }
         }
