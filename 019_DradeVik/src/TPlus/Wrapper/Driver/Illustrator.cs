@@ -366,7 +366,7 @@ namespace TachoPlus.Personal
                             // Kilometres not taken from vehicle-unit data are shown in red with a
                             // "?" prefix, unless this is vehicle view and the period spans the day
                             // from its start (within one minute) to the next midnight.
-                            if (!IsVehicleView(report) || !(period.StartUtc <= day.AddMinutes(1)) ||
+                            if (!IsVehicleView(report) || !(period.Start <= day.AddMinutes(1)) ||
                                 !(period.End >= day.AddDays(1)))
                             {
                                 kmColor = Brushes.Red;
