@@ -4210,13 +4210,16 @@ public class FormPersonal : Form
 			bTopPosTable.Add(topList[0], topList[0]);
 			for(int i=1; i<topList.Count; i++)
 			{
-				bTopPosTable.Add(topList[i], i*height);
+				if(!bTopPosTable.ContainsKey(topList[i]))
+					bTopPosTable.Add(topList[i], (int)topList[0] + i*height);
 			}
 			foreach(Button bt in container.Controls)
 			{
 				if(bt.Visible)
 				{
-					bt.Top = (int)bTopPosTable[bt.Top];
+					int oldTop = bt.Top;
+					bt.Top = (int)bTopPosTable[oldTop];
+					bTopPosTable[oldTop] = bt.Top + height;
 					bt.Left = 0;
 				}
 			}

@@ -69,24 +69,26 @@ public partial class FormPersonal2 : Form
 
             System.Collections.Hashtable Locations2Buttons = new System.Collections.Hashtable(AllTops.Count);
 
-            // The topmost button keeps its position, and every other rank i maps to i * 32 no
-            // matter where the first one sits; for example, tops 10, 50 and 200 become 10, 32 and
-            // 64.
+            // The topmost button keeps its position, and every other rank i maps to the first Top
+            // plus i * 32; for example, tops 10, 50 and 200 become 10, 42 and 74.
             Locations2Buttons.Add(AllTops[0], AllTops[0]);
             for (int i = 1; i < AllTops.Count; i++)
             {
-                Locations2Buttons.Add(AllTops[i], (i * step));
+                if (!Locations2Buttons.ContainsKey(AllTops[i]))
+                    Locations2Buttons.Add(AllTops[i], (int)AllTops[0] + (i * step));
             }
 
             System.Windows.Forms.Button buttonLast = null;
 
             // The second pass moves each visible button to the slot its old Top was mapped to and
-            // aligns it to the left edge.
+            // aligns it to the left edge; a further button with the same old Top takes the next slot.
             foreach (System.Windows.Forms.Button a in container.Controls)
             {
                 if (a.Visible)
                 {
-                    a.Top = (int)Locations2Buttons[a.Top];
+                    int oldTop = a.Top;
+                    a.Top = (int)Locations2Buttons[oldTop];
+                    Locations2Buttons[oldTop] = a.Top + step;
                     a.Left = 0;
                     buttonLast = a;
                 }
@@ -439,8 +441,8 @@ public partial class FormPersonal2 : Form
         // empty host and passes untouched.
         if (e.Url.Host != "")
         {
-            // verification_count grows with every completed page that has a host, whether or not
-            // the page passes, and is reset only in button_English_Click.
+            // verification_count grows with every completed page that has a host, and is reset
+            // when a page passes or in button_English_Click.
             if (verification_count < 3)   // Counter are here to prevent infinity loops.
             {
                 verification_count++;
@@ -469,6 +471,10 @@ public partial class FormPersonal2 : Form
                     // raises this handler again and uses up another of the three tries.
                     System.Threading.Thread.Sleep(3000);
                     webBrowser.Refresh();
+                }
+                else
+                {
+                    verification_count = 0;
                 }
             }
             else
