@@ -4,8 +4,8 @@
  * recipient list, sender, file and subject and starts an empty FilesToSend list. A click on the
  * send button checks the licence, falls back to the file shown in the dialog when FilesToSend is
  * empty, and passes the list to SendFiles. SendFiles branches on _useFTP, which the hidden radio
- * buttons or the UseFTP property set. Any mail error is caught there and shown, so the click
- * handler always goes on to close the dialog.
+ * buttons or the UseFTP property set. Any mail error is caught there and shown; the form is then
+ * enabled again and the click handler keeps the dialog open.
  */
 using System;
 using System.Drawing;
@@ -32,6 +32,7 @@ using DradeVik.Tplus.controls.Settings;
 namespace TachoPlus {
     public class FormMail : System.Windows.Forms.Form {
         private bool _cancelProcess = false;
+        private bool _sendFailed = false;
 
         private System.Windows.Forms.GroupBox groupBox1;
         public System.Windows.Forms.TextBox textBox_Betreff;
@@ -129,11 +130,14 @@ namespace TachoPlus {
                 sendFileFTP(files);
             } else {
                 try {
+                    _sendFailed = false;
                     sendFileEmail(files);
 
                     MessageBox.Show(TextResources.GetText(1994, "E-Mail erfolgreich versandt"), "Mail", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                 } catch (Exception ex) {
+                    _sendFailed = true;
+                    Enabled = true;
                     // GetBaseException unwraps to the innermost exception, so a server fault from
                     // the CDO component is recognised even when wrapped; other errors show only
                     // their message.
@@ -188,8 +192,8 @@ namespace TachoPlus {
         }
 
         private void sendFileEmail(List<FileInfo> files) {
-            // Disables the whole form during the send. Nothing here enables it again; the click
-            // handler hides the form after SendFiles returns.
+            // Disables the whole form during the send. Nothing here enables it again; after a
+            // success the click handler hides the form, after a failure SendFiles enables it.
             Enabled = false;
 
             var body = textBox_Mitteilung.Text;
@@ -230,6 +234,9 @@ namespace TachoPlus {
             }
 
             SendFiles(FilesToSend);
+            if (_sendFailed) {
+                return;
+            }
             radioFTP.Enabled = false;
             radioMail.Enabled = false;
             if (UseFTP) {
