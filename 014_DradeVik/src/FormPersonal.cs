@@ -2736,10 +2736,10 @@ public class FormPersonal : Form
 		_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby,
 			EventSubtypes.DriverPause, EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.TeamWork);
 
-		// _fromDate and _toDate are narrowed to a single instant here, while the loop below checks
-		// the range itself.
+		// _fromDate and _toDate are narrowed to the range, and the loop below checks the range
+		// itself as well.
 		_events._fromDate = startDTime.ToUniversalTime();
-		_events._toDate = startDTime.ToUniversalTime();
+		_events._toDate = endDTime.ToUniversalTime();
 
 		_events.Sort(new EventComparer());
 

@@ -432,7 +432,7 @@ namespace TachoPlus.Personal
 				// type value is 3 or higher; lower types are kept.
 				_events.SetFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsActivitySubType));
 				_events._fromDate = TimeUtils.ToUtctime(startDTime, ShowUtc, TimeZoneInfo);
-				_events._toDate = TimeUtils.ToUtctime(startDTime, ShowUtc, TimeZoneInfo);
+				_events._toDate = TimeUtils.ToUtctime(endDTime, ShowUtc, TimeZoneInfo);
 				_events.Sort();
 				_events.MoveFirst();
 				var Actual = _events.GetActual();
@@ -496,7 +496,8 @@ namespace TachoPlus.Personal
 			var index = 0;
 			// Only minutes with MinuteMax above 1 count, in time order, and none after the period
 			// end.
-			foreach (var speed in speedList.Where(x => x.MinuteMax > 1).OrderBy(x => x.StartTime)) {
+			var sortedSpeeds = speedList.Where(x => x.MinuteMax > 1).OrderBy(x => x.StartTime).ToList();
+			foreach (var speed in sortedSpeeds) {
 				if (speed.StartTime > endSTime)
 					break;
 				while (command != null) {
@@ -529,10 +530,10 @@ namespace TachoPlus.Personal
 							command2.EventSubType = EventSubtypes.DriverCard | EventSubtypes.DriverDrive;
 							command2.Comment = TextResources.GetText(9079, "Ereignis mit Geschwindigkeit auf Fahrt gesetzt");
 							_events.Add(command2);
-							// Also adds a Break event at the same instant when the speedList entry
-							// after this index starts more than one minute later, measured by the
+							// Also adds a Break event at the same instant when the next counted
+							// speed entry starts more than one minute later, measured by the
 							// Minutes part of the difference.
-							if (speedList.Count > index + 1 && speedList[index + 1].StartTime.Subtract(speed.StartTime).Minutes > 1) {
+							if (sortedSpeeds.Count > index + 1 && sortedSpeeds[index + 1].StartTime.Subtract(speed.StartTime).Minutes > 1) {
 								command2 = Event.CreateDeep();
 								command2.Actuator.CurrentIdentification = ActuatorsIdentifications.CreateDeep();
 								command2.Actuator.CurrentIdentification.Identification = lastActivity.ActuatorIdentification;
