@@ -848,8 +848,8 @@ namespace TachoPlus
 
             string applicationName = MainProperties.ApplicationName;
 
-            // Any failure in the connection check or the service call is swallowed;
-            // update_available then stays false and the version fields stay 0.
+            // Any failure in the connection check or the service call ends the check without
+            // storing anything, so a later call tries again.
             try {
                 if (_internetConn == null) {
                     _internetConn = new InternetConnection();
@@ -943,7 +943,7 @@ namespace TachoPlus
                 }
             }
             catch {
-                ;
+                return;
             }
 
             // When the service returns no link, the built-in download page is used both for the
@@ -1455,7 +1455,12 @@ namespace TachoPlus
                 }
 
                 if (args[i].Equals("-sourcefile", StringComparison.OrdinalIgnoreCase)) {
-                    InputPath = args[i + 1];
+                    try {
+                        InputPath = args[i + 1];
+                    }
+                    catch (Exception ex) {
+                        ShowParamErrorAndExit(ex);
+                    }
                 }
 
                 // Accepted report numbers are 1 to 6, 11, 20 and 21, cast straight to ViewModes;
@@ -1713,7 +1718,7 @@ namespace TachoPlus
         }
 
         /// <summary>
-        /// The debuglevel argument wins and is taken as the numeric enum value. Otherwise the
+        /// The debuglevel argument wins and is taken as a level name or number. Otherwise the
         /// loglevel application setting is parsed, which accepts a level name or number. Error is
         /// used when the setting is absent or cannot be parsed.
         /// </summary>
@@ -1721,7 +1726,9 @@ namespace TachoPlus
         {
             LevelTypes result = LevelTypes.Error; //Default Loglevel
             if (cmdArgs["debuglevel"] != null) {
-                result = (LevelTypes)int.Parse(cmdArgs["debuglevel"]);
+                if (!Enum.TryParse<LevelTypes>(cmdArgs["debuglevel"], out result)) {
+                    result = LevelTypes.Error;
+                }
             }
             else if (ConfigurationManager.AppSettings["loglevel"] != null) {
                 if (!Enum.TryParse<LevelTypes>(
@@ -2070,6 +2077,7 @@ namespace TachoPlus
 			System.Environment.ExitCode = 0;
             cmdArgs = new Arguments(args);
 
+            AttachConsole(ATTACH_PARENT_PROCESS);
             ProcessArgs(args);
             ProcessArguments(cmdArgs);
 
