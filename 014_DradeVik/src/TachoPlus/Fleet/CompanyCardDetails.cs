@@ -386,10 +386,11 @@ namespace TachoPlus.Fleet
 
 				PersistToDb();
 			}
-			// egal was passiert ==> öffnen
+			// Only a successful save closes the dialog with OK.
 			finally 
 			{
-				DialogResult = DialogResult.OK; 
+				if(DialogResult != DialogResult.OK)
+					DialogResult = DialogResult.None; 
 			}
 		}
 

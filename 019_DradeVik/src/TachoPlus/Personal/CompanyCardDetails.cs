@@ -463,7 +463,8 @@ namespace TachoPlus.Personal
 			}
 			finally
 			{
-				this.DialogResult = DialogResult.OK;
+				if (this.DialogResult != DialogResult.OK)
+					this.DialogResult = DialogResult.None;
 			}
 		}
 
