@@ -200,8 +200,9 @@ namespace TachoPlus.Personal
 					Zf.FillRectangle(brush, left, pos.Y + 5, right - left, 20);
 				else
 					Zf.FillRectangle(brush, left, pos.Y + 5, right - left, 70 * _scaleFactor);
+				brush.Dispose();
 
-				string s = o.Name;
+				string s = o.Name ?? "";
 				// Names starting with "<" are blanked, leaving only the odometer text.
 				if (s.StartsWith("<"))
 					s = "";
@@ -294,6 +295,8 @@ namespace TachoPlus.Personal
 					Zf.FillRectangle(brush, left, pos.Y + 5, right - left, height);
 				else
 					Zf.FillRectangle(brush, left, pos.Y + 5, right - left, height);
+				if (brush != System.Drawing.Brushes.Transparent)
+					brush.Dispose();
 
 				string s = o.Name;
 				// A null name falls back to a text resource. The card registration placeholder is
@@ -408,6 +411,7 @@ namespace TachoPlus.Personal
 			// On screen only, a blue toggle link between all entries and violations only is drawn
 			// after the heading, and its position is stored in WrToggleSpot.
 			if (printing == false) {
+				WrToggleSpot = new TachoPlus.Infringements.PanelSpot((int)(pos.X + wid), pos.Y, null, DateTime.MinValue);
 				if (showAll == false) {
 					s = DradeVik.Resources.TextResources.GetText(8240, "Alle anzeigen");
 					graph.DrawString(s, uFont, Brushes.Blue, pos.X + wid, pos.Y);
@@ -416,7 +420,6 @@ namespace TachoPlus.Personal
 					s = DradeVik.Resources.TextResources.GetText(8241, "Nur Übertretungen anzeigen");
 					graph.DrawString(s, uFont, Brushes.Blue, pos.X + wid, pos.Y);
 				}
-				WrToggleSpot = new TachoPlus.Infringements.PanelSpot((int)(pos.X + wid), pos.Y, null, DateTime.MinValue);
 			}
 
 			pos.Y += bFont.Height + 5;
@@ -444,14 +447,19 @@ namespace TachoPlus.Personal
 				// A week with no rest gets a row of placeholder dashes and a red message in the
 				// last column.
 				if (weekrest.Rest == null) {
-					s = DradeVik.Resources.TextResources.GetText(3917, "Woche") + " " + TachoPlus.Infringements.LawInterpretation.CalenderWeek(DradeVik.Tplus.Utils.TimeUtils.ToDisplaytime(weekrest.Weekdate)).ToString("00") + " (" + DradeVik.Tplus.Utils.TimeUtils.ToDisplaytime(weekrest.Weekdate).ToString("dd.MM.yyyy") + "): ";
-					graph.DrawString(s, nFont, Brushes.Black, pos.X, pos.Y);
-					s = "     - -. - -.  - -: - - -        - -. - - -  -: - -";
-					graph.DrawString(s, nFont, Brushes.Black, pos.X + wrk1, pos.Y);
-					brush = Brushes.Red;
-					s = DradeVik.Resources.TextResources.GetText(5116, "keine Wochenruhezeit");
-					graph.DrawString(s, nFont, brush, pos.X + 5 + wrk1 + wrk2 + wrk3 + wrk4 + wrk5, pos.Y);
-					pos.Y += nFont.Height;
+					if ((printing == true) && (pos.Y + nFont.Height) > pageBodyBottom) {
+						return true;
+					}
+					if ((weekrest.Weekdate.AddDays(7) > startDate) && (weekrest.Weekdate < endDate)) {
+						s = DradeVik.Resources.TextResources.GetText(3917, "Woche") + " " + TachoPlus.Infringements.LawInterpretation.CalenderWeek(DradeVik.Tplus.Utils.TimeUtils.ToDisplaytime(weekrest.Weekdate)).ToString("00") + " (" + DradeVik.Tplus.Utils.TimeUtils.ToDisplaytime(weekrest.Weekdate).ToString("dd.MM.yyyy") + "): ";
+						graph.DrawString(s, nFont, Brushes.Black, pos.X, pos.Y);
+						s = "     - -. - -.  - -: - - -        - -. - - -  -: - -";
+						graph.DrawString(s, nFont, Brushes.Black, pos.X + wrk1, pos.Y);
+						brush = Brushes.Red;
+						s = DradeVik.Resources.TextResources.GetText(5116, "keine Wochenruhezeit");
+						graph.DrawString(s, nFont, brush, pos.X + 5 + wrk1 + wrk2 + wrk3 + wrk4 + wrk5, pos.Y);
+						pos.Y += nFont.Height;
+					}
 				} else {
 					// These rest types count as violations and turn the row red. With showAll off,
 					// only red rows are listed.
@@ -592,6 +600,8 @@ namespace TachoPlus.Personal
 					Zf.FillRectangle(brush, left, pos.Y + 5, right - left, 20);
 				else
 					Zf.FillRectangle(brush, left, pos.Y + 5, right - left, 70 * _scaleFactor);
+				if (brush != Brushes.Transparent)
+					brush.Dispose();
 
 				string s = ev.Name;
 				if (s.StartsWith("<"))
