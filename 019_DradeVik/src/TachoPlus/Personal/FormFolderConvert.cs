@@ -116,6 +116,7 @@ namespace TachoPlus.Personal
                 this.checkBox_subfolders.Enabled = false;
                 this.radioButton_ddd2dse.Enabled = false;
                 this.radioButton_dse2ddd.Enabled = false;
+                this.radioButton_ccf2ddd.Enabled = false;
 
                 String destFolder = formFolder.SelectedPath;
 
@@ -192,8 +193,8 @@ namespace TachoPlus.Personal
                             String sourceFile = f.SubItems[2].Text + "\\" + f.SubItems[1].Text;
                             // Both outputs take the packed file's name, e.g. A.CCF gives A.INFO
                             // and A.DDD in the target folder.
-                            String destFileINFO = destFolder + "\\" + f.SubItems[1].Text.Replace(".CCF", ".INFO").Replace(".ccf", ".info");
-                            String destFile = destFolder + "\\" + f.SubItems[1].Text.Replace(".CCF", ".DDD").Replace(".ccf", ".ddd");
+                            String destFileINFO = destFolder + "\\" + Path.ChangeExtension(f.SubItems[1].Text, Path.GetExtension(f.SubItems[1].Text) == ".ccf" ? ".info" : ".INFO");
+                            String destFile = destFolder + "\\" + Path.ChangeExtension(f.SubItems[1].Text, Path.GetExtension(f.SubItems[1].Text) == ".ccf" ? ".ddd" : ".DDD");
                             try
                             {
                                 Tplus.ZipUtils.ZipFile zf = new Tplus.ZipUtils.ZipFile();
@@ -209,13 +210,19 @@ namespace TachoPlus.Personal
                                 // name, card number, download date and certificate holder. The
                                 // ident.cfg file is then deleted from the archive folder.
                                 TextReader tr = new StreamReader(MainApp.CardArchiveDir.FullName + "\\ident.cfg", Encoding.UTF8);
-                                StreamWriter sw = new StreamWriter(destFileINFO, false, Encoding.UTF8);
-                                sw.WriteLine("Company Name     : " + tr.ReadLine());
-                                sw.WriteLine("Card Number      : " + tr.ReadLine());
-                                sw.WriteLine("Download Date    : " + tr.ReadLine());
-                                sw.WriteLine("CertificateHolder: " + tr.ReadLine());
-                                sw.Close();
-                                tr.Close();
+                                try
+                                {
+                                    StreamWriter sw = new StreamWriter(destFileINFO, false, Encoding.UTF8);
+                                    sw.WriteLine("Company Name     : " + tr.ReadLine());
+                                    sw.WriteLine("Card Number      : " + tr.ReadLine());
+                                    sw.WriteLine("Download Date    : " + tr.ReadLine());
+                                    sw.WriteLine("CertificateHolder: " + tr.ReadLine());
+                                    sw.Close();
+                                }
+                                finally
+                                {
+                                    tr.Close();
+                                }
                                 File.Delete(MainApp.CardArchiveDir.FullName + "\\ident.cfg");
                             }
                             catch
@@ -240,6 +247,7 @@ namespace TachoPlus.Personal
                 this.checkBox_subfolders.Enabled = true;
                 this.radioButton_ddd2dse.Enabled = true;
                 this.radioButton_dse2ddd.Enabled = true;
+                this.radioButton_ccf2ddd.Enabled = true;
 
                 this.Cursor = Cursors.Default;
             }
