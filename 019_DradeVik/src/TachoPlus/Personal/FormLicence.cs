@@ -1088,7 +1088,7 @@ namespace TachoPlus.Personal
         private void updateStatusUIStatusDialog(string Label, string ItemText, string Title, bool ShowProgress, bool ShowBtCancel, string Buttontext)
         {
 
-            if (waitForm == null)
+            if (waitForm == null || waitForm.IsDisposed)
             {
                 waitForm = new StatusDialog(Title, Label, Buttontext);
                 waitForm.Show();
