@@ -170,6 +170,8 @@ namespace TachoPlus.Personal
 				standardDrive.EventType = EventTypes.EventActivityChange;
 				events.Sort();
 				EventsCollectionFilter filter = events.Filter;
+				var savedFromDate = events._fromDate;
+				var savedToDate = events._toDate;
 				// Only activity events are visited, starting at index 0 with the upper date set to
 				// toDate.
 				events.SetFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsActivitySubType));
@@ -352,7 +354,8 @@ namespace TachoPlus.Personal
 					event4.Comment = remarks;
 					eventsCollection.Add(event4);
 				}
-				HelpersAnalyse.AddLastEventIfNecessary(subType, events, remarks, anfang, toDate, eventsCollection, eventSubtypes);
+				events.Index = 0;
+				HelpersAnalyse.AddLastEventIfNecessary(subType, events, remarks, anfang, toDate, eventsCollection, eventSubtypes, list);
 				// Asks only when driving events are affected and the target is not MANUAL_PAUSE_1.
 				// Answering No returns false before anything is removed or added.
 				bool flag27 = flag3 && subType != EventSubtypes.MANUAL_PAUSE_1 && MessageBoxEx.Show(TextResources.GetText(2194, "Fahrtereignisse ändern ?", new object[0]), TextResources.GetText(312, "Achtung !", new object[0]), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No;
@@ -383,6 +386,9 @@ namespace TachoPlus.Personal
 					events.Sort();
 					result = true;
 				}
+				events.Filter = filter;
+				events._fromDate = savedFromDate;
+				events._toDate = savedToDate;
 			}
 			return result;
 		}
@@ -390,11 +396,11 @@ namespace TachoPlus.Personal
 		/// <summary>
 		/// Closes a span of positive length by adding a change at toDate back to previous, the
 		/// activity in force before the end. It is skipped when previous already equals subType
-		/// (unless previous is a pause subtype) and when an activity event already starts exactly
-		/// at toDate. If subType is not a timestamp subtype but previous is a Tima subtype,
+		/// (unless previous is a pause subtype) and when an activity event that stays already
+		/// starts exactly at toDate. If subType is not a timestamp subtype but previous is a Tima subtype,
 		/// DRIVING_1 is resumed instead.
 		/// </summary>
-		private static void AddLastEventIfNecessary(EventSubtypes subType, EventsCollection events, string remarks, DateTime fromDate, DateTime toDate, EventsCollection toAdd, EventSubtypes previous)
+		private static void AddLastEventIfNecessary(EventSubtypes subType, EventsCollection events, string remarks, DateTime fromDate, DateTime toDate, EventsCollection toAdd, EventSubtypes previous, List<int> removed)
 		{
 			bool flag = toDate > fromDate;
 			if (flag)
@@ -402,7 +408,7 @@ namespace TachoPlus.Personal
 				bool flag2 = previous != subType || EventBase.IsPauseSubType(previous);
 				if (flag2)
 				{
-					bool flag3 = !HelpersAnalyse.ExistsEventWithSameStartAsTheToDate(events, toDate);
+					bool flag3 = !HelpersAnalyse.ExistsEventWithSameStartAsTheToDate(events, toDate, removed);
 					if (flag3)
 					{
 						EventSubtypes eventSubtypes = previous;
@@ -424,11 +430,12 @@ namespace TachoPlus.Personal
 
 		/// <summary>
 		/// Scans from the collection's current cursor position, so the result depends on where the
-		/// caller left the cursor. Only activity or manual activity events can match. The scan
-		/// stops once an event's minute-truncated time passes toDate, but a match needs the exact
-		/// time: with toDate 12:00:00, an event at 12:00:40 neither stops the scan nor matches.
+		/// caller left the cursor. Only activity or manual activity events whose index is not in
+		/// removed can match. The scan stops once an event's minute-truncated time passes toDate,
+		/// but a match needs the exact time: with toDate 12:00:00, an event at 12:00:40 neither
+		/// stops the scan nor matches.
 		/// </summary>
-		private static bool ExistsEventWithSameStartAsTheToDate(EventsCollection events, DateTime toDate)
+		private static bool ExistsEventWithSameStartAsTheToDate(EventsCollection events, DateTime toDate, List<int> removed)
 		{
 			bool result = false;
 			for (Event next = events.GetActual(); next != null; next = events.GetNext())
@@ -438,7 +445,7 @@ namespace TachoPlus.Personal
 				{
 					break;
 				}
-				bool flag2 = next.IsActivity || next.IsManualActivity;
+				bool flag2 = (next.IsActivity || next.IsManualActivity) && !removed.Contains(events.Index);
 				if (flag2)
 				{
 					bool flag3 = next.DateTime == toDate;
