@@ -103,9 +103,10 @@ namespace TachoPlus.Personal
     /// use the grey brush and values use _brushForeGround.
     /// </summary>
     internal void Header(PGraphics graphics, ViewModes report, bool validation, DateTime startDate, DateTime endDate, DateTime cardValidUntil, bool printing){
-      Brush textbrush = new SolidBrush(Color.FromArgb(85, 85, 85));
-      DrawHeaderTitle(graphics, report, textbrush);
-      DrawHeaderNameAndCardId(graphics, report, validation, textbrush, startDate, endDate, cardValidUntil);
+      using (Brush textbrush = new SolidBrush(Color.FromArgb(85, 85, 85))) {
+        DrawHeaderTitle(graphics, report, textbrush);
+        DrawHeaderNameAndCardId(graphics, report, validation, textbrush, startDate, endDate, cardValidUntil);
+      }
       DrawHeaderNightWork(graphics, report, startDate, endDate);
 
       graphics.DrawString(GetTimeZoneText(TimeZoneInfo), nFont, _brushForeGround, pos.Location.X, pos.Y + 3f);
@@ -178,10 +179,11 @@ namespace TachoPlus.Personal
     /// </summary>
     private void DrawHeaderTitle(PGraphics graphics, ViewModes report, Brush textbrush){
       if (MainProperties.GSetting.PaneDriverOverview.GetShowTitle((int) report, true)){
-        Font font = new Font(TFont.Name, GetFontSize(14f), TFont.Style | FontStyle.Bold);
-        pos.Y += (int) font.GetHeight() - 5;
-        graphics.DrawString(GetHeaderTitle(report), font, textbrush, pos.X, pos.Y + 2f);
-        pos.Y += (int) font.GetHeight() + 15;
+        using (Font font = new Font(TFont.Name, GetFontSize(14f), TFont.Style | FontStyle.Bold)) {
+          pos.Y += (int) font.GetHeight() - 5;
+          graphics.DrawString(GetHeaderTitle(report), font, textbrush, pos.X, pos.Y + 2f);
+          pos.Y += (int) font.GetHeight() + 15;
+        }
       }
     }
 
@@ -246,7 +248,7 @@ namespace TachoPlus.Personal
         if (cardValidUntil.Date != DateTime.MinValue &&
             cardValidUntil.Date <= DateTime.Now.AddDays(35.0).Date &&
             !string.IsNullOrEmpty(CardIdentNb)){
-          graphics.DrawString(text, TFont, new SolidBrush(Color.Red), (float)(pos.X) + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, Brushes.Red, (float)(pos.X) + num, pos.Y + 2f);
         } else{
           graphics.DrawString(text, TFont, _brushForeGround, (float)(pos.X) + num, pos.Y + 2f);
         }
@@ -302,7 +304,7 @@ namespace TachoPlus.Personal
           text2 = ConversionRules.fromValidationToText(Rules, ValidationState);
           if (Rules != null && (int)Rules.SiganturFailure < 16){
             var textSize = graphics.MeasureString(text2, TFont);
-            graphics.FillRectangle(Brushes.Yellow, pos.X + num - 1f, pos.Y + 2f, (float)Math.Ceiling(textSize.Width), nFont.GetHeight() + 2f);
+            graphics.FillRectangle(Brushes.Yellow, pos.X + num - 1f, pos.Y + 2f, (float)Math.Ceiling(textSize.Width), TFont.GetHeight() + 2f);
             graphics.DrawString(text2, TFont, Brushes.Red, (float)pos.X + num, pos.Y + 2f);
           } else{
             graphics.DrawString(text2, TFont, _brushForeGround, (float)(pos.X) + num, (float)(pos.Y + 2));
@@ -544,7 +546,9 @@ namespace TachoPlus.Personal
       
       // A semi-transparent white backing under the icon row keeps the text readable over the
       // activity bars.
-      graph.FillRectangle(new SolidBrush(Color.FromArgb(200, 255, 255, 255)), graphicXPos, arrowYPos + Resources.ImageLists.Rest.Height + 1, boxWidth, boxHeight - Resources.ImageLists.ArrowRight.Height);
+      using (Brush backBrush = new SolidBrush(Color.FromArgb(200, 255, 255, 255))) {
+        graph.FillRectangle(backBrush, graphicXPos, arrowYPos + Resources.ImageLists.Rest.Height + 1, boxWidth, boxHeight - Resources.ImageLists.ArrowRight.Height);
+      }
       graph.DrawString(infoText, nFont, _brushForeGround, graphicXPos, (float) (arrowYPos + Resources.ImageLists.Rest.Height + 1));
 
       graph.DrawImage(Resources.ImageLists.Rest, graphicXPos + 4, arrowYPos + 1, (float) Resources.ImageLists.Rest.Width, (float) Resources.ImageLists.Rest.Height);
@@ -637,8 +641,10 @@ namespace TachoPlus.Personal
 
           // The added pixel keeps a zero-length period visible as a 1 px bar.
           graph.FillRectangle(brush, PeriodStart, num7, PeriodEnd - PeriodStart + 1, num6);
-          graph.DrawLine(new Pen(pen, 2f), PeriodStart, num7 + num6, PeriodStart, num7 - num6);
-          graph.DrawLine(new Pen(pen, 2f), PeriodEnd, num7 + num6, PeriodEnd, num7 - num6);
+          using (Pen tickPen = new Pen(pen, 2f)) {
+            graph.DrawLine(tickPen, PeriodStart, num7 + num6, PeriodStart, num7 - num6);
+            graph.DrawLine(tickPen, PeriodEnd, num7 + num6, PeriodEnd, num7 - num6);
+          }
         }
       }
     }
