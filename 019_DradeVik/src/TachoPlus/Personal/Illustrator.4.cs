@@ -151,6 +151,7 @@ namespace TachoPlus.Personal
             // Overlap state and the event-list brush are reset so the next day starts without an
             // open overlap.
             _isOverlapping = false;
+            _isMarkerSet = false;
             _brushEventList = Brushes.Black;
         }
 
@@ -358,22 +359,26 @@ namespace TachoPlus.Personal
                             _overlapDuration = eve.DateTime - _overlapStart;
                             //only one overlapDuration entry refers to one overlap (id it's bigger than 2 it's part of another one)
                             TimeSpan min = new TimeSpan(2, 0, 0, 0);
-                            // ToList() because the dictionary is changed while iterating over its keys
+                            Event nearestKey = null;
+                            // ToList() takes a copy of the keys before the nearest one is updated
                             foreach (var keyEve in this._overlapDurationDictionary.Keys.ToList())
                             {
                                 // Keys earlier than the end are checked against a running minimum
-                                // that starts at two days. Each key closer than all keys checked
-                                // before it gets the duration, so the nearest earlier begin always
-                                // ends up with it.
+                                // that starts at two days. Only the nearest earlier begin gets the
+                                // duration, after all keys have been checked.
                                 if (keyEve.DateTime < eve.DateTime)
                                 {
                                     TimeSpan diff = eve.DateTime - keyEve.DateTime;
                                     if (diff < min)
                                     {
                                         min = diff;
-                                        _overlapDurationDictionary[keyEve] = _overlapDuration;
+                                        nearestKey = keyEve;
                                     }
                                 }
+                            }
+                            if (nearestKey != null)
+                            {
+                                _overlapDurationDictionary[nearestKey] = _overlapDuration;
                             }
                         }
                         else if ((int)eve.EventSubType == (int)overlapBeginType)
@@ -446,7 +451,10 @@ namespace TachoPlus.Personal
                 if (eve.GnssPlaces != null)
                 {
                     picture = Resources.ImageLists.TimeStampMobileLocation;
-                    GnssLocations.Add(GetPanelSpotAndDrawImage(new Bitmap(picture.Width, picture.Height), ende - 6, loc.Y, eve, graphics));
+                    using (var blank = new Bitmap(picture.Width, picture.Height))
+                    {
+                        GnssLocations.Add(GetPanelSpotAndDrawImage(blank, ende - 6, loc.Y, eve, graphics));
+                    }
                 }
                 else if (LastBarGraphEvent != null && LastBarGraphEvent.DateTime == eve.DateTime && LastBarGraphEvent.IsTima || eve.EventSubType == (EventSubtypes)32514)
                 {
@@ -726,6 +734,7 @@ namespace TachoPlus.Personal
                     graphics.DrawLine(Pens.Black, (x + 2), (y + height), (x + 2 + width), (y + height));
                     graphics.DrawString(countryCode, font, Brushes.Black, x + 2, y);
                 }
+                font.Dispose();
 
                 if (addSpotToGnssLocations)
                 {
