@@ -533,7 +533,7 @@ namespace TachoPlus.fleet.Police
                     text = "Nel corso dei viaggi delle due settimane consecutive dal {2:d} al {3:d} il conducente del veicolo sopra indicato guidava per complessive ore {13:0} e min.{4:mm} superando così di ore {14:0} e min.{5:mm}, la durata del periodo di guida bisettimanale prescritto dal Reg. (CE) 561/06 Art. 6 p.3. \nNella circostanza veniva accertato che rispetto al limite massimo in due settimane, l’eccesso è pari al {6:0}%.";
                     break;
                 case InfringementNumber.I561_06_Art6_p5a:
-                    text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d}, il conducente del veicolo sopra indicato, non effettuava il prescritto riposo settimanale entro 144 ore (6 periodi di 24 ore) dal termine del precedente riposo settimanale come prescritta dal Reg. (CE) 561/06 Art. 6. Nella circostanza viene accertato che il conducente ha effettuano complessive ore {4:hh} e min {4:mm} senza fruire di un riposo settimanale.\nRispetto al limite massimo consentito, l’eccesso è pari al {6:0}%.";
+                    text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d}, il conducente del veicolo sopra indicato, non effettuava il prescritto riposo settimanale entro 144 ore (6 periodi di 24 ore) dal termine del precedente riposo settimanale come prescritta dal Reg. (CE) 561/06 Art. 6. Nella circostanza viene accertato che il conducente ha effettuano complessive ore {13:0} e min {4:mm} senza fruire di un riposo settimanale.\nRispetto al limite massimo consentito, l’eccesso è pari al {6:0}%.";
                     break;
                 case InfringementNumber.I561_06_Art6_p5b:
                 case InfringementNumber.I561_06_Art6_p5c:
@@ -574,7 +574,7 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art8_p6_852013:
                 case InfringementNumber.I561_06_Art8_p6_3102014:
                     reduce = 45 - overPercent;
-                    text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d},il conducente del veicolo sopra indicato, guidava per giorni {12:0} effettuando un riposo settimanale ridotto di ore {4:%h} e min {4:mm} e quindi inferiore di ore {5:%h} e min {5:mm} rispetto alla durata minima di ore {9:0} prescritta dal Reg. (CE) 561/06 Art. 6. Rispetto alla durata minima di riposo settimanale prescritta, la riduzione sopra indicata è de {6:0}%.";
+                    text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d},il conducente del veicolo sopra indicato, guidava per giorni {12:0} effettuando un riposo settimanale ridotto di ore {13:0} e min {4:mm} e quindi inferiore di ore {5:%h} e min {5:mm} rispetto alla durata minima di ore {9:0} prescritta dal Reg. (CE) 561/06 Art. 6. Rispetto alla durata minima di riposo settimanale prescritta, la riduzione sopra indicata è de {6:0}%.";
                     break;
                 case InfringementNumber.I561_06_Art8a_p6_p6b:
                     // Whole compensation hours come from 13 and 14, and minutes from 4 and 5,
@@ -775,9 +775,9 @@ namespace TachoPlus.fleet.Police
                                         break;
                                     }
                                 }
-                                // If textlength has ended at or before the line start, the line is
+                                // If the backward search found no space, the line is
                                 // cut at exactly nbrChars characters, even mid-word.
-                                if (textlength <= i)
+                                if (lines[y] == null)
                                 {
                                     lines[y] = text.Substring(i, nbrChars);
                                     i = i + nbrChars;
@@ -793,7 +793,7 @@ namespace TachoPlus.fleet.Police
                     }
                     // The forward walk reached the end of the text without finding a space, so the
                     // remainder becomes the last line.
-                    if (textlength == text.Length)
+                    if (textlength == text.Length && lines[y] == null)
                     {
                         lines[y] = text.Substring(i);
                         break;
