@@ -93,7 +93,7 @@ namespace TplusPersonal.Exporting.DSC
                         // character right after "(" and the one right before ")"; e.g. "Truck (
                         // 12345 )" gives "12345". If that span is empty or negative, the place
                         // becomes empty.
-                        if ((pos.IndexOf("(") + 2 >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
+                        if ((pos.IndexOf("(") >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
                             pos = pos.Substring(pos.IndexOf("(") + 2, (pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2)));
                         else
                             pos = "";
@@ -106,7 +106,7 @@ namespace TplusPersonal.Exporting.DSC
                     OdoMeter = eve.Value.ToString();
                     if (eve.EventSourceName != null) {
                         String pos = eve.EventSourceName;
-                        if ((pos.IndexOf("(") + 2 >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
+                        if ((pos.IndexOf("(") >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
                             pos = pos.Substring(pos.IndexOf("(") + 2, (pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2)));
                         else
                             pos = "";
@@ -165,7 +165,7 @@ namespace TplusPersonal.Exporting.DSC
             if (eve.EventType == Enums.EventTypes.Vehicle) {
                 if (eve.Actuator != null && eve.Actuator.IdentityNumberStr != "UNK") {
                     DriverFirstName = getFieldString(eve.Actuator.Name.Substring(eve.Actuator.Name.IndexOf(' ') + 1), 30, null, fillAlign.alignLeft);
-                    DriverName = getFieldString(eve.Actuator.Name.Substring(0, eve.Actuator.Name.IndexOf(' ')), 30, null, fillAlign.alignLeft);
+                    DriverName = getFieldString(eve.Actuator.Name.Substring(0, Math.Max(0, eve.Actuator.Name.IndexOf(' '))), 30, null, fillAlign.alignLeft);
                 }
                 else {
                     DriverFirstName = null;
