@@ -87,6 +87,7 @@ namespace TachoPlus.SchedulerLib
             if (_listDeletedScheduleItems.Count > 0)
             {
                 _itemLoader.Delete(_listDeletedScheduleItems, true);
+                _listDeletedScheduleItems.Clear();
                 HasDeletedSchedules = false;
             }
             _listUnsavedScheduleItems.Clear();
@@ -286,11 +287,12 @@ namespace TachoPlus.SchedulerLib
                     foreach (var item in listToRemove)
                     {
                         ListScheduleItems.RemoveAll(x => x.Id == item.Id);
+                        _listUnsavedScheduleItems.Remove(item);
                     }
                     FormChanged();
-                    // The list is reloaded from the loader afterwards, which replaces
-                    // ListScheduleItems.
-                    this.LoadScheduleItems(this._driver, this._vehicle);
+                    // The list view is then rebuilt from ListScheduleItems, which keeps
+                    // pending additions and deletions.
+                    UpdateList();
                 }
 
             }
@@ -396,6 +398,7 @@ namespace TachoPlus.SchedulerLib
                         ListScheduleItems.RemoveAll(x => x.ParentId == item.Id);
                     }
                     _listDeletedScheduleItems.Add(item);
+                    _listUnsavedScheduleItems.Remove(item);
                     // Removal needs both Id and CreatedDate to match, so only entries equal to the
                     // selected one on both fields leave the list.
                     ListScheduleItems.RemoveAll(x => x.Id == item.Id && x.CreatedDate == item.CreatedDate);
