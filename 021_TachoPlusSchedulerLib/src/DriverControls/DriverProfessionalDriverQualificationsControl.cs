@@ -43,6 +43,11 @@ namespace TachoPlus.SchedulerLib.DriverControls
         private DriverProfessionalDriverQualificationsLoader _loaderDriverXQualifications;
         private DriverProfessionalDriverQualificationsHeaderLoader _loaderDriverQualificationsHeader;
         /// <summary>
+        /// The header as stored in the database, used as the old side of each change log entry.
+        /// </summary>
+        private DriverProfessionalDriverQualificationsHeader _storedHeader;
+        private DriverProfessionalDriverQualificationsHeader _header;
+        /// <summary>
         /// Copied from the global settings in the constructor. It is the year offset from the last
         /// to the next qualification.
         /// </summary>
@@ -83,7 +88,9 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 // change. This keeps the -1 reset from repeating when the same mode is set again.
                 if (_isMultiSelect != value)
                 {
+                    UnsetChangeEvents();
                     ChangeMultiSelectDriver(value);
+                    SetChangeEvents();
                 }
                 _isMultiSelect = value;
             }
@@ -91,7 +98,30 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
         public List<DriverProfessionalDriverQualifications> DriverProfessionalQualifications { get; private set; }
 
-        public DriverProfessionalDriverQualificationsHeader DriverProfessionalQualificationsHeader { get; private set; }
+        public DriverProfessionalDriverQualificationsHeader DriverProfessionalQualificationsHeader
+        {
+            get
+            {
+                return _header;
+            }
+            private set
+            {
+                // The change handlers write into the header, so the loaded values are kept apart
+                // for the change log.
+                _header = value;
+                _storedHeader = value == null ? null : new DriverProfessionalDriverQualificationsHeader
+                {
+                    DriverId = value.DriverId,
+                    BaseQualificationDate = value.BaseQualificationDate,
+                    LastQualificationDate = value.LastQualificationDate,
+                    NextQualificationDate = value.NextQualificationDate,
+                    RequiredModulesNumber = value.RequiredModulesNumber,
+                    WarningMonthsUntilNextRegistration = value.WarningMonthsUntilNextRegistration,
+                    NextQualificationRegistrationDate = value.NextQualificationRegistrationDate,
+                    BKFQCardExpirationDate = value.BKFQCardExpirationDate
+                };
+            }
+        }
 
         public DriverProfessionalDriverQualificationsControl()
         {
@@ -278,7 +308,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             // An unchecked picker stands for no date. A lifted DateTime? compares null with null
             // as equal, so only real changes are logged and assigned.
             DateTime? newBaseQualificationDate = dateTimePickerBaseQualification.Checked ? new DateTime?(dateTimePickerBaseQualification.Value) : null;
-            DateTime? oldBaseQualificationDate = DriverProfessionalQualificationsHeader.BaseQualificationDate;
+            DateTime? oldBaseQualificationDate = _storedHeader.BaseQualificationDate;
 
             if (oldBaseQualificationDate != newBaseQualificationDate)
             {
@@ -291,7 +321,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             }
 
             DateTime? newLastQualificationDate = dateTimePickerLastQualification.Checked ? new DateTime?(dateTimePickerLastQualification.Value) : null;
-            DateTime? oldLastQualificationDate = DriverProfessionalQualificationsHeader.LastQualificationDate;
+            DateTime? oldLastQualificationDate = _storedHeader.LastQualificationDate;
 
             if (oldLastQualificationDate != newLastQualificationDate)
             {
@@ -304,7 +334,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             }
 
             DateTime? newNextQualificationDate = dateTimePickerNextQualification.Checked ? new DateTime?(dateTimePickerNextQualification.Value) : null;
-            DateTime? oldNextQualificationDate = DriverProfessionalQualificationsHeader.NextQualificationDate;
+            DateTime? oldNextQualificationDate = _storedHeader.NextQualificationDate;
 
             if (oldNextQualificationDate != newNextQualificationDate)
             {
@@ -317,7 +347,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             }
 
             DateTime? newCardExpirationDate = dateTimePickerCardExpiration.Checked ? new DateTime?(dateTimePickerCardExpiration.Value) : null;
-            DateTime? oldCardExpirationDate = DriverProfessionalQualificationsHeader.BKFQCardExpirationDate;
+            DateTime? oldCardExpirationDate = _storedHeader.BKFQCardExpirationDate;
 
             if (oldCardExpirationDate != newCardExpirationDate)
             {
@@ -333,9 +363,9 @@ namespace TachoPlus.SchedulerLib.DriverControls
             // cannot overflow.
             short newRequiredModulesNumber = Convert.ToInt16(numericUpDownRequiredModulesNumberForQualification.Value);
 
-            if (DriverProfessionalQualificationsHeader.RequiredModulesNumber != newRequiredModulesNumber)
+            if (_storedHeader.RequiredModulesNumber != newRequiredModulesNumber)
             {
-                LogChange change6 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7673, "Ausbildungsmodule Anzahl", Array.Empty<object>()), string.Format("{0}", DriverProfessionalQualificationsHeader.RequiredModulesNumber), string.Format("{0}", newRequiredModulesNumber));
+                LogChange change6 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7673, "Ausbildungsmodule Anzahl", Array.Empty<object>()), string.Format("{0}", _storedHeader.RequiredModulesNumber), string.Format("{0}", newRequiredModulesNumber));
 
                 _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change6);
 
@@ -344,9 +374,9 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             short newWarningMonthsUntilNextRegistration = Convert.ToInt16(numericUpDownHowManyMonthsBeforeRegistration.Value);
 
-            if (DriverProfessionalQualificationsHeader.WarningMonthsUntilNextRegistration != newWarningMonthsUntilNextRegistration)
+            if (_storedHeader.WarningMonthsUntilNextRegistration != newWarningMonthsUntilNextRegistration)
             {
-                LogChange change7 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8742, "Vorlaufzeit pro Modul", Array.Empty<object>()), string.Format("{0} {1}", DriverProfessionalQualificationsHeader.WarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())), string.Format("{0} {1}", newWarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())));
+                LogChange change7 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8742, "Vorlaufzeit pro Modul", Array.Empty<object>()), string.Format("{0} {1}", _storedHeader.WarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())), string.Format("{0} {1}", newWarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())));
 
                 _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change7);
 
@@ -495,6 +525,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 // The header and the module rows are saved together and committed as one unit.
                 _loaderDriverQualificationsHeader.Save(DriverProfessionalQualificationsHeader, _wrapper.Connection, _wrapper.Transaction);
                 _loaderDriverXQualifications.SaveProfessionalQualificationsForDriver(_driver.IxDriver, DriverProfessionalQualifications, _wrapper.Connection, _wrapper.Transaction);
+                _storedHeader = _loaderDriverQualificationsHeader.GetByDriverId(_driver.IxDriver, _wrapper.Connection, _wrapper.Transaction) ?? _storedHeader;
                 _wrapper.CommitAndClose();
             }
 
@@ -862,6 +893,18 @@ namespace TachoPlus.SchedulerLib.DriverControls
             OpenSettingsFunction?.Invoke();
         }
 
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+
+            // The settings function is usually assigned after construction, so the button is
+            // shown once the function exists.
+            if (OpenSettingsFunction != null)
+            {
+                buttonEditSettings.Visible = ((DradeVik.Tplus.Credentials.UserBase)MainProperties.CurrentUser).CheckRole(Role.EditDriverProfessionalQualificationsSettings);
+            }
+        }
+
         /// <summary>
         /// This runs on LostFocus, not ValueChanged, so the date is clamped and the next date is
         /// derived only when the user leaves the picker.
@@ -938,6 +981,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 DriverProfessionalQualificationsHeader.NextQualificationDate = null;
             }
 
+            FillHeader();
             Recalculate();
             FormChanged();
         }
