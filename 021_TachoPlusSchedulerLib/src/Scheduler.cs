@@ -92,7 +92,9 @@ namespace TachoPlus.SchedulerLib
             {
 
                 // A null IsActive matches both active and inactive items.
-                if (IsActive == null || item.IsActive == IsActive.Value)
+                if ((IsActive == null || item.IsActive == IsActive.Value) &&
+                    (UserId == null || item.ModifiedUserId == UserId.Value) &&
+                    (IsSystem == null || item.IsSystem == IsSystem.Value))
                 {
                     if (CheckItemForUserIds(item) && CheckItemForDriverIds(item) && CheckItemForVehicleIds(item))
                     {
