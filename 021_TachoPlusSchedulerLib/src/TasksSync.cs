@@ -62,12 +62,12 @@ namespace TachoPlus.SchedulerLib
         public TasksSync(TasksParams settings)
             : this()
         {
-            // Replaces whatever the parameterless constructor loaded, so Init has already run
-            // against the stored settings; the responsible users and rule options set there come
-            // from the stored settings, not these.
+            // Replaces whatever the parameterless constructor loaded, and Init runs again so the
+            // responsible users and rule options come from these settings.
             Settings = new TasksParamsForSync();
             Settings.TasksParamsObj = settings;
             Settings.IsActive = true;
+            Init();
         }
 
         public void UpdateSettings()
@@ -275,9 +275,10 @@ namespace TachoPlus.SchedulerLib
 
                 doSyncCalls(task, currentScheduleItems,listEntities);
 
-                // Consecutive tasks with the same id add the same shared list again, which can put
-                // duplicates into the save list.
-                savedScheduleItems.AddRange(currentScheduleItems);
+                // Consecutive tasks with the same id share one list, so only items not yet
+                // collected are added. They are compared by reference, because ScheduleItem's
+                // Equals ignores the driver and vehicle lists.
+                savedScheduleItems.AddRange(currentScheduleItems.Where(x => !savedScheduleItems.Any(y => ReferenceEquals(x, y))).ToList());
             }
 
             if (saveInDb)
