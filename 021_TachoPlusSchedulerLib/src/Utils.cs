@@ -52,8 +52,11 @@ namespace TachoPlus.SchedulerLib
             using (Graphics graph = Graphics.FromImage(bmp))
             {
                 Rectangle ImageSize = new Rectangle(0, 0, width, height);
-                // The brush is not disposed here.
-                graph.FillRectangle(new SolidBrush(color), ImageSize);
+                // The brush is disposed once the rectangle is filled.
+                using (SolidBrush brush = new SolidBrush(color))
+                {
+                    graph.FillRectangle(brush, ImageSize);
+                }
             }
 
             return bmp;
