@@ -29,12 +29,14 @@ namespace TachoPlus.Security.Gen2
         {
             DerApplicationSpecific crtbod = new DerApplicationSpecific(Tag, o);
 
-            if (crtbod.ApplicationTag != Tag)
+            DerApplicationSpecific inner = Asn1Sequence.GetInstance(crtbod.GetObject(Asn1Tags.Sequence))[0] as DerApplicationSpecific;
+
+            if (inner.ApplicationTag != Tag)
             {
                 throw new TachographCertificateException("Invalid tag for certificate body");
             }
 
-            Asn1Sequence element = Asn1Sequence.GetInstance((Asn1Sequence.GetInstance(crtbod.GetObject(Asn1Tags.Sequence))[0] as DerApplicationSpecific).GetObject(Asn1Tags.Sequence));
+            Asn1Sequence element = Asn1Sequence.GetInstance(inner.GetObject(Asn1Tags.Sequence));
 
             return new TachographCertificateBody(TachographCertificateProfileIdentifier.GetInstance(element[0]),
                                                  TachographCertificateAuthorityReference.GetInstance(element[1]),
