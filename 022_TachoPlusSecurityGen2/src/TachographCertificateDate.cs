@@ -70,7 +70,7 @@ namespace TachoPlus.Security.Gen2
 
         public override string ToString()
         {
-            return GetUtcDateTime().LocalDateTime.ToString("u");
+            return GetUtcDateTime().UtcDateTime.ToString("u");
         }
 
         /// <summary>
