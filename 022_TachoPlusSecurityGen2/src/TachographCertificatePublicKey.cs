@@ -25,21 +25,19 @@ namespace TachoPlus.Security.Gen2
         private static readonly int Tag = 0x49; //73
 
         /// <summary>
-        /// element[0] of the outer sequence must be a DerApplicationSpecific whose own sequence
+        /// o must be a DerApplicationSpecific with tag 0x49 whose own sequence
         /// holds the OID first and the point second.
         /// </summary>
         public static TachographCertificatePublicKey GetInstance(Asn1Encodable o)
         {
-            DerApplicationSpecific crtbod = new DerApplicationSpecific(Tag, o);
+            DerApplicationSpecific crtbod = o.ToAsn1Object() as DerApplicationSpecific;
 
-            if (crtbod.ApplicationTag != Tag)
+            if (crtbod == null || crtbod.ApplicationTag != Tag)
             {
                 throw new TachographCertificateException("Invalid tag for certificate public key");
             }
 
             Asn1Sequence element = Asn1Sequence.GetInstance(crtbod.GetObject(Asn1Tags.Sequence));
-
-            element = Asn1Sequence.GetInstance((element[0] as DerApplicationSpecific).GetObject(Asn1Tags.Sequence));
 
             return new TachographCertificatePublicKey(TachographCertificateDomainParameters.GetInstance(element[0]),
                                                       TachographCertificatePublicPoint.GetInstance(element[1]));
