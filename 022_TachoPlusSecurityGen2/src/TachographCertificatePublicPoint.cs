@@ -61,11 +61,11 @@ namespace TachoPlus.Security.Gen2
         }
 
         /// <summary>
-        /// Wraps the contents in a DerBitString under implicit tag 6.
+        /// Wraps the contents in a DerOctetString under implicit tag 6.
         /// </summary>
         public override Asn1Object ToAsn1Object()
         {
-            return new DerTaggedObject(false, Tag, new DerBitString(GetContents()));
+            return new DerTaggedObject(false, Tag, new DerOctetString(GetContents()));
         }
 
         public override byte[] GetContents()
