@@ -332,7 +332,8 @@ namespace TachoPlus.Security.Gen2
 
     /// <summary>
     /// Signs body with the CA private key on domain parameters rebuilt from the SEC named curve
-    /// found by the key's AlgorithmName, while the hash is chosen from the key's own parameters.
+    /// found by the key's AlgorithmName, or on the key's own parameters when no such curve is
+    /// found, while the hash is chosen from the key's own parameters.
     /// The result records the curve order bit length, and key and signature errors are rethrown as
     /// CertificateSigningFailure.
     /// </summary>
@@ -343,7 +344,7 @@ namespace TachoPlus.Security.Gen2
       try
       {
         X9ECParameters X9ECParameters = SecNamedCurves.GetByName(caPrivateKey.AlgorithmName);
-        ECDomainParameters parameterSpec = new ECDomainParameters(X9ECParameters.Curve, X9ECParameters.G, X9ECParameters.N, X9ECParameters.H);
+        ECDomainParameters parameterSpec = X9ECParameters != null ? new ECDomainParameters(X9ECParameters.Curve, X9ECParameters.G, X9ECParameters.N, X9ECParameters.H) : caPrivateKey.Parameters;
         ECPrivateKeyParameters privateKeyParameters = new ECPrivateKeyParameters(caPrivateKey.D, parameterSpec);
         ISigner signatureAlgorithm = GetSignatureAlgorithm(caPrivateKey.Parameters);
         signatureAlgorithm.Init(true, privateKeyParameters);
