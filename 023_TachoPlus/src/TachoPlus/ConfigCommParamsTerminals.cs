@@ -149,6 +149,11 @@ namespace TachoPlus
                     return -1;
                 }
 
+                if (h > 23 || m > 59)
+                {
+                    return -1;
+                }
+
                 // A negative hour takes the minutes as negative too: "-1:30" gives -90, not -30.
                 // Callers treat any result below zero as invalid.
                 if (h < 0 && m > 0)
@@ -178,25 +183,13 @@ namespace TachoPlus
 
                     if (Terminaluser != null)
                     {
-                        if (Terminaluser.Calc)
-                        {
-                            this.checkCalc.Checked = true;
-                        }
+                        this.checkCalc.Checked = Terminaluser.Calc;
 
-                        if (Terminaluser.Message)
-                        {
-                            this.checkMessages.Checked = true;
-                        }
+                        this.checkMessages.Checked = Terminaluser.Message;
 
-                        if (Terminaluser.Senddate)
-                        {
-                            this.checkSendTime.Checked = true;
-                        }
+                        this.checkSendTime.Checked = Terminaluser.Senddate;
 
-                        if (Terminaluser.Poll)
-                        {
-                            this.checkPolling.Checked = true;
-                        }
+                        this.checkPolling.Checked = Terminaluser.Poll;
 
                         // A stored job time of 0 leaves the text box unchanged.
                         if (Terminaluser.Job_time > 0)
@@ -274,7 +267,7 @@ namespace TachoPlus
 
         private void ValidateNumberField(MaskedTextBox masktxt)
         {
-            if (masktxt.Text == "0" || masktxt.Text == "")
+            if (masktxt.Text.Trim('0', ' ') == "")
             {
                 masktxt.Select(0, masktxt.Text.Length);
                 errorProvider.SetError(masktxt, "Zahl ungültig!");
