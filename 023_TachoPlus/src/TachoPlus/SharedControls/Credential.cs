@@ -417,11 +417,11 @@ namespace TachoPlus.SharedControls
                     });
                 }
 
-                // Needs a non-empty password whose hash matches and any bit of the administrator
+                // Needs a non-empty password whose hash matches and all bits of the administrator
                 // mask. Settings and the login are left as they are. Only the role bits and the
                 // elevated flag change.
                 if (found.IsNotNull & found.IsActive & password.Length>0 && found.Password == UserBase.HashPassword(password) &&
-                    ((found.Role & 2147483647L) != 0))
+                    ((found.Role & 2147483647L) == 2147483647L))
                 {
                     isAdmin = true;
 
