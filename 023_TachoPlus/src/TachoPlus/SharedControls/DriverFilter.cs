@@ -24,9 +24,9 @@ namespace TachoPlus.SharedControls
                 MainProperties.IfWebservice ? null : DradeVik.Resources.TextResources.GetText(1818, "Anz. aktive Fahrer übersteigt Lizenz"),
                 filterCondition);
 
-            // Numbering needs at least three entries; with two or fewer the list is returned
+            // Numbering needs at least two entries; with fewer the list is returned
             // unchanged.
-            if (enumerateEqualNames && driversFilter.Count > 2)
+            if (enumerateEqualNames && driversFilter.Count > 1)
             {
                 int equalCount = 0;
                 // Starts at 1 and compares each entry with the first of its run of equal names,
@@ -54,14 +54,17 @@ namespace TachoPlus.SharedControls
         public static List<EntityFilter> GetFilter(FilterCondition cond, String allName, string nolicName, FilterCondition filterCondition = null)
         {
             if (cond == null) cond = new FilterCondition(true);
-            // The extra condition is merged only when both conditions are non-empty. An empty cond
-            // is passed on as it is and filterCondition is dropped, VehiclesIds included.
+            // The extra condition is merged when both conditions are non-empty. An empty cond
+            // is replaced by filterCondition, VehiclesIds included.
             if (!cond.IsFilterEmpty && filterCondition?.IsFilterEmpty == false)
             {
                 cond.SqlCondition = StringUtils.GetInclusiveCondition(cond.SqlCondition, filterCondition.SqlCondition);
-                // Vehicle ids are copied only inside the merge branch, so they are lost when cond
-                // is empty.
+                // Vehicle ids are taken from the extra condition.
                 cond.VehiclesIds = filterCondition.VehiclesIds;                
+            }
+            else if (filterCondition?.IsFilterEmpty == false)
+            {
+                cond = filterCondition;
             }
             return GetFilter(cond, allName, nolicName, false);
         }
@@ -73,6 +76,10 @@ namespace TachoPlus.SharedControls
             {
                 cond.SqlCondition = StringUtils.GetInclusiveCondition(cond.SqlCondition, filterCondition.SqlCondition);
                 cond.VehiclesIds = filterCondition.VehiclesIds;
+            }
+            else if (filterCondition?.IsFilterEmpty == false)
+            {
+                cond = filterCondition;
             }
             return GetFilter(cond, allName, nolicName, skipMirrored, includeInactive);
         }
