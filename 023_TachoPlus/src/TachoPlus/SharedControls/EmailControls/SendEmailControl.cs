@@ -317,7 +317,7 @@ namespace TachoPlus.SharedControls.EmailControls
             if (string.IsNullOrEmpty(CurrentEmailAccount?.MailCredentials?.SMTPHost)) errors.AppendLine(TextResources.GetText(7589, "SMTPHost nicht konfiguriert in Einstellungen"));
 
             List<string> listSummaryEmails = GetEmails(textBoxSummaryEmailTo.Text);
-            // At least one checked entity or one parsable summary address is required.
+            // At least one checked entity or one summary address is required.
             if (objectListViewEntities.CheckedObjects.Count == 0 && listSummaryEmails.Count == 0)
             {
                 errors.AppendLine(TextResources.GetText(7590, "Mindestens ein Empfänger muss gewählt sein"));
@@ -622,7 +622,7 @@ namespace TachoPlus.SharedControls.EmailControls
             var finalAttachments = GetAttachmentsList(genericFilePath, listExtraAttachments, doZipAttachment, out bool delete);
             SendEmail(entity, toEmails, ccEmails, finalAttachments);
 
-            if (delete) File.Delete(genericFilePath);
+            if (delete) File.Delete(finalAttachments[0]);
         }
 
         void SendEmail(EntityFilter entity, List<string> toEmails, List<string> ccEmails, List<string> listAttachments)
@@ -749,7 +749,7 @@ namespace TachoPlus.SharedControls.EmailControls
 
         List<string> GetEmails(string emails)
         {
-            var list = emails?.Split(';').Select(p => p.Trim()).Where(x => EmailAddress.Parse(x)).ToList();
+            var list = emails?.Split(';').Select(p => p.Trim()).Where(x => !string.IsNullOrEmpty(x)).ToList();
             // A single empty entry counts as no address.
             if (list == null || (list.Count == 1 && string.IsNullOrEmpty(list[0]))) return new List<string>();
 
