@@ -32,7 +32,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
         private UserLoader? _userLoader;
         private DocumentLoader? _documentsLoader;
         private List<User> users;
-        private Dictionary<DocumentType, List<DocumentTypeProperty>> documentTypes;
+        private Dictionary<DocumentType, List<DocumentTypeProperty>> documentTypes = new Dictionary<DocumentType, List<DocumentTypeProperty>>();
 
         private SearchControl() {
             InitializeComponent();
@@ -162,6 +162,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
             // No COALESCE here: wrapping the column would replace NULL and the IS NULL test could
             // never be true.
             if (_operator == "IS NULL") {
+                builder.AppendLine("(");
                 if (condition.Type == typeof(DateTime)) {
                     builder.AppendLine("CONVERT(date, " + condition.DBColumn + ")");
                 } else {
@@ -205,24 +206,25 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
             }
             // IS NULL also matches the marker values the other operators substitute through
             // COALESCE, so a row stored as '' or -1 counts as empty too. For a string column the
-            // output is "col IS NULL OR col = ''".
+            // output is "(col IS NULL OR col = '')".
             if (_operator == "IS NULL") {
                 builder.AppendLine("IS NULL");
                 if (condition.Type == typeof(string)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = ''");
+                    builder.AppendLine(" OR " + condition.DBColumn + " = '')");
                     return;
                 } else if (condition.Type == typeof(int)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = -1");
+                    builder.AppendLine(" OR " + condition.DBColumn + " = -1)");
                     return;
                 } else if (condition.Type == typeof(float)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = -1");
+                    builder.AppendLine(" OR " + condition.DBColumn + " = -1)");
                     return;
                 } else if (condition.Type == typeof(double)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = -1");
+                    builder.AppendLine(" OR " + condition.DBColumn + " = -1)");
                     return;
                 } else if (condition.Type == typeof(DateTime)) {
                     builder.AppendLine(string.Format(" OR {0} = '{1}' OR {2} >= '9998-12-31T00:00:00.000'", condition.DBColumn, SqlDateTime.MinValue, condition.DBColumn));
                 }
+                builder.AppendLine(")");
                 return;
             }
             
@@ -248,16 +250,16 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                 if (_operator == "LIKE" || _operator == "NOT LIKE") {
                     // LIKE and NOT LIKE become a contains search by wrapping the value in '%' on
                     // both sides.
-                    sqlCommands.Add(string.Format("@value_{0}", sqlCommands.Count), string.Format("%{0}%", (condition as SearchCondition<string>).ValueCalcualtion(searchControl.GetStringValue().Replace("'", "''"))));
+                    sqlCommands.Add(string.Format("@value_{0}", sqlCommands.Count), string.Format("%{0}%", (condition as SearchCondition<string>).ValueCalcualtion(searchControl.GetStringValue())));
                 } else {
                     if (condition.DBColumn == "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_documents].name") {
                         // For the document name column, "=" becomes a LIKE with the pattern value
                         // + ".%[^.]": the value, a dot, anything, then a final non-dot character.
                         // "report" matches "report.pdf" but not "report" or "report2.pdf".
-                        sqlCommands.Add(string.Format("@value_{0}", sqlCommands.Count), string.Format("{0}.%[^.]", (condition as SearchCondition<string>).ValueCalcualtion(searchControl.GetStringValue().Replace("'", "''"))));
+                        sqlCommands.Add(string.Format("@value_{0}", sqlCommands.Count), string.Format("{0}.%[^.]", (condition as SearchCondition<string>).ValueCalcualtion(searchControl.GetStringValue())));
                     }
                     else {
-                        sqlCommands.Add(string.Format("@value_{0}", sqlCommands.Count), string.Format("{0}", (condition as SearchCondition<string>).ValueCalcualtion(searchControl.GetStringValue().Replace("'", "''"))));
+                        sqlCommands.Add(string.Format("@value_{0}", sqlCommands.Count), string.Format("{0}", (condition as SearchCondition<string>).ValueCalcualtion(searchControl.GetStringValue())));
                     }
                 }
             }
@@ -354,7 +356,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
                     SubConditions = new List<ISearchCondition> {
                         new SearchCondition<Boolean>() {
                             SubConditionNeededOperator = "=",
-                            DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_types].for_vehicles",
+                            DBColumn = "[" + Properties.MainProperties.DocumentsDatabaseName + ".dbo.t_document_types].for_drivers",
                             PropertyText = TextResources.GetText(9021, "Für Fahrer")
                         },
                         new SearchCondition<Boolean>() {
