@@ -104,13 +104,13 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
             this.existingConditions = _existingConditions;
             this.IsSubcondition = _isSubcondition;
 
+            InitializeComponent();
+
             if (this.IsSubcondition)
             {
                 this.MinimumSize = new System.Drawing.Size(700, 0);
                 this.Margin = new Padding(0);
             }
-
-            InitializeComponent();
 
             // Setting DataSource raises comboBoxEx_Property_SelectedIndexChanged, so this has to
             // come after InitializeComponent has created the operator and value controls. The list
@@ -212,11 +212,11 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                     }
                 };
 
-                // The starting check state comes from a substring test on the text. ItemCheck, by
-                // contrast, compares whole ';'-separated entries.
+                // The starting check state compares whole ';'-separated entries, as ItemCheck
+                // does.
                 foreach(string item in this.selectPanelItems)
                 {
-                    selectPanel.Items.Add(item, this.textBox_tagSelector.Text.Contains(item));
+                    selectPanel.Items.Add(item, this.textBox_tagSelector.Text.Split(';').Any(x => x == item));
 
                 }
 
@@ -548,6 +548,8 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
         /// </summary>
         public void CheckAddSubconditionsButton()
         {
+            foreach (SearchControlRow tmpScr in SubConditions)
+                tmpScr.Dispose();
             SubConditions.Clear();
             this.tableLayoutPanel_subConditions.Controls.Clear();
 
@@ -614,7 +616,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
 
                 // The new row shares this row's existingConditions. Only OnDeleteCondition is
                 // wired, so Tab inside a sub-row never adds further rows.
-                SearchControlRow csr = new SearchControlRow(SearchType, this.existingConditions, possibleDocTypeProperties.ToList(), this.users, this.documentTypes, this.documentGroups, this.selectPanelItems);
+                SearchControlRow csr = new SearchControlRow(SearchType, this.existingConditions, possibleDocTypeProperties.ToList(), this.users, this.documentTypes, this.documentGroups, this.selectPanelItems, true);
 
                 csr.OnDeleteCondition += Subcondition_OnDeleteCondition;
 
@@ -637,8 +639,8 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
             this.SubConditions.Remove(sender as SearchControlRow);
             this.tableLayoutPanel_subConditions.Controls.Remove(sender as SearchControlRow);
 
-            if (this.SelectTagsForm != null)
-                this.SelectTagsForm.Hide();
+            if ((sender as SearchControlRow)?.SelectTagsForm != null)
+                (sender as SearchControlRow).SelectTagsForm.Hide();
 
             this.Height -= 35;
         }
