@@ -87,6 +87,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 searchGroup.button_DeleteSearchGroup.Click += new EventHandler((b, c) =>
                 {
                     this.flowLayoutPanel_Driver.Controls.Remove(searchGroup);
+                    searchGroup.Dispose();
                     this.searchGroups.Remove(searchGroup);
                     // After a removal, captions are recomputed by position, so whichever group is
                     // now first loses the "ODER" caption.
@@ -101,6 +102,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 searchGroup.button_DeleteSearchGroup.Click += new EventHandler((b, c) =>
                 {
                     this.flowLayoutPanel_Vehicle.Controls.Remove(searchGroup);
+                    searchGroup.Dispose();
                     this.searchGroups.Remove(searchGroup);
                     this.searchGroups.ForEach(x => x.groupBox_SearchGroup.Text = this.searchGroups.IndexOf(x) > 0 ? TextResources.GetText(2130, "ODER") : "");
                 });
@@ -113,6 +115,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 searchGroup.button_DeleteSearchGroup.Click += new EventHandler((b, c) =>
                 {
                     this.flowLayoutPanel_User.Controls.Remove(searchGroup);
+                    searchGroup.Dispose();
                     this.searchGroups.Remove(searchGroup);
                     this.searchGroups.ForEach(x => x.groupBox_SearchGroup.Text = this.searchGroups.IndexOf(x) > 0 ? TextResources.GetText(2130, "ODER") : "");
                 });
@@ -125,6 +128,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 searchGroup.button_DeleteSearchGroup.Click += new EventHandler((b, c) =>
                 {
                     this.flowLayoutPanel_Documents.Controls.Remove(searchGroup);
+                    searchGroup.Dispose();
                     this.searchGroups.Remove(searchGroup);
                     this.searchGroups.ForEach(x => x.groupBox_SearchGroup.Text = this.searchGroups.IndexOf(x) > 0 ? TextResources.GetText(2130, "ODER") : "");
                 });
@@ -162,6 +166,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 foreach (Control removeControl in removeControls)
                 {
                     this.flowLayoutPanel_Driver.Controls.Remove(removeControl);
+                    removeControl.Dispose();
                 }
 
                 // SearchType must be set before AddSearchgroup, because the new group is
@@ -181,6 +186,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 foreach (Control removeControl in removeControls)
                 {
                     this.flowLayoutPanel_Vehicle.Controls.Remove(removeControl);
+                    removeControl.Dispose();
                 }
 
                 this.SearchType = SearchType.Vehicles;
@@ -198,6 +204,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 foreach (Control removeControl in removeControls)
                 {
                     this.flowLayoutPanel_User.Controls.Remove(removeControl);
+                    removeControl.Dispose();
                 }
 
                 this.SearchType = SearchType.Users;
@@ -215,6 +222,7 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
                 foreach (Control removeControl in removeControls)
                 {
                     this.flowLayoutPanel_Documents.Controls.Remove(removeControl);
+                    removeControl.Dispose();
                 }
 
                 this.SearchType = SearchType.Documents;
