@@ -77,6 +77,7 @@ public class TaskSyncSettingsControl : UserControl
 		set
 		{
 			checkBox_isSyncActive.Enabled = value;
+			checkBox_isSyncActive_CheckedChanged(checkBox_isSyncActive, EventArgs.Empty);
 			groupBoxSyncOptions.Text = ((!value) ? TextResources.GetText(7599, "nur Expert") : "");
 		}
 	}
