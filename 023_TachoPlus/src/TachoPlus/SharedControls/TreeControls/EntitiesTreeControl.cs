@@ -25,6 +25,8 @@ namespace TachoPlus.SharedControls.TreeControls
         private List<EntityFilter> rootList = new List<EntityFilter>();
         private List<EntityFilter> listOfDrivers = new List<EntityFilter>();
         private List<EntityFilter> listOfVehicles = new List<EntityFilter>();
+        private HashSet<object> loadedDriverGroups = new HashSet<object>();
+        private HashSet<object> loadedVehicleGroups = new HashSet<object>();
         private List<EntityFilter> listOfUsers = new List<EntityFilter>();
         private List<EntityFilter> listOfGroups = new List<EntityFilter>();
         private List<EntityFilter> listOfGroupsSearch = new List<EntityFilter>();
@@ -193,6 +195,10 @@ namespace TachoPlus.SharedControls.TreeControls
             if (IsHandleCreated)
             {
                 ClearSearchLists();
+                listOfDrivers.Clear();
+                listOfVehicles.Clear();
+                loadedDriverGroups.Clear();
+                loadedVehicleGroups.Clear();
                 await SetData();
             }
         }
@@ -387,6 +393,9 @@ namespace TachoPlus.SharedControls.TreeControls
         {
             switch(rootEntity.Type)
             {
+                case EntityType.Group:
+                    baseList.AddRange(listOfEntitiesSearch.FindAll(entityFilter => entityFilter.Type != EntityType.Group && entityFilter.GroupId == baseEntity.GroupId));
+                    break;
                 case EntityType.Driver:
                     GetDriverNodeChildren(baseList, baseEntity);
                     break;
@@ -414,9 +423,9 @@ namespace TachoPlus.SharedControls.TreeControls
             // belonging to this group.
             baseGroupList.AddRange(listOfEntitiesSearch.FindAll(entityFilter => { return entityFilter.GroupId == baseEntity.GroupId; }));
             // The first expansion queries the database and caches the result in listOfDrivers.
-            // Later expansions read the cache. HasChildrenLoaded is stored on the node object
-            // itself.
-            if (baseEntity.HasChildrenLoaded)
+            // Later expansions read the cache. Loaded groups are tracked per entity type by
+            // GroupId.
+            if (loadedDriverGroups.Contains(baseEntity.GroupId))
             {
                 baseGroupList.AddRange(listOfDrivers.FindAll(entityFilter => { return entityFilter.GroupId == baseEntity.GroupId; }));
             }
@@ -427,6 +436,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 listOfDrivers.AddRange(childrens);
                 baseGroupList.AddRange(childrens);
                 baseEntity.HasChildrenLoaded = true;
+                loadedDriverGroups.Add(baseEntity.GroupId);
             }
         }
 
@@ -435,7 +445,7 @@ namespace TachoPlus.SharedControls.TreeControls
             // Same pattern as drivers: search hits first, then lazily loaded vehicles cached in
             // listOfVehicles.
             baseGroupList.AddRange(listOfEntitiesSearch.FindAll(entityFilter => { return entityFilter.GroupId == baseEntity.GroupId; }));
-            if (baseEntity.HasChildrenLoaded)
+            if (loadedVehicleGroups.Contains(baseEntity.GroupId))
             {
                 baseGroupList.AddRange(listOfVehicles.FindAll(entityFilter => { return entityFilter.GroupId == baseEntity.GroupId; }));
             }
@@ -445,6 +455,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 listOfVehicles.AddRange(childrens);
                 baseGroupList.AddRange(childrens);
                 baseEntity.HasChildrenLoaded = true;
+                loadedVehicleGroups.Add(baseEntity.GroupId);
             }
         }
 
@@ -603,7 +614,7 @@ namespace TachoPlus.SharedControls.TreeControls
                 where += $" AND groupid = {group.GroupId}";
             }
 
-            if (filter?.IsFilterEmpty == false)
+            if (filter?.IsFilterEmpty == false && !string.IsNullOrEmpty(filter.SqlCondition))
             {
                 where += $" AND {filter.SqlCondition}";
             }
