@@ -223,6 +223,7 @@ namespace TachoPlus.SharedControls.TreeControls
             // Each tab finds its icon by key, so these keys must match the names added to the
             // image list above.
             tabControlEntities.ImageList = imageList;
+            this.Disposed += (sender, e) => imageList.Dispose();
 
             tabPageDrivers.ImageKey = "driver";
             tabPageVehicles.ImageKey = "vehicle";
