@@ -89,7 +89,7 @@ namespace TachoPlus.SmartCardApi
         {
             // A new headerless array is built only for a data object with a non-empty payload. In
             // every other case the RawData reference itself is returned, which may be null.
-            if (IsResponseDataObject)
+            if (IsResponseDataObject && RawData != null)
             {
                 var dataLength = RawData.Length - GetDataObjectHeaderSize();
                 if (dataLength > 0)
