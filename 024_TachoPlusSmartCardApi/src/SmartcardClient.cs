@@ -196,6 +196,7 @@ namespace TachoPlus.SmartCardApi
                     {
                         string msg = string.Format("SCardFileRead get Signature error SW1:{0:X} SW2:{1:X}", ret.SW1, ret.SW2);
                         log.Error(msg);
+                        destinationStream.SetLength(originalOffset);
                         throw new ApplicationException(msg);
                     }
                 }
@@ -205,14 +206,13 @@ namespace TachoPlus.SmartCardApi
                 }
             }
 
-            // Copies to Buffer only when the destination is a different stream. ToArray takes the
-            // whole destination stream, so any bytes it held before this call are appended to
-            // Buffer as well.
+            // Copies to Buffer only when the destination is a different stream. Only the bytes
+            // written by this call are appended to Buffer.
             if (writeToInternalBuffer && this.Buffer != destinationStream)
             {
                 // perform the same on buffer stream
                 byte[] buffer = destinationStream.ToArray();
-                this.Buffer.Write(buffer, 0, buffer.Length);
+                this.Buffer.Write(buffer, (int)originalOffset, (int)(destinationStream.Position - originalOffset));
             }
 
             // The count covers the file's data bytes only, without record headers or the

@@ -207,6 +207,7 @@ namespace DradeVik.Tplus.Scard
 				{
 					string msg = string.Format("SCardFileRead get Signature error SW1:{0} SW2:{1}", ret.Data[0].ToString("X"), ret.Data[1].ToString("X"));
 					log.Error(msg);
+					buffer.SetLength(pos);
 					throw new ApplicationException(msg);
 				}
 
