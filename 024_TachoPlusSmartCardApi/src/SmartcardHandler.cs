@@ -28,10 +28,11 @@ namespace TachoPlus.SmartCardApi
       {
          if (ScardEvent != null)
             ScardEvent(sender, e);
-         // Delegate BeginInvoke needs exactly one subscriber on ScardNewCardEvent, and the caller
-         // does not wait for it to finish.
+         // Delegate BeginInvoke is called once per subscriber on ScardNewCardEvent, and the caller
+         // does not wait for them to finish.
          if (e.Status == ScStatus.Active && ScardNewCardEvent != null)
-            ScardNewCardEvent.BeginInvoke(sender, e, null, null);
+            foreach (SmartcardNewCardEventHandler h in ScardNewCardEvent.GetInvocationList())
+               h.BeginInvoke(sender, e, null, null);
       }
    }
 }

@@ -49,7 +49,8 @@ namespace DradeVik.Tplus.Scard
 			if (scardEvent != null) scardEvent(sender, e);
 			// New-card handlers run asynchronously on the thread pool only for Active, while
 			// ScardEvent handlers run synchronously first.
-			if (e.Status == ScStatus.Active && scardNewCardEvent != null) scardNewCardEvent.BeginInvoke(sender, e, null, null);
+			if (e.Status == ScStatus.Active && scardNewCardEvent != null)
+				foreach (ScardNewCardEventHandler h in scardNewCardEvent.GetInvocationList()) h.BeginInvoke(sender, e, null, null);
 		}
 	}
 }
