@@ -34,6 +34,8 @@ namespace TachoPlus.Telematics
             TachoPlus.Telematics.ProxyUtils.SetDefaultProxy(Settings, Settings.ServiceUrl, _log);
             EndpointAddress address = new EndpointAddress(Settings.ServiceUrl);
             DepartureControlSoapClient client = new DepartureControlSoapClient("DepartureControlSoap12", address);
+            try
+            {
             client.Open();
             var deviceId = Settings.DeviceId;
             var lastId = Settings.LastDownloadedIx;
@@ -62,11 +64,17 @@ namespace TachoPlus.Telematics
                     ehFleetDepCon.ControlPositions = depContPositions;
 
                     ehFleetList.Add(ehFleetDepCon);
-                    if (depControl.AbfahrtskontrolleID > Settings.LastDownloadedIx)
-                    { Settings.LastDownloadedIx = depControl.AbfahrtskontrolleID; }
+                    if (depControl.AbfahrtskontrolleID > lastId)
+                    { lastId = depControl.AbfahrtskontrolleID; }
                 }
             }
+            Settings.LastDownloadedIx = lastId;
             return ehFleetList;
+            }
+            finally
+            {
+                if (client.State == CommunicationState.Opened) client.Close(); else client.Abort();
+            }
         }
     }
 }
