@@ -61,10 +61,16 @@ namespace TachoPlus.Telematics
                     Settings.Username,
                     new Renci.SshNet.PasswordAuthenticationMethod(Settings.Username, Settings.Password));
                 _sftp = new Renci.SshNet.SftpClient(connectionInfo);
-                _sftp.Connect();
-                latestFileDateTime = SftpDownload(fileSourceDirInfo, startDate);
-                _sftp.Disconnect();
-                _sftp.Dispose();
+                try
+                {
+                    _sftp.Connect();
+                    latestFileDateTime = SftpDownload(fileSourceDirInfo, startDate);
+                }
+                finally
+                {
+                    if (_sftp.IsConnected) _sftp.Disconnect();
+                    _sftp.Dispose();
+                }
             }
             else
             {
@@ -104,6 +110,7 @@ namespace TachoPlus.Telematics
             // Compares against the UTC write time. The returned maximum is UTC as well, so
             // startDate should be UTC for SFTP.
             sFiles = sFiles.Where(x => startDate < x.LastWriteTimeUtc).ToList();
+            DateTime? earliestFailed = null;
 
             foreach (var remoteFile in sFiles)
             {
@@ -120,10 +127,16 @@ namespace TachoPlus.Telematics
                         }
                     }
                     catch (Exception ex)
-                    { _log?.Error("Error FtpDownload: " + ex.Message); }
+                    {
+                        _log?.Error("Error FtpDownload: " + ex.Message);
+                        if (earliestFailed == null || remoteFile.LastWriteTimeUtc < earliestFailed.Value)
+                            earliestFailed = remoteFile.LastWriteTimeUtc;
+                    }
                 }
             }
 
+            if (earliestFailed != null)
+                return earliestFailed.Value.AddTicks(-1);
             if (sFiles.Count == 0)
                 return null;
             else
@@ -143,7 +156,7 @@ namespace TachoPlus.Telematics
                     fileSubList.Add(file);
                 if (file.IsDirectory && Settings.RecursiveDownload)
                 {
-                    fileSubList.AddRange(GetFilesAllSubDirectoriesSftpServer(Path.Combine(dir, file.Name)));
+                    fileSubList.AddRange(GetFilesAllSubDirectoriesSftpServer(file.FullName));
                 }
             }
             return fileSubList;
