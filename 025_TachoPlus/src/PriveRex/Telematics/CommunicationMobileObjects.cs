@@ -32,6 +32,8 @@ namespace TachoPlus.Telematics
         private global::Telematics.MobileObjects.Api.DefaultApi _api;
         private Queue<DriverDataFiles> _driverFileListToProcess;
         private Queue<VehicleDataFiles> _vehicleFileListToProcess;
+        private DateTime? _listedEndDrivers;
+        private DateTime? _listedEndVehicles;
 
 
         public CommunicationMobileObjects(SettingMobileObjects settings, Log log)
@@ -78,14 +80,14 @@ namespace TachoPlus.Telematics
             {
                 beginDrivers = beginDrivers.ToUniversalTime();
                 endDrivers = endDrivers.ToUniversalTime();
-                // Example: begin on day 1, end on day 40 gives a 39-day span, so end becomes day
-                // 29. Setting noNewFilesFound here only delays the next call by the short
-                // back-off.
-                if (endDrivers - beginDrivers > TimeSpan.FromDays(ListRequestMaxPeriodDays)) { endDrivers = beginDrivers.AddDays(ListRequestMaxPeriodDays); noNewFilesFound = true; }
                 beginVehicles = beginVehicles.ToUniversalTime();
                 endVehicles = endVehicles.ToUniversalTime();
-                if (endVehicles - beginVehicles > TimeSpan.FromDays(ListRequestMaxPeriodDays)) { endVehicles = beginVehicles.AddDays(ListRequestMaxPeriodDays); noNewFilesFound = true; }
             }
+            // Example: begin on day 1, end on day 40 gives a 39-day span, so end becomes day
+            // 29. Setting noNewFilesFound here only delays the next call by the short
+            // back-off.
+            if (endDrivers - beginDrivers > TimeSpan.FromDays(ListRequestMaxPeriodDays)) { endDrivers = beginDrivers.AddDays(ListRequestMaxPeriodDays); noNewFilesFound = true; }
+            if (endVehicles - beginVehicles > TimeSpan.FromDays(ListRequestMaxPeriodDays)) { endVehicles = beginVehicles.AddDays(ListRequestMaxPeriodDays); noNewFilesFound = true; }
 
             DateTime? newEndDrivers = null;
             DateTime? newEndVehicles = null;
@@ -98,18 +100,23 @@ namespace TachoPlus.Telematics
                 // Only an explicit false (list succeeded, nothing new) moves the window end
                 // forward. A null from a failed request leaves it unchanged so the range is asked
                 // for again.
-                if (GetDriverFileList(beginDrivers, endDrivers) == false) { newEndDrivers = endDrivers.ToLocalTime(); }
-                if (GetVehicleFileList(beginVehicles, endVehicles) == false) { newEndVehicles = endVehicles.ToLocalTime(); }
+                bool? driversListed = GetDriverFileList(beginDrivers, endDrivers);
+                bool? vehiclesListed = GetVehicleFileList(beginVehicles, endVehicles);
+                _listedEndDrivers = driversListed != null ? endDrivers : (DateTime?)null;
+                _listedEndVehicles = vehiclesListed != null ? endVehicles : (DateTime?)null;
+                if (driversListed == false) { newEndDrivers = endDrivers.ToLocalTime(); }
+                if (vehiclesListed == false) { newEndVehicles = endVehicles.ToLocalTime(); }
             }
 
             if (_driverFileListToProcess.Any() || _vehicleFileListToProcess.Any())
             {
-                // Both ends move forward only when every queued file was saved. On failure the
-                // queues keep the unsent files and the caller keeps its old dates.
+                // Both ends move forward, to the ends that were listed, only when every queued
+                // file was saved. On failure the queues keep the unsent files and the caller
+                // keeps its old dates.
                 if (DownloadFilesInQueue(saveDirectory))
                 {
-                    newEndDrivers = endDrivers.ToLocalTime();
-                    newEndVehicles = endVehicles.ToLocalTime();
+                    newEndDrivers = _listedEndDrivers?.ToLocalTime();
+                    newEndVehicles = _listedEndVehicles?.ToLocalTime();
                 }
                 else
                 { noNewFilesFound = true; }
