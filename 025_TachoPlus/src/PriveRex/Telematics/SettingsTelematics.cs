@@ -48,8 +48,9 @@ namespace TachoPlus.Telematics
         }
 
 		/// <summary>
-		/// Any failure, such as a missing file, unreadable XML or an unknown type, is caught and
-		/// ignored, which leaves SettingTelematics as it was (an empty list for a fresh instance).
+		/// A missing file or directory is caught and ignored, which leaves SettingTelematics as it
+		/// was (an empty list for a fresh instance). Other failures, such as unreadable XML or an
+		/// unknown type, reach the caller.
 		/// On success the loaded list replaces the old one.
 		/// </summary>
 		public void LoadFromDisk()
@@ -63,7 +64,10 @@ namespace TachoPlus.Telematics
 			        SettingTelematics = (List<SettingsBase>)fromDisk;
 				}
 			}
-			catch (Exception)
+			catch (FileNotFoundException)
+			{
+			}
+			catch (DirectoryNotFoundException)
 			{
 			}
 		}

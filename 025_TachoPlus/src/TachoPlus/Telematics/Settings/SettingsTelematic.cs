@@ -46,8 +46,8 @@ namespace TachoPlus.Telematics.Settings
 
         public void LoadFromDisk()
         {
-            // Any read or parse failure, including a missing file, is swallowed and the current
-            // list is kept unchanged.
+            // A missing file or directory is swallowed and the current list is kept unchanged.
+            // Other failures, such as unreadable XML, reach the caller.
             var xs = new XmlSerializer(typeof(List<SettingsBase>));
             try
             {
@@ -57,9 +57,12 @@ namespace TachoPlus.Telematics.Settings
                     SettingTelematics = (List<SettingsBase>)obj;
                 }
             }
-            catch (Exception)
+            catch (FileNotFoundException)
             {
                 // just dismiss
+            }
+            catch (DirectoryNotFoundException)
+            {
             }
         }
     }
