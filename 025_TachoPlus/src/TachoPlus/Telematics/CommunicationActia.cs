@@ -93,10 +93,10 @@ namespace TachoPlus.Telematics
             if (actiaVehicles != null)
             {
                 List<string> vehiclesFileNames = await GetVehicleFileNames(actiaVehicles, startDateTimeDataUtc, endDateTimeDataUtc);
-                // The vehicle step also passes the running total as its seed, so the added value
+                // The vehicle step also passes the running total as its seed, so the returned value
                 // already includes the driver files.
                 var getDriverFilesResult = await SaveFiles(saveDirectory, vehiclesFileNames, totalFiles);
-                totalFiles += getDriverFilesResult.Item2;
+                totalFiles = getDriverFilesResult.Item2;
                 hasError = hasError || getDriverFilesResult.Item1;
             }
             else
@@ -107,9 +107,9 @@ namespace TachoPlus.Telematics
                 NextPossibleExecution = null;
 
             _log?.Info($"Actia total files downloaded {totalFiles}");
-            // The end of the requested window is returned even when hasError is set. The caller
-            // cannot tell a partial run from a complete one by this value.
-            return endDateTimeData;
+            // The end of the requested window is returned only when no step failed. Otherwise the
+            // start is returned so the same window is requested again.
+            return hasError ? startDateTimeData : endDateTimeData;
         }
 
 
@@ -141,7 +141,7 @@ namespace TachoPlus.Telematics
                     
                     // Each download arms a 3-second gap that WaitBeforeNextApiCall honours before
                     // the next file. That gives at most about 20 downloads a minute. Listing calls
-                    // get no gap.
+                    // get the same gap.
                     SetNextPossibleExecution();
                     DateTime? fileDate = StringUtils.GetFileDateFromName(fileName);
                     FileUtils.SaveFile(fileData, fileName, fileDate, saveDirectoryDi);
@@ -198,7 +198,9 @@ namespace TachoPlus.Telematics
                                 {
                                     new KeyValuePair<string, string>("cardId", driver.CardId)
                                 };
+                WaitBeforeNextApiCall();
                 List<string> driverFiles = (List<string>)await this.HandleResponse(path, parms, typeof(List<string>), "application/json");
+                SetNextPossibleExecution();
                 // A null list from a failed call is skipped silently, so one failing driver does
                 // not stop the others.
                 if (driverFiles?.Count > 0)
@@ -220,7 +222,9 @@ namespace TachoPlus.Telematics
                                 {
                                     new KeyValuePair<string, string>("vin", vehicle.Vin)
                                 };
+                WaitBeforeNextApiCall();
                 var vehicleFiles = (List<string>)await this.HandleResponse(path, parms, typeof(List<string>), "application/json");
+                SetNextPossibleExecution();
                 if (vehicleFiles?.Count > 0)
                 {
                     allFileNames.AddRange(vehicleFiles);
@@ -402,7 +406,7 @@ namespace TachoPlus.Telematics
                 {
                     System.Threading.Thread.Sleep((int)timeToSleep.TotalMilliseconds);
                 }
-                // The gap is used up once. Nothing is waited for again until the next download
+                // The gap is used up once. Nothing is waited for again until the next call
                 // arms it.
                 NextPossibleExecution = null;
             }
@@ -410,10 +414,9 @@ namespace TachoPlus.Telematics
 
         private async Task CheckToken()
         {
-            // The token is renewed only once it has been expired for more than 5 seconds, because
-            // the check compares against now minus 5 seconds. A token that expires in a few
-            // seconds is still reused, and a request may reach the server just after expiry.
-            if (_tokenExpirationDate == null || _tokenExpirationDate < DateTime.Now.AddSeconds(-5))
+            // The token is renewed once it is within 5 seconds of expiry, because the check
+            // compares against now plus 5 seconds.
+            if (_tokenExpirationDate == null || _tokenExpirationDate < DateTime.Now.AddSeconds(5))
             {
                 //https://docs.actialive.com/rest-api/authorization
                 //${issuer}/protocol/openid-connect/token
