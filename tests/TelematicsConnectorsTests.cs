@@ -151,8 +151,8 @@ namespace TachoPlus.Tests
             service = FleetGo;
             var settings = new SettingFleetGo { ClientId = "cid", ClientSecret = "sec", Username = "user", Password = "bad", BaseUrl = baseUrl + "api/" };
 
-            // No token: the login failure is logged and the first API call has no token to send.
-            await Assert.ThrowsAnyAsync<Exception>(() => new CommunicationFleetGo(settings, null).GetData(target, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow));
+            // No token: the login failure is logged, no API call is sent and no end is returned.
+            Assert.Null(await new CommunicationFleetGo(settings, null).GetData(target, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow));
 
             Assert.DoesNotContain(requests, r => r.Contains("TachoFile"));
             Assert.Empty(target.GetFiles());

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -79,6 +80,7 @@ namespace TachoPlus.Telematics
             else
             {
                 var fileList = await GetFileListWithTimeRange(startDateTimeUtc, endDateTimeUtc);
+                if (fileList == null) return null;
                 var totalFiles = await GetFilesContent(fileList, fileSourceDirInfo);
                 _log?.Info($"FleetGo Files downloaded: {totalFiles}");
             }
@@ -91,6 +93,7 @@ namespace TachoPlus.Telematics
         private async Task<int> GetFilesContent(List<TachoFileGetListResponse> fileList, DirectoryInfo fileSourceDirInfo)
         {
             int count = 0;
+            if (fileList == null) return count;
             foreach (var file in fileList)
             {
                 var content = await GetFile(file.Id);
@@ -121,7 +124,7 @@ namespace TachoPlus.Telematics
                 new KeyValuePair<string, string>("from", GetDateTimeString(startTimeUtc)),
                 new KeyValuePair<string, string>("to", GetDateTimeString(endTimeUtc))
             };
-            // This is null on any non-OK status, so GetFilesContent would throw on the foreach.
+            // This is null on any non-OK status.
             var result = (List<TachoFileGetListResponse>) await
                 HandleResponse("TachoFile/GetList", queryParams, typeof(List<TachoFileGetListResponse>), "application/json");
             return result;
@@ -143,8 +146,8 @@ namespace TachoPlus.Telematics
             Type type, string contentType = "application/json")
         {
             // Called before every request, so a token that expires mid-run is renewed. If renewal
-            // fails, _apiToken keeps its old value.
-            await CheckToken();
+            // fails, no request is sent.
+            if (!await CheckToken()) return null;
             var callHeaders = GetCallHeaders(contentType);
             var request = PrepareRequest(apiCallPath, callHeaders, queryParams);
             // This setting is process-wide and affects every other ServicePoint connection as
@@ -191,7 +194,7 @@ namespace TachoPlus.Telematics
                     // error message is logged instead.
                     err = JsonConvert.DeserializeObject<ErrorResponse>(restResponse.Content);
                 }
-                catch (JsonSerializationException)
+                catch (JsonException)
                 {
                     err = null;
                 }
@@ -241,8 +244,9 @@ namespace TachoPlus.Telematics
                 }
                 catch (Exception e)
                 {
-                    // A token failure is only logged. Callers proceed with whatever token they
-                    // hold.
+                    // A token failure is logged and the token is cleared, so callers see no
+                    // valid token.
+                    _apiToken = null;
                     _log?.Debug("FleetGo token error " + e.Message + " " + e.StackTrace);
                 }
             }
@@ -303,7 +307,7 @@ namespace TachoPlus.Telematics
         private string GetDateTimeString(DateTime dateTime)
         {
             // No zone suffix is sent. Callers pass UTC values.
-            return dateTime.ToString("yyyy-MM-ddTHH:mm:ss");
+            return dateTime.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
         }
 
     }
