@@ -62,7 +62,7 @@ namespace TachoPlus.Telematics
                 return null;
             NextPossibleExecution = null;
 
-            var result = await Authenticate();
+            var result = await Authenticate(cancellationToken);
             if (result)
             {
                 // Local start and end are converted to UTC before the request; the end returned
