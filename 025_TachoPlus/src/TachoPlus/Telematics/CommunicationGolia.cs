@@ -216,7 +216,6 @@ namespace TachoPlus.Telematics
                 {
                     // Throws if VehicleId is null.
                     body.Request.Vehicle.Vehicleid = vehicle.VehicleId.Value.ToString();
-                    _api.ServicesGoliaManagerRESTGetTachoFilesPostWithHttpInfo(body);
                     var fileInfo = GetFiles(fileSourceDirInfo, body, lastCallMade);
                     // Null means too many errors for this vehicle; it is skipped and lastCallMade
                     // stays as it was.
@@ -244,7 +243,11 @@ namespace TachoPlus.Telematics
                     // Throws if DriverId is null.
                     body.Request.Driver.Driverid = driver.DriverId.Value.ToString();
                     var fileInfo = GetFiles(fileSourceDirInfo, body, lastCallMade);
-                    if (fileInfo == null) continue;
+                    if (fileInfo == null)
+                    {
+                        allCallsSuccess = false;
+                        continue;
+                    }
                     lastCallMade = fileInfo.Item1;
                     countFile += fileInfo.Item2;
                 }
@@ -291,9 +294,9 @@ namespace TachoPlus.Telematics
                 countFile += responseData.Data.GetTachoFilesResult.TachoFiles.Count;
                 break;
             }
-            // Example: five errors and then a good response still returns null, because the check
-            // is >= and not >.
-            if (error >= MaximumErrorsAllowed)
+            // Example: five errors and then a good response returns the result, because the check
+            // is > and not >=.
+            if (error > MaximumErrorsAllowed)
                 return null;
             return new Tuple<DateTime?, int>(lastCallMade, countFile);
         }
