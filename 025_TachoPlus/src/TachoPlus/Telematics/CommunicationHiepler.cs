@@ -139,15 +139,15 @@ namespace TachoPlus.Telematics
 
         /// <summary>
         /// Returns null when nothing has been downloaded yet, which means no day filter. Otherwise
-        /// it gives the whole days elapsed, rounded down: 50 hours ago gives 2. Under 24 hours
-        /// gives 0, which is raised to 1 so the filter still covers the last day.
+        /// it gives the days elapsed, rounded up: 50 hours ago gives 3. A result of 0 is raised
+        /// to 1 so the filter still covers the last day.
         /// </summary>
         private int? GetDownloadLastNumberOfDays(DateTime? lastDownloadedTime)
         {
             int? numberOfDays = null;
             if (lastDownloadedTime != null)
             {
-                numberOfDays = (DateTime.Now - lastDownloadedTime.Value).Days;
+                numberOfDays = (int)Math.Ceiling((DateTime.Now - lastDownloadedTime.Value).TotalDays);
                 if (numberOfDays == 0)
                 {
                     numberOfDays = 1;
