@@ -117,8 +117,8 @@ namespace TachoPlus.Telematics
                         continue;
                     }
                     HttpResponseMessage downloadResponse = await client.GetAsync($"/rest/ddd/download/{file.File}/binary");
-                    // A failed download is skipped silently and does not advance the index, so a
-                    // later file with a higher Idx can still move the resume point past it.
+                    // A failed download is logged and ends this run, so a later file with a
+                    // higher Idx cannot move the resume point past it.
                     if (downloadResponse.IsSuccessStatusCode)
                     {
                         _log?.Info($"Lordelor: File binary downloaded in memory:  filename: {file.File} length: {downloadResponse.Content.Headers.ContentLength} ");
@@ -131,6 +131,11 @@ namespace TachoPlus.Telematics
                         {
                             Settings.LastDownloadedIx = file.Idx;
                         }
+                    }
+                    else
+                    {
+                        _log?.Error($"Lordelor: File download failed: filename: {file.File} Error: {downloadResponse.StatusCode}");
+                        break;
                     }
                 }
             }
@@ -177,7 +182,7 @@ namespace TachoPlus.Telematics
                 // The stream is closed when copying ends, whether it succeeded or failed; a copy
                 // fault still surfaces through the returned task.
                 return content.CopyToAsync(fileStream).ContinueWith(
-                    (copyTask) => { fileStream.Close(); });
+                    (copyTask) => { fileStream.Close(); copyTask.GetAwaiter().GetResult(); });
             }
             catch
             {
