@@ -89,7 +89,11 @@ namespace TachoPlus.Telematics
             var result = true;
             if (continueNextPage || (!_driverFileListToProcess.Any() && !_vehicleFileListToProcess.Any()))
             {
-                result = GetEntityFileList(startDate, endDate, ref _driverDataEndCursor, true);
+                // The driver listing is skipped when only the vehicle listing is left to resume.
+                if (!string.IsNullOrEmpty(_driverDataEndCursor) || string.IsNullOrEmpty(_vehicleDataEndCursor))
+                {
+                    result = GetEntityFileList(startDate, endDate, ref _driverDataEndCursor, true);
+                }
                 if (result)
                 {
                     // The vehicle listing is only fetched when the driver listing was not stopped
