@@ -172,6 +172,8 @@ namespace TachoPlus.Telematics
                         success = false;
                         break;
                     }
+                    else
+                        entityQueue.Dequeue();
                 }
             }
             return success;
@@ -206,6 +208,8 @@ namespace TachoPlus.Telematics
                         success = false;
                         break;
                     }
+                    else
+                        fileList.Dequeue();
                 }
             }
             _log?.Info($"Scania: Files downloaded {downloaded}");
