@@ -143,6 +143,8 @@ namespace TachoPlus.Telematics
                 while (i < i_files_size)
                 {
                     var files = c.GetAllDTCOFiles(Settings.CompanyCardGroupName, true, DTCOFileNameByCountry.EU);
+                    if (!files.Any())
+                        break;
                     foreach (var file in files)
                     {
                         // No upload time is available from this service, so null is passed.
