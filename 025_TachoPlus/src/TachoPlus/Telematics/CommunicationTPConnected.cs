@@ -248,9 +248,9 @@ namespace TachoPlus.Telematics
         {
             _currentToken = Authenticate(WebUtility.UrlEncode(Settings.Username), WebUtility.UrlEncode(Settings.Password));
 
-            // The device name is Base64-encoded so arbitrary characters fit into one path segment,
-            // e.g. "Van 1" becomes "VmFuIDE=".
-            var request = new RestRequest("Users/RegisterByCode/" + uniqueCode + "/" + System.Convert.ToBase64String(Encoding.UTF8.GetBytes(deviceName)), Method.GET);
+            // The device name is Base64-encoded, then escaped, so arbitrary characters fit into one
+            // path segment, e.g. "Van 1" becomes "VmFuIDE=" before escaping.
+            var request = new RestRequest("Users/RegisterByCode/" + uniqueCode + "/" + Uri.EscapeDataString(System.Convert.ToBase64String(Encoding.UTF8.GetBytes(deviceName))), Method.GET);
 
             // Returns a status/result pair instead of throwing for the handled cases. 200 comes
             // with the model, while 404 and 409 come with null. Any other ApplicationException is
@@ -321,8 +321,8 @@ namespace TachoPlus.Telematics
             if (!string.IsNullOrEmpty(lastStamp))
             {
                 // The stamp is appended as another "and" term of the filter expression built
-                // above.
-                urlQueryParameter += "+and+laststamp=" + lastStamp;
+                // above, or starts the filter when there is none.
+                urlQueryParameter += (urlQueryParameter.Contains("?") ? "+and+" : "?$filter=") + "laststamp=" + lastStamp;
             }
 
             var request = new RestRequest(urlQueryParameter, Method.GET);
@@ -336,7 +336,7 @@ namespace TachoPlus.Telematics
             var request = new RestRequest("TimeBookings?IsList=true", Method.POST);
             request.AddHeader("Content-type", "application/json");
             var json = JsonConvert.SerializeObject(bookings);
-            request.AddJsonBody(json);
+            request.AddParameter("application/json", json, ParameterType.RequestBody);
 
             return Execute<List<TimeBookingsResponseModel>>(request, _currentToken);
         }
@@ -352,7 +352,7 @@ namespace TachoPlus.Telematics
             var request = new RestRequest("TerminalConfigurations", Method.POST);
             request.AddHeader("Content-type", "application/json");
             var json = JsonConvert.SerializeObject(terminalConfigurations);
-            request.AddJsonBody(json);
+            request.AddParameter("application/json", json, ParameterType.RequestBody);
 
             return Execute<Dictionary<long, TerminalConfiguration>>(request, _currentToken);
         }
@@ -368,7 +368,7 @@ namespace TachoPlus.Telematics
             var request = new RestRequest("Supplement", Method.POST);
             request.AddHeader("Content-type", "application/json");
             var json = JsonConvert.SerializeObject(supplements);
-            request.AddJsonBody(json);
+            request.AddParameter("application/json", json, ParameterType.RequestBody);
 
             return Execute<List<SupplementModelRequest>>(request, _currentToken);
         }
@@ -384,7 +384,7 @@ namespace TachoPlus.Telematics
             var request = new RestRequest("DriverSupplement", Method.POST);
             request.AddHeader("Content-type", "application/json");
             var json = JsonConvert.SerializeObject(driverSupplements);
-            request.AddJsonBody(json);
+            request.AddParameter("application/json", json, ParameterType.RequestBody);
 
             return Execute<List<DriverSupplementModelRequest>>(request, _currentToken);
         }
@@ -399,7 +399,7 @@ namespace TachoPlus.Telematics
             var request = new RestRequest("TimeValuesMessages", Method.POST);
             request.AddHeader("Content-type", "application/json");
             var json = JsonConvert.SerializeObject(message);
-            request.AddJsonBody(json);
+            request.AddParameter("application/json", json, ParameterType.RequestBody);
 
             return Execute<TimeValuesMessagesModel>(request, _currentToken);
         }
@@ -479,7 +479,7 @@ namespace TachoPlus.Telematics
 
             if (!string.IsNullOrEmpty(lastStamp))
             {
-                urlQueryParameter += "+and+laststamp=" + lastStamp;
+                urlQueryParameter += (urlQueryParameter.Contains("?") ? "+and+" : "?$filter=") + "laststamp=" + lastStamp;
             }
 
             var request = new RestRequest(urlQueryParameter, Method.GET);
