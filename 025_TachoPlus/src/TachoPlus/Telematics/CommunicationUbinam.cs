@@ -135,9 +135,9 @@ namespace TachoPlus.Telematics
                 // Invalid base64 throws and aborts the rest of this page; the caller's catch logs
                 // it and the index is not advanced.
                 var fileContent = Convert.FromBase64String(file.FileData);
-                // The date is parsed with the current culture's separators; on failure fileDate is
+                // The date is parsed with invariant culture separators; on failure fileDate is
                 // DateTime.MinValue and the file is still saved.
-                DateTime.TryParseExact(file.FileDate, "dd-MM-yyyy HH:mm:ss", System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat, System.Globalization.DateTimeStyles.None, out DateTime fileDate);
+                DateTime.TryParseExact(file.FileDate, "dd-MM-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat, System.Globalization.DateTimeStyles.None, out DateTime fileDate);
                 DradeVik.Tplus.Utils.FileUtils.SaveFile(fileContent, file.FileName, fileDate, fileSourceDirInfo);
             }
         }
