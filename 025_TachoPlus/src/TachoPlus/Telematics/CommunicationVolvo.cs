@@ -35,15 +35,15 @@ namespace TachoPlus.Telematics
             tachographFileApi.Configuration.ApiClient.RestClient.Proxy = ProxyUtils.GetWebProxy(Settings, tachographFileApi.GetBasePath(), out _);
 
             var totalFiles = 0;
-            // Compared below against a local date, so the clamp is off by the local UTC offset.
+            // Compared below against local midnight expressed in UTC.
             startDateTime = startDateTime.ToUniversalTime();
 
             // Date limit: files are requested from at most MaxNumberOfDaysBack days ago.
             var minDate = DateTime.Now;
             minDate = minDate.AddDays(-MaxNumberOfDaysBack);
-            if (startDateTime < minDate.Date)
+            if (startDateTime < minDate.Date.ToUniversalTime())
             {
-                startDateTime = minDate.Date;
+                startDateTime = minDate.Date.ToUniversalTime();
             }
 
             bool idxExists;
@@ -63,7 +63,7 @@ namespace TachoPlus.Telematics
 
                 // The date read from a page is in the form the API returns it and is used as the
                 // next start without conversion to UTC.
-                lastDateTime = SaveFiles(fileSourceDirInfo, tachoFilesResponse, ref totalFiles);
+                lastDateTime = SaveFiles(fileSourceDirInfo, tachoFilesResponse, ref totalFiles) ?? lastDateTime;
 
                 idxExists = tachoFilesResponse.MoreDataAvailable.GetValueOrDefault();
                 if (idxExists && lastDateTime.HasValue)
