@@ -30,10 +30,11 @@ namespace TachoPlus.Telematics.HieplerTypes
                 catch (Exception ex)
                 {
                     log?.Error($"Error parsing entry ParseDddFilesData msg:{ex.Message} {ex.StackTrace}");
+                    continue;
                 }
 
-                // An entry is added even when reading fails, so it keeps whatever fields were set
-                // before the exception and the rest stay at their defaults.
+                // An entry is added only if it was read without an exception. Otherwise it is
+                // logged and left out.
                 result.Add(obj);
             }
 
