@@ -176,7 +176,7 @@ namespace Telematics.RenaultRestApi.Model
                 if (TachoDriverIdentification != null)
                     hashCode = hashCode * 59 + TachoDriverIdentification.GetHashCode();
                 if (OemDriverIdentifications != null)
-                    hashCode = hashCode * 59 + OemDriverIdentifications.GetHashCode();
+                    hashCode = hashCode * 59 + OemDriverIdentifications.Aggregate(0, (h, item) => h * 59 + (item == null ? 0 : item.GetHashCode()));
                 return hashCode;
             }
         }
