@@ -99,7 +99,8 @@ namespace Telematics.RenaultRestApi.Model
                 // With no list the hash is the seed, 41.
                 int hashCode = 41;
                 if (Drivers != null)
-                    hashCode = hashCode * 59 + Drivers.GetHashCode();
+                    foreach (var driver in Drivers)
+                        hashCode = hashCode * 59 + (driver != null ? driver.GetHashCode() : 0);
                 return hashCode;
             }
         }
