@@ -167,9 +167,9 @@ namespace Telematics.RenaultRestApi.Model
                 if (DriverId != null)
                     hashCode = hashCode * 59 + DriverId.GetHashCode();
                 if (Activities != null)
-                    hashCode = hashCode * 59 + Activities.GetHashCode();
+                    hashCode = hashCode * 59 + Activities.Aggregate(17, (h, a) => h * 31 + (a == null ? 0 : a.GetHashCode()));
                 if (DtjActivities != null)
-                    hashCode = hashCode * 59 + DtjActivities.GetHashCode();
+                    hashCode = hashCode * 59 + DtjActivities.Aggregate(17, (h, a) => h * 31 + (a == null ? 0 : a.GetHashCode()));
                 if (Forecast != null)
                     hashCode = hashCode * 59 + Forecast.GetHashCode();
                 return hashCode;
