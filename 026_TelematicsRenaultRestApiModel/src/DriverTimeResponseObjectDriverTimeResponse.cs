@@ -76,7 +76,7 @@ namespace Telematics.RenaultRestApi.Model
             return 
                 (
                     this.DriverTimes == input.DriverTimes ||
-                    (this.DriverTimes != null &&
+                    (this.DriverTimes != null && input.DriverTimes != null &&
                     this.DriverTimes.SequenceEqual(input.DriverTimes))
                 );
         }
