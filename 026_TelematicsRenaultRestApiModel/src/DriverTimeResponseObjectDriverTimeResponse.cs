@@ -89,11 +89,11 @@ namespace Telematics.RenaultRestApi.Model
         {
             unchecked // Overflow is fine, just wrap
             {
-                // A null list leaves the hash at 41; otherwise it is 2419 plus the list's own
-                // hash.
+                // A null list leaves the hash at 41; otherwise it is 2419 plus a hash combined
+                // from the list's items in order.
                 int hashCode = 41;
                 if (this.DriverTimes != null)
-                    hashCode = hashCode * 59 + this.DriverTimes.GetHashCode();
+                    hashCode = hashCode * 59 + this.DriverTimes.Aggregate(17, (h, d) => h * 31 + (d == null ? 0 : d.GetHashCode()));
                 return hashCode;
             }
         }

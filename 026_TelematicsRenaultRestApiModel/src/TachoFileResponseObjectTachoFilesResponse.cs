@@ -88,12 +88,12 @@ namespace Telematics.RenaultRestApi.Model
             return 
                 (
                     this.DriverCardFiles == input.DriverCardFiles ||
-                    (this.DriverCardFiles != null &&
+                    (this.DriverCardFiles != null && input.DriverCardFiles != null &&
                     this.DriverCardFiles.SequenceEqual(input.DriverCardFiles))
                 ) && 
                 (
                     this.TachoFiles == input.TachoFiles ||
-                    (this.TachoFiles != null &&
+                    (this.TachoFiles != null && input.TachoFiles != null &&
                     this.TachoFiles.SequenceEqual(input.TachoFiles))
                 );
         }
@@ -107,12 +107,12 @@ namespace Telematics.RenaultRestApi.Model
             unchecked // Overflow is fine, just wrap
             {
                 // With both lists null the hash is 41. With both set it is (2419 + a) * 59 + b,
-                // where a and b are the lists' hashes.
+                // where a and b are hashes combined from the lists' items in order.
                 int hashCode = 41;
                 if (this.DriverCardFiles != null)
-                    hashCode = hashCode * 59 + this.DriverCardFiles.GetHashCode();
+                    hashCode = hashCode * 59 + this.DriverCardFiles.Aggregate(17, (h, f) => h * 31 + (f == null ? 0 : f.GetHashCode()));
                 if (this.TachoFiles != null)
-                    hashCode = hashCode * 59 + this.TachoFiles.GetHashCode();
+                    hashCode = hashCode * 59 + this.TachoFiles.Aggregate(17, (h, f) => h * 31 + (f == null ? 0 : f.GetHashCode()));
                 return hashCode;
             }
         }
