@@ -133,7 +133,7 @@ namespace Telematics.TachoShare
                     return token;
                 case HttpStatusCode.BadRequest:
                     var error = await System.Net.Mime.MediaTypeNamesExtra.ApplicationExtra.ParseJsonResponse<Error>(response);
-                    if(error.ErrorCode == "invalid_grant" && error.ErrorDescription.Contains("credentials"))
+                    if(error.ErrorCode == "invalid_grant" && error.ErrorDescription != null && error.ErrorDescription.Contains("credentials"))
                     {
                         throw new InvalidUserCredentialsException();
                     }
