@@ -81,7 +81,7 @@ namespace Dradevik.Tplus.ChartHelper
 			_cursor.LineColor = Color.Red;
 			_cursor.Y = 0;
 			_cursor.Height = 100;
-			_cursor.ClipToChartArea = _chart.ChartAreas[0].Name;
+			_cursor.ClipToChartArea = FindChartAreaName();
 			_cursor.AxisX = _axis;
 			_cursor.Visible = false;
 			_cursor.X = 0;
@@ -149,7 +149,7 @@ namespace Dradevik.Tplus.ChartHelper
 			double scale = _scrollBar.LargeChange / (_axis.ValueToPixelPosition(_axis.Maximum) - _axis.ValueToPixelPosition(_axis.Minimum));
 			int candidate = _scrollBar.Value - (int)(pixel * scale);
 			// A move past either end is dropped entirely rather than clamped.
-			if (candidate >= 0 && candidate < _scrollBar.Maximum - _scrollBar.LargeChange)
+			if (candidate >= 0 && candidate <= _scrollBar.Maximum - _scrollBar.LargeChange)
 			{
 				_scrollBar.Value = candidate;
 				_chart.ChartAreas.SuspendUpdates();
@@ -200,7 +200,7 @@ namespace Dradevik.Tplus.ChartHelper
 			_scale = (end.ToOADate() - _offset) / _scrollBar.Maximum;
 
 			// minimum zoom still covers maxZoomed
-			while ( (1 << _zoomBar.Minimum) < (maxZoomed.TotalDays / _scale) )
+			while ( _zoomBar.Minimum < _zoomBar.Maximum && (1 << _zoomBar.Minimum) < (maxZoomed.TotalDays / _scale) )
 			{
 				++_zoomBar.Minimum;
 			}
@@ -392,6 +392,16 @@ namespace Dradevik.Tplus.ChartHelper
 			// Raised after every interval update, both from initScale and from each zoom.
 			if (Rescaled != null)
 				Rescaled(this, new RescaledEventArgs(_axis));
+		}
+
+		private string FindChartAreaName()
+		{
+			foreach (ChartArea ca in _chart.ChartAreas)
+			{
+				if (ca.AxisX == _axis || ca.AxisX2 == _axis)
+					return ca.Name;
+			}
+			return _chart.ChartAreas[0].Name;
 		}
 
 		private void ChangeBorderWidthForAllChartSeries(bool isBold)
