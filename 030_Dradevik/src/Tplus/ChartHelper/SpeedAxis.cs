@@ -1,7 +1,7 @@
 /*
  * Drives a numeric Y axis with a three-level zoom track bar and a scroll bar whose thumb covers
  * the visible range. A zoom change arrives through the track bar's ValueChanged event, which
- * recomputes the view, resizes the thumb, centers it and resets the tick interval. Scrolling then
+ * recomputes the view, resizes the thumb, aligns it with the view and resets the tick interval. Scrolling then
  * moves that fixed-size window along the axis. ZoomIn and ZoomOut only step the track bar value
  * and let the event do the work. A missing control is replaced by a new, unattached one, so the
  * logic still runs.
@@ -178,7 +178,7 @@ namespace Tplus.ChartHelper
 			_scrollBar.LargeChange = (int)(maximum - minimum);
 			_scrollBar.SmallChange = _scrollBar.LargeChange / 16;
 
-			CenterScrollBarValue();
+			SetScrollBarValue((int)minimum);
 
 			SetInterval();
 		}
