@@ -56,8 +56,9 @@ namespace DradeVik.Tplus.Application
 				// Look for new parameters (-,/ or --) and a possible enclosed value (=,:)
 				Parts = Spliter.Split(Txt, 3);
 				
-				// One part means a bare value, two mean a switch alone, three mean a switch with
-				// an inline value. A bare word with no pending switch is dropped.
+				// One part means a bare value, two mean a switch alone or an unmarked name=value
+				// pair, three mean a switch with an inline value, or with its value in the next
+				// argument when the inline part is empty. A bare word with no pending switch is dropped.
 				switch (Parts.Length)
 				{
 					// Found a value (for the last parameter found (space separator))
@@ -80,6 +81,16 @@ namespace DradeVik.Tplus.Application
 						{
 							Parameters.Add(Parameter, "true");
 						}
+						// No leading marker: the form name=value, so both parts are already here.
+						if (Parts[0].Length > 0)
+						{
+							if (!Parameters.ContainsKey(Parts[0]))
+							{
+								Parameters.Add(Parts[0], Remover.Replace(Parts[1], "$1"));
+							}
+							Parameter = null;
+							break;
+						}
 						Parameter = Parts[1];
 						break;
 					// Parameter with enclosed value
@@ -90,6 +101,11 @@ namespace DradeVik.Tplus.Application
 							Parameters.Add(Parameter, "true");
 						}
 						Parameter = Parts[1];
+						// A separator at the end means the value follows in the next argument.
+						if (Parts[2].Length == 0)
+						{
+							break;
+						}
 						// Remove possible enclosing characters (",')
 						if (!Parameters.ContainsKey(Parameter))
 						{
