@@ -36,7 +36,7 @@ namespace DradeVik.Tplus.Credentials
 
         if (Login.Contains(@"\"))
         {
-            return CheckDomainPassword(Login, password);
+            return !string.IsNullOrEmpty(password) && CheckDomainPassword(Login, password);
         }
         else
         {
