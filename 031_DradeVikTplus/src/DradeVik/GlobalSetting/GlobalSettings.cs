@@ -209,12 +209,12 @@ namespace DradeVik.GlobalSetting
         /// </summary>
         public bool SaveAlltoDBonly(SqlConnection dbConnection)
         {
-            // A kind is written only when it is dirty and also has a recorded file path, and it
+            // A kind is written only when it is dirty and also has a recorded save user, and it
             // uses the user id that LoadFromDatabase stored for it as given.
             bool result = true;
             for (int type = 1; type <= 4; type++)
             {
-                if (this._mustSave[type] && !string.IsNullOrEmpty(this._savePath[type]))
+                if (this._mustSave[type] && this._saveUserID[type] > -1)
                 {
                     if (this.SaveToDatabase(dbConnection, this._saveUserID[type], (STypes)type))
                     {
@@ -637,13 +637,13 @@ namespace DradeVik.GlobalSetting
                     }
                 }
             }
-            // Every unmarked item of this kind is inserted, and the WHERE NOT EXISTS guard on
+            // Every unmarked, non-deleted item of this kind is inserted, and the WHERE NOT EXISTS guard on
             // user, section and name keeps an existing row from being duplicated. Example: an item
             // set through SetParam but never loaded from the table is inserted here and then
             // marked, so a second save sends nothing for it.
             foreach (GlobalSettingItem item in this._paramList)
             {
-                if (!item.Marked && item.Type == ofType)
+                if (!item.Marked && !item.Deleted && item.Type == ofType)
                 {
                     string insertCommand = string.Format(@"INSERT {0}(ix_user,section,name,stype,value)
                                 SELECT {1},@Section{2},@Name{3},{4},@Value{5}
@@ -971,7 +971,7 @@ namespace DradeVik.GlobalSetting
             {
                 cmd.Parameters.Add("@UserId", SqlDbType.BigInt).Value = userId;
                 cmd.Parameters.Add("@Stype", SqlDbType.Int).Value = (int)type;
-                cmd.Parameters.Add("@Value", SqlDbType.VarChar).Value = value.ToString();
+                cmd.Parameters.Add("@Value", SqlDbType.VarChar).Value = value == null ? "" : value.ToString();
                 cmd.Parameters.Add("@Section", SqlDbType.VarChar, 100).Value = section;
                 cmd.Parameters.Add("@Name", SqlDbType.VarChar, 200).Value = name;
                 int changes = cmd.ExecuteNonQuery();
@@ -1080,7 +1080,7 @@ namespace DradeVik.GlobalSetting
             {
                 param.Deleted = true;
                 this._mustSave[(int)param.Type] = true;
-                return false;
+                return true;
             }
             return false;
         }
@@ -1416,7 +1416,7 @@ namespace DradeVik.GlobalSetting
 
         public void SetParam(string name, STypes type, DateTime value)
         {
-            this.setParamO(name, value.ToBinary());
+            this.setParamO(name, type, value.ToBinary());
         }
 
         public void SetParam(string section, string name, STypes type, string value)
@@ -1456,7 +1456,7 @@ namespace DradeVik.GlobalSetting
 
         public void SetParam(string name, STypes type, double value)
         {
-            this.setParamO(name, value);
+            this.setParamO(name, type, value);
         }
 
         /// <summary>
@@ -1467,7 +1467,7 @@ namespace DradeVik.GlobalSetting
         public bool GetParam(string section, string name, bool value, STypes type = STypes.UserGlobal)
         {
             bool result;
-            if (bool.TryParse(this.GetParamO(section, name, value, type).Value.ToString(), out result))
+            if (bool.TryParse(this.GetParamO(section, name, value, type).Value?.ToString(), out result))
             {
                 return result;
             }
@@ -1477,7 +1477,7 @@ namespace DradeVik.GlobalSetting
         public bool GetParam(string name, bool value, STypes type = STypes.UserGlobal)
         {
             bool result;
-            if (bool.TryParse(this.GetParamO(name, value, type).Value.ToString(), out result))
+            if (bool.TryParse(this.GetParamO(name, value, type).Value?.ToString(), out result))
             {
                 return result;
             }
@@ -1489,7 +1489,7 @@ namespace DradeVik.GlobalSetting
             int result;
             // A stored long 5000000000 read here fails int parsing because it exceeds the int
             // range, so the default is returned.
-            if (int.TryParse(this.GetParamO(section, name, value, type).Value.ToString(), out result))
+            if (int.TryParse(this.GetParamO(section, name, value, type).Value?.ToString(), out result))
             {
                 return result;
             }
@@ -1499,7 +1499,7 @@ namespace DradeVik.GlobalSetting
         public int GetParam(string name, int value, STypes type = STypes.UserGlobal)
         {
             int result;
-            if (int.TryParse(this.GetParamO(name, value, type).Value.ToString(), out result))
+            if (int.TryParse(this.GetParamO(name, value, type).Value?.ToString(), out result))
             {
                 return result;
             }
@@ -1509,7 +1509,7 @@ namespace DradeVik.GlobalSetting
         public long GetParam(string section, string name, long value, STypes type = STypes.UserGlobal)
         {
             long result;
-            if (Int64.TryParse(this.GetParamO(section, name, value, type).Value.ToString(), out result))
+            if (Int64.TryParse(this.GetParamO(section, name, value, type).Value?.ToString(), out result))
             {
                 return result;
             }
@@ -1519,7 +1519,7 @@ namespace DradeVik.GlobalSetting
         public long GetParam(string name, long value, STypes type = STypes.UserGlobal)
         {
             long result;
-            if (long.TryParse(this.GetParamO(name, value, type).Value.ToString(), out result))
+            if (long.TryParse(this.GetParamO(name, value, type).Value?.ToString(), out result))
             {
                 return result;
             }
@@ -1542,22 +1542,36 @@ namespace DradeVik.GlobalSetting
         {
             // No parsing here: a number or bool is returned as its ToString text, so a stored long
             // 42 gives "42".
-            return this.GetParamO(section, name, value, type).Value.ToString();
+            return this.GetParamO(section, name, value, type).Value?.ToString() ?? value;
         }
 
         public string GetParam(string name, string value, STypes type = STypes.UserGlobal)
         {
-            return this.GetParamO(name, value, type).Value.ToString();
+            return this.GetParamO(name, value, type).Value?.ToString() ?? value;
         }
 
         public double GetParam(string section, string name, double value, STypes type = STypes.UserGlobal)
         {
-            return Convert.ToDouble(this.GetParamO(section, name, value, type).Value);
+            try
+            {
+                return Convert.ToDouble(this.GetParamO(section, name, value, type).Value);
+            }
+            catch (FormatException)
+            {
+                return value;
+            }
         }
 
         public double GetParam(string name, double value, STypes type = STypes.UserGlobal)
         {
-            return Convert.ToDouble(this.GetParamO(name, value, type).Value);
+            try
+            {
+                return Convert.ToDouble(this.GetParamO(name, value, type).Value);
+            }
+            catch (FormatException)
+            {
+                return value;
+            }
         }
 
         /// <summary>
