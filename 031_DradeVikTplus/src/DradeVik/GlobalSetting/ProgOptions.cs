@@ -46,15 +46,14 @@ namespace DradeVik.GlobalSetting
         public List<int> FeatureFlags { get; private set; } = new List<int>();
 
         /// <summary>
-        /// Both lookups pass "" as the default. Each call to SetOptionsFromSetting assigns every
-        /// flag again, so the values from the second, global string are the ones that remain.
+        /// Both lookups pass "" as the default. The two strings are joined and passed to
+        /// SetOptionsFromSetting once, so codes from either string take effect.
         /// </summary>
         private void Init(GlobalSettings gSettings)
         {
             string options = "";
             options = gSettings.GetParam("pane_about", "programOptions", "", STypes.UserGlobal);
-            SetOptionsFromSetting(options);
-            options = gSettings.GetParam("Global_ProgOptions", "programOptions", "", STypes.Global);
+            options += ";" + gSettings.GetParam("Global_ProgOptions", "programOptions", "", STypes.Global);
             SetOptionsFromSetting(options);
         }
 
