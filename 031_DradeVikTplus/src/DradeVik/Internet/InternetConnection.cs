@@ -78,10 +78,12 @@ namespace DradeVik.Internet
                     webrequest.Timeout = 5 * 1000;
                     webrequest.Proxy = null;
                     webrequest.GetResponse().Close();
+                    _isConnected = true;
                 }
                 catch (WebException ex)
                 {
                     _isConnected = false;
+                    result = false;
                 }
                 #endregion
 
@@ -138,7 +140,6 @@ namespace DradeVik.Internet
                 try
                 {
                     response = (HttpWebResponse)httpWebRequest.GetResponse();
-                    response.Close();
                 }
                 catch (WebException wex)
 
@@ -148,6 +149,8 @@ namespace DradeVik.Internet
                         ProxyAuthenticationNeeded = true;
                         Proxy = proxy;
                     }
+                    if (wex.Response != null)
+                        wex.Response.Close();
                 }
                 if (response != null && response.StatusCode == HttpStatusCode.OK)
                 {
@@ -155,6 +158,8 @@ namespace DradeVik.Internet
                     _isConnected = true;
                     Proxy = proxy;
                 }
+                if (response != null)
+                    response.Close();
             }
 
         }
