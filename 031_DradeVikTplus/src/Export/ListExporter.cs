@@ -82,6 +82,8 @@ namespace DradeVik.Tplus.Export
             // An explicit destination skips the dialog. Errors are reported only by message box,
             // since the method returns nothing.
             var filename = destinationFileName ?? FileUtils.GetSaveCsvFileFromDialog(name, defaultSaveFolder);
+            if (filename == null)
+                return;
 
             try
             {
