@@ -50,26 +50,37 @@ namespace DradeVik.Tplus
         outputFileInfo.Delete();
 
       FileStream fsOut = null;
-      if (outputFileInfo.Exists) fsOut = outputFileInfo.OpenWrite();
+      if (outputFileInfo.Exists) { fsOut = outputFileInfo.OpenWrite(); fsOut.SetLength(0); }
       else fsOut = outputFileInfo.Create();
 
       ZipOutputStream zStream;
       // Closing zStream completes the archive and must happen before the underlying file stream is
       // closed.
       zStream = new ZipOutputStream(fsOut);
-
-      // loop all entries
-      foreach (ZipEntryData entry in entries)
+      try
       {
-        // Each entry is written completely and closed before the next one starts, because
-        // ZipOutputStream keeps only one entry open at a time. Entries are written in array order.
-        ZipEntry zEntry = new ZipEntry(entry.Path);
-        zStream.PutNextEntry(zEntry);
-        zStream.Write(entry.Data, 0, entry.Data.Length);
-        zStream.CloseEntry();
+        // loop all entries
+        foreach (ZipEntryData entry in entries)
+        {
+          // Each entry is written completely and closed before the next one starts, because
+          // ZipOutputStream keeps only one entry open at a time. Entries are written in array order.
+          ZipEntry zEntry = new ZipEntry(entry.Path);
+          zStream.PutNextEntry(zEntry);
+          zStream.Write(entry.Data, 0, entry.Data.Length);
+          zStream.CloseEntry();
+        }
       }
-      zStream.Close();
-      fsOut.Close();
+      finally
+      {
+        try
+        {
+          zStream.Close();
+        }
+        finally
+        {
+          fsOut.Close();
+        }
+      }
     }
     #endregion Compress
 
@@ -139,9 +150,9 @@ namespace DradeVik.Tplus
               instream.Close();
 
               // restore timestamps: creationTime, lastWriteTime, lastAccessTime
-              destFile.CreationTimeUtc = entry.DateTime;
-              destFile.LastWriteTimeUtc = entry.DateTime;
-              destFile.LastAccessTimeUtc = entry.DateTime;
+              destFile.CreationTime = entry.DateTime;
+              destFile.LastWriteTime = entry.DateTime;
+              destFile.LastAccessTime = entry.DateTime;
             }
             finally
             {
@@ -207,7 +218,7 @@ namespace DradeVik.Tplus
         {
           for (int i = 0; i < compressedFileRef.Count; i++)
           {
-            if (compressedFileRef[i].Name.StartsWith(path.TrimEnd("/*".ToCharArray())))
+            if (compressedFileRef[i].Name.StartsWith(path.Substring(0, path.Length - 1)))
               al.Add(compressedFileRef[i]);
           }
         }
@@ -307,10 +318,8 @@ namespace DradeVik.Tplus
         ms.Flush();
       }
 
-      _data = new byte[ms.Length];
-      // GetBuffer can be larger than the content, so only Length bytes are copied. The copy starts
-      // at index 0 of the buffer, whatever the stream's Position.
-      Array.Copy(ms.GetBuffer(), 0, _data, 0, _data.Length);
+      // ToArray copies only the content, starting at its beginning, whatever the stream's Position.
+      _data = ms.ToArray();
       if (disposeNecessary)
       {
         // only dispose a newly created MemoryStream, not the stream supplied
@@ -327,7 +336,7 @@ namespace DradeVik.Tplus
 
       // FileMode.Open requires the file to exist. The default sharing lets others read the file
       // while it is open here, but not write to it.
-      FileStream reader = new FileStream(file.FullName, FileMode.Open);
+      FileStream reader = new FileStream(file.FullName, FileMode.Open, FileAccess.Read);
       while ((bufferLen = reader.Read(buffer, 0, buffer.Length)) > 0)
       {
         ms.Write(buffer, 0, bufferLen);
