@@ -53,8 +53,8 @@ namespace DradeVik.Tplus.TachographBaseTypes
     protected string CsvText() {
       string s;
       s = encoding.GetString(Buffer, Start, Length);
-      // The text is not quoted, so a ';' inside it produces an extra CSV field.
-      return s.Replace(";", ";");
+      // The text is not quoted, so a ';' inside it becomes ',' to keep it in one CSV field.
+      return s.Replace(";", ",");
     }
     protected string StringText() {
       string s;
