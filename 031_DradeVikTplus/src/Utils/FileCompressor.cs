@@ -52,31 +52,35 @@ namespace DradeVik.Tplus.Utils
     /// <param name="overwriteIfExists">If true the method will overwrite the file if exists</param>
     public void Compress(FileInfo outputFileInfo, ZipEntryData[] entries, bool overwriteIfExists)
     {
-      // With overwriteIfExists false, an existing file is opened with OpenWrite, which does not
-      // truncate it, so a shorter new archive leaves old bytes at the end.
+      // With overwriteIfExists false, an existing file is opened and truncated before writing.
       if (outputFileInfo.Exists && overwriteIfExists)
           outputFileInfo.Delete();
 
       FileStream stream = null;
       if (outputFileInfo.Exists)
-        stream = outputFileInfo.OpenWrite();
+        stream = outputFileInfo.Open(FileMode.Truncate, FileAccess.Write);
       else
         stream = outputFileInfo.Create();
       // Closing the zip stream writes the central directory. It must close before the file stream
-      // or the archive is incomplete. An exception partway leaves both streams open.
+      // or the archive is incomplete. Both streams are closed even if an exception occurs partway.
       ZipOutputStream zipStream = new ZipOutputStream(stream);
-
-      ZipEntry entry;
-      foreach (ZipEntryData data in entries)
+      try
       {
-        // data.Path becomes the entry name inside the archive and may contain "/" for folders.
-        entry = new ZipEntry(data.Path);
-        zipStream.PutNextEntry(entry);
-        zipStream.Write(data.Data, 0, data.Data.Length);
-        zipStream.CloseEntry();
+        ZipEntry entry;
+        foreach (ZipEntryData data in entries)
+        {
+          // data.Path becomes the entry name inside the archive and may contain "/" for folders.
+          entry = new ZipEntry(data.Path);
+          zipStream.PutNextEntry(entry);
+          zipStream.Write(data.Data, 0, data.Data.Length);
+          zipStream.CloseEntry();
+        }
       }
-      zipStream.Close();
-      stream.Close();
+      finally
+      {
+        zipStream.Close();
+        stream.Close();
+      }
     }
 
     /// <summary>
@@ -135,10 +139,10 @@ namespace DradeVik.Tplus.Utils
               file.Close();
 
               // Restore date/time
-              newFile.CreationTimeUtc = entry.DateTime;
-              // entry.DateTime is treated as UTC here.
-              newFile.LastWriteTimeUtc = entry.DateTime;
-              newFile.LastAccessTimeUtc = entry.DateTime;
+              newFile.CreationTime = entry.DateTime;
+              // entry.DateTime is treated as local time here.
+              newFile.LastWriteTime = entry.DateTime;
+              newFile.LastAccessTime = entry.DateTime;
             }
             finally
             {
@@ -215,7 +219,7 @@ namespace DradeVik.Tplus.Utils
           // Get the subpaths
           for (int i = 0; i < _zip.Count; i++)
           {
-            if (_zip[i].Name.StartsWith(path.TrimEnd("/*".ToCharArray())))
+            if (_zip[i].Name.StartsWith(path.Substring(0, path.Length - 1)))
               aux.Add(_zip[i]);
           }
         }
