@@ -68,11 +68,10 @@ namespace DradeVik.Tplus.Utils.KellermannCompareNetObjects
                     string lastElm =  i < lastPath.Count ? lastPath[i] : "";
                     if (!hasChanged && lastElm == elm)
                     {
-                        sbPath.Append(tabs);
-                        hasChanged = true;
                     }
                     else
                     {
+                        hasChanged = true;
                         sbPath.Append(tabs);
                         sbPath.Append(elm);
                         sbPath.AppendLine();
@@ -145,7 +144,7 @@ namespace DradeVik.Tplus.Utils.KellermannCompareNetObjects
             ComparisonResult RESULT = CMPLOGIC_1.Compare(expected, actual);
 
             if (header == null)
-                header = "\t Comparing actual: " + actual.ToString() + " to expected:" + expected.ToString();
+                header = "\t Comparing actual: " + ((object)actual ?? "null") + " to expected:" + ((object)expected ?? "null");
 
             // Output verbose information about where the difference was
             VerboseResult(RESULT, diffFilePath, header, logMode);
