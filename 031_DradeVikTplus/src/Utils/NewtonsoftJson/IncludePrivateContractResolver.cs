@@ -21,11 +21,17 @@ namespace DradeVik.Tplus.Utils.NewtonsoftJson
             var p = type.GetProperties(
                 BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .Select(po => cc(po, memberSerialization))
-                .Union(type.GetFields(
-                BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Union(GetAllFields(type)
                 .Select(fi => cc(fi, memberSerialization))).ToList();
 
             return p;
+        }
+
+        private static IEnumerable<FieldInfo> GetAllFields(Type type)
+        {
+            for (var t = type; t != null; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
         }
 
         JsonProperty cc(MemberInfo member, Newtonsoft.Json.MemberSerialization memberSerialization)
