@@ -57,7 +57,7 @@ namespace DradeVik.Tplus.Utils
 
             foreach (var paragraph in paragraphs)
             {
-                var words = paragraph.Split(' ', ',');
+                var words = paragraph.Split(' ');
 
                 var currentLine = "";
 
@@ -499,6 +499,8 @@ namespace DradeVik.Tplus.Utils
         public static string Decompress(string compressedText)
         {
             byte[] compressedBytes = Convert.FromBase64String(compressedText);
+            if (compressedBytes.Length == 0)
+                return string.Empty;
             // The decompressed size is not stored, so the buffer starts at twice the input length
             // and doubles for as long as LzfCompress returns 0.
             int buffersize = compressedBytes.Length * 2;
@@ -565,7 +567,10 @@ namespace DradeVik.Tplus.Utils
                 ms.Position = 0;
                 using (GZipStream zip = new GZipStream(ms, CompressionMode.Decompress))
                 {
-                    zip.Read(buffer, 0, buffer.Length);
+                    int total = 0;
+                    int read;
+                    while (total < buffer.Length && (read = zip.Read(buffer, total, buffer.Length - total)) > 0)
+                        total += read;
                 }
 
                 return buffer;
@@ -579,7 +584,7 @@ namespace DradeVik.Tplus.Utils
             {
                 if (!char.IsDigit(a[i]))
                     break;
-                returnVal.Append(a[i]);
+                returnVal.Insert(0, a[i]);
             }
             return returnVal.ToString();
 

@@ -37,8 +37,7 @@ namespace DradeVik.Tplus.Utils
             var inputlines = input.Split('\n');
             foreach (var line in inputlines)
             {
-                // Commas also split words and are dropped from the output.
-                string[] words = line.Split(' ', ',');
+                string[] words = line.Split(' ');
 
                 string actualLine = "";
                 foreach (string word in words)
@@ -371,17 +370,13 @@ namespace DradeVik.Tplus.Utils
 
 
 
-        /// <summary>
-        /// The digits are collected from the end, so the result is reversed. For example, "AB123"
-        /// gives "321".
-        /// </summary>
         public static string GetLastDigitsInString(string a)
         {
             StringBuilder sb = new StringBuilder();
             for (int i = a.Length - 1; i >= 0; i--)
             {
                 if (!Char.IsDigit(a[i])) break;
-                sb.Append(a[i]);
+                sb.Insert(0, a[i]);
             }
             return sb.ToString();
         }
