@@ -32,7 +32,7 @@ namespace DradeVik.Tplus.Utils
         {
             // No offset, Kind or fraction of a second is written, so the reader must already know
             // which zone dateTime is in.
-            return $"{dateTime:yyyy-MM-ddTHH:mm:ss}";
+            return dateTime.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         public static TimeSpan TimeDiff(DateTime end, DateTime start, bool ignoreSecondsEnd = false, bool ignoreSecondsStart = false)
@@ -277,7 +277,7 @@ namespace DradeVik.Tplus.Utils
                 // also reads Unspecified as UTC, converts them to the machine's zone.
                 if (timeZoneInfo != null)
                 {
-                    var offset = timeZoneInfo.GetUtcOffset(t);
+                    var offset = timeZoneInfo.GetUtcOffset(DateTime.SpecifyKind(t, DateTimeKind.Utc));
                     return new DateTimeOffset(TimeZoneInfo.ConvertTimeFromUtc(t, timeZoneInfo), offset);
                 }
 

@@ -24,7 +24,7 @@ namespace DradeVik.Tplus.Utils
 
         public static string GetUniversalDateTimeString(DateTime dateTime)
         {
-            return string.Format("{0:yyyy-MM-ddTHH:mm:ss}", dateTime);
+            return string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-ddTHH:mm:ss}", dateTime);
         }
 
         #endregion
@@ -211,7 +211,7 @@ namespace DradeVik.Tplus.Utils
 
             if (timeZoneInfo != null)
             {
-                var offset = timeZoneInfo.GetUtcOffset(t);
+                var offset = timeZoneInfo.GetUtcOffset(DateTime.SpecifyKind(t, DateTimeKind.Utc));
                 // The offset is read from the UTC instant and then paired with the converted local
                 // clock value.
                 return new DateTimeOffset(TimeZoneInfo.ConvertTimeFromUtc(t, timeZoneInfo), offset);
