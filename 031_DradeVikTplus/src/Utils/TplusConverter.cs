@@ -60,7 +60,8 @@ namespace DradeVik.Tplus.Utils
 
             if (s.IndexOf('.') < 0 && s.IndexOf(',') > -1) s = s.Replace(',', '.');
             s = s.Replace('\'', ',');
-            double.TryParse(s, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out retVal);
+            if (!double.TryParse(s, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out retVal))
+                return double.NaN;
             if (negate && retVal > 0) return -retVal;
             return retVal;
         }
@@ -101,7 +102,10 @@ namespace DradeVik.Tplus.Utils
             string[] parts = str.Split(':');
             string[] hours = parts[0].Trim().Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (hours.Length == 2) // Tage mit Tageszahl
-                retVal += (int)(24 * 60 * StringToDouble(hours[0], negate));
+            {
+                double days = StringToDouble(hours[0], negate);
+                retVal = Double.IsNaN(days) ? null : retVal + (int)(24 * 60 * days);
+            }
             if (hours.Length > 0)
             {
                 double? d = StringToDouble(hours[hours.Length - 1], negate);
@@ -116,8 +120,11 @@ namespace DradeVik.Tplus.Utils
                 else
                     retVal += (int)(60 * d);
             }
-            if (parts.Length > 1)
-                retVal += (int)StringToDouble(parts[1], negate);
+            if (parts.Length > 1 && parts[1].Trim().Length > 0)
+            {
+                double mins = StringToDouble(parts[1], negate);
+                retVal = Double.IsNaN(mins) ? null : retVal + (int)mins;
+            }
             return retVal;
 
         }
