@@ -76,9 +76,9 @@ namespace DradeVik.Tplus.Utils
 
       // Get the data
       this._data=new byte[memory.Length];
-      // GetBuffer can be longer than Length, so only Length bytes are copied. For a caller's
+      // ToArray returns exactly Length bytes. For a caller's
       // MemoryStream this takes the bytes from index 0, not from its current position.
-      System.Array.Copy(memory.GetBuffer(),0,this._data,0,this._data.Length);
+      System.Array.Copy(memory.ToArray(),0,this._data,0,this._data.Length);
       
       // Close and dispose stream and memory
       if (dispose)
@@ -101,7 +101,7 @@ namespace DradeVik.Tplus.Utils
       int byteRead;
       MemoryStream memory= new MemoryStream();
       // FileMode.Open throws if the file is missing. A read error leaves the file handle open.
-      FileStream stream=new FileStream(file.FullName,FileMode.Open);
+      FileStream stream=new FileStream(file.FullName,FileMode.Open,FileAccess.Read);
       while ((byteRead=stream.Read(buffer,0,buffer.Length))>0)
         memory.Write(buffer,0,byteRead);
       stream.Close();
