@@ -39,11 +39,11 @@ namespace TachoPlus.Tests
             string exe = Path.Combine(dir, "Tplus.exe");
             File.WriteAllBytes(exe, new byte[0]);
 
-            DbConfig config = CustomConfig.LoadDbConfig(exe);
+            DbConfig config = CustomConfig.LoadDbConfig(exe + ".config");
             config.AddCurrentConnection("office", "Data Source=srv;Initial Catalog=db_tplus");
             config.Save(exe + ".config");
 
-            DbConfig reread = CustomConfig.LoadDbConfig(exe);
+            DbConfig reread = CustomConfig.LoadDbConfig(exe + ".config");
             Assert.Equal("office", reread.CurrentConnection.Name);
             Assert.Equal("Data Source=srv;Initial Catalog=db_tplus", reread.CurrentConnection.ConnectionString);
 

@@ -106,8 +106,8 @@ namespace Dradevik.Tplus.CustomConfig
             var configFileMap = new ExeConfigurationFileMap
             {
                 ExeConfigFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), pathExtension),
-                LocalUserConfigFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), pathExtension),
-                RoamingUserConfigFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), pathExtension)
+                LocalUserConfigFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), pathExtension),
+                RoamingUserConfigFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), pathExtension)
             };
 
             // Any failure to open the mapped file yields null, so DefaultConfig and the DbConfig
@@ -131,7 +131,8 @@ namespace Dradevik.Tplus.CustomConfig
             {
                 return LoadConfig(ConfigurationUserLevel.None, DefaultConfigName);
             }
-            return ConfigurationManager.OpenExeConfiguration(path);
+            var fileMap = new ExeConfigurationFileMap { ExeConfigFilename = path };
+            return ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
         }
         #endregion
     }
