@@ -128,7 +128,7 @@ namespace Dradevik.Tplus.CustomConfig
                 return false;
             }
 
-            var current = Connections[CurrentConnection.Name];
+            var current = CurrentConnection == null ? null : Connections[CurrentConnection.Name];
 
             if (current != null)
             {
