@@ -819,7 +819,10 @@ WHERE 0=1")
         {
             // When isLikeCondition is true, the drivers text goes into the WHERE clause as it
             // stands, instead of being reduced to an id list.
-            if (!isLikeCondition) drivers = string.Format(" dr.ix_driver in ({0})  ", ToIdList(drivers));
+            if (!isLikeCondition) {
+                string ids = ToIdList(drivers);
+                drivers = drivers?.Trim() == "%" ? " 1=1 " : string.Format(" dr.ix_driver in ({0})  ", string.IsNullOrEmpty(ids) ? "null" : ids);
+            }
             // Both day bounds are inclusive. fromDay is cut to midnight, but toDay is used as
             // given, so a time part on toDay ends the range at that moment.
             return string.Format(" where {0} and a.day_date >= {1} and a.day_date <= {2} and a.timezone = {3}", drivers, EntityRow.ToSQLDateString(fromDay.Date), EntityRow.ToSQLDateString(toDay), timezone);
@@ -895,14 +898,15 @@ WHERE 0=1")
                         allwsuids = new List<int>();
                         lastDefrow = drow;
                         lastDefrow.S1_BasetypeIds.Add(lastDefrow.S1_basetypeid);
-                        allwsuids.Add(drow.S1_basetypeid);
+                        allwsuids.Add(drow.S1_id);
                         lastDefrow.S2_BasetypeIds.Add(lastDefrow.S2_basetypeid);
-                        allwsuids.Add(drow.S2_basetypeid);
+                        allwsuids.Add(drow.S2_id);
                         lastDefrow.S3_BasetypeIds.Add(lastDefrow.S3_basetypeid);
-                        allwsuids.Add(drow.S3_basetypeid);
+                        allwsuids.Add(drow.S3_id);
                         
                         lastKeptRow = lastDefrow;
-                        continue;
+                        if (i + 1 < Count && this[i + 1].Ix_driver == drow.Ix_driver && this[i + 1].Day_date == drow.Day_date)
+                            continue;
                     }
                     
                     // A value is appended only when its id differs from the kept row's id and has
