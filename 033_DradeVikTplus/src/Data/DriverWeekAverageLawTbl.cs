@@ -182,6 +182,8 @@ namespace DradeVik.Tplus.Data
 		string _lastText = "";
 		int LocalLoad(SqlCommand command)
 		{
+			DataTable backup = Table.Copy();
+			var backupAdapter = DbAdapter;
 			Table.Clear();
 
 			// This is a computed column that the query does not return, so it is added before
@@ -193,7 +195,19 @@ namespace DradeVik.Tplus.Data
 			// 1800 seconds (30 minutes), since the batch builds and joins temp tables over all
 			// weeks and drivers.
 			DbAdapter.SelectCommand.CommandTimeout = 1800;
-			int res = Load();
+			int res;
+			try
+			{
+				res = Load();
+			}
+			catch
+			{
+				// On error the previous rows and adapter are put back.
+				Table.Clear();
+				Table.Merge(backup);
+				DbAdapter = backupAdapter;
+				throw;
+			}
 			// The key (driverid, wk1970) is what FindItem searches. It has to be set after Load
 			// because the columns only exist once the query has run.
 			Table.PrimaryKey = new DataColumn[] {
