@@ -133,8 +133,8 @@ namespace DradeVik.Tplus.Data
             EventRow ne = CloneOrNew(refr);
             // Set to -1 first; a new id is then requested through NewIxEvent.
             ne.Ix_event = -1;
-            // The id returned here is not assigned to the row, so the clone keeps -1.
-            NewIxEvent(_connectionString);
+            // The id returned here is assigned to the row as its key.
+            ne.Ix_event = NewIxEvent(_connectionString);
 
             ne.Reference = -1;
             // Minutes from midnight of the day, shifted from the reference event.
@@ -294,9 +294,21 @@ namespace DradeVik.Tplus.Data
 					WHERE [ix_event] = @ix_event;
     
 					if @evalue is not null and datalength(rtrim(cast(@evalue as varchar))) > 0
+					begin
 						Update [t_event_values] SET [value] = @evalue where [event_id] = @ix_event
+						if @@ROWCOUNT = 0
+							insert into [t_event_values] ([value], [event_id]) values (@evalue, @ix_event)
+					end
+					else
+						DELETE FROM [t_event_values] WHERE [event_id] = @ix_event;
 					if @comment is not null and datalength(rtrim(cast(@comment as varchar))) > 0
+					begin
 						Update [t_event_comments] SET [comment] = @comment where [event_id] = @ix_event
+						if @@ROWCOUNT = 0
+							insert into [t_event_comments] ([comment], [event_id]) values (@comment, @ix_event)
+					end
+					else
+						DELETE FROM [t_event_comments] WHERE [event_id] = @ix_event;
 				end
 
                 update [t_events_modified] set [modify_user] = @userid, modify_comment = 'TimaCorrection from EventsTbl' 
