@@ -56,7 +56,7 @@ namespace DradeVik.Tplus.Data {
 			,v.[inh_lang] as [v_inh_lang]
 			,v.[inh_law] as [v_inh_law]
             ,(select top 1 lg.comment from t_log lg where lg.enum_type = 3 and d.ix_driver = lg.driverid and v.ix_vehicle = lg.vehicleid and lg.subtype = e.esubtype
-                and lg.date_from >= e.edatetime and lg.date_to <= e.edatetime order by date_log desc) as log_comment
+                and lg.date_from <= e.edatetime and lg.date_to >= e.edatetime order by date_log desc) as log_comment
 
 			FROM t_events_base e 
             LEFT JOIN t_event_comments AS c ON c.event_id = e.ix_event
@@ -141,7 +141,7 @@ namespace DradeVik.Tplus.Data {
 			,v.[inh_lang] as [v_inh_lang]
 			,v.[inh_law] as [v_inh_law]
             ,(select top 1 lg.comment from t_log lg where lg.enum_type = 3 and d.ix_driver = lg.driverid and v.ix_vehicle = lg.vehicleid and lg.subtype = e.esubtype
-                and lg.date_from >= e.edatetime and lg.date_to <= e.edatetime order by date_log desc) as log_comment
+                and lg.date_from <= e.edatetime and lg.date_to >= e.edatetime order by date_log desc) as log_comment
 
 			FROM t_events_base e 
             LEFT JOIN t_event_comments AS c ON c.event_id = e.ix_event
