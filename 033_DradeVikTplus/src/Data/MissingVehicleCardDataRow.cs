@@ -159,10 +159,10 @@ namespace DradeVik.Tplus.Data
 			get
 			{
 				string result = Label;
-				// Substring(2) assumes Label has at least two characters, and both tests assume
-				// Label is not null. It compares the label with and without its first two
+				// A null label or one shorter than two characters always gets the unit text. It
+				// compares the label with and without its first two
 				// characters against the unit text, so the unit text is not repeated.
-				if (Label != VuIdentificationText && Label.Substring(2) != VuIdentificationText )
+				if (Label != VuIdentificationText && (Label == null || Label.Length < 2 || Label.Substring(2) != VuIdentificationText) )
 				{
 					result += " (" + VuIdentificationText + ")";
 				}
@@ -359,9 +359,10 @@ namespace DradeVik.Tplus.Data
 
 			refs.Append(DradeVik.Resources.TextResources.GetText(5637, "Downloaddatum, Speicherdatum, Kartennummer (Aktivitäten von - bis)\n"));
 
-			// The command uses the table's open connection and is not disposed here. Only the
-			// reader is scoped.
-			SqlCommand cmd = _sourceTbl.Connection.CreateCommand();
+			// The command uses the table's open connection. Both the command and the
+			// reader are scoped.
+			using (SqlCommand cmd = _sourceTbl.Connection.CreateCommand())
+			{
 			cmd.CommandText = sqlcmd;
 
 
@@ -387,6 +388,7 @@ namespace DradeVik.Tplus.Data
 						ShortLocalDate(rdr["firstdtime"] as DateTime?), ShortLocalDate(rdr["lastdtime"] as DateTime?)
 					);
 				}
+			}
 			}
 			return refs.ToString();
 		}
