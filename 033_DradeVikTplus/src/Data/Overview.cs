@@ -511,7 +511,7 @@ namespace DradeVik.Tplus.Data
             // Each row is a complete "alter table ... enable trigger ..." statement, so executing
             // the returned strings one by one re-enables every disabled trigger.
             string sql = "SELECT  'alter table ' +  object_name(parent_id) + ' enable trigger ' + name " +
-                        "FROM sys.triggers where is_disabled = 1";
+                        "FROM sys.triggers where is_disabled = 1 and parent_class = 1";
             return await ExecuteGetListCommand(sql, cancellationToken);
         }
 
@@ -561,11 +561,11 @@ namespace DradeVik.Tplus.Data
         internal async System.Threading.Tasks.Task<List<string>> GetDisabledIndices(CancellationToken cancellationToken)
         {
             string sql = @"
-	            SELECT 'ALTER INDEX [' + i.name + '] ON [' + object_schema_name(s.object_id) + '].[' + object_name(s.object_id) + '] REBUILD WITH (ONLINE=OFF);' as stm,
+	            SELECT 'ALTER INDEX [' + i.name + '] ON [' + object_schema_name(i.object_id) + '].[' + object_name(i.object_id) + '] REBUILD WITH (ONLINE=OFF);' as stm,
 	            s.avg_fragmentation_in_percent, page_count,*
-	            FROM sys.Dm_db_index_physical_stats(Db_id(),NULL,NULL,NULL,NULL) AS s 
-	            INNER JOIN sys.indexes AS i ON s.object_id = i.object_id and s.index_id = i.index_id 
-	            where i.type > 0 and is_disabled = 1
+	            FROM sys.indexes AS i 
+	            LEFT OUTER JOIN sys.Dm_db_index_physical_stats(Db_id(),NULL,NULL,NULL,NULL) AS s ON s.object_id = i.object_id and s.index_id = i.index_id 
+	            where i.type > 0 and i.is_disabled = 1
 	            order by s.avg_fragmentation_in_percent desc
             ";
             return await ExecuteGetListCommand(sql, cancellationToken);
