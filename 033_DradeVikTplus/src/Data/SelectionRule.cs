@@ -550,10 +550,11 @@ namespace DradeVik.Tplus.Data
             // Order by
             if (_orders.Count > 0)
             {
+                int emitted = 0;
                 for (int i = 0; i < _orders.Count; i++)
                 {
                     Order o = (Order)_orders[i];
-                    if (o.Property.GetType() == typeof(System.Object))
+                    if (o.Property.PropertyType == typeof(System.Object))
                         continue;
                     
                     string colName = o.ColName;
@@ -561,9 +562,9 @@ namespace DradeVik.Tplus.Data
                     // 30 characters decide the order.
                     if(o.Property.PropertyType == typeof(string))
                         colName = String.Format("CAST({0} AS VARCHAR(30))", o.ColName);
-                    // Only the first order entry emits ORDER BY; the rest are appended with
-                    // commas.
-                    if (i < 1)
+                    // Only the first emitted order entry emits ORDER BY; the rest are appended
+                    // with commas.
+                    if (emitted++ < 1)
                         sql.Append(String.Format(" ORDER BY {0} {1}", colName, (o.Descending ? "DESC" : "ASC")));
                     else
                         sql.Append(String.Format(", {0} {1}", colName, (o.Descending ? "DESC" : "ASC")));
