@@ -137,8 +137,8 @@ namespace DradeVik.Tplus.Data {
                     // Throws when the error must be reported or attempts are exhausted; otherwise
                     // the loop tries again.
                     wrapper.CheckThrowAggregateException(ex);
-                    // LoopDelayMs is stored but not used here, so the next attempt starts right
-                    // away.
+                    // Wait LoopDelayMs before the next attempt.
+                    Thread.Sleep(wrapper.LoopDelayMs);
                     continue;
                 }
             }
