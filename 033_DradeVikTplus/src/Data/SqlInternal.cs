@@ -10,12 +10,12 @@ namespace DradeVik.Tplus.Data
     {
         /// <summary>
         /// Yields one "alter table &lt;table&gt; enable trigger &lt;name&gt;" statement per
-        /// disabled trigger. object_name(parent_id) is returned without schema or brackets, so it
+        /// disabled object-level trigger. object_name(parent_id) is returned without schema or brackets, so it
         /// resolves through the default schema and breaks on names that need quoting.
         /// </summary>
         private const string _enableDisabledTriggersCommand = @"
                 SELECT  'alter table ' +  object_name(parent_id) + ' enable trigger ' + name
-                FROM sys.triggers where is_disabled = 1
+                FROM sys.triggers where is_disabled = 1 and parent_class = 1
             ";
 
        
