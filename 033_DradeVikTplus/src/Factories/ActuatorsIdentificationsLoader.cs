@@ -195,9 +195,9 @@ namespace DradeVik.Tplus.Factories
             // range [day, day + 1), so day should carry no time part or the window shifts.
             sql = sql + @"
                 and exists(select 1 from t_events_base e where e.actuator_id = id and e.edatetime >= @day and e.edatetime < DATEADD(day,1, @day))";
-            // The transaction argument is ignored and null passed, so this query runs outside any
+            // The transaction argument is passed on, so this query runs inside any
             // transaction held on conn.
-            return ActuatorsIdentificationsLoaderServer.Retrieve(sql, null, 0, day, conn, null);
+            return ActuatorsIdentificationsLoaderServer.Retrieve(sql, null, 0, day, conn, (SqlTransaction)tran);
         }
 
         public static int UpdateDriverCard(long id, List<SqlCommandCustomParameter> parameters, SqlConnection conn)
