@@ -110,14 +110,13 @@ namespace DradeVik.Tplus.Factories
 
                 // Ignore manuel events on actuators are ignored, highest ManualEventsignoredUntil wins
                 if (
-                    (existingActuatorIdentity.ManualEventsIgnoredUntil != null
-                        && actuator.CurrentIdentification.ManualEventsIgnoredUntil != null
+                    (actuator.CurrentIdentification.ManualEventsIgnoredUntil != null
                         && actuator.CurrentIdentification.ManualEventsIgnoredUntil.Value.Year < 2106
-                        && (existingActuatorIdentity.ManualEventsIgnoredUntil < actuator.CurrentIdentification.ManualEventsIgnoredUntil
+                        && (existingActuatorIdentity.ManualEventsIgnoredUntil == null
+                            || existingActuatorIdentity.ManualEventsIgnoredUntil < actuator.CurrentIdentification.ManualEventsIgnoredUntil
                             || existingActuatorIdentity.ManualEventsIgnoredUntil.Value.Year == 2106
                         )
                     )
-                    || actuator.CurrentIdentification.ManualEventsIgnoredUntil == null
                 )
                     existingActuatorIdentity.ManualEventsIgnoredUntil = actuator.CurrentIdentification.ManualEventsIgnoredUntil;
             }
@@ -275,7 +274,7 @@ namespace DradeVik.Tplus.Factories
             if (entity.IsNotNull)
             {
                 var actuator = await RetrieveAsync(entity.IxActuator, connection, transaction).ConfigureAwait(true);
-                if (actuator.IsNotNull)
+                if (actuator != null && actuator.IsNotNull)
                 {
                     actuator.CurrentIdentification = entity;
                     return actuator;
@@ -293,7 +292,7 @@ namespace DradeVik.Tplus.Factories
             if (entity.IsNotNull)
             {
                 var actuator = Retrieve(entity.IxActuator, connection, transaction);
-                if (actuator.IsNotNull)
+                if (actuator != null && actuator.IsNotNull)
                 {
                     actuator.CurrentIdentification = entity;
                     return actuator;
