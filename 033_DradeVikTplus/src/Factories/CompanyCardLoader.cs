@@ -103,9 +103,9 @@ namespace DradeVik.Tplus.Factories
         public async Task<bool> DeleteAsync(CompanyCard entity, SqlConnection connection, SqlTransaction transaction = null)
         {
             if (entity == null)
-                throw new ArgumentNullException("Entity cannot be null", "entity");
+                throw new ArgumentNullException("entity", "Entity cannot be null");
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
 
             // Removes only the card row; references pointing at the card stay in place, unlike
             // DeleteByGroupIds.
@@ -129,7 +129,7 @@ namespace DradeVik.Tplus.Factories
             if (groupIds == null)
                 throw new ArgumentNullException("groupIds", "GroupIds cannot be null");
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
             // One parameter per group id, e.g. three ids give "@GroupId0,@GroupId1,@GroupId2". An
             // empty list falls back to a single "@GroupIds" bound to "", so the IN list is never
             // empty.
@@ -173,7 +173,7 @@ namespace DradeVik.Tplus.Factories
         public async Task<List<CompanyCard>> GetAllAsync(SqlConnection connection, SqlTransaction transaction = null)
         {
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
             return await GetAsync(connection, transaction, GetSql());
         }
 
@@ -216,7 +216,7 @@ namespace DradeVik.Tplus.Factories
             if (string.IsNullOrEmpty(id))
                 throw new ArgumentException("Id cannot be null or empty", "id");
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
 
             string condition = "ix_identification = @ix_identification";
             var param1 = new SqlParameter("@ix_identification", SqlDbType.NVarChar) { Value = id };

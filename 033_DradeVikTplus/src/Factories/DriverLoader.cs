@@ -20,8 +20,8 @@ namespace DradeVik.Tplus.Factories
 
         public async Task<bool> DeleteAsync(Driver entity, SqlConnection connection, SqlTransaction transaction)
         {
-            if (entity == null) throw new ArgumentNullException("Entity cannot be null", nameof(entity));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (entity == null) throw new ArgumentNullException(nameof(entity), "Entity cannot be null");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             string sql = @"
                 DELETE FROM t_drivers
@@ -38,13 +38,13 @@ namespace DradeVik.Tplus.Factories
         }
         public async Task<List<Driver>> GetAllAsync(SqlConnection connection, SqlTransaction transaction)
         {
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
             
             return await GetAsync(connection, transaction, GetSql(null));
         }
         public async Task<List<Driver>> GetDrivers(SqlConnection connection, FilterCondition condition)
         {
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             // The filter text is placed into the statement as it stands, after "WHERE ". A null
             // condition, or a null filter, selects every driver. This query always runs without a
@@ -59,7 +59,7 @@ namespace DradeVik.Tplus.Factories
             // Ids are positive, so zero or a negative value cannot match a stored driver and is
             // rejected before any query runs.
             if (id <= 0) throw new ArgumentException("Id cannot be <= 0", nameof(id));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             string condition = $"WHERE ix_driver = @ix_driver";
             SqlParameter param1 = new SqlParameter()
@@ -80,7 +80,7 @@ namespace DradeVik.Tplus.Factories
             // here, before the connection check.
             if(idList.Count == 0)
                 return new List<Driver>();
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
             
             // The ids are written into the SQL as numeric literals, and the parameter list stays
             // empty. For example, [3, 7] gives "WHERE ix_driver IN (3,7)".
@@ -92,8 +92,8 @@ namespace DradeVik.Tplus.Factories
         {
             // Only null is rejected. An empty personal id is still queried, and the lookup may
             // return several drivers.
-            if (personalId == null) throw new ArgumentNullException("PersonalId cannot be null", nameof(personalId));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (personalId == null) throw new ArgumentNullException(nameof(personalId), "PersonalId cannot be null");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             string condition = $"WHERE id_personal = @id_personal";
             SqlParameter param1 = new SqlParameter()
@@ -111,7 +111,7 @@ namespace DradeVik.Tplus.Factories
         /// </summary>
         public async Task<Driver> GetByUniqueId(Guid uniqueId, SqlConnection connection, SqlTransaction transaction)
         {
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             string condition = $"WHERE UniqueId = @UniqueId";
             SqlParameter param1 = new SqlParameter()
@@ -128,8 +128,8 @@ namespace DradeVik.Tplus.Factories
         {
             // An empty card array is rejected as well as null, so every lookup has card bytes to
             // compare.
-            if (cardId == null || cardId.Length == 0) throw new ArgumentNullException("CardId cannot be null or an empty array", nameof(cardId));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (cardId == null || cardId.Length == 0) throw new ArgumentNullException(nameof(cardId), "CardId cannot be null or an empty array");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             string condition = $"WHERE id_card = @id_card";
             SqlParameter param1 = new SqlParameter()
@@ -145,8 +145,8 @@ namespace DradeVik.Tplus.Factories
         public async Task<Driver> GetByLicenseNumber(string licenseNumber, SqlConnection connection, SqlTransaction transaction)
         {
             // An empty licence number is rejected in the same way as null.
-            if(string.IsNullOrEmpty(licenseNumber)) throw new ArgumentNullException("LicenseNumber cannot be null or an empty string", nameof(licenseNumber));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if(string.IsNullOrEmpty(licenseNumber)) throw new ArgumentNullException(nameof(licenseNumber), "LicenseNumber cannot be null or an empty string");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             string condition = $"WHERE drvlicnr = @drvlicnr";
             SqlParameter param1 = new SqlParameter()
@@ -163,8 +163,8 @@ namespace DradeVik.Tplus.Factories
         {
             // A null or empty list is rejected here, unlike GetByIdList, which returns an empty
             // result for an empty list.
-            if (licenseNumbers == null || licenseNumbers.Count == 0) throw new ArgumentNullException("LicenseNumber cannot be null or an empty list", nameof(licenseNumbers));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (licenseNumbers == null || licenseNumbers.Count == 0) throw new ArgumentNullException(nameof(licenseNumbers), "LicenseNumber cannot be null or an empty list");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             // Each licence number gets its own numbered parameter. For example, three numbers give
             // "@drvlicnr0,@drvlicnr1,@drvlicnr2", so the IN list and the parameter array must be
@@ -183,8 +183,8 @@ namespace DradeVik.Tplus.Factories
         }
         public async Task<bool> SaveAsync(Driver entity, SqlConnection connection, SqlTransaction transaction)
         {
-            if (entity == null) throw new ArgumentNullException("Entity cannot be null", nameof(entity));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (entity == null) throw new ArgumentNullException(nameof(entity), "Entity cannot be null");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             // An id of zero or below marks a driver that has never been stored. Any positive id is
             // treated as an existing row, so a positive id with no matching row updates nothing

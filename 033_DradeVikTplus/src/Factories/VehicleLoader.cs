@@ -22,7 +22,7 @@ namespace DradeVik.Tplus.Factories
         public async Task<Vehicle> GetByIdAsync(long id, SqlConnection connection, SqlTransaction transaction)
         {
             if (id <= 0) throw new ArgumentException("Id cannot be <= 0", nameof(id));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             var param = new SqlParameter("@ix_vehicle", SqlDbType.BigInt) { Value = id };
             return (await GetAsync(connection, transaction, GetSql("WHERE ix_vehicle = @ix_vehicle"), param)).FirstOrDefault();
@@ -34,7 +34,7 @@ namespace DradeVik.Tplus.Factories
         public async Task<List<Vehicle>> GetByIdList(List<long> idList, SqlConnection connection, SqlTransaction transaction)
         {
             if (idList.Count == 0) return new List<Vehicle>();
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             var parameters = idList.Select((id, i) => new SqlParameter("@ix_vehicle" + i, SqlDbType.BigInt) { Value = id }).ToArray();
             string condition = "WHERE ix_vehicle IN (" + string.Join(",", parameters.Select(p => p.ParameterName)) + ")";
@@ -48,8 +48,8 @@ namespace DradeVik.Tplus.Factories
         /// </summary>
         public async Task<bool> SaveAsync(Vehicle entity, bool setVehicleAsInternalOnCreation, SqlConnection connection, SqlTransaction transaction)
         {
-            if (entity == null) throw new ArgumentNullException("Entity cannot be null", nameof(entity));
-            if (connection == null) throw new ArgumentNullException("Connection cannot be null", nameof(connection));
+            if (entity == null) throw new ArgumentNullException(nameof(entity), "Entity cannot be null");
+            if (connection == null) throw new ArgumentNullException(nameof(connection), "Connection cannot be null");
 
             if (!entity.IsNotNull)
             {
