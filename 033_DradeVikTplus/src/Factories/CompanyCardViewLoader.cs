@@ -41,7 +41,7 @@ namespace DradeVik.Tplus.Factories
         public async Task<IEnumerable<string>> GetAtoZ(long userId, bool includeInactive, string condition, SqlConnection connection, SqlTransaction transaction = null)
         {
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
 
             // Returns the distinct upper-cased first characters of the labels that the user can
             // see, ordered.
@@ -103,7 +103,7 @@ namespace DradeVik.Tplus.Factories
                 throw new ArgumentOutOfRangeException("groupId", "GroupId must be >= 0");
 
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
 
             var companyCards = new List<CompanyCard>();
 
@@ -147,7 +147,7 @@ namespace DradeVik.Tplus.Factories
         public async Task<IEnumerable<CompanyCard>> GetByLabelFirstChar(char firstChar, long userId, bool includeInactive, string condition, SqlConnection connection, SqlTransaction transaction = null)
         {
             if (connection == null)
-                throw new ArgumentNullException("Connection cannot be null", "connection");
+                throw new ArgumentNullException("connection", "Connection cannot be null");
 
             var companyCards = new List<CompanyCard>();
 
