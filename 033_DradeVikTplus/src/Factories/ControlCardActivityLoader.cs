@@ -450,7 +450,8 @@ FROM t_control_card_activity t
 else
     IF NOT EXISTS (SELECT * FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 't_control_card_activity' AND COLUMN_NAME = 'ControlCardId' AND DATA_TYPE = 'varchar' AND CHARACTER_MAXIMUM_LENGTH = 30)
     BEGIN
-        DROP INDEX [ix_t_control_card_ControlCardIdControlTime] ON [t_control_card_activity]
+        IF EXISTS(SELECT * FROM sys.indexes WHERE name='ix_t_control_card_ControlCardIdControlTime' AND object_id = OBJECT_ID('t_control_card_activity'))
+            DROP INDEX [ix_t_control_card_ControlCardIdControlTime] ON [t_control_card_activity]
 
         ALTER TABLE t_control_card_activity alter column ControlCardId varchar(30) NOT NULL
 
