@@ -1632,15 +1632,16 @@ namespace DradeVik.Tplus.Factories
                     IN (SELECT id FROM t_documents WHERE expiration_date IS NOT NULL AND expiration_date < @upTo);
                 DELETE FROM t_document_type_values WHERE document_id
                     IN (SELECT id FROM t_documents WHERE expiration_date IS NOT NULL AND expiration_date < @upTo);
-                DELETE FROM t_documents WHERE expiration_date IS NOT NULL AND expiration_date < @upTo";
+                DELETE FROM t_documents WHERE expiration_date IS NOT NULL AND expiration_date < @upTo;
+                SELECT @@ROWCOUNT;";
 
             using (var sqlc = new SqlCommand(sql, conn))
             {
                 sqlc.Parameters.AddWithValue("@upTo", Upto.ToUniversalTime());
 
-                // ExecuteNonQuery on a batch reports the rows affected by all three statements
-                // together.
-                deletedDocuments = await sqlc.ExecuteNonQueryAsync();
+                // The final SELECT reports only the rows removed from t_documents, not those of
+                // the translation and value statements.
+                deletedDocuments = (int)await sqlc.ExecuteScalarAsync();
             }
 
             // Files are cleaned up in a separate step, after documents, because only then do they
@@ -1670,13 +1671,14 @@ namespace DradeVik.Tplus.Factories
                     IN (SELECT id FROM t_documents WHERE date_created < @upTo);
                 DELETE FROM t_document_type_values WHERE document_id
                     IN (SELECT id FROM t_documents WHERE date_created < @upTo);
-                DELETE FROM t_documents WHERE date_created < @upTo";
+                DELETE FROM t_documents WHERE date_created < @upTo;
+                SELECT @@ROWCOUNT;";
 
             using (var sqlc = new SqlCommand(sql, conn))
             {
                 sqlc.Parameters.AddWithValue("@upTo", Upto.ToUniversalTime());
 
-                deletedDocuments = await sqlc.ExecuteNonQueryAsync();
+                deletedDocuments = (int)await sqlc.ExecuteScalarAsync();
             }
 
             sql = @"DELETE files FROM t_files as files WHERE (SELECT COUNT(*) FROM t_documents docs WHERE docs.file_id = files.id) = 0";
