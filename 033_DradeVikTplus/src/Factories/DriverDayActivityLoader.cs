@@ -127,6 +127,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN drive_internal
+                        SET @ConstraintName = NULL
                 END
 
                 if EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities' AND name = 's_drive_internal')
@@ -140,6 +141,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN s_drive_internal
+                        SET @ConstraintName = NULL
                 END
 
                 if EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities' AND name = 'work_internal')
@@ -153,6 +155,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN work_internal
+                        SET @ConstraintName = NULL
                 END
 
                 if EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities' AND name = 's_work_internal')
@@ -166,6 +169,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN s_work_internal
+                        SET @ConstraintName = NULL
                 END
 
                 if EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities' AND name = 'standby_internal')
@@ -179,6 +183,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN standby_internal
+                        SET @ConstraintName = NULL
                 END
 
 
@@ -193,6 +198,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN s_standby_internal
+                        SET @ConstraintName = NULL
                 END
 
                 if EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities' AND name = 'short_pause_internal')
@@ -206,6 +212,7 @@ namespace DradeVik.Tplus.Factories
 			                EXEC('ALTER TABLE t_driver_day_activities DROP CONSTRAINT ' + @ConstraintName)
 
                         ALTER TABLE t_driver_day_activities DROP COLUMN short_pause_internal
+                        SET @ConstraintName = NULL
                 END
 
                 if EXISTS(SELECT 1 FROM sys.columns WHERE object_NAME(object_id) = 't_driver_day_activities' AND name = 's_short_pause_internal')

@@ -636,6 +636,7 @@ namespace DradeVik.Tplus.Data
 			            EXEC('ALTER TABLE t_driver_day_shift_diffs DROP CONSTRAINT ' + @ConstraintName)
 
                     ALTER TABLE t_driver_day_shift_diffs DROP COLUMN mt_drive_internal 
+                    SET @ConstraintName = NULL
                 END
 
                 IF EXISTS (SELECT 1 FROM sys.columns WHERE Name = N'mt_work_internal' AND Object_ID = Object_ID(N'[t_driver_day_shift_diffs]'))
@@ -649,6 +650,7 @@ namespace DradeVik.Tplus.Data
 			            EXEC('ALTER TABLE t_driver_day_shift_diffs DROP CONSTRAINT ' + @ConstraintName)
 
                     ALTER TABLE t_driver_day_shift_diffs DROP COLUMN  mt_work_internal 
+                    SET @ConstraintName = NULL
                 END
 
                 IF EXISTS (SELECT 1 FROM sys.columns WHERE Name = N'mt_standby_internal' AND Object_ID = Object_ID(N'[t_driver_day_shift_diffs]')) 
@@ -662,6 +664,7 @@ namespace DradeVik.Tplus.Data
 			            EXEC('ALTER TABLE t_driver_day_shift_diffs DROP CONSTRAINT ' + @ConstraintName)
 
                     ALTER TABLE t_driver_day_shift_diffs DROP COLUMN mt_standby_internal 
+                    SET @ConstraintName = NULL
                 END
 
                 IF EXISTS (SELECT 1 FROM sys.columns WHERE Name = N'mt_short_pause_internal' AND Object_ID = Object_ID(N'[t_driver_day_shift_diffs]'))
