@@ -61,8 +61,8 @@ namespace DradeVik.Tplus.Factories
             
             var result = new List<DriverNote>();
             
-            // A note with no driver or vehicle makes CreateNote's GetFieldValue<long> read a null,
-            // which will likely throw.
+            // A note with no driver or vehicle is read by CreateNote with a null driver or vehicle
+            // id.
             using (var wrapper = new DradeVik.Tplus.Dss.DssBase(connectionString).CreateSqlCommandWrapper(sql, System.Data.IsolationLevel.Unspecified))
             {
                 wrapper.Command.CommandTimeout = 600;
@@ -110,9 +110,8 @@ namespace DradeVik.Tplus.Factories
         
         public static List<DriverNoteItem> LoadNotes(string connectionString, long? driverId, long? vehicleId, DateTime fromUtc, DateTime toUtc, bool showUtc, TimeZoneInfo timeZoneInfo, short? ntype = null)
         {
-            // The range is widened by one day on each side. Note that the filter below only
-            // catches notes that start or end inside that range, not notes that span the whole of
-            // it.
+            // The range is widened by one day on each side. The filter below catches notes that
+            // start or end inside that range, and notes that span the whole of it.
             fromUtc = fromUtc.AddDays(-1);
             toUtc = toUtc.AddDays(1);
 
@@ -131,7 +130,7 @@ namespace DradeVik.Tplus.Factories
                 from t_driver_notes note 
                 left join t_users usr on usr.ix_user = userid
 
-                where ((startdate >= @fromdate and startdate < @todate) or (enddate > @fromdate and enddate <= @todate))
+                where ((startdate >= @fromdate and startdate < @todate) or (enddate > @fromdate and enddate <= @todate) or (startdate < @fromdate and enddate > @todate))
                 AND note.is_template = 0
                 {driverclause}
                 {vehicleclause}
@@ -342,8 +341,8 @@ namespace DradeVik.Tplus.Factories
             note = note ?? new DriverNote();
 
             note.NoteId = reader.GetFieldValue<int>("id");
-            note.VehicleId = reader.GetFieldValue<long>("vehicleid");
-            note.DriverId = reader.GetFieldValue<long>("driverid");
+            note.VehicleId = reader.IsDBNull(reader.GetOrdinal("vehicleid")) ? (long?)null : reader.GetFieldValue<long>("vehicleid");
+            note.DriverId = reader.IsDBNull(reader.GetOrdinal("driverid")) ? (long?)null : reader.GetFieldValue<long>("driverid");
             note.NoteType = (NoteTypes)reader.GetFieldValue<short>("ntype");
 
             note.StartDate = DateTime.SpecifyKind(reader.GetFieldValue<DateTime>("startdate"), DateTimeKind.Utc);
