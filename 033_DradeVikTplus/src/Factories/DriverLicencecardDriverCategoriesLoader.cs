@@ -70,6 +70,7 @@ namespace DradeVik.Tplus.Factories
 
                     foreach (DriverLicencecardDriverCategories entity in entities)
                     {
+                        entity.DriverId = driverid;
                         if (Insert(entity, conn, tran))
                             count++;
                     }

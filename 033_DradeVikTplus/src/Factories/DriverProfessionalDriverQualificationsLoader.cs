@@ -78,6 +78,7 @@ namespace DradeVik.Tplus.Factories
             foreach (var entity in entities)
             {
                 entity.Id = 0;
+                entity.DriverId = driverId;
                 if (this.Save(entity, conn, tran))
                 {
                     I++;
