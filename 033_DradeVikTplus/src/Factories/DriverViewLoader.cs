@@ -226,7 +226,6 @@ namespace DradeVik.Tplus.Factories
         private void AddValues(Driver entity, SqlCommand sqlc)
         {
             sqlc.Parameters.AddWithValue("@ix_driver", entity.IxDriver);
-            sqlc.Parameters.AddWithValue("@ix_driver", entity.IxDriver);
 
             sqlc.Parameters.AddWithNullableValue("@name_card", entity.CardName);
             sqlc.Parameters.AddWithNullableValue("@fname", entity.FirstName);
