@@ -370,9 +370,9 @@ namespace DradeVik.Tplus.Factories
             table.Columns.Add(new DataColumn("maps_cities_id", typeof(int)));
             table.Columns.Add(new DataColumn("maps_provinces_id", typeof(int)));
             table.Columns.Add(new DataColumn("place_description", typeof(string)));
-            // The float column type must match the type of DistanceToCity so that the assignment
+            // The double column type must match the type of DistanceToCity so that the assignment
             // in AddRow converts without an exception.
-            table.Columns.Add(new DataColumn("distance_to_city", typeof(float)));
+            table.Columns.Add(new DataColumn("distance_to_city", typeof(double)));
             table.Columns.Add(new DataColumn("is_precise", typeof(bool)));
             table.Columns.Add(new DataColumn("shortest_distance_to_border", typeof(double)));
             table.Columns.Add(new DataColumn("authentication_status", typeof(byte)));
