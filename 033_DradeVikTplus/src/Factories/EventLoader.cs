@@ -68,9 +68,8 @@ namespace DradeVik.Tplus.Factories
         public static async Task<Event> StoreEventAsync(Event evnt, SqlConnection connection, long modifiyUserId
             , SqlTransaction transaction = null)
         {
-            // Only event types at or above ControlCardEvent require a Reference. Even so,
-            // Reference.IsNotNull below is read for every event, so a null Reference on a lower
-            // type throws NullReferenceException.
+            // Only event types at or above ControlCardEvent get the "null Reference" error. A null
+            // Reference on a lower type fails the stored-first check below.
             if (evnt.Reference == null && evnt.EventType >= EventTypes.ControlCardEvent)
                 throw new ArgumentException("null Reference", "event");
             if (evnt.Actuator == null)
@@ -78,7 +77,7 @@ namespace DradeVik.Tplus.Factories
             if (evnt.EventSource == null)
                 throw new ArgumentException("null EventSource", "event");
 
-            if (!evnt.Reference.IsNotNull)
+            if (evnt.Reference == null || !evnt.Reference.IsNotNull)
                 throw new ArgumentException("Reference data should be stored first");
             if (!evnt.EventSource.IsNotNull)
                 throw new ArgumentException("EventSource be stored first");
@@ -359,7 +358,7 @@ namespace DradeVik.Tplus.Factories
                 select @has_later_reference
             ";
 
-            var sqlc = new SqlCommand(sql, connection, transaction);
+            using var sqlc = new SqlCommand(sql, connection, transaction);
             sqlc.CommandTimeout = 300;
             sqlc.Parameters.Add("@actuatorid", SqlDbType.VarBinary, 30);
             sqlc.Parameters.Add("@ix_reference", SqlDbType.BigInt);
@@ -549,10 +548,10 @@ namespace DradeVik.Tplus.Factories
 
             // Only download member references are checked. An index of 0 is treated as "none", so
             // a vehicle last use as the first event is kept.
-            if (refData.Type == ReferenceTypes.DownloadMember && eventIndex > 0)
+            if (refData.Type == ReferenceTypes.DownloadMember && eventIndex > 0 && firstInsert.HasValue)
             {
                 var evnt = events[eventIndex];
-                // firstInsert.Value throws if the collection has no card insertion.
+                // firstInsert has a value here; without a card insertion nothing is marked.
                 var isDuplicateEvent = MarkDuplicateLastUseEvents(evnt, removalTimes, firstInsert.Value, conn, userId, refData,
                     transaction);
                 if (isDuplicateEvent)
@@ -760,7 +759,7 @@ namespace DradeVik.Tplus.Factories
                 , (int)EventSubtypes.CoDriverDrive
                 , cond, cond, cond);
 
-            var sqlc = new SqlCommand(sql, connection, (SqlTransaction)transaction);
+            using var sqlc = new SqlCommand(sql, connection, (SqlTransaction)transaction);
             sqlc.CommandTimeout = 300;
             sqlc.Parameters.Add("@etype", SqlDbType.SmallInt);
             sqlc.Parameters.Add("@esubtype", SqlDbType.SmallInt);
@@ -1083,18 +1082,18 @@ namespace DradeVik.Tplus.Factories
 
             string sql = "";
 
-            // An empty Value removes the stored value row. Only an existing value row is updated;
-            // no new one is inserted here.
+            // An empty Value removes the stored value row. An existing value row is updated;
+            // otherwise a new one is inserted.
             if (!string.IsNullOrEmpty(e.Value))
                 sql +=
-                    "update t_event_values set value = @value where event_id = @ix_event;";
+                    "if exists (select 1 from t_event_values where event_id = @ix_event) update t_event_values set value = @value where event_id = @ix_event; else insert into t_event_values (event_id, value) values (@ix_event, @value);";
             else
                 sql +=
                     "delete from t_event_values where event_id = @ix_event;";
 
             if (!string.IsNullOrEmpty(e.Comment))
                 sql +=
-                    "update t_event_comments set comment = @comment where event_id = @ix_event;";
+                    "if exists (select 1 from t_event_comments where event_id = @ix_event) update t_event_comments set comment = @comment where event_id = @ix_event; else insert into t_event_comments (event_id, comment) values (@ix_event, @comment);";
             else
                 sql +=
                     "delete from t_event_comments where event_id = @ix_event;";
@@ -1121,10 +1120,9 @@ namespace DradeVik.Tplus.Factories
                 sqlc.CommandTimeout = 300;
                 AddValues(e, sqlc);
                 sqlc.Parameters.AddWithValue("@user", modifiyUserId);
-                // Success requires exactly one affected row. The base update plus the modify
-                // update already give at least two rows, so this flag can be false even when the
-                // write worked.
-                e.IsNotNull = await sqlc.ExecuteNonQueryAsync() == 1;
+                // Success requires at least one affected row. The base update plus the modify
+                // update are both counted.
+                e.IsNotNull = await sqlc.ExecuteNonQueryAsync() > 0;
             }
 
             await EventGnssPlacesLoader.Update(e.GnssPlaces, conn, tran);
@@ -1433,12 +1431,12 @@ namespace DradeVik.Tplus.Factories
         private static int BatchDelete(string condition, SqlConnection conn, IDbTransaction tran, int step = 500000,
             Action<string> progress = null)
         {
-            // Only these five child tables are cleared before the base rows; border crossing,
-            // load/unload and load type rows are not deleted here.
+            // These child tables are cleared before the base rows.
             var executing = new[]
             {
                 "t_event_values", "t_event_comments", "t_event_vehicle_units_used", "t_event_gnss_places",
-                "t_event_vu_card_iw_records"
+                "t_event_vu_card_iw_records", "t_event_border_crossing", "t_event_load_unload_operation",
+                "t_event_load_type_entry"
             };
             var ret = 0;
             foreach (var tab in executing)
@@ -2131,10 +2129,10 @@ namespace DradeVik.Tplus.Factories
             if (esubtypes?.Length > 0)
                 cond.AppendLine(" and esubtype in (" + string.Join(",", esubtypes.Cast<ushort>()) + ")");
 
-            if (eFrom.HasValue)
+            if (eFrom.HasValue && eFrom.Value > new DateTime(1970, 1, 1))
                 cond.AppendLine(" and edatetime >= @efrom");
 
-            if (eTo.HasValue)
+            if (eTo.HasValue && eTo.Value < new DateTime(2100, 1, 1))
                 cond.AppendLine(" and edatetime < @eto ");
 
             cond.AppendLine(" order by edatetime ");
@@ -2181,7 +2179,7 @@ namespace DradeVik.Tplus.Factories
             if (eTo < new DateTime(2100, 1, 1))
                 cond += @" and edatetime < @eto ";
 
-            cond += @"order by edatetime 
+            cond += @" order by edatetime 
                 , case etype when 2 then 0 when 6 then 2 else 1 end  
                 , esubtype  desc, etype";
             //set order by means that manuals are given higher priority then CardEvents and VU events
