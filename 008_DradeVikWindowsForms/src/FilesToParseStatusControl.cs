@@ -34,9 +34,13 @@ namespace DradeVik.Windows.Forms
             InitializeComponent();
             // All three icons are redrawn at the error icon's size, so the two icon columns sized
             // from them match.
-            this._errorIcon = new Bitmap(ResourceTPlusV3.fehler_20, new Size(ResourceTPlusV3.fehler_20.Width, ResourceTPlusV3.fehler_20.Height));
-            this._okIcon = new Bitmap(ResourceTPlusV3.ok_20, new Size(ResourceTPlusV3.fehler_20.Width, ResourceTPlusV3.fehler_20.Height));
-            this._folderIcon = new Bitmap(ResourceTPlusV3.ordner_zu_20, new Size(ResourceTPlusV3.fehler_20.Width, ResourceTPlusV3.fehler_20.Height));
+            // Each resource read makes a new bitmap, so the three sources are read once and released.
+            using (Bitmap error = ResourceTPlusV3.fehler_20, ok = ResourceTPlusV3.ok_20, folder = ResourceTPlusV3.ordner_zu_20)
+            {
+                this._errorIcon = new Bitmap(error, error.Size);
+                this._okIcon = new Bitmap(ok, error.Size);
+                this._folderIcon = new Bitmap(folder, error.Size);
+            }
 
             SetupGrid(olvFileList);
         }

@@ -24,9 +24,13 @@ namespace DradeVik.Windows.Forms
 
             // All three icons are scaled to the error icon's size, so the state and folder
             // columns, which are sized from it, fit any of them.
-            _errorIcon = new Bitmap(ResourceTPlusV3.fehler_20, new Size(ResourceTPlusV3.fehler_20.Width, ResourceTPlusV3.fehler_20.Height));
-            _okIcon = new Bitmap(ResourceTPlusV3.ok_20, new Size(ResourceTPlusV3.fehler_20.Width, ResourceTPlusV3.fehler_20.Height));
-            _folderIcon = new Bitmap(ResourceTPlusV3.ordner_zu_20, new Size(ResourceTPlusV3.fehler_20.Width, ResourceTPlusV3.fehler_20.Height));
+            // Each resource read makes a new bitmap, so the three sources are read once and released.
+            using (Bitmap error = ResourceTPlusV3.fehler_20, ok = ResourceTPlusV3.ok_20, folder = ResourceTPlusV3.ordner_zu_20)
+            {
+                _errorIcon = new Bitmap(error, error.Size);
+                _okIcon = new Bitmap(ok, error.Size);
+                _folderIcon = new Bitmap(folder, error.Size);
+            }
 
             SetupGrid(olvFileList);
         }
