@@ -280,6 +280,34 @@ namespace TachoPlus.Tests
             Assert.Equal(EntityState.Changed, reminder.EntityState);
         }
 
+        [Fact]
+        public void ConsecutiveTasksOfOneDriverGiveHisReminderOnceAndADriverDueTheSameDayKeepsHisOwn()
+        {
+            var sync = (TasksSync)FormatterServices.GetUninitializedObject(typeof(TasksSync));
+            typeof(TasksSync).GetProperty("Settings").SetValue(sync, new TasksParamsForSync
+            {
+                IsActive = true,
+                TasksParamsObj = new GaltaFen.DataContract.TasksParams { DriverWarnValidDays = 30, ShowDriverRenew = true, TimeZoneId = "UTC" },
+            });
+            typeof(TasksSync).GetProperty("ScheduleCategories").SetValue(sync, new List<ScheduleCategory>
+            {
+                new ScheduleCategory { Id = 2, IsSystem = true, Type = TaskCategoryType.DriverCardExpiring },
+            });
+            var drivers = new List<EntityFilter> { new EntityFilter(17, "Muster Hans", EntityType.Driver), new EntityFilter(18, "Beispiel Eva", EntityType.Driver) };
+            var current = new Dictionary<long, List<ScheduleItem>> { { 17, new List<ScheduleItem>() }, { 18, new List<ScheduleItem>() } };
+            var cardExpiring = typeof(TasksSync).GetMethod("SyncDriverCardExpiring", BindingFlags.Instance | BindingFlags.NonPublic);
+            Action<Tasks, List<ScheduleItem>, List<EntityFilter>> calls = (t, items, all) => cardExpiring.Invoke(sync, new object[] { t, items, all.Single(d => d.Key == t.Id) });
+            Func<long, List<ScheduleItem>> currentOf = id => current[id];
+            // Both cards run out on the same day; driver 17 has two tasks in a row.
+            DateTime due = DateTime.UtcNow.Date.AddDays(10);
+            Tasks CardTask(long id) => new Tasks { Id = id, TaskType = GaltaFen.DataContract.TasksParams.TaskType.Driver, Label = "Muster", ValidUntil = due };
+            var run = typeof(TasksSync).GetMethod("Sync", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            var saved = (List<ScheduleItem>)run.Invoke(sync, new object[] { new List<Tasks> { CardTask(17), CardTask(17), CardTask(18) }, drivers, calls, currentOf, false });
+
+            Assert.Equal(new long[] { 17, 18 }, saved.Select(r => r.DriverList.Single().Key));
+        }
+
         private static ExportConfigurationColumn Column(string name, string format = null, bool quote = false, short? width = null, string prefix = null)
         {
             return new ExportConfigurationColumn { ExportColumn = new ExportColumn { ColumnName = name }, Format = format, IsQuote = quote, FixedWidthLength = width, PrefixString = prefix };

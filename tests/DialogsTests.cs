@@ -110,6 +110,18 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ASpanEndingWhereTheCardsDrivingBeginsGetsNoSecondChangeAtItsEnd()
+        {
+            FormPersonal2 f = WindowWithCard();
+
+            // the card's own driving begins at 07:30, so work up to then needs no change back at 07:30
+            Press(f, "bt_work_Click", 6, 7.5);
+
+            Assert.Equal(new[] { (6.0, EventSubtypes.DriverWork) },
+                Corrections(f).Select(e => ((e.DateTime - Day).TotalHours, e.EventSubType)));
+        }
+
+        [Fact]
         public void InTeamModeTheButtonsSetTeamActivitiesAndDeleteRemovesTheManualEntriesOfTheSelection()
         {
             FormPersonal2 f = WindowWithCard();
@@ -124,6 +136,31 @@ namespace TachoPlus.Tests
             Assert.Empty(Corrections(f));
             MainWindow.Call(f, "bt_view3_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { TimeSpan.Zero, TimeSpan.Zero, TimeSpan.Zero }, DayTotals(f));
+        }
+
+        [Fact]
+        public void WithAMonthAsDayCountAViewChangeOverATypedDateThatIsNoDateStillBuildsTheView()
+        {
+            FormPersonal2 f = WindowWithCard();
+            var layout = MainProperties.GSetting.PaneLayoutView;
+            string kept = layout.GetShowDayCount((int)ViewModes.Week, "14");
+            layout.SetShowDayCount((int)ViewModes.Week, "1 " + DradeVik.Resources.TextResources.GetText(1135, "Monat"));
+            try
+            {
+                // A day back makes the date box the user's; then a text that is no date is typed, and kept.
+                MainWindow.Call(f, "bt_DateM_Click", null, EventArgs.Empty);
+                MainWindow.Get<TextBox>(f, "anzDatum").Text = "31.13.2023";
+
+                MainWindow.Call(f, "bt_view2_Click", null, EventArgs.Empty); // the week view
+
+                // The month's day count cannot be taken from the box: the view's stored count stands in.
+                Assert.Equal(layout.GetShowDayCount_idx((int)ViewModes.Week, 8), MainWindow.Get<Illustrator>(f, "_illustrator").NumberOfDays);
+                Assert.Equal("31.13.2023", MainWindow.Get<TextBox>(f, "anzDatum").Text);
+            }
+            finally
+            {
+                layout.SetShowDayCount((int)ViewModes.Week, kept);
+            }
         }
 
         private static T Pane<T>(SettingsForm2 form) => MainWindow.Get<List<PropertyPane>>(form, "_panes").OfType<T>().Single();

@@ -129,6 +129,33 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void WithZippedMailsTheSummaryStillZipsEveryReportAndTheDriversZipsAreRemoved()
+        {
+            using (var sink = new SmtpSink())
+            {
+                var control = Control(sink.Port, Driver(1, "Muster", "muster@localhost"), Driver(2, "Beispiel", "beispiel@localhost"));
+                Type(control, "textBoxSubject", "[Title]");
+                Type(control, "textBoxSummaryEmailTo", "disponent@localhost");
+                MainWindow.Get<CheckBox>(control, "checkBoxZipFiles").Checked = true;
+
+                List<string> texts = MailAndPrintTests.Run(() => MainWindow.Call(control, "buttonSend_Click", null, EventArgs.Empty));
+
+                Assert.Equal(new[] { "Alle E-Mails mit Erfolg versendet" }, texts);
+                var mails = sink.Received().ToDictionary(m => m.To.Mailboxes.Single().Address);
+                Assert.Equal(new[] { "beispiel@localhost", "disponent@localhost", "muster@localhost" }, mails.Keys.OrderBy(k => k));
+                Assert.Equal(new[] { "Muster.zip", "Hinweise.txt" }, mails["muster@localhost"].Attachments.OfType<MimePart>().Select(a => a.FileName));
+                // The reports are still there for the summary, which zips them all.
+                var summary = mails["disponent@localhost"].Attachments.OfType<MimePart>().ToList();
+                Assert.Equal(new[] { "Monatsbericht.zip", "Hinweise.txt" }, summary.Select(a => a.FileName));
+                using (var archive = new ZipArchive(new MemoryStream(Content(summary[0]))))
+                    Assert.Equal(new[] { "Beispiel.pdf", "Muster.pdf" }, archive.Entries.Select(e => e.FullName).OrderBy(n => n));
+                // The zip made for each driver's mail is removed once sent.
+                string zips = DradeVik.Tplus.Utils.FileUtils.GetLocalTemporaryPath("tplusemail");
+                Assert.False(File.Exists(Path.Combine(zips, "Muster.zip")) || File.Exists(Path.Combine(zips, "Beispiel.zip")));
+            }
+        }
+
+        [Fact]
         public void AHandedInTemplateIsShownAndWithoutAServerItsSaveStopsTheSendingBeforeAnyMail()
         {
             string connection = MainProperties.ConnectionString;

@@ -154,6 +154,26 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void SavingUnderAnExtensionNoWriterKnowsIsReportedAsNotSaved()
+        {
+            CompilationFlags.IsFreeDriver = true;
+            var f = MainWindow.Create();
+            using (var boxes = new MessageBoxes())
+            {
+                string card = Card("DF00000123456001", "Mustermann");
+                MainWindow.Call(f, "ScanFile", card);
+                boxes.Texts.Clear();
+
+                // The save dialog hands on the name as typed: no writer takes ".txt", so nothing is written, and
+                // the caller (bt_save_Click keeps it as _isDataSaved) must not be told the data is saved.
+                string saved = Path.Combine(Path.GetDirectoryName(card), "saved.txt");
+                Assert.False((bool)MainWindow.Call(f, "SaveToFile", saved));
+                Assert.False(File.Exists(saved));
+                Assert.Contains(boxes.Texts, t => t.Contains(saved));
+            }
+        }
+
+        [Fact]
         public void TheDownloadKeyArchiveKeepsACardFileItCouldNotArchive()
         {
             MainWindow.Start();

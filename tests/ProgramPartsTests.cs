@@ -19,6 +19,12 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void WrappedTextKeepsItsCommas()
+        {
+            Assert.Equal(new[] { "Pause 00:45, Lenkzeit", "04:30, Ende" }, StringUtils.WordWrap("Pause 00:45, Lenkzeit 04:30, Ende", 22));
+        }
+
+        [Fact]
         public void PlaceholdersAreFilledFromTheKeywordsByNameIgnoringCase()
         {
             var keywords = new DradeVik.Tplus.Entities.PrinterKeywords { Title = "Wochenliste", Name = "Muster" };

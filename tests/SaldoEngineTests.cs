@@ -25,6 +25,20 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void FromUtcTime_JustAfterTheSpringChange_KeepsTheInstantAndTakesTheSummerOffset()
+        {
+            var rule = TimeZoneInfo.AdjustmentRule.CreateAdjustmentRule(new DateTime(2000, 1, 1), new DateTime(2099, 12, 31), TimeSpan.FromHours(1),
+                TimeZoneInfo.TransitionTime.CreateFloatingDateRule(new DateTime(1, 1, 1, 2, 0, 0), 3, 5, DayOfWeek.Sunday),
+                TimeZoneInfo.TransitionTime.CreateFloatingDateRule(new DateTime(1, 1, 1, 3, 0, 0), 10, 5, DayOfWeek.Sunday));
+            var cet = TimeZoneInfo.CreateCustomTimeZone("CET test", TimeSpan.FromHours(1), "CET test", "CET", "CEST", new[] { rule });
+            // 01:30 UTC (as read from the database, Kind Unspecified) is 03:30 summer time, half an hour after the change.
+            DateTimeOffset shown = TimeUtils.FromUtcTime(new DateTime(2024, 3, 31, 1, 30, 0), false, cet);
+            Assert.Equal(new DateTime(2024, 3, 31, 3, 30, 0), shown.DateTime);
+            Assert.Equal(TimeSpan.FromHours(2), shown.Offset);
+            Assert.Equal(new DateTime(2024, 3, 31, 1, 30, 0), shown.UtcDateTime);
+        }
+
+        [Fact]
         public void HasActivity_MatchesOnlyTheActivityBitsARuleCounts()
         {
             Assert.True(ActionFlags.HasActivity(ActivityDetailFlags.Drive | ActivityDetailFlags.External, ActionMap.DefaultActionWarnCard));

@@ -175,6 +175,30 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void APastNextQualificationDateIsSavedAsTodayAndLoggedFromTheStoredDate()
+        {
+            var control = Show(new DriverProfessionalDriverQualificationsControl());
+            var driver = new Driver { IxDriver = 7, SurName = "Muster", FirstName = "Max" };
+            Assert.ThrowsAny<SqlException>(() => control.FillForm(driver, 0));
+            // the (empty) module catalogue, the driver's header and (no) modules as FillForm's loaders return them
+            typeof(DriverProfessionalDriverQualificationsControl).GetField("_listQualifications", MainWindow.Any).SetValue(control, new List<ProfessionalDriverQualification>());
+            typeof(DriverProfessionalDriverQualificationsControl).GetProperty("DriverProfessionalQualifications").SetValue(control, new List<DriverProfessionalDriverQualifications>());
+            typeof(DriverProfessionalDriverQualificationsControl).GetProperty("DriverProfessionalQualificationsHeader").SetValue(control, new DriverProfessionalDriverQualificationsHeader
+            {
+                DriverId = 7, LastQualificationDate = new DateTime(2024, 3, 15), NextQualificationDate = new DateTime(2029, 3, 15), RequiredModulesNumber = 5, WarningMonthsUntilNextRegistration = 6
+            });
+            MainWindow.Call(control, "FillHeader");
+
+            // a next qualification date two months back is taken as today
+            MainWindow.Get<DateTimePicker>(control, "dateTimePickerNextQualification").Value = DateTime.Today.AddMonths(-2);
+
+            var logger = new Logger("test", NoServer);
+            Assert.ThrowsAny<SqlException>(() => control.Save(logger));
+            Assert.Equal(DateTime.Today, control.DriverProfessionalQualificationsHeader.NextQualificationDate);
+            Assert.Contains(logger.TempLogs, l => l.Comment.Contains(new DateTime(2029, 3, 15).ToShortDateString() + " --> " + DateTime.Today.ToShortDateString()));
+        }
+
+        [Fact]
         public void TheSchedulerIsRefusedWithoutAServerAndFindsTheDaysOfTheItemsItWouldRead()
         {
             DateTime from = new DateTime(2026, 5, 1), to = new DateTime(2026, 5, 31);

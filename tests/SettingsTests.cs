@@ -75,6 +75,28 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void UnmarkedNameValuePairsAndValuesAfterATrailingSeparatorAreKept()
+        {
+            var args = new Arguments(new[] { "debuglevel=Warning", "/sa_uid=", "admin", "-silent" });
+            Assert.Equal("Warning", args["debuglevel"]);
+            Assert.Equal("admin", args["sa_uid"]);
+            Assert.Equal("true", args["silent"]);
+        }
+
+        [Fact]
+        public void ProgramOptionsOfTheUserTakeEffectBesideTheGlobalOnes()
+        {
+            var settings = new GlobalSettings();
+            settings.SetParam("pane_about", "programOptions", STypes.UserGlobal, "1009");
+            settings.SetParam("Global_ProgOptions", "programOptions", STypes.Global, "2003");
+
+            var options = new ProgOptions(settings);
+            Assert.True(options.Menu_ReadCompactflash_1009);
+            Assert.True(options.Enable_universal_export_2003);
+            Assert.False(options.Law_Italy2007_4001);
+        }
+
+        [Fact]
         public void LzfCompressedTextComesBackUnchanged()
         {
             string text = string.Concat(System.Linq.Enumerable.Repeat("Lenkzeit 04:30, Pause 00:45; ", 40)) + "Ende äöü";

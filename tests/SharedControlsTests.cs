@@ -180,6 +180,36 @@ namespace TachoPlus.Tests
             }
         }
 
+        [Fact]
+        public void SearchGroupKeepsAnIsNullConditionApartFromTheConditionBeforeIt()
+        {
+            // Surname = 'Miller' and no e-mail: a driver with an empty e-mail but another surname must not match.
+            using (var group = (SearchControl)Activator.CreateInstance(typeof(SearchControl), true))
+            {
+                MainWindow.Set(group, "sqlCommands", new Dictionary<string, object>());
+                MainWindow.Set(group, "users", new List<User>());
+                group.SearchType = SearchType.Drivers;
+                MainWindow.Call(group, "AddCondition");
+                MainWindow.Call(group, "AddCondition");
+                var rows = MainWindow.Get<List<SearchControlRow>>(group, "conditions");
+                Choose(rows[0], "surname", "=");
+                MainWindow.Get<TextBox>(rows[0], "textBox_Value").Text = "Miller";
+                Choose(rows[1], "email", "IS NULL");
+
+                var sql = System.Text.RegularExpressions.Regex.Replace(group.GetSQLQuery(), @"\s+", " ").Trim();
+
+                Assert.Equal("COALESCE(surname, '') = @value_0 AND ( email IS NULL OR email = '')", sql);
+            }
+        }
+
+        private static void Choose(SearchControlRow row, string column, string op)
+        {
+            var property = Find<ComboBoxEx>(row, c => c.DataSource != null);
+            property.SelectedItem = property.Items.Cast<ISearchCondition>().Single(x => x.DBColumn == column);
+            var operators = Find<ComboBoxEx>(row, c => c.Items.Count > 0 && (c.Items[0] as ComboBoxItem)?.Key is string);
+            operators.SelectedItem = operators.Items.Cast<ComboBoxItem>().Single(i => (string)i.Key == op);
+        }
+
         private static string[] Operators(SearchControlRow row) =>
             Find<ComboBoxEx>(row, c => c.Items.Count > 0 && (c.Items[0] as ComboBoxItem)?.Key is string).Items.Cast<ComboBoxItem>().Select(i => (string)i.Key).ToArray();
 

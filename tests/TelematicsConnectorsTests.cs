@@ -145,6 +145,28 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public async Task FleetGoAsksForThePeriodWithColonsUnderACultureWithAnotherTimeSeparator()
+        {
+            Serve("drivers/CARD1/C_20240305_1000_Miller_CARD1.DDD", new DateTime(2024, 3, 5, 10, 0, 0, DateTimeKind.Utc));
+            service = FleetGo;
+            var settings = new SettingFleetGo { ClientId = "cid", ClientSecret = "sec", Username = "user", Password = "pw", BaseUrl = baseUrl + "api/" };
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fi-FI"); // time separator "."
+            try
+            {
+                await new CommunicationFleetGo(settings, null).GetData(target,
+                    new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Contains("GET /api/TachoFile/GetList?from=2024-03-01T00:00:00&to=2024-03-10T00:00:00", requests.Select(Uri.UnescapeDataString));
+            AssertSaved("C_20240305_1000_Miller_CARD1.DDD");
+        }
+
+        [Fact]
         public async Task FleetGoRefusedLoginFetchesNothing()
         {
             Serve("drivers/CARD1/C_20240305_1000_Miller_CARD1.DDD", DateTime.UtcNow);
@@ -209,6 +231,20 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public async Task HieplerAsksBackAtLeastToTheLastDownload()
+        {
+            Serve("drivers/CARD1/C_20240304_0506_Miller_CARD1.DDD", DateTime.UtcNow);
+            service = Hiepler;
+            var settings = new SettingHiepler { Username = "user", Password = "pw", DddFilesServiceAddress = baseUrl + "DddFiles", LastDownloadedDatetimeDddFiles = DateTime.Now.AddHours(-50) };
+
+            await new CommunicationHiepler(settings, null).GetDddFilesAsync();
+
+            // The filter goes back a whole number of days: the 50 hours since the last download need 3.
+            var request = Uri.UnescapeDataString(Assert.Single(requests));
+            Assert.Contains("&upToDays>DATEADD(day,-3,Getdate())", request);
+        }
+
+        [Fact]
         public async Task HieplerRefusedLoginEndsInTheHttpError()
         {
             Serve("drivers/CARD1/C_20240304_0506_Miller_CARD1.DDD", DateTime.UtcNow);
@@ -252,6 +288,29 @@ namespace TachoPlus.Tests
             AssertSaved("C_20240302_0800_Smith_CARD2.DDD", "M_20240303_0900_B-XY12_VIN1.DDD");
             Assert.Equal(3, settings.LastDownloadedIx);
             Assert.Contains("GET /rest/ddd/1/-1", requests);
+        }
+
+        [Fact]
+        public async Task LostAndFoundFailedDownloadLeavesTheStoredIndexBeforeThatFile()
+        {
+            Serve("drivers/CARD1/C_20240301_0800_Miller_CARD1.DDD", DateTime.UtcNow);
+            Serve("drivers/CARD2/C_20240302_0800_Smith_CARD2.DDD", DateTime.UtcNow);
+            Serve("vehicles/VIN1/M_20240303_0900_B-XY12_VIN1.DDD", DateTime.UtcNow);
+            // The second file's download fails; the service is otherwise fine.
+            service = (req, res) =>
+            {
+                if (req.Url.AbsolutePath.Contains("C_20240302_0800_Smith_CARD2.DDD"))
+                    res.StatusCode = 503;
+                else
+                    LostAndFound(req, res);
+            };
+            var settings = new SettingLordeLor { Username = "user", Password = "pw", BaseUrl = baseUrl };
+
+            await new CommunicationLostAndFound(settings, null).GetData(target);
+
+            // The next run resumes after the first file, so the failed one is asked for again.
+            Assert.Equal(1, settings.LastDownloadedIx);
+            Assert.True(File.Exists(Path.Combine(target.FullName, "C_20240301_0800_Miller_CARD1.DDD")));
         }
 
         [Fact]

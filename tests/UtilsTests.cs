@@ -145,6 +145,20 @@ namespace TachoPlus.Tests
             Assert.Equal("> Empty: null", ReflectionUtils.ShowPublicProperty(new Derived(), "> ", null, new[] { "Text", "Bytes", "Items" }));
         }
 
+        [Fact]
+        public void CompressingOverALargerFileLeavesOnlyTheNewArchive()
+        {
+            var entries = new[] { new ZipEntryData("DDD/C_1.DDD", new byte[] { 1, 2, 3 }, new DateTime(2024, 3, 2)) };
+            var fresh = new FileInfo(Path.Combine(_folder, "fresh.zip"));
+            var reused = new FileInfo(Path.Combine(_folder, "reused.zip"));
+            File.WriteAllBytes(reused.FullName, new byte[100000]);
+
+            new FileCompressor(FileCompressor.CompressionFormat.Zip).Compress(fresh, entries, false);
+            new FileCompressor(FileCompressor.CompressionFormat.Zip).Compress(reused, entries, false);
+
+            Assert.Equal(new FileInfo(fresh.FullName).Length, new FileInfo(reused.FullName).Length);
+        }
+
         public static int Length(string text) => text.Length;
     }
 }
