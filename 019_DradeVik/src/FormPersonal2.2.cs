@@ -201,9 +201,11 @@ public partial class FormPersonal2 : Form
 		_ScaleSpots = new PanelSpots();
 		_infSpots = new PanelSpots();
 
+		uint dpi;
 		using (Graphics dpiGraphics = CreateGraphics())
+			dpi = (uint)dpiGraphics.DpiX;
 		_illustrator = new Illustrator(
-			(uint)dpiGraphics.DpiX,
+			dpi,
 			_dRoules, _ScaleSpots, _iSpots, _infSpots, 
 			_viewModeCurrent,
 			_dRoules.DriveActivities);
