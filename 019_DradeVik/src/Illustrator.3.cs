@@ -455,9 +455,7 @@ public partial class Illustrator : IDisposable
             using (var stream = httpResponse.GetResponseStream())
             using (var image = new Bitmap(stream))
             {
-                var bitmap = new Bitmap(image);
-                httpResponse.Close();
-                return bitmap;
+                return new Bitmap(image);
             }
         }
         catch (Exception)

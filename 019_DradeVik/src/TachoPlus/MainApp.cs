@@ -1548,14 +1548,12 @@ namespace TachoPlus
 
         /// <summary>
         /// Handles the named options through Arguments after ProcessArgs has handled the positional
-        /// ones. AttachConsole runs first so that the help text and error messages written below
-        /// reach the launching console. Most options only set a flag, but the clean-database
+        /// ones. InitMain has already run AttachConsole, so the help text and error messages written
+        /// below reach the launching console. Most options only set a flag, but the clean-database
         /// options validate their values and exit with WrongPara on bad input.
         /// </summary>
         private static void ProcessArguments(Arguments cmdArgs)
         {
-            AttachConsole(ATTACH_PARENT_PROCESS);
-
             if (cmdArgs.Has("?") || cmdArgs.Has("help")) {
                 ShowArgsHelp();
                 Exit(ExitCode.WrongPara);

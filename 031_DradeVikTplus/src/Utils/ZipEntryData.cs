@@ -75,10 +75,9 @@ namespace DradeVik.Tplus.Utils
       }
 
       // Get the data
-      this._data=new byte[memory.Length];
       // ToArray returns exactly Length bytes. For a caller's
       // MemoryStream this takes the bytes from index 0, not from its current position.
-      System.Array.Copy(memory.ToArray(),0,this._data,0,this._data.Length);
+      this._data=memory.ToArray();
       
       // Close and dispose stream and memory
       if (dispose)

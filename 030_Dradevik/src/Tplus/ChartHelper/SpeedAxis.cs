@@ -110,12 +110,6 @@ namespace Tplus.ChartHelper
 			_scrollBar.Value = _scrollBar.Maximum - _scrollBar.LargeChange - value;
 		}
 
-		void CenterScrollBarValue()
-		{ 
-			int v = (int) (_axis.Maximum - _axis.Minimum - _scrollBar.LargeChange) /2;
-			SetScrollBarValue( v );
-		}
-
 		void InitScale()
 		{
 			SetInterval();

@@ -435,7 +435,6 @@ namespace TachoPlus.SharedControls.TreeControls
                 var childrens = GetListOfDrivers(baseEntity, null, EntitiesFilter);
                 listOfDrivers.AddRange(childrens);
                 baseGroupList.AddRange(childrens);
-                baseEntity.HasChildrenLoaded = true;
                 loadedDriverGroups.Add(baseEntity.GroupId);
             }
         }
@@ -454,7 +453,6 @@ namespace TachoPlus.SharedControls.TreeControls
                 var childrens = GetListOfVehicles(baseEntity, null, EntitiesFilter);
                 listOfVehicles.AddRange(childrens);
                 baseGroupList.AddRange(childrens);
-                baseEntity.HasChildrenLoaded = true;
                 loadedVehicleGroups.Add(baseEntity.GroupId);
             }
         }
