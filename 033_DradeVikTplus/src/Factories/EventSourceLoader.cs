@@ -45,7 +45,9 @@ namespace DradeVik.Tplus.Factories
 
         public static async Task StoreEventSourcesAsync(ScanData scanData, EventSource dummyEventSrc, SqlConnection connection, SqlTransaction transaction)
         {
-            foreach (var eventSource in scanData.EventSourcesDictionary?.EntitiesDictionary.Values)
+            if (scanData.EventSourcesDictionary == null)
+                return;
+            foreach (var eventSource in scanData.EventSourcesDictionary.EntitiesDictionary.Values)
             {
                 // Dummy sources are never written. They take the key of the shared dummy record,
                 // so dummyEventSrc must already be stored, as RetrieveEventSourceDummy ensures.
@@ -69,7 +71,7 @@ namespace DradeVik.Tplus.Factories
             // This returns a sentinel with key -1 when no row exists, but null when the row exists
             // and has no current identification. Callers must handle both.
             var evntSrc = await RetrieveAsync(pk, connection, transaction).ConfigureAwait(true);
-            if (evntSrc.IsNotNull)
+            if (evntSrc != null && evntSrc.IsNotNull)
             {
                 if (evntSrcIdObj == null)
                 {
