@@ -769,6 +769,10 @@ namespace DradeVik.Tplus.Factories
                 .Split(',')
                 .Select(id => long.TryParse(id.Trim(), out long parsedId) ? parsedId.ToString() : null)
                 .Where(id => id != null));
+            if (driverIds.Length == 0)
+            {
+                return new List<InfractionSummary>();
+            }
 
             // The with (nolock) hints read without shared locks, so a summary can include rows
             // from a Store that has not yet committed.
@@ -784,7 +788,7 @@ namespace DradeVik.Tplus.Factories
 
                 where d.ix_user = 0 and link_access < 0
                     and i.infri_start >= d.date_start
-                    and i.infri_type <= d.date_end
+                    and i.infri_start <= d.date_end
 
                     and i.infri_type <> {(int)InfringementType.Dummy} --13
                     
@@ -978,8 +982,8 @@ namespace DradeVik.Tplus.Factories
                 }
             }
 
-            // This is called with no transaction, even when a transaction was passed in.
-            LoadEventSourcesForInfri(retList, conn, null);
+            // This is called with the transaction that was passed in.
+            LoadEventSourcesForInfri(retList, conn, tran);
 
             return retList;
         }
@@ -1276,7 +1280,7 @@ namespace DradeVik.Tplus.Factories
             sqlc.Parameters.Add("@ib_number", SqlDbType.Int);
             sqlc.Parameters.Add("@ib_infri_start", SqlDbType.DateTime);
             sqlc.Parameters.Add("@ib_infri_end", SqlDbType.DateTime);
-            sqlc.Parameters.Add("@ib_additional_text", SqlDbType.VarChar, 4000);
+            sqlc.Parameters.Add("@ib_additional_text", SqlDbType.NVarChar, -1);
             sqlc.Parameters.Add("@ib_kind", SqlDbType.Int);
             sqlc.Parameters.Add("@ib_amount", SqlDbType.Float);
             sqlc.Parameters.Add("@ib_over_value", SqlDbType.Real);
