@@ -149,8 +149,8 @@ FROM
                 Id = reader.GetFieldValue<Guid>(columnNamePrefix + "Id"),
                 ReportType = (Enums.JobType)reader.GetFieldValue<int>(columnNamePrefix + "ReportType"),
                 CreatedUtc = reader.GetFieldValue<DateTime>(columnNamePrefix + "CreatedUtc"),
-                PickedUtc = reader.GetFieldValue<DateTime>(columnNamePrefix + "PickedUtc"),
-                FinishedUtc = reader.GetFieldValue<DateTime>(columnNamePrefix + "FinishedUtc")
+                PickedUtc = reader.GetFieldValue(columnNamePrefix + "PickedUtc", DateTime.MinValue),
+                FinishedUtc = reader.GetFieldValue(columnNamePrefix + "FinishedUtc", DateTime.MinValue)
             };
             return entity;
         }
