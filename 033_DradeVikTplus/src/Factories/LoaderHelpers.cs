@@ -120,10 +120,9 @@ namespace DradeVik.Tplus.Factories
                 var loops = 0;
                 do
                 {
-                    // The stopwatch is never reset, so ElapsedMilliseconds keeps growing across
-                    // passes. totalElapsed and elapsed therefore add up running totals, not
-                    // per-pass times.
-                    sw.Start();
+                    // The stopwatch is restarted for each pass, so totalElapsed and elapsed add
+                    // up per-pass times.
+                    sw.Restart();
                     ret = isAsync ? await sqlc.ExecuteNonQueryAsync() : sqlc.ExecuteNonQuery();
                     sw.Stop();
                     totalElapsed += sw.ElapsedMilliseconds;
@@ -141,7 +140,7 @@ namespace DradeVik.Tplus.Factories
                 } while (ret == step);
             }
 
-            System.Diagnostics.Debug.WriteLine("BatchExecuteNonQuery ms: {0} rows: {1} rate {2}", totalElapsed, totalCount, totalCount == 0 ? 0 : sw.ElapsedMilliseconds / totalCount);
+            System.Diagnostics.Debug.WriteLine("BatchExecuteNonQuery ms: {0} rows: {1} rate {2}", totalElapsed, totalCount, totalCount == 0 ? 0 : totalElapsed / totalCount);
             return totalCount;
         }
 
