@@ -41,9 +41,8 @@ VALUES (
             using (SqlCommand command = new SqlCommand(query, conn, tran) { CommandTimeout = 300 })
             {
                 AddValues(entity, command);
-                // Convert.ToInt32 throws an OverflowException once the bigint identity passes
-                // int.MaxValue, even though Id is read back as long elsewhere.
-                entity.Id = Convert.ToInt32(command.ExecuteScalar());
+                // The bigint identity is read as long, the same way Id is read back elsewhere.
+                entity.Id = Convert.ToInt64(command.ExecuteScalar());
                 return entity.Id > 0;
             }
         }
