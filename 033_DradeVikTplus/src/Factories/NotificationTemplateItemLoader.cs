@@ -41,9 +41,8 @@ VALUES (
             using (SqlCommand command = new SqlCommand(query, conn, tran) { CommandTimeout = 300 })
             {
                 AddValues(entity, command);
-                // Converting to Int32 overflows once identities pass int.MaxValue, even though the
-                // column is bigint.
-                entity.Id = System.Convert.ToInt32(command.ExecuteScalar());
+                // The identity column is bigint, so the inserted id is read as Int64.
+                entity.Id = System.Convert.ToInt64(command.ExecuteScalar());
                 return entity.Id > 0;
             }
         }
