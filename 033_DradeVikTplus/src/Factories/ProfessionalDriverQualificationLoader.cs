@@ -170,8 +170,8 @@ namespace DradeVik.Tplus.Factories
         }
 
         /// <summary>
-        /// GetFieldValue throws on a database NULL, so a NULL Description, which the table allows,
-        /// fails here.
+        /// GetFieldValue throws on a database NULL, so Description, which the table allows to be
+        /// NULL, is read through the indexer and becomes null.
         /// </summary>
         private ProfessionalDriverQualification Create(SqlDataReader reader)
         {
@@ -180,7 +180,7 @@ namespace DradeVik.Tplus.Factories
                 Id = reader.GetFieldValue<int>("Id"),
                 Name = reader.GetFieldValue<string>("Name"),
                 IsProfessionalQualificationCourse = reader.GetFieldValue<bool>("IsProfessionalQualificationCourse"),
-                Description = reader.GetFieldValue<string>("Description"),
+                Description = reader["Description"] as string,
 
             };
             return newEntity;
@@ -245,6 +245,8 @@ END";
         {
             var cmd = new System.Text.StringBuilder();
             sqlCmd.Parameters.Clear();
+            if (list.Count == 0)
+                return;
             // Name = Name is true for every non-null name, so this checks only whether the table
             // has any row: defaults are seeded into an empty table and skipped once anything is
             // present.
@@ -253,7 +255,7 @@ END";
             foreach (var q in list)
             {
                 // Every name gets its own numbered parameter, @q0, @q1 and so on, so the whole
-                // batch runs as one command; an empty list leaves an empty BEGIN END block.
+                // batch runs as one command; an empty list sends no command at all.
                 var paramName = "@q" + index++;
                 cmd.AppendLine("insert into t_professional_driver_qualification(name, Description, IsProfessionalQualificationCourse) values(" + paramName + ",'',1);");
                 sqlCmd.Parameters.AddWithValue(paramName, q ?? string.Empty);
