@@ -261,7 +261,7 @@ FROM
                 ,
                 LogType = (LogType)reader.GetFieldValue<short>($"{columnNamePrefix}{nameof(ServiceLog.LogType)}")
                 ,
-                Info = reader.GetFieldValue<string>($"{columnNamePrefix}{nameof(ServiceLog.Info)}")
+                Info = reader[$"{columnNamePrefix}{nameof(ServiceLog.Info)}"] as string
             };
             return result;
         }
@@ -305,7 +305,7 @@ VALUES (
             command.Parameters.Add(new SqlParameter("@CreatedUtc", SqlDbType.DateTime)).Value = entity.CreatedUtc;
             command.Parameters.Add(new SqlParameter("@ServiceType", SqlDbType.SmallInt)).Value = (short)entity.ServiceType;
             command.Parameters.Add(new SqlParameter("@LogType", SqlDbType.SmallInt)).Value = (short)entity.LogType;
-            command.Parameters.Add(new SqlParameter("@Info", SqlDbType.NVarChar)).Value = entity.Info;
+            command.Parameters.Add(new SqlParameter("@Info", SqlDbType.NVarChar)).Value = (object)entity.Info ?? DBNull.Value;
         }
 
         /// <summary>
