@@ -274,11 +274,11 @@ namespace DradeVik.Tplus.Factories
                     (driver_id, group_id, include_sub_groups) output INSERTED.id
                     values  (@driver_id, @group_id, @include_sub_groups)";
 
-            // The update does not set include_sub_groups, so that flag keeps the value it was
-            // inserted with.
+            // The update sets include_sub_groups as well, so a changed flag is stored.
             const string updateTextSql = @"update t_telematics_modulon_export_entities set 
                         driver_id = @driver_id,
-                        group_id = @group_id
+                        group_id = @group_id,
+                        include_sub_groups = @include_sub_groups
                         where id =  @id";
 
             
