@@ -410,8 +410,8 @@ namespace DradeVik.Tplus.Factories
 
         private static User Create(SqlDataReader reader)
         {
-            // Every column except the last two is read as non-null; a NULL in any of them throws
-            // here.
+            // Every column except lastin, lastPasswordChange and the last two is read as non-null;
+            // a NULL in any of them throws here. A NULL date is read back as DateTime.MinValue.
             User Info = new User(reader.GetFieldValue<long>("ix_user"));
 
             Info.Login = reader.GetFieldValue<string>("ulogin"); 
@@ -421,8 +421,8 @@ namespace DradeVik.Tplus.Factories
             Info.IsActive = reader.GetFieldValue<bool>("is_activ");
             Info.NewGroup = reader.GetFieldValue<long>("new_group");
             Info.NewGroupMode = reader.GetFieldValue<User.NewGroupModes>("new_group_mode");
-            Info.LastLogin = reader.GetFieldValue<DateTime>("lastin");
-            Info.LastPasswordChange = reader.GetFieldValue<DateTime>("lastPasswordChange");
+            Info.LastLogin = reader.GetFieldValue<DateTime?>("lastin") ?? DateTime.MinValue;
+            Info.LastPasswordChange = reader.GetFieldValue<DateTime?>("lastPasswordChange") ?? DateTime.MinValue;
             Info.Email = reader.GetFieldValue<string>("email");
             Info.LastChangedBy = reader.GetFieldValue<long?>("last_changed_by");
             Info.LastChangedOn = reader.GetFieldValue<DateTime?>("last_changed_on");
@@ -454,8 +454,8 @@ namespace DradeVik.Tplus.Factories
 
 
         /// <summary>
-        /// Deletes settings, then group links, then the user, in one transaction; if any step
-        /// removes no rows, nothing is committed.
+        /// Deletes settings, then group links, then the user, in one transaction; if the group
+        /// link or user step removes no rows, nothing is committed.
         /// </summary>
         public  void DeleteUserWithSettings(User user)
         {
@@ -469,9 +469,8 @@ namespace DradeVik.Tplus.Factories
                     {
                         wrapper2.Command.Parameters.AddWithValue("@ixUser", user.IxUser);
 
-                        // A user with no settings rows stops the chain here, so that user is not
-                        // deleted.
-                        rowsAffected = wrapper2.Command.ExecuteNonQuery() > 0;
+                        // A user may have no settings rows, so the count does not stop the chain.
+                        wrapper2.Command.ExecuteNonQuery();
                     }
                     if (rowsAffected)
                     {
