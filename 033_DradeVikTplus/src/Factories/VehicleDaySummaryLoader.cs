@@ -75,7 +75,8 @@ namespace DradeVik.Tplus.Factories {
                 // Server DATETIME.
                 dateStrings.Add(string.Format("('{0:s}', '{1:s}', '{2:s}', {3})",date, fromutc, toutc, sort));
             }
-            sqlBuilder.Append("INSERT INTO @days (date_d, utc_from, utc_to, month_sort) VALUES " + string.Join(", ", dateStrings) + ";");
+            if (dateStrings.Count > 0)
+                sqlBuilder.Append("INSERT INTO @days (date_d, utc_from, utc_to, month_sort) VALUES " + string.Join(", ", dateStrings) + ";");
             sqlBuilder.Append(@"
                         DECLARE @vehicles TABLE (
 					    ix_vehicle bigint primary key,
@@ -212,11 +213,13 @@ namespace DradeVik.Tplus.Factories {
             // row matches, it stays 255, meaning not set.
             sqlBuilder.Append(@" 
                     update st set
-	                    enum_lock = da.enum_lock
+	                    enum_lock = lk.min_lock
 					from @status st 
-						inner join t_evntsources_ids a on st.ix_vehicle = a.eventsource
-						inner join t_vu_day_activities da on a.ix_identification = da.eventsourceid
-					where da.day_date = st.date_d and da.enum_lock < st.enum_lock
+						cross apply (select min(da.enum_lock) as min_lock
+							from t_evntsources_ids a
+							inner join t_vu_day_activities da on a.ix_identification = da.eventsourceid
+							where st.ix_vehicle = a.eventsource and da.day_date = st.date_d) lk
+					where lk.min_lock < st.enum_lock
 		        ");
 
 
