@@ -27,6 +27,8 @@ namespace DradeVik.Tplus.Queries
                 if (long.TryParse(part.Trim(), out id))
                     ids.Add(id);
             }
+            if (ids.Count == 0)
+                return 0;
             string safeGroupIds = string.Join(",", ids);
 
 			// References with reftype 4 pointing to the cards are removed first, while the cards
