@@ -63,7 +63,7 @@ namespace DradeVik.Tplus.Queries
 						a.label as label1, 
 						a.ix_identification as label2,
 						min(b.collection_dtime) as firstevent, 
-						min(b.collection_dtime) as lastevent, 
+						max(b.collection_dtime) as lastevent, 
 						max(b.collection_dtime) as lastcollection,
 						null as lastgapend,
 						null as lastgapstart
