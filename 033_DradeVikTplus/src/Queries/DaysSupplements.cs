@@ -90,7 +90,7 @@ namespace DradeVik.Tplus.Queries
 			if (StartDateCalculation < from)
 				from = StartDateCalculation.Date;
  
-			for (DateTime dt = from; dt <= to; dt = dt.AddDays(1d))
+			for (DateTime dt = from.Date; dt <= to; dt = dt.AddDays(1d))
 			{
 				DaySupplement ds = new DaySupplement();
 				ds.SaldoOvertime = StartSaldoOvertime;
@@ -260,6 +260,8 @@ namespace DradeVik.Tplus.Queries
                 from t_driver_supplement
                 where basetypeid in ({basetypeIds})
                 and ix_driver in ({driverIds})
+                AND date_d>=@from
+                AND date_d<=@to
                 AND is_system_entry = 0   
                 group by ix_driver, date_d
             ";
@@ -267,6 +269,8 @@ namespace DradeVik.Tplus.Queries
 			using (var cmd = new SqlCommandWrapper(query, connectionString))
 			{
 				cmd.Command.CommandTimeout = 300;
+				cmd.Command.Parameters.AddWithValue("@from", from.Date);
+				cmd.Command.Parameters.AddWithValue("@to", to.Date);
 				using (var reader = cmd.Command.ExecuteReader())
 				{
 					while (reader.Read())
