@@ -56,6 +56,7 @@ namespace DradeVik.Tplus.Queries
             queryDS.Tables[0].Columns.Add("stpValue", typeof(double));
 
             Table = queryDS.Tables[0];
+            Exception lastError = null;
 
             // At most two rounds: the requested language, then "deu". LangCode is left unchanged,
             // so supplements built from fallback rows still carry the requested code.
@@ -63,13 +64,14 @@ namespace DradeVik.Tplus.Queries
             {
                 try
                 {
-                    // Errors are swallowed; a failed read looks like an empty result and moves on
-                    // to the fallback, and a failed fallback leaves the table empty.
+                    // A failed read looks like an empty result and moves on to the fallback; a
+                    // failed fallback is passed on to the caller.
                     _dss.RetrieveCommand(query, queryDS);
+                    lastError = null;
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // ignored
+                    lastError = ex;
                 }
 
                 if (queryDS.Tables[0].Rows.Count > 0)
@@ -79,6 +81,11 @@ namespace DradeVik.Tplus.Queries
 
                 query = string.Format(
                     "SELECT id,stpAttest,stpTyp,stpPosition,stpCode,stpShort,stpLText,stpExplanation, stpColor,stpAcountFlag,stpLawFlag,stpValue FROM t_supplement_types WHERE stpLangCode=N'{0}' ORDER BY stpTyp,stpPosition", "deu");
+            }
+
+            if (lastError != null)
+            {
+                throw new DataException("Supplement types could not be loaded.", lastError);
             }
         }
 
