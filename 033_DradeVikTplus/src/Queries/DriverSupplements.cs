@@ -231,9 +231,11 @@ namespace DradeVik.Tplus.Queries
                                 comm3.Parameters.AddWithValue("@lang", string.Format("{0}", _settings.CurrentLangCode));
                                 using (SqlDataReader dr = comm3.ExecuteReader(CommandBehavior.SingleRow))
                                 {
-                                    dr.Read();
-                                    es.Explanation = dr.GetString(dr.GetOrdinal("stpLText"));
-                                    es.Value = dr.GetString(dr.GetOrdinal("value"));
+                                    if (dr.Read())
+                                    {
+                                        es.Explanation = dr.GetString(dr.GetOrdinal("stpLText"));
+                                        es.Value = dr.GetString(dr.GetOrdinal("value"));
+                                    }
                                 }
                             }
 
