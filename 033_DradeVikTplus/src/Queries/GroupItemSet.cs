@@ -356,16 +356,16 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM GroupParentCTE WHERE parent = @parentId) 
 			List<EntityFilter> ret = null;
 			// Blocks the synchronous caller until the async query finishes; ret is set from the
 			// completion callback.
-			using (AsyncHelper.Wait)
-				AsyncHelper.Wait.Run(GetGroupFilterAsync(userId, "", conn, condition), result => ret = result);
+			using (var wait = AsyncHelper.Wait)
+				wait.Run(GetGroupFilterAsync(userId, null, conn, condition), result => ret = result);
 			return ret;
 		}
 
 		public static List<EntityFilter> GetGroupFilter(long ixUser, string allName, SqlConnection conn, string searchQuery = null)
 		{
 			List<EntityFilter> ret = null;
-			using (AsyncHelper.Wait)
-				AsyncHelper.Wait.Run(GetGroupFilterAsync(ixUser, allName, conn, searchQuery: searchQuery), result => ret = result);
+			using (var wait = AsyncHelper.Wait)
+				wait.Run(GetGroupFilterAsync(ixUser, allName, conn, searchQuery: searchQuery), result => ret = result);
 			return ret;
 		}
 
@@ -383,7 +383,7 @@ SELECT CASE WHEN EXISTS (SELECT 1 FROM GroupParentCTE WHERE parent = @parentId) 
 					// the text still act as wildcards.
 					searchQuery = "%" + searchQuery + "%";
 					condition = " AND name like @searchQuery";
-					searchQueryParam = new SqlParameter("@searchQuery", SqlDbType.VarChar) { Value = searchQuery };
+					searchQueryParam = new SqlParameter("@searchQuery", SqlDbType.NVarChar) { Value = searchQuery };
 				}
 			}
 			else
