@@ -223,7 +223,7 @@ namespace DradeVik.Tplus.Queries
                     string actId = val.Na.Substring((val.Na.IndexOf('[') + 1)).Replace("]", "");
                     var idBytes = Encoding.ASCII.GetBytes(actId);
                     ActuatorsIdentifications act = ActuatorsIdentifications.CreateDeep(idBytes);
-                    val.Na = val.Na.Substring(0, (val.Na.IndexOf('[') + 1)) + act.IdentificationFormattedString + "]";
+                    val.Na = val.Na.Substring(0, (val.Na.IndexOf('[') + 1)) + act.IdentificationFormattedString + (val.Na.IndexOf('[') >= 0 ? "]" : "");
                 }
                 else if (val.Nt == "VT1")
                 {
