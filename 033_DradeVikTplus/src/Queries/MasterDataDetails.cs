@@ -374,11 +374,11 @@ using DradeVik.Tplus.SqlBuilder;
                 }
             }
 
-            // The driver filter runs only when driver ids were requested. It is given the original
-            // endDate, not the widened one sent to the query.
+            // The driver filter runs only when driver ids were requested. It is given the same
+            // widened endDate that was sent to the query.
             if (driverIds.Count > 0)
             {
-                FilterResultsTable(referenceExportList, startDate, endDate, ignoreAdditionalFiles);
+                FilterResultsTable(referenceExportList, startDate, endDate.Date.AddDays(1), ignoreAdditionalFiles);
             }
 
             return referenceExportList;
