@@ -129,7 +129,7 @@ namespace DradeVik.Tplus.Queries
 			DataSet ds = new DataSet();
 
 			string sql = @"select fullpath,parentlist,inh_tariffmodel,inh_id_timamodel,inh_lang,inh_law
-                            ,inh_prop0,inh_prop1,inh_prop2,inh_prop3,inh_prop3 
+                            ,inh_prop0,inh_prop1,inh_prop2,inh_prop3,inh_prop4 
                             ,milog_base_salary_cent,milog_min_salary_cent,milog_flags
                             ,inh_milog_base_salary_cent,inh_milog_min_salary_cent,inh_milog_flags" + cond;
 
@@ -153,6 +153,7 @@ namespace DradeVik.Tplus.Queries
 			Prop1 = Get(dr["inh_prop1"]);
 			Prop2 = Get(dr["inh_prop2"]);
 			Prop3 = Get(dr["inh_prop3"]);
+			Prop4 = Get(dr["inh_prop4"]);
 			// A NULL or non-int value gives -1 for the salaries and 0 for the flags.
 			MilogBaseSalaryCent = dr["inh_milog_base_salary_cent"] as int? ?? -1;
 			MilogMinSalaryCent = dr["inh_milog_min_salary_cent"] as int? ?? -1;
