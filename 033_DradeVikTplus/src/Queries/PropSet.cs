@@ -50,7 +50,7 @@ namespace DradeVik.Tplus.Queries
 
 
         /// <summary>
-        /// Writes props before prop values. Returns the rows changed, or -1 when SQL Server error
+        /// Writes deleted prop values first, then props, then the remaining prop values. Returns the rows changed, or -1 when SQL Server error
         /// 547 (a foreign key conflict) rejects a delete; then the data is reloaded so the edits
         /// are dropped.
         /// </summary>
@@ -68,7 +68,8 @@ namespace DradeVik.Tplus.Queries
                     SqlCommandBuilder b1 = new SqlCommandBuilder(propValAdapter);
                     SqlCommandBuilder b2 = new SqlCommandBuilder(propsAdapter);
 
-                    return propsAdapter.Update(_dataSet, "t_props") + propValAdapter.Update(_dataSet, "t_prop_values");
+                    return propValAdapter.Update(_dataSet.Tables["t_prop_values"].Select(null, null, DataViewRowState.Deleted))
+                        + propsAdapter.Update(_dataSet, "t_props") + propValAdapter.Update(_dataSet, "t_prop_values");
                 }
             }
             catch (SqlException ex)
