@@ -242,7 +242,7 @@ namespace DradeVik.Tplus.Queries
         {            
             cond = cond ?? "1=1";
             
-            if(vehicleFilter != null) 
+            if(vehicleFilter?.VehicleIds.Count > 0) 
                 cond = cond + " AND ix_vehicle in (" + string.Join(",", vehicleFilter.VehicleIds) + ")";
 
             var list = GetVehicleEntityFilter(cond, includeInactive, userId, true, filterOptions, searchQuery, conn, false, null);
@@ -355,7 +355,7 @@ namespace DradeVik.Tplus.Queries
             sql += @" 
                 WHERE eb.edatetime < '21051231' 
                 AND ((eb.esubtype>=" + 1024.ToString() + " AND eb.esubtype<=" + 1279.ToString() + " ) OR eb.esubtype=" + 1281.ToString() + " OR eb.esubtype = " + 3.ToString() + " OR eb.esubtype = " + 4.ToString() + ")";
-            sql += "AND eventsource_id = " + vehicleId.ToString();
+            sql += "AND ei.eventsource = " + vehicleId.ToString();
             sql += @"
                 ORDER BY 1 DESC";
 
@@ -648,13 +648,14 @@ namespace DradeVik.Tplus.Queries
                 maxDate = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).AddMonths(1).AddSeconds(-1);//sa063 last day of current month if none was specified, 
 
             string sql = $@"
-				select coalesce(max(e.edatetime),'19900101') from t_events e 
+				select coalesce(max(e.edatetime),'17530101') from t_events e 
 					inner join t_evntsources_ids a on e.eventsource_id = a.id
-					where e.edatetime <= N'{maxDate.Value.ToString("yyyyMMdd")}' and a.eventsource in ({v})
+					where e.edatetime <= @maxDate and a.eventsource in ({v})
 			";
             using (SqlCommand myCommand = new SqlCommand(sql, conn))
             {
                 myCommand.CommandTimeout = 300;
+                myCommand.Parameters.AddWithValue("@maxDate", maxDate.Value);
                 DateTime? dt = (DateTime)myCommand.ExecuteScalar();
                 if (dt.Value == SqlDateTime.MinValue)
                 {
