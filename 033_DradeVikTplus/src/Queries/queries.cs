@@ -87,9 +87,9 @@ namespace DradeVik.Tplus.Queries
 			END;
 
 			-- remove debug triggers
-			if Exists(select name from sysobjects where type = 'tr' and name = '[[r_events_base_event_deleted_debug]]')
+			if Exists(select name from sysobjects where type = 'tr' and name = 'r_events_base_event_deleted_debug')
 				drop trigger [r_events_base_event_deleted_debug]
-			if Exists(select name from sysobjects where type = 'tr' and name = '[[r_events_base_event_updated_debug]]')
+			if Exists(select name from sysobjects where type = 'tr' and name = 'r_events_base_event_updated_debug')
 				drop trigger [r_events_base_event_updated_debug]
 			-- replace already existing triggers
 			if Exists(select name from sysobjects where type = 'tr' and name = 'r_events_base_event_deleted')
