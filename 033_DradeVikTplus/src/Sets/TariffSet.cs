@@ -38,8 +38,10 @@ namespace DradeVik.Tplus.Sets
 
 		public virtual int Save() {
 			// Tariffs and models are written before the match rows, so newly inserted parents get
-			// their ids before the match rows that point to them are sent.
-			int ret = Tariffs.Update();
+			// their ids before the match rows that point to them are sent. Deleted match rows go
+			// first, so their tariffs and models can be deleted.
+			int ret = TableariffmodelTariffs.UpdateDeleted();
+			ret += Tariffs.Update();
 			ret += Tableariffmodels.Update() +
 				TableariffmodelTariffs.Update();
 			return ret;
@@ -629,9 +631,20 @@ end
 				using (conn)
 				{
 					_da.UpdateCommand.Connection = conn.Connection;
+					_da.InsertCommand.Connection = conn.Connection;
+					_da.DeleteCommand.Connection = conn.Connection;
 					// Update sends all pending inserts, updates and deletes of this table and
 					// returns the number of rows affected.
 					return _da.Update(Table);
+				}
+			}
+			/// <summary> Write back local deletions only </summary>
+			public int UpdateDeleted() {
+				var conn = new SqlConnectionWrapper(_parent._connectionString);
+				using (conn)
+				{
+					_da.DeleteCommand.Connection = conn.Connection;
+					return _da.Update(Table.Select(null, null, DataViewRowState.Deleted));
 				}
 			}
 			/// <summary> Read Database data into local (cache) DataSet </summary>
