@@ -159,9 +159,9 @@ namespace DradeVik.Tplus.Sets
                     Groupid = recordToInsert.Groupid
                 };
 
-                // The returned task is not awaited, so inserts may still be running when this
+                // Each insert is waited on, so all inserts have completed (or thrown) before this
                 // method returns true.
-                dataStoreService.StoreVehicleGroup(vehicleGroup , new long[] { }).ConfigureAwait(true);
+                dataStoreService.StoreVehicleGroup(vehicleGroup , new long[] { }).GetAwaiter().GetResult();
             }
 
             return true;
