@@ -610,7 +610,7 @@ ORDER BY a.validation_dtime";
 		r.parse_state, r.validation_state, r.generation
     FROM t_references r LEFT JOIN t_actuators_ids a ON a.ix_identification = r.source_id LEFT JOIN t_drivers d ON d.ix_driver = a.actuator
     WHERE
-        r.data IS NOT NULL AND datalength(r.data) > 0 AND r.reftype = 1 AND (r.lastdtime >= @startDate OR r.collection_dtime >= @startDate) AND (r.firstdtime < @endDate  or r.collection_dtime < @endDate) AND d.ix_driver IN (" + string.Join(", ", driverIds.Select(d => string.Format("{0}", d))) + @")
+        r.data IS NOT NULL AND datalength(r.data) > 0 AND r.reftype = 1 AND ((r.lastdtime >= @startDate AND r.firstdtime < @endDate) OR (r.collection_dtime >= @startDate AND r.collection_dtime < @endDate)) AND d.ix_driver IN (" + string.Join(", ", driverIds.Select(d => string.Format("{0}", d))) + @")
     UNION
     SELECT
         COALESCE(v.label, r.source_id) as displayName, v.ix_vehicle as id, COALESCE(e.ix_identification, r.source_id),
@@ -620,7 +620,7 @@ ORDER BY a.validation_dtime";
 		r.parse_state, r.validation_state, r.generation
     FROM t_references r LEFT JOIN t_evntsources_ids e ON e.ix_identification = r.source_id LEFT JOIN t_vehicles v ON v.ix_vehicle = e.eventsource
     WHERE 
-        r.data IS NOT NULL AND datalength(r.data) > 0 AND r.reftype IN (" + (sFile ? "6,9" : "6") + ") AND (r.lastdtime >= @startDate OR r.collection_dtime >= @startDate) AND (r.firstdtime < @endDate  or r.collection_dtime < @endDate) AND v.ix_vehicle IN (" + string.Join(", ", vehicleIds.Select(v => string.Format("{0}", v))) + @")
+        r.data IS NOT NULL AND datalength(r.data) > 0 AND r.reftype IN (" + (sFile ? "6,9" : "6") + ") AND ((r.lastdtime >= @startDate AND r.firstdtime < @endDate) OR (r.collection_dtime >= @startDate AND r.collection_dtime < @endDate)) AND v.ix_vehicle IN (" + string.Join(", ", vehicleIds.Select(v => string.Format("{0}", v))) + @")
     UNION
     SELECT
         c.label  as displayName, 0 as id, c.ix_identification,
@@ -709,7 +709,7 @@ order by
 
             // Ids are longs joined with commas into an IN list.
             if (condition == null)
-                condition = " where ix_driver in (" + string.Join(",", ids) + ") ";
+                condition = ids.Count == 0 ? " where 1 = 0 " : " where ix_driver in (" + string.Join(",", ids) + ") ";
 
 
             // Column list split over two appends. Each piece keeps a leading and trailing space so
