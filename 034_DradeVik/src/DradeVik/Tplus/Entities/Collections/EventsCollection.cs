@@ -525,8 +525,8 @@ namespace DradeVik.Tplus.Entities.Collections
                         }
                         // Same type with a card activity subtype counts as a match even when the
                         // subtypes differ. realIndex stays -1 here, so otherEvent is also
-                        // appended. For a manual activity it additionally overwrites the existing
-                        // event in place.
+                        // appended. A manual activity instead overwrites the existing event in
+                        // place and is not appended.
                         if ((this[currentIndex].EventType == otherEvent.EventType)
                             && ((this[currentIndex].EventSubType == ActivityEvent.Card)
                                 ||(this[currentIndex].EventSubType == ActivityChangeInfoEvent.Card)
@@ -538,6 +538,8 @@ namespace DradeVik.Tplus.Entities.Collections
                                 // manuelle Aktivitäten haben einen Bedeutungsunterschied in den Subtype-Wertebereichen,
                                 // daher soll das neue Element in die Liste eingesetzt werden (1045836/1045837)
                                 this[currentIndex] = otherEvent;
+                                realIndex = currentIndex;
+                                break;
                             }
                         }
                     }
@@ -548,6 +550,7 @@ namespace DradeVik.Tplus.Entities.Collections
                 }
             }
             AddRange(eventsToAdd);
+            _currentSort = null;
         }
 
         /// <summary>
@@ -559,14 +562,14 @@ namespace DradeVik.Tplus.Entities.Collections
         {
             Event result = null;
             
-            // Looks for the last event at or after dateTime and searches backward from it. If none
-            // exists, the search starts at the end.
-            var startIndex = FindLastIndex(x => x.DateTime >= dateTime);
+            // Looks for the first event after dateTime and searches backward from the one before
+            // it. If none exists, the search starts at the end.
+            var startIndex = FindIndex(x => x.DateTime > dateTime);
 
             if (startIndex == -1)
-                startIndex = Count - 1;
+                startIndex = Count;
 
-            for (var i = startIndex; i >= 0; i--)
+            for (var i = startIndex - 1; i >= 0; i--)
             {
                 if (this[i] != null && this[i].Actuator != null && this[i].EventSource != null)
                 {
