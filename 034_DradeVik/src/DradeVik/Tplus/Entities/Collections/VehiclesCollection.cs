@@ -142,6 +142,8 @@ namespace DradeVik.Tplus.Entities.Collections
             }
             SortCronoIfRequired();
 
+            // Building the overlap list may reorder overlapping vehicles, so it is done before the search.
+            var hasOverlapTimes = HasOverlapTimes;
             // Binary search needs the list sorted by first use, so the chronological sort must
             // come before it.
             var vehicleIndex = this.BinarySearch(dtime, BinarySearchCompareVehicle);
@@ -156,7 +158,7 @@ namespace DradeVik.Tplus.Entities.Collections
             {
                 // Within an overlap the search may land on any covering vehicle, so it walks back
                 // to the earliest consecutive one that still covers the time.
-                if (HasOverlapTimes && IsTimeInOverlapList(dtime))
+                if (hasOverlapTimes && IsTimeInOverlapList(dtime))
                 {
                     for (var i = vehicleIndex - 1; i >= 0; i--)
                     {                        
@@ -188,9 +190,9 @@ namespace DradeVik.Tplus.Entities.Collections
                     return (index > 0) ? this[index - 1] : null;
 
                 case GetVehicleMode.NextVehicle:
-                    // Next mode skips the vehicle at the insertion point and returns the one after
-                    // it, null near the end of the list.
-                    return (index < (Count - 1)) ? this[index + 1] : null;
+                    // Next mode returns the vehicle at the insertion point, null when the time is
+                    // after the last vehicle.
+                    return (index < Count) ? this[index] : null;
 
                 default:
                     return null;
