@@ -16,7 +16,7 @@ namespace DradeVik.Tplus.Entities
         public bool IsMirrored(DateTime day)
         {
             return (day >= LastCollection && LastVehicleUnitData > LastCollection)
-                    || (day < FirstCollectionData && FirstVehicleUnitData < FirstCollectionData);
+                    || (day < FirstCollectionData && FirstVehicleUnitData > DateTime.MinValue && FirstVehicleUnitData < FirstCollectionData);
         }
 	}
 }
