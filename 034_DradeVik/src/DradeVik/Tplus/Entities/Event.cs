@@ -251,9 +251,9 @@ namespace DradeVik.Tplus.Entities
 
         public Event Clone()
         {
-            // The stamp is passed as the event index here; the index is then replaced from
-            // _ixEvent below.
-            var rv = CreateDeep(_stamp);
+            // The index and stamp are passed here; the index is set again from _ixEvent
+            // below.
+            var rv = CreateDeep(_ixEvent, _stamp);
             // Identity objects and Reference are shared with the copy, not duplicated, so changes
             // through one show in the other.
             rv.ActuatorIdentity = ActuatorIdentity;
@@ -263,7 +263,7 @@ namespace DradeVik.Tplus.Entities
             rv._eventType = _eventType;
             rv._ixEvent = _ixEvent;
             rv.Reference = Reference;
-            rv._sortKey = _sortKey;
+            rv.SortKey = SortKey;
             rv._subtype = _subtype;
             rv._validationState = _validationState;
             rv._value = _value;
@@ -359,7 +359,7 @@ namespace DradeVik.Tplus.Entities
                 for (int i = 0; i < events.Length; i++)
                 {
                     if (byte.TryParse(events[i], out byte fault) &&
-                        int.TryParse(durationValues[i], out int duration))
+                        durationValues != null && int.TryParse(durationValues[i], out int duration))
                     {
                         FaultRecordSimple x = new FaultRecordSimple(fault, duration);
                         rv.Add(x);
@@ -377,8 +377,8 @@ namespace DradeVik.Tplus.Entities
                 for (int i = 0; i < events.Length; i++)
                 {
                     if (byte.TryParse(events[i], out byte fault) &&
-                        int.TryParse(beginValues[i], out int begin) &&
-                        int.TryParse(endValues[i], out int end))
+                        beginValues != null && int.TryParse(beginValues[i], out int begin) &&
+                        endValues != null && int.TryParse(endValues[i], out int end))
                     {
                         DateTime beginDateTime = TimeReal.GetDateFromRelativeTicks(begin);
                         DateTime endDateTime = TimeReal.GetDateFromRelativeTicks(end);
