@@ -44,7 +44,10 @@ namespace DradeVik.Tplus.Entities
                         //the end of a reset event of same type.
                         if (y.EventSubType.Equals(EventSubtypes.DailyContinuousDrivingTimeBreak))
                             res = 1;
-                        else
+                        else if (!(y.EventSubType.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
+                            y.EventSubType.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
+                            y.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
+                            y.EventSubType.Equals(EventSubtypes.WeeklyOutOfScope)))
                             res = -1;
                     }
                     else if (x.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
@@ -53,9 +56,18 @@ namespace DradeVik.Tplus.Entities
                         //the end of a reset event of same type.
                         if (y.EventSubType.Equals(EventSubtypes.DailyOutOfScopeEnd))
                             res = 1;
-                        else
+                        else if (!(y.EventSubType.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
+                            y.EventSubType.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
+                            y.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
+                            y.EventSubType.Equals(EventSubtypes.WeeklyOutOfScope)))
                             res = -1;
                     }
+                    //the same order when only y is such a manual record.
+                    else if (y.EventSubType.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
+                        y.EventSubType.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
+                        y.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
+                        y.EventSubType.Equals(EventSubtypes.WeeklyOutOfScope))
+                        res = -Compare(y, x);
                 }
                 else
                 {
