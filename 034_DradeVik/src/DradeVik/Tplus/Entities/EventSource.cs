@@ -54,7 +54,7 @@ namespace DradeVik.Tplus.Entities
         /// </summary>
         public static EventSource CreateDeep(EventSourceTypes stype, string name = "")
         {
-            return CreateDeep(stype: stype, name: name);
+            return CreateDeep(-1L, stype, name);
         }
 
         #endregion
@@ -470,7 +470,8 @@ namespace DradeVik.Tplus.Entities
                 return null;
             }
             string result;
-            if (Enum.IsDefined(typeof(GaltaFen.DataContract.TachoGroups.NationNumeric), identification[0]))
+            if (identification.Length > CodePageIndexInIdentification &&
+                Enum.IsDefined(typeof(GaltaFen.DataContract.TachoGroups.NationNumeric), identification[0]))
             {
                 var codePage = identification[CodePageIndexInIdentification];
                 result = $"{(GaltaFen.DataContract.TachoGroups.NationNumeric)identification[NationIndexInIdentification]}" +
