@@ -550,16 +550,12 @@ namespace DradeVik.Tplus.Entities.Org
 		#region column and table names
 
 		/// <summary>
-		/// A driver with a positive key hashes by key, otherwise by card string. This can disagree
-		/// with Equals, which compares names. CurrentCardIdStr is null without an identification,
-		/// so this then throws.
+		/// Hashes by first name under the current culture. Drivers that Equals treats as equal
+		/// always have culture-equal first names, so this agrees with Equals.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			if (IxDriver > 0)
-				return IxDriver.GetHashCode();
-
-			return CurrentCardIdStr.GetHashCode();
+			return StringComparer.CurrentCulture.GetHashCode(FirstName ?? string.Empty);
 		}
 
         #endregion
