@@ -163,11 +163,12 @@ namespace DradeVik.Tplus.Entities.Org
 		{
 			// The copy starts as new with key -1. Login and name get a tick suffix so they do not
 			// collide with the source. Password, group settings and login dates are not copied.
+			string suffix = "_clone_" + DateTime.Now.Ticks.ToString();
 			return new User
 			{
 				IxUser = -1,
-				Login = this.Login + "_clone_" + DateTime.Now.Ticks.ToString(),
-				Name = this.Name + "_clone_" + DateTime.Now.Ticks.ToString(),
+				Login = this.Login.Substring(0, Math.Min(this.Login.Length, 80 - suffix.Length)) + suffix,
+				Name = this.Name.Substring(0, Math.Min(this.Name.Length, 80 - suffix.Length)) + suffix,
                 Email = this.Email,
 				IsNotNull = false,
 				IsActive = this.IsActive,
