@@ -215,6 +215,12 @@ namespace DradeVik.Tplus.Entities.Org
             return this.CompareTo((Vehicle)obj) == 0;
         }
 
+        public override int GetHashCode()
+        {
+            // Only the chassis number is hashed, as it decides equality even when a label is empty.
+            return IdentificationNumber == null ? 0 : StringComparer.InvariantCultureIgnoreCase.GetHashCode(IdentificationNumber);
+        }
+
         public bool IsCorrectVIN()
         {
             // Only the length is checked: any 17-character string passes, whatever its characters.
