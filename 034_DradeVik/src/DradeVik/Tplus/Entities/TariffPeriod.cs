@@ -63,7 +63,7 @@ namespace DradeVik.Tplus.Entities
 		public bool HasHeader
 		{
 			get { return hasHeader; }
-			set { hasHeader = value; if (!hasFooter) { HeaderTopLeft = ""; HeaderTopRight = ""; } }
+			set { hasHeader = value; if (!hasFooter) { headerTopLeft = ""; headerTopRight = ""; } }
 		}
 
 		public string HeaderTopLeft
