@@ -20,7 +20,7 @@ namespace DradeVik.Tplus
 
         public static byte[] GetIxIdentification(string prefix, long id)
         {
-            string ixIdentification = string.Format("{0}{1: 0000000000}", prefix, id);
+            string ixIdentification = string.Format("{0}{1:0000000000}", prefix, id);
             // Encoding.Default is the system's ANSI code page, so the resulting bytes depend on
             // the machine.
             return System.Text.Encoding.Default.GetBytes(ixIdentification);
