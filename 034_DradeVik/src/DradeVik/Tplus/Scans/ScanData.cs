@@ -281,9 +281,9 @@ namespace DradeVik.Tplus.Scans
                 name += ".DDD";
             }
 
-            // Invalid path characters and '?' become the separator so the name can be used as a
+            // Invalid file name characters and '?' become the separator so the name can be used as a
             // file name; the initial space only remains for specs not listed in the first switch.
-            foreach (char c in Path.InvalidPathChars)
+            foreach (char c in Path.GetInvalidFileNameChars())
             {
                 name = name.Replace(c, splitChar);
             }
