@@ -47,9 +47,8 @@ namespace DradeVik.Tplus.Utils
 			if ( fromIndex + length > array.Length )
 				throw new ArgumentOutOfRangeException("length");
 
-            // Element type is resolved by removing "[]" from the array type name; Type.GetType
-            // resolves only types found by that name, and a null result makes ChangeType fail.
-            Type baseType = Type.GetType(array.GetType().UnderlyingSystemType.FullName.Replace("[]", ""));
+            // Element type is taken directly from the array type.
+            Type baseType = array.GetType().GetElementType();
 			string[] stringArray = new string[length];
 
 			for( int index = fromIndex; index < fromIndex+length; index++)
@@ -97,7 +96,7 @@ namespace DradeVik.Tplus.Utils
             if (fromIndex + length > array.Length)
                 throw new ArgumentOutOfRangeException("length");
 
-            Type baseType = Type.GetType(array.GetType().UnderlyingSystemType.FullName.Replace("[]", ""));
+            Type baseType = array.GetType().GetElementType();
             
             // Byte arrays are decoded as UTF-8 text rather than joined as numbers.
             if (baseType == typeof(Byte))
@@ -109,7 +108,7 @@ namespace DradeVik.Tplus.Utils
             {
                 // Element strings are joined with no separator, so {1, 23} and {12, 3} give the
                 // same result.
-                stringVal.Append(Convert.ChangeType(array.GetValue(index), baseType, CultureInfo.CurrentCulture).ToString());
+                stringVal.Append(Convert.ToString(Convert.ChangeType(array.GetValue(index), baseType, CultureInfo.CurrentCulture)));
             }
 
             if (stringVal.Length <= 0)
