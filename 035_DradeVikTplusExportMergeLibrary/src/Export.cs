@@ -132,7 +132,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
                 exportInfo.WorkstationId = connection.WorkstationId;
             }
             Lg.Info("Gruppen, Anzahl: " + groupChildList.Count + " Stammgruppe: " + (groupChildList.Count > 0 ? groupChildList[0].Fullpath : "-") + " nach: " + Path.GetFileName(groupfilename) + ".BIN");
-            exportInfo.SelectedRootGroupPath = groupChildList.Find(t => t.Ix_group == group).Fullpath;
+            exportInfo.SelectedRootGroupPath = groupChildList.Find(t => t.Ix_group == group)?.Fullpath;
             Serialize(groupChildList, groupfilename);
         }
 
