@@ -340,7 +340,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
         {
             var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
             object res;
-            using (var sourceStream = new FileStream(path, FileMode.Open))
+            using (var sourceStream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 res = formatter.Deserialize(sourceStream);
             return res;
         }
