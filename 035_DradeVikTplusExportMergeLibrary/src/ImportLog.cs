@@ -276,15 +276,24 @@ namespace DradeVik.Tplus.ExportMergeLibrary
                 connection.Open();
             }
 
-            SqlCommand stmt = new SqlCommand(cmdTxt, connection);
-            stmt.CommandTimeout = 7200;
-            stmt.Parameters.AddWithValue("@source", source);
-            // The final SELECT makes the scalar result the source id for both branches, insert or
-            // update.
-            int rtn = (int)stmt.ExecuteScalar();
-            // Closes the connection, so callers holding an open transaction on it must not call
-            // this.
-            connection.Close();
+            int rtn;
+            try
+            {
+                using (SqlCommand stmt = new SqlCommand(cmdTxt, connection))
+                {
+                    stmt.CommandTimeout = 7200;
+                    stmt.Parameters.AddWithValue("@source", source);
+                    // The final SELECT makes the scalar result the source id for both branches, insert or
+                    // update.
+                    rtn = (int)stmt.ExecuteScalar();
+                }
+            }
+            finally
+            {
+                // Closes the connection, so callers holding an open transaction on it must not call
+                // this.
+                connection.Close();
+            }
             return rtn;
         }
 
@@ -364,10 +373,19 @@ namespace DradeVik.Tplus.ExportMergeLibrary
             {
                 connection.Open();
             }
-            SqlCommand stmt = new SqlCommand(cmdTxt, connection);
-            stmt.CommandTimeout = 7200;
-            int rtn = stmt.ExecuteNonQuery();
-            connection.Close();
+            int rtn;
+            try
+            {
+                using (SqlCommand stmt = new SqlCommand(cmdTxt, connection))
+                {
+                    stmt.CommandTimeout = 7200;
+                    rtn = stmt.ExecuteNonQuery();
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             return rtn;
         }
     }
