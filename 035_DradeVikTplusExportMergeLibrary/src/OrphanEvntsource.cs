@@ -95,9 +95,11 @@ namespace DradeVik.Tplus.ExportMergeLibrary
                 {
                     connection.Open();
                 }
-                SqlCommand stmt = new SqlCommand(cmdTxt, connection);
-                stmt.CommandTimeout = 7200;
-                stmt.ExecuteNonQuery();
+                using (SqlCommand stmt = new SqlCommand(cmdTxt, connection))
+                {
+                    stmt.CommandTimeout = 7200;
+                    stmt.ExecuteNonQuery();
+                }
                 Lg.Info(" Dummy Kennzeichen / Scheiben mit neuer id: {0} gespeichert", Ix_eventsource);
                 log.Confirm(connection, 100);
             }
