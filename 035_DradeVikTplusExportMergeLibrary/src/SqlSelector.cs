@@ -135,7 +135,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
                 {
                     selectAll = @"
                     " + selectAllBases + @"
-                    " + (whereRange = whereRange.Remove(whereRange.Length - 3, 3)) + @"
+                    " + (whereRange = whereRange.EndsWith(" and") ? whereRange.Remove(whereRange.Length - 3, 3) : "") + @"
                     " + selectAllGroup;
                 }
                 else
@@ -175,7 +175,16 @@ namespace DradeVik.Tplus.ExportMergeLibrary
                     }
                     syncR.Close();
 
-                    cmd.EndExecuteNonQuery(res);
+                    try
+                    {
+                        cmd.EndExecuteNonQuery(res);
+                    }
+                    catch
+                    {
+                        // The table may already exist although the batch failed; remove it.
+                        try { Dispose(); } catch (SqlException) { }
+                        throw;
+                    }
                 }
             }
     }
