@@ -72,19 +72,27 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             string cmd = SQLSELECT + @" where ix_actuator = " + id.ToString();
             if (connection.State == System.Data.ConnectionState.Closed)
                 connection.Open();
-            using (SqlCommand command = new SqlCommand(cmd, connection))
+            try
             {
-                // The two-hour timeout matches the other table reads, which may run on large fleet
-                // databases.
-                command.CommandTimeout = 7200;
-                SqlDataReader dr = command.ExecuteReader();
-                if (dr.Read())
+                using (SqlCommand command = new SqlCommand(cmd, connection))
                 {
-                    item = new ActuatorItem().Fill(dr);
+                    // The two-hour timeout matches the other table reads, which may run on large fleet
+                    // databases.
+                    command.CommandTimeout = 7200;
+                    using (SqlDataReader dr = command.ExecuteReader())
+                    {
+                        if (dr.Read())
+                        {
+                            item = new ActuatorItem().Fill(dr);
+                        }
+                        dr.Close();
+                    }
                 }
-                dr.Close();
             }
-            connection.Close();
+            finally
+            {
+                connection.Close();
+            }
             return item;
         }
 
