@@ -150,11 +150,11 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                                 // identification.
                                 if (References.Count < 1)
                                 {
-                                    Lg.Warning("   Fahrer {0} {1}: Fahrerkarte {2} {3} ist bereits dem bestehenden Fahrer {4} {5} zugeteilt", exd.Surname, exd.Fname, Id_name, Export.CleanFileName(Ix_identification), Export.CleanFileName(" ", exd.Fullpath, exd.Fname, exd.Surname), exd.Date_b.HasValue ? exd.Date_b.Value.ToShortDateString() : "");
+                                    Lg.Warning("   Fahrer {0} {1}: Fahrerkarte {2} {3} ist bereits dem bestehenden Fahrer {4} {5} zugeteilt", newDriver.Surname, newDriver.Fname, Id_name, Export.CleanFileName(Ix_identification), Export.CleanFileName(" ", exd.Fullpath, exd.Fname, exd.Surname), exd.Date_b.HasValue ? exd.Date_b.Value.ToShortDateString() : "");
                                 }
                                 else
                                 {
-                                    Lg.Warning("   Fahrer {0} {1}: Fahrerkarte {2} {3} ist bereits dem bestehenden Fahrer {4} {5} zugeteilt, {6} Korrekturen werden zum bestehenden Fahrer importiert.", exd.Surname, exd.Fname, Id_name, Export.CleanFileName(Ix_identification), Export.CleanFileName(" ", exd.Fullpath, exd.Fname, exd.Surname), exd.Date_b.HasValue ? exd.Date_b.Value.ToShortDateString() : "", References.Count);
+                                    Lg.Warning("   Fahrer {0} {1}: Fahrerkarte {2} {3} ist bereits dem bestehenden Fahrer {4} {5} zugeteilt, {6} Korrekturen werden zum bestehenden Fahrer importiert.", newDriver.Surname, newDriver.Fname, Id_name, Export.CleanFileName(Ix_identification), Export.CleanFileName(" ", exd.Fullpath, exd.Fname, exd.Surname), exd.Date_b.HasValue ? exd.Date_b.Value.ToShortDateString() : "", References.Count);
                                 }
                             }
                         }
@@ -170,14 +170,22 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 string cmd = Actuators_idItem.SQLINSERT;
                 if (connection.State == System.Data.ConnectionState.Closed)
                     connection.Open();
-                SqlTransaction transaction = connection.BeginTransaction();
-                SqlCommand comm = new SqlCommand(cmd, connection, transaction);
-                this.AddParm(comm);
-                object res = comm.ExecuteScalar();
-                ilog.Confirm(connection, ilog.Stored + 1, transaction);
-                transaction.Commit();
-                transaction.Dispose();
-                connection.Close();
+                try
+                {
+                    using (SqlTransaction transaction = connection.BeginTransaction())
+                    using (SqlCommand comm = new SqlCommand(cmd, connection, transaction))
+                    {
+                        this.AddParm(comm);
+                        object res = comm.ExecuteScalar();
+                        ilog.Confirm(connection, ilog.Stored + 1, transaction);
+                        transaction.Commit();
+                        transaction.Dispose();
+                    }
+                }
+                finally
+                {
+                    connection.Close();
+                }
                 imported = true;
                 Lg.Info(" Fahrerkarte/Tachoscheibe {0}, {1} hinzugefügt", Id_name, Export.CleanFileName(Ix_identification));
             }
@@ -234,6 +242,8 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             bool res = false;
             string cmd = "UPDATE [t_actuators_ids] set [actuator] = @actuator where ix_identification = @ix_identification";
             connection.Open();
+            try
+            {
             using (SqlTransaction transaction = connection.BeginTransaction())
             {
                 using (SqlCommand comm = new SqlCommand(cmd, connection, transaction))
@@ -255,7 +265,11 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                     comm.Dispose();
                 }
             }
-            connection.Close();
+            }
+            finally
+            {
+                connection.Close();
+            }
             return res;
         }
 
