@@ -827,7 +827,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
         /// </summary>
         public int UpdateInfriBlindOutOverride(string connectionString)
         {
-            if (BlindOutOverrideInfriItems.Count == 0)
+            if (BlindOutOverrideInfriItems == null || BlindOutOverrideInfriItems.Count == 0)
                 return 0;
             int ret = 0;
             using (var wrp = new SqlConnectionWrapper(connectionString))
@@ -928,16 +928,15 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             if (connection.State == ConnectionState.Closed)
                 connection.Open();
 
-            SqlTransaction tran = connection.BeginTransaction();
-            SqlCommand command = new SqlCommand(sqlActNew, connection, tran);
-
-
-            Actuator.AddParm(command);
-            AddParm(command);
-            command.ExecuteNonQuery();
-            ilog.Confirm(connection, 100, tran);
-            tran.Commit();
-            tran.Dispose();
+            using (SqlTransaction tran = connection.BeginTransaction())
+            using (SqlCommand command = new SqlCommand(sqlActNew, connection, tran))
+            {
+                Actuator.AddParm(command);
+                AddParm(command);
+                command.ExecuteNonQuery();
+                ilog.Confirm(connection, 100, tran);
+                tran.Commit();
+            }
             Lg.Info(" Fahrer {0} {1}, mit neuer id: {2} gespeichert", Surname, Fname, Ix_driver.ToString());
         }
         /// <summary>
