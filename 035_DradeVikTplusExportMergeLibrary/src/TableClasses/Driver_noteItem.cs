@@ -181,7 +181,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses {
                 // With deleteInfo, existing notes that overlap the export range are removed first,
                 // so the imported notes replace them. The end bound is the day after EndDate.
                 if (deleteInfo != null) {
-                    string sqlInset = "delete from t_driver_notes where driverid = @driverid and startdate < @delete_to and enddate > @delete_from";
+                    string sqlInset = "delete from t_driver_notes where driverid = @driverid and startdate < @delete_to and enddate >= @delete_from";
                     if (deleteInfo != null) {
                         using (var command = new SqlCommand(sqlInset, connection, tran)) {
                             Addnullable(command, "@driverid", ixDriver);
