@@ -92,6 +92,8 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             // The connection is opened if needed and always closed afterwards, even if the caller
             // opened it.
             if (connection.State == System.Data.ConnectionState.Closed) { connection.Open(); }
+            try
+            {
             using (var command = new SqlCommand(sql, connection))
             {
                 command.CommandTimeout = 7200;
@@ -101,7 +103,8 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                     dr.Close();
                 }
             }
-            connection.Close();
+            }
+            finally { connection.Close(); }
             return result;
         }
         #endregion
