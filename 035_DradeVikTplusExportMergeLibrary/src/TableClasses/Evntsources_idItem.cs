@@ -201,14 +201,22 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 if (connection.State == System.Data.ConnectionState.Closed) { connection.Open(); }
                 // The insert and the import log confirmation commit together, so Stored is only
                 // increased for a row that exists.
-                var transaction = connection.BeginTransaction();
-                var command = new SqlCommand(sql, connection, transaction);
-                AddParm(command);
-                command.ExecuteScalar();
-                ilog.Confirm(connection, ilog.Stored + 1, transaction);
-                transaction.Commit();
-                transaction.Dispose();
-                connection.Close();
+                try
+                {
+                    using (var transaction = connection.BeginTransaction())
+                    using (var command = new SqlCommand(sql, connection, transaction))
+                    {
+                        AddParm(command);
+                        command.ExecuteScalar();
+                        ilog.Confirm(connection, ilog.Stored + 1, transaction);
+                        transaction.Commit();
+                        transaction.Dispose();
+                    }
+                }
+                finally
+                {
+                    connection.Close();
+                }
                 stored = true;
             }
             return stored;
