@@ -332,7 +332,9 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                     // Strips the root's own name to get the path prefix to replace. For example,
                     // fullpath "A.B.Root" with name "Root" gives "A.B.", which is then replaced by
                     // the target path followed by ".".
-                    rplStr = group.Fullpath.Replace(group.Name, "");
+                    rplStr = group.Fullpath.EndsWith(group.Name)
+                        ? group.Fullpath.Substring(0, group.Fullpath.Length - group.Name.Length)
+                        : group.Fullpath.Replace(group.Name, "");
                     _root = group;
                     _originOutsideOfTree = null;
                 }
@@ -351,7 +353,9 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 }
                 else
                 {
-                    group.Fullpath = group.Fullpath.Replace(rplStr, destGroup.Fullpath + ".");
+                    group.Fullpath = group.Fullpath.StartsWith(rplStr)
+                        ? destGroup.Fullpath + "." + group.Fullpath.Substring(rplStr.Length)
+                        : group.Fullpath.Replace(rplStr, destGroup.Fullpath + ".");
                 }
                 group.StoreIfNotExist(connection);
                 first = false;
@@ -422,13 +426,21 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             {
                 connection.Open();
             }
-            SqlTransaction tra = connection.BeginTransaction();
-            SqlCommand cmd = new SqlCommand(command, connection, tra);
-            this.AddParm(cmd);
-            var id = (Int64)cmd.ExecuteScalar();
-            tra.Commit();
-            tra.Dispose();
-            connection.Close();
+            Int64 id;
+            try
+            {
+                using (SqlTransaction tra = connection.BeginTransaction())
+                using (SqlCommand cmd = new SqlCommand(command, connection, tra))
+                {
+                    this.AddParm(cmd);
+                    id = (Int64)cmd.ExecuteScalar();
+                    tra.Commit();
+                }
+            }
+            finally
+            {
+                connection.Close();
+            }
             // When the group already exists, its id replaces the allocated one, so children get
             // linked to the existing group.
             if (id >= 0) 
