@@ -314,7 +314,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 {
                     // A value of 0 opens the transaction but deletes nothing; only values above 0
                     // trigger the deletes.
-                    if (overwiteLocalDataOfDriver > 0)
+                    if (overwiteLocalDataOfDriver > 0 && this.Firstdtime.HasValue && this.Lastdtime.HasValue)
                     {
                         switch ((ReferenceTypes)(byte)this.Reftype.Value)
                         {
