@@ -134,9 +134,15 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             {
                 command.CommandTimeout = 7200;
                 command.Parameters.AddWithValue("@vehicleid", vehicleid);
-                var res = Read(command);
-                connection.Close();
-                return res;
+                try
+                {
+                    var res = Read(command);
+                    return res;
+                }
+                finally
+                {
+                    connection.Close();
+                }
             }
         }
 
@@ -159,23 +165,31 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
             {
                 connection.Open();
             }
-            SqlCommand command = new SqlCommand(@"SELECT
+            using (SqlCommand command = new SqlCommand(@"SELECT
              [ix_vehicle_group]
              ,[access]
              ,[vehicleid]
              ,[groupid]
-         from t_vehicle_group where ix_vehicle_group = @ix_vehicle_group", connection);
-            command.CommandTimeout = 7200;
-            DbBaseItem.Addnullable(command, "@ix_vehicle_group", vehicleGroupId);
-            using (SqlDataReader reader = command.ExecuteReader())
+         from t_vehicle_group where ix_vehicle_group = @ix_vehicle_group", connection))
             {
-                if (reader.Read())
+                try
                 {
-                    res = new Vehicle_groupItem().Fill(reader);
+                    command.CommandTimeout = 7200;
+                    DbBaseItem.Addnullable(command, "@ix_vehicle_group", vehicleGroupId);
+                    using (SqlDataReader reader = command.ExecuteReader())
+                    {
+                        if (reader.Read())
+                        {
+                            res = new Vehicle_groupItem().Fill(reader);
+                        }
+                        reader.Close();
+                    }
                 }
-                reader.Close();
+                finally
+                {
+                    connection.Close();
+                }
             }
-            connection.Close();
             return res;
         }
 
