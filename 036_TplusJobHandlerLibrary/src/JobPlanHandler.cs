@@ -81,7 +81,7 @@ namespace Tplus.JobHandlerLibrary
 
         public static bool SetLastExecutionTriggers(long planId, DateTime datetime = new DateTime())
         {
-            return Instance.internal_SetLastExecutionTriggers(planId, datetime);
+            return Instance.internal_SetLastExecutionTriggers(planId, datetime == DateTime.MinValue ? (DateTime?)null : datetime);
         }
 
         private void internal_add(List<JobTrigger> triggers, long planId)
@@ -127,6 +127,7 @@ COMMIT";
             {
                 if (EventLog != null)
                     EventLog.WriteEntry("Error internal_add t_job_triggers: " + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, EventLogEntryType.Error);
+                throw;
             }
         }
         private void internal_add(List<Job> actions, long planId)
@@ -159,6 +160,7 @@ COMMIT";
             {
                 if (EventLog != null)
                     EventLog.WriteEntry("Error internal_add t_job_triggers: " + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, EventLogEntryType.Error);
+                throw;
             }
         }
         private void internal_add(JobPlan plan)
@@ -192,13 +194,15 @@ COMMIT";
                     insertedBikeID = (long)dbs.Command.ExecuteScalar();
                 }
             
-                internal_add(plan.Triggers, insertedBikeID);
+                if (plan.Triggers != null)
+                    internal_add(plan.Triggers, insertedBikeID);
                 internal_add(plan.Actions.Select(x => (Job)x.ReportJob).ToList(), insertedBikeID);
             }
             catch (Exception ex)
             {
                 if (EventLog != null)
                     EventLog.WriteEntry("Error internal_add t_job_plans: " + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace, EventLogEntryType.Error);
+                throw;
             }
                  
         }
@@ -237,6 +241,7 @@ COMMIT";
                 catch (DBConcurrencyException dcx)
                 {
                     var s = "Concurrency violation\n" + dcx.Row[0];
+                    throw;
                 }
                 catch (Exception)
                 {
