@@ -38,8 +38,8 @@ EXECUTE sp_executesql @sqlString;";
                 preliminarySql += string.Format(@"SET @sqlString = 
 N'SELECT [id], [description], [start_date], [end_date], [creation_date], [CustomerDatabaseId] 
 FROM [t_job_plans] 
-WHERE [CustomerDatabaseId] = ''{0}'' AND [description] NOT IN ({1});'
-EXECUTE sp_executesql @sqlString", customerDatabaseId, excludeApiTasksList);
+WHERE [CustomerDatabaseId] = ''{0}''{1};'
+EXECUTE sp_executesql @sqlString", customerDatabaseId, string.IsNullOrWhiteSpace(excludeApiTasksList) ? "" : " AND [description] NOT IN (" + excludeApiTasksList + ")");
             }
 
             List<JobPlan> list = new List<JobPlan>();
@@ -388,6 +388,11 @@ SET
     ,nextexecution = @nextexecution
 WHERE
     id =  @id;";
+
+            if (jobPlan.Triggers == null)
+            {
+                return true;
+            }
 
             int count = 0;
 
