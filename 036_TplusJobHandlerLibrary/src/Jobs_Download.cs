@@ -94,7 +94,7 @@ namespace Tplus.JobHandlerLibrary
                 // and setter.
                 lock (padlock)
                 {
-                    if (instance == null || !String.IsNullOrEmpty(ConnectionStringToBaseDb))
+                    if (instance == null)
                         instance = new Jobs_Download();
                        
                     return instance;
@@ -207,11 +207,12 @@ namespace Tplus.JobHandlerLibrary
             }
             // Opened in append mode, so each call adds an entry to the same debug.txt that
             // Jobs_Report also writes. The folder check above guarantees the directory exists.
-            StreamWriter w1 = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Tplus.JobDispatcher\\debug.txt", true);
-
-            // The comment comes first, then the job as XML. The retries argument is not written.
-            w1.WriteLine(comment + Environment.NewLine + SerializeToString<struct_Job_Download>(job));
-            w1.Close();
+            using (StreamWriter w1 = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Tplus.JobDispatcher\\debug.txt", true))
+            {
+                // The comment comes first, then the job as XML. The retries argument is not written.
+                w1.WriteLine(comment + Environment.NewLine + SerializeToString<struct_Job_Download>(job));
+                w1.Close();
+            }
          }
 
         /// <summary>
@@ -490,10 +491,15 @@ namespace Tplus.JobHandlerLibrary
             byte[] temporaryBin = new byte[32768];
             MemoryStream Bin = new MemoryStream();
 
-            // Reads at most 32768 bytes starting at offset 0. hasBytes is the number actually
-            // copied, which is 0 for an empty value.
-            long hasBytes = reader.GetBytes(reader.GetOrdinal(cellName), 0, temporaryBin, 0, 32768);
-            Bin.Write(temporaryBin, 0, Convert.ToInt32(hasBytes));
+            // Reads the whole value in chunks of at most 32768 bytes. hasBytes is the number
+            // actually copied per chunk, which is 0 once the value is exhausted.
+            long offset = 0;
+            long hasBytes;
+            while ((hasBytes = reader.GetBytes(reader.GetOrdinal(cellName), offset, temporaryBin, 0, 32768)) > 0)
+            {
+                Bin.Write(temporaryBin, 0, Convert.ToInt32(hasBytes));
+                offset += hasBytes;
+            }
 
             return Bin;
         }
