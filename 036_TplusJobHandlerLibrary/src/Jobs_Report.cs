@@ -51,8 +51,8 @@ namespace Tplus.JobHandlerLibrary
 
          EventLog eventLog1;
          /// <summary>
-         /// Static and shared. It is assigned only in the constructor here, so it reflects the
-         /// connection string at the last construction.
+         /// Static and shared. Instance builds it again on every access while a connection string
+         /// is set, so it reflects the connection string at the last access.
          /// </summary>
          private static DataStoreService _dataService;
          static bool _DoJob = false;
@@ -85,8 +85,10 @@ namespace Tplus.JobHandlerLibrary
             {
                 lock (padlock)
                 {
-                    if (instance == null || !String.IsNullOrEmpty(ConnectionStringToBaseDb))
+                    if (instance == null)
                         instance = new Jobs_Report();
+                    else if (!String.IsNullOrEmpty(ConnectionStringToBaseDb))
+                        _dataService = new DataStoreService(ConnectionStringToBaseDb);
                        
                     return instance;
                 }
@@ -176,6 +178,10 @@ namespace Tplus.JobHandlerLibrary
                 }
                 // Unlike the download queue, the error is rethrown after logging, so callers see a
                 // failed insert.
+                if (SQLconn1 != null)
+                {
+                    SQLconn1.Dispose();
+                }
                 throw;
             }
 
@@ -245,6 +251,10 @@ namespace Tplus.JobHandlerLibrary
                     Jobs_Report.EventLog.WriteEntry("Error internal_add : " + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace.ToString(), EventLogEntryType.Error);
                 }
                 // Rethrown after logging, as in the struct overload.
+                if (SQLconn1 != null)
+                {
+                    SQLconn1.Dispose();
+                }
                 throw;
             }
 
@@ -271,11 +281,12 @@ namespace Tplus.JobHandlerLibrary
             }
             // Appends to the same debug.txt that Jobs_Download writes, after the folder check
             // above makes sure the directory exists.
-            StreamWriter w1 = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Tplus.JobDispatcher\\debug.txt", true);
-
-            // The comment comes first, then the job as XML. The retries argument is not written.
-            w1.WriteLine(comment + Environment.NewLine + SerializeToString<struct_Job_Report>(job));
-            w1.Close();
+            using (StreamWriter w1 = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Tplus.JobDispatcher\\debug.txt", true))
+            {
+                // The comment comes first, then the job as XML. The retries argument is not written.
+                w1.WriteLine(comment + Environment.NewLine + SerializeToString<struct_Job_Report>(job));
+                w1.Close();
+            }
          }
 
         /// <summary>
@@ -418,7 +429,7 @@ namespace Tplus.JobHandlerLibrary
 
                     using (SqlDataReader rs_result = comm.ExecuteReader())
                     {
-                        if (rs_result.Read())
+                        while (rs_result.Read())
                         {
                             struct_Job_Download retValue = new struct_Job_Download();
 
@@ -558,10 +569,15 @@ namespace Tplus.JobHandlerLibrary
             byte[] temporaryBin = new byte[32768];
             MemoryStream Bin = new MemoryStream();
 
-            // Reads at most 32768 bytes starting at offset 0. hasBytes is the number actually
-            // copied, which is 0 for an empty value.
-            long hasBytes = reader.GetBytes(reader.GetOrdinal(cellName), 0, temporaryBin, 0, 32768);
-            Bin.Write(temporaryBin, 0, Convert.ToInt32(hasBytes));
+            // Reads the value in chunks of 32768 bytes from offset 0. hasBytes is the number
+            // copied per chunk, which is 0 at the end or for an empty value.
+            long offset = 0;
+            long hasBytes;
+            while ((hasBytes = reader.GetBytes(reader.GetOrdinal(cellName), offset, temporaryBin, 0, 32768)) > 0)
+            {
+                Bin.Write(temporaryBin, 0, Convert.ToInt32(hasBytes));
+                offset += hasBytes;
+            }
 
             return Bin;
         }
