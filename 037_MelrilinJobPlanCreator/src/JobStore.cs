@@ -31,6 +31,8 @@ namespace Tplus.JobPlanCreator
 
         public string ConnectionStringToBaseDb { get; set; }
 
+        private static readonly object JobsReportLock = new object();
+
         #endregion
 
         #region CreateJobQueued
@@ -101,9 +103,10 @@ namespace Tplus.JobPlanCreator
             try
             {
                 // Jobs_Report reads its connection string from a static setting, so it is set
-                // again on every call just before Add. Two JobStore instances with different base
-                // databases that call this at the same time can race, and one job may land in the
-                // other's database.
+                // again on every call just before Add. A lock shared by all JobStore instances
+                // keeps the setting and the Add together.
+                lock (JobsReportLock)
+                {
                 Jobs_Report.ConnectionStringToBaseDb = ConnectionStringToBaseDb;
                 // The two empty strings, the UserLogin value of 0 and the two false flags are
                 // fixed for every queued job. Callers can't set them. The argument order must
@@ -145,6 +148,7 @@ namespace Tplus.JobPlanCreator
                     jobPlanExpert,
                     jobType,
                     false));
+                }
             }
             catch (Exception ex)
             {
