@@ -218,6 +218,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
         {
             this.buffer = buffer;
             this.pos = pos;
+            this.start = pos;
 
             LocValidate(null);
 
