@@ -90,7 +90,7 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             sDBEvent.ValidationState = list.CurrentValidationState;
 
             sDBEvent.Comment = companyActivityRecord.CompanyActivityType.ToString() + " Download: " +
-                                companyActivityRecord.DownloadPeriodEnd + " - " +
+                                companyActivityRecord.DownloadPeriodBegin + " - " +
                                 companyActivityRecord.DownloadPeriodEnd;
 
             sDBEvent.Reference = new ReferenceData();
