@@ -104,8 +104,8 @@ namespace DradeVik.Tplus.Reader.BufferStructure
             ev.Comment = "Card widthdrawal " + vuCardIWRecord.ToString();
             ev.EventType = EventTypes.Download;
             ev.EventSubType = EventSubtypes.CardWidthdrawn + (ushort)vuCardIWRecord.CardSlotNumberVal;
-            // The withdrawal event also carries the odometer value read at insertion.
-            ev.Value = vuCardIWRecord.VehicleOdometerValueAtInsertion.ToString();
+            // The withdrawal event carries the odometer value read at withdrawal.
+            ev.Value = vuCardIWRecord.VehicleOdometerValueAtWithdrawal.ToString();
             
             revnt2 = new ReaderEvent(ev);
             list.EventList.Add(revnt2);
