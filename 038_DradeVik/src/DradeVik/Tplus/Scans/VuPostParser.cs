@@ -350,10 +350,10 @@ namespace DradeVik.Tplus.Scans
                                     }
                                 }
                             }
-                            // Only a window that reaches past midnight still has to count the last
+                            // Only a window that reaches midnight still has to count the last
                             // activity up to 1440 minutes. A window cut short by a plate change
                             // has already been clamped.
-                            if(upperBound > nextDay)
+                            if(upperBound >= nextDay)
                             {
                                 if(lastActivityType == ActivitiyType.Work)
                                 {
