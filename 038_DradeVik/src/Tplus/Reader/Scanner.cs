@@ -472,7 +472,7 @@ namespace Tplus.Reader
                 scanData.ControlCard.CardIssuingAuthorityName = "";
             }
 
-            var list = cardNode.GetChildNode<EF050CControlActivityNode>().CardControlActivityDataRecordList;
+            var list = cardNode.GetChildNode<EF050CControlActivityNode>()?.CardControlActivityDataRecordList;
             if (list != null)
             {
                 foreach (DradeVik.Tplus.TachographBaseTypes.CardControlActivityDataRecord record in list)
@@ -1802,7 +1802,7 @@ namespace Tplus.Reader
                 // In Activities -> In Vehicles need to cut it
                 if (firstDate == null || firstActivity > firstDate.Value.Date)
                 {
-                    var recVehicle = cardVehicleRecordList.OrderBy(x => x.VehicleFirstUse).FirstOrDefault(x => x.VehicleFirstUse >= firstActivity);
+                    var recVehicle = cardVehicleRecordList?.OrderBy(x => x.VehicleFirstUse).FirstOrDefault(x => x.VehicleFirstUse >= firstActivity);
                     if (recVehicle != null)
                     {
                         firstDate = recVehicle.VehicleFirstUse;
@@ -2265,7 +2265,7 @@ namespace Tplus.Reader
                     CardVehicleRecord rec = vehiclesUsedNode.CardVehicleRecordList[i];
 
                     // Vehicles whose first use day comes before the cut date are dropped.
-                    if (skipDataPreviousToThisDate != null && rec.VehicleFirstUse.Date < skipDataPreviousToThisDate)
+                    if (skipDataPreviousToThisDate != null && rec.VehicleFirstUse.Date < skipDataPreviousToThisDate.Value.Date)
                     {
                         continue;
                     }
