@@ -22,8 +22,8 @@ namespace Tplus.Reader
         public event CardReaderStatusHandler OnCardReaderStatusChanged;
 
         /// <summary>
-        /// Starting is skipped when already started, but the event handler is added on every call,
-        /// so repeated reads each add another subscription.
+        /// Starting is skipped when already started, and the event handler stays attached only once
+        /// however many reads call this.
         /// </summary>
         private void InitCardReader()
         {
@@ -31,6 +31,7 @@ namespace Tplus.Reader
             {
                 CardReaderStart();
             }
+            SmartcardHandler.getInstance().ScardEvent -= _eventHandlerCardReader;
             SmartcardHandler.getInstance().ScardEvent += _eventHandlerCardReader;
         }
         private void CardReaderStart()
