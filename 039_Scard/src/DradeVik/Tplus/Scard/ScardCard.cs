@@ -185,9 +185,9 @@ namespace DradeVik.Tplus.Scard
 			}
 			catch (Exception e)
 			{
-				// Rewinds to the record start, but the stream length is not reduced, so stale
-				// bytes stay past Position.
+				// Rewinds to the record start and cuts the stream length back to it.
 				buffer.Position = pos;
+				buffer.SetLength(pos);
 				throw e;
 			}
 
