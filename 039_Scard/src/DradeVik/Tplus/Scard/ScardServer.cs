@@ -111,7 +111,7 @@ namespace DradeVik.Tplus.Scard
 		/// </summary>
 		public string ShowStatistics()
 		{
-			return string.Format("Total: Time(ms) {0} TransferTime {1} Bytes:{2} Rate(/s): {3} | Last: Time(ms): {4} Bytes:{5} Rate: {6}", Environment.TickCount - startTime, totTime, totBytes, totTime > 0 ? totBytes * 1000 /totTime : 0, cmdTime, cmdBytes, cmdTime > 0 ? cmdBytes *1000 / cmdTime : 0);
+			return string.Format("Total: Time(ms) {0} TransferTime {1} Bytes:{2} Rate(/s): {3} | Last: Time(ms): {4} Bytes:{5} Rate: {6}", Environment.TickCount - startTime, totTime, totBytes, totTime > 0 ? (long)totBytes * 1000 /totTime : 0, cmdTime, cmdBytes, cmdTime > 0 ? cmdBytes *1000 / cmdTime : 0);
 		}
 
 
