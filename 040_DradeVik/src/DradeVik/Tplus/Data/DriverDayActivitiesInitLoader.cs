@@ -58,7 +58,7 @@ namespace DradeVik.Tplus.Data
                 cmd.CommandText += SQLINSERT;
                 AddValues(initValues, cmd);
 
-                ret += await cmd.ExecuteNonQueryAsync();
+                ret += await cmd.ExecuteNonQueryAsync(ct);
 
                 // If anything throws before this point, the transaction is disposed without a
                 // commit, so the snapshot, the update and the insert are all rolled back.
