@@ -433,7 +433,9 @@ namespace DradeVik.Tplus.Data
                 // never see a range with the old rows gone and the new ones missing. Commit
                 // happens only after the last insert. An exception leaves the transaction
                 // uncommitted, and disposing the command does not commit it.
-                command.Transaction = connection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
+                using (var transaction = connection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted))
+                {
+                command.Transaction = transaction;
                 command.ExecuteNonQuery();
 
                 // An empty list still runs the delete and commits, so passing no items clears the
@@ -471,6 +473,7 @@ namespace DradeVik.Tplus.Data
                 }
 
                 command.Transaction.Commit();
+                }
             }
 
             // The return value is always 0, whatever the number of rows deleted or inserted.
