@@ -34,10 +34,10 @@ namespace DradeVik.Tplus.Data
         /// getter falls back to 0.
         /// </summary>
         public DradeVik.Tplus.Common.Tima.TimaRouleTypes Type =>
-            (DradeVik.Tplus.Common.Tima.TimaRouleTypes) Def<short>(this.Row["enum_type"], 0);
+            (DradeVik.Tplus.Common.Tima.TimaRouleTypes) this.Enum_type;
 
         public short Enum_type =>
-            Def<short>(this.Row["enum_type"], 0);
+            this.Row.Table.Columns.Contains("enum_type") ? Def<short>(this.Row["enum_type"], 0) : (short) 0;
 
         /// <summary>
         /// Until a provider is assigned, this returns a placeholder text rather than null.
