@@ -205,21 +205,21 @@ namespace DradeVik.Tplus.Data {
             string s = "";
 
             if (align) {
-                if (minute > 3 * 1440) {
+                if (minute >= 3 * 1440) {
                     s = "+>";
-                } else if (minute > 2 * 1440) {
+                } else if (minute >= 2 * 1440) {
                     s = ">>";
-                } else if (minute > 1440) {
+                } else if (minute >= 1440) {
                     s = " >";
                 } else {
-                    s = "   ";
+                    s = "  ";
                 }
             } else {
-                if (minute > 3 * 1440) {
+                if (minute >= 3 * 1440) {
                     s = "+>";
-                } else if (minute > 2 * 1440) {
+                } else if (minute >= 2 * 1440) {
                     s = ">>";
-                } else if (minute > 1440) {
+                } else if (minute >= 1440) {
                     s = ">";
                 } else {
                     s = "";
@@ -237,7 +237,7 @@ namespace DradeVik.Tplus.Data {
                 } else if (minute < 0) {
                     s2 = "< ";
                 } else {
-                    s2 = "   ";
+                    s2 = "  ";
                 }
             } else {
                 if (minute < -2 * 1440) {
@@ -264,11 +264,10 @@ namespace DradeVik.Tplus.Data {
                 else
                     s = String.Format("{0}{1:00}:{2,2:00}{3}", s, minute / 60, minute % 60, s2);
             } else {
-                // The negative-day suffix s2 appears only in the leading-zero form.
                 if (align)
-                    s = String.Format("{0}{1,2:0}:{2,2:00}", s, minute / 60, minute % 60);
+                    s = String.Format("{0}{1,2:0}:{2,2:00}{3}", s, minute / 60, minute % 60, s2);
                 else
-                    s = String.Format("{0}{1:0}:{2,2:00}",       s, minute / 60, minute % 60);
+                    s = String.Format("{0}{1:0}:{2,2:00}{3}",       s, minute / 60, minute % 60, s2);
             }
 
             return s;
@@ -405,7 +404,7 @@ namespace DradeVik.Tplus.Data {
                     return null;
 
                 // With negative hours the minutes are subtracted too, so "-1:30" gives -90.
-                if (h < 0 && m > 0)
+                if ((h < 0 || toks[0].StartsWith("-")) && m > 0)
                     return (short)(min + h * 60 - m);
 
 
@@ -421,11 +420,11 @@ namespace DradeVik.Tplus.Data {
         }
 
         /// <summary>
-        /// Keeps pos chars, "..", then the text after pos+2, up to length chars in total, e.g. 30
+        /// Keeps pos chars, "..", then the end of the text, length chars in total, e.g. 30
         /// and 13 give 13+2+15.
         /// </summary>
         public static string CutCenter(string txt, int length, int pos) {
-            return (txt.Length <= length) ? txt : (txt.Substring(0, pos) + ".." + txt.Substring(pos + 2, length - (pos + 2)));
+            return (txt.Length <= length) ? txt : (txt.Substring(0, pos) + ".." + txt.Substring(txt.Length - (length - (pos + 2))));
         }
 
     }
