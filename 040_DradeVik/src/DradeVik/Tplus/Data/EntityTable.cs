@@ -80,8 +80,10 @@ namespace DradeVik.Tplus.Data {
             if (Table.PrimaryKey != null && Table.PrimaryKey.Length == 1 && Table.PrimaryKey[0].AutoIncrement) {
                 // Appends a second statement so the server-generated key comes back as the first
                 // returned record and overwrites the row's temporary key.
-                DbAdapter.InsertCommand.CommandText += "; select SCOPE_IDENTITY() as " + Table.PrimaryKey[0].ColumnName;
-                DbAdapter.InsertCommand.UpdatedRowSource = UpdateRowSource.FirstReturnedRecord;
+                if (DbAdapter.InsertCommand != null) {
+                    DbAdapter.InsertCommand.CommandText += "; select SCOPE_IDENTITY() as " + Table.PrimaryKey[0].ColumnName;
+                    DbAdapter.InsertCommand.UpdatedRowSource = UpdateRowSource.FirstReturnedRecord;
+                }
 
                 // update Seed and Step to reflect actual state
                 Table.PrimaryKey[0].AutoIncrementSeed = -1;
@@ -155,7 +157,7 @@ namespace DradeVik.Tplus.Data {
         {
             int cnt = 0;
 
-            dbAdapter.UpdateBatchSize = updateBatchSize;
+            dbAdapter.UpdateBatchSize = (dbAdapter.InsertCommand.UpdatedRowSource == UpdateRowSource.FirstReturnedRecord || dbAdapter.InsertCommand.UpdatedRowSource == UpdateRowSource.Both) ? 1 : updateBatchSize;
 
             if (dbAdapter.InsertCommand.Connection.DataSource != null)
             {
