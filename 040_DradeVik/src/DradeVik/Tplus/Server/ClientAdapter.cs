@@ -191,7 +191,7 @@ namespace DradeVik.Tplus.Server
         public static Driver_day_activitieRow GetDBDriverSaldoTima(SqlConnection sqlc, long ix_driver, DateTime day,UpdateInfo infoHandler, string timeZoneInfoId, bool isUtcTimeZone)
         {
             var t = GetDBDriverSaldoTima(sqlc, new[] { ix_driver }, day, null, infoHandler, timeZoneInfoId, isUtcTimeZone);
-            return t.GetFirstItem();
+            return t?.GetFirstItem();
         }
 
         public static DataSet GetDBDriverSaldo(SqlConnection sqlc, IEnumerable<long> driverIds, DateTime fromDay, DateTime? toDay, long user,UpdateInfo infoHandler, string timeZoneInfoId, bool isUtcTimeZone,SourceSelector source = SourceSelector.Day24h)
@@ -352,6 +352,7 @@ namespace DradeVik.Tplus.Server
                 // therefore means both remote attempts are used up.
                 while (clrMaxTries-- > 0)
                 {
+                    _retryError = null;
                     try
                     {
 
@@ -455,6 +456,7 @@ namespace DradeVik.Tplus.Server
                 int clrMaxTries = 2;
                 while (clrMaxTries-- > 0)
                 {
+                    _retryError = null;
                     try
                     {
                         _cmd = new SqlCommand("s_update_driver_day_saldo", _sqlc);
@@ -536,6 +538,7 @@ namespace DradeVik.Tplus.Server
                 int clrMaxTries = 2;
                 while (clrMaxTries-- > 0)
                 {
+                    _retryError = null;
                     try
                     {
                         // Takes no condition or time zone. The procedure covers all drivers
