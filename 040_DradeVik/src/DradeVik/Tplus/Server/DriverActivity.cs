@@ -209,12 +209,14 @@ namespace DradeVik.Tplus.Server
             // The major version is the part before the first dot. For example, "15.0.2000.5" gives
             // 15. If the value is not a string or does not parse, it stays 0 and is handled as the
             // lowest version.
-            SqlCommand cmd = new SqlCommand("SELECT SERVERPROPERTY('productversion')", _sqlc);
-            cmd.CommandTimeout = 300; // 300 sec = 5 min
-            string productVersion = cmd.ExecuteScalar() as string;
-            if (productVersion != null)
+            using (SqlCommand cmd = new SqlCommand("SELECT SERVERPROPERTY('productversion')", _sqlc))
             {
-                int.TryParse(productVersion.Split('.')[0], out _DBMayorVersion);
+                cmd.CommandTimeout = 300; // 300 sec = 5 min
+                string productVersion = cmd.ExecuteScalar() as string;
+                if (productVersion != null)
+                {
+                    int.TryParse(productVersion.Split('.')[0], out _DBMayorVersion);
+                }
             }
         }
 
@@ -752,6 +754,10 @@ namespace DradeVik.Tplus.Server
             if (_lastEvent.DateTime >= _lastFillTime && _lastEvent.DateTime < upto)
             {
                 AddTime(_lastEvent.DateTime, upto, _lastActivity, _lastEvent, null);
+            }
+            else if (_lastEvent.DateTime < _lastFillTime)
+            {
+                AddTime(_lastFillTime, upto, _lastActivity, _lastEvent, null);
             }
             _lastFillTime = upto;
 
