@@ -108,9 +108,9 @@ namespace DradeVik.Tplus.Server
 				{
 					return 0;
 				}
-				// A negative result from UpdateDB encodes -1-rows, so 1-retval gives rows+2 and
-				// stays positive. Example: -4 adds 5.
-				changeRows += (retval >= 0)? retval: 1 - retval;
+				// A negative result from UpdateDB encodes -1-rows, so -1-retval gives the rows
+				// back. Example: -4 adds 3.
+				changeRows += (retval >= 0)? retval: -1 - retval;
 			}
 			return changeRows;
 		}
@@ -628,9 +628,7 @@ namespace DradeVik.Tplus.Server
             targetRow.Saldo = lastRow.Saldo;
             targetRow.Saldo_standby = lastRow.Saldo_standby;
             targetRow.Saldo_vacation = lastRow.Saldo_vacation;
-            // Saldo_law is seeded from the standby law value of the previous row, not from its own
-            // column. Both law saldos therefore start each day from the same carried value.
-            targetRow.Saldo_law = lastRow.Saldo_standby_law; // Do NOT replace anymore - conditional replace ! ! !
+            targetRow.Saldo_law = lastRow.Saldo_law; // Do NOT replace anymore - conditional replace ! ! !
             targetRow.Saldo_standby_law = lastRow.Saldo_standby_law; // Do NOT replace anymore - conditional replace ! ! !
             targetRow.Allow_week_law = lastRow.Allow_week_law;
             targetRow.Allow_standby_week_law = lastRow.Allow_standby_week_law;
@@ -913,7 +911,7 @@ namespace DradeVik.Tplus.Server
                     lastRow.Saldo - endRowOld.Saldo,
                     lastRow.Saldo_standby - endRowOld.Saldo_standby,
                     lastRow.Saldo_vacation - endRowOld.Saldo_vacation,
-                    lastRow.Saldo_law - endRowOld.Saldo_standby_law,
+                    lastRow.Saldo_law - endRowOld.Saldo_law,
                     lastRow.Saldo_standby_law - endRowOld.Saldo_standby_law,
                     lastRow.Allow_week_law - endRowOld.Allow_week_law,
                     lastRow.Allow_standby_week_law - endRowOld.Allow_standby_week_law,
@@ -1338,7 +1336,7 @@ namespace DradeVik.Tplus.Server
             }
         }
         private int DeleteFromTo(long ix_driver, DateTime from, DateTime upto, int timezone, SqlTransaction tran) {
-            if (from >= upto) return 0;
+            if (from > upto) return 0;
             using (SqlCommand cmd = new SqlCommand(@"
 				delete from a
                 from t_driver_day_activities a
