@@ -339,7 +339,7 @@ namespace DradeVik.Tplus.Server
                             {
                                 if( lastPause.Start < DateTime.MaxValue )
                                 {
-                                    if( workPauseDuration > 0 && pauses.Count > 1 )
+                                    if( workPauseDuration > 0 && pauses.Count > 0 )
                                     {
                                         EventElement lp = pauses[pauses.Count - 1];
 
@@ -349,7 +349,6 @@ namespace DradeVik.Tplus.Server
                                         if( lp.End <= pause.Start.AddMinutes( -workPauseDuration ) )
                                         {
                                             pause.Start = pause.Start.AddMinutes( -workPauseDuration );
-                                            pause.End = pause.End.AddMinutes( workPauseDuration );
                                         }
                                         else
                                         {
