@@ -174,18 +174,21 @@ namespace DradeVik.Tplus.Server
             }
             else
             {
-                // Otherwise only weeks from updateFrom's week onward are replaced. The DATEDIFF
-                // expression is the same week number as wk1970 in Update.
-                head = String.Format(@"
-					delete from t_driver_week_activities
-					 where driverid = {0} and timezone = {1} and wk1970 >= DATEDIFF(d,'19700105',N'{2}')/7;
-				", driverid, timezone, updateFrom.ToString("yyyyMMdd"));
                 // The upper bound is exclusive, so one day is added to include the day of to. A to
                 // in the year of DateTime.MaxValue is left as is, because AddDays(1) on MaxValue
                 // throws.
                 to = to.Year == DateTime.MaxValue.Year ? to : to.AddDays(1);
+                // Otherwise only whole weeks from updateFrom's week through the week of the last
+                // included day are replaced. The DATEDIFF expression is the same week number as
+                // wk1970 in Update.
+                head = String.Format(@"
+					delete from t_driver_week_activities
+					 where driverid = {0} and timezone = {1} and wk1970 >= DATEDIFF(d,'19700105',N'{2}')/7
+					   and wk1970 <= DATEDIFF(d,'19700105',DATEADD(d,-1,N'{3}'))/7;
+				", driverid, timezone, updateFrom.ToString("yyyyMMdd"), to.ToString("yyyyMMdd"));
                 body = String.Format(@"
-					where a.driverid = {0} and a.timezone = {1} and a.day_date >= N'{2}' and a.day_date < N'{3}'
+					where a.driverid = {0} and a.timezone = {1} and a.day_date >= N'{2}'
+					  and DATEDIFF(d,'19700105',a.day_date)/7 <= DATEDIFF(d,'19700105',DATEADD(d,-1,N'{3}'))/7
 				", driverid, timezone, updateFrom.ToString("yyyyMMdd"), to.ToString("yyyyMMdd"));
             }
 
