@@ -24,10 +24,23 @@ namespace DradeVik.Tplus.Server
 
             var size = Marshal.SizeOf(typeof(T));
             var hold = Marshal.AllocHGlobal(size);
-            Marshal.StructureToPtr(y, hold, false);
-            Marshal.PtrToStructure(hold, x);
-            // The buffer is freed only when both marshal calls succeed.
-            Marshal.FreeHGlobal(hold);
+            try
+            {
+                Marshal.StructureToPtr(y, hold, false);
+                try
+                {
+                    Marshal.PtrToStructure(hold, x);
+                }
+                finally
+                {
+                    Marshal.DestroyStructure(hold, typeof(T));
+                }
+            }
+            finally
+            {
+                // The buffer is freed whether or not the marshal calls succeed.
+                Marshal.FreeHGlobal(hold);
+            }
         }
 
         /// <summary>
