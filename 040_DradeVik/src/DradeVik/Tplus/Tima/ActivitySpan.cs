@@ -24,14 +24,13 @@ namespace DradeVik.Tplus.Tima
         internal int ShortPause { get { return Duration - Work - Pause; } }
 
         /// <summary>
-        /// On an empty list the span stays zero and _source stays null, so the extend and shrink
-        /// methods would throw on it.
+        /// On an empty list the span stays zero, so the extend and shrink methods find nothing.
         /// </summary>
         internal ActivitySpan(List<Activity> source)
         {
+            _source = source;
             if (source.Count > 0)
             {
-                _source = source;
                 Activity first = source[0];
                 From = first.From;
                 To = From;
@@ -105,14 +104,15 @@ namespace DradeVik.Tplus.Tima
                     return workToPause;
                 }
                 int expand;
-                // Unlike ExtendWork, To moves only in the work branch. A pause activity raises
-                // Pause without moving To, so later activities measure from the old To.
+                // Unlike ExtendWork, To moves only in the pause and work branches, so later
+                // activities measure from the end of the last pause or work taken.
                 if (a.To > To)
                 {
                     expand = a.To - To;
                     if (a.IsPause)
                     {
                         this.Pause += expand;
+                        To += expand;
                         minPause -= expand;
                     }
                     else if (a.IsWork)
@@ -129,8 +129,8 @@ namespace DradeVik.Tplus.Tima
                 }
             }
             // Leftover minPause is added, so a short source still reports the full shortfall as
-            // needing correction.
-            return workToPause + minPause;
+            // needing correction; a last pause longer than needed adds nothing.
+            return minPause > 0 ? workToPause + minPause : workToPause;
         }
 
         /// <summary>
