@@ -311,7 +311,7 @@ namespace DradeVik.Tplus.Tima
 
                             // Only the surplus over Mt_limit is counted. For example, a 100 minute
                             // pause with Mt_limit 60 adds 40.
-                            value += act.Mt_from - currentend;
+                            value += act.Mt_from - currentend - _rouleData.Mt_limit;
                         }
                         currentend = Timepilot.mt_day;
                     }
@@ -983,9 +983,9 @@ namespace DradeVik.Tplus.Tima
                         // Once the count of nights passes Mt_limit, night minutes are weighted by
                         // Actionmultiplier times 100. Example: a multiplier of 0.25 adds 25 per
                         // minute.
-                        _dr.LastRow.Rule_ctr_3 += total_night * (int)(_rouleData.Actionmultiplier * 100);
-                        _dr.LastRow.S_rule_ctr_3 += total_night * (int)(_rouleData.Actionmultiplier * 100);
-                        _dr.Row.S_rule_ctr_3 += total_night * (int)(_rouleData.Actionmultiplier * 100);
+                        _dr.LastRow.Rule_ctr_3 += total_night * (int)Math.Round(_rouleData.Actionmultiplier * 100);
+                        _dr.LastRow.S_rule_ctr_3 += total_night * (int)Math.Round(_rouleData.Actionmultiplier * 100);
+                        _dr.Row.S_rule_ctr_3 += total_night * (int)Math.Round(_rouleData.Actionmultiplier * 100);
                     }
                     else if (_dr.LastRow.S_rule_ctr_0 > 0)
                     {
@@ -1051,8 +1051,8 @@ namespace DradeVik.Tplus.Tima
                 _dr.Row.S_rule_ctr_2 += 1;
                 if (_dr.Row.S_rule_ctr_0 > 0 && _dr.Row.S_rule_ctr_2 > max)
                 {
-                    _dr.Row.Rule_ctr_3 += total_night * (int)(_rouleData.Actionmultiplier * 100);
-                    _dr.Row.S_rule_ctr_3 += total_night * (int)(_rouleData.Actionmultiplier * 100);
+                    _dr.Row.Rule_ctr_3 += total_night * (int)Math.Round(_rouleData.Actionmultiplier * 100);
+                    _dr.Row.S_rule_ctr_3 += total_night * (int)Math.Round(_rouleData.Actionmultiplier * 100);
                 }
                 else if (_dr.Row.S_rule_ctr_0 > 0)
                 {
@@ -1175,7 +1175,7 @@ namespace DradeVik.Tplus.Tima
             {
                 return null;
             }
-            if (move.AnyFlagSet(ActionMap.StoreToYesterday))
+            if (move.AnyFlagSet(ActionMap.StoreToYesterday) && !_yesterdayRowReadOnly)
             {
                 return AddMessage(from + Timepilot.mt_day, to + Timepilot.mt_day, value1, value2, _dr.LastRow);
             }
@@ -1307,23 +1307,23 @@ namespace DradeVik.Tplus.Tima
                     _supplementTime.TimaCorrection -= value;
                 }
 
-                row.Timaroule -= value;
-
-                if (AnyRouleFlag(ActionMap.AdditionTBFlex))
-                {
-                    row.Timarouleweek -= value;
-                }
-
                 if (!onlySaldoValues)
                 {
-                    row.S_timaroule -= value;
-                    row.Saldo -= value;
-                    row.Saldo_standby -= value;
-                    
+                    row.Timaroule -= value;
+
                     if (AnyRouleFlag(ActionMap.AdditionTBFlex))
                     {
-                        row.S_timarouleweek -= value;
+                        row.Timarouleweek -= value;
                     }
+                }
+
+                row.S_timaroule -= value;
+                row.Saldo -= value;
+                row.Saldo_standby -= value;
+                
+                if (AnyRouleFlag(ActionMap.AdditionTBFlex))
+                {
+                    row.S_timarouleweek -= value;
                 }
             }
         }
@@ -1411,9 +1411,7 @@ namespace DradeVik.Tplus.Tima
                 }
                 if (AnyRouleFlag(ActionMap.AdditionSaldoNoMinus) && !AnyRouleFlag(ActionMap.AdditionTimaroule))
                 {
-                    // If the booked value comes out as 0 under onlySaldoValues, Math.Max keeps a
-                    // positive saldo value. A negative saldo value gives 0 instead.
-                    result = Math.Max(correctValue, correctValueSaldoTime);
+                    result = correctValueSaldoTime;
 
                     row.Saldo += result;
                 }
