@@ -188,6 +188,7 @@ namespace Tplus.Server
             {
                 if (trans != null)
                     trans.Rollback();
+                throw;
             }
         }
 
@@ -275,17 +276,17 @@ namespace Tplus.Server
                         if (!subtractionDayOnSameDriverShift && shiftDayDate != supplementCreationDay) // create supplement for activities during one shift
                         {
                             // A TIMA pause at or above the configured minimum blocks the
-                            // supplement. maxTimaPauseMinutes is never reset here, so one long
-                            // pause blocks every later day of this rule run as well.
+                            // supplement of the expense day it falls on.
                             if (!rule.NoExpenseIfPauseBetween || maxTimaPauseMinutes < rule.NoExpenseIfPauseTimeMinimumMinutes)
                             {
-                                CreateSupplements(list, driverId, activityTotalTime, pauseTotalTimeMinutes, rule, supplementBaseType, supplementCreationDay, driverSupplements, currentDay, shiftIsOvernight, ref driverSupplementIndex);
+                                CreateSupplements(list, driverId, activityTotalTime, pauseTotalTimeMinutes, rule, supplementBaseType, supplementCreationDay, driverSupplements, currentDay, lastShiftIsOvernight, ref driverSupplementIndex);
                             }
 
                             currentDay = shift.StartDay;
                             supplementCreationDay = shiftDayDate;
                             activityTotalTime = TimeSpan.Zero;
                             pauseTotalTimeMinutes = 0;
+                            maxTimaPauseMinutes = 0;
                         }
 
                         // The check comes after the flush, so the day gathered so far is still
@@ -355,10 +356,11 @@ namespace Tplus.Server
                         // 1320–1440 on day one and 0–360 on day two.
                         int intervallRangeFromMinutes = (intervallIsOvernight && activityIsLastOvernightActivity) ? 0 : intevallRangeFromMinutes;
                         int intervallRangeToMinutes = (intervallIsOvernight && !activityIsLastOvernightActivity) ? DAY_IN_MINUTES : intevallRangeToMinutes;
-                        // Only start or end points are tested, so an activity that fully contains
-                        // the interval is not counted.
+                        // Start or end points inside the interval are tested, as is an activity
+                        // that fully contains the interval.
                         if ((intervallRangeFromMinutes <= activity.Mt_from && intervallRangeToMinutes >= activity.Mt_from)       // activity.mt_from is between interval
-                            || (intervallRangeFromMinutes <= activity.Mt_to && intervallRangeToMinutes >= activity.Mt_to))        // or     activity.mt_to   is between interval
+                            || (intervallRangeFromMinutes <= activity.Mt_to && intervallRangeToMinutes >= activity.Mt_to)         // or     activity.mt_to   is between interval
+                            || (activity.Mt_from <= intervallRangeFromMinutes && activity.Mt_to >= intervallRangeToMinutes))      // or     activity covers the interval
                         {
                             int duration = CalcDurationMinutes(intervallRangeFromMinutes, intervallRangeToMinutes, activity.Mt_from, activity.Mt_to);
                             // A negative overlap would mean the interval and the activity were
@@ -530,7 +532,8 @@ namespace Tplus.Server
                     // The second branch also uses the unclipped activity start, so it accepts
                     // activities that begin inside the period but end after it.
                     if ((rangeToMinutes > rule.PeriodTimeFromMinutes && rangeToMinutes <= rule.PeriodTimeToMinutes) ||
-                        (activity.Mt_from >= rule.PeriodTimeFromMinutes && rangeFromMinutes < rule.PeriodTimeToMinutes))
+                        (activity.Mt_from >= rule.PeriodTimeFromMinutes && rangeFromMinutes < rule.PeriodTimeToMinutes) ||
+                        (rangeFromMinutes <= rule.PeriodTimeFromMinutes && rangeToMinutes >= rule.PeriodTimeToMinutes))
                     {
                         rangeFromMinutes = rangeFromMinutes > rule.PeriodTimeFromMinutes ? rangeFromMinutes : rule.PeriodTimeFromMinutes;
                         rangeToMinutes = rangeToMinutes < rule.PeriodTimeToMinutes ? rangeToMinutes : rule.PeriodTimeToMinutes;
@@ -585,9 +588,8 @@ namespace Tplus.Server
                 {
                     activityTotalTime = TimeSpan.Zero;
                 }
-                currentDay = shift.StartDay;
 
-                if (currentDay >= dateStartCalculation && currentDay >= ruleInfo.ValidFrom && !shift.IsRest)
+                if (shift.StartDay >= dateStartCalculation && shift.StartDay >= ruleInfo.ValidFrom && !shift.IsRest)
                 {
                     if (rule.ShiftBeginTimeConditionMinutes.HasValue) // check shift begin time condition now
                     {
@@ -609,9 +611,10 @@ namespace Tplus.Server
                     // This check comes after the shift time conditions, so a shift that fails
                     // those is skipped even past the end date. The loop stops on the first day
                     // after the tariff or the calculation period.
-                    if (currentDay > ruleInfo.ValidTo || (dateEndCalculation.HasValue && currentDay > dateEndCalculation.Value))
+                    if (shift.StartDay > ruleInfo.ValidTo || (dateEndCalculation.HasValue && shift.StartDay > dateEndCalculation.Value))
                         break;
 
+                    currentDay = shift.StartDay;
                     CalcActivitiesTimeRule024(driverId, list, rule, activities, driverSupplements, supplementBaseType, rulePeriodIsOvernight, ref currentDay, ref driverSupplementIndex, 
                                                 ref currentActivityIndex, ref activityTotalTime, ref pauseTotalTimeMinutes, shift, driverShifts.ShiftItems, j, shiftIsOvernight, ref maxTimaPauseMinutes);
                 }
@@ -958,9 +961,9 @@ namespace Tplus.Server
 
                     if (isOvernight)
                     {
-                        // The overnight case asks for the same startDay again with the moved
-                        // index, so the two results depend on how that index was advanced.
-                        if (driverSupplements.TotalSupplementTimeOnDay(startDay, new List<int>() { condition.SupplementBaseTypesId.Value }, ref driverSupplementIndex, out suppementTime))
+                        // The overnight case also asks for the shift's end day, the day after
+                        // startDay.
+                        if (driverSupplements.TotalSupplementTimeOnDay(startDay.AddDays(1), new List<int>() { condition.SupplementBaseTypesId.Value }, ref driverSupplementIndex, out suppementTime))
                         {
                             totalAbsenceTimeMinutes += suppementTime;
                         }
