@@ -171,7 +171,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
 
                 {0} AND (s.to_stamp IS NULL
                     OR d.inh_stamp > s.to_stamp
-                    OR EXISTS (SELECT * FROM {2}t_events e INNER JOIN t_actuators_ids a ON e.actuator_id = a.id WHERE a.actuator = d.ix_driver
+                    OR EXISTS (SELECT * FROM {2}t_events e INNER JOIN {2}t_actuators_ids a ON e.actuator_id = a.id WHERE a.actuator = d.ix_driver
                                 AND e.etype NOT IN ({1}) AND e.esubtype IN ({3})
                                 AND e.stamp > s.to_stamp)
                     --in the driver supplement, ignore system entries 
@@ -484,6 +484,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
 	                and not exists ((select 1 from t_events_base e2 where e2.esubtype = 0x0900 and e2.actuator_id = e.actuator_id and e2.edatetime > e.edatetime))
 	                and actuator_id in (select a.id from t_actuators_ids a where a.actuator = @driverid)
 	                and edatetime >= @from and edatetime < @to
+	                order by e.edatetime desc
 			";
 
 
@@ -778,7 +779,8 @@ namespace Tplus.Server.DBEntities.SqlLoaders
             {
                 // Shift ordering truncates seconds for the listed insertion, withdrawal and
                 // first/last use subtypes so they sort with other events of the same minute, then
-                // sorts vehicle before other types before manual corrections, and the four manual
+                // puts deleted stamps first, then sorts vehicle before other types before manual
+                // corrections, and the four manual
                 // subtypes share one rank.
                 sqlBuilder.Append(@"
                          order by
@@ -794,6 +796,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                                 ) then dateadd(second, -datepart(second,e.edatetime), e.edatetime) 
                             else e.edatetime
                             end                            
+                            , case e.esubtype when 0x7F02 then 0 else 1 end -- deleted stamp before other
                             , case e.etype when 2 --(ushort)EventTypes.Vehicle
                                 then 0 
                                 when 6 --(ushort)EventTypes.ManualCorrection 
