@@ -482,7 +482,7 @@ SELECT @returnId
             if (TzIndex > -1)
             {
                 SqlDataAdapter da = new SqlDataAdapter(
-                    string.Format(@"select * from t_tzinfo b where timezone = {0}", TzIndex), _sqlc);
+                    string.Format(@"select * from t_tzinfo b where timezone = {0} order by utcstart", TzIndex), _sqlc);
                 DataSet ds = new DataSet();
                 da.Fill(ds);
                 if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
