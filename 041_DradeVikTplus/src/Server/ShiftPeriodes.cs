@@ -259,7 +259,7 @@ namespace DradeVik.Tplus.Server
                             (!lawparams.OptionPeriodeBreakMidnight || pause.Start.Date < pause.Start.AddMinutes(pause.DurationMin + workSum).Date) &&
                             lastPause.Start < DateTime.MaxValue)
                         {
-                            if (workSum > 0 && pauses.Count > 1)
+                            if (workSum > 0 && pauses.Count > 0)
                             {
                                 var lastAdded = pauses[pauses.Count - 1];
                                 // The pause is widened by the work time, but never back into the
@@ -268,7 +268,6 @@ namespace DradeVik.Tplus.Server
                                 if (lastAdded.End <= pause.Start.AddMinutes(-workSum))
                                 {
                                     pause.Start = pause.Start.AddMinutes(-workSum);
-                                    pause.End = pause.End.AddMinutes(workSum);
                                 }
                                 else
                                     pause.Start = lastAdded.End;
