@@ -27,11 +27,11 @@ namespace DradeVik.Tplus.Tima
 
         internal ActivitySpan(List<Activity> source)
         {
-            // On an empty list _source stays null and From and To stay 0, so the extend and append
-            // methods would fail on the null list.
+            // On an empty list From and To stay 0, so the extend and append methods find nothing
+            // to add.
+            _source = source;
             if (source.Count > 0)
             {
-                _source = source;
                 var start = source[0];
                 From = start.From;
                 To = From;
@@ -105,6 +105,7 @@ namespace DradeVik.Tplus.Tima
                     if (act.IsPause)
                     {
                         Pause += addendum;
+                        To += addendum;
                         minPause -= addendum;
                     }
                     else if (act.IsWork)
@@ -114,8 +115,8 @@ namespace DradeVik.Tplus.Tima
                         if (addendum > minPause) addendum = minPause;
                         subtractedWork += addendum;
                         Pause += addendum;
-                        // To moves only in the work branch, so a following pause activity is added
-                        // again in full on the next pass.
+                        // To moves past the converted minutes, so they are not added again on the
+                        // next pass.
                         To += addendum;
                         minPause -= addendum;
                     }
@@ -123,8 +124,8 @@ namespace DradeVik.Tplus.Tima
             }
 
             // A remaining shortfall is added to the result, so a list that runs out still reports
-            // the whole missing pause.
-            return subtractedWork + minPause;
+            // the whole missing pause; a last pause longer than needed adds nothing.
+            return minPause > 0 ? subtractedWork + minPause : subtractedWork;
         }
 
         /// <summary>
