@@ -210,10 +210,10 @@ namespace DradeVik.Tplus.Data
         public Boolean AckBool { get { return Ack > new DateTime(1900, 1, 1); } set { Ack = value && !AckBool ? DateTime.Now.ToUniversalTime() : MINSQLTIME; } }
         /// <summary>
         /// enum_type comes from the subquery on t_timaroules in the message queries. Rows loaded
-        /// without that subquery have no such column.
+        /// without that subquery have no such column, and the getters fall back to 0.
         /// </summary>
-        public Common.Tima.TimaRouleTypes Type { get { return (Common.Tima.TimaRouleTypes)Def<Int16>(Row["enum_type"], 0); } }
-        public Int16 Enum_type{get{return Def<Int16>(Row["enum_type"], 0);}}
+        public Common.Tima.TimaRouleTypes Type { get { return (Common.Tima.TimaRouleTypes)Enum_type; } }
+        public Int16 Enum_type{get{return Row.Table.Columns.Contains("enum_type") ? Def<Int16>(Row["enum_type"], 0) : (Int16)0;}}
     }
     public class GroupsTbl : EntityTable<GroupRow>
     {
@@ -391,6 +391,7 @@ namespace DradeVik.Tplus.Data
                         delete from t_timadayexceptions where id_driver in ({0}) AND day >= {1} AND day <= {2} AND enum_type = {3};",
                         idDrivers,EntityRow.ToSQLDateString(dateFrom.Date),EntityRow.ToSQLDateString(dateTo.Date),(int)type) + cmtext;
             }
+            if (cmtext.Length == 0) return;
             SqlCommand c = sqlc.CreateCommand();
             c.CommandText = cmtext;
             c.ExecuteScalar();
@@ -454,7 +455,7 @@ namespace DradeVik.Tplus.Data
             newDay.Label = EntityRow.CutLabel(combine? newLabel + " " + newDay.Label : newLabel);
             Add(newDay);
             Update();
-            if (withRoules)
+            if (withRoules && refDay != null)
             {
                 // An empty rename keeps the original rule labels. Otherwise the rules take
                 // newLabel.
