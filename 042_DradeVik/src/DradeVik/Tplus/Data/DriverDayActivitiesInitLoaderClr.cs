@@ -115,7 +115,7 @@ namespace DradeVik.Tplus.Data
          ";
 
         private static readonly string SQLSELECTFROMDAYACTIVITY = @"
-            SELECT 0
+            SELECT CAST(0 AS tinyint)
                   ,getdate()
                   ,@@dbts
                  
