@@ -168,18 +168,19 @@ namespace DradeVik.Tplus.Data {
                 Remove(dayRow);
             }
 
-            var sqlc = Connection.CreateCommand();
-
-            sqlc.Transaction    = tran;
-            sqlc.CommandText    = replaceSql;
-            sqlc.Parameters.AddWithValue("@driver", _refDayActivity.Driverid);
-            sqlc.Parameters.AddWithValue("@start", start.Date);
-            sqlc.Parameters.AddWithValue("@end", end.Date);
-            sqlc.Parameters.AddWithValue("@timezone", _refDayActivity.Timezone);
-            sqlc.CommandTimeout = 600;
-            // The delete runs before Update in the same transaction; if either step fails and tran
-            // is rolled back, the earlier rows come back.
-            sqlc.ExecuteNonQuery();
+            using (var sqlc = Connection.CreateCommand())
+            {
+                sqlc.Transaction    = tran;
+                sqlc.CommandText    = replaceSql;
+                sqlc.Parameters.AddWithValue("@driver", _refDayActivity.Driverid);
+                sqlc.Parameters.AddWithValue("@start", start.Date);
+                sqlc.Parameters.AddWithValue("@end", end.Date);
+                sqlc.Parameters.AddWithValue("@timezone", _refDayActivity.Timezone);
+                sqlc.CommandTimeout = 600;
+                // The delete runs before Update in the same transaction; if either step fails and tran
+                // is rolled back, the earlier rows come back.
+                sqlc.ExecuteNonQuery();
+            }
             
             // The insert text is set by hand with all nine columns, including eventsource_id, in
             // the same order as the select.
