@@ -175,26 +175,26 @@ namespace DradeVik.Tplus.Data {
 		
 		/// <summary>
 		/// Shows a time of day with markers for overflow into later days (prefix) or earlier days
-		/// (suffix). With align and leading_zero, 1500 gives " &gt;01:00" followed by three spaces,
+		/// (suffix). With align and leading_zero, 1500 gives " &gt;01:00" followed by two spaces,
 		/// and -90 gives "22:30&lt; ".
 		/// </summary>
 		public static string ToByDayHHMM(int minute, bool align, bool leading_zero) {
 			string prevDay;
 			if(align) {
-				if(minute > 4320) {
+				if(minute >= 4320) {
 					prevDay = "+>";
-				} else if(minute > 2880) {
+				} else if(minute >= 2880) {
 					prevDay = ">>";
-				} else if(minute > 1440) {
+				} else if(minute >= 1440) {
 					prevDay = " >";
 				} else {
-					prevDay = "   ";
+					prevDay = "  ";
 				}
-			} else if(minute > 4320) {
+			} else if(minute >= 4320) {
 				prevDay = "+>";
-			} else if(minute > 2880) {
+			} else if(minute >= 2880) {
 				prevDay = ">>";
-			} else if(minute > 1440) {
+			} else if(minute >= 1440) {
 				prevDay = ">";
 			} else {
 				prevDay = "";
@@ -208,7 +208,7 @@ namespace DradeVik.Tplus.Data {
 				} else if(minute < 0) {
 					nextDay = "< ";
 				} else {
-					nextDay = "   ";
+					nextDay = "  ";
 				}
 			} else if(minute < -2880) {
 				nextDay = "<+";
@@ -235,9 +235,9 @@ namespace DradeVik.Tplus.Data {
 					result = string.Format("{0}{1:00}:{2,2:00}{3}", prevDay, minute / 60, minute % 60, nextDay );
 				}
 			} else if(align) {
-				result = string.Format("{0}{1,2:0}:{2,2:00}", prevDay, minute / 60, minute % 60, nextDay);
+				result = string.Format("{0}{1,2:0}:{2,2:00}{3}", prevDay, minute / 60, minute % 60, nextDay);
 			} else {
-				result = string.Format("{0}{1:0}:{2,2:00}", prevDay, minute / 60, minute % 60, nextDay);
+				result = string.Format("{0}{1:0}:{2,2:00}{3}", prevDay, minute / 60, minute % 60, nextDay);
 			}
 			return result;
 		}
@@ -347,7 +347,7 @@ namespace DradeVik.Tplus.Data {
 				if(!short.TryParse(s[0], out h) || !short.TryParse(s[1], out m)) {
 					return null;
 				}
-				if(h < 0 && m > 0) {
+				if((h < 0 || s[0].StartsWith("-")) && m > 0) {
 					// -4:30 => -270
 					return (short)(mn + h*60 - m);
 				} else {
@@ -366,15 +366,14 @@ namespace DradeVik.Tplus.Data {
 		}
 		
 		/// <summary>
-		/// Text longer than length keeps characters 0..pos-1, then "..", then characters
-		/// pos+2..length-1, so the result is exactly length long. For the label defaults that is 13
-		/// + 2 + 15 = 30. Characters at pos and pos+1, and everything past length, are dropped.
+		/// Text longer than length keeps characters 0..pos-1, then "..", then the end of the text,
+		/// so the result is exactly length long. For the label defaults that is 13 + 2 + 15 = 30.
 		/// </summary>
 		public static string CutCenter(string txt, int length, int pos) {
 			if(txt.Length <= length) {
 				return txt;
 			} else {
-				return txt.Substring(0, pos)+".."+txt.Substring(pos + 2, length - (pos + 2));
+				return txt.Substring(0, pos)+".."+txt.Substring(txt.Length - (length - (pos + 2)));
 			}
 		}
 	}
