@@ -227,14 +227,11 @@ namespace DradeVik.Tplus.Entities
 		}
 
 		/// <summary>
-		/// This runs before Start and End are set, so BuildSplitInfo here sees default dates and
-		/// Day is still unset; callers that need a real split kind should pass it in.
+		/// This runs before Start and End are set, so no split kind is built here; the constructor
+		/// taking a period builds it after its times are set.
 		/// </summary>
 		public DriverDayShiftSplit(DateTime day, SplitTypes splitInfo = SplitTypes.Undefined)
 		{
-			if (splitInfo == SplitTypes.Undefined)
-				splitInfo = BuildSplitInfo();
-
 			Day = day;
 			SplitInfo = splitInfo;
 		}
@@ -246,6 +243,8 @@ namespace DradeVik.Tplus.Entities
 			Timezone = peri.Timezone;
 			Start = peri.Start;
 			End = peri.End;
+			if (SplitInfo == SplitTypes.Undefined)
+				SplitInfo = BuildSplitInfo();
 		}
 		#endregion Construction
 
