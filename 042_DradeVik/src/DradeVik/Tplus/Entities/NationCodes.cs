@@ -160,8 +160,8 @@ namespace DradeVik.Tplus.Entities {
 
     /// <summary>
     /// A null nationAlpha throws on ToUpper. Plate-code keys are matched case-insensitively via
-    /// ToUpper. The two-letter fallback compares AlphaCode case-sensitively: "DE" gives "DEU", but
-    /// "de" gives null.
+    /// ToUpper. The two-letter fallback also compares AlphaCode via ToUpper, so "DE" and "de" both
+    /// give "DEU".
     /// </summary>
     public static string GetIso3Letter(string nationAlpha) {
       string result = null;
@@ -172,7 +172,7 @@ namespace DradeVik.Tplus.Entities {
         // The blank entry's empty AlphaCode can never match here, because this branch only runs
         // for two-letter input.
         foreach (Nation n in _nationListWithEmptyItem) {
-          if (n.AlphaCode == nationAlpha) {
+          if (n.AlphaCode == nationAlpha.ToUpper()) {
             result = n.IsoCode3;
             break;
           }
