@@ -202,7 +202,7 @@ namespace DradeVik.Tplus.Entities
 					if (netto > TimeSpan.Zero)
 						return netto;
 				}
-				else if (dayEnd > Start)
+				else if (End > Start && dayEnd > Start)
 				{
 					TimeSpan netto = dayEnd - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
 					if (netto > TimeSpan.Zero)
@@ -298,7 +298,8 @@ namespace DradeVik.Tplus.Entities
 				HasDriverDrive = HasDriverDrive,
 				HasFerryTrain = HasFerryTrain,
 				HasOutOfScope = HasOutOfScope,
-				IsInternational = IsInternational
+				IsInternational = IsInternational,
+				possiblyTeam = possiblyTeam
 			};
 
 			return tmp;
