@@ -183,12 +183,13 @@ namespace DradeVik.Tplus.Server
             // LegacyId layout, from GetLegacyIdString: offset, DST start, DST end, delta, single
             // spaces between. Example for UTC: "00:00:00 2000-01-01T00:00:00 2000-12-31T00:00:00
             // 00:00:00".
-            TimeSpan baseUtcOffset = TimeSpan.ParseExact(tz.LegacyId.Substring(0, "00:00:00".Length), @"hh\:mm\:ss", CultureInfo.InvariantCulture);
+            string[] legacyParts = tz.LegacyId.Split(' ');
+            TimeSpan baseUtcOffset = TimeSpan.Parse(legacyParts[0], CultureInfo.InvariantCulture);
 
-            // Each Substring offset skips the earlier fields plus one space.
-            DateTime dst_start = DateTime.ParseExact(tz.LegacyId.Substring("00:00:00".Length + 1, "0000-00-00T00:00:00".Length), @"yyyy-MM-ddThh\:mm\:ss", null);
-            DateTime dst_end = DateTime.ParseExact(tz.LegacyId.Substring("00:00:00".Length + 1 + "0000-00-00T00:00:00".Length + 1, "0000-00-00T00:00:00".Length), @"yyyy-MM-ddThh\:mm\:ss", null);
-            TimeSpan dst_delta = TimeSpan.ParseExact(tz.LegacyId.Substring("00:00:00".Length + 1 + "0000-00-00T00:00:00".Length + 1 + "0000-00-00T00:00:00".Length + 1, "00:00:00".Length), @"hh\:mm\:ss", CultureInfo.InvariantCulture);
+            // Fields are taken in order from the space separated parts.
+            DateTime dst_start = DateTime.ParseExact(legacyParts[1], @"yyyy-MM-ddTHH\:mm\:ss", null);
+            DateTime dst_end = DateTime.ParseExact(legacyParts[2], @"yyyy-MM-ddTHH\:mm\:ss", null);
+            TimeSpan dst_delta = TimeSpan.Parse(legacyParts[3], CultureInfo.InvariantCulture);
 
             foreach (TimeZoneInfo timezoneInfo in timezones)
             {
@@ -277,7 +278,7 @@ SELECT @returnId
             using (SqlCommand cmd = new SqlCommand(sql, conn))
             {
                 cmd.Parameters.AddWithValue("@id", tz.LegacyId);
-                cmd.Parameters.AddWithValue("@timezoneinfo_id", tz.TimeZoneInfoId);
+                cmd.Parameters.AddWithValue("@timezoneinfo_id", (object)tz.TimeZoneInfoId ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@ix_timezone", tz.TzIndex);
                 // Returns the row index, inserted or existing; the catch branch looks the row up
                 // by id after a failed insert.
