@@ -32,12 +32,12 @@ namespace DradeVik.Tplus.Server
 						BEGIN
 							update t_driver_day_activity_status set id_driver = {0}, timezone = {1}, locked = 1, updated = GETDATE()
 								WHERE id_driver = {0} and  timezone = {1} 
-							SELECT @@DBTS
+							SELECT stamp from t_driver_day_activity_status where id_driver = {0} and  timezone = {1}
 						END
 						ELSE IF NOT EXISTS (select * from t_driver_day_activity_status where  id_driver = {0} and  timezone = {1})
 						BEGIN
 							INSERT INTO t_driver_day_activity_status (id_driver, timezone, locked)VALUES ({0},{1},1);
-							SELECT @@DBTS
+							SELECT stamp from t_driver_day_activity_status where id_driver = {0} and  timezone = {1}
 						END
 				", _id_driver, _timezone, timeout);
 
@@ -47,9 +47,18 @@ namespace DradeVik.Tplus.Server
 			SqlCommand cmd = new SqlCommand(q, _sqlc, tran);
 			cmd.CommandTimeout = 300; // sec
 
-			// @@DBTS is taken as the row's new rowversion. Later calls find the lock by this
+			// The row's new rowversion is taken as the stamp. Later calls find the lock by this
 			// stamp, so any other write to the row makes it stale.
-			_stamp = Tplus.Data.EntityRow.Def(cmd.ExecuteScalar(), (byte[])null);
+			try
+			{
+				_stamp = Tplus.Data.EntityRow.Def(cmd.ExecuteScalar(), (byte[])null);
+			}
+			catch
+			{
+				tran.Dispose();
+				cmd.Dispose();
+				throw;
+			}
 
 			tran.Commit();
 			tran.Dispose();
@@ -65,14 +74,13 @@ namespace DradeVik.Tplus.Server
 			if (_stamp == null)
 				return false;
 
-			string q = "update t_driver_day_activity_status set locked = 0, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS";
+			string q = "update t_driver_day_activity_status set locked = 0, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp";
 
 			SqlCommand cmd = new SqlCommand(q, _sqlc);
 			cmd.CommandTimeout = 300; // sec
 			cmd.Parameters.Add("@stamp", System.Data.SqlDbType.Binary, 8).Value = _stamp;
 
-			// ExecuteScalar returns the batch's first result, SELECT @@DBTS, so this is non-null
-			// even when no row matched the stamp.
+			// The result is null when no row matched the stamp.
 			bool ret = (Tplus.Data.EntityRow.Def(cmd.ExecuteScalar(), (byte[])null) != null);
 			// The stamp is dropped whatever the result, so a second release returns false.
 			_stamp = null;
@@ -85,7 +93,7 @@ namespace DradeVik.Tplus.Server
 			if (_stamp == null)
 				return false;
 
-			string q = "update t_driver_day_activity_status set locked = 0, to_stamp = @to_stamp, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS";
+			string q = "update t_driver_day_activity_status set locked = 0, to_stamp = @to_stamp, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp";
 
 			SqlCommand cmd = new SqlCommand(q, _sqlc);
 			cmd.CommandTimeout = 300; // sec
@@ -103,13 +111,13 @@ namespace DradeVik.Tplus.Server
 			if (_stamp == null)
 				return false;
 
-			string q = "update t_driver_day_activity_status set to_stamp = @to_stamp, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS";
+			string q = "update t_driver_day_activity_status set to_stamp = @to_stamp, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp";
 
 			SqlCommand cmd = new SqlCommand(q, _sqlc);
 			cmd.Parameters.Add("@stamp", System.Data.SqlDbType.Binary, 8).Value = _stamp;
 			cmd.Parameters.Add("@to_stamp", System.Data.SqlDbType.Binary, 8).Value = toStamp;
 
-			// The update changes the rowversion, so the new @@DBTS must replace the held stamp or
+			// The update changes the rowversion, so the new stamp must replace the held stamp or
 			// the next stamp-based call would miss the row.
 			_stamp = Tplus.Data.EntityRow.Def(cmd.ExecuteScalar(), (byte[])null);
 
@@ -154,7 +162,7 @@ namespace DradeVik.Tplus.Server
 
 			// Sets updated again so the timeout in GetLock does not let another caller take over
 			// during long work.
-			string q = "update t_driver_day_activity_status set progress = @progress, locked = 1, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS";
+			string q = "update t_driver_day_activity_status set progress = @progress, locked = 1, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp";
 
 			SqlCommand cmd = new SqlCommand(q, _sqlc);
 			cmd.CommandTimeout = 300; // sec
