@@ -86,8 +86,8 @@ namespace DradeVik.Tplus.Server
 				if (_abort) return 0;
 				// UpdateDB returns -1 - n when the timezone's range ends before today, so a
 				// negative count is turned back into a positive one. For example, -4 (three
-				// changes) adds 5 here, so even zero changes still counts as 2.
-				retValue += (countChanges >= 0 ? countChanges : 1 - countChanges);
+				// changes) adds 3 here, and -1 (zero changes) adds nothing.
+				retValue += (countChanges >= 0 ? countChanges : -1 - countChanges);
 			}
 			return retValue;
 		}
@@ -672,7 +672,7 @@ namespace DradeVik.Tplus.Server
 			row.Saldo = lastRow.Saldo;
 			row.Saldo_standby = lastRow.Saldo_standby;
 			row.Saldo_vacation = lastRow.Saldo_vacation;
-			row.Saldo_law = lastRow.Saldo_standby_law;
+			row.Saldo_law = lastRow.Saldo_law;
 			row.Saldo_standby_law = lastRow.Saldo_standby_law;
 			row.Allow_week_law = lastRow.Allow_week_law;
 			row.Allow_standby_week_law = lastRow.Allow_standby_week_law;
@@ -948,7 +948,7 @@ namespace DradeVik.Tplus.Server
 									lastRow.Saldo - endRowOld.Saldo,
 									lastRow.Saldo_standby - endRowOld.Saldo_standby,
 									lastRow.Saldo_vacation - endRowOld.Saldo_vacation,
-									lastRow.Saldo_law - endRowOld.Saldo_standby_law,
+									lastRow.Saldo_law - endRowOld.Saldo_law,
 									lastRow.Saldo_standby_law - endRowOld.Saldo_standby_law,
 									lastRow.Allow_week_law - endRowOld.Allow_week_law,
 									lastRow.Allow_standby_week_law - endRowOld.Allow_standby_week_law,
@@ -1424,7 +1424,7 @@ namespace DradeVik.Tplus.Server
 
 		private int DeleteFromTo(long ix_driver, DateTime from, DateTime upto, int timezone, System.Data.SqlClient.SqlTransaction tran)
 		{
-			if (from >= upto) return 0;
+			if (from > upto) return 0;
 			using (SqlCommand cmd = new SqlCommand(@"
 				delete from a
                 from t_driver_day_activities a
