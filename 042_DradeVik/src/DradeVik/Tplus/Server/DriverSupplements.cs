@@ -433,7 +433,7 @@ namespace DradeVik.Tplus.Server {
 		public override string ToString() {
 			try {
 				// For a value with no enum name GetName returns null rather than throwing.
-				return System.Enum.GetName(typeof(EventSubtypes), val);
+				return System.Enum.GetName(typeof(EventSubtypes), val) ?? val.ToString("X");
 			} catch(System.Exception) { 
 				return val.ToString("X");
 			}
