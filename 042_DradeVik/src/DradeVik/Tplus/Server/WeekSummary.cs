@@ -165,11 +165,16 @@ namespace DradeVik.Tplus.Server
             {
                 header = String.Format(@"
 					delete from t_driver_week_activities
-					 where driverid = {0} and timezone = {1} and wk1970 >= DATEDIFF(d,'19700105',N'{2}')/7;
-				", driverid, timezone, updateFrom.ToString("yyyyMMdd"));
+					 where driverid = {0} and timezone = {1} and wk1970 >= DATEDIFF(d,'19700105',N'{2}')/7 and wk1970 <= DATEDIFF(d,'19700105',N'{3}')/7;
+				", driverid, timezone, updateFrom.ToString("yyyyMMdd"), to.ToString("yyyyMMdd"));
                 // Makes to inclusive for the exclusive day_date bound; a to in the year of
                 // DateTime.MaxValue is left as is, so AddDays cannot overflow.
                 to = to.Year == DateTime.MaxValue.Year ? to : to.AddDays(1);
+                // Extends the bound to the end of the week of to, so the whole deleted week is rebuilt.
+                while (to.DayOfWeek != DayOfWeek.Monday && to.Year != DateTime.MaxValue.Year)
+                {
+                    to = to.AddDays(1);
+                }
 
 
                 condition = String.Format(@"
