@@ -23,12 +23,11 @@
  		internal int ShortPause { get { return Duration - Work - Pause;} }
  
  		/// <summary>
- 		/// On an empty list _source stays null and From/To stay 0, so the Extend and Shrink methods
- 		/// would then throw on the foreach.
+ 		/// On an empty list From/To stay 0, so the Extend and Shrink methods find nothing to add.
  		/// </summary>
  		internal ActivitySpan(List<Activity> source ) {
+ 			_source = source;
  			if(source.Count > 0) {
- 				_source = source;
  				Activity a = source[0];
  				From = a.From;
  				To = From;
@@ -86,6 +85,7 @@
                   if (a.IsPause)
                   {
                       Pause += diff;
+                      To += diff;
                       minPause -= diff;
                   }
                   else if (a.IsWork) {
@@ -100,7 +100,7 @@
                   }
              }
              // If the list ends short, the pause still missing is added to the converted work.
-             return delta + minPause;
+             return minPause > 0 ? delta + minPause : delta;
            
  
          }
