@@ -290,8 +290,7 @@ namespace DradeVik.Tplus.Tima
                         && ActionFlags.HasActivity(row.Activity, _rouleData.Action)
                         )
                     {
-                        // A gap longer than Mt_limit counts in full, not only the part above the
-                        // limit.
+                        // Only the part of a gap above Mt_limit counts.
                         if (row.Mt_from - to > _rouleData.Mt_limit)
                         {
                             if (from > to)
@@ -299,7 +298,7 @@ namespace DradeVik.Tplus.Tima
                                 from = to;
                             }
                             delt = row.Mt_from;
-                            min += row.Mt_from - to;
+                            min += row.Mt_from - to - _rouleData.Mt_limit;
                         }
                         // The matching entry closes any open pause.
                         to = 1440;
@@ -958,9 +957,9 @@ namespace DradeVik.Tplus.Tima
                     _dr.Row.S_rule_ctr_2 += 1;
                     if (_dr.LastRow.S_rule_ctr_0 > 0 && _dr.LastRow.S_rule_ctr_2 > maxSupplement)
                     {
-                        _dr.LastRow.Rule_ctr_3 += pass * (int)(_rouleData.Actionmultiplier * 100);
-                        _dr.LastRow.S_rule_ctr_3 += pass * (int)(_rouleData.Actionmultiplier * 100);
-                        _dr.Row.S_rule_ctr_3 += pass * (int)(_rouleData.Actionmultiplier * 100);
+                        _dr.LastRow.Rule_ctr_3 += pass * (int)Math.Round(_rouleData.Actionmultiplier * 100);
+                        _dr.LastRow.S_rule_ctr_3 += pass * (int)Math.Round(_rouleData.Actionmultiplier * 100);
+                        _dr.Row.S_rule_ctr_3 += pass * (int)Math.Round(_rouleData.Actionmultiplier * 100);
                     }
                     else if (_dr.LastRow.S_rule_ctr_0 > 0)
                     {
@@ -1029,8 +1028,8 @@ namespace DradeVik.Tplus.Tima
                     _dr.Row.S_rule_ctr_2 += 1;
                     if (_dr.Row.S_rule_ctr_0 > 0 && _dr.Row.S_rule_ctr_2 > maxSupplement)
                     {
-                        _dr.Row.Rule_ctr_3 += pass * (int)(_rouleData.Actionmultiplier * 100);
-                        _dr.Row.S_rule_ctr_3 += pass * (int)(_rouleData.Actionmultiplier * 100);
+                        _dr.Row.Rule_ctr_3 += pass * (int)Math.Round(_rouleData.Actionmultiplier * 100);
+                        _dr.Row.S_rule_ctr_3 += pass * (int)Math.Round(_rouleData.Actionmultiplier * 100);
                     }
                     else if (_dr.Row.S_rule_ctr_0 > 0)
                     {
@@ -1170,7 +1169,7 @@ namespace DradeVik.Tplus.Tima
         {
             if (AnyRouleFlag(ActionMap.Alert))
             {
-                if (ActionFlags.AnyFlagSet(move, ActionMap.MoveToYesterday))
+                if (ActionFlags.AnyFlagSet(move, ActionMap.MoveToYesterday) && !_yesterdayRowReadOnly)
                 {
                     // Shifting by one day keeps the times on the axis of the row that receives the
                     // message.
@@ -1305,21 +1304,21 @@ namespace DradeVik.Tplus.Tima
                     // Reverses the TimaCorrection that AddAction recorded for deductions.
                     _supplementTime.TimaCorrection -= value;
                 }
-                row.Timaroule -= value;
-                if (AnyRouleFlag(ActionMap.ApplyToTimaRouleWeek))
-                {
-                    row.Timarouleweek -= value;
-                }
                 if (!onlySaldoValues)
                 {
-                    row.S_timaroule -= value;
-                    row.Saldo -= value;
-                    row.Saldo_standby -= value;
+                    row.Timaroule -= value;
                     if (AnyRouleFlag(ActionMap.ApplyToTimaRouleWeek))
                     {
-
-                        row.S_timarouleweek -= value;
+                        row.Timarouleweek -= value;
                     }
+                }
+                row.S_timaroule -= value;
+                row.Saldo -= value;
+                row.Saldo_standby -= value;
+                if (AnyRouleFlag(ActionMap.ApplyToTimaRouleWeek))
+                {
+
+                    row.S_timarouleweek -= value;
                 }
             }
         }
@@ -1395,7 +1394,7 @@ namespace DradeVik.Tplus.Tima
                 // Saldo.
                 if (AnyRouleFlag(ActionMap.ApplyToSaldo) && !AnyRouleFlag(ActionMap.ApplyToTimaRoule))
                 {
-                    result = Math.Max(val, sal);
+                    result = sal;
                     row.Saldo += result;
                 }
                 if (AnyRouleFlag(ActionMap.ApplyToSaldoStandby))
