@@ -42,7 +42,7 @@ namespace DradeVik.Tplus.Utils
                 string actualLine = "";
                 foreach (string word in words)
                 {
-                    if ((actualLine + word).Length > maxCharacters)
+                    if (actualLine.Length > 0 && (actualLine + word).Length > maxCharacters)
                     {
                         lines.Add(actualLine.Trim());
                         actualLine = "";
