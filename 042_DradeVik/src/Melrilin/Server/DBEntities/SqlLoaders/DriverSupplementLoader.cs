@@ -247,7 +247,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                     select Id from @generated_key;
                     ";
 
-            bool result = true;
+            bool result = false;
 
             using (var sqlc = new SqlCommand(query, conn, tran))
             {
@@ -356,7 +356,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
             var values = String.Join(",", ids.ConvertAll<string>(s => s.ToString()).ToArray());
             // The ids are written straight into the IN list. Each one comes from an int, so only
             // numbers and commas reach the SQL.
-            string condition = "  where id IN (" + values + ");";
+            string condition = ids.Count > 0 ? "  where id IN (" + values + ");" : null;
             return Delete(conn, tran, condition);
         }
 
