@@ -315,7 +315,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                 " WHERE id = " + id.ToString(), conn))
             {
                 // The result is null if no row has this id.
-                return (string)cmd.ExecuteScalar();
+                return cmd.ExecuteScalar() as string;
             }
         }
 
