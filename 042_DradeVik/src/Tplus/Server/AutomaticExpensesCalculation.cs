@@ -222,6 +222,7 @@ namespace Tplus.Server
                 {
                     trans.Rollback();
                 }
+                throw;
             }
         }
 
@@ -327,13 +328,14 @@ namespace Tplus.Server
                         if (!rule.NoExpenseIfPauseBetween || maxTimaPauseMinutes < rule.NoExpenseIfPauseTimeMinimumMinutes)
                         {
                             CreateSupplements(list, driverId, activityTotalTime, pauseTotalTimeMinutes, rule, supplementBaseType, expenseDayDate, driverSupplements,
-                                                shiftValidationDateToCompare, isShiftOvernight, ref driverSupplementIndex);
+                                                shiftValidationDateToCompare, creating240Expense, ref driverSupplementIndex);
                         }
 
                         shiftValidationDateToCompare = driverShift.StartDay;
                         expenseDayDate = currentDayDateShift;
                         activityTotalTime = TimeSpan.Zero;
                         pauseTotalTimeMinutes = 0;
+                        maxTimaPauseMinutes = 0;
                     }
 
                     // Tariffs are walked newest first, so a shift after ValidTo belongs to a newer
@@ -441,12 +443,12 @@ namespace Tplus.Server
                         int timeToMinutesActivity = (rangeIsOvernight && !isEndDay)
                             ? DAY_IN_MINUTES : rangeToMinutes;
 
-                        // An activity counts if either end falls inside the window; one that
-                        // starts before the window and ends after it, covering both ends, is not
-                        // counted.
+                        // An activity counts if either end falls inside the window, or if it
+                        // starts before the window and ends after it, covering both ends.
                         if (
                                (timeFromMinutesActivity <= dayActivity.Mt_from && timeToMinutesActivity >= dayActivity.Mt_from)
                             || (timeFromMinutesActivity <= dayActivity.Mt_to && timeToMinutesActivity >= dayActivity.Mt_to)
+                            || (dayActivity.Mt_from <= timeFromMinutesActivity && dayActivity.Mt_to >= timeToMinutesActivity)
                             )
                         {
                             int durationMinutes = CalcDurationMinutes(timeFromMinutesActivity, timeToMinutesActivity, dayActivity.Mt_from, dayActivity.Mt_to);
@@ -631,7 +633,8 @@ namespace Tplus.Server
                 }
                 else if (
                            ((rangeToMinutes > rule.PeriodTimeFromMinutes) && (rangeToMinutes <= rule.PeriodTimeToMinutes))
-                        || ((activity.Mt_from >= rule.PeriodTimeFromMinutes) && (rangeFromMinutes < rule.PeriodTimeToMinutes)))
+                        || ((activity.Mt_from >= rule.PeriodTimeFromMinutes) && (rangeFromMinutes < rule.PeriodTimeToMinutes))
+                        || ((rangeFromMinutes <= rule.PeriodTimeFromMinutes) && (rangeToMinutes >= rule.PeriodTimeToMinutes)))
                 {
                     rangeFromMinutes = rangeFromMinutes > rule.PeriodTimeFromMinutes ? rangeFromMinutes : rule.PeriodTimeFromMinutes;
 
@@ -686,10 +689,8 @@ namespace Tplus.Server
                     activityTotalTime = TimeSpan.Zero;
                 }
 
-                currentDay = shift.StartDay;
-
-                if (currentDay < dateStartCalculation
-                    || currentDay < ruleInfo.ValidFrom
+                if (shift.StartDay < dateStartCalculation
+                    || shift.StartDay < ruleInfo.ValidFrom
                     || shift.IsRest
                     )
                 {
@@ -714,10 +715,11 @@ namespace Tplus.Server
 
                 bool isShiftOvernight = shift.EndDay > shift.StartDay;
 
-                if (currentDay > ruleInfo.ValidTo || (dateEndCalculation.HasValue && currentDay > dateEndCalculation.Value))
+                if (shift.StartDay > ruleInfo.ValidTo || (dateEndCalculation.HasValue && shift.StartDay > dateEndCalculation.Value))
                 {
                     break;
                 }
+                currentDay = shift.StartDay;
 
                 // currentDay, currentActivityIndex and the totals are passed by ref so one day's
                 // gathering can continue across several shifts of that day.
@@ -1128,12 +1130,12 @@ namespace Tplus.Server
                         totalAbsenceTimeMinutes += dayTotalMinutes;
                     }
 
-                    // The same startDay is asked for both days, so the shared index decides what
-                    // the second call returns.
+                    // The end day is the day after startDay and is asked for after it, so the
+                    // shared index only moves forward.
                     if (isOvernight)
                     {
                         // see how many minutes of this absence we have on the end day and add these
-                        if (driverSupplements.TotalSupplementTimeOnDay(startDay, new List<int> { condition.SupplementBaseTypesId.Value }, ref driverSupplementIndex, out dayTotalMinutes))
+                        if (driverSupplements.TotalSupplementTimeOnDay(startDay.AddDays(1), new List<int> { condition.SupplementBaseTypesId.Value }, ref driverSupplementIndex, out dayTotalMinutes))
                         {
                             totalAbsenceTimeMinutes += dayTotalMinutes;
                         }
