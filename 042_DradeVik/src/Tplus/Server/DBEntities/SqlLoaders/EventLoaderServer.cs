@@ -122,7 +122,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
 
                 " + cond + @" AND (s.to_stamp IS NULL
                     OR d.inh_stamp > s.to_stamp
-                    OR EXISTS (SELECT * FROM " + schema + @"t_events e INNER JOIN t_actuators_ids a ON e.actuator_id = a.id WHERE a.actuator = d.ix_driver
+                    OR EXISTS (SELECT * FROM " + schema + @"t_events e INNER JOIN " + schema + @"t_actuators_ids a ON e.actuator_id = a.id WHERE a.actuator = d.ix_driver
                                 AND e.etype NOT IN (" + EXCLUDEEVENTTYPES + @") AND e.esubtype IN (" + AFFECTINGEVENTS + @")
                                 AND e.stamp > s.to_stamp)
                     --in the driver supplement, ignore system entries 
@@ -395,6 +395,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
 	                and not exists ((select 1 from t_events_base e2 where e2.esubtype = 0x0900 and e2.actuator_id = e.actuator_id and e2.edatetime > e.edatetime))
 	                and actuator_id in (select a.id from t_actuators_ids a where a.actuator = @driverid)
 	                and edatetime >= @from and edatetime < @to
+	                order by e.edatetime desc
 			";
 
             // MaxValue together with distance 0 means no open partial distance was found.
@@ -541,8 +542,8 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                         // corrected time.
                         eventTime = EventBase.GetCorrectedTimeForActivityEvent(sub, eventTime);
 
-                        // The non-shift ordering puts a deleted stamp ahead of other events at the
-                        // same time. The deleted-stamp time is remembered so the matching stamp
+                        // Both orderings put a deleted stamp ahead of other events at the same
+                        // time. The deleted-stamp time is remembered so the matching stamp
                         // that follows is skipped. Only the most recent deleted time is kept, so a
                         // stamp matches only if no other deleted stamp came between them.
                         if (sub == EventSubtypes.TimaDeletedStamp)
@@ -676,7 +677,8 @@ namespace Tplus.Server.DBEntities.SqlLoaders
             if (forShift == true)
             {
                 // The shift ordering truncates these subtypes to the minute before comparing
-                // times. Within the same time, etype 2 rows sort first and etype 6 rows sort last.
+                // times. Within the same time, deleted stamps sort first, then etype 2 rows, and
+                // etype 6 rows sort last.
                 // The four manual subtypes share one sort key, 0x06ff, so they keep their order by
                 // reference instead of by subtype.
                 sqlSb.Append(@"
@@ -693,6 +695,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                                 ) then dateadd(second, -datepart(second,e.edatetime), e.edatetime) 
                             else e.edatetime
                             end                            
+                            , case e.esubtype when 0x7F02 then 0 else 1 end -- deleted stamp before other
                             , case e.etype when 2 --(ushort)EventTypes.Vehicle
                                 then 0 
                                 when 6 --(ushort)EventTypes.ManualCorrection 
