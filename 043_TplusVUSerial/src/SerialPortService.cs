@@ -12,6 +12,7 @@ namespace Tplus.VUSerial
         private static ManagementEventWatcher _arrival;
         private static ManagementEventWatcher _removal;
         private static event EventHandler<PortsChangedArgs> PortsChanged;
+        private static readonly object _portsLock = new object();
 
         /// <summary>
         /// Gets the current available serial ports on the computer.
@@ -58,12 +59,12 @@ namespace Tplus.VUSerial
         /// </summary>
         internal static void CleanUp()
         {
-            // If MonitorDeviceChanges hit a ManagementException, the watchers may be null or never
-            // started, and this throws.
-            _arrival.Stop();
-            _removal.Stop();
-            _arrival.Dispose();
-            _removal.Dispose();
+            // If MonitorDeviceChanges hit a ManagementException, the watchers may be null, so they
+            // are skipped.
+            _arrival?.Stop();
+            _removal?.Stop();
+            _arrival?.Dispose();
+            _removal?.Dispose();
         }
 
         static void MonitorDeviceChanges()
@@ -91,6 +92,11 @@ namespace Tplus.VUSerial
             }
             catch (ManagementException)
             {
+                _arrival?.Dispose();
+                _removal?.Dispose();
+                _arrival = null;
+                _removal = null;
+                throw;
             }
         }
 
@@ -98,7 +104,7 @@ namespace Tplus.VUSerial
         {
             // Arrival and removal events can arrive on different threads, so the
             // compare-and-replace of the snapshot is serialised.
-            lock (_serialPorts)
+            lock (_portsLock)
             {
                 var currentSerialPorts = GetPorts();
                 string relatedPort = null;
@@ -106,6 +112,7 @@ namespace Tplus.VUSerial
                 // A change that leaves the port count equal, such as a non-serial device, raises
                 // no event.
                 if (_serialPorts.Count == currentSerialPorts.Count) return;
+                eventType = currentSerialPorts.Count < _serialPorts.Count ? EventType.Removal : EventType.Insertion;
 
                 if (eventType == EventType.Removal)
                 {
