@@ -70,7 +70,10 @@ namespace Tplus.VUSerial
         public bool Close()
         {
             if (!Link.Disconnect())
+            {
+                Link.Abort();
                 return false;
+            }
             return Link.Close();
         }
 
