@@ -347,6 +347,8 @@ namespace Tplus.VUSerial
             {
                 // The link always opens at 9600 baud, even just after a higher rate was
                 // negotiated, since the unit needs a new handshake.
+                if (Com != null && Com.IsOpen)
+                    Com.Close();
                 Com = new SerialPort(port, BAUDRATE, PARITY, DATA_BITS, STOPP_BITS);
                 Com.WriteTimeout = T3MAX;
                 Com.ReadTimeout = pendingReadTimeout;
@@ -366,10 +368,12 @@ namespace Tplus.VUSerial
         internal bool Connect()
         {
             // Return success, if already connected
-            if (IsPortOpen)
+            if (IsPortOpen && status == VULinkStatus.Connected)
                 return true;
 
-            // Open serial port
+            // Open serial port; a port left open without a session is opened again at 9600 baud.
+            if (status == VULinkStatus.Open)
+                Com.Close();
             if (!Open())
                 return false;
 
@@ -378,7 +382,11 @@ namespace Tplus.VUSerial
             var response = SendRawCommand(StartComPacket);
             // The positive StartCommunication response must carry key bytes 0xEA 0x8F.
             if (!VerifyHeader(response, Sid.PositiveResponseStartCommunication, out _, 0xEA, 0x8F))
+            {
+                if (status == VULinkStatus.Connected)
+                    setStatus(VULinkStatus.Open);
                 return false;
+            }
 
             // Baud-rate negotiation happens before the diagnostic session, and a failed
             // negotiation leaves the link at 9600.
@@ -387,7 +395,11 @@ namespace Tplus.VUSerial
             // Port access negotiation 2 - diagnostic session
             response = SendUnconnectedCommandWithData(Sid.StartDiagnosticSessionRequest, 0x81);
             if (!VerifyHeader(response, Sid.PositiveResponseStartDiagnostic, out _, 0x81))
+            {
+                if (status == VULinkStatus.Connected)
+                    setStatus(VULinkStatus.Open);
                 return false;
+            }
 
             // Link setup finished successfully.
             setStatus(VULinkStatus.Connected);
@@ -609,6 +621,7 @@ namespace Tplus.VUSerial
                 catch (Exception ex2)
                 {
                     setError(LinkError.SerialPortError, ex2.Message);
+                    setStatus(VULinkStatus.Closed);
                     return null;
                 }
 
