@@ -518,6 +518,11 @@ namespace DradeVik.TPlus.Wrapper.Dss
                     return -1;
                 }
 
+                if ((driver.DriverId <= 0 || entity.Groupid != driver.GroupId) && !GroupItemSet.CanAccess(userId, driver.GroupId, giCon))
+                {
+                    return -1;
+                }
+
                 var duplicate = DriverItemSet.FindDuplicatePersonalId(entity, giCon);
                 if (duplicate != null && duplicate.Rows.Count > 0)
                 {
@@ -662,6 +667,10 @@ namespace DradeVik.TPlus.Wrapper.Dss
             using (SqlConnection con = store.GetSqlConnection())
             {
                 if (!DriverItemSet.CanAccess(userId, entity.IxDriver, con))
+                {
+                    return -1;
+                }
+                if (!GroupItemSet.CanAccess(userId, newGroupId, con))
                 {
                     return -1;
                 }
@@ -964,6 +973,11 @@ namespace DradeVik.TPlus.Wrapper.Dss
                 {
                     return -1;
                 }
+
+                if ((vehicle.VehicleId <= 0 || entity.Groupid != vehicle.GroupId) && !GroupItemSet.CanAccess(userId, vehicle.GroupId, con))
+                {
+                    return -1;
+                }
             }
 
             if (vehicle.VehicleId < 0)
@@ -983,7 +997,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
                 entity.IdentificationNumber = vehicle.ChassisId.Trim();
                 if (entity.EventSource.Name.Length == 0) entity.EventSource.Name = EventSourceIdentificationUtils.IdToText(EventSourceIdentificationUtils.IdToText(entity.RegistrationNumber, true), store.DbCodepage);
             }
-            entity.Labelling = vehicle.Label.Trim();
+            entity.Labelling = string.IsNullOrWhiteSpace(vehicle.Label) ? "" : vehicle.Label.Trim();
             entity.FleetNumber = string.IsNullOrWhiteSpace(vehicle.FleetId) ? "" : vehicle.FleetId.Trim();
             entity.VehicleType = (VehicleTypes)(ushort)vehicle.VehicleType;
 
@@ -1116,6 +1130,10 @@ namespace DradeVik.TPlus.Wrapper.Dss
             using (SqlConnection con = store.GetSqlConnection())
             {
                 if (!VehicleItemSet.CanAccess(entity.IxVehicle, userId, con))
+                {
+                    return -1;
+                }
+                if (!GroupItemSet.CanAccess(userId, newGroupId, con))
                 {
                     return -1;
                 }
