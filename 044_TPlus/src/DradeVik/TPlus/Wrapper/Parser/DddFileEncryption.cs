@@ -42,7 +42,7 @@ namespace DradeVik.TPlus.Wrapper.Parser
                 }   
                 
                 correctionEvents = null;
-                return memStream.GetBuffer();
+                return memStream.ToArray();
             }
         }
 
