@@ -201,10 +201,10 @@ namespace DradeVik.TPlus.Wrapper.Parser
                     var referenceId = unparsedReferenceList[i];
 
                     OnStep?.Invoke(TextResources.GetText(1853, "Datensatz {0} ({1} von {2}) wird verarbeitet", referenceId, i+1, unparsedReferenceList.Count), string.Empty);
-                    // Loads the reference including its raw data bytes, which are reparsed below.
-                    var reference = loader.GetById(referenceId, true);
                     try
                     {
+                        // Loads the reference including its raw data bytes, which are reparsed below.
+                        var reference = loader.GetById(referenceId, true);
                         if (reference.Data is null || reference.Data.Length == 0)
                             throw new ApplicationException(TextResources.GetText(2405, "Referenz enthält keine Daten"));
 
@@ -282,7 +282,7 @@ namespace DradeVik.TPlus.Wrapper.Parser
             var collectionDateTime = DTCOScanner.ParseFileCollectionDate(new FileInfo(fileInformation.FilePath));
             ParseDataAndCheckErrors(content, collectionDateTime, fileInformation, parserSettings);
 
-            if(correctionEvents != null)
+            if(correctionEvents != null && fileInformation.ScanData != null)
             {
                 fileInformation.ScanData.CorrectionEvents = correctionEvents;
 
