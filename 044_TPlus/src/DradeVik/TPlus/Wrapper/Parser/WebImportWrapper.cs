@@ -406,9 +406,8 @@ namespace DradeVik.TPlus.Wrapper.Parser
                 VALUES (getdate(), @comment, @VarBinary, @intRetries, @type)", sqlConnection))
                 {
                     command.Parameters.Add("@VarBinary", SqlDbType.VarBinary, int.MaxValue);
-                    // GetBuffer returns the whole internal buffer, which may be longer than the
-                    // serialized data; the reader must tolerate trailing zero bytes.
-                    command.Parameters["@VarBinary"].Value = ms.GetBuffer();
+                    // ToArray returns only the serialized data, without unused buffer bytes.
+                    command.Parameters["@VarBinary"].Value = ms.ToArray();
 
                     command.Parameters.Add("@intRetries", SqlDbType.Int, int.MaxValue);
                     command.Parameters["@intRetries"].Value = retries;
@@ -500,17 +499,12 @@ namespace DradeVik.TPlus.Wrapper.Parser
         }
 
         /// <summary>
-        /// Returns the text between ";Initial Catalog=" and ";Integrated". The catalog must not
-        /// come first and must be followed by Integrated, or Substring gets bad bounds and throws.
+        /// Returns the initial catalog named in the connection string.
         /// </summary>
         private string GetDatabaseName(string connectionString)
         {
             if (!string.IsNullOrWhiteSpace(connectionString))
-                return connectionString.Substring(connectionString.IndexOf(";Initial Catalog=",
-                               StringComparison.InvariantCultureIgnoreCase) + ";Initial Catalog=".Length,
-                           connectionString.IndexOf(";Integrated", StringComparison.InvariantCultureIgnoreCase) -
-                           (connectionString.IndexOf(";Initial Catalog=", StringComparison.InvariantCultureIgnoreCase) +
-                            ";Initial Catalog=".Length));
+                return new SqlConnectionStringBuilder(connectionString).InitialCatalog;
             return string.Empty;
         }
     }
