@@ -140,7 +140,7 @@ namespace TPlus.Wrapper.Calendar
                     }
 
 					//Vehicle
-					var vehicleUsedByDriver = DriverItemSet.GetVehicleUsedByDriversPerDay(new List<long> { toolTipParams.DriverVehicle }, toolTipParams.OfDay.Date, toolTipParams.OfDay.Date.AbsoluteEnd().TruncateToMinute().AddSeconds(59).ToUniversalTime(), conn);
+					var vehicleUsedByDriver = DriverItemSet.GetVehicleUsedByDriversPerDay(new List<long> { toolTipParams.DriverVehicle }, toolTipParams.OfDay.Date.ToUniversalTime(), toolTipParams.OfDay.Date.AbsoluteEnd().TruncateToMinute().AddSeconds(59).ToUniversalTime(), conn);
 					if (vehicleUsedByDriver.Count > 0)
 					{
 						text.AppendLine(TextResources.GetText(8306, "Gefahrene Fahrzeuge") + ":");
