@@ -222,11 +222,9 @@ namespace TPlus.Wrapper.Calendar
                 toolTipText.Append("  " + remark + Environment.NewLine);
             });
 
-            // Drops only the last character of the text; after a note that is the trailing '\n' of
-            // the line break, and on platforms with a two-character line break the '\r' stays
-            // behind.
+            // Drops the trailing line break of the text, whatever its length on this platform.
             if (toolTipText.Length > 2)
-                toolTipText.Remove(toolTipText.Length - 1, 1);
+                toolTipText.Remove(toolTipText.Length - Environment.NewLine.Length, Environment.NewLine.Length);
             return toolTipText;
         }
 
