@@ -378,11 +378,11 @@ namespace TPlus.Wrapper.DayGraphics
 				{
 					// The card insertion record carries the odometer at insertion. When it is
 					// present, it takes precedence over the first field of Value. An unparsable
-					// value gives 0.
+					// value shows 0 and leaves no reading for the next withdrawal.
 					kmStandFirst = currentEv.VuCardIWRecord.VehicleOdometerValueAtInsertion;
 				}
 				else if(!long.TryParse(values[0], out kmStandFirst))
-					kmStandFirst = 0;
+					kmStandFirst = -1;
 				
 				string sourceName = currentEv.EventSourceName;
 				// The second field, when present and not empty, overrides the event source name.
@@ -394,7 +394,7 @@ namespace TPlus.Wrapper.DayGraphics
 								
 				retVal = string.Format("{0}: Km {1}",
 					sourceName,
-					kmStandFirst);
+					kmStandFirst == -1 ? 0 : kmStandFirst);
 				if(currentEv.VuCardIWRecord != null)
 					retVal += Environment.NewLine + 
 						TextResources.GetText(7712, "Vorheriges Fahrzeug: {0} Entnahme: {1}", 
