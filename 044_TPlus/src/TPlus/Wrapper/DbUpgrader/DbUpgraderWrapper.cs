@@ -314,6 +314,9 @@ DECLARE @dbDocumentsLogFile NVARCHAR(MAX) = RIGHT(@dbDocumentsLogFilePath,CHARIN
 DECLARE @sourceDataPath NVARCHAR(MAX) = REVERSE(RIGHT(REVERSE(@dbDataFilePath),LEN(REVERSE(@dbDataFilePath)) - CHARINDEX('\',REVERSE(@dbDataFilePath))))
 SET @sourceDataPath = REPLACE(@sourceDataPath, ':', '$')
 
+DECLARE @sourceLogPath NVARCHAR(MAX) = REVERSE(RIGHT(REVERSE(@dbLogFilePath),LEN(REVERSE(@dbLogFilePath)) - CHARINDEX('\',REVERSE(@dbLogFilePath))))
+SET @sourceLogPath = REPLACE(@sourceLogPath, ':', '$')
+
 DECLARE @instancedefaultdatapath NVARCHAR(MAX) = CAST(SERVERPROPERTY('instancedefaultdatapath') as nvarchar(max))
 DECLARE @instancedefaultlogpath NVARCHAR(MAX) = CAST(SERVERPROPERTY('instancedefaultlogpath') as nvarchar(max))
 SET @instancedefaultdatapath = REVERSE(RIGHT(REVERSE(@instancedefaultdatapath),LEN(REVERSE(@instancedefaultdatapath)) - CHARINDEX('\',REVERSE(@instancedefaultdatapath))))
@@ -329,11 +332,13 @@ RECONFIGURE;
 WAITFOR DELAY ''00:00:00.400''
 
 EXEC XP_CMDSHELL N''net use T: ""' + @sourceUnc + @sourceDataPath + '"" ' + @sourceUncCredentials + ''';
+EXEC XP_CMDSHELL N''net use U: ""' + @sourceUnc + @sourceLogPath + '"" ' + @sourceUncCredentials + ''';
 EXEC XP_CMDSHELL N''robocopy T:\ ""' +  @instancedefaultdatapath + '"" ""' + @dbDataFile + '"" /MOV'';
-EXEC XP_CMDSHELL N''robocopy T:\ ""' +  @instancedefaultlogpath + '"" ""' + @dbLogFile + '"" /MOV'';
+EXEC XP_CMDSHELL N''robocopy U:\ ""' +  @instancedefaultlogpath + '"" ""' + @dbLogFile + '"" /MOV'';
 EXEC XP_CMDSHELL N''robocopy T:\ ""' +  @instancedefaultdatapath + '"" ""' + @dbDocumentsDataFile + '"" /MOV'';
-EXEC XP_CMDSHELL N''robocopy T:\ ""' +  @instancedefaultlogpath + '"" ""' + @dbDocumentsLogFile + '"" /MOV'';
+EXEC XP_CMDSHELL N''robocopy U:\ ""' +  @instancedefaultlogpath + '"" ""' + @dbDocumentsLogFile + '"" /MOV'';
 EXEC XP_CMDSHELL N''net use T: /delete'';
+EXEC XP_CMDSHELL N''net use U: /delete'';
 WAITFOR DELAY ''00:00:00.400''
 
 EXEC sp_configure ''xp_cmdshell'', 0;
