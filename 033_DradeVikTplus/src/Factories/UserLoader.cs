@@ -455,9 +455,9 @@ namespace DradeVik.Tplus.Factories
 
         /// <summary>
         /// Deletes settings, then group links, then the user, in one transaction; if the group
-        /// link or user step removes no rows, nothing is committed.
+        /// link or user step removes no rows, nothing is committed and false is returned.
         /// </summary>
-        public  void DeleteUserWithSettings(User user)
+        public  bool DeleteUserWithSettings(User user)
         {
             using (var wrapper = new SqlConnectionWrapper(this.ConnectionString, IsolationLevel.ReadCommitted))
             {
@@ -488,6 +488,7 @@ namespace DradeVik.Tplus.Factories
                 {
                     wrapper.CommitAndClose();
                 }
+                return rowsAffected;
             }
 
         }

@@ -67,10 +67,8 @@ namespace TPlus.Wrapper.Dss
                 return false;
             }
 
-            // The outcome of the delete is not checked; true only means the login existed.
-            _userLoader.DeleteUserWithSettings(user);
-
-            return true;
+            // The result reports whether the delete itself succeeded.
+            return _userLoader.DeleteUserWithSettings(user);
         }
 
 
