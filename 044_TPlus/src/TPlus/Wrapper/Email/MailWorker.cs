@@ -117,14 +117,15 @@ namespace TPlus.Wrapper.Email
             // attachments than were requested.
             if(filePathAttachmentList != null)
             {
+                try
+                {
                 foreach (var filePath in filePathAttachmentList)
                 {
                     if(File.Exists(filePath))
                     {
-                        string ext = Path.GetExtension(filePath);
-                        // The media type is "binary" and the subtype is the extension including
-                        // its dot, for example ".pdf".
-                        var attachment = new MimePart("binary", ext)
+                        // The media type is derived from the file extension, for example
+                        // "application/pdf" for ".pdf".
+                        var attachment = new MimePart(ContentType.Parse(MimeTypes.GetMimeType(filePath)))
                         {
                             Content = new MimeContent(File.OpenRead(filePath)),
                             ContentDisposition = new ContentDisposition(ContentDisposition.Attachment),
@@ -144,6 +145,13 @@ namespace TPlus.Wrapper.Email
                         multipart.Add(attachment);
 
                     }
+                }
+                }
+                catch
+                {
+                    foreach (var part in multipart)
+                        (part as MimePart)?.Content?.Stream?.Dispose();
+                    throw;
                 }
             }
 
@@ -216,7 +224,7 @@ namespace TPlus.Wrapper.Email
             mailMSG.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpauthenticate", (int) sender.MailCredentials.AuthenticationType);
             mailMSG.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpserver", sender.MailCredentials.SMTPHost);
             mailMSG.Fields.Add("http://schemas.microsoft.com/cdo/configuration/smtpserverport", sender.MailCredentials.SMTPPort);  // Port of the SMTP server
-            mailMSG.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", sender.EmailAddress.ToString()); //Username to login E-Mail
+            mailMSG.Fields.Add("http://schemas.microsoft.com/cdo/configuration/sendusername", sender.MailCredentials.UserName); //Username to login E-Mail
             if (sender.MailCredentials.AuthenticationType != MailCredential.SMTPAuthenticationType.None)
             {
                 CryptIO cryptdecrypter = new CryptIO("CRYPT_KEY_PLACEHOLDER");
