@@ -97,9 +97,8 @@ namespace TPlus.Wrapper.Export
                         if (eventDateTime < shift.ShiftStart) continue;
                         if (eventDateTime > actualShiftEnd)
                         {
-                            // Steps back so the next shift starts at this event, which lies past
-                            // the current shift.
-                            j--;
+                            // Leaves the cursor on this event, so the next shift starts at it,
+                            // since it lies past the current shift.
                             break;
                         }
 
@@ -141,8 +140,13 @@ namespace TPlus.Wrapper.Export
                     }
 
                     // After running past the last event the cursor is clamped, so the closing
-                    // period ends at the last event. This reads events[-1] when the collection is
-                    // empty.
+                    // period ends at the last event. An empty collection leaves no period to
+                    // close.
+                    if (events.Count == 0)
+                    {
+                        continue;
+                    }
+
                     if (j >= events.Count)
                     {
                         j = events.Count - 1;
