@@ -32,11 +32,16 @@ namespace TPlus.Wrapper.Export
         {
             var result = new List<ExportFile>();
 
+            if (!ixReferences.Any())
+            {
+                return result;
+            }
+
             using (SqlConnection conn = _dss.GetSqlConnection())
             {
                 string filter = " t_references.[data] IS NOT NULL AND datalength(t_references.[data]) > 0 ";
                 // Reference ids are joined straight into the SQL IN list. An empty sequence
-                // produces "IN ()".
+                // returns no files before this point.
                 filter += " AND t_references.[ix_reference] IN (" + string.Join(", ", ixReferences.Select(r => $"{r}")) + ") " + Environment.NewLine;
 
                 Scanner reader = new Scanner();
@@ -115,8 +120,8 @@ namespace TPlus.Wrapper.Export
         }
 
         /// <summary>
-        /// The ZipFile is returned from inside a using block, so it is already disposed when the
-        /// caller gets it.
+        /// The returned ZipFile is not disposed here; the caller owns it and disposes it after
+        /// use.
         /// </summary>
         public Tuple<ZipFile, List<ExportFile>> GetReferenceZip(IEnumerable<long> ixReferences, bool limitVehicleData, bool withoutSpeedControl, DateTime startDate, DateTime endDate, bool createSubfolders, CountrySpec countrySpec)
         {
@@ -125,7 +130,7 @@ namespace TPlus.Wrapper.Export
 
             var folders = results.Select(x => x.FileFolder).Distinct().ToList();
 
-            using (ZipFile zipFile = new ZipFile())
+            ZipFile zipFile = new ZipFile();
             {
                 zipFile.CompressionLevel = CompressionLevel.BestCompression;
                 zipFile.AlternateEncoding = Encoding.UTF8;
