@@ -60,7 +60,7 @@ namespace TPlus.Wrapper.Infringement
             foreach (var infr in list) {
 
                 //Einmalige Infringements ausschließen, damit diese nicht von GP_MSI/MI/SI extra gezählt werden!!!
-                if (infr.Start < fromDate || infr.Start > toDate || infr.Type == InfringementType.IT_SegmentOfBreakPeriod) {
+                if (infr.Start < fromDate || infr.Start >= toDate || infr.Type == InfringementType.IT_SegmentOfBreakPeriod) {
                     continue;
                 }
 
@@ -115,8 +115,8 @@ namespace TPlus.Wrapper.Infringement
 
             List<VehicleUsage> nbOfUsedVehicles;
             using (SqlConnection sqlConn = new SqlConnectionWrapper(properties.ConnectionString, System.Data.IsolationLevel.Unspecified).Connection) {
-                // The end bound is pushed to the last second of toDate's minute.
-                nbOfUsedVehicles = DriverItemSet.GetNbOfUsedVehiclesbyDriversGroup(driverIds, fromDate.Date.ToUniversalTime(), toDate.AbsoluteEnd().TruncateToMinute().AddSeconds(59).ToUniversalTime(), sqlConn);
+                // The end bound is one second before toDate's midnight, matching the reported period end.
+                nbOfUsedVehicles = DriverItemSet.GetNbOfUsedVehiclesbyDriversGroup(driverIds, fromDate.Date.ToUniversalTime(), toDate.Date.AddSeconds(-1).ToUniversalTime(), sqlConn);
             }
 
             Int64 nbOfVehicles = nbOfUsedVehicles.Count();
