@@ -35,6 +35,7 @@ namespace TPlus.Wrapper.Infringement
         private static long _languageId = -1;
         private static string _adviseText1;
         private static string _adviseText2;
+        private static readonly object _driverLoadLock = new object();
         private readonly string _appLang = TextResources.CurrentLangCode;
         private readonly CommonProperties _properties;
         private LawSettings _lastLawSettings;
@@ -175,8 +176,11 @@ namespace TPlus.Wrapper.Infringement
                         DriverHeaderValues headerValues = DriverItemSet.LoadHeader(dss, driverId,  _properties.GSettings.MilogObj);
                         LawSettings lawSettings = new LawSettings(_properties.GSettings, headerValues.Law);
 
-                        LoadDriverDayInfringements(dss, infringements, driverId, fromDay, toDay, isUseDriverLang, blindOut,
-                            headerValues, lawSettings, filterOutDummyInfringements, addSeverityAndPrognosisLines, false, showUtc, timeZoneInfoId, infoHandler, includeDriverNotes, infringementAdvisingReportSettings);
+                        lock (_driverLoadLock)
+                        {
+                            LoadDriverDayInfringements(dss, infringements, driverId, fromDay, toDay, isUseDriverLang, blindOut,
+                                headerValues, lawSettings, filterOutDummyInfringements, addSeverityAndPrognosisLines, false, showUtc, timeZoneInfoId, infoHandler, includeDriverNotes, infringementAdvisingReportSettings);
+                        }
 
                         for (int j = 0; j < infringements.Count; j++)
                         {
@@ -252,8 +256,8 @@ namespace TPlus.Wrapper.Infringement
             toDay = headerValues.LimitToDayToEmployed(toDay).Date;
 
             // The advise texts are kept in static fields that all instances and parallel tasks
-            // share. Concurrent drivers with different languages can therefore overwrite each
-            // other's texts.
+            // share. The concurrent branch of LoadInfringements therefore loads one driver at a
+            // time.
             SetAdviseTexts((int)headerValues.LanguageId, infringementAdvisingReportSettings);
             if (checkForCalculation)
             {
@@ -393,7 +397,7 @@ namespace TPlus.Wrapper.Infringement
                     "und dass er/sie belehrt und aufgefordert wurde, zukünftig die gesetzlichen Lenk- und Ruhezeiten sowie die Bestimmungen des Arbeitszeitgesetzes einzuhalten.");
 
                 // validate if Language is found in infringementAdvisingReportSettings
-                if (infringementAdvisingReportSettings?.Text1Lang.ContainsKey(languageId) == true)
+                if (infringementAdvisingReportSettings?.Text1Lang?.ContainsKey(languageId) == true)
                 {
                     // Texts set in the report settings for this language take precedence over the
                     // configured report texts and the built-in defaults.
@@ -572,12 +576,14 @@ namespace TPlus.Wrapper.Infringement
         {
             // Only the most recently used law settings are cached. They are rebuilt only when the
             // law changes, so alternating laws rebuild them each time.
-            if (_lastLawSettings == null || law != _lastLawSettings.Law)
+            var lastLawSettings = _lastLawSettings;
+            if (lastLawSettings == null || law != lastLawSettings.Law)
             {
-                _lastLawSettings = new LawSettings(_properties.GSettings, law, false);
+                lastLawSettings = new LawSettings(_properties.GSettings, law, false);
+                _lastLawSettings = lastLawSettings;
             }
 
-            return _lastLawSettings;
+            return lastLawSettings;
         }
 
         private void AddSeveritySummaryForDriver(
