@@ -43,9 +43,9 @@ namespace TPlus.Wrapper.Infringement
                 if (infriNumbersToExclude.Any())
                 {
                     Func<InfringementNumber, bool> filter = (infriNum) => !infriNumbersToExclude.Contains(infriNum);
-                    // AsParallel without AsOrdered does not promise to keep the input order in the
+                    // AsOrdered keeps the input order in the
                     // returned list.
-                    return infringements.AsParallel().Where(infri => filter(infri.Number)).ToList();
+                    return infringements.AsParallel().AsOrdered().Where(infri => filter(infri.Number)).ToList();
                 }
             }
             return infringements;
