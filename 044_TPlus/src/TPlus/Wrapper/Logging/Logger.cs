@@ -115,12 +115,12 @@ namespace TPlus.Wrapper.Logging
 
         public void AddGroupLog(long? loggedByUserId, string loggedByUsername, long affectedGroupId, string affectedGroupName, LogTypes type, LogLevel level, LogAction action, LogChange changedValue)
         {
-            AddLog(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Driver, type, level, action, changedValue);
+            AddLog(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Group, type, level, action, changedValue);
         }
 
         public void AddGroupLog(long? loggedByUserId, string loggedByUsername, long affectedGroupId, string affectedGroupName, LogTypes type, LogLevel level, LogAction action, string comment)
         {
-            AddLog(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Driver, type, level, action, comment);
+            AddLog(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Group, type, level, action, comment);
         }
 
         /// <summary>
@@ -195,12 +195,12 @@ namespace TPlus.Wrapper.Logging
 
         public async Task LogGroup(long? loggedByUserId, string loggedByUsername, long affectedGroupId, string affectedGroupName, LogTypes type, LogLevel level, LogAction action, string comment)
         {
-            await Log(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Driver, type, level, action, comment);
+            await Log(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Group, type, level, action, comment);
         }
 
         public async Task LogGroup(long? loggedByUserId, string loggedByUsername, long affectedGroupId, string affectedGroupName, LogTypes type, LogLevel level, LogAction action, LogChange changedValue)
         {
-            await Log(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Driver, type, level, action, changedValue);
+            await Log(loggedByUserId, loggedByUsername, null, null, null, affectedGroupId, affectedGroupName, EntityType.Group, type, level, action, changedValue);
         }
 
         /// <summary>
