@@ -166,11 +166,12 @@ namespace TPlus.Wrapper.Notification
 
         /// <summary>
         /// Loads every notification group in full and performs a plain substring replace of the old
-        /// login in each item value. Every group is re-saved even if nothing changed. Save failures
-        /// are not checked, and the method always returns true.
+        /// login in each item value. Every group is re-saved even if nothing changed. Returns false
+        /// if any group fails to save.
         /// </summary>
         public bool ChangeUserEmail(ChangeUser changeUser)
         {
+            var allSaved = true;
             var notificationGroups = GetNotificationGroups();
             foreach (var notificationGroup in notificationGroups)
             {
@@ -182,9 +183,10 @@ namespace TPlus.Wrapper.Notification
                     // CurrentLogin throws here.
                     item.Value = item.Value.Replace(changeUser.CurrentLogin, changeUser.NewLogin);
                 }
-                SaveNotificationGroup(detailedNotificationGroup);
+                if (SaveNotificationGroup(detailedNotificationGroup) == 0)
+                    allSaved = false;
             }
-            return true;
+            return allSaved;
         }
 
         #endregion
