@@ -250,12 +250,14 @@ namespace TPlus.Wrapper.Schedule
         private DateTime? GetNextExecutionYearly(DateTime date)
         {
             DateTime result = ScheduleItem.StartDateTime;
+            int years = 0;
 
             // Same alignment as daily, in whole years; a start on 29 February moves to 28 February
             // in non-leap years. A zero interval never ends this loop.
             while (result < date)
             {
-                result = result.AddYears((int)ScheduleItem.FrequencyRepeatEveryXYears);
+                years += (int)ScheduleItem.FrequencyRepeatEveryXYears;
+                result = ScheduleItem.StartDateTime.AddYears(years);
             }
 
             result = TimeUtils.CopyTime(ScheduleItem.StartDateTime, result);
@@ -320,6 +322,12 @@ namespace TPlus.Wrapper.Schedule
 
             // Compared against the wrapped item's type, so a rules object equals a ScheduleItem
             // holding the same data.
+            var otherRules = obj as ScheduleItemRules;
+            if (otherRules != null)
+            {
+                return ScheduleItem.Equals(otherRules.ScheduleItem);
+            }
+
             if (obj.GetType() != ScheduleItem.GetType())
             {
                 return false;
@@ -379,7 +387,7 @@ namespace TPlus.Wrapper.Schedule
             loader.Save(item);
 
             // If its a new parent we have to recalculate all the possible children
-            if (isSeriesCreation)
+            if (isSeriesCreation && item.OcurrenceStopDateTime != null)
             {
                 var rules = new ScheduleItemRules(item);
                 var children = rules.GetTaskChildrenItems();
