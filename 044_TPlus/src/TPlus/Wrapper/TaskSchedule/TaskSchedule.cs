@@ -514,7 +514,7 @@ namespace TPlus.Wrapper.TaskSchedule
             TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Missed;
             string txt1 = TextResources.GetText(9099, "Letzte fehlende Fahrzeugdaten durch einen Signaturfehler: {0}", ToStr(task.LastMissingDay.Value));
             TaskScheduleLine taskScheduleLine1 = new TaskScheduleLine();
-            taskScheduleLine1.Add(new TaskScheduleItem(st, txt1, 0, task.LastCollection ?? task.LastGapEnd.Value));
+            taskScheduleLine1.Add(new TaskScheduleItem(st, txt1, 0, task.LastCollection ?? task.LastGapEnd ?? _parent.Today));
             _gapStatus = taskScheduleLine1.Status;
             Lines.Add(taskScheduleLine1);
         }
@@ -784,7 +784,7 @@ namespace TPlus.Wrapper.TaskSchedule
 
         /// <summary>
         /// Only documents in the warn or missed range get a line, one per document. The status is
-        /// recomputed in the second loop through SetStatusFromDays, which tallies globally again.
+        /// recomputed in the second loop through the rules, without tallying globally again.
         /// </summary>
         private void AddDocumentExpiry(Tasks task)
         {
@@ -802,7 +802,7 @@ namespace TPlus.Wrapper.TaskSchedule
             foreach (KeyValuePair<string, Tuple<int, DateTime>> keyValuePair in dictionary)
             {
                 string txt = "";
-                TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(keyValuePair.Value.Item1, _parent.Options.DocumentExpirationWarnDays);
+                TasksParams.TaskScheduleStatus taskScheduleStatus = TasksRules.SetStatusFromDays(keyValuePair.Value.Item1, _parent.Options.DocumentExpirationWarnDays, 0);
                 txt = TextResources.GetText(9102, "Dokument \"{0}\" läuft in {1} Tagen am {2} ab", keyValuePair.Key, ToStr(keyValuePair.Value.Item1), ToStr(keyValuePair.Value.Item2));
                 TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
                 taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, txt, 0, keyValuePair.Value.Item2));
@@ -887,7 +887,7 @@ namespace TPlus.Wrapper.TaskSchedule
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Warn))
                     num += _globalWarnSumSort;
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Ok))
-                    num = _globalOkSumSort;
+                    num += _globalOkSumSort;
                 return num;
             }
         }
@@ -941,7 +941,7 @@ namespace TPlus.Wrapper.TaskSchedule
             return itemStatus;
         }
 
-        private long GetLegacySort() => GlobalMaxSort - (GlobalStatusSort << 31);
+        private long GetLegacySort() => GlobalMaxSort - ((long)GlobalStatusSort << 31);
 
         /// <summary>
         /// Relies on the enum ordering Missed &gt; Warn &gt; Ok &gt; Skip, so a combined flag value
