@@ -53,11 +53,11 @@ namespace TPlus.Wrapper.TaskSchedule
         public DateTime Today { get; private set; }
         /// <summary>
         /// Monday of the current week. DayOfWeek counts Sunday as 0, so on a Sunday this gives the
-        /// following Monday; e.g. Wednesday 2 (value 3) gives 2 - 3 = -2 days, Monday.
+        /// preceding Monday; e.g. Wednesday 2 (value 3) gives -2 days, Monday.
         /// </summary>
         public DateTime AwgStart { get {
             DateTime t = Today;
-            return t.AddDays(1 - (int)Today.DayOfWeek);
+            return t.AddDays(-(((int)Today.DayOfWeek + 6) % 7));
         } }
 
         public Dictionary<int, Bitmap> TypeImages { get; set; }
@@ -146,6 +146,7 @@ namespace TPlus.Wrapper.TaskSchedule
             // Either one causes a header rebuild, a resort and HasChanges.
             if (await LocalRefreshData(reload, infoHandler) || _optionsChanged)
             {
+                _optionsChanged = false;
                 UpdateOptions();
                 ReSort();
                 HasChanges = true;
