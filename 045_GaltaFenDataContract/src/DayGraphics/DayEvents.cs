@@ -24,13 +24,14 @@ namespace GaltaFen.DataContract.DayGraphics
         public EventGnssPlaces GnssPlaces { get; set; }
 
         /// <summary>
-        /// Computed from GnssPlaces. It has no setter and only reports whether place data is
+        /// Computed from GnssPlaces. Its setter ignores the value and it only reports whether place data is
         /// present.
         /// </summary>
         [DataMember]
         public bool GnssPlaceHasValue
         {
             get { return GnssPlaces != null; }
+            private set { }
         }
     }
 }
