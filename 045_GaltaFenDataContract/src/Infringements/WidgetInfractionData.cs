@@ -12,6 +12,7 @@ namespace GaltaFen.DataContract.Infringements
         /// <summary>
         /// Aggregated informations by drivers for the calculation
         /// </summary>
+        [DataMember]
         public List<InfractionSummary>? InfractionSummaries { get; set; }
     }
 }
