@@ -110,6 +110,7 @@ namespace GaltaFen.DataContract.Job.Enums
         /// <summary>
         /// Only member; its name is serialized as it stands.
         /// </summary>
+        [EnumMember]
         timly = 0,
     }
 
@@ -121,26 +122,37 @@ namespace GaltaFen.DataContract.Job.Enums
     [Flags]
     public enum WeekDays
     {
+        [EnumMember]
         None = 0,
 
+        [EnumMember]
         Mo = 1,
 
+        [EnumMember]
         Di = 2,
 
+        [EnumMember]
         Mi = 4,
 
+        [EnumMember]
         Do = 8,
 
+        [EnumMember]
         Fr = 16,
 
+        [EnumMember]
         Sa = 32,
 
+        [EnumMember]
         So = 64,
 
+        [EnumMember]
         Weekend = 96,
 
+        [EnumMember]
         Workdays = 31,
 
+        [EnumMember]
         All = 127
     }
 
@@ -152,32 +164,46 @@ namespace GaltaFen.DataContract.Job.Enums
     [Flags]
     public enum Months
     {
+        [EnumMember]
         None = 0,
 
+        [EnumMember]
         Jan = 1,
 
+        [EnumMember]
         Feb = 2,
 
+        [EnumMember]
         Mär = 4,
 
+        [EnumMember]
         Apr = 8,
 
+        [EnumMember]
         Mai = 16,
 
+        [EnumMember]
         Jun = 32,
 
+        [EnumMember]
         Jul = 64,
 
+        [EnumMember]
         Aug = 128,
 
+        [EnumMember]
         Sep = 256,
 
+        [EnumMember]
         Okt = 512,
 
+        [EnumMember]
         Nov = 1024,
 
+        [EnumMember]
         Dez = 2048,
 
+        [EnumMember]
         All = 4095
     }
     #endregion
