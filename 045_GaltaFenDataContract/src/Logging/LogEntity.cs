@@ -188,7 +188,7 @@ namespace GaltaFen.DataContract.Logging
             strBuilder.Append(";");
             strBuilder.Append(this.AffectedGroupId);
             strBuilder.Append(";");
-            strBuilder.Append(this.AffectedEntityName);
+            strBuilder.Append(EscapeCsv(this.AffectedEntityName));
             strBuilder.Append(";");
             // Enum values are written by name.
             strBuilder.Append(this.AffectedEntityType);
@@ -199,11 +199,18 @@ namespace GaltaFen.DataContract.Logging
             strBuilder.Append(";");
             strBuilder.Append(this.Action);
             strBuilder.Append(";");
-            strBuilder.Append(this.Module);
+            strBuilder.Append(EscapeCsv(this.Module));
             strBuilder.Append(";");
-            strBuilder.Append(this.Comment);
+            strBuilder.Append(EscapeCsv(this.Comment));
 
             return strBuilder.ToString();
+        }
+
+        private static string EscapeCsv(string value)
+        {
+            if (value == null || value.IndexOfAny(new[] { ';', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
     }
 }
