@@ -47,6 +47,6 @@ namespace GaltaFen.DataContract
 		/// part becomes empty, leaving a single stray space.
 		/// </summary>
 		[DataMember]
-		public string FullName { get { return FirstName + " " + LastName; } }
+		public string FullName { get { return FirstName + " " + LastName; } private set { } }
 	}
 }
