@@ -123,7 +123,7 @@ namespace GaltaFen.DataContract
           && IsWholeDay == other.IsWholeDay
           && EqualsIgnoreMillis(StartDateTime.Date, other.StartDateTime.Date)
           && EqualsIgnoreMillis(StopDateTime.Date, other.StopDateTime.Date)
-          && (OcurrenceStopDateTime == null || EqualsIgnoreMillis(OcurrenceStopDateTime.Value.Date, other.OcurrenceStopDateTime?.Date ?? DateTime.MinValue))
+          && Nullable.Equals(OcurrenceStopDateTime?.Date, other.OcurrenceStopDateTime?.Date)
           && OccurrenceType == other.OccurrenceType
           && FrequencyDailyInterval == other.FrequencyDailyInterval
           && LastAlarmExecution.Equals(other.LastAlarmExecution)
@@ -164,8 +164,8 @@ namespace GaltaFen.DataContract
         hashCode = (hashCode * 397) ^ IsActive.GetHashCode();
         hashCode = (hashCode * 397) ^ IsWholeDay.GetHashCode();
         hashCode = (hashCode * 397) ^ IsComplete.GetHashCode();
-        hashCode = (hashCode * 397) ^ StartDateTime.GetHashCode();
-        hashCode = (hashCode * 397) ^ StopDateTime.GetHashCode();
+        hashCode = (hashCode * 397) ^ StartDateTime.Date.GetHashCode();
+        hashCode = (hashCode * 397) ^ StopDateTime.Date.GetHashCode();
         hashCode = (hashCode * 397) ^ (int)OccurrenceType;
         hashCode = (hashCode * 397) ^ FrequencyDailyInterval;
         hashCode = (hashCode * 397) ^ LastAlarmExecution.GetHashCode();
