@@ -31,10 +31,7 @@ namespace GaltaFen.DataContract.TachoGroups
         /// SUB12: Vehicle Registration Number of the insertion of the first card
         /// </summary>
         [EnumMember] CardEventDataBegin = 0x200,
-        /// <summary>
-        /// Unlike its neighbours this member has no EnumMember attribute.
-        /// </summary>
-        CardEventDataEnd = 0x201,
+        [EnumMember] CardEventDataEnd = 0x201,
         [EnumMember] CardFaultDataBegin = 0x300,
         [EnumMember] CardFaultDataEnd = 0x301,
 
