@@ -54,6 +54,7 @@ namespace GaltaFen.DataContract.Telematic
         {
             // Enum.GetName returns null for an undefined numeric value rather than throwing.
             get { return Enum.GetName(typeof(TelematicType), TelematicType); }
+            private set { }
         }
 
         [DataMember]
@@ -126,22 +127,22 @@ namespace GaltaFen.DataContract.Telematic
     public class TelematicTachoFile
     {
         /// <summary>
-        /// Get-only members can only be set by the constructors below.
+        /// Members with private setters can only be set by the constructors below.
         /// </summary>
         [DataMember]
-        public String FileName { get; }
+        public String FileName { get; private set; }
 
         [DataMember]
-        public String FilePath { get; }
+        public String FilePath { get; private set; }
 
         [DataMember]
-        public Int64 FileSize { get; }
+        public Int64 FileSize { get; private set; }
 
         [DataMember]
-        public String Token { get; }
+        public String Token { get; private set; }
 
         [DataMember]
-        public DateTime LastWriteTimeUtc { get; }
+        public DateTime LastWriteTimeUtc { get; private set; }
 
         [DataMember]
         public Int64 DefaultDriverGroupId { get; set; }
