@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace GaltaFen.DataContract.WeekValues
 {
     /// <summary>
-    /// The members carry DataMember rather than EnumMember.
+    /// The members carry EnumMember.
     /// </summary>
     [DataContract, System.Serializable]
     public enum ArchivedState
@@ -13,8 +13,8 @@ namespace GaltaFen.DataContract.WeekValues
         /// <summary>
         /// Zero means nothing is archived, and values increase with how much is archived.
         /// </summary>
-        [DataMember] NotArchived = 0x00,
-        [DataMember] PartiallyArchived = 0x01,
-        [DataMember] FullyArchived = 0x02
+        [EnumMember] NotArchived = 0x00,
+        [EnumMember] PartiallyArchived = 0x01,
+        [EnumMember] FullyArchived = 0x02
     }
 }
