@@ -26,11 +26,13 @@ namespace DradeVik.Tplus.Sets
 
         /// <summary>
         /// Parents are written before the tables that reference them, so new ids exist before link
-        /// rows point to them. The result is the total number of rows affected.
+        /// rows point to them; deleted child rows go first, so their parents can be deleted. The
+        /// result is the total number of rows affected.
         /// </summary>
         public override int Save()
         {
-            int result = Tariffs.Update();
+            int result = TariffTariffperiods.UpdateDeleted() + Tariffperiods.UpdateDeleted();
+            result += Tariffs.Update();
             result += _reportcolumns.Update();
 
             result += Tariffperiods.Update();
