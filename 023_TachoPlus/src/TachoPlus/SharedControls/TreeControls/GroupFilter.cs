@@ -22,8 +22,8 @@ namespace TachoPlus.SharedControls.TreeControls
         public static List<EntityFilter> GetGroupFilter(string allName = null, bool reload = false)
         {
             List<EntityFilter> ret = null;
-            using (AsyncHelper.Wait)
-                AsyncHelper.Wait.Run(GetGroupFilterAsync(allName, reload), result => ret = result);
+            using (var wait = AsyncHelper.Wait)
+                wait.Run(GetGroupFilterAsync(allName, reload), result => ret = result);
             return ret;
         }
 
