@@ -273,9 +273,9 @@ namespace DradeVik.Tplus.Data
             foreach (DriverGroup ug in recordsToAdd)
             {
                 var drvGroup = new DriverGroup() { Driverid = ug.Driverid, Groupid = ug.Groupid };
-                // The store task is not awaited, so the method returns true before the inserts
-                // have finished and any failure in them is not seen here.
-                dsSrv.StoreDriverGroup(drvGroup).ConfigureAwait(true);
+                // Each insert is waited on, so all inserts have completed (or thrown) before this
+                // method returns true.
+                dsSrv.StoreDriverGroup(drvGroup).GetAwaiter().GetResult();
             }
 
             // Always true, whatever the deletes and inserts did.
