@@ -19,9 +19,7 @@ namespace DradeVik.Tplus
 
         public static byte[] GetIxIdentification(string prefix, long id)
         {
-            // The format item " 0000000000" has a leading space, so a space comes between the
-            // prefix and the ten-digit id.
-            string s = string.Format("{0}{1: 0000000000}", prefix, id);
+            string s = string.Format("{0}{1:0000000000}", prefix, id);
             return System.Text.Encoding.Default.GetBytes(s);
         }
     }
