@@ -101,6 +101,7 @@ namespace TachoPlus.Parser.Nodes
 		{
 			this.Data = buffer;
 			this.Pos = pos;
+			this.Start = pos;
 			LocValidate();
 			return !ParseError;
 		}
