@@ -277,7 +277,7 @@ namespace TachoPlus.SmartCardApi {
             // Rates are bytes per second, computed as bytes*1000/ms, and 0 when no time was
             // measured. Example: 5000 bytes in 250 ms gives 20000.
             return String.Format("Total: Time(ms) {0} TransferTime {1} Bytes:{2} Rate(/s): {3} | Last: Time(ms): {4} Bytes:{5} Rate: {6}",
-                Environment.TickCount - _startTime, _totalTime, _totalBytes, (_totalTime > 0) ? _totalBytes * 1000 / _totalTime : 0,
+                Environment.TickCount - _startTime, _totalTime, _totalBytes, (_totalTime > 0) ? (long)_totalBytes * 1000 / _totalTime : 0,
                 _cmdTime, _cmdBytes, (_cmdTime > 0) ? _cmdBytes * 1000 / _cmdTime : 0);
         }
 
