@@ -21,11 +21,11 @@ namespace Tplus.Reader
             // parser never needs the path.
             DateTime collectionDateTime = ParseFileCollectionDate(new FileInfo(pathToFile));
 
-            // The stream is closed only when ReadStreamToBuffer returns normally; if it throws,
-            // the handle stays open until finalization.
-            FileStream fs = new FileStream(pathToFile, FileMode.Open, FileAccess.Read);
-            parser.ReadStreamToBuffer(fs);
-            fs.Close();
+            // The stream is closed whether ReadStreamToBuffer returns normally or throws.
+            using (FileStream fs = new FileStream(pathToFile, FileMode.Open, FileAccess.Read))
+            {
+                parser.ReadStreamToBuffer(fs);
+            }
             return ParseData(parser, collectionDateTime);
         }
 
