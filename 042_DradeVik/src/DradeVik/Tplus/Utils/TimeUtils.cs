@@ -181,10 +181,11 @@ namespace DradeVik.Tplus.Utils
 
             if (timeZoneInfo != null)
             {
-                var offset = timeZoneInfo.GetUtcOffset(t);
+                var wallClock = DateTime.SpecifyKind(t, DateTimeKind.Unspecified);
+                var offset = timeZoneInfo.GetUtcOffset(wallClock);
                 // The zone offset is applied to the wall-clock value as it is, so t is not
                 // shifted.
-                return new DateTimeOffset(t, offset);
+                return new DateTimeOffset(wallClock, offset);
             }
 
             return t;
@@ -440,7 +441,7 @@ namespace DradeVik.Tplus.Utils
 
             // This checks the year's daylight start first, then its end, and then the following
             // year's start.
-            if(daylightStart >= asOfTime)
+            if(daylightStart >= asOfTime && (daylightEnd < asOfTime || daylightStart <= daylightEnd))
             {
                 return daylightStart;
             }
@@ -471,9 +472,9 @@ namespace DradeVik.Tplus.Utils
         {
             if(transitionTime.IsFixedDateRule)
             {
-                return new DateTime(year, transitionTime.Month, transitionTime.Day);
+                return new DateTime(year, transitionTime.Month, transitionTime.Day, transitionTime.TimeOfDay.Hour, transitionTime.TimeOfDay.Minute, transitionTime.TimeOfDay.Second);
             }
-                Calendar calendar = CultureInfo.CurrentCulture.Calendar;
+                Calendar calendar = CultureInfo.InvariantCulture.Calendar;
                 // Week 1 to 5 is the nth occurrence, so week n starts on day 7n-6 (1, 8, 15, 22,
                 // 29).
                 int startOfWeek = transitionTime.Week * 7 - 6;
