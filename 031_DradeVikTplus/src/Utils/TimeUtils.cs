@@ -229,8 +229,8 @@ namespace DradeVik.Tplus.Utils
                 // constructor applies the machine's local offset to Local and Unspecified values.
                 if (timeZoneInfo != null)
                 {
-                    var offset = timeZoneInfo.GetUtcOffset(t);
-                    return new DateTimeOffset(t, offset);
+                    var wallClock = DateTime.SpecifyKind(t, DateTimeKind.Unspecified);
+                    return new DateTimeOffset(wallClock, timeZoneInfo.GetUtcOffset(wallClock));
                 }
 
                 return new DateTimeOffset(t);
@@ -511,9 +511,9 @@ namespace DradeVik.Tplus.Utils
         {
             if(transitionTime.IsFixedDateRule)
             {
-                return new DateTime(year, transitionTime.Month, transitionTime.Day);
+                return new DateTime(year, transitionTime.Month, transitionTime.Day, transitionTime.TimeOfDay.Hour, transitionTime.TimeOfDay.Minute, transitionTime.TimeOfDay.Second);
             }
-                Calendar calendar = CultureInfo.CurrentCulture.Calendar;
+                Calendar calendar = CultureInfo.InvariantCulture.Calendar;
                 // Week 1 to 5 is the nth occurrence, so week n starts on day 7n-6 (1, 8, 15, 22,
                 // 29).
                 int startOfWeek = transitionTime.Week * 7 - 6;
