@@ -35,12 +35,12 @@ namespace DradeVik.Tplus.Server
 						BEGIN
 							update t_driver_day_activity_status set id_driver = {0}, timezone = {1}, locked = 1, updated = GETDATE()
 								WHERE id_driver = {0} and  timezone = {1} 
-							SELECT @@DBTS
+							SELECT stamp from t_driver_day_activity_status where id_driver = {0} and  timezone = {1}
 						END
 						ELSE IF NOT EXISTS (select * from t_driver_day_activity_status where  id_driver = {0} and  timezone = {1})
 						BEGIN
 							INSERT INTO t_driver_day_activity_status (id_driver, timezone, locked)VALUES ({0},{1},1);
-							SELECT @@DBTS
+							SELECT stamp from t_driver_day_activity_status where id_driver = {0} and  timezone = {1}
 						END
 				",
                 _id_driver, _timezone, timeout);
@@ -50,9 +50,18 @@ namespace DradeVik.Tplus.Server
             SqlTransaction sqlTran = _sqlc.BeginTransaction(IsolationLevel.Serializable);
             SqlCommand sqlCmd = new SqlCommand(sqlCmdText, _sqlc, sqlTran);
             sqlCmd.CommandTimeout = 300;
-            // The stamp is @@DBTS after the write, which is taken as the row's rowversion; later
-            // calls find the row only by this value.
-            _stamp = sqlCmd.ExecuteScalar().Def<byte[]>();
+            // The stamp is the row's rowversion after the write; later calls find the row only
+            // by this value.
+            try
+            {
+                _stamp = sqlCmd.ExecuteScalar().Def<byte[]>();
+            }
+            catch
+            {
+                sqlTran.Dispose();
+                sqlCmd.Dispose();
+                throw;
+            }
             sqlTran.Commit();
             sqlTran.Dispose();
             sqlCmd.Dispose();
@@ -66,7 +75,7 @@ namespace DradeVik.Tplus.Server
             if (_stamp == null)
                 return false;
 
-            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set locked = 0, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS", _sqlc);
+            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set locked = 0, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp", _sqlc);
             sqlCmd.CommandTimeout = 300;
             sqlCmd.Parameters.Add("@stamp", SqlDbType.Binary, 8).Value = _stamp;
             // A null scalar means nothing matched, so the lock had already been taken over.
@@ -82,7 +91,7 @@ namespace DradeVik.Tplus.Server
             if (_stamp == null)
                 return false;
 
-            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set locked = 0, to_stamp = @to_stamp, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS", _sqlc);
+            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set locked = 0, to_stamp = @to_stamp, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp", _sqlc);
             sqlCmd.CommandTimeout = 300;
             sqlCmd.Parameters.Add("@stamp", SqlDbType.Binary, 8).Value = _stamp;
             sqlCmd.Parameters.Add("@to_stamp", SqlDbType.Binary, 8).Value = toStamp;
@@ -96,7 +105,7 @@ namespace DradeVik.Tplus.Server
             if (_stamp == null)
                 return false;
 
-            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set to_stamp = @to_stamp, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS", _sqlc);
+            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set to_stamp = @to_stamp, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp", _sqlc);
             sqlCmd.Parameters.Add("@stamp", SqlDbType.Binary, 8).Value = _stamp;
             sqlCmd.Parameters.Add("@to_stamp", SqlDbType.Binary, 8).Value = toStamp;
             // The update bumps the rowversion, so the new stamp must replace the old one or later
@@ -131,7 +140,7 @@ namespace DradeVik.Tplus.Server
 
             // Also serves as a heartbeat: updated is renewed so other callers keep treating the
             // lock as held.
-            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set progress = @progress, locked = 1, updated = GETDATE() WHERE stamp = @stamp; SELECT @@DBTS", _sqlc);
+            SqlCommand sqlCmd = new SqlCommand("update t_driver_day_activity_status set progress = @progress, locked = 1, updated = GETDATE() OUTPUT inserted.stamp WHERE stamp = @stamp", _sqlc);
             sqlCmd.CommandTimeout = 300;
             sqlCmd.Parameters.AddWithValue("@progress", progress ?? String.Empty);
             sqlCmd.Parameters.Add("@stamp", SqlDbType.Binary, 8).Value = _stamp;
