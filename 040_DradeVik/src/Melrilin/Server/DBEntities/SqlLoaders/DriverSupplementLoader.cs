@@ -232,7 +232,7 @@ namespace Melrilin.Server.DBEntities.SqlLoaders
                     select Id from @generated_key;
                     ";
 
-            bool resultValue = true;
+            bool resultValue = false;
             using (SqlCommand sqlc = new SqlCommand(sqlInsert, conn, tran))
             {
                 sqlc.Prepare();
@@ -248,8 +248,7 @@ namespace Melrilin.Server.DBEntities.SqlLoaders
                     // go on using the same object after the insert.
                     int generatedKey = Convert.ToInt32(sqlc.ExecuteScalar());
                     a.Id = generatedKey;
-                    // The result starts at true and is only ever OR-ed, so this method returns
-                    // true even when a generated key is zero.
+                    // True once any row got a generated key above zero.
                     resultValue |= generatedKey > 0;
                 }
 
@@ -422,13 +421,13 @@ namespace Melrilin.Server.DBEntities.SqlLoaders
 
         /// <summary>
         /// The ids are integers turned into text and written into the IN list. An empty list
-        /// produces "IN ()", which SQL Server rejects.
+        /// deletes nothing and returns false.
         /// </summary>
         public bool Delete(List<int> ids, SqlConnection conn, SqlTransaction tran)
         {
             string condIds = string.Join(",", ids.ConvertAll(new Converter<int, String>(
                 delegate(int s) { return s.ToString(); })).ToArray());
-            string condition = string.Format("  where id IN ({0});", condIds);
+            string condition = ids.Count > 0 ? string.Format("  where id IN ({0});", condIds) : null;
             return Delete(conn, tran, condition);
         }
 
