@@ -49,15 +49,17 @@ namespace DradeVik.Tplus.Server
             _vuStampToSkip = vuStampToSkip;
             TimaStampErrorChecker = new TimaStampErrorCheck(_dbtz);
 
-            SqlCommand cmd = new SqlCommand("SELECT SERVERPROPERTY('productversion')", _sqlc);
-            cmd.CommandTimeout = 300;
-            _DBMayorVersion = 0;
-            string versionString = cmd.ExecuteScalar() as string;
-            if (versionString != null)
+            using (SqlCommand cmd = new SqlCommand("SELECT SERVERPROPERTY('productversion')", _sqlc))
             {
-                string[] versionParts = versionString.Split(new char[] { '.' });
+                cmd.CommandTimeout = 300;
+                _DBMayorVersion = 0;
+                string versionString = cmd.ExecuteScalar() as string;
+                if (versionString != null)
+                {
+                    string[] versionParts = versionString.Split(new char[] { '.' });
 
-                int.TryParse(versionParts[0], out _DBMayorVersion);
+                    int.TryParse(versionParts[0], out _DBMayorVersion);
+                }
             }
 
         }
@@ -472,8 +474,12 @@ namespace DradeVik.Tplus.Server
             // No more events: the last activity is extended to upto. The false result tells the
             // caller the event list is used up.
             if (_lastEvent.DateTime >= _lastFillTime)
+            {
                 if (_lastEvent.DateTime < upto)
                     AddTime(_lastEvent.DateTime, upto, _lastActivity, _lastEvent, null);
+            }
+            else
+                AddTime(_lastFillTime, upto, _lastActivity, _lastEvent, null);
 
             _lastFillTime = upto;
             return false;
