@@ -191,7 +191,7 @@ namespace DradeVik.Tplus.Entities
 
 		/// <summary>
 		/// Looks first by dictionary key, case-insensitively through ToUpper; after that, only
-		/// two-letter input is matched against AlphaCode, and that match is case-sensitive. A null
+		/// two-letter input is matched against AlphaCode, also through ToUpper. A null
 		/// argument throws. Returns null when nothing matches.
 		/// </summary>
 		public static string GetIso3Letter(string nationAlpha)
@@ -207,7 +207,7 @@ namespace DradeVik.Tplus.Entities
                 //Find by tacho alpha 2 letter code
                 foreach (var nation in _nationListWithEmptyItem)
 				{
-					if (nation.AlphaCode == nationAlpha)
+					if (nation.AlphaCode == nationAlpha.ToUpper())
 					{
 						iso3Letter = nation.IsoCode3;
 						break;
