@@ -397,7 +397,7 @@ namespace DradeVik.Tplus.Entities
                     if (ret > TimeSpan.Zero)
                         return ret;
                 }
-                else if (dayEnd > Start)
+                else if (End > Start && dayEnd > Start)
                 {
                     TimeSpan ret = dayEnd - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
                     if (ret > TimeSpan.Zero)
@@ -481,7 +481,7 @@ namespace DradeVik.Tplus.Entities
         }
 
         /// <summary>
-        /// RelatedRestTime, MappedWeeklyRest, possiblyTeam, FlagInfo bits beyond the three copied,
+        /// RelatedRestTime, MappedWeeklyRest, FlagInfo bits beyond the three copied,
         /// and WeekBeforeWasOrdinaryWeekRest are not copied. New fields must be added here to
         /// survive GetRestsInDay.
         /// </summary>
@@ -509,7 +509,8 @@ namespace DradeVik.Tplus.Entities
                 HasDriverDrive = HasDriverDrive,
                 HasFerryTrain = HasFerryTrain,
                 HasOutOfScope = HasOutOfScope,
-                IsInternational = IsInternational
+                IsInternational = IsInternational,
+                possiblyTeam = possiblyTeam
             };
         }
         /// <summary>
