@@ -66,7 +66,7 @@ namespace DradeVik.Tplus.Utils
                     // A line is flushed before the word that would make it too long, so a word
                     // longer than maxCharacters is never split; with maxCharacters 10, "aaa bbbb
                     // cccc" gives "aaa bbbb" then "cccc".
-                    if ((currentLine + currentWord).Length > maxCharacters)
+                    if (currentLine.Length > 0 && (currentLine + currentWord).Length > maxCharacters)
                     {
                         lines.Add(currentLine.Trim());
                         currentLine = String.Empty;
