@@ -161,22 +161,24 @@ namespace DradeVik.Tplus.Data
             // The delete runs before Update so that the inserts cannot collide with rows that
             // already exist for the same key. Both commands use tran, so a failure in either one
             // leaves the range as it was, as long as the caller rolls back.
-            SqlCommand deleteCommand = this.Connection.CreateCommand();
-            deleteCommand.Transaction = tran;
-            deleteCommand.CommandText = sqlDelete;
-            // The driver and timezone come from the last day activity that was assigned. If no
-            // such day activity was set (the sql or range constructors), _refDayActivity is null
-            // and this line throws.
-            deleteCommand.Parameters.AddWithValue("@driver", _refDayActivity.Driverid);
-            // Only the date part is compared, so start and end times of day have no effect. For
-            // example, 2024-03-01 23:00 to 2024-03-03 01:00 deletes the days 1, 2 and 3.
-            deleteCommand.Parameters.AddWithValue("@start", start.Date);
-            deleteCommand.Parameters.AddWithValue("@end", end.Date);
-            deleteCommand.Parameters.AddWithValue("@timezone", _refDayActivity.Timezone);
-            // The delete may cover many days of detail rows, which is why it gets a longer timeout
-            // than the default.
-            deleteCommand.CommandTimeout = 600;
-            deleteCommand.ExecuteNonQuery();
+            using (SqlCommand deleteCommand = this.Connection.CreateCommand())
+            {
+                deleteCommand.Transaction = tran;
+                deleteCommand.CommandText = sqlDelete;
+                // The driver and timezone come from the last day activity that was assigned. If no
+                // such day activity was set (the sql or range constructors), _refDayActivity is null
+                // and this line throws.
+                deleteCommand.Parameters.AddWithValue("@driver", _refDayActivity.Driverid);
+                // Only the date part is compared, so start and end times of day have no effect. For
+                // example, 2024-03-01 23:00 to 2024-03-03 01:00 deletes the days 1, 2 and 3.
+                deleteCommand.Parameters.AddWithValue("@start", start.Date);
+                deleteCommand.Parameters.AddWithValue("@end", end.Date);
+                deleteCommand.Parameters.AddWithValue("@timezone", _refDayActivity.Timezone);
+                // The delete may cover many days of detail rows, which is why it gets a longer timeout
+                // than the default.
+                deleteCommand.CommandTimeout = 600;
+                deleteCommand.ExecuteNonQuery();
+            }
 
             // The adapter's generated insert is replaced by an explicit column list with
             // positional parameters @p1 to @p9. The order of those parameters has to match the
