@@ -88,7 +88,7 @@ namespace TPlus.Wrapper.Job
                     EnumUtils.GetDescription(ActionResultStatus.Created),
                     reportJob.ReportId,
                     reportJob.ConnectionString, 
-                    ms.GetBuffer(),
+                    ms.ToArray(),
                     tachoUserId,
                     reportJob.CustomerDatabaseId,
                     (short) reportJob.OriginSource,
