@@ -125,10 +125,40 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public async System.Threading.Tasks.Task EventSourceByKey_WithoutRow_GivesTheSentinel()
+        {
+            var source = await EventSourceLoader.RetrieveEventSourceByPK(-1, null, null);
+
+            Assert.Equal(-1, source.IxEventSource);
+            Assert.False(source.IsNotNull);
+        }
+
+        [Fact]
         public void DistanceToBorder_NeedsSqlServer2012()
         {
             Assert.False(DradeVik.Tplus.Utils.StringUtils.HasSqlServerSupportForCalculationToBorder("10.50.1600"));
             Assert.True(DradeVik.Tplus.Utils.StringUtils.HasSqlServerSupportForCalculationToBorder("11.00.2100"));
+        }
+
+        [Fact]
+        public void DriverSupplementTyps_ThatCannotBeRead_ThrowInsteadOfLookingEmpty()
+        {
+            var settings = new DradeVik.Tplus.CommonProperties.ConnectionAndLang { ConnectionString = "Data Source=127.0.0.1,1;Unknown Key=1", CurrentLangCode = "deu" };
+
+            Assert.Throws<DataException>(() => new DriverSupplementTyps(settings));
+        }
+
+        [Fact]
+        public void ToByDayHHMM_AWholeDay_IsMidnightOfTheNextDay()
+        {
+            Assert.Equal(">00:00", EntityRow.ToByDayHHMM(1440, false, true));
+            Assert.Equal(">>00:00", EntityRow.ToByDayHHMM(2880, false, true));
+        }
+
+        [Fact]
+        public void CutLabel_LongLabel_KeepsItsStartAndItsEnd()
+        {
+            Assert.Equal("Kopie von Nac..che A Sommer 24", EntityRow.CutLabel("Kopie von Nachtschicht Woche A Sommer 24"));
         }
     }
 }

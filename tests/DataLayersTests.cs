@@ -194,6 +194,36 @@ namespace TachoPlus.Tests
             Assert.Equal("http://localhost/old", Assert.IsType<JobApiTask>(job).ApiActionUrl);
         }
 
+        [Theory]
+        [InlineData(TriggerType.timly)]
+        [InlineData(WeekDays.Mo | WeekDays.Fr)]
+        [InlineData(Months.Mär | Months.Dez)]
+        public void AJobPlansEnumValueTravelsThroughTheDataContractSerializer(object value)
+        {
+            Assert.Equal(value, ThroughDataContract(value));
+        }
+
+        [Fact]
+        public void ATelematicTachoFileTravelsThroughTheDataContractSerializer()
+        {
+            var file = new GaltaFen.DataContract.Telematic.TelematicTachoFile("C_20260302_1432.DDD", "in", 1024, new DateTime(2026, 3, 2, 14, 32, 0, DateTimeKind.Utc), "token");
+
+            var read = (GaltaFen.DataContract.Telematic.TelematicTachoFile)ThroughDataContract(file);
+
+            Assert.Equal((file.FileName, file.FileSize, file.LastWriteTimeUtc), (read.FileName, read.FileSize, read.LastWriteTimeUtc));
+        }
+
+        private static object ThroughDataContract(object value)
+        {
+            var serializer = new DataContractSerializer(value.GetType());
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, value);
+                stream.Position = 0;
+                return serializer.ReadObject(stream);
+            }
+        }
+
         private static ScheduleItem MonthlyTask(ScheduleItemType type)
         {
             var task = new ScheduleItem(new DateTime(2026, 1, 31, 9, 0, 0))
@@ -221,9 +251,43 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AYearlyTaskOnThe29thOfFebruaryFallsOnItAgainInTheNextLeapYear()
+        {
+            var task = MonthlyTask(ScheduleItemType.Task);
+            task.StartDateTime = new DateTime(2024, 2, 29, 9, 0, 0);
+            task.StopDateTime = task.StartDateTime.AddHours(2);
+            task.OccurrenceType = ScheduleItemOccurrenceType.Yearly;
+            task.FrequencyRepeatEveryXYears = 1;
+            task.OcurrenceStopDateTime = new DateTime(2028, 12, 31);
+
+            Assert.Equal(new DateTime(2028, 2, 29, 9, 0, 0), new ScheduleItemRules(task).GetTaskChildrenItems().Last().StartDateTime);
+        }
+
+        [Fact]
         public void OnlyATaskIsSplitIntoOccurrences()
         {
             Assert.Throws<ArgumentException>(() => new ScheduleItemRules(MonthlyTask(ScheduleItemType.Appointment)).GetTaskChildrenItems());
+        }
+
+        [Fact]
+        public void UnsavedItemsOnTheSameDayAtOtherTimesAreOneKey()
+        {
+            // Equals compares start and stop by date only, so the hash must as well.
+            var morning = new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0)) { Title = "Reifenwechsel" };
+            var noon = new ScheduleItem(new DateTime(2026, 5, 4, 12, 0, 0)) { Title = "Reifenwechsel" };
+
+            Assert.Equal(morning, noon);
+            Assert.Single(new HashSet<ScheduleItem> { morning, noon });
+        }
+
+        [Fact]
+        public void AnItemWithoutOccurrenceEndDiffersFromOneWithAnEndEitherWay()
+        {
+            var open = new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0)) { OcurrenceStopDateTime = null };
+            var ending = new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0));
+
+            Assert.False(open.Equals(ending));
+            Assert.False(ending.Equals(open));
         }
 
         /// <summary>

@@ -139,6 +139,29 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ATeamRestKeepsItsTeamFlagWhenClampedToADay()
+        {
+            var day = new DateTime(2024, 3, 4);
+            var rests = new RestTimeCollection { new RestTime(day.AddHours(22), day.AddDays(1).AddHours(7)) { possiblyTeam = true } };
+
+            Assert.True(rests.GetRestsInDay(day).Single().possiblyTeam);
+        }
+
+        [Fact]
+        public void AnEmptyRestHasNoRestTimeInItsDay()
+        {
+            var day = new DateTime(2024, 3, 4);
+
+            Assert.Equal(TimeSpan.Zero, new RestTime(day.AddHours(20), day.AddHours(20)) { dayEnd = day.AddDays(1) }.NettoInRangeDuration);
+        }
+
+        [Fact]
+        public void ALowerCaseIsoCountryCodeGivesItsThreeLetterCode()
+        {
+            Assert.Equal("AUT", NationCodes.GetIso3Letter("at"));
+        }
+
+        [Fact]
         public void ADriverGetsANewCardIdentificationOnlyWhenTheCardNumberChanges()
         {
             var driver = new Driver(7);
@@ -216,6 +239,73 @@ namespace TachoPlus.Tests
             Assert.Equal(ValidationStates.NoPublicKey, ValidationStatesUtils.GetValidationState(merged, ValidationStates.DataVerifyFailed));
             Assert.Equal(ValidationStates.Invalid, ValidationStatesUtils.GetValidationState(merged, ValidationStates.Invalid));
             Assert.Equal("NoPublicKey", merged.ToString());
+        }
+
+        [Fact]
+        public void AnEventSourceMadeFromTypeAndNameKeepsBoth()
+        {
+            var source = EventSource.CreateDeep(EventSourceTypes.Vehicle, "B-XY 123");
+            Assert.Equal(EventSourceTypes.Vehicle, source.Type);
+            Assert.Equal("B-XY 123", source.Name);
+        }
+
+        [Fact]
+        public void TheNextVehicleAfterAGapIsTheOneThatStartsNext()
+        {
+            var first = Vehicle.CreateDeep(1);
+            first.FirstUse = Day1.AddHours(6);
+            first.LastUse = Day1.AddHours(10);
+            var next = Vehicle.CreateDeep(2);
+            next.FirstUse = Day1.AddHours(12);
+            next.LastUse = Day1.AddHours(18);
+            var vehicles = new VehiclesCollection { first, next };
+            Assert.Same(next, vehicles.GetVehicle(Day1.AddHours(11), VehiclesCollection.GetVehicleMode.NextVehicle));
+        }
+
+        [Fact]
+        public void AShortUseWithinALongerOneDoesNotHideTheLongerOneOnTheFirstLookup()
+        {
+            var longer = Vehicle.CreateDeep(1);
+            longer.FirstUse = Day1.AddHours(8);
+            longer.LastUse = Day1.AddHours(18);
+            var shorter = Vehicle.CreateDeep(2);
+            shorter.FirstUse = Day1.AddHours(9);
+            shorter.LastUse = Day1.AddHours(10);
+            var vehicles = new VehiclesCollection { longer, shorter };
+            Assert.Same(longer, vehicles.GetVehicle(Day1.AddHours(12), VehiclesCollection.GetVehicleMode.Strict));
+        }
+
+        [Fact]
+        public void AManualActivityMergedOverACardActivityTakesItsPlaceOnce()
+        {
+            var events = new EventsCollection { Activity(Day1.AddHours(8), EventSubtypes.ActivityEventCard) };
+            var manual = Activity(Day1.AddHours(8), EventSubtypes.ManualWork);
+            events.Merge(new EventsCollection { manual });
+            Assert.Same(manual, events.Single());
+        }
+
+        [Fact]
+        public void FerryAndOutOfScopeRecordsAtOneTimeOrderAlikeWhicheverIsComparedFirst()
+        {
+            Event At(EventSubtypes subtype)
+            {
+                var e = Activity(Day1, subtype);
+                e.EventType = EventTypes.EV;
+                return e;
+            }
+            var subtypes = new[] { EventSubtypes.DailyContinuousDrivingTimeBreak, EventSubtypes.DailyFerryTrainTunnel, EventSubtypes.WeeklyFerryTrainTunnel,
+                                   EventSubtypes.DailyOutOfScope, EventSubtypes.WeeklyOutOfScope, EventSubtypes.DailyOutOfScopeEnd, EventSubtypes.DriverWork };
+            var comparer = new DradeVik.Tplus.Entities.EventComparer();
+            foreach (var a in subtypes)
+                foreach (var b in subtypes)
+                    Assert.Equal(-Math.Sign(comparer.Compare(At(a), At(b))), Math.Sign(comparer.Compare(At(b), At(a))));
+        }
+
+        [Fact]
+        public void CardFaultValuesWithoutTheirTimesGiveNoFaults()
+        {
+            Assert.Null(Event.GetEventFaultValues(EventSubtypes.VuDriverCardInsertionWhileDriving, new[] { "1" }));
+            Assert.Null(Event.GetEventFaultValues(EventSubtypes.VuCardInsertionAndDriving, new[] { "1", "100" }));
         }
     }
 }

@@ -202,6 +202,42 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AShiftWithoutEventsDoesNotStopThePeriodsOfTheNextShift()
+        {
+            var events = new EventsCollection();
+            foreach (var e in new[] { Ev(12, EventSubtypes.DriverDrive), Ev(14, EventSubtypes.DriverPause), Ev(15, EventSubtypes.DriverDrive) })
+                events.Add(e);
+            var shifts = new List<DriverDayActivitiesPostdateShiftRow> {
+                new DriverDayActivitiesPostdateShiftRow { ShiftStart = Monday.AddHours(6), ShiftEnd = Monday.AddHours(10) },
+                new DriverDayActivitiesPostdateShiftRow { ShiftStart = Monday.AddHours(12), ShiftEnd = Monday.AddHours(16) } };
+
+            var periods = ExportEventsCalculation.CalculateEvents(42, shifts, Monday, Monday.AddDays(1), null, false, false, TimeZoneInfo.Utc, events, false, false, TimeSpan.FromMinutes(15));
+
+            Assert.Equal(new[] { EventSubtypes.DriverDrive, EventSubtypes.DriverPause }, periods.Select(p => p.EventSubtype).ToArray());
+        }
+
+        [Fact]
+        public void ADriverWithoutEventsHasNoPeriods()
+        {
+            var shifts = new List<DriverDayActivitiesPostdateShiftRow> { new DriverDayActivitiesPostdateShiftRow { ShiftStart = Monday.AddHours(6), ShiftEnd = Monday.AddHours(10) } };
+
+            Assert.Empty(ExportEventsCalculation.CalculateEvents(42, shifts, Monday, Monday.AddDays(1), null, false, false, TimeZoneInfo.Utc, new EventsCollection(), false, false, TimeSpan.FromMinutes(15)));
+        }
+
+        [Fact]
+        public void TheArchiveOfAnEmptySelectionCanBeSaved()
+        {
+            var zip = new ExportWrapper("Data Source=127.0.0.1,1;Initial Catalog=none;Connect Timeout=1").GetReferenceZip(new long[0], false, false, Monday, Monday, false, CountrySpec.EU);
+
+            using (var stream = new MemoryStream())
+            {
+                zip.Item1.Save(stream);
+                Assert.True(stream.Length > 0);
+            }
+            Assert.Empty(zip.Item2);
+        }
+
+        [Fact]
         public void TheAdvancedExportWithoutADatabaseStopsBeforeWritingAFile()
         {
             var configuration = EventsConfiguration(out var columns);

@@ -25,6 +25,12 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AnOverlongFirstWordIsWrappedWithoutAnEmptyLineBeforeIt()
+        {
+            Assert.Equal(new[] { "Lenkzeitunterbrechung", "fehlt" }, StringUtils.WordWrap("Lenkzeitunterbrechung fehlt", 10));
+        }
+
+        [Fact]
         public void PlaceholdersAreFilledFromTheKeywordsByNameIgnoringCase()
         {
             var keywords = new DradeVik.Tplus.Entities.PrinterKeywords { Title = "Wochenliste", Name = "Muster" };

@@ -33,6 +33,42 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void CardWithActivitiesButNoVehiclesUsedFileStillScans()
+        {
+            // The card of the first test less its EF 0505 (Vehicles_Used) and that file's signature.
+            var card = new MemoryStream();
+            byte[] all = ParserTests.Card(false);
+            for (int pos = 0; pos < all.Length; pos += 5 + (all[pos + 3] << 8 | all[pos + 4]))
+                if ((all[pos] << 8 | all[pos + 1]) != 0x0505)
+                    card.Write(all, pos, 5 + (all[pos + 3] << 8 | all[pos + 4]));
+
+            // As the second pass of opening a file does it (019): a missing required file no longer throws.
+            var settings = new GaltaFen.DataContract.Settings.ParserSettings { ThrowExceptionIfRequiredNodesAreMissing = false };
+            ScanData scan = new StreamScanner().ParseStream(new MemoryStream(card.ToArray()), settings);
+
+            Assert.Equal("Mustermann, Erika (DF00000123456001)", scan.BufferName);
+        }
+
+        [Fact]
+        public void CardWhoseVehiclesBeginBeforeItsActivitiesKeepsTheVehicleAtTheCut()
+        {
+            // The card of the first test, its Vehicles_Used file holding a vehicle of the day before (before the
+            // first activity day, so the list is cut) and then the card's vehicle, first used at 06:00 of the day.
+            byte[] card = ParserTests.Card(false);
+            byte[] vehicles = new TachoFileWriter().U16(1)
+                .U24(99000).U24(99100).Time(Day.AddHours(-18)).Time(Day.AddHours(-8)).Registration(TachoFileWriter.Germany, "M-XY 1").U16(1)
+                .U24(100000).U24(100120).Time(Day.AddHours(6)).Time(Day.AddHours(16)).Registration(TachoFileWriter.Germany, "M-AB 123").U16(2).ToArray();
+            int pos = 0;
+            while ((card[pos] << 8 | card[pos + 1]) != 0x0505)
+                pos += 5 + (card[pos + 3] << 8 | card[pos + 4]);
+            vehicles.CopyTo(card, pos + 5);
+
+            ScanData scan = new StreamScanner().ParseStream(new MemoryStream(card));
+
+            Assert.Contains("M-AB 123", scan.Vehicles.Single().Labelling);
+        }
+
+        [Fact]
         public void VuFileReadByPathIsReportedWithItsVehicleAndOdometer()
         {
             string path = Path.Combine(Path.GetTempPath(), "M_20230315_0800_ReaderTests.DDD");

@@ -1,4 +1,7 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
 using DradeVik.Tplus.Common.Tima;
 using DradeVik.Tplus.Utils;
 using GaltaFen.DataContract.TachoGroups;
@@ -39,6 +42,23 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AdjustmentDate_FixedRule_KeepsItsTimeOfDay()
+        {
+            var fixedDate = TimeZoneInfo.TransitionTime.CreateFixedDateRule(new DateTime(1, 1, 1, 3, 0, 0), 10, 27);
+            Assert.Equal(new DateTime(2024, 10, 27, 3, 0, 0), TimeUtils.GetAdjustmentDate(fixedDate, 2024));
+        }
+
+        [Fact]
+        public void FromDisplayTime_LocalValueInAnotherZone_TakesThatZonesOffset()
+        {
+            var zone = TimeZoneInfo.CreateCustomTimeZone("Plus 5 test", TimeSpan.FromHours(5) + TimeZoneInfo.Local.BaseUtcOffset, "Plus 5 test", "Plus 5 test");
+            var local = new DateTime(2024, 1, 15, 8, 0, 0, DateTimeKind.Local);
+            DateTimeOffset shown = TimeUtils.FromDisplayTime(local, false, zone);
+            Assert.Equal(new DateTime(2024, 1, 15, 8, 0, 0), shown.DateTime);
+            Assert.Equal(zone.BaseUtcOffset, shown.Offset);
+        }
+
+        [Fact]
         public void HasActivity_MatchesOnlyTheActivityBitsARuleCounts()
         {
             Assert.True(ActionFlags.HasActivity(ActivityDetailFlags.Drive | ActivityDetailFlags.External, ActionMap.DefaultActionWarnCard));
@@ -48,6 +68,42 @@ namespace TachoPlus.Tests
             Assert.False(ActionFlags.HasActivity(ActivityDetailFlags.External, ActionMap.Warn | ActionMap.ApplyToTimaRoule));
             Assert.True(ActionFlags.AllFlagSet(ActionMap.Alert, ActionMap.Warn));
             Assert.False(ActionFlags.AllFlagSet(ActionMap.Warn, ActionMap.Alert));
+        }
+
+        [Fact]
+        public void AppendCorrectionPause_PauseThenWork_EndsAfterTheConvertedWork()
+        {
+            // 240 min work reach the limit, then 20 min pause and work: 25 min of that work become pause.
+            var span = ActivitySpan(0, 240, true, 240, 260, false, 260, 400, true);
+            Invoke(span, "ExtendWork", 240);
+            Assert.Equal(25, Invoke(span, "AppendCorrectionPause", 45));
+            Assert.Equal(285, Invoke(span, "get_To"));
+        }
+
+        [Fact]
+        public void AppendCorrectionPause_WorkPastTheLimitThenALongPause_ReportsTheConvertedWork()
+        {
+            // 250 min work with a limit of 240, then the 45 min closing pause: the 10 min past the limit are the correction.
+            var span = ActivitySpan(0, 250, true, 250, 295, false);
+            Invoke(span, "ExtendWork", 240);
+            Assert.Equal(10, Invoke(span, "AppendCorrectionPause", 45));
+        }
+
+        // The Tima rule's internal span over (from, to, isWork) activities; what is not work is pause.
+        static object ActivitySpan(params object[] activities)
+        {
+            var asm = typeof(ActionFlags).Assembly;
+            Type activity = asm.GetType("DradeVik.Tplus.Tima.Activity");
+            var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(activity));
+            for (int i = 0; i < activities.Length; i += 3)
+                list.Add(Activator.CreateInstance(activity, BindingFlags.Instance | BindingFlags.NonPublic, null,
+                    new[] { activities[i], activities[i + 1], activities[i + 2], !(bool)activities[i + 2] }, null));
+            return Activator.CreateInstance(asm.GetType("DradeVik.Tplus.Tima.ActivitySpan"), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { list }, null);
+        }
+
+        static object Invoke(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, args);
         }
     }
 }

@@ -138,6 +138,34 @@ namespace TachoPlus.Tests
             Assert.Equal("\0disponent\0geheim", Encoding.UTF8.GetString(Convert.FromBase64String(auth)));
         }
 
+        [Fact]
+        public void AnAttachmentCarriesTheMediaTypeOfItsExtension()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "Bericht_" + Guid.NewGuid().ToString("N") + ".pdf");
+            File.WriteAllBytes(file, new byte[] { 0x25, 0x50, 0x44, 0x46 });
+            try
+            {
+                var msg = MailWorker.GetEmailObject("a@example.org", new List<string> { "b@example.org" }, "s", "b", filePathAttachmentList: new List<string> { file });
+                MailWorker.DisposeStreamsInMimeMessage(msg);
+                Assert.Equal("application/pdf", msg.Attachments.Single().ContentType.MimeType);
+            }
+            finally { File.Delete(file); }
+        }
+
+        [Fact]
+        public void AShortPlainDownloadIsReadBackWithoutTrailingBytes()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "Fahrer_" + Guid.NewGuid().ToString("N") + ".ddd");
+            var bytes = new byte[] { 0x76, 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07 };
+            File.WriteAllBytes(file, bytes);
+            try
+            {
+                Assert.Equal(bytes, DradeVik.TPlus.Wrapper.Parser.DddFileEncryption.GetFileContent(file, out var corrections));
+                Assert.Null(corrections);
+            }
+            finally { File.Delete(file); }
+        }
+
         private static readonly DateTime Monday = new DateTime(2024, 3, 4, 0, 0, 0, DateTimeKind.Utc);
 
         private static Event Ev(DateTime time, EventSubtypes subtype)
@@ -147,6 +175,21 @@ namespace TachoPlus.Tests
             e.EventType = EventTypes.DriverCard;
             e.EventSubType = subtype;
             return e;
+        }
+
+        [Fact]
+        public void AnInsertionWithoutAReadableOdometerGivesTheNextWithdrawalNoDistance()
+        {
+            long km = -1;
+            string actuator = "";
+            var insertion = Ev(Monday.AddHours(6), EventSubtypes.CardInsertionSlot1);
+            insertion.Value = "x";
+            var withdrawal = Ev(Monday.AddHours(9), EventSubtypes.CardWithdrawalSlot1);
+            withdrawal.Value = "120350";
+
+            ConversionfromClassic.EventCommentText(insertion, false, ref km, ref actuator, TimeZoneInfo.Utc);
+
+            Assert.EndsWith(": Km 120350", ConversionfromClassic.EventCommentText(withdrawal, false, ref km, ref actuator, TimeZoneInfo.Utc));
         }
 
         [Fact]
