@@ -83,8 +83,8 @@ namespace Tplus.VUSerial
 
                 // Each device change of any kind fires these; the port list is compared again to
                 // decide whether a serial port was involved.
-                _arrival.EventArrived += (o, args) => RaisePortsChangedIfNecessary(EventType.Insertion);
-                _removal.EventArrived += (sender, eventArgs) => RaisePortsChangedIfNecessary(EventType.Removal);
+                _arrival.EventArrived += (o, args) => RaisePortsChangedIfNecessary();
+                _removal.EventArrived += (sender, eventArgs) => RaisePortsChangedIfNecessary();
 
                 // Start listening for events
                 _arrival.Start();
@@ -100,7 +100,7 @@ namespace Tplus.VUSerial
             }
         }
 
-        private static void RaisePortsChangedIfNecessary(EventType eventType)
+        private static void RaisePortsChangedIfNecessary()
         {
             // Arrival and removal events can arrive on different threads, so the
             // compare-and-replace of the snapshot is serialised.
@@ -112,7 +112,7 @@ namespace Tplus.VUSerial
                 // A change that leaves the port count equal, such as a non-serial device, raises
                 // no event.
                 if (_serialPorts.Count == currentSerialPorts.Count) return;
-                eventType = currentSerialPorts.Count < _serialPorts.Count ? EventType.Removal : EventType.Insertion;
+                var eventType = currentSerialPorts.Count < _serialPorts.Count ? EventType.Removal : EventType.Insertion;
 
                 if (eventType == EventType.Removal)
                 {
