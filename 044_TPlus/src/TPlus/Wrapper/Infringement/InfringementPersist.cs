@@ -156,8 +156,9 @@ namespace TPlus.Wrapper.Infringement
             }
             else
             {
-                // In this branch the stores are taken as current and drivers are loaded
-                // concurrently. Each task fills its own list and only then copies into a
+                // In this branch the stores are taken as current and each driver gets a task, but
+                // the loads run one at a time, as they switch the shared language and advise
+                // texts. Each task fills its own list and only then copies into a
                 // ConcurrentBag, so rows of one driver are never mixed with another's during the
                 // build, but the order between drivers is not kept.
                 Task[] tasks = new Task[driverIdList.Count];
