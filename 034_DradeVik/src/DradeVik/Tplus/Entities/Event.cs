@@ -65,7 +65,6 @@ namespace DradeVik.Tplus.Entities
 
         public bool IsNotNull { get; set; }
 
-        private DateTime _sortKey = DateTime.MinValue;
         public DateTime SortKey { get; set; } = DateTime.MinValue;
 
         public int Activity { get; set; }
