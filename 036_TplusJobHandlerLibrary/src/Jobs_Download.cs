@@ -165,7 +165,7 @@ namespace Tplus.JobHandlerLibrary
                 {
 
                     comm.Command.Parameters.Add("@VarBinary", System.Data.SqlDbType.VarBinary, int.MaxValue);
-                    comm.Command.Parameters["@VarBinary"].Value = Bin.GetBuffer();
+                    comm.Command.Parameters["@VarBinary"].Value = Bin.ToArray();
                     comm.Command.Parameters.Add("@intRetries", System.Data.SqlDbType.Int, int.MaxValue);
                     comm.Command.Parameters["@intRetries"].Value = retries;
                     comm.Command.Parameters.Add("@type", System.Data.SqlDbType.Int, int.MaxValue);

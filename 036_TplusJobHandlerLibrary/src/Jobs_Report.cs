@@ -157,7 +157,7 @@ namespace Tplus.JobHandlerLibrary
                 }
 
                 comm1.Parameters.Add("@VarBinary", System.Data.SqlDbType.VarBinary, int.MaxValue);
-                comm1.Parameters["@VarBinary"].Value = Bin.GetBuffer();
+                comm1.Parameters["@VarBinary"].Value = Bin.ToArray();
                 comm1.Parameters.Add("@intRetries", System.Data.SqlDbType.Int, int.MaxValue);
                 comm1.Parameters["@intRetries"].Value = retries;
                  comm1.Parameters.Add("@type", System.Data.SqlDbType.Int, int.MaxValue);
@@ -232,7 +232,7 @@ namespace Tplus.JobHandlerLibrary
                 }
 
                 comm1.Parameters.Add("@VarBinary", System.Data.SqlDbType.VarBinary, int.MaxValue);
-                comm1.Parameters["@VarBinary"].Value = Bin.GetBuffer();
+                comm1.Parameters["@VarBinary"].Value = Bin.ToArray();
                 comm1.Parameters.Add("@intRetries", System.Data.SqlDbType.Int, int.MaxValue);
                 comm1.Parameters["@intRetries"].Value = retries;
                 comm1.Parameters.Add("@type", System.Data.SqlDbType.Int, int.MaxValue);

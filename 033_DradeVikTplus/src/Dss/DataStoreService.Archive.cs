@@ -61,8 +61,8 @@ namespace DradeVik.Tplus
         public void StoreEvents(EventsCollection events, ReferenceData referenceData, EventSourcesDictionary eventSources, ActuatorsDictionary actuators)
         {
             using (SqlConnection connection = GetSqlConnection())
-            using (AsyncHelper.Wait)
-                AsyncHelper.Wait.Run(StoreEventsAsync(events, referenceData, eventSources, actuators, connection));
+            using (var wait = AsyncHelper.Wait)
+                wait.Run(StoreEventsAsync(events, referenceData, eventSources, actuators, connection));
         }
 
         private async Task StoreEventsAsync(EventsCollection events, ReferenceData referenceData, EventSourcesDictionary eventSources, ActuatorsDictionary actuators, SqlConnection connection)

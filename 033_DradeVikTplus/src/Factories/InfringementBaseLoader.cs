@@ -788,7 +788,7 @@ namespace DradeVik.Tplus.Factories
 
                 where d.ix_user = 0 and link_access < 0
                     and i.infri_start >= d.date_start
-                    and i.infri_start <= d.date_end
+                    and cast(i.infri_start as date) <= d.date_end
 
                     and i.infri_type <> {(int)InfringementType.Dummy} --13
                     

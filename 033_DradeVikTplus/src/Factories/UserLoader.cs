@@ -475,8 +475,9 @@ namespace DradeVik.Tplus.Factories
                     if (rowsAffected)
                     {
                         var userGrpLoader = new UserGroupLoader();
-                        // Blocks on the async delete, because this method is synchronous.
-                        rowsAffected = userGrpLoader.DeleteAsync(user.IxUser, wrapper.Connection, wrapper.Transaction).Result;
+                        // Blocks on the async delete, because this method is synchronous. A user may
+                        // have no group links either, so this count does not stop the chain.
+                        userGrpLoader.DeleteAsync(user.IxUser, wrapper.Connection, wrapper.Transaction).Wait();
                         if (rowsAffected)
                         {
                             rowsAffected = DeleteUser(user.IxUser, wrapper.Connection, wrapper.Transaction) > 0;
