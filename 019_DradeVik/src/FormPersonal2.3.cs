@@ -450,11 +450,9 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     graph.DrawString(TextResources.GetText(5242, "Laufende Woche:"), hotReg, Brushes.Black, _illustrator.pos);
                     var tsDriveWeek = _dRoules.scheduler.weeklyDriveDone + ts;
                     // A new week has started when localStart's weekday is earlier than
-                    // dtRechner's in a Monday-to-Sunday week, or when dtRechner is a Sunday and
-                    // localStart is not (Sunday is 0 in DayOfWeek): dtRechner Friday with
+                    // dtRechner's in a Monday-to-Sunday week: dtRechner Friday with
                     // localStart Monday counts as a new week.
-                    if (((int)localStart.Date.DayOfWeek + 6) % 7 < ((int)dtRechner.Date.DayOfWeek + 6) % 7 ||
-                        (dtRechner.Date.DayOfWeek == DayOfWeek.Sunday && localStart.Date.DayOfWeek != DayOfWeek.Sunday))
+                    if (((int)localStart.Date.DayOfWeek + 6) % 7 < ((int)dtRechner.Date.DayOfWeek + 6) % 7)
                     {
                         // In a new week only ts counts: the weekly used time becomes ts and the
                         // remainder 56 h minus ts; tsDriveWeek is reused in the next-fortnight
