@@ -230,10 +230,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                 {
                     anzDatum.Text = string.Format("{0:d}", DateTime.Now);
                 }
-                // A date that cannot be parsed falls back to today at midnight, by formatting
-                // today as a short date and parsing that again.
-                try { _printerDate = DateTime.Parse(anzDatum.Text); }
-                catch { _printerDate = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+                _printerDate = AnzDatumOrToday();
             }
             vm = ViewModes.Day;
 
@@ -241,8 +238,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
             {
                 // CAnfang and CEnde are fields, so later calls still see the window: a date of
                 // 20.03 gives CAnfang 05.03.
-                try { CEnde = DateTime.Parse(anzDatum.Text); }
-                catch { CEnde = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+                CEnde = AnzDatumOrToday();
                 dEnde = CEnde;
                 CAnfang = dEnde.AddDays(-15);
 
@@ -631,13 +627,11 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                 {
                     anzDatum.Text = string.Format("{0:d}", DateTime.Now);
                 }
-                try { _printerDate = DateTime.Parse(anzDatum.Text); }
-                catch { _printerDate = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+                _printerDate = AnzDatumOrToday();
             }
             if (section == 0)
             {
-                try { CEnde = DateTime.Parse(anzDatum.Text); }
-                catch { CEnde = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+                CEnde = AnzDatumOrToday();
                 dEnde = CEnde;
                 // This report covers 30 days: a date of 31.03 gives CAnfang 02.03.
                 CAnfang = dEnde.AddDays(-29);
@@ -862,8 +856,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
             {
                 anzDatum.Text = string.Format("{0:d}", DateTime.Now);
             }
-            try { _printerDate = DateTime.Parse(anzDatum.Text); }
-            catch { _printerDate = DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
+            _printerDate = AnzDatumOrToday();
 
             if (MainProperties.IfWebservice)
             {
@@ -1191,5 +1184,15 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
         }
         _pageCounter = 0; // Für neues Starten
         return false;
+    }
+
+    /// <summary>
+    /// The date in anzDatum; a date that cannot be parsed falls back to today at midnight, by
+    /// formatting today as a short date and parsing that again.
+    /// </summary>
+    private DateTime AnzDatumOrToday()
+    {
+        try { return DateTime.Parse(anzDatum.Text); }
+        catch { return DateTime.Parse(string.Format("{0:d}", DateTime.Now)); }
     }
 }
