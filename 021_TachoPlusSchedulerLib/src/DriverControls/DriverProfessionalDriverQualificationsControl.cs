@@ -982,7 +982,6 @@ namespace TachoPlus.SchedulerLib.DriverControls
             }
 
             FillHeader();
-            Recalculate();
             FormChanged();
         }
 
