@@ -195,9 +195,9 @@ namespace TachoPlus.SchedulerLib.DriverControls
             }
             else
             {
-                // Raising Minimum lifts a -1 value up to the new minimum. _isMultiSelect still
-                // holds the old value during this call, so the value-changed handlers skip the
-                // header write.
+                // Raising Minimum lifts a -1 value up to the new minimum. The IsMultiSelect setter
+                // detaches the value-changed handlers around this call, so they do not write the
+                // header.
                 numericUpDownHowManyMonthsBeforeRegistration.Minimum = 0;
                 numericUpDownRequiredModulesNumberForQualification.Minimum = 1;
             }
