@@ -360,8 +360,7 @@ namespace TachoPlus.Personal
                             //only one overlapDuration entry refers to one overlap (id it's bigger than 2 it's part of another one)
                             TimeSpan min = new TimeSpan(2, 0, 0, 0);
                             Event nearestKey = null;
-                            // ToList() takes a copy of the keys before the nearest one is updated
-                            foreach (var keyEve in this._overlapDurationDictionary.Keys.ToList())
+                            foreach (var keyEve in this._overlapDurationDictionary.Keys)
                             {
                                 // Keys earlier than the end are checked against a running minimum
                                 // that starts at two days. Only the nearest earlier begin gets the
