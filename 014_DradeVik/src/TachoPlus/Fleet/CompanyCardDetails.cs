@@ -376,22 +376,14 @@ namespace TachoPlus.Fleet
 			_lastdwn		= _scanData.ReferenceData.CollectionDateTime.ToString("yyyyMMdd_HHmmss");
 
 			// Nun per Quitt-Schaltfläche dieses SaveToFile
-			try{
-				if(this.SaveCompanyCardToFile())
-				{
-					DialogResult = DialogResult.OK; 
-					// The registry is updated only after a successful save.
-					SaveToRegistry();
-				}
-
-				PersistToDb();
-			}
-			// Only a successful save closes the dialog with OK.
-			finally 
+			if(this.SaveCompanyCardToFile())
 			{
-				if(DialogResult != DialogResult.OK)
-					DialogResult = DialogResult.None; 
+				DialogResult = DialogResult.OK; 
+				// The registry is updated only after a successful save.
+				SaveToRegistry();
 			}
+
+			PersistToDb();
 		}
 
 		private void button_cancel_Click(object sender, System.EventArgs e)

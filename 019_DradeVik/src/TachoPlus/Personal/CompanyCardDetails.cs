@@ -451,20 +451,12 @@ namespace TachoPlus.Personal
 			// Throws if no scan data was supplied.
 			_lastdwn = _scanData.ReferenceData.CollectionDateTime.ToString("yyyyMMdd_HHmmss");
 
-			try
+			// When saving fails, the message box has already been shown and the registry is
+			// left unchanged.
+			if (this.SaveCompanyCardToFile())
 			{
-				// When saving fails, the message box has already been shown and the registry is
-				// left unchanged.
-				if (this.SaveCompanyCardToFile())
-				{
-					this.DialogResult = DialogResult.OK;
-					this.SaveToRegistry();
-				}
-			}
-			finally
-			{
-				if (this.DialogResult != DialogResult.OK)
-					this.DialogResult = DialogResult.None;
+				this.DialogResult = DialogResult.OK;
+				this.SaveToRegistry();
 			}
 		}
 
