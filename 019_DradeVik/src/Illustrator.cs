@@ -118,16 +118,16 @@ public partial class Illustrator : IDisposable
     /// <param name="actuator">Drivers actuator</param>
     internal Brush DriversBrush(ActuatorsIdentifications actuator, DateTime day)
     {
-        // The first usage period whose actuator matches decides the result. A positive Marked
-        // value gives a new brush in the configured driver colour; otherwise the brush stays light
-        // gray. If no period matches, it also stays light gray.
-        var driversBrush = Brushes.LightGray;
+        // The first usage period whose actuator matches decides the colour. A positive Marked
+        // value gives the configured driver colour; otherwise the colour stays light gray. If no
+        // period matches, it also stays light gray. The caller disposes the new brush.
+        var driversColor = Color.LightGray;
         foreach (var pa in Rules.UsagePeriods)
         {
             if (pa.IsSameDriverActuator(actuator, actuator?.Name))
                 if (pa.Marked > 0)
                 {
-                    driversBrush = new SolidBrush(MainProperties.GetDriverBackgroundColor(pa.Marked));
+                    driversColor = MainProperties.GetDriverBackgroundColor(pa.Marked);
                     break;
                 }
                 else
@@ -138,7 +138,7 @@ public partial class Illustrator : IDisposable
 
         }
 
-        return driversBrush;
+        return new SolidBrush(driversColor);
 
     }
     /// <summary>
@@ -148,15 +148,14 @@ public partial class Illustrator : IDisposable
     internal void DrawDriverInGraph(ActuatorsIdentifications actuator, string actuatorName, PGraphics graph, Rectangle pos, DateTime day)
     {
 
-        var driversBrush = DriversBrush(actuator, day);
-
-        string driverName = actuatorName;
-        var sW = graph.MeasureString(driverName, nFont).Width;
-        graph.FillRectangle(driversBrush, pos.X + 20, pos.Y, sW + 2, nFont.Height + 4);
-        graph.DrawString(driverName, nFont, _brushForeGround, pos.X + 22, pos.Y + 2);
-        graph.DrawImage(Resources.ImageLists.Driver, pos.X, pos.Y, Resources.ImageLists.Driver.Width, Resources.ImageLists.Driver.Height);
-        if (driversBrush != Brushes.LightGray)
-            driversBrush.Dispose();
+        using (var driversBrush = DriversBrush(actuator, day))
+        {
+            string driverName = actuatorName;
+            var sW = graph.MeasureString(driverName, nFont).Width;
+            graph.FillRectangle(driversBrush, pos.X + 20, pos.Y, sW + 2, nFont.Height + 4);
+            graph.DrawString(driverName, nFont, _brushForeGround, pos.X + 22, pos.Y + 2);
+            graph.DrawImage(Resources.ImageLists.Driver, pos.X, pos.Y, Resources.ImageLists.Driver.Width, Resources.ImageLists.Driver.Height);
+        }
 
     }
     /// <summary>

@@ -673,9 +673,8 @@ namespace TachoPlus.Personal
       pos.Y += (int) (10f * _scaleFactor);
       int Y = this.pos.Y + DayHeight - 5 + (int) (2.0 * (double) _scaleFactor);
       int rectHeight = (int) (24f * _scaleFactor);
-      Brush driversBrush = DriversBrush(drv, day);
-      graph.FillRectangle(driversBrush, this.pos.X, Y, this.pos.Width, rectHeight);
-      if (driversBrush != Brushes.LightGray) driversBrush.Dispose();
+      using (Brush driversBrush = DriversBrush(drv, day))
+        graph.FillRectangle(driversBrush, this.pos.X, Y, this.pos.Width, rectHeight);
       DrawScaler(graph, Y);
       graph.DrawLine(Pens.Gray, pos.Location.X, Y + rectHeight, pos.Right, Y + rectHeight);
       int num4 = (int) (36f * _scaleFactor);
