@@ -209,8 +209,7 @@ namespace TachoPlus.Personal
                                 // The first four lines of ident.cfg are copied in order as company
                                 // name, card number, download date and certificate holder. The
                                 // ident.cfg file is then deleted from the archive folder.
-                                TextReader tr = new StreamReader(MainApp.CardArchiveDir.FullName + "\\ident.cfg", Encoding.UTF8);
-                                try
+                                using (TextReader tr = new StreamReader(MainApp.CardArchiveDir.FullName + "\\ident.cfg", Encoding.UTF8))
                                 {
                                     StreamWriter sw = new StreamWriter(destFileINFO, false, Encoding.UTF8);
                                     sw.WriteLine("Company Name     : " + tr.ReadLine());
@@ -218,10 +217,6 @@ namespace TachoPlus.Personal
                                     sw.WriteLine("Download Date    : " + tr.ReadLine());
                                     sw.WriteLine("CertificateHolder: " + tr.ReadLine());
                                     sw.Close();
-                                }
-                                finally
-                                {
-                                    tr.Close();
                                 }
                                 File.Delete(MainApp.CardArchiveDir.FullName + "\\ident.cfg");
                             }
