@@ -77,6 +77,15 @@ namespace TplusPersonal.Exporting.DSC
             VUinUseFlag = false;
         }
 
+        // Takes the text between the first "(" and the first ")", skipping the character right
+        // after "(" and the one right before ")"; e.g. "Truck ( 12345 )" gives "12345". If that
+        // span is empty or negative, the place becomes empty.
+        private static String PlaceInBrackets(String pos) {
+            if ((pos.IndexOf("(") >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
+                return pos.Substring(pos.IndexOf("(") + 2, (pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2)));
+            return "";
+        }
+
         private void InitOdometerAndPlace(Event eve) {
 
             //***** Odometerstand und Ortsfelder ********************************************
@@ -88,29 +97,15 @@ namespace TplusPersonal.Exporting.DSC
                 case EventSubtypes.T_INS:
                     OdoMeter = eve.Value.ToString();
                     if (eve.EventSourceName != null) {
-                        String pos = eve.EventSourceName;
-                        // Takes the text between the first "(" and the first ")", skipping the
-                        // character right after "(" and the one right before ")"; e.g. "Truck (
-                        // 12345 )" gives "12345". If that span is empty or negative, the place
-                        // becomes empty.
-                        if ((pos.IndexOf("(") >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
-                            pos = pos.Substring(pos.IndexOf("(") + 2, (pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2)));
-                        else
-                            pos = "";
                         // T_INS stores the extracted place as the begin place; T_WIT below stores
                         // it as the end place.
-                        PlaceBegin = getFieldString(pos, 5, null, fillAlign.alignLeft);
+                        PlaceBegin = getFieldString(PlaceInBrackets(eve.EventSourceName), 5, null, fillAlign.alignLeft);
                     }
                     break;
                 case EventSubtypes.T_WIT:
                     OdoMeter = eve.Value.ToString();
                     if (eve.EventSourceName != null) {
-                        String pos = eve.EventSourceName;
-                        if ((pos.IndexOf("(") >= 0) && pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2) > 0)
-                            pos = pos.Substring(pos.IndexOf("(") + 2, (pos.IndexOf(")") - 1 - (pos.IndexOf("(") + 2)));
-                        else
-                            pos = "";
-                        PlaceEnd = getFieldString(pos, 5, null, fillAlign.alignLeft);
+                        PlaceEnd = getFieldString(PlaceInBrackets(eve.EventSourceName), 5, null, fillAlign.alignLeft);
                     }
                     break;
                 case EventSubtypes.T_BEGINOUT:
