@@ -296,6 +296,15 @@ namespace TachoPlus.Tests
         /// </summary>
         private static List<ScheduleItem> SyncDriverCard(Tasks task, List<ScheduleItem> current)
         {
+            return SyncDriverCards(new List<Tasks> { task }, new List<EntityFilter> { new EntityFilter(17, "Muster Hans", EntityType.Driver) }, id => current);
+        }
+
+        /// <summary>
+        /// SyncDriverCard for several tasks and drivers: each task's reminder goes to the driver whose key is the task's id,
+        /// and currentOf gives each driver's current reminders.
+        /// </summary>
+        private static List<ScheduleItem> SyncDriverCards(List<Tasks> tasks, List<EntityFilter> drivers, Func<long, List<ScheduleItem>> currentOf)
+        {
             var sync = (TasksSync)FormatterServices.GetUninitializedObject(typeof(TasksSync));
             typeof(TasksSync).GetProperty("Settings").SetValue(sync, new TasksParamsForSync
             {
@@ -307,12 +316,10 @@ namespace TachoPlus.Tests
                 new ScheduleCategory { Id = 1, IsSystem = true, Type = TaskCategoryType.DriverNextCollection },
                 new ScheduleCategory { Id = 2, IsSystem = true, Type = TaskCategoryType.DriverCardExpiring },
             });
-            var driver = new EntityFilter(17, "Muster Hans", EntityType.Driver);
             var cardExpiring = typeof(TasksSync).GetMethod("SyncDriverCardExpiring", BindingFlags.Instance | BindingFlags.NonPublic);
-            Action<Tasks, List<ScheduleItem>, List<EntityFilter>> calls = (t, items, drivers) => cardExpiring.Invoke(sync, new object[] { t, items, driver });
-            Func<long, List<ScheduleItem>> currentOf = id => current;
+            Action<Tasks, List<ScheduleItem>, List<EntityFilter>> calls = (t, items, all) => cardExpiring.Invoke(sync, new object[] { t, items, all.Single(d => d.Key == t.Id) });
             var run = typeof(TasksSync).GetMethod("Sync", BindingFlags.Instance | BindingFlags.NonPublic);
-            return (List<ScheduleItem>)run.Invoke(sync, new object[] { new List<Tasks> { task }, new List<EntityFilter> { driver }, calls, currentOf, false });
+            return (List<ScheduleItem>)run.Invoke(sync, new object[] { tasks, drivers, calls, currentOf, false });
         }
 
         [Fact]
@@ -347,27 +354,13 @@ namespace TachoPlus.Tests
         [Fact]
         public void ConsecutiveTasksOfOneDriverGiveHisReminderOnceAndADriverDueTheSameDayKeepsHisOwn()
         {
-            var sync = (TasksSync)FormatterServices.GetUninitializedObject(typeof(TasksSync));
-            typeof(TasksSync).GetProperty("Settings").SetValue(sync, new TasksParamsForSync
-            {
-                IsActive = true,
-                TasksParamsObj = new GaltaFen.DataContract.TasksParams { DriverWarnValidDays = 30, ShowDriverRenew = true, TimeZoneId = "UTC" },
-            });
-            typeof(TasksSync).GetProperty("ScheduleCategories").SetValue(sync, new List<ScheduleCategory>
-            {
-                new ScheduleCategory { Id = 2, IsSystem = true, Type = TaskCategoryType.DriverCardExpiring },
-            });
             var drivers = new List<EntityFilter> { new EntityFilter(17, "Muster Hans", EntityType.Driver), new EntityFilter(18, "Beispiel Eva", EntityType.Driver) };
             var current = new Dictionary<long, List<ScheduleItem>> { { 17, new List<ScheduleItem>() }, { 18, new List<ScheduleItem>() } };
-            var cardExpiring = typeof(TasksSync).GetMethod("SyncDriverCardExpiring", BindingFlags.Instance | BindingFlags.NonPublic);
-            Action<Tasks, List<ScheduleItem>, List<EntityFilter>> calls = (t, items, all) => cardExpiring.Invoke(sync, new object[] { t, items, all.Single(d => d.Key == t.Id) });
-            Func<long, List<ScheduleItem>> currentOf = id => current[id];
             // Both cards run out on the same day; driver 17 has two tasks in a row.
             DateTime due = DateTime.UtcNow.Date.AddDays(10);
             Tasks CardTask(long id) => new Tasks { Id = id, TaskType = GaltaFen.DataContract.TasksParams.TaskType.Driver, Label = "Muster", ValidUntil = due };
-            var run = typeof(TasksSync).GetMethod("Sync", BindingFlags.Instance | BindingFlags.NonPublic);
 
-            var saved = (List<ScheduleItem>)run.Invoke(sync, new object[] { new List<Tasks> { CardTask(17), CardTask(17), CardTask(18) }, drivers, calls, currentOf, false });
+            var saved = SyncDriverCards(new List<Tasks> { CardTask(17), CardTask(17), CardTask(18) }, drivers, id => current[id]);
 
             Assert.Equal(new long[] { 17, 18 }, saved.Select(r => r.DriverList.Single().Key));
         }
