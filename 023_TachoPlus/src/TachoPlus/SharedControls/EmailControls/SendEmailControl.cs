@@ -749,11 +749,7 @@ namespace TachoPlus.SharedControls.EmailControls
 
         List<string> GetEmails(string emails)
         {
-            var list = emails?.Split(';').Select(p => p.Trim()).Where(x => !string.IsNullOrEmpty(x)).ToList();
-            // A single empty entry counts as no address.
-            if (list == null || (list.Count == 1 && string.IsNullOrEmpty(list[0]))) return new List<string>();
-
-            return list;
+            return emails?.Split(';').Select(p => p.Trim()).Where(x => !string.IsNullOrEmpty(x)).ToList() ?? new List<string>();
         }
 
         static string AppendEmails(string text, string emails)
