@@ -53,6 +53,11 @@ namespace TachoPlus.SharedControls
 
         public static List<EntityFilter> GetFilter(FilterCondition cond, String allName, string nolicName, FilterCondition filterCondition = null)
         {
+            return GetFilter(cond, allName, nolicName, filterCondition, false, false);
+        }
+
+        public static List<EntityFilter> GetFilter(FilterCondition cond, String allName, string nolicName, FilterCondition filterCondition, bool skipMirrored, bool includeInactive)
+        {
             if (cond == null) cond = new FilterCondition(true);
             // The extra condition is merged when both conditions are non-empty. An empty cond
             // is replaced by filterCondition, VehiclesIds included.
@@ -60,21 +65,6 @@ namespace TachoPlus.SharedControls
             {
                 cond.SqlCondition = StringUtils.GetInclusiveCondition(cond.SqlCondition, filterCondition.SqlCondition);
                 // Vehicle ids are taken from the extra condition.
-                cond.VehiclesIds = filterCondition.VehiclesIds;                
-            }
-            else if (filterCondition?.IsFilterEmpty == false)
-            {
-                cond = filterCondition;
-            }
-            return GetFilter(cond, allName, nolicName, false);
-        }
-
-        public static List<EntityFilter> GetFilter(FilterCondition cond, String allName, string nolicName, FilterCondition filterCondition, bool skipMirrored, bool includeInactive)
-        {
-            if (cond == null) cond = new FilterCondition(true);
-            if (!cond.IsFilterEmpty && filterCondition?.IsFilterEmpty == false)
-            {
-                cond.SqlCondition = StringUtils.GetInclusiveCondition(cond.SqlCondition, filterCondition.SqlCondition);
                 cond.VehiclesIds = filterCondition.VehiclesIds;
             }
             else if (filterCondition?.IsFilterEmpty == false)
