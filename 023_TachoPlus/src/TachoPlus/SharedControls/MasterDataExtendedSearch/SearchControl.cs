@@ -210,17 +210,9 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch {
             if (_operator == "IS NULL") {
                 builder.AppendLine("IS NULL");
                 if (condition.Type == typeof(string)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = '')");
-                    return;
-                } else if (condition.Type == typeof(int)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = -1)");
-                    return;
-                } else if (condition.Type == typeof(float)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = -1)");
-                    return;
-                } else if (condition.Type == typeof(double)) {
-                    builder.AppendLine(" OR " + condition.DBColumn + " = -1)");
-                    return;
+                    builder.Append(" OR " + condition.DBColumn + " = ''");
+                } else if (condition.Type == typeof(int) || condition.Type == typeof(float) || condition.Type == typeof(double)) {
+                    builder.Append(" OR " + condition.DBColumn + " = -1");
                 } else if (condition.Type == typeof(DateTime)) {
                     builder.AppendLine(string.Format(" OR {0} = '{1}' OR {2} >= '9998-12-31T00:00:00.000'", condition.DBColumn, SqlDateTime.MinValue, condition.DBColumn));
                 }
