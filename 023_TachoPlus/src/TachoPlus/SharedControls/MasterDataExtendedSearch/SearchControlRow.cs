@@ -636,11 +636,11 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
 
         private void Subcondition_OnDeleteCondition(object sender, EventArgs e)
         {
-            this.SubConditions.Remove(sender as SearchControlRow);
-            this.tableLayoutPanel_subConditions.Controls.Remove(sender as SearchControlRow);
+            SearchControlRow row = sender as SearchControlRow;
+            this.SubConditions.Remove(row);
+            this.tableLayoutPanel_subConditions.Controls.Remove(row);
 
-            if ((sender as SearchControlRow)?.SelectTagsForm != null)
-                (sender as SearchControlRow).SelectTagsForm.Hide();
+            row?.SelectTagsForm?.Hide();
 
             this.Height -= 35;
         }
