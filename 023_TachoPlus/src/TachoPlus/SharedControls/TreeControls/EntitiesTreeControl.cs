@@ -25,8 +25,8 @@ namespace TachoPlus.SharedControls.TreeControls
         private List<EntityFilter> rootList = new List<EntityFilter>();
         private List<EntityFilter> listOfDrivers = new List<EntityFilter>();
         private List<EntityFilter> listOfVehicles = new List<EntityFilter>();
-        private HashSet<object> loadedDriverGroups = new HashSet<object>();
-        private HashSet<object> loadedVehicleGroups = new HashSet<object>();
+        private HashSet<long> loadedDriverGroups = new HashSet<long>();
+        private HashSet<long> loadedVehicleGroups = new HashSet<long>();
         private List<EntityFilter> listOfUsers = new List<EntityFilter>();
         private List<EntityFilter> listOfGroups = new List<EntityFilter>();
         private List<EntityFilter> listOfGroupsSearch = new List<EntityFilter>();
