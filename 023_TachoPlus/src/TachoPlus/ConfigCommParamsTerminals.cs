@@ -144,12 +144,7 @@ namespace TachoPlus
             if (parts.Length == 2)
             {
                 int h, m;
-                if (!int.TryParse(parts[0], out h) || !int.TryParse(parts[1], out m))
-                {
-                    return -1;
-                }
-
-                if (h > 23 || m > 59)
+                if (!int.TryParse(parts[0], out h) || !int.TryParse(parts[1], out m) || h > 23 || m > 59)
                 {
                     return -1;
                 }
