@@ -76,11 +76,10 @@ namespace TachoPlus.Telematics
             if (actiaDrivers != null)
             {
                 var driversFileNames = await GetDriverFileNames(actiaDrivers, startDateTimeDataUtc, endDateTimeDataUtc);
-                // totalFiles is passed in as a seed and SaveFiles returns seed plus new files.
-                // Adding that result back onto totalFiles would double count whenever the seed is
-                // non-zero.
+                // totalFiles is passed in as a seed and SaveFiles returns seed plus new files, so
+                // the returned value replaces totalFiles.
                 var getDriverFilesResult = await SaveFiles(saveDirectory, driversFileNames, totalFiles);
-                totalFiles += getDriverFilesResult.Item2;
+                totalFiles = getDriverFilesResult.Item2;
                 hasError = getDriverFilesResult.Item1;
             }
             else
