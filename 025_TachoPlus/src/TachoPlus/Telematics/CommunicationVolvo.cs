@@ -39,11 +39,10 @@ namespace TachoPlus.Telematics
             startDateTime = startDateTime.ToUniversalTime();
 
             // Date limit: files are requested from at most MaxNumberOfDaysBack days ago.
-            var minDate = DateTime.Now;
-            minDate = minDate.AddDays(-MaxNumberOfDaysBack);
-            if (startDateTime < minDate.Date.ToUniversalTime())
+            var minDate = DateTime.Now.AddDays(-MaxNumberOfDaysBack).Date.ToUniversalTime();
+            if (startDateTime < minDate)
             {
-                startDateTime = minDate.Date.ToUniversalTime();
+                startDateTime = minDate;
             }
 
             bool idxExists;
