@@ -68,7 +68,7 @@ namespace DradeVik.Internet
                 flags = 0;
                 _isConnected = false;
                 stop.Restart();
-                bool result = InternetGetConnectedState(ref flags, 0);
+                InternetGetConnectedState(ref flags, 0);
 
                 #region connection test2
                 Uri address = new Uri("http://www.example.com");
@@ -82,16 +82,11 @@ namespace DradeVik.Internet
                 }
                 catch (WebException ex)
                 {
-                    _isConnected = false;
-                    result = false;
+                    // The probe failed, so _isConnected stays false.
                 }
                 #endregion
 
 
-                if (result)
-                {
-                    _isConnected = true;
-                }
                 LastConnectionCheck = DateTime.Now;
             }
 
