@@ -66,10 +66,7 @@ namespace DradeVik.Tplus.Utils.KellermannCompareNetObjects
                 {
                     string elm = path[i];
                     string lastElm =  i < lastPath.Count ? lastPath[i] : "";
-                    if (!hasChanged && lastElm == elm)
-                    {
-                    }
-                    else
+                    if (hasChanged || lastElm != elm)
                     {
                         hasChanged = true;
                         sbPath.Append(tabs);
