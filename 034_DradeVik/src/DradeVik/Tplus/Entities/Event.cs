@@ -250,8 +250,7 @@ namespace DradeVik.Tplus.Entities
 
         public Event Clone()
         {
-            // The index and stamp are passed here; the index is set again from _ixEvent
-            // below.
+            // The index and stamp are passed here and set by the constructor.
             var rv = CreateDeep(_ixEvent, _stamp);
             // Identity objects and Reference are shared with the copy, not duplicated, so changes
             // through one show in the other.
@@ -260,7 +259,6 @@ namespace DradeVik.Tplus.Entities
             rv._dateTime = _dateTime;
             rv.EventsourceIdentity = EventsourceIdentity;
             rv._eventType = _eventType;
-            rv._ixEvent = _ixEvent;
             rv.Reference = Reference;
             rv.SortKey = SortKey;
             rv._subtype = _subtype;
