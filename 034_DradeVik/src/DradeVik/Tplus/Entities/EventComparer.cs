@@ -44,10 +44,7 @@ namespace DradeVik.Tplus.Entities
                         //the end of a reset event of same type.
                         if (y.EventSubType.Equals(EventSubtypes.DailyContinuousDrivingTimeBreak))
                             res = 1;
-                        else if (!(y.EventSubType.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
-                            y.EventSubType.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
-                            y.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
-                            y.EventSubType.Equals(EventSubtypes.WeeklyOutOfScope)))
+                        else if (!IsFerryOrOutOfScope(y.EventSubType))
                             res = -1;
                     }
                     else if (x.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
@@ -56,17 +53,11 @@ namespace DradeVik.Tplus.Entities
                         //the end of a reset event of same type.
                         if (y.EventSubType.Equals(EventSubtypes.DailyOutOfScopeEnd))
                             res = 1;
-                        else if (!(y.EventSubType.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
-                            y.EventSubType.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
-                            y.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
-                            y.EventSubType.Equals(EventSubtypes.WeeklyOutOfScope)))
+                        else if (!IsFerryOrOutOfScope(y.EventSubType))
                             res = -1;
                     }
                     //the same order when only y is such a manual record.
-                    else if (y.EventSubType.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
-                        y.EventSubType.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
-                        y.EventSubType.Equals(EventSubtypes.DailyOutOfScope) ||
-                        y.EventSubType.Equals(EventSubtypes.WeeklyOutOfScope))
+                    else if (IsFerryOrOutOfScope(y.EventSubType))
                         res = -Compare(y, x);
                 }
                 else
@@ -82,6 +73,14 @@ namespace DradeVik.Tplus.Entities
             }
 
             return res;
+        }
+
+        private static bool IsFerryOrOutOfScope(EventSubtypes subtype)
+        {
+            return subtype.Equals(EventSubtypes.DailyFerryTrainTunnel) ||
+                subtype.Equals(EventSubtypes.WeeklyFerryTrainTunnel) ||
+                subtype.Equals(EventSubtypes.DailyOutOfScope) ||
+                subtype.Equals(EventSubtypes.WeeklyOutOfScope);
         }
     }
 }
