@@ -143,7 +143,7 @@ namespace DradeVik.Tplus.Entities.Collections
             SortCronoIfRequired();
 
             // Building the overlap list may reorder overlapping vehicles, so it is done before the search.
-            var hasOverlapTimes = HasOverlapTimes;
+            _ = HasOverlapTimes;
             // Binary search needs the list sorted by first use, so the chronological sort must
             // come before it.
             var vehicleIndex = this.BinarySearch(dtime, BinarySearchCompareVehicle);
@@ -158,7 +158,7 @@ namespace DradeVik.Tplus.Entities.Collections
             {
                 // Within an overlap the search may land on any covering vehicle, so it walks back
                 // to the earliest consecutive one that still covers the time.
-                if (hasOverlapTimes && IsTimeInOverlapList(dtime))
+                if (IsTimeInOverlapList(dtime))
                 {
                     for (var i = vehicleIndex - 1; i >= 0; i--)
                     {                        
