@@ -197,8 +197,9 @@ namespace DradeVik.Tplus.Entities
 		public static string GetIso3Letter(string nationAlpha)
 		{
 			string iso3Letter = null;
+			string upperAlpha = nationAlpha.ToUpper();
 
-			if (NationsDict.TryGetValue(nationAlpha.ToUpper(), out Nation n))
+			if (NationsDict.TryGetValue(upperAlpha, out Nation n))
 			{
 				iso3Letter = n.IsoCode3;
 			}
@@ -207,7 +208,7 @@ namespace DradeVik.Tplus.Entities
                 //Find by tacho alpha 2 letter code
                 foreach (var nation in _nationListWithEmptyItem)
 				{
-					if (nation.AlphaCode == nationAlpha.ToUpper())
+					if (nation.AlphaCode == upperAlpha)
 					{
 						iso3Letter = nation.IsoCode3;
 						break;

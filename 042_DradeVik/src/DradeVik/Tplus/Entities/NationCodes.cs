@@ -165,14 +165,15 @@ namespace DradeVik.Tplus.Entities {
     /// </summary>
     public static string GetIso3Letter(string nationAlpha) {
       string result = null;
-      if (NationsDict.TryGetValue(nationAlpha.ToUpper(), out Nation nation)) {
+      string upperAlpha = nationAlpha.ToUpper();
+      if (NationsDict.TryGetValue(upperAlpha, out Nation nation)) {
         result = nation.IsoCode3;
       }
       else if (nationAlpha.Length == 2) {
         // The blank entry's empty AlphaCode can never match here, because this branch only runs
         // for two-letter input.
         foreach (Nation n in _nationListWithEmptyItem) {
-          if (n.AlphaCode == nationAlpha.ToUpper()) {
+          if (n.AlphaCode == upperAlpha) {
             result = n.IsoCode3;
             break;
           }
