@@ -905,8 +905,6 @@ WHERE 0=1")
                         allwsuids.Add(drow.S3_id);
                         
                         lastKeptRow = lastDefrow;
-                        if (i + 1 < Count && this[i + 1].Ix_driver == drow.Ix_driver && this[i + 1].Day_date == drow.Day_date)
-                            continue;
                     }
                     
                     // A value is appended only when its id differs from the kept row's id and has
