@@ -454,8 +454,8 @@ namespace DradeVik.Tplus.Factories
 
 
         /// <summary>
-        /// Deletes settings, then group links, then the user, in one transaction; if the group
-        /// link or user step removes no rows, nothing is committed and false is returned.
+        /// Deletes settings, then group links, then the user, in one transaction; only the user
+        /// delete decides: if it removes no rows, nothing is committed and false is returned.
         /// </summary>
         public  bool DeleteUserWithSettings(User user)
         {
@@ -472,17 +472,11 @@ namespace DradeVik.Tplus.Factories
                         // A user may have no settings rows, so the count does not stop the chain.
                         wrapper2.Command.ExecuteNonQuery();
                     }
-                    if (rowsAffected)
-                    {
-                        var userGrpLoader = new UserGroupLoader();
-                        // Blocks on the async delete, because this method is synchronous. A user may
-                        // have no group links either, so this count does not stop the chain.
-                        userGrpLoader.DeleteAsync(user.IxUser, wrapper.Connection, wrapper.Transaction).Wait();
-                        if (rowsAffected)
-                        {
-                            rowsAffected = DeleteUser(user.IxUser, wrapper.Connection, wrapper.Transaction) > 0;
-                        }
-                    }
+                    var userGrpLoader = new UserGroupLoader();
+                    // Blocks on the async delete, because this method is synchronous. A user may
+                    // have no group links either, so this count does not stop the chain.
+                    userGrpLoader.DeleteAsync(user.IxUser, wrapper.Connection, wrapper.Transaction).Wait();
+                    rowsAffected = DeleteUser(user.IxUser, wrapper.Connection, wrapper.Transaction) > 0;
 
                 }
                 if (rowsAffected)
