@@ -497,7 +497,7 @@ namespace DradeVik.Tplus.Factories
             // sum_work_drive_standby_in_driver_events) throw if the database holds NULL, which can
             // happen for rows that existed before the upgrade added the column.
             e.Id = reader.GetFieldValue<int>(columnNamePrefix + "id");
-            e.Name = GetNullableFieldValue<string>(reader, columnNamePrefix + "name");
+            e.Name = reader.GetFieldValue<string>(columnNamePrefix + "name", null);
             e.IncludeHeaderRow = reader.GetFieldValue<bool>(columnNamePrefix + "include_header_row");
             e.IsLinePerExportCode = reader.GetFieldValue<bool>(columnNamePrefix + "is_line_per_export_code");
             e.IsFixedLengthOutput = reader.GetFieldValue<bool>(columnNamePrefix + "is_fixed_length_output");
@@ -506,17 +506,17 @@ namespace DradeVik.Tplus.Factories
             e.QuoteChar = GetNullableChar(reader, "quote_char", columnNamePrefix);
             e.FieldSeparator = GetNullableChar(reader, "field_separator", columnNamePrefix);
             e.DecimalSeparator = GetNullableChar(reader, "decimal_separator", columnNamePrefix);
-            e.FileNameTemplate = GetNullableFieldValue<string>(reader, columnNamePrefix + "file_name_template");
-            e.ExportPath = GetNullableFieldValue<string>(reader, columnNamePrefix + "export_path");
+            e.FileNameTemplate = reader.GetFieldValue<string>(columnNamePrefix + "file_name_template", null);
+            e.ExportPath = reader.GetFieldValue<string>(columnNamePrefix + "export_path", null);
             e.DriverTimeActivitiesIsShiftTimes = reader.GetFieldValue<bool?>(columnNamePrefix + "driver_time_activities_is_shift_times");
             e.DriverTimeActivitiesMinimumDailyRestInMinutes = reader.GetFieldValue<int?>(columnNamePrefix + "driver_time_activities_minimum_daily_rest_in_minutes");
             e.DriverTimeActivitiesMaximumStandByTimeInMinutes = reader.GetFieldValue<int?>(columnNamePrefix + "driver_time_activities_maximum_standby_time_in_minutes");
             e.DriverTimeActivitiesPauseLessThan15MinAsWork = reader.GetFieldValue<bool?>(columnNamePrefix + "driver_time_activities_pause_less_than_15_min_as_work");
             // A NULL tinyint stays null and is not cast to a default ShiftDateType.
             e.DriverTimeActivitiesShiftDateSetting = (ShiftDateType?)reader.GetFieldValue<byte?>(columnNamePrefix + "driver_time_activities_shift_date_setting");
-            e.SkipRowConditionScript = GetNullableFieldValue<string>(reader, columnNamePrefix + "skip_row_condition_script");
+            e.SkipRowConditionScript = reader.GetFieldValue<string>(columnNamePrefix + "skip_row_condition_script", null);
             e.SumWorkDriveStandByInDriverEvents = reader.GetFieldValue<bool>(columnNamePrefix + "sum_work_drive_standby_in_driver_events");
-            e.SumEventTypesInDriverEvents = GetNullableFieldValue<string>(reader, columnNamePrefix + "sum_event_types_in_driver_events");
+            e.SumEventTypesInDriverEvents = reader.GetFieldValue<string>(columnNamePrefix + "sum_event_types_in_driver_events", null);
             e.GroupConsecutiveSameTypeEventsInDriverEvents = reader.GetFieldValue<bool>(columnNamePrefix + "group_consecutive_same_type_events_in_driver_events");
             e.OnlyExportDriversWithEntryDatesInTheSelectedRange = reader.GetFieldValue<bool>(columnNamePrefix + "only_export_drivers_with_entry_dates_in_the_selected_range");
             e.IgnoreNoCardEventsInDriverEvents = reader.GetFieldValue<bool>(columnNamePrefix + "ignore_nocard_events_in_driver_events");
@@ -530,16 +530,10 @@ namespace DradeVik.Tplus.Factories
         /// </summary>
         private char? GetNullableChar(SqlDataReader reader, string columnName, string columnNamePrefix = "")
         {
-            var data = GetNullableFieldValue<string>(reader, columnNamePrefix + columnName);
+            var data = reader.GetFieldValue<string>(columnNamePrefix + columnName, null);
             if (string.IsNullOrEmpty(data))
                 return null;
             return data[0];
-        }
-
-        private T GetNullableFieldValue<T>(SqlDataReader reader, string columnName)
-        {
-            int ordinal = reader.GetOrdinal(columnName);
-            return reader.IsDBNull(ordinal) ? default(T) : reader.GetFieldValue<T>(ordinal);
         }
 
         private void AddValues(ExportConfigurationColumn a, SqlCommand sqlc)
@@ -566,14 +560,14 @@ namespace DradeVik.Tplus.Factories
             e.ExportConfigurationId = reader.GetFieldValue<int>(columnNamePrefix + "export_configuration_id");
             e.OrderNr = reader.GetFieldValue<short>(columnNamePrefix + "order_nr");
             e.ExportColumnId = reader.GetFieldValue<int>(columnNamePrefix + "export_column_id");
-            e.PrefixString = GetNullableFieldValue<string>(reader, columnNamePrefix + "prefix_string");
-            e.SufixString = GetNullableFieldValue<string>(reader, columnNamePrefix + "sufix_string");
+            e.PrefixString = reader.GetFieldValue<string>(columnNamePrefix + "prefix_string", null);
+            e.SufixString = reader.GetFieldValue<string>(columnNamePrefix + "sufix_string", null);
             e.IsQuote = reader.GetFieldValue<bool>(columnNamePrefix + "is_quote");
-            e.Format = GetNullableFieldValue<string>(reader, columnNamePrefix + "format");
-            e.ExportCode = GetNullableFieldValue<string>(reader, columnNamePrefix + "export_code");
+            e.Format = reader.GetFieldValue<string>(columnNamePrefix + "format", null);
+            e.ExportCode = reader.GetFieldValue<string>(columnNamePrefix + "export_code", null);
             e.FixedWidthLength = reader.GetFieldValue<short?>(columnNamePrefix + "fixed_width_length");
-            e.ColumnName = GetNullableFieldValue<string>(reader, columnNamePrefix + "column_name");
-            e.PostCalculationScript = GetNullableFieldValue<string>(reader, columnNamePrefix + "post_calculation_script");
+            e.ColumnName = reader.GetFieldValue<string>(columnNamePrefix + "column_name", null);
+            e.PostCalculationScript = reader.GetFieldValue<string>(columnNamePrefix + "post_calculation_script", null);
 
             return e;
         }
