@@ -341,8 +341,8 @@ namespace DradeVik.Tplus.Factories
             note = note ?? new DriverNote();
 
             note.NoteId = reader.GetFieldValue<int>("id");
-            note.VehicleId = reader.IsDBNull(reader.GetOrdinal("vehicleid")) ? (long?)null : reader.GetFieldValue<long>("vehicleid");
-            note.DriverId = reader.IsDBNull(reader.GetOrdinal("driverid")) ? (long?)null : reader.GetFieldValue<long>("driverid");
+            note.VehicleId = reader.GetFieldValue<long?>("vehicleid");
+            note.DriverId = reader.GetFieldValue<long?>("driverid");
             note.NoteType = (NoteTypes)reader.GetFieldValue<short>("ntype");
 
             note.StartDate = DateTime.SpecifyKind(reader.GetFieldValue<DateTime>("startdate"), DateTimeKind.Utc);
