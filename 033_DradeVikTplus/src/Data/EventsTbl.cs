@@ -131,9 +131,7 @@ namespace DradeVik.Tplus.Data
         {
             // reference event for attributes
             EventRow ne = CloneOrNew(refr);
-            // Set to -1 first; a new id is then requested through NewIxEvent.
-            ne.Ix_event = -1;
-            // The id returned here is assigned to the row as its key.
+            // A new id is requested through NewIxEvent and assigned to the row as its key.
             ne.Ix_event = NewIxEvent(_connectionString);
 
             ne.Reference = -1;
