@@ -183,9 +183,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
 
                 if (!string.IsNullOrWhiteSpace(_sourceGroupHeader))
                 {
-                    vehicle.Fullpath = vehicle.Fullpath.StartsWith(_sourceGroupHeader)
-                        ? _destGroup.Fullpath + "." + vehicle.Fullpath.Substring(_sourceGroupHeader.Length)
-                        : vehicle.Fullpath.Replace(_sourceGroupHeader, _destGroup.Fullpath + ".");
+                    vehicle.Fullpath = GroupItem.ReplacePathPrefix(vehicle.Fullpath, _sourceGroupHeader, _destGroup.Fullpath + ".");
                 }
                 if (_groups != null)
                     currentGroup = _groups.Find(x => x.Fullpath == vehicle.Fullpath);
@@ -267,9 +265,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary
                 connection.ConnectionString = _connectionString;
                 if (!string.IsNullOrWhiteSpace(_sourceGroupHeader))
                 {
-                    driver.Fullpath = driver.Fullpath.StartsWith(_sourceGroupHeader)
-                        ? _destGroup.Fullpath + "." + driver.Fullpath.Substring(_sourceGroupHeader.Length)
-                        : driver.Fullpath.Replace(_sourceGroupHeader, _destGroup.Fullpath + ".");
+                    driver.Fullpath = GroupItem.ReplacePathPrefix(driver.Fullpath, _sourceGroupHeader, _destGroup.Fullpath + ".");
                 }
                 if (_groups != null)
                     currentGroup = _groups.Find(x => x.Fullpath.EndsWith(driver.Fullpath));

@@ -317,6 +317,15 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
         }
 
         /// <summary>
+        /// Replaces prefix by replacement when path starts with it, otherwise every occurrence of
+        /// prefix in path.
+        /// </summary>
+        internal static string ReplacePathPrefix(string path, string prefix, string replacement)
+        {
+            return path.StartsWith(prefix) ? replacement + path.Substring(prefix.Length) : path.Replace(prefix, replacement);
+        }
+
+        /// <summary>
         /// Expects groups sorted by CompareTo with the subtree root first; a child listed before
         /// its parent would fail the Find lookup.
         /// </summary>
@@ -353,9 +362,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 }
                 else
                 {
-                    group.Fullpath = group.Fullpath.StartsWith(rplStr)
-                        ? destGroup.Fullpath + "." + group.Fullpath.Substring(rplStr.Length)
-                        : group.Fullpath.Replace(rplStr, destGroup.Fullpath + ".");
+                    group.Fullpath = ReplacePathPrefix(group.Fullpath, rplStr, destGroup.Fullpath + ".");
                 }
                 group.StoreIfNotExist(connection);
                 first = false;
