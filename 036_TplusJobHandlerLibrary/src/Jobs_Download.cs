@@ -488,20 +488,7 @@ namespace Tplus.JobHandlerLibrary
 
         MemoryStream getCellBinary(SqlDataReader reader, string cellName)
         {
-            byte[] temporaryBin = new byte[32768];
-            MemoryStream Bin = new MemoryStream();
-
-            // Reads the whole value in chunks of at most 32768 bytes. hasBytes is the number
-            // actually copied per chunk, which is 0 once the value is exhausted.
-            long offset = 0;
-            long hasBytes;
-            while ((hasBytes = reader.GetBytes(reader.GetOrdinal(cellName), offset, temporaryBin, 0, 32768)) > 0)
-            {
-                Bin.Write(temporaryBin, 0, Convert.ToInt32(hasBytes));
-                offset += hasBytes;
-            }
-
-            return Bin;
+            return new MemoryStream(reader.GetFieldValue<byte[]>(reader.GetOrdinal(cellName)));
         }
 
         string getCellString(SqlDataReader reader, string cellName)
