@@ -178,19 +178,17 @@ namespace Tplus.JobHandlerLibrary
                 }
                 // Unlike the download queue, the error is rethrown after logging, so callers see a
                 // failed insert.
+                throw;
+            }
+            finally
+            {
                 if (SQLconn1 != null)
                 {
                     SQLconn1.Dispose();
                 }
-                throw;
             }
 
             Bin.Close();
-
-            if (SQLconn1 != null)
-            {
-                SQLconn1.Dispose();
-            }
             
         }
         /// <summary>
@@ -251,19 +249,17 @@ namespace Tplus.JobHandlerLibrary
                     Jobs_Report.EventLog.WriteEntry("Error internal_add : " + Environment.NewLine + ex.Message + Environment.NewLine + ex.StackTrace.ToString(), EventLogEntryType.Error);
                 }
                 // Rethrown after logging, as in the struct overload.
+                throw;
+            }
+            finally
+            {
                 if (SQLconn1 != null)
                 {
                     SQLconn1.Dispose();
                 }
-                throw;
             }
 
             Bin.Close();
-
-            if (SQLconn1 != null)
-            {
-                SQLconn1.Dispose();
-            }
         }
 
         /// <summary>
