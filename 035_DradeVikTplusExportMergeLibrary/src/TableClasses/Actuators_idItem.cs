@@ -179,7 +179,6 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                         object res = comm.ExecuteScalar();
                         ilog.Confirm(connection, ilog.Stored + 1, transaction);
                         transaction.Commit();
-                        transaction.Dispose();
                     }
                 }
                 finally

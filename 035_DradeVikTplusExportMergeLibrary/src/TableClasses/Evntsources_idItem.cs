@@ -210,7 +210,6 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                         command.ExecuteScalar();
                         ilog.Confirm(connection, ilog.Stored + 1, transaction);
                         transaction.Commit();
-                        transaction.Dispose();
                     }
                 }
                 finally
