@@ -281,7 +281,6 @@ namespace Tplus.JobHandlerLibrary
             {
                 // The comment comes first, then the job as XML. The retries argument is not written.
                 w1.WriteLine(comment + Environment.NewLine + SerializeToString<struct_Job_Report>(job));
-                w1.Close();
             }
          }
 
