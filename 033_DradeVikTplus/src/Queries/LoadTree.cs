@@ -220,10 +220,11 @@ namespace DradeVik.Tplus.Queries
                     // Takes the text after the first '[' and drops any ']', so "Name [123]" gives
                     // "123". A name with no '[' makes IndexOf return -1, so the whole name is used
                     // and the prefix kept is empty.
-                    string actId = val.Na.Substring((val.Na.IndexOf('[') + 1)).Replace("]", "");
+                    int bracket = val.Na.IndexOf('[');
+                    string actId = val.Na.Substring((bracket + 1)).Replace("]", "");
                     var idBytes = Encoding.ASCII.GetBytes(actId);
                     ActuatorsIdentifications act = ActuatorsIdentifications.CreateDeep(idBytes);
-                    val.Na = val.Na.Substring(0, (val.Na.IndexOf('[') + 1)) + act.IdentificationFormattedString + (val.Na.IndexOf('[') >= 0 ? "]" : "");
+                    val.Na = val.Na.Substring(0, (bracket + 1)) + act.IdentificationFormattedString + (bracket >= 0 ? "]" : "");
                 }
                 else if (val.Nt == "VT1")
                 {
