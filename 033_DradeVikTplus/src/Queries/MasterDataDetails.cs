@@ -325,7 +325,8 @@ using DradeVik.Tplus.SqlBuilder;
                     command.Parameters.Add(new SqlParameter("@startDate", SqlDbType.DateTime) { Value = DateTime.SpecifyKind(startDate, DateTimeKind.Utc) });
                     // endDate is widened to midnight after its date, so the whole last day is
                     // included. For example, 2 p.m. on the 10th becomes 00:00 on the 11th.
-                    command.Parameters.Add(new SqlParameter("@endDate", SqlDbType.DateTime) { Value = DateTime.SpecifyKind(endDate.Date.AddDays(1), DateTimeKind.Utc) });
+                    endDate = endDate.Date.AddDays(1);
+                    command.Parameters.Add(new SqlParameter("@endDate", SqlDbType.DateTime) { Value = DateTime.SpecifyKind(endDate, DateTimeKind.Utc) });
 
                     using (SqlDataReader dataReader = command.ExecuteReader())
                     {
@@ -378,7 +379,7 @@ using DradeVik.Tplus.SqlBuilder;
             // widened endDate that was sent to the query.
             if (driverIds.Count > 0)
             {
-                FilterResultsTable(referenceExportList, startDate, endDate.Date.AddDays(1), ignoreAdditionalFiles);
+                FilterResultsTable(referenceExportList, startDate, endDate, ignoreAdditionalFiles);
             }
 
             return referenceExportList;
