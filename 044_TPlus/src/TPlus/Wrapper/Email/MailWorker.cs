@@ -113,6 +113,7 @@ namespace TPlus.Wrapper.Email
 
             var multipart = new Multipart("mixed");
             multipart.Add(textPart);
+            email.Body = multipart;
             // Paths that do not exist are skipped silently, so the message may carry fewer
             // attachments than were requested.
             if(filePathAttachmentList != null)
@@ -149,13 +150,10 @@ namespace TPlus.Wrapper.Email
                 }
                 catch
                 {
-                    foreach (var part in multipart)
-                        (part as MimePart)?.Content?.Stream?.Dispose();
+                    DisposeStreamsInMimeMessage(email);
                     throw;
                 }
             }
-
-            email.Body = multipart;
             
             return email;
         }
