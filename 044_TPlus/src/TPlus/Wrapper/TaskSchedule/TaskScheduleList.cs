@@ -12,6 +12,7 @@ using DradeVik.Tplus.Factories;
 using DradeVik.Tplus.Queries;
 using DradeVik.Tplus.Server;
 using DradeVik.Tplus.Data;
+using DradeVik.Tplus.Utils;
 using DradeVik.Resources;
 using TachoPlus.Infringements;
 
@@ -56,8 +57,7 @@ namespace TPlus.Wrapper.TaskSchedule
         /// preceding Monday; e.g. Wednesday 2 (value 3) gives -2 days, Monday.
         /// </summary>
         public DateTime AwgStart { get {
-            DateTime t = Today;
-            return t.AddDays(-(((int)Today.DayOfWeek + 6) % 7));
+            return Today.StartOfWeek(DayOfWeek.Monday);
         } }
 
         public Dictionary<int, Bitmap> TypeImages { get; set; }
