@@ -784,28 +784,27 @@ namespace TPlus.Wrapper.TaskSchedule
 
         /// <summary>
         /// Only documents in the warn or missed range get a line, one per document. The status is
-        /// recomputed in the second loop through the rules, without tallying globally again.
+        /// carried from the first loop to the second, so it is tallied globally once.
         /// </summary>
         private void AddDocumentExpiry(Tasks task)
         {
             if (task.DocumentsWithExpirationDate == null)
                 return;
 
-            Dictionary<string, Tuple<int, DateTime>> dictionary = new Dictionary<string, Tuple<int, DateTime>>();
+            var dictionary = new Dictionary<string, Tuple<int, DateTime, TasksParams.TaskScheduleStatus>>();
             foreach (KeyValuePair<string, DateTime> keyValuePair in task.DocumentsWithExpirationDate)
             {
                 int num = keyValuePair.Value.Subtract(DateTime.Now).Days;
                 TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(num, _parent.Options.DocumentExpirationWarnDays);
                 if (taskScheduleStatus == TasksParams.TaskScheduleStatus.Missed || taskScheduleStatus == TasksParams.TaskScheduleStatus.Warn)
-                    dictionary.Add(keyValuePair.Key, new Tuple<int, DateTime>(num, keyValuePair.Value));
+                    dictionary.Add(keyValuePair.Key, Tuple.Create(num, keyValuePair.Value, taskScheduleStatus));
             }
-            foreach (KeyValuePair<string, Tuple<int, DateTime>> keyValuePair in dictionary)
+            foreach (KeyValuePair<string, Tuple<int, DateTime, TasksParams.TaskScheduleStatus>> keyValuePair in dictionary)
             {
                 string txt = "";
-                TasksParams.TaskScheduleStatus taskScheduleStatus = TasksRules.SetStatusFromDays(keyValuePair.Value.Item1, _parent.Options.DocumentExpirationWarnDays, 0);
                 txt = TextResources.GetText(9102, "Dokument \"{0}\" läuft in {1} Tagen am {2} ab", keyValuePair.Key, ToStr(keyValuePair.Value.Item1), ToStr(keyValuePair.Value.Item2));
                 TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
-                taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, txt, 0, keyValuePair.Value.Item2));
+                taskScheduleLine.Add(new TaskScheduleItem(keyValuePair.Value.Item3, txt, 0, keyValuePair.Value.Item2));
                 Lines.Add(taskScheduleLine);
             }
         }
