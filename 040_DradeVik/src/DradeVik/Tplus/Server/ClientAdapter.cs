@@ -332,7 +332,6 @@ namespace DradeVik.Tplus.Server
             // With LocalCompute set, the remote step is skipped and the local computation runs
             // directly.
             _storedProcNotFound = this.LocalCompute;
-            _retryError = null;
             _abortError = null;
 
             // An empty zone id is replaced by the database's UTC or local id, so the procedure
@@ -441,7 +440,6 @@ namespace DradeVik.Tplus.Server
             int ret = -1;
             _userAbort = false;
             _storedProcNotFound = this.LocalCompute;
-            _retryError = null;
             _abortError = null;
 
             if (string.IsNullOrEmpty(timeZoneInfoId))
@@ -531,7 +529,6 @@ namespace DradeVik.Tplus.Server
             int ret = -1;
             _userAbort = false;
             _storedProcNotFound = this.LocalCompute;
-            _retryError = null;
             _abortError = null;
             if (_storedProcNotFound == false)
             {
