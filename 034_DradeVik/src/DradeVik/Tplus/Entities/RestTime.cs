@@ -391,15 +391,10 @@ namespace DradeVik.Tplus.Entities
             {
                 // Cut at dayEnd when the rest runs past it; if dayEnd is not after Start the
                 // result is zero.
-                if (End < dayEnd && End > Start)
+                DateTime end = End < dayEnd ? End : dayEnd;
+                if (end > Start)
                 {
-                    TimeSpan ret = End - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
-                    if (ret > TimeSpan.Zero)
-                        return ret;
-                }
-                else if (End > Start && dayEnd > Start)
-                {
-                    TimeSpan ret = dayEnd - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
+                    TimeSpan ret = end - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
                     if (ret > TimeSpan.Zero)
                         return ret;
                 }

@@ -196,15 +196,10 @@ namespace DradeVik.Tplus.Entities
 			{
 				// Cut off at dayEnd when the rest runs past the day; a rest ending after dayEnd
 				// counts only up to dayEnd.
-				if (End < dayEnd && End > Start)
+				DateTime end = End < dayEnd ? End : dayEnd;
+				if (end > Start)
 				{
-					TimeSpan netto = End - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
-					if (netto > TimeSpan.Zero)
-						return netto;
-				}
-				else if (End > Start && dayEnd > Start)
-				{
-					TimeSpan netto = dayEnd - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
+					TimeSpan netto = end - Start - (Interuption1End - Interuption1Start) - (Interuption2End - Interuption2Start);
 					if (netto > TimeSpan.Zero)
 						return netto;
 				}
