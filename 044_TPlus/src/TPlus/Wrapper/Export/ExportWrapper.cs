@@ -131,26 +131,24 @@ namespace TPlus.Wrapper.Export
             var folders = results.Select(x => x.FileFolder).Distinct().ToList();
 
             ZipFile zipFile = new ZipFile();
+            zipFile.CompressionLevel = CompressionLevel.BestCompression;
+            zipFile.AlternateEncoding = Encoding.UTF8;
+            zipFile.AlternateEncodingUsage = ZipOption.AsNecessary;
+
+            if (createSubfolders)
             {
-                zipFile.CompressionLevel = CompressionLevel.BestCompression;
-                zipFile.AlternateEncoding = Encoding.UTF8;
-                zipFile.AlternateEncodingUsage = ZipOption.AsNecessary;
-
-                if (createSubfolders)
-                {
-                    folders.ForEach(folder => { zipFile.AddDirectoryByName(folder); });
-                }
-
-                renamedResultList?.ForEach(file =>
-                {
-                    // FileName is overwritten with the folder and prefix, which changes the
-                    // ExportFile objects the caller receives.
-                    file.FileName = (createSubfolders ? file.FileFolder + "\\" : "") + file.Prefix + file.FileName;
-                    zipFile.AddEntry(file.FileName, file.Data);
-                });
-
-                return new Tuple<ZipFile, List<ExportFile>>(zipFile, renamedResultList) ;
+                folders.ForEach(folder => { zipFile.AddDirectoryByName(folder); });
             }
+
+            renamedResultList?.ForEach(file =>
+            {
+                // FileName is overwritten with the folder and prefix, which changes the
+                // ExportFile objects the caller receives.
+                file.FileName = (createSubfolders ? file.FileFolder + "\\" : "") + file.Prefix + file.FileName;
+                zipFile.AddEntry(file.FileName, file.Data);
+            });
+
+            return new Tuple<ZipFile, List<ExportFile>>(zipFile, renamedResultList) ;
         }
 
         private static List<ExportFile> DoFileNameRenaming(IEnumerable<ExportFile> results, CountrySpec countrySpec)
