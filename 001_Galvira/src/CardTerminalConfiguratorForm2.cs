@@ -762,9 +762,9 @@ namespace Galvira
 			// 
 			// m_aDeleteButton
 			//
-			this.m_aDeleteButton.Anchor = (System.Windows.Forms.AnchorStyles)(
-				System.Windows.Forms.AnchorStyles.Top |
-				System.Windows.Forms.AnchorStyles.Right);
+			this.m_aDeleteButton.Anchor =
+                System.Windows.Forms.AnchorStyles.Top |
+                System.Windows.Forms.AnchorStyles.Right;
 			this.m_aDeleteButton.Location = new System.Drawing.Point(562, 3);
 			this.m_aDeleteButton.Name = "m_aDeleteButton";
 			this.m_aDeleteButton.Size = new System.Drawing.Size(75, 23);
@@ -775,9 +775,9 @@ namespace Galvira
 			// 
 			// m_aEditButton
 			//
-			this.m_aEditButton.Anchor = (System.Windows.Forms.AnchorStyles)(
-				System.Windows.Forms.AnchorStyles.Top |
-				System.Windows.Forms.AnchorStyles.Right);
+			this.m_aEditButton.Anchor =
+                System.Windows.Forms.AnchorStyles.Top |
+                System.Windows.Forms.AnchorStyles.Right;
 			this.m_aEditButton.Location = new System.Drawing.Point(481, 3);
 			this.m_aEditButton.Name = "m_aEditButton";
 			this.m_aEditButton.Size = new System.Drawing.Size(75, 23);
@@ -788,9 +788,9 @@ namespace Galvira
 			// 
 			// m_aAddCtApiButton
 			//
-			this.m_aAddCtApiButton.Anchor = (System.Windows.Forms.AnchorStyles)(
-				System.Windows.Forms.AnchorStyles.Top |
-				System.Windows.Forms.AnchorStyles.Right);
+			this.m_aAddCtApiButton.Anchor =
+                System.Windows.Forms.AnchorStyles.Top |
+                System.Windows.Forms.AnchorStyles.Right;
 			this.m_aAddCtApiButton.Location = new System.Drawing.Point(321, 3);
 			this.m_aAddCtApiButton.Name = "m_aAddCtApiButton";
 			this.m_aAddCtApiButton.Size = new System.Drawing.Size(120, 23);
@@ -829,11 +829,11 @@ namespace Galvira
 			// 
 			// m_aRegistryLabel
 			//
-			this.m_aRegistryLabel.Anchor = (System.Windows.Forms.AnchorStyles)(
-				System.Windows.Forms.AnchorStyles.Top |
-				System.Windows.Forms.AnchorStyles.Bottom |
-				System.Windows.Forms.AnchorStyles.Left |
-				System.Windows.Forms.AnchorStyles.Right);
+			this.m_aRegistryLabel.Anchor =
+                System.Windows.Forms.AnchorStyles.Top |
+                System.Windows.Forms.AnchorStyles.Bottom |
+                System.Windows.Forms.AnchorStyles.Left |
+                System.Windows.Forms.AnchorStyles.Right;
 			this.m_aRegistryLabel.Location = new System.Drawing.Point(93, 6);
 			this.m_aRegistryLabel.Name = "m_aRegistryLabel";
 			this.m_aRegistryLabel.Size = new System.Drawing.Size(544, 13);
@@ -932,9 +932,9 @@ namespace Galvira
 			// 
 			// button_close
 			//
-			this.button_close.Anchor = (System.Windows.Forms.AnchorStyles)(
-				System.Windows.Forms.AnchorStyles.Bottom |
-				System.Windows.Forms.AnchorStyles.Right);
+			this.button_close.Anchor =
+                System.Windows.Forms.AnchorStyles.Bottom |
+                System.Windows.Forms.AnchorStyles.Right;
 			this.button_close.AutoEllipsis = true;
 			this.button_close.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 			this.button_close.Image = ((System.Drawing.Image)(resources.GetObject("button_close.Image")));
