@@ -206,7 +206,7 @@ namespace ExportCommons.Controls
             // 
             // groupBoxPaths
             // 
-            this.groupBoxPaths.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBoxPaths.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
             this.groupBoxPaths.Controls.Add(this.buttonBrowsePathExport);
             this.groupBoxPaths.Controls.Add(this.labelExportPath);
             this.groupBoxPaths.Controls.Add(this.textBoxExportPath);
@@ -219,8 +219,8 @@ namespace ExportCommons.Controls
             // 
             // buttonBrowsePathExport
             // 
-            this.buttonBrowsePathExport.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonBrowsePathExport.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.buttonBrowsePathExport.Location = new System.Drawing.Point(530, 43);
             this.buttonBrowsePathExport.Name = "buttonBrowsePathExport";
             this.buttonBrowsePathExport.Size = new System.Drawing.Size(39, 23);
@@ -240,7 +240,7 @@ namespace ExportCommons.Controls
             // 
             // textBoxExportPath
             // 
-            this.textBoxExportPath.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxExportPath.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxExportPath.Location = new System.Drawing.Point(18, 43);
             this.textBoxExportPath.Name = "textBoxExportPath";
             this.textBoxExportPath.Size = new System.Drawing.Size(506, 20);
@@ -253,7 +253,7 @@ namespace ExportCommons.Controls
             // 
             // buttonSave
             // 
-            this.buttonSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonSave.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.buttonSave.Image = ((System.Drawing.Image)(resources.GetObject("buttonSave.Image")));
             this.buttonSave.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonSave.Location = new System.Drawing.Point(306, 222);
@@ -267,7 +267,7 @@ namespace ExportCommons.Controls
             // 
             // buttonCancel
             // 
-            this.buttonCancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonCancel.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.buttonCancel.Image = ((System.Drawing.Image)(resources.GetObject("buttonCancel.Image")));
             this.buttonCancel.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.buttonCancel.Location = new System.Drawing.Point(442, 222);

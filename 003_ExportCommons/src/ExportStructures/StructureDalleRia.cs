@@ -23,7 +23,7 @@ namespace ExportCommons.ExportStructures
         /// Null unless both card times are known. Insertion 06:00 and ejection 17:30 give 11.5
         /// hours; a reversed pair gives a negative span.
         /// </summary>
-        public TimeSpan? CardSum => LastCardEjection == null || FirstCardInsertion == null ? null : (LastCardEjection.Value.Subtract(FirstCardInsertion.Value) as TimeSpan?);
+        public TimeSpan? CardSum => LastCardEjection == null || FirstCardInsertion == null ? null : LastCardEjection.Value.Subtract(FirstCardInsertion.Value);
         public TimeSpan? DriveSum { get; set; }
         public TimeSpan? NightWork { get; set; }
         public DateTime? DriveStart { get; set; }
