@@ -106,7 +106,7 @@ namespace DradeVik.Windows.Forms
             // 
             this.label_Header.BackColor = System.Drawing.Color.Transparent;
             this.label_Header.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.label_Header.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_Header.Font = new System.Drawing.Font("Microsoft Sans Serif", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_Header.Location = new System.Drawing.Point(116, 0);
             this.label_Header.Name = "label_Header";
             this.label_Header.Size = new System.Drawing.Size(453, 94);
@@ -124,9 +124,9 @@ namespace DradeVik.Windows.Forms
             // 
             // label_ShortDescContainer
             // 
-            this.label_ShortDescContainer.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.label_ShortDescContainer.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.label_ShortDescContainer.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.label_ShortDescContainer.Location = new System.Drawing.Point(0, 92);
             this.label_ShortDescContainer.Name = "label_ShortDescContainer";
@@ -135,8 +135,8 @@ namespace DradeVik.Windows.Forms
             // 
             // label_ButtonContainer
             // 
-            this.label_ButtonContainer.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.label_ButtonContainer.Anchor = ((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.label_ButtonContainer.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.label_ButtonContainer.Location = new System.Drawing.Point(0, 362);
             this.label_ButtonContainer.Name = "label_ButtonContainer";
@@ -145,7 +145,7 @@ namespace DradeVik.Windows.Forms
             // 
             // button_SendReport
             // 
-            this.button_SendReport.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.button_SendReport.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.button_SendReport.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.button_SendReport.Location = new System.Drawing.Point(422, 6);
             this.button_SendReport.Name = "button_SendReport";
@@ -156,7 +156,7 @@ namespace DradeVik.Windows.Forms
             // 
             // button_Ignore
             // 
-            this.button_Ignore.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.button_Ignore.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.button_Ignore.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.button_Ignore.Location = new System.Drawing.Point(158, 6);
             this.button_Ignore.Name = "button_Ignore";
@@ -173,11 +173,11 @@ namespace DradeVik.Windows.Forms
             // 
             // textBox_errDetails
             // 
-            this.textBox_errDetails.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_errDetails.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_errDetails.BackColor = System.Drawing.SystemColors.InactiveBorder;
-            this.textBox_errDetails.Font = new System.Drawing.Font("Courier New", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.textBox_errDetails.Font = new System.Drawing.Font("Courier New", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.textBox_errDetails.Location = new System.Drawing.Point(2, 23);
             this.textBox_errDetails.Multiline = true;
             this.textBox_errDetails.Name = "textBox_errDetails";
@@ -188,7 +188,7 @@ namespace DradeVik.Windows.Forms
             // 
             // button_PrintReport
             // 
-            this.button_PrintReport.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.button_PrintReport.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.button_PrintReport.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.button_PrintReport.Location = new System.Drawing.Point(272, 6);
             this.button_PrintReport.Name = "button_PrintReport";
@@ -241,7 +241,7 @@ namespace DradeVik.Windows.Forms
             // 
             // btnAbort
             // 
-            this.btnAbort.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnAbort.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.btnAbort.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.btnAbort.Location = new System.Drawing.Point(44, 6);
             this.btnAbort.Name = "btnAbort";

@@ -101,7 +101,7 @@ namespace DradeVik.Windows.Forms.Controls
             // short lines at Font.Height 13 with margins of 3 and 3, the height is 39 + 1 + 6 =
             // 46.
             float lineHeight   = 0;
-            float strHeight    = ( float )this.Font.Height;
+            float strHeight    = Font.Height;
 
             // If the texbox text is empty, lines[] will be an empty array.
             // and the method won't Re-Size (Estimates) correctly.

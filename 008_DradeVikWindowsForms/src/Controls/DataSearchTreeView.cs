@@ -99,7 +99,7 @@ namespace DradeVik.Windows.Forms.Controls
             SelectedObjectsListView.ItemChecked += (sender, e) =>
             {
                 if (!_listing && !e.Item.Checked && e.Item is OLVListItem item)
-                    BeginInvoke((Action)(() => CheckUncheckItems(false, new[] { item.RowObject })));
+                    BeginInvoke(() => CheckUncheckItems(false, new[] { item.RowObject }));
             };
 
             _split.Panel1.Controls.Add(TreeListView);

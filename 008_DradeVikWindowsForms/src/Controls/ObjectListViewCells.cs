@@ -357,7 +357,7 @@ namespace DradeVik.Windows.Forms.Controls
             Control editor = args.Control;
             args.NewValue = editor is DateTimePicker picker ? picker.Value
                 : editor is ComboBox combo ? combo.SelectedValue ?? combo.SelectedItem
-                : editor is NumericUpDown number ? (object)number.Value : editor.Text;
+                : editor is NumericUpDown number ? number.Value : editor.Text;
             args.Cancel = cancel;
             if (!cancel)
                 args.Column.PutValue(args.RowObject, args.NewValue);
