@@ -210,7 +210,7 @@ namespace Galvira.SmartCard
                 case CardPinEncoding.Binary:
                     vbPin = new byte[sPin.Length];
                     for (int i = 0; i < sPin.Length; i++)
-                        vbPin[i] = (byte)((char)sPin[ i ] - '0');
+                        vbPin[i] = (byte)(sPin[i] - '0');
                     break;
                 case CardPinEncoding.Unicode:
                     vbPin = System.Text.Encoding.Unicode.GetBytes(sPin);
