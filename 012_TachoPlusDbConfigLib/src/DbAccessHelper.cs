@@ -289,7 +289,7 @@ namespace TachoPlus.DbConfigLib
                         if (!reader.Read())
                             return null;
                         var user = reader.IsDBNull(0) ? null : reader.GetString(0);
-                        int? principalId = reader.IsDBNull(1) ? (int?)null : Convert.ToInt32(reader.GetValue(1));
+                        int? principalId = reader.IsDBNull(1) ? null : Convert.ToInt32(reader.GetValue(1));
                         return new Tuple<string, int?>(user, principalId);
                     }
                 }

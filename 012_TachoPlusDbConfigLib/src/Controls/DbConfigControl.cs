@@ -118,7 +118,7 @@ namespace TachoPlus.DbConfigLib.Controls
 			// Reference comparison: selecting the entry that is already current (as FillDbChooser
 			// and the add handler do) returns here, so the editor is neither read back nor
 			// refilled.
-			if ((object)this.DbSettings.CurrentConnection == this._comboBox_DbChooser.SelectedItem) {
+			if (DbSettings.CurrentConnection == this._comboBox_DbChooser.SelectedItem) {
 				return;
 			}
 			
@@ -206,8 +206,8 @@ namespace TachoPlus.DbConfigLib.Controls
 			// 
 			// _comboBox_DbChooser
 			// 
-			this._comboBox_DbChooser.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+			this._comboBox_DbChooser.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
 			this._comboBox_DbChooser.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this._comboBox_DbChooser.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 			this._comboBox_DbChooser.Location = new System.Drawing.Point(5, 3);
@@ -219,7 +219,7 @@ namespace TachoPlus.DbConfigLib.Controls
 			// 
 			// button_deleteConnection
 			// 
-			this.button_deleteConnection.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.button_deleteConnection.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.button_deleteConnection.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 			this.button_deleteConnection.Image = ((System.Drawing.Image)(resources.GetObject("button_deleteConnection.Image")));
 			this.button_deleteConnection.Location = new System.Drawing.Point(262, 3);
@@ -233,7 +233,7 @@ namespace TachoPlus.DbConfigLib.Controls
 			// 
 			// button_addConnection
 			// 
-			this.button_addConnection.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			this.button_addConnection.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			this.button_addConnection.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 			this.button_addConnection.Image = ((System.Drawing.Image)(resources.GetObject("button_addConnection.Image")));
 			this.button_addConnection.Location = new System.Drawing.Point(242, 3);

@@ -47,7 +47,7 @@ namespace TachoPlus.DbConfigLib.Forms
 
 		async void button_start_Click(object sender, EventArgs e)
 		{
-			DateTime? from = dateTimePicker_from.Checked ? dateTimePicker_from.Value.Date : (DateTime?)null;
+			DateTime? from = dateTimePicker_from.Checked ? dateTimePicker_from.Value.Date : null;
 			bool onlyGen2 = checkBox_onlyGen2.Checked, ignoreDummy = checkBox_ignoreDummyVehicle.Checked;
 			button_start.Enabled = false;
 			Cursor = Cursors.WaitCursor;
