@@ -663,7 +663,7 @@ namespace TachoPlus.DbUpgrader
 			// Any failure here is ignored, so the call never stops startup.
 			try
 			{
-				using (SqlConnection sqlConnection = ((DssBase)new DataStoreService(connectionstring, true)).GetSqlConnection(timeout))
+				using (SqlConnection sqlConnection = new DataStoreService(connectionstring, true).GetSqlConnection(timeout))
 				{
 					// The database name cannot be passed as a parameter in ALTER DATABASE, so it
 					// is bracket-quoted, with any "]" doubled. The parameter is used only in the
