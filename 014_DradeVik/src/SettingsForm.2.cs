@@ -426,7 +426,7 @@ public partial class SettingsForm : System.Windows.Forms.Form
             int i = 0;
             while (enm.MoveNext())
             {
-                prn[i++] = (string)enm.Current;
+                prn[i++] = enm.Current;
             }
             ((ComboBox)sender).Items.AddRange(prn);
         }

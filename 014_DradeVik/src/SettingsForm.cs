@@ -148,8 +148,8 @@ public partial class SettingsForm : Form
 			this.checkBox_dailyGraphic_view2.TabIndex = 8;
 			this.checkBox_dailyGraphic_view2.CheckedChanged += new System.EventHandler(this.checkBox_dailyGraphic_view2_CheckedChanged);
 
-			this.comboBox_dayCount_view2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.comboBox_dayCount_view2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.comboBox_dayCount_view2.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox_dayCount_view2.Items.AddRange(new object[] {
 														 "0",
@@ -637,8 +637,8 @@ public partial class SettingsForm : Form
 			this.textBox_header_left_view2.TabIndex = 9;
 			this.textBox_header_left_view2.Enter += new System.EventHandler(this.textBox_header_left_view2_Enter);
 			// comboBox_selectedPrinter_view2
-			this.comboBox_selectedPrinter_view2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.comboBox_selectedPrinter_view2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.comboBox_selectedPrinter_view2.Location = new System.Drawing.Point(8, 28);
 			this.comboBox_selectedPrinter_view2.Name = "comboBox_selectedPrinter_view2";
 			this.comboBox_selectedPrinter_view2.Size = new System.Drawing.Size(135, 21);
@@ -650,15 +650,15 @@ public partial class SettingsForm : Form
 			this.label_printer_view2.TabIndex = 6;
 			this.label_printer_view2.Text = TextResources.GetText(591, "Drucker");
 			// dropDownPanel_orientation_view2
-			this.dropDownPanel_orientation_view2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.dropDownPanel_orientation_view2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.dropDownPanel_orientation_view2.AutoCollapseDelay = -1;
 			this.dropDownPanel_orientation_view2.Controls.Add(this.groupBox_color_view2);
 			this.dropDownPanel_orientation_view2.Controls.Add(this.groupBox_orientation_view2);
 			this.dropDownPanel_orientation_view2.EnableHeaderMenu = true;
 			this.dropDownPanel_orientation_view2.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
 			this.dropDownPanel_orientation_view2.Expanded = true;
-			this.dropDownPanel_orientation_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.dropDownPanel_orientation_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_orientation_view2.HeaderHeight = 20;
 			this.dropDownPanel_orientation_view2.HeaderIconNormal = null;
 			this.dropDownPanel_orientation_view2.HeaderIconOver = null;
@@ -756,8 +756,8 @@ public partial class SettingsForm : Form
 			this.pictureBox_portrait_view2.TabStop = false;
 			// dropDownPanel_sideBorders_view2
 			this.dropDownPanel_sideBorders_view2.AllowDrop = true;
-			this.dropDownPanel_sideBorders_view2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.dropDownPanel_sideBorders_view2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.dropDownPanel_sideBorders_view2.AutoCollapseDelay = -1;
 			this.dropDownPanel_sideBorders_view2.Controls.Add(this.label_border_top_view2);
 			this.dropDownPanel_sideBorders_view2.Controls.Add(this.label_border_right_view2);
@@ -771,7 +771,7 @@ public partial class SettingsForm : Form
 			this.dropDownPanel_sideBorders_view2.EnableHeaderMenu = true;
 			this.dropDownPanel_sideBorders_view2.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
 			this.dropDownPanel_sideBorders_view2.Expanded = true;
-			this.dropDownPanel_sideBorders_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.dropDownPanel_sideBorders_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_sideBorders_view2.HeaderHeight = 20;
 			this.dropDownPanel_sideBorders_view2.HeaderIconNormal = null;
 			this.dropDownPanel_sideBorders_view2.HeaderIconOver = null;

@@ -193,8 +193,8 @@ public class TransFile
         }
         else
         {
-            header[5] = (byte)0x00; // lower byte
-            header[4] = (byte)0x00; // upper byte
+            header[5] = 0x00; // lower byte
+            header[4] = 0x00; // upper byte
         }
 
 
@@ -229,7 +229,7 @@ public class TransFile
         }
 
         // write the reference data (serial number)
-        byte[] c = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (this.referenceData != null) ? this.referenceData : (byte[])ScanData.ReferenceData.Data, DradeVik.Crypto.StreamCipher.ENCRYPT);
+        byte[] c = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (this.referenceData != null) ? this.referenceData : ScanData.ReferenceData.Data, DradeVik.Crypto.StreamCipher.ENCRYPT);
 
         f.Write(c, 0, c.Length);
         }
@@ -256,7 +256,7 @@ public class TransFile
             f = new System.IO.FileStream(filepath, System.IO.FileMode.Create);
 
             if ((referenceData == null) && (ScanData.ReferenceData != null))
-                referenceData = (byte[]) ScanData.ReferenceData.Data;
+                referenceData = ScanData.ReferenceData.Data;
             if (referenceData != null)
             {
                 f.Write(referenceData, 0, referenceData.Length);
@@ -405,7 +405,7 @@ public class TransFile
             {
                 f.Read(b, 0, 384);
 
-                byte[] data = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (byte[])b, DradeVik.Crypto.StreamCipher.DECRYPT);
+                byte[] data = DradeVik.Crypto.StreamCipher.Encode(this._ctx, b, DradeVik.Crypto.StreamCipher.DECRYPT);
 
                 Event ev = transform(data);
                 if (ev != null)
@@ -417,7 +417,7 @@ public class TransFile
             byte[] a = new byte[f.Length - f.Position];
             r = f.Read(a, 0, a.Length);
 
-            b = DradeVik.Crypto.StreamCipher.Encode(this._ctx, (byte[])a, DradeVik.Crypto.StreamCipher.DECRYPT);
+            b = DradeVik.Crypto.StreamCipher.Encode(this._ctx, a, DradeVik.Crypto.StreamCipher.DECRYPT);
             tmp.Write(b, 0, b.Length);
             tmp.Position = 0;
 

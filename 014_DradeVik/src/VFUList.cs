@@ -86,8 +86,8 @@ public class VFUList : System.Windows.Forms.Form
 		this._logins.Clear();
 
 		// realing columns
-		list.Columns[0].Width = ((int)(list.Width/2))-2;
-		list.Columns[1].Width = ((int)(list.Width/2))-2;
+		list.Columns[0].Width = list.Width / 2 - 2;
+		list.Columns[1].Width = list.Width / 2 - 2;
 
 		// first iteration for collecting the data
 		for (int i = 0; i < _events.Count; i++)
@@ -183,7 +183,7 @@ public class VFUList : System.Windows.Forms.Form
 		// 
 		// label_logins
 		// 
-		this.label_logins.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+		this.label_logins.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 		this.label_logins.Location = new System.Drawing.Point(18, 10);
 		this.label_logins.Name = "label_logins";
 		this.label_logins.Size = new System.Drawing.Size(260, 28);

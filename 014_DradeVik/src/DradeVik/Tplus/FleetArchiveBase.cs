@@ -397,18 +397,18 @@ namespace DradeVik.Tplus
 			spot.X += nameWidth;
 			spot.Height = neededFont.GetHeight() + 5;
 
-			spot.Width = (float)fzgnameWidth;
+			spot.Width = fzgnameWidth;
 			DrawField(graph, ref spot, TextResources.GetText(811, "Fahrer /"), neededFont);
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(812, "Letzte"), neededFont);
 			
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(1442, "Nächste fällig"), neededFont);
 
 			spot.Width = (float)colWidth*2;
 			DrawField(graph, ref spot, TextResources.GetText(1443, "Letzte Archivierungslücke"), neededFont);
 
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(812, "Letzte"), neededFont);
 
 			spot.X = zf.X;
@@ -416,17 +416,17 @@ namespace DradeVik.Tplus
 			spot.X += nameWidth;
 
 			spot.Height = neededFont.GetHeight() + 5;
-			spot.Width = (float)fzgnameWidth;
+			spot.Width = fzgnameWidth;
 			DrawField(graph, ref spot, TextResources.GetText(526, "Fahrzeug"), neededFont);
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(815, "Archivierung"), neededFont);
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(816, "(in Tagen)"), neededFont);
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(251, "von"), neededFont);
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(252, "bis"), neededFont);
-			spot.Width = (float)colWidth;
+			spot.Width = colWidth;
 			DrawField(graph, ref spot, TextResources.GetText(1444, "Aktivität"), neededFont);
 
 			graph.DrawLine(new Pen(new SolidBrush(Color.Black),1), zf.X, spot.Bottom, zf.Right, spot.Bottom);
@@ -468,17 +468,17 @@ namespace DradeVik.Tplus
 
 				graph.DrawLine(new Pen(new SolidBrush(Color.Black),1), zf.X, spot.Y, zf.Right, spot.Y);
 
-				spot.Width = (float)fzgnameWidth;
+				spot.Width = fzgnameWidth;
 				DrawField(graph, ref spot, info.label, neededFont);
-				spot.Width = (float)colWidth;
+				spot.Width = colWidth;
 				DrawField(graph, ref spot, info.lastcollection, neededFont);
-				spot.Width = (float)colWidth;
+				spot.Width = colWidth;
 				DrawField(graph, ref spot, info.elapsesIn, neededFont);
-				spot.Width = (float)colWidth;
+				spot.Width = colWidth;
 				DrawField(graph, ref spot, info.lastgapstart, neededFont);
-				spot.Width = (float)colWidth;
+				spot.Width = colWidth;
 				DrawField(graph, ref spot, info.lastgapend, neededFont);
-				spot.Width = (float)colWidth;
+				spot.Width = colWidth;
 				DrawField(graph, ref spot, info.lastevent, neededFont);
 
 				graph.DrawLine(new Pen(new SolidBrush(Color.Black),1), zf.X, spot.Bottom, zf.Right, spot.Bottom);
@@ -489,7 +489,7 @@ namespace DradeVik.Tplus
 				_todoListItem++;
 			}
 
-			zf.Y = (int)System.Convert.ToInt32(spot.Y);
+			zf.Y = System.Convert.ToInt32(spot.Y);
 			
 			_todoListItem = 0;
 			return false;

@@ -416,7 +416,7 @@ namespace TachoPlus.Fleet
 
 			this.dropDownPanel_orientation_view5.Expanded = true;
 
-			this.dropDownPanel_orientation_view5.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_orientation_view5.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 
 			this.dropDownPanel_orientation_view5.HeaderHeight = 20;
 
@@ -686,7 +686,7 @@ namespace TachoPlus.Fleet
 
 			this.dropDownPanel_sideBorders_view5.Expanded = true;
 
-			this.dropDownPanel_sideBorders_view5.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_sideBorders_view5.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 
 			this.dropDownPanel_sideBorders_view5.HeaderHeight = 20;
 
@@ -1157,7 +1157,7 @@ namespace TachoPlus.Fleet
 
 			this.dropDownPanel_dailyGrapicSettings_view6.Expanded = true;
 
-			this.dropDownPanel_dailyGrapicSettings_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_dailyGrapicSettings_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 
 			this.dropDownPanel_dailyGrapicSettings_view6.HeaderHeight = 20;
 

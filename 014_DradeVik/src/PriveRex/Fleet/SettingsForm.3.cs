@@ -234,8 +234,8 @@ namespace TachoPlus.Fleet
             this.textBox_header_left_view6.Size = new System.Drawing.Size(91, 20);
             this.textBox_header_left_view6.TabIndex = 9;
             this.textBox_header_left_view6.Enter += new System.EventHandler(this.textBox_header_left_view6_Enter);
-            this.comboBox_selectedPrinter_view6.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-                    | System.Windows.Forms.AnchorStyles.Right)));
+            this.comboBox_selectedPrinter_view6.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                    | System.Windows.Forms.AnchorStyles.Right);
             this.comboBox_selectedPrinter_view6.Location = new System.Drawing.Point(8, 28);
             this.comboBox_selectedPrinter_view6.Name = "comboBox_selectedPrinter_view6";
             this.comboBox_selectedPrinter_view6.Size = new System.Drawing.Size(135, 21);
@@ -245,15 +245,15 @@ namespace TachoPlus.Fleet
             this.label_printer_view6.Size = new System.Drawing.Size(104, 16);
             this.label_printer_view6.TabIndex = 6;
             this.label_printer_view6.Text = DradeVik.Resources.TextResources.GetText(591, "Drucker", new object[0]);
-            this.dropDownPanel_orientation_view6.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-                    | System.Windows.Forms.AnchorStyles.Right)));
+            this.dropDownPanel_orientation_view6.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                    | System.Windows.Forms.AnchorStyles.Right);
             this.dropDownPanel_orientation_view6.AutoCollapseDelay = -1;
             this.dropDownPanel_orientation_view6.Controls.Add(this.groupBox_color_view6);
             this.dropDownPanel_orientation_view6.Controls.Add(this.groupBox_orientation_view6);
             this.dropDownPanel_orientation_view6.EnableHeaderMenu = true;
             this.dropDownPanel_orientation_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
             this.dropDownPanel_orientation_view6.Expanded = true;
-            this.dropDownPanel_orientation_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.dropDownPanel_orientation_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.dropDownPanel_orientation_view6.HeaderHeight = 20;
             this.dropDownPanel_orientation_view6.HeaderIconNormal = null;
             this.dropDownPanel_orientation_view6.HeaderIconOver = null;
@@ -340,8 +340,8 @@ namespace TachoPlus.Fleet
             this.pictureBox_portrait_view6.TabIndex = 8;
             this.pictureBox_portrait_view6.TabStop = false;
             this.dropDownPanel_sideBorders_view6.AllowDrop = true;
-            this.dropDownPanel_sideBorders_view6.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-                    | System.Windows.Forms.AnchorStyles.Right)));
+            this.dropDownPanel_sideBorders_view6.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                    | System.Windows.Forms.AnchorStyles.Right);
             this.dropDownPanel_sideBorders_view6.AutoCollapseDelay = -1;
             this.dropDownPanel_sideBorders_view6.Controls.Add(this.label_border_top_view6);
             this.dropDownPanel_sideBorders_view6.Controls.Add(this.label_border_right_view6);
@@ -355,7 +355,7 @@ namespace TachoPlus.Fleet
             this.dropDownPanel_sideBorders_view6.EnableHeaderMenu = true;
             this.dropDownPanel_sideBorders_view6.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Medium;
             this.dropDownPanel_sideBorders_view6.Expanded = true;
-            this.dropDownPanel_sideBorders_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.dropDownPanel_sideBorders_view6.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.dropDownPanel_sideBorders_view6.HeaderHeight = 20;
             this.dropDownPanel_sideBorders_view6.HeaderIconNormal = null;
             this.dropDownPanel_sideBorders_view6.HeaderIconOver = null;
@@ -570,7 +570,7 @@ namespace TachoPlus.Fleet
             this.button_delDriver.UseVisualStyleBackColor = true;
             this.button_delDriver.Click += new System.EventHandler(this.button_delEmptyDrivers_Click);
             this.label_del.AutoSize = true;
-            this.label_del.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_del.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_del.Location = new System.Drawing.Point(52, 29);
             this.label_del.Name = "label_del";
             this.label_del.Size = new System.Drawing.Size(184, 13);
@@ -677,7 +677,7 @@ namespace TachoPlus.Fleet
             this.label_todoCards.Size = new System.Drawing.Size(112, 20);
             this.label_todoCards.TabIndex = 1;
             this.label_todoCards.Text = DradeVik.Resources.TextResources.GetText(759, "Fahrerkarten", new object[0]);
-            this.label_downloads.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_downloads.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_downloads.Location = new System.Drawing.Point(16, 16);
             this.label_downloads.Name = "label_downloads";
             this.label_downloads.Size = new System.Drawing.Size(200, 24);

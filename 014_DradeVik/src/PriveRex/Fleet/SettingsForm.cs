@@ -150,9 +150,9 @@ namespace TachoPlus.Fleet
 			// 
 			// PropertyTree
 			// 
-			this.PropertyTree.Anchor = (AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-				| System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.PropertyTree.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.PropertyTree.ImageIndex = 1;
 			this.PropertyTree.ImageList = this._imagesPropertyTree;
 			this.PropertyTree.Indent = 19;
@@ -218,8 +218,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_dsid
 			// 
-			this.textBox_dsid.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.textBox_dsid.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_dsid.Location = new System.Drawing.Point(5, 192);
 			this.textBox_dsid.Name = "textBox_dsid";
 			this.textBox_dsid.Size = new System.Drawing.Size(135, 20);
@@ -228,8 +228,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_dsid
 			// 
-			this.label_dsid.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.label_dsid.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.label_dsid.BackColor = System.Drawing.SystemColors.Control;
 			this.label_dsid.Location = new System.Drawing.Point(8, 176);
 			this.label_dsid.Name = "label_dsid";
@@ -240,8 +240,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_phone
 			// 
-			this.textBox_phone.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.textBox_phone.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_phone.Location = new System.Drawing.Point(5, 144);
 			this.textBox_phone.Name = "textBox_phone";
 			this.textBox_phone.Size = new System.Drawing.Size(135, 20);
@@ -249,8 +249,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_phone
 			// 
-			this.label_phone.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.label_phone.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.label_phone.BackColor = System.Drawing.SystemColors.Control;
 			this.label_phone.Location = new System.Drawing.Point(8, 132);
 			this.label_phone.Name = "label_phone";
@@ -260,8 +260,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_company
 			// 
-			this.textBox_company.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.textBox_company.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_company.Location = new System.Drawing.Point(5, 104);
 			this.textBox_company.Name = "textBox_company";
 			this.textBox_company.Size = new System.Drawing.Size(135, 20);
@@ -269,8 +269,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_company
 			// 
-			this.label_company.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.label_company.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.label_company.BackColor = System.Drawing.SystemColors.Control;
 			this.label_company.Location = new System.Drawing.Point(8, 92);
 			this.label_company.Name = "label_company";
@@ -280,8 +280,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_name
 			// 
-			this.textBox_name.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.textBox_name.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_name.Location = new System.Drawing.Point(5, 64);
 			this.textBox_name.Name = "textBox_name";
 			this.textBox_name.Size = new System.Drawing.Size(135, 20);
@@ -289,8 +289,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_name
 			// 
-			this.label_name.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.label_name.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.label_name.BackColor = System.Drawing.SystemColors.Control;
 			this.label_name.Location = new System.Drawing.Point(8, 52);
 			this.label_name.Name = "label_name";
@@ -300,8 +300,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_fname
 			// 
-			this.textBox_fname.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.textBox_fname.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_fname.Location = new System.Drawing.Point(5, 24);
 			this.textBox_fname.Name = "textBox_fname";
 			this.textBox_fname.Size = new System.Drawing.Size(135, 20);
@@ -310,8 +310,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_fname
 			// 
-			this.label_fname.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.label_fname.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.label_fname.BackColor = System.Drawing.SystemColors.Control;
 			this.label_fname.Location = new System.Drawing.Point(8, 12);
 			this.label_fname.Name = "label_fname";
@@ -471,8 +471,8 @@ namespace TachoPlus.Fleet
 			// 
 			// comboBox_selectedPrinter
 			// 
-			this.comboBox_selectedPrinter.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.comboBox_selectedPrinter.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.comboBox_selectedPrinter.Location = new System.Drawing.Point(8, 28);
 			this.comboBox_selectedPrinter.Name = "comboBox_selectedPrinter";
 			this.comboBox_selectedPrinter.Size = new System.Drawing.Size(277, 21);
@@ -488,15 +488,15 @@ namespace TachoPlus.Fleet
 			// 
 			// dropDownPanel_orientation
 			// 
-			this.dropDownPanel_orientation.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.dropDownPanel_orientation.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.dropDownPanel_orientation.AutoCollapseDelay = -1;
 			this.dropDownPanel_orientation.Controls.Add(this.groupBox_color);
 			this.dropDownPanel_orientation.Controls.Add(this.groupBox_orientation);
 			this.dropDownPanel_orientation.EnableHeaderMenu = true;
 			this.dropDownPanel_orientation.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Optimum;
 			this.dropDownPanel_orientation.Expanded = true;
-			this.dropDownPanel_orientation.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.dropDownPanel_orientation.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_orientation.HeaderHeight = 20;
 			this.dropDownPanel_orientation.HeaderIconNormal = null;
 			this.dropDownPanel_orientation.HeaderIconOver = null;
@@ -616,8 +616,8 @@ namespace TachoPlus.Fleet
 			// dropDownPanel_sideBorders
 			// 
 			this.dropDownPanel_sideBorders.AllowDrop = true;
-			this.dropDownPanel_sideBorders.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.dropDownPanel_sideBorders.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.dropDownPanel_sideBorders.AutoCollapseDelay = -1;
 			this.dropDownPanel_sideBorders.Controls.Add(this.label_border_top);
 			this.dropDownPanel_sideBorders.Controls.Add(this.label_border_right);
@@ -631,7 +631,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_sideBorders.EnableHeaderMenu = true;
 			this.dropDownPanel_sideBorders.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Optimum;
 			this.dropDownPanel_sideBorders.Expanded = true;
-			this.dropDownPanel_sideBorders.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.dropDownPanel_sideBorders.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_sideBorders.HeaderHeight = 20;
 			this.dropDownPanel_sideBorders.HeaderIconNormal = null;
 			this.dropDownPanel_sideBorders.HeaderIconOver = null;
@@ -859,8 +859,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_title_view1
 			// 
-			this.textBox_title_view1.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.textBox_title_view1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_title_view1.Location = new System.Drawing.Point(8, 28);
 			this.textBox_title_view1.Name = "textBox_title_view1";
 			this.textBox_title_view1.Size = new System.Drawing.Size(277, 20);
@@ -870,8 +870,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_title_view1
 			// 
-			this.label_title_view1.Anchor = (AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right);
+			this.label_title_view1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.label_title_view1.BackColor = System.Drawing.SystemColors.Control;
 			this.label_title_view1.Location = new System.Drawing.Point(8, 12);
 			this.label_title_view1.Name = "label_title_view1";
@@ -926,7 +926,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view1.EnableHeaderMenu = true;
 			this.dropDownPanel_dailyGrapicSettings_view1.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Optimum;
 			this.dropDownPanel_dailyGrapicSettings_view1.Expanded = true;
-			this.dropDownPanel_dailyGrapicSettings_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.dropDownPanel_dailyGrapicSettings_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderHeight = 20;
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderIconNormal = null;
 			this.dropDownPanel_dailyGrapicSettings_view1.HeaderIconOver = null;

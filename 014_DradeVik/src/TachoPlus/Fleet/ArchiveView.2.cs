@@ -210,7 +210,7 @@ namespace TachoPlus.Fleet
                 // Page count is estimated from the panel height over the printable height, plus
                 // one for the remainder.
                 _statusDialog.setMax(
-                    (int)(this.pn_zf.Size.Height / doc.PageSettings.BodyArea.Height) + 1,
+                    this.pn_zf.Size.Height / doc.PageSettings.BodyArea.Height + 1,
                     2
                     );
                 _statusDialog.updatePrinterSiteStatus(1, 0);

@@ -1204,10 +1204,10 @@ namespace TachoPlus.Fleet
 			// from tenths of a millimetre to thousandths of an inch, then multiplied by 10. The
 			// default 25 gives 2, then about 7.9 rounded to 8, then 80. A 15 gives 1, then 4, then
 			// 40. Values 15 to 19 all give 40.
-			printDoc.DefaultPageSettings.Margins.Bottom		= (int)PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Bottom / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
-			printDoc.DefaultPageSettings.Margins.Top		= (int)PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Top / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
-			printDoc.DefaultPageSettings.Margins.Left		= (int)PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Left / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
-			printDoc.DefaultPageSettings.Margins.Right		= (int)PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Right / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
+			printDoc.DefaultPageSettings.Margins.Bottom		= PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Bottom / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
+			printDoc.DefaultPageSettings.Margins.Top		= PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Top / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
+			printDoc.DefaultPageSettings.Margins.Left		= PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Left / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
+			printDoc.DefaultPageSettings.Margins.Right		= PrinterUnitConvert.Convert(printDoc.DefaultPageSettings.Margins.Right / 10, PrinterUnit.TenthsOfAMillimeter, PrinterUnit.ThousandthsOfAnInch) * 10;
 			// StandardPrintController prints without the page progress dialog of the default
 			// controller.
 			printDoc.PrintController						= new StandardPrintController();
@@ -1228,7 +1228,7 @@ namespace TachoPlus.Fleet
 
 		private float getCenterPointX(Graphics graph, Font fon, string str, GrafikPanel panel)
 		{
-			float padding = (float)panel.Width;
+			float padding = panel.Width;
 			string txt	= str;
 			float width = (float)graph.MeasureString(txt, fon).Width;
 			float ret = (float)(padding / 2 - width / 2);
@@ -1290,7 +1290,7 @@ namespace TachoPlus.Fleet
             // 
             // label_company
             // 
-            this.label_company.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.label_company.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.label_company.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_company.Location = new System.Drawing.Point(8, 24);
             this.label_company.Name = "label_company";
@@ -1308,7 +1308,7 @@ namespace TachoPlus.Fleet
             // 
             // lb_company
             // 
-            this.lb_company.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lb_company.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lb_company.Location = new System.Drawing.Point(8, 8);
             this.lb_company.Name = "lb_company";
             this.lb_company.Size = new System.Drawing.Size(168, 16);
@@ -1317,7 +1317,7 @@ namespace TachoPlus.Fleet
             // 
             // lb_preview
             // 
-            this.lb_preview.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lb_preview.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lb_preview.Location = new System.Drawing.Point(240, 8);
             this.lb_preview.Name = "lb_preview";
             this.lb_preview.Size = new System.Drawing.Size(168, 16);
@@ -1326,7 +1326,7 @@ namespace TachoPlus.Fleet
             // 
             // lb_signer
             // 
-            this.lb_signer.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lb_signer.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lb_signer.Location = new System.Drawing.Point(8, 144);
             this.lb_signer.Name = "lb_signer";
             this.lb_signer.Size = new System.Drawing.Size(168, 16);
@@ -1335,7 +1335,7 @@ namespace TachoPlus.Fleet
             // 
             // label_signer
             // 
-            this.label_signer.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.label_signer.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.label_signer.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_signer.Location = new System.Drawing.Point(8, 160);
             this.label_signer.Name = "label_signer";
@@ -1353,8 +1353,8 @@ namespace TachoPlus.Fleet
             // 
             // label_driver
             // 
-            this.label_driver.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.label_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_driver.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_driver.Location = new System.Drawing.Point(16, 248);
             this.label_driver.Name = "label_driver";
             this.label_driver.Size = new System.Drawing.Size(200, 32);
@@ -1362,7 +1362,7 @@ namespace TachoPlus.Fleet
             // 
             // textBox_id
             // 
-            this.textBox_id.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.textBox_id.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.textBox_id.Location = new System.Drawing.Point(16, 328);
             this.textBox_id.Name = "textBox_id";
             this.textBox_id.Size = new System.Drawing.Size(200, 20);
@@ -1372,8 +1372,8 @@ namespace TachoPlus.Fleet
             // 
             // label_iddesc
             // 
-            this.label_iddesc.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.label_iddesc.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_iddesc.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_iddesc.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_iddesc.Location = new System.Drawing.Point(16, 280);
             this.label_iddesc.Name = "label_iddesc";
             this.label_iddesc.Size = new System.Drawing.Size(192, 48);
@@ -1383,7 +1383,7 @@ namespace TachoPlus.Fleet
             // 
             // label_driverBG
             // 
-            this.label_driverBG.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.label_driverBG.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.label_driverBG.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_driverBG.Location = new System.Drawing.Point(8, 240);
             this.label_driverBG.Name = "label_driverBG";
@@ -1392,7 +1392,7 @@ namespace TachoPlus.Fleet
             // 
             // lb_driver
             // 
-            this.lb_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lb_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lb_driver.Location = new System.Drawing.Point(8, 224);
             this.lb_driver.Name = "lb_driver";
             this.lb_driver.Size = new System.Drawing.Size(168, 16);
@@ -1401,7 +1401,7 @@ namespace TachoPlus.Fleet
             // 
             // lb_timespan
             // 
-            this.lb_timespan.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lb_timespan.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lb_timespan.Location = new System.Drawing.Point(8, 360);
             this.lb_timespan.Name = "lb_timespan";
             this.lb_timespan.Size = new System.Drawing.Size(168, 16);
@@ -1410,7 +1410,7 @@ namespace TachoPlus.Fleet
             // 
             // label_timespan
             // 
-            this.label_timespan.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.label_timespan.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.label_timespan.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_timespan.Location = new System.Drawing.Point(8, 376);
             this.label_timespan.Name = "label_timespan";
@@ -1459,8 +1459,8 @@ namespace TachoPlus.Fleet
             // 
             // label_from
             // 
-            this.label_from.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.label_from.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_from.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_from.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_from.Location = new System.Drawing.Point(17, 384);
             this.label_from.Name = "label_from";
             this.label_from.Size = new System.Drawing.Size(168, 16);
@@ -1469,8 +1469,8 @@ namespace TachoPlus.Fleet
             // 
             // label_to
             // 
-            this.label_to.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.label_to.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_to.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_to.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_to.Location = new System.Drawing.Point(17, 408);
             this.label_to.Name = "label_to";
             this.label_to.Size = new System.Drawing.Size(168, 16);
@@ -1479,7 +1479,7 @@ namespace TachoPlus.Fleet
             // 
             // lb_attTyp
             // 
-            this.lb_attTyp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lb_attTyp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lb_attTyp.Location = new System.Drawing.Point(8, 440);
             this.lb_attTyp.Name = "lb_attTyp";
             this.lb_attTyp.Size = new System.Drawing.Size(168, 16);
@@ -1488,7 +1488,7 @@ namespace TachoPlus.Fleet
             // 
             // label_AttType
             // 
-            this.label_AttType.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.label_AttType.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.label_AttType.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_AttType.Location = new System.Drawing.Point(8, 456);
             this.label_AttType.Name = "label_AttType";
@@ -1497,7 +1497,7 @@ namespace TachoPlus.Fleet
             // 
             // radioButton_sick
             // 
-            this.radioButton_sick.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.radioButton_sick.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.radioButton_sick.Location = new System.Drawing.Point(16, 464);
             this.radioButton_sick.Name = "radioButton_sick";
             this.radioButton_sick.Size = new System.Drawing.Size(192, 16);
@@ -1509,7 +1509,7 @@ namespace TachoPlus.Fleet
             // 
             // radioButton_holidays
             // 
-            this.radioButton_holidays.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.radioButton_holidays.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.radioButton_holidays.Location = new System.Drawing.Point(16, 480);
             this.radioButton_holidays.Name = "radioButton_holidays";
             this.radioButton_holidays.Size = new System.Drawing.Size(192, 16);
@@ -1521,7 +1521,7 @@ namespace TachoPlus.Fleet
             // 
             // radioButton_notAETR
             // 
-            this.radioButton_notAETR.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.radioButton_notAETR.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.radioButton_notAETR.Checked = true;
             this.radioButton_notAETR.Location = new System.Drawing.Point(16, 496);
             this.radioButton_notAETR.Name = "radioButton_notAETR";
@@ -1670,7 +1670,7 @@ namespace TachoPlus.Fleet
             this.Name = "AttestationOfActivities";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Formulareditor";
-            this.TransparencyKey = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(64)))), ((int)(((byte)(128)))));
+            this.TransparencyKey = System.Drawing.Color.FromArgb(((byte)(255)), ((byte)(64)), ((byte)(128)));
             this.Activated += new System.EventHandler(this.AttestationOfActivities_Activated);
             this.panel_Rahmen.ResumeLayout(false);
             this.ResumeLayout(false);

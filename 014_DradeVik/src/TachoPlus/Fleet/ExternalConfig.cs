@@ -716,7 +716,7 @@ namespace TachoPlus.Fleet
 			// label_collected
 			// 
 			this.label_collected.AutoSize = true;
-			this.label_collected.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte) (0)));
+			this.label_collected.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			this.label_collected.Location = new System.Drawing.Point(3, 268);
 			this.label_collected.Name = "label_collected";
 			this.label_collected.Size = new System.Drawing.Size(161, 13);

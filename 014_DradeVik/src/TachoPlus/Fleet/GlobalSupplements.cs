@@ -585,7 +585,7 @@ namespace TachoPlus.Fleet
             // 
             this.label_groups.AutoSize = true;
             this.label_groups.BackColor = System.Drawing.Color.Transparent;
-            this.label_groups.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_groups.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_groups.Location = new System.Drawing.Point(302, 19);
             this.label_groups.Name = "label_groups";
             this.label_groups.Size = new System.Drawing.Size(55, 13);
@@ -596,7 +596,7 @@ namespace TachoPlus.Fleet
             // 
             this.label_driver.AutoSize = true;
             this.label_driver.BackColor = System.Drawing.Color.Transparent;
-            this.label_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_driver.Location = new System.Drawing.Point(302, 62);
             this.label_driver.Name = "label_driver";
             this.label_driver.Size = new System.Drawing.Size(43, 13);
@@ -607,7 +607,7 @@ namespace TachoPlus.Fleet
             // 
             this.checkBox_onlyEmpty.AutoSize = true;
             this.checkBox_onlyEmpty.Enabled = false;
-            this.checkBox_onlyEmpty.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.checkBox_onlyEmpty.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.checkBox_onlyEmpty.Location = new System.Drawing.Point(11, 19);
             this.checkBox_onlyEmpty.Name = "checkBox_onlyEmpty";
             this.checkBox_onlyEmpty.Size = new System.Drawing.Size(90, 17);
@@ -618,7 +618,7 @@ namespace TachoPlus.Fleet
             // checkBox_overwrite
             // 
             this.checkBox_overwrite.AutoSize = true;
-            this.checkBox_overwrite.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.checkBox_overwrite.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.checkBox_overwrite.Location = new System.Drawing.Point(11, 42);
             this.checkBox_overwrite.Name = "checkBox_overwrite";
             this.checkBox_overwrite.Size = new System.Drawing.Size(93, 17);
@@ -629,7 +629,7 @@ namespace TachoPlus.Fleet
             // radioButton_work
             // 
             this.radioButton_work.AutoSize = true;
-            this.radioButton_work.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButton_work.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.radioButton_work.Location = new System.Drawing.Point(10, 18);
             this.radioButton_work.Name = "radioButton_work";
             this.radioButton_work.Size = new System.Drawing.Size(52, 17);
@@ -642,7 +642,7 @@ namespace TachoPlus.Fleet
             // 
             this.radioButton_absence.AutoSize = true;
             this.radioButton_absence.Checked = true;
-            this.radioButton_absence.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButton_absence.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.radioButton_absence.Location = new System.Drawing.Point(10, 37);
             this.radioButton_absence.Name = "radioButton_absence";
             this.radioButton_absence.Size = new System.Drawing.Size(86, 17);
@@ -654,7 +654,7 @@ namespace TachoPlus.Fleet
             // combo_types
             // 
             this.combo_types.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.combo_types.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.combo_types.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.combo_types.FormattingEnabled = true;
             this.combo_types.Location = new System.Drawing.Point(7, 71);
             this.combo_types.Name = "combo_types";
@@ -670,7 +670,7 @@ namespace TachoPlus.Fleet
             this.groupBox_settings.Controls.Add(this.radioButton_work);
             this.groupBox_settings.Controls.Add(this.label_types);
             this.groupBox_settings.Controls.Add(this.label_remark);
-            this.groupBox_settings.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.groupBox_settings.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.groupBox_settings.Location = new System.Drawing.Point(12, 12);
             this.groupBox_settings.Name = "groupBox_settings";
             this.groupBox_settings.Size = new System.Drawing.Size(274, 251);
@@ -680,7 +680,7 @@ namespace TachoPlus.Fleet
             // 
             // textBox_remark
             // 
-            this.textBox_remark.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.textBox_remark.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.textBox_remark.Location = new System.Drawing.Point(6, 113);
             this.textBox_remark.Name = "textBox_remark";
             this.textBox_remark.Size = new System.Drawing.Size(262, 20);
@@ -702,7 +702,7 @@ namespace TachoPlus.Fleet
             // textBox_duration
             // 
             this.textBox_duration.Enabled = false;
-            this.textBox_duration.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.textBox_duration.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.textBox_duration.Location = new System.Drawing.Point(6, 78);
             this.textBox_duration.Name = "textBox_duration";
             this.textBox_duration.Size = new System.Drawing.Size(41, 20);
@@ -714,7 +714,7 @@ namespace TachoPlus.Fleet
             // radioButton_FillCustom
             // 
             this.radioButton_FillCustom.AutoSize = true;
-            this.radioButton_FillCustom.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButton_FillCustom.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.radioButton_FillCustom.Location = new System.Drawing.Point(6, 58);
             this.radioButton_FillCustom.Name = "radioButton_FillCustom";
             this.radioButton_FillCustom.Size = new System.Drawing.Size(65, 17);
@@ -726,7 +726,7 @@ namespace TachoPlus.Fleet
             // radioButton_FillFull
             // 
             this.radioButton_FillFull.AutoSize = true;
-            this.radioButton_FillFull.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButton_FillFull.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.radioButton_FillFull.Location = new System.Drawing.Point(6, 38);
             this.radioButton_FillFull.Name = "radioButton_FillFull";
             this.radioButton_FillFull.Size = new System.Drawing.Size(79, 17);
@@ -738,7 +738,7 @@ namespace TachoPlus.Fleet
             // 
             this.radioButton_FillHalf.AutoSize = true;
             this.radioButton_FillHalf.Checked = true;
-            this.radioButton_FillHalf.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.radioButton_FillHalf.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.radioButton_FillHalf.Location = new System.Drawing.Point(6, 19);
             this.radioButton_FillHalf.Name = "radioButton_FillHalf";
             this.radioButton_FillHalf.Size = new System.Drawing.Size(76, 17);
@@ -751,7 +751,7 @@ namespace TachoPlus.Fleet
             // 
             this.label_types.AutoSize = true;
             this.label_types.BackColor = System.Drawing.Color.Transparent;
-            this.label_types.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_types.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_types.Location = new System.Drawing.Point(7, 56);
             this.label_types.Name = "label_types";
             this.label_types.Size = new System.Drawing.Size(25, 13);
@@ -762,7 +762,7 @@ namespace TachoPlus.Fleet
             // 
             this.label_remark.AutoSize = true;
             this.label_remark.BackColor = System.Drawing.Color.Transparent;
-            this.label_remark.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_remark.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_remark.Location = new System.Drawing.Point(6, 97);
             this.label_remark.Name = "label_remark";
             this.label_remark.Size = new System.Drawing.Size(61, 13);
@@ -773,7 +773,7 @@ namespace TachoPlus.Fleet
             // 
             this.groupBox_options.Controls.Add(this.checkBox_onlyEmpty);
             this.groupBox_options.Controls.Add(this.checkBox_overwrite);
-            this.groupBox_options.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.groupBox_options.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.groupBox_options.Location = new System.Drawing.Point(12, 269);
             this.groupBox_options.Name = "groupBox_options";
             this.groupBox_options.Size = new System.Drawing.Size(274, 69);

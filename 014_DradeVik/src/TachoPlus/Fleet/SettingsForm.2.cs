@@ -163,7 +163,7 @@ namespace TachoPlus.Fleet
 			// changes the key under which its items are stored.
 			XmlElement subsectionElem = _settingsXmlTmp.CreateElement("section");
 			XmlAttribute subsectionAttr = _settingsXmlTmp.CreateAttribute("id");
-			subsectionAttr.Value = ((Control) node.PropertyPane).Name;
+			subsectionAttr.Value = node.PropertyPane.Name;
 
 			// Prepend keeps id as the first attribute of the section element.
 			subsectionElem.Attributes.Prepend(subsectionAttr);
@@ -659,7 +659,7 @@ namespace TachoPlus.Fleet
                 return;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_printer")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_printer")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation.AutoCollapseDelay = 1;
@@ -669,7 +669,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_orientation.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_print_view1")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_print_view1")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation_view1.AutoCollapseDelay = 1;
@@ -679,7 +679,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_sideBorders_view1.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_print_view2")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_print_view2")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation_view2.AutoCollapseDelay = 1;
@@ -689,7 +689,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_sideBorders_view2.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_print_view3")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_print_view3")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation_view3.AutoCollapseDelay = 1;
@@ -699,7 +699,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_sideBorders_view3.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_print_view4")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_print_view4")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation_view4.AutoCollapseDelay = 1;
@@ -709,7 +709,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_sideBorders_view4.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_print_view5")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_print_view5")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation_view5.AutoCollapseDelay = 1;
@@ -719,7 +719,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_sideBorders_view5.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_print_view6")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_print_view6")
             {
                 // workaround the dropdowns are autocollapsed. (radio buttons does not draw correctly)
                 dropDownPanel_orientation_view6.AutoCollapseDelay = 1;
@@ -729,7 +729,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_sideBorders_view6.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_layout_view1")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_layout_view1")
             {
                 // workaround the dropdowns are autocollapsed. (radio butons does not draw correctly)
                 dropDownPanel_dailyGrapicSettings_view1.AutoCollapseDelay = 1;
@@ -737,7 +737,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_dailyGrapicSettings_view1.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_layout_view2")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_layout_view2")
             {
                 // workaround the dropdowns are autocollapsed. (radio butons does not draw correctly)
                 dropDownPanel_dailyGrapicSettings_view2.AutoCollapseDelay = 1;
@@ -745,7 +745,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_dailyGrapicSettings_view2.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_layout_view3")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_layout_view3")
             {
                 // workaround the dropdowns are autocollapsed. (radio butons does not draw correctly)
                 dropDownPanel_dailyGrapicSettings_view3.AutoCollapseDelay = 1;
@@ -753,7 +753,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_dailyGrapicSettings_view3.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_layout_view4")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_layout_view4")
             {
                 // workaround the dropdowns are autocollapsed. (radio butons does not draw correctly)
                 dropDownPanel_dailyGrapicSettings_view4.AutoCollapseDelay = 1;
@@ -761,7 +761,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_dailyGrapicSettings_view4.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_layout_view5")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_layout_view5")
             {
                 // workaround the dropdowns are autocollapsed. (radio butons does not draw correctly)
                 dropDownPanel_dailyGrapicSettings_view5.AutoCollapseDelay = 1;
@@ -769,7 +769,7 @@ namespace TachoPlus.Fleet
                 dropDownPanel_dailyGrapicSettings_view5.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_layout_view6")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_layout_view6")
             {
                 // workaround the dropdowns are autocollapsed. (radio butons does not draw correctly)
                 dropDownPanel_dailyGrapicSettings_view6.AutoCollapseDelay = 1;
@@ -777,18 +777,18 @@ namespace TachoPlus.Fleet
                 dropDownPanel_dailyGrapicSettings_view6.AutoCollapseDelay = -1;
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_about")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_about")
             {
                 ShowInfo();
             }
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_Licenses")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_Licenses")
             {
                 ShowLicenses();
             }
 
             // pane_externals is not saved, so the save buttons are hidden and cancel reads as
             // close.
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_externals")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_externals")
             {
                 button_save_once.Visible = false;
                 button_save_settings.Visible = false;
@@ -801,7 +801,7 @@ namespace TachoPlus.Fleet
                 button_abort.Text = TextResources.GetText(176, "Abbrechen");
             }
 
-            if (((Control)psea.NewPaneNode.PropertyPane).Name == "pane_DB")
+            if (psea.NewPaneNode.PropertyPane.Name == "pane_DB")
             {
                 // The database control is created once and added to the pane only once, however
                 // often the pane is activated.

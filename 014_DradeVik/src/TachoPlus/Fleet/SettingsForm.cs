@@ -37,8 +37,8 @@ namespace TachoPlus.Fleet
 			// 
 			// comboBox_dayCount_view1
 			// 
-			this.comboBox_dayCount_view1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right));
+			this.comboBox_dayCount_view1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right;
 			this.comboBox_dayCount_view1.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox_dayCount_view1.Items.AddRange(new object[] {
 																																 "0",
@@ -612,8 +612,8 @@ namespace TachoPlus.Fleet
 			// 
 			// comboBox_selectedPrinter_view1
 			// 
-			this.comboBox_selectedPrinter_view1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.comboBox_selectedPrinter_view1.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.comboBox_selectedPrinter_view1.Location = new System.Drawing.Point(8, 28);
 			this.comboBox_selectedPrinter_view1.Name = "comboBox_selectedPrinter_view1";
 			this.comboBox_selectedPrinter_view1.Size = new System.Drawing.Size(135, 21);
@@ -629,21 +629,21 @@ namespace TachoPlus.Fleet
 			// 
 			// dropDownPanel_orientation_view1
 			// 
-			this.dropDownPanel_orientation_view1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.dropDownPanel_orientation_view1.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.dropDownPanel_orientation_view1.AutoCollapseDelay = -1;
 			this.dropDownPanel_orientation_view1.Controls.Add(this.groupBox_color_view1);
 			this.dropDownPanel_orientation_view1.Controls.Add(this.groupBox_orientation_view1);
 			this.dropDownPanel_orientation_view1.EnableHeaderMenu = true;
 			this.dropDownPanel_orientation_view1.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.Controls.AnimationSpeed)(2));
 			this.dropDownPanel_orientation_view1.Expanded = true;
-			this.dropDownPanel_orientation_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_orientation_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_orientation_view1.HeaderHeight = 20;
 			this.dropDownPanel_orientation_view1.HeaderIconNormal = null;
 			this.dropDownPanel_orientation_view1.HeaderIconOver = null;
 			this.dropDownPanel_orientation_view1.HeaderText = "Ausrichtung / Farbe";
 			this.dropDownPanel_orientation_view1.HomeLocation = new System.Drawing.Point(8, 80);
-			this.dropDownPanel_orientation_view1.HotTrackStyle = ((DradeVik.Windows.Forms.Controls.HotTrackStyle)(0));
+			this.dropDownPanel_orientation_view1.HotTrackStyle = 0;
 			this.dropDownPanel_orientation_view1.Location = new System.Drawing.Point(8, 80);
 			this.dropDownPanel_orientation_view1.ManageControls = false;
 			this.dropDownPanel_orientation_view1.Moveable = false;
@@ -757,8 +757,8 @@ namespace TachoPlus.Fleet
 			// dropDownPanel_sideBorders_view1
 			// 
 			this.dropDownPanel_sideBorders_view1.AllowDrop = true;
-			this.dropDownPanel_sideBorders_view1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.dropDownPanel_sideBorders_view1.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.dropDownPanel_sideBorders_view1.AutoCollapseDelay = -1;
 			this.dropDownPanel_sideBorders_view1.Controls.Add(this.label_border_top_view1);
 			this.dropDownPanel_sideBorders_view1.Controls.Add(this.label_border_right_view1);
@@ -772,13 +772,13 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_sideBorders_view1.EnableHeaderMenu = true;
 			this.dropDownPanel_sideBorders_view1.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.Controls.AnimationSpeed)(2));
 			this.dropDownPanel_sideBorders_view1.Expanded = true;
-			this.dropDownPanel_sideBorders_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_sideBorders_view1.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_sideBorders_view1.HeaderHeight = 20;
 			this.dropDownPanel_sideBorders_view1.HeaderIconNormal = null;
 			this.dropDownPanel_sideBorders_view1.HeaderIconOver = null;
 			this.dropDownPanel_sideBorders_view1.HeaderText = "Seitenränder (0-50mm)";
 			this.dropDownPanel_sideBorders_view1.HomeLocation = new System.Drawing.Point(8, 56);
-			this.dropDownPanel_sideBorders_view1.HotTrackStyle = ((DradeVik.Windows.Forms.Controls.HotTrackStyle)(0));
+			this.dropDownPanel_sideBorders_view1.HotTrackStyle = 0;
 			this.dropDownPanel_sideBorders_view1.Location = new System.Drawing.Point(8, 56);
 			this.dropDownPanel_sideBorders_view1.ManageControls = true;
 			this.dropDownPanel_sideBorders_view1.Moveable = false;
@@ -940,8 +940,8 @@ namespace TachoPlus.Fleet
 			// 
 			// textBox_title_view2
 			// 
-			this.textBox_title_view2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.textBox_title_view2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.textBox_title_view2.Location = new System.Drawing.Point(8, 28);
 			this.textBox_title_view2.Name = "textBox_title_view2";
 			this.textBox_title_view2.Size = new System.Drawing.Size(277, 20);
@@ -951,8 +951,8 @@ namespace TachoPlus.Fleet
 			// 
 			// label_title_view2
 			// 
-			this.label_title_view2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.label_title_view2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.label_title_view2.BackColor = System.Drawing.SystemColors.Control;
 			this.label_title_view2.Location = new System.Drawing.Point(8, 12);
 			this.label_title_view2.Name = "label_title_view2";
@@ -1007,13 +1007,13 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view2.EnableHeaderMenu = true;
 			this.dropDownPanel_dailyGrapicSettings_view2.ExpandAnimationSpeed = ((DradeVik.Windows.Forms.Controls.AnimationSpeed)(2));
 			this.dropDownPanel_dailyGrapicSettings_view2.Expanded = true;
-			this.dropDownPanel_dailyGrapicSettings_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_dailyGrapicSettings_view2.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderHeight = 20;
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderIconNormal = null;
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderIconOver = null;
 			this.dropDownPanel_dailyGrapicSettings_view2.HeaderText = "Tagesgrafik";
 			this.dropDownPanel_dailyGrapicSettings_view2.HomeLocation = new System.Drawing.Point(24, 56);
-			this.dropDownPanel_dailyGrapicSettings_view2.HotTrackStyle = ((DradeVik.Windows.Forms.Controls.HotTrackStyle)(0));
+			this.dropDownPanel_dailyGrapicSettings_view2.HotTrackStyle = 0;
 			this.dropDownPanel_dailyGrapicSettings_view2.Location = new System.Drawing.Point(24, 56);
 			this.dropDownPanel_dailyGrapicSettings_view2.ManageControls = false;
 			this.dropDownPanel_dailyGrapicSettings_view2.Moveable = false;

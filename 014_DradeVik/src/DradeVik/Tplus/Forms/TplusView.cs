@@ -98,7 +98,7 @@ namespace DradeVik.Tplus.Forms {
             // 
             // _pn_toolBar
             // 
-            this._pn_toolBar.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this._pn_toolBar.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this._pn_toolBar.Location = new System.Drawing.Point(904, 0);
             this._pn_toolBar.Name = "_pn_toolBar";
             this._pn_toolBar.Size = new System.Drawing.Size(48, 518);
@@ -106,7 +106,7 @@ namespace DradeVik.Tplus.Forms {
             // 
             // _toolBar
             // 
-            this._toolBar.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this._toolBar.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this._toolBar.Buttons.AddRange(new System.Windows.Forms.ToolBarButton[] {
                                 this.toolBarButton_save});
             this._toolBar.ButtonSize = new System.Drawing.Size(38, 38);

@@ -87,7 +87,7 @@ namespace DradeVik.Windows.Forms
 				int j=0;
 				DrawCol(j++,dli.Driver.SurName);
 				DrawCol(j++,dli.Driver.FirstName);
-				DrawCol(j++,(DateTime?)dli.Driver.DateBirth);
+				DrawCol(j++, dli.Driver.DateBirth);
 				DrawCol(j++,dli.Driver.PersonalID);
 				DrawCol(j++,dli.Driver.Address1);
 				DrawCol(j++,dli.Driver.PostalCode);

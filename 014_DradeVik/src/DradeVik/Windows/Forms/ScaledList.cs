@@ -69,7 +69,7 @@ namespace DradeVik.Windows.Forms {
 				// the row.
 				if (!Enabled) return 0;
                 if (val==null) val = "-";
-                RectangleF rect = new RectangleF(((scale * X) + (float)posX), (float)posY, (scale * Width), (float)height);
+                RectangleF rect = new RectangleF(((scale * X) + posX), posY, (scale * Width), height);
                 StringFormat stringFormat = new StringFormat();
                 if (Mode == Align.leftAlignClipCenter)
                 {
@@ -149,7 +149,7 @@ namespace DradeVik.Windows.Forms {
             _width = width;
             // This requires at least one enabled column; otherwise _widthRel is 0. For example, a
             // 400 px page over 5 columns of 80 gives a scale of 1.0, which makes the font 10.
-            _scale = (float)width / (float)_widthRel;
+            _scale = width / (float)_widthRel;
             // Font size is 10 times the scale, capped at _maxfont.
             float siz = (_scale * 10);
             if (siz > _maxfont) siz = _maxfont;

@@ -97,7 +97,7 @@ namespace DradeVik.Windows.Forms
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.FirstUse);
 				int icol = colDex++;
                 // A negative odometer is printed as empty.
-                this.DrawCol(icol, !(vehiclesRows.Vehicle.Odometer >= 0) ? (int?)null : (int)vehiclesRows.Vehicle.Odometer);
+                this.DrawCol(icol, !(vehiclesRows.Vehicle.Odometer >= 0) ? null : (int)vehiclesRows.Vehicle.Odometer);
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.StartDate);
 				this.DrawCol(colDex++, vehiclesRows.Vehicle.EndDate);
                 this.DrawCol(colDex++, vehiclesRows.Vehicle.TachographType.ToString());

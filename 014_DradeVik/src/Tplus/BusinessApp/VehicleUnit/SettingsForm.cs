@@ -99,7 +99,7 @@ namespace TachoPlus.Fleet
 			//
 			// textBox_title_view3
 			//
-			this.textBox_title_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.textBox_title_view3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right;
 			this.textBox_title_view3.Location = new System.Drawing.Point(8, 28);
 			this.textBox_title_view3.Name = "textBox_title_view3";
 			this.textBox_title_view3.Size = new System.Drawing.Size(135, 20);
@@ -109,8 +109,8 @@ namespace TachoPlus.Fleet
 			//
 			// label_title_view3
 			//
-			this.label_title_view3.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-				| System.Windows.Forms.AnchorStyles.Right)));
+			this.label_title_view3.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                | System.Windows.Forms.AnchorStyles.Right);
 			this.label_title_view3.BackColor = System.Drawing.SystemColors.Control;
 			this.label_title_view3.Location = new System.Drawing.Point(8, 12);
 			this.label_title_view3.Name = "label_title_view3";
@@ -165,7 +165,7 @@ namespace TachoPlus.Fleet
 			this.dropDownPanel_dailyGrapicSettings_view3.EnableHeaderMenu = true;
 			this.dropDownPanel_dailyGrapicSettings_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_dailyGrapicSettings_view3.Expanded = true;
-			this.dropDownPanel_dailyGrapicSettings_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_dailyGrapicSettings_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderHeight = 20;
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderIconNormal = null;
 			this.dropDownPanel_dailyGrapicSettings_view3.HeaderIconOver = null;
@@ -345,7 +345,7 @@ namespace TachoPlus.Fleet
 			//
 			// comboBox_dayCount_view3
 			//
-			this.comboBox_dayCount_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.comboBox_dayCount_view3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right;
 			this.comboBox_dayCount_view3.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.comboBox_dayCount_view3.Items.AddRange(new object[] {
 				"0",
@@ -937,7 +937,7 @@ namespace TachoPlus.Fleet
 			//
 			// comboBox_selectedPrinter_view3
 			//
-			this.comboBox_selectedPrinter_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.comboBox_selectedPrinter_view3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right;
 			this.comboBox_selectedPrinter_view3.Location = new System.Drawing.Point(8, 28);
 			this.comboBox_selectedPrinter_view3.Name = "comboBox_selectedPrinter_view3";
 			this.comboBox_selectedPrinter_view3.Size = new System.Drawing.Size(135, 21);
@@ -954,14 +954,14 @@ namespace TachoPlus.Fleet
 			//
 			// dropDownPanel_orientation_view3
 			//
-			this.dropDownPanel_orientation_view3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right));
+			this.dropDownPanel_orientation_view3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right;
 			this.dropDownPanel_orientation_view3.AutoCollapseDelay = -1;
 			this.dropDownPanel_orientation_view3.Controls.Add(this.groupBox_color_view3);
 			this.dropDownPanel_orientation_view3.Controls.Add(this.groupBox_orientation_view3);
 			this.dropDownPanel_orientation_view3.EnableHeaderMenu = true;
 			this.dropDownPanel_orientation_view3.ExpandAnimationSpeed = DradeVik.Windows.Forms.Controls.AnimationSpeed.Fast;
 			this.dropDownPanel_orientation_view3.Expanded = true;
-			this.dropDownPanel_orientation_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.dropDownPanel_orientation_view3.HeaderFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
 			this.dropDownPanel_orientation_view3.HeaderHeight = 20;
 			this.dropDownPanel_orientation_view3.HeaderIconNormal = null;
 			this.dropDownPanel_orientation_view3.HeaderIconOver = null;
