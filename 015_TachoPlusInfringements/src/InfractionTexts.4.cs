@@ -25,7 +25,7 @@ namespace TachoPlus.Infringements
             if (lawSettings.Law == Laws.Switzerland && infri.Number == InfringementNumber.I14_Week_rest_insufficient)
                 return TextResources.GetText(1726, "Wochen-Ruhezeit von 24 Std. unterschritten. Ruhezeit ist {0} Std.", new object[1]
                 {
-            (object) "{0}"
+             "{0}"
                 });
             // Also kept ahead of the switch. Only the case where Overtime2 is exactly 24 hours
             // gets this wording. Any other value falls through to resource 5138 in the ZPV/OEAMT
@@ -113,7 +113,7 @@ namespace TachoPlus.Infringements
                             // placeholder.
                             return TextResources.GetText(2, "Pausenschaltung nicht vorgenommen (Arbeitszeit >= {0} Std.)", new object[1]
                             {
-              (object) TplusConverter.FormatTimeSpan(lawSettings.PeriodeBreakW)
+               lawSettings.PeriodeBreakW.FormatTimeSpan()
                             });
                         case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                             // The placeholders are kept in resource order: {0} is the driving time
@@ -136,13 +136,13 @@ namespace TachoPlus.Infringements
                         case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                             string s3 = TextResources.GetText(4001, "Lenkpause von {0} Min. nach {1} Std. Lenkzeit nicht eingehalten. Lenkpausen sind nur {2} Min.", new object[3]
                             {
-                (object) lawSettings.DrivePause.TotalMinutes,
-                (object) TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause),
-                (object) "{0}"
+                 lawSettings.DrivePause.TotalMinutes,
+                 lawSettings.DrivetimeWithoutPause.FormatTimeSpan(),
+                 "{0}"
                             });
                             string s4 = TextResources.GetText(5195, "Lenkzeit ist {0} Std.", new object[1]
                             {
-                (object) "{1}"
+                 "{1}"
                             });
                             // Changing the separator or the join order changes which measured
                             // value lands in which sentence.
@@ -152,15 +152,15 @@ namespace TachoPlus.Infringements
                             // minutes and the driving limit come from the law settings.
                             return TextResources.GetText(6, "Lenkpause von {0} Min. nach {1} Std. Lenkzeit nicht eingehalten, kontinuierliche Lenkzeit ist {2} Std.", new object[3]
                             {
-                (object) lawSettings.DrivePause.TotalMinutes,
-                (object) TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause),
-                (object) "{0}"
+                 lawSettings.DrivePause.TotalMinutes,
+                 lawSettings.DrivetimeWithoutPause.FormatTimeSpan(),
+                 "{0}"
                             });
                         case InfringementNumber.I5_Too_many_short_weekly_rests:
                             return TextResources.GetText(1927, "Tägliche Ruhezeit unterschritten. Ruhezeit ist {0} Std. {1}.Verkürzung seit Wochenruhezeit", new object[2]
                             {
-                (object) "{0}",
-                (object) "{1}"
+                 "{0}",
+                 "{1}"
                             });
                         case InfringementNumber.I6_Daily_rest_insufficient:
                             return TextResources.GetText(1383, "Tägliche Ruhezeit unterschritten. Ruhezeit ist {0} Std.", new object[1] { "{0}" });
@@ -213,9 +213,9 @@ namespace TachoPlus.Infringements
                             // supplies the pause total first and the driving time second.
                             return TextResources.GetText(5442, "Lenkpausen von mindestens {0} Min. sind weniger als 1/6 der Lenkzeit. Pausen sind {1} Min. Lenkzeit ist {2} Std.", new object[3]
                             {
-                                (object) lawSettings.MinimalDrivePause.TotalMinutes,
-                                (object) "{0}",
-                                (object) "{1}"
+                                 lawSettings.MinimalDrivePause.TotalMinutes,
+                                 "{0}",
+                                 "{1}"
                             });
                         case InfringementNumber.I29_Drive_pause_insufficient:
                             // The first slot gets a fixed list of accepted split-pause patterns,
@@ -223,9 +223,9 @@ namespace TachoPlus.Infringements
                             // are renumbered to "{0}" and "{1}".
                             return TextResources.GetText(5589, "Lenkpausen von mindestens {0} Min. sind ungenügend. Pausen sind {1} Min. Lenkzeit ist {2} Std.", new object[3]
                             {
-                                (object) "30,2x20,3x15",
-                                (object) "{0}",
-                                (object) "{1}"
+                                 "30,2x20,3x15",
+                                 "{0}",
+                                 "{1}"
                             });
                         case InfringementNumber.I30_Weekly_rest_insufficient:
                             // As with WeeklyRestPeriod24Less, the US regimes drop the fixed
@@ -262,14 +262,14 @@ namespace TachoPlus.Infringements
                         case InfringementNumber.I1_Pause_not_made:
                             return TextResources.GetText(2, "Pausenschaltung nicht vorgenommen (Arbeitszeit >= {0} Std.)", new object[1]
                             {
-                (object) TplusConverter.FormatTimeSpan(lawSettings.PeriodeBreakW)
+                 lawSettings.PeriodeBreakW.FormatTimeSpan()
                             });
                         case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                             // This wording reports the excess ("überschritten um"), not the total
                             // driving time, so the caller's {0} value must be the overrun.
                             return TextResources.GetText(1380, "Lenkzeit zwischen Ruhezeiten überschritten um {0} Std.", new object[1]
                             {
-                (object) "{0}"
+                 "{0}"
                             });
                         case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:
                             return TextResources.GetText(9409, "Verlängerte Tageslenkzeit vor Wochenruhezeit am Heimstandort überschritten, Lenkzeit ist {0} Std.", new object[1] { "{0}" });
@@ -278,21 +278,21 @@ namespace TachoPlus.Infringements
                         case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
                             return TextResources.GetText(1381, "Lenkzeit zwischen Ruhezeiten verlängert um {0} Std. {1}.Vorkommnis in der Woche", new object[2]
                             {
-                (object) "{0}",
-                (object) "{1}"
+                 "{0}",
+                 "{1}"
                             });
                         case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                             // The same two-part composition as in the general group. The final
                             // template expects break minutes as {0} and driving time as {1}.
                             string s1 = TextResources.GetText(4001, "Lenkpause von {0} Min. nach {1} Std. Lenkzeit nicht eingehalten. Lenkpausen sind nur {2} Min.", new object[3]
                             {
-                (object) lawSettings.DrivePause.TotalMinutes,
-                (object) TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause),
-                (object) "{0}"
+                 lawSettings.DrivePause.TotalMinutes,
+                 lawSettings.DrivetimeWithoutPause.FormatTimeSpan(),
+                 "{0}"
                             });
                             string s2 = TextResources.GetText(5195, "Lenkzeit ist {0} Std.", new object[1]
                             {
-                (object) "{1}"
+                 "{1}"
                             });
                             return s1 + ", " + s2;
                         case InfringementNumber.I7_Too_much_drive_without_pause:
@@ -300,15 +300,15 @@ namespace TachoPlus.Infringements
                             // text is the same, but the translations can differ per id.
                             return TextResources.GetText(27, "Lenkpause von {0} Min. nach {1} Std. Lenkzeit nicht eingehalten, kontinuierliche Lenkzeit ist {2} Std.", new object[3]
                             {
-                (object) lawSettings.DrivePause.TotalMinutes,
-                (object) TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause),
-                (object) "{0}"
+                 lawSettings.DrivePause.TotalMinutes,
+                 lawSettings.DrivetimeWithoutPause.FormatTimeSpan(),
+                 "{0}"
                             });
                         case InfringementNumber.I5_Too_many_short_weekly_rests:
                             return TextResources.GetText(1927, "Tägliche Ruhezeit unterschritten. Ruhezeit ist {0} Std. {1}.Verkürzung seit Wochenruhezeit", new object[2]
                             {
-                (object) "{0}",
-                (object) "{1}"
+                 "{0}",
+                 "{1}"
                             });
                         case InfringementNumber.I6_Daily_rest_insufficient:
                             return TextResources.GetText(1383, "Tägliche Ruhezeit unterschritten. Ruhezeit ist {0} Std.", new object[1] { "{0}" });
@@ -354,7 +354,7 @@ namespace TachoPlus.Infringements
                         case InfringementNumber.I1_Pause_not_made:
                             return TextResources.GetText(2, "Pausenschaltung nicht vorgenommen (Arbeitszeit >= {0} Std.)", new object[1]
                             {
-                (object) TplusConverter.FormatTimeSpan(lawSettings.PeriodeBreakW)
+                 lawSettings.PeriodeBreakW.FormatTimeSpan()
                             });
                         // Both daily-driving infringements yield an empty string under these laws,
                         // never a resource text. Callers get no description for them.
@@ -364,13 +364,13 @@ namespace TachoPlus.Infringements
                         case InfringementNumber.I4_Driving_break_after_driving_not_observed:
                             string s1 = TextResources.GetText(4001, "Lenkpause von {0} Min. nach {1} Std. Lenkzeit nicht eingehalten. Lenkpausen sind nur {2} Min.", new object[3]
                             {
-                (object) lawSettings.DrivePause.TotalMinutes,
-                (object) TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause),
-                (object) "{0}"
+                 lawSettings.DrivePause.TotalMinutes,
+                 lawSettings.DrivetimeWithoutPause.FormatTimeSpan(),
+                 "{0}"
                             });
                             string s2 = TextResources.GetText(5195, "Lenkzeit ist {0} Std.", new object[1]
                             {
-                (object) "{1}"
+                 "{1}"
                             });
                             return s1 + ", " + s2;
                         case InfringementNumber.I7_Too_much_drive_without_pause:
@@ -378,17 +378,17 @@ namespace TachoPlus.Infringements
                             // the law settings. Only the driving limit comes from the settings.
                             return TextResources.GetText(27, "Lenkpause von {0} Min. nach {1} Std. Lenkzeit nicht eingehalten, kontinuierliche Lenkzeit ist {2} Std.", new object[3]
                             {
-                (object) "45",
-                (object) TplusConverter.FormatTimeSpan(lawSettings.DrivetimeWithoutPause),
-                (object) "{0}"
+                 "45",
+                 lawSettings.DrivetimeWithoutPause.FormatTimeSpan(),
+                 "{0}"
                             });
                         case InfringementNumber.I5_Too_many_short_weekly_rests:
                             // Resource 3106 counts reductions "in this week", whereas the other
                             // groups use 1927 and count them since the weekly rest.
                             return TextResources.GetText(3106, "Tägliche Ruhezeit unterschritten. Ruhezeit ist {0} Std. {1}.Verkürzung in dieser Woche", new object[2]
                             {
-                (object) "{0}",
-                (object) "{1}"
+                 "{0}",
+                 "{1}"
                             });
                         case InfringementNumber.I6_Daily_rest_insufficient:
                             return TextResources.GetText(1383, "Tägliche Ruhezeit unterschritten. Ruhezeit ist {0} Std.", new object[1] { "{0}" });
@@ -431,7 +431,7 @@ namespace TachoPlus.Infringements
             // number is embedded with string.Format, so its enum name appears in the text.
             return TextResources.GetText(1389, "Gesetzesvorschrift nicht definiert: Übertetung Nr, {0}", new object[1]
             {
-        (object) string.Format("{0}", (object) infri.Number)
+         string.Format("{0}",  infri.Number)
             });
         }
     }

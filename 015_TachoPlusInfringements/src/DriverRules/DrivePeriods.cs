@@ -1800,7 +1800,7 @@ namespace TachoPlus.Infringements.DriverRules
                             if (workPer.WorkDuration > calcValues.LawSettings.WorkUntilBreak)
                             {
                                 var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.ProlongedBreak, workPer.Start, workPer.End, workPer.WorkDuration,0);
-                                retInfriDT.Over = (float)(int)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Paus, peri.Start, peri.End, false, calcValues.TimeZoneInfo).TotalMinutes;
+                                retInfriDT.Over = (int)DurationCalculation.Duration(calcValues.drive, TraficActivity.enumActivity.Paus, peri.Start, peri.End, false, calcValues.TimeZoneInfo).TotalMinutes;
                                 retInfriDT.Overtime2 = calcValues.LawSettings.WorkUntilBreak;
                                 retInfriDT.Overtime3 = calcValues.LawSettings.WorkBreakTime1;
                                 retInfriDT.Overtime4 = TimeSpan.FromHours(totalWorkTime);
@@ -1829,7 +1829,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 endTrafAct.End = peri.End;
                             }
                             var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I8_Too_much_work_without_pause, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
-                            retInfriDT.Over = (float)15;
+                            retInfriDT.Over = 15;
                             retInfriDT.Overtime2 = calcValues.LawSettings.MinPausTime3;
                             retInfriDT.Overtime3 = calcValues.LawSettings.PausWorkTime3;
                             retInfriDT.Overtime4 = TimeSpan.FromHours(totalWorkTime);
@@ -1852,7 +1852,7 @@ namespace TachoPlus.Infringements.DriverRules
                                 endTrafAct.End = peri.End;
                             }
                             var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I8_Too_much_work_without_pause, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
-                            retInfriDT.Over = (float)15;
+                            retInfriDT.Over = 15;
                             retInfriDT.Overtime2 = calcValues.LawSettings.MinPausTime2;
                             retInfriDT.Overtime3 = calcValues.LawSettings.PausWorkTime2;
                             retInfriDT.Overtime4 = TimeSpan.FromHours(totalWorkTime);
@@ -1874,7 +1874,7 @@ namespace TachoPlus.Infringements.DriverRules
                             endTrafAct.End = peri.End;
                         }
                         var retInfriDT = new Infringement(InfringementType.WorkLaw, InfringementNumber.I17_Work_pause_30_min_incomplete, endTrafAct.Start, endTrafAct.End, totalWorkTime1_2_3,0);
-                        retInfriDT.Over = (float)15;
+                        retInfriDT.Over = 15;
                         retInfriDT.Overtime2 = calcValues.LawSettings.MinPausTime1;
                         retInfriDT.Overtime3 = calcValues.LawSettings.PausWorkTime1;
                         retInfriDT.Overtime4 = TimeSpan.FromHours(totalWorkTime);

@@ -178,7 +178,7 @@ namespace TachoPlus.Infringements.DriverRules
 					if (activityBeginn != null)
                         timeInSlot2 += eve.DateTime - ((DateTime)activityBeginn);
                     
-                    activityBeginn = eve.IsSlot2 ? (DateTime?)eve.DateTime : null;
+                    activityBeginn = eve.IsSlot2 ? eve.DateTime : null;
 
                     #region set the activity type
                     activ = TraficActivity.ActivityOf(eve, activ, forVuView);

@@ -87,7 +87,7 @@ namespace TachoPlus.Infringements {
             this._dontCalculateInfringementsThatDependsOnMapsDb = dontCalculateInfringementsThatDependsOnMapsDb;
             // A law value of 0 means "not chosen". In that case the law stored in the settings is
             // used, resolved through GetDefaultLaw.
-            if (driverLaw == (Laws)0) {
+            if (driverLaw == 0) {
                 Law = GetDefaultLaw(settings);
             }
             else {
