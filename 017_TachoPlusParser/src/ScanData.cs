@@ -1099,7 +1099,7 @@ namespace TachoPlus.Parser
         {
             unchecked
             {
-                int hash = (int)17;
+                int hash = 17;
                 hash = (hash * 23) + (ReferenceData.SourceStr?.GetHashCode() ?? 0);
                 hash = (hash * 23) + DateFirst.GetHashCode();
                 hash = (hash * 23) + DateLast.GetHashCode();

@@ -91,7 +91,7 @@ public class CardNode : BsNode
                     if (Gen != ApplicationIdentificationNode.ApplicationIdentification.CardStructure && Gen == DataStructureVersion.V1)
                     {
                         Gen1.RemoveChild(ApplicationIdentificationNode);
-                        ((TreeNode<byte[]>)Gen2).AddChild(ApplicationIdentificationNode);
+                        Gen2.AddChild(ApplicationIdentificationNode);
                     }
 
                     // From here on the card structure declared in the file decides the generation,

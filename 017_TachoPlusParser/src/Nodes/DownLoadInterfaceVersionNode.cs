@@ -12,7 +12,7 @@ namespace TachoPlus.Parser.Nodes
 
 		    // The check against 1 and 0 must pass first; otherwise the node reports failure and
 		    // nothing is parsed.
-		    if (!this.Check(1, (uint)0))
+		    if (!this.Check(1, 0))
 		    {
 		        return false;
 		    }

@@ -300,7 +300,7 @@ namespace TachoPlus.Parser.Nodes
         /// </summary>
         public BsNode DataNode
         {
-            get { return Gen < DataStructureVersion.Gen2Version1 ? (BsNode)this.Gen1 : this.Gen2; }
+            get { return Gen < DataStructureVersion.Gen2Version1 ? Gen1 : this.Gen2; }
         }
         
         /// <summary>
