@@ -288,8 +288,8 @@ public class ScanForm : Form
 		// 
 		// statusRow
 		// 
-		this.statusRow.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-					| System.Windows.Forms.AnchorStyles.Right)));
+		this.statusRow.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                    | System.Windows.Forms.AnchorStyles.Right);
 		this.statusRow.BackColor = System.Drawing.Color.Transparent;
 		this.statusRow.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
 		this.statusRow.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold);
@@ -300,9 +300,9 @@ public class ScanForm : Form
 		// 
 		// CardInfoBox
 		// 
-		this.CardInfoBox.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-					| System.Windows.Forms.AnchorStyles.Left)
-					| System.Windows.Forms.AnchorStyles.Right)));
+		this.CardInfoBox.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+                    | System.Windows.Forms.AnchorStyles.Left)
+                    | System.Windows.Forms.AnchorStyles.Right);
 		this.CardInfoBox.Location = new System.Drawing.Point(8, 181);
 		this.CardInfoBox.Name = "CardInfoBox";
 		this.CardInfoBox.Size = new System.Drawing.Size(464, 138);
@@ -385,7 +385,7 @@ public class ScanForm : Form
 		// 
 		// btSaveToFile
 		// 
-		this.btSaveToFile.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+		this.btSaveToFile.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 		this.btSaveToFile.Enabled = false;
 		this.btSaveToFile.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 		this.btSaveToFile.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
@@ -408,8 +408,8 @@ public class ScanForm : Form
 		// 
 		// progressBar1
 		// 
-		this.progressBar1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-					| System.Windows.Forms.AnchorStyles.Right)));
+		this.progressBar1.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                    | System.Windows.Forms.AnchorStyles.Right);
 		this.progressBar1.Location = new System.Drawing.Point(8, 114);
 		this.progressBar1.Name = "progressBar1";
 		this.progressBar1.Size = new System.Drawing.Size(464, 16);
@@ -418,7 +418,7 @@ public class ScanForm : Form
 		// 
 		// button_extended
 		// 
-		this.button_extended.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+		this.button_extended.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 		this.button_extended.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
 		this.button_extended.Location = new System.Drawing.Point(309, 48);
 		this.button_extended.Name = "button_extended";

@@ -350,7 +350,7 @@ namespace TachoPlus {
             // 
             // groupBox1
             // 
-            this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox1.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.groupBox1.Controls.Add(this.textBox_Absender);
             this.groupBox1.Controls.Add(this.textBox_Mitteilung);
             this.groupBox1.Controls.Add(this.lb_Mitteilung);
@@ -371,7 +371,7 @@ namespace TachoPlus {
             // 
             // textBox_Absender
             // 
-            this.textBox_Absender.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_Absender.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_Absender.Location = new System.Drawing.Point(80, 48);
             this.textBox_Absender.Name = "textBox_Absender";
             this.textBox_Absender.ReadOnly = true;
@@ -380,7 +380,7 @@ namespace TachoPlus {
             // 
             // textBox_Mitteilung
             // 
-            this.textBox_Mitteilung.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_Mitteilung.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_Mitteilung.Location = new System.Drawing.Point(80, 120);
             this.textBox_Mitteilung.Multiline = true;
             this.textBox_Mitteilung.Name = "textBox_Mitteilung";
@@ -397,7 +397,7 @@ namespace TachoPlus {
             // 
             // textBox_Betreff
             // 
-            this.textBox_Betreff.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_Betreff.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_Betreff.Location = new System.Drawing.Point(80, 96);
             this.textBox_Betreff.Name = "textBox_Betreff";
             this.textBox_Betreff.Size = new System.Drawing.Size(420, 20);
@@ -413,7 +413,7 @@ namespace TachoPlus {
             // 
             // textBox_Datei
             // 
-            this.textBox_Datei.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_Datei.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_Datei.Location = new System.Drawing.Point(80, 72);
             this.textBox_Datei.Name = "textBox_Datei";
             this.textBox_Datei.ReadOnly = true;
@@ -446,7 +446,7 @@ namespace TachoPlus {
             // 
             // comboBox_Empfaenger
             // 
-            this.comboBox_Empfaenger.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.comboBox_Empfaenger.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.comboBox_Empfaenger.Location = new System.Drawing.Point(80, 24);
             this.comboBox_Empfaenger.Name = "comboBox_Empfaenger";
             this.comboBox_Empfaenger.Size = new System.Drawing.Size(420, 21);
@@ -454,7 +454,7 @@ namespace TachoPlus {
             // 
             // bt_senden
             // 
-            this.bt_senden.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.bt_senden.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.bt_senden.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.bt_senden.Image = global::DradeVik.Resources.ResourceTPlusV2.exportieren_20x20;
             this.bt_senden.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
@@ -468,7 +468,7 @@ namespace TachoPlus {
             // 
             // groupBox2
             // 
-            this.groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.groupBox2.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.groupBox2.Controls.Add(this.label_ftpMessage);
             this.groupBox2.Controls.Add(this.textBox_ftpMessage);
             this.groupBox2.Controls.Add(this.lbStatus);
@@ -492,7 +492,7 @@ namespace TachoPlus {
             // 
             // textBox_ftpMessage
             // 
-            this.textBox_ftpMessage.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_ftpMessage.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_ftpMessage.Location = new System.Drawing.Point(8, 181);
             this.textBox_ftpMessage.Multiline = true;
             this.textBox_ftpMessage.Name = "textBox_ftpMessage";
@@ -510,7 +510,7 @@ namespace TachoPlus {
             // 
             // txtLog
             // 
-            this.txtLog.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.txtLog.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.txtLog.BackColor = System.Drawing.Color.Silver;
             this.txtLog.Location = new System.Drawing.Point(8, 56);
             this.txtLog.Multiline = true;
@@ -522,7 +522,7 @@ namespace TachoPlus {
             // 
             // progressFTP
             // 
-            this.progressFTP.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            this.progressFTP.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             this.progressFTP.Location = new System.Drawing.Point(8, 32);
             this.progressFTP.Name = "progressFTP";
             this.progressFTP.Size = new System.Drawing.Size(492, 16);
@@ -531,7 +531,7 @@ namespace TachoPlus {
             // 
             // bt_abbrechen
             // 
-            this.bt_abbrechen.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.bt_abbrechen.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.bt_abbrechen.DialogResult = System.Windows.Forms.DialogResult.Abort;
             this.bt_abbrechen.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.bt_abbrechen.Image = global::DradeVik.Resources.ResourceTPlusV3.abbrechen_20;
@@ -546,7 +546,7 @@ namespace TachoPlus {
             // 
             // radioMail
             // 
-            this.radioMail.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.radioMail.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this.radioMail.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.radioMail.Location = new System.Drawing.Point(8, 534);
             this.radioMail.Name = "radioMail";
@@ -557,7 +557,7 @@ namespace TachoPlus {
             // 
             // radioFTP
             // 
-            this.radioFTP.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.radioFTP.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this.radioFTP.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.radioFTP.Location = new System.Drawing.Point(8, 550);
             this.radioFTP.Name = "radioFTP";

@@ -145,8 +145,8 @@ namespace TachoPlus.Personal
             // 
             // textBox_cardID
             // 
-            this.textBox_cardID.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_cardID.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_cardID.Location = new System.Drawing.Point(8, 24);
             this.textBox_cardID.Name = "textBox_cardID";
             this.textBox_cardID.Size = new System.Drawing.Size(288, 20);
@@ -154,8 +154,8 @@ namespace TachoPlus.Personal
             // 
             // textBox_company
             // 
-            this.textBox_company.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBox_company.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.textBox_company.Location = new System.Drawing.Point(8, 64);
             this.textBox_company.Name = "textBox_company";
             this.textBox_company.Size = new System.Drawing.Size(288, 20);
@@ -173,7 +173,7 @@ namespace TachoPlus.Personal
             // 
             this.button_ok.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.button_ok.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.button_ok.Image = ((System.Drawing.Image)(DradeVik.Resources.ResourceTPlusV3.ok_20));
+            this.button_ok.Image = ResourceTPlusV3.ok_20;
             this.button_ok.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
             this.button_ok.Location = new System.Drawing.Point(70, 96);
             this.button_ok.Name = "button_ok";
@@ -187,7 +187,7 @@ namespace TachoPlus.Personal
             // 
             this.button_cancel.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.button_cancel.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.button_cancel.Image = ((System.Drawing.Image)(DradeVik.Resources.ResourceTPlusV3.abbrechen_20));
+            this.button_cancel.Image = ResourceTPlusV3.abbrechen_20;
             this.button_cancel.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
             this.button_cancel.Location = new System.Drawing.Point(186, 96);
             this.button_cancel.Name = "button_cancel";

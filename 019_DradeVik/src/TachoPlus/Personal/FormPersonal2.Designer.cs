@@ -109,11 +109,11 @@ namespace TachoPlus.Personal
             // toolStrip_EmbeddedButtons
             // 
             toolStrip_EmbeddedButtons.AllowItemReorder = true;
-            toolStrip_EmbeddedButtons.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
+            toolStrip_EmbeddedButtons.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right);
             toolStrip_EmbeddedButtons.AutoSize = false;
             toolStrip_EmbeddedButtons.BackColor = System.Drawing.Color.Transparent;
             toolStrip_EmbeddedButtons.Dock = System.Windows.Forms.DockStyle.None;
-            toolStrip_EmbeddedButtons.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            toolStrip_EmbeddedButtons.Font = new System.Drawing.Font("Tahoma", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             toolStrip_EmbeddedButtons.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             toolStrip_EmbeddedButtons.ImageScalingSize = new System.Drawing.Size(48, 48);
             toolStrip_EmbeddedButtons.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -164,9 +164,9 @@ namespace TachoPlus.Personal
             // 
             // pn_Rahmen
             // 
-            this.pn_Rahmen.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.pn_Rahmen.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.pn_Rahmen.AutoScroll = true;
             this.pn_Rahmen.BackColor = System.Drawing.Color.White;
             this.pn_Rahmen.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
@@ -181,7 +181,7 @@ namespace TachoPlus.Personal
             // 
             // panel_RemainingTimes
             // 
-            this.panel_RemainingTimes.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.panel_RemainingTimes.BackColor = System.Drawing.Color.FromArgb(((byte)(192)), ((byte)(255)), ((byte)(192)));
             this.panel_RemainingTimes.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.panel_RemainingTimes.Location = new System.Drawing.Point(367, 136);
             this.panel_RemainingTimes.Name = "panel_RemainingTimes";
@@ -214,7 +214,7 @@ namespace TachoPlus.Personal
             // 
             // comboBoxDebugViewModes
             // 
-            this.comboBoxDebugViewModes.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.comboBoxDebugViewModes.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.comboBoxDebugViewModes.FormattingEnabled = true;
             this.comboBoxDebugViewModes.Location = new System.Drawing.Point(6, 80);
             this.comboBoxDebugViewModes.Name = "comboBoxDebugViewModes";
@@ -252,7 +252,7 @@ namespace TachoPlus.Personal
             // 
             // checkBox_Detail
             // 
-            this.checkBox_Detail.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.checkBox_Detail.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.checkBox_Detail.Location = new System.Drawing.Point(6, 59);
             this.checkBox_Detail.Name = "checkBox_Detail";
             this.checkBox_Detail.Size = new System.Drawing.Size(166, 18);
@@ -290,12 +290,12 @@ namespace TachoPlus.Personal
             // 
             // toolStrip_top
             // 
-            this.toolStrip_top.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.toolStrip_top.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.toolStrip_top.AutoSize = false;
             this.toolStrip_top.BackColor = System.Drawing.Color.Transparent;
             this.toolStrip_top.Dock = System.Windows.Forms.DockStyle.None;
-            this.toolStrip_top.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.toolStrip_top.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.toolStrip_top.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.toolStrip_top.Location = new System.Drawing.Point(2, 25);
             this.toolStrip_top.Name = "toolStrip_top";
@@ -306,12 +306,12 @@ namespace TachoPlus.Personal
             // 
             // toolStrip_mainTop
             // 
-            this.toolStrip_mainTop.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.toolStrip_mainTop.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.toolStrip_mainTop.AutoSize = false;
             this.toolStrip_mainTop.BackColor = System.Drawing.Color.DarkGray;
             this.toolStrip_mainTop.Dock = System.Windows.Forms.DockStyle.None;
-            this.toolStrip_mainTop.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.toolStrip_mainTop.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.toolStrip_mainTop.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.toolStrip_mainTop.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripButton_menu1,
@@ -384,7 +384,7 @@ namespace TachoPlus.Personal
             // 
             // panel_toolbox
             // 
-            this.panel_toolbox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.panel_toolbox.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.panel_toolbox.BackColor = System.Drawing.Color.Transparent;
             this.panel_toolbox.Controls.Add(this.bt_Sum1);
             this.panel_toolbox.Controls.Add(this.panel_TimeSelection);
@@ -399,13 +399,13 @@ namespace TachoPlus.Personal
             // 
             // bt_Sum1
             // 
-            this.bt_Sum1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.bt_Sum1.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.bt_Sum1.Controls.Add(this.label3);
             this.bt_Sum1.Controls.Add(this.anzDatum);
             this.bt_Sum1.Controls.Add(this.bt_DateP);
             this.bt_Sum1.Controls.Add(this.bt_DateM);
             this.bt_Sum1.Controls.Add(this.bt_DateCalender);
-            this.bt_Sum1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.bt_Sum1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.bt_Sum1.Location = new System.Drawing.Point(6, 5);
             this.bt_Sum1.Name = "bt_Sum1";
             this.bt_Sum1.Size = new System.Drawing.Size(166, 47);
@@ -414,8 +414,8 @@ namespace TachoPlus.Personal
             // 
             // label3
             // 
-            this.label3.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.label3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label3.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.label3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label3.Location = new System.Drawing.Point(3, 2);
             this.label3.Name = "label3";
             this.label3.Size = new System.Drawing.Size(75, 44);
@@ -425,8 +425,8 @@ namespace TachoPlus.Personal
             // 
             // anzDatum
             // 
-            this.anzDatum.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.anzDatum.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.anzDatum.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.anzDatum.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.anzDatum.Location = new System.Drawing.Point(84, 26);
             this.anzDatum.Name = "anzDatum";
             this.anzDatum.Size = new System.Drawing.Size(76, 20);
@@ -437,7 +437,7 @@ namespace TachoPlus.Personal
             // 
             // bt_DateP
             // 
-            this.bt_DateP.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.bt_DateP.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.bt_DateP.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.bt_DateP.Image = ((System.Drawing.Image)(resources.GetObject("bt_DateP.Image")));
             this.bt_DateP.Location = new System.Drawing.Point(140, 4);
@@ -448,7 +448,7 @@ namespace TachoPlus.Personal
             // 
             // bt_DateM
             // 
-            this.bt_DateM.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.bt_DateM.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.bt_DateM.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.bt_DateM.Image = ((System.Drawing.Image)(resources.GetObject("bt_DateM.Image")));
             this.bt_DateM.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -460,7 +460,7 @@ namespace TachoPlus.Personal
             // 
             // bt_DateCalender
             // 
-            this.bt_DateCalender.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.bt_DateCalender.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.bt_DateCalender.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.bt_DateCalender.ForeColor = System.Drawing.Color.Gray;
             this.bt_DateCalender.ImageAlign = System.Drawing.ContentAlignment.MiddleRight;
@@ -473,7 +473,7 @@ namespace TachoPlus.Personal
             // 
             // panel_TimeSelection
             // 
-            this.panel_TimeSelection.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.panel_TimeSelection.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.panel_TimeSelection.Controls.Add(this.bt_Reset1);
             this.panel_TimeSelection.Controls.Add(this.label_starttime);
             this.panel_TimeSelection.Controls.Add(this.button_Sum);
@@ -495,7 +495,7 @@ namespace TachoPlus.Personal
             // 
             this.bt_Reset1.BackColor = System.Drawing.SystemColors.Control;
             this.bt_Reset1.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.bt_Reset1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.bt_Reset1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.bt_Reset1.Location = new System.Drawing.Point(196, 25);
             this.bt_Reset1.Margin = new System.Windows.Forms.Padding(3, 3, 3, 0);
             this.bt_Reset1.Name = "bt_Reset1";
@@ -517,7 +517,7 @@ namespace TachoPlus.Personal
             // 
             this.button_Sum.BackColor = System.Drawing.SystemColors.Control;
             this.button_Sum.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.button_Sum.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.button_Sum.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.button_Sum.Location = new System.Drawing.Point(144, 25);
             this.button_Sum.Margin = new System.Windows.Forms.Padding(3, 3, 3, 0);
             this.button_Sum.Name = "button_Sum";
@@ -611,7 +611,7 @@ namespace TachoPlus.Personal
             // 
             // panel_instantDisplay
             // 
-            this.panel_instantDisplay.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.panel_instantDisplay.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.panel_instantDisplay.Controls.Add(this.pictureBox_Standby2);
             this.panel_instantDisplay.Controls.Add(this.pictureBox_Work2);
             this.panel_instantDisplay.Controls.Add(this.pictureBox_Drive2);
@@ -799,7 +799,7 @@ namespace TachoPlus.Personal
             // 
             // tbUebertretung
             // 
-            this.tbUebertretung.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(128)))));
+            this.tbUebertretung.BackColor = System.Drawing.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(128)));
             this.tbUebertretung.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.tbUebertretung.Location = new System.Drawing.Point(80, 64);
             this.tbUebertretung.Multiline = true;
@@ -814,7 +814,7 @@ namespace TachoPlus.Personal
             // 
             // lb_InfringementMax
             // 
-            this.lb_InfringementMax.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(128)))));
+            this.lb_InfringementMax.BackColor = System.Drawing.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(128)));
             this.lb_InfringementMax.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lb_InfringementMax.Location = new System.Drawing.Point(80, 136);
             this.lb_InfringementMax.Name = "lb_InfringementMax";
@@ -867,7 +867,7 @@ namespace TachoPlus.Personal
             this.Name = "FormPersonal2";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = TextResources.GetText(3248, "FormPersonal");
-            this.TransparencyKey = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(0)))), ((int)(((byte)(0)))));
+            this.TransparencyKey = System.Drawing.Color.FromArgb(((byte)(192)), ((byte)(0)), ((byte)(0)));
             this.Activated += new System.EventHandler(this.FormPersonal_Activated);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.FormPersonal_Closing);
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormPersonal_FormClosing);

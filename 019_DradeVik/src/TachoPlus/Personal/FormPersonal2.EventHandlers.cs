@@ -243,14 +243,14 @@ public partial class FormPersonal2 : Form
         }
 
         // The driver rules sum each duration over the window from CAnfang to CEnde.
-        d1 = ((DriverInfringementRules)_dRoules).Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Drive_Disabled, CAnfang, CEnde); // disabled
-        d23 = ((DriverInfringementRules)_dRoules).Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Work_Avaliable, CAnfang, CEnde); // AV
-        ds = ((DriverInfringementRules)_dRoules).Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Standby, CAnfang, CEnde); // standby
+        d1 = _dRoules.Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Drive_Disabled, CAnfang, CEnde); // disabled
+        d23 = _dRoules.Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Work_Avaliable, CAnfang, CEnde); // AV
+        ds = _dRoules.Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Standby, CAnfang, CEnde); // standby
 
         textBox_dDrive.Text = TplusConverter.FormatTimeSpan(d1);
         textBox_dWork.Text = TplusConverter.FormatTimeSpan(d23);
         textBox_dStandby.Text = TplusConverter.FormatTimeSpan(ds);
-        textBox_dPause.Text = TplusConverter.FormatTimeSpan(((DriverInfringementRules)_dRoules).Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Paus, CAnfang, CEnde)); // breaks
+        textBox_dPause.Text = TplusConverter.FormatTimeSpan(_dRoules.Duration(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Paus, CAnfang, CEnde)); // breaks
         // Total work is driving plus work/available plus standby; breaks are shown but left out of
         // the total, so 4:30 driving, 1:15 work and 0:45 standby give 6:30.
         textBox_TotalWork.Text = TplusConverter.FormatTimeSpan(d1 + d23 + ds);

@@ -302,7 +302,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     using (var bmp = new System.Drawing.Bitmap(pfad))
                     {
                         graph.DrawImage(bmp, _illustrator.pos.X, _illustrator.pos.Y, bmp.Width, bmp.Height);
-                        logoH = (int)bmp.Height;
+                        logoH = bmp.Height;
                     }
                 }
                 catch
@@ -316,7 +316,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     {
                         // The second logo is scaled to 220x64 and placed 10 px from the right edge;
                         // the header then moves down by the taller of the two logos.
-                        graph.DrawImage(bmp, (int)r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
+                        graph.DrawImage(bmp, r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
                     }
                     if (logoH < 64)
                     {
@@ -694,7 +694,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                     using (var bmp = new System.Drawing.Bitmap(pfad))
                     {
                         graph.DrawImage(bmp, _illustrator.pos.X, _illustrator.pos.Y, bmp.Width, bmp.Height);
-                        logoH = (int)bmp.Height;
+                        logoH = bmp.Height;
                     }
                 }
                 catch
@@ -706,7 +706,7 @@ public partial class FormPersonal2 : System.Windows.Forms.Form
                 {
                     using (var bmp = new System.Drawing.Bitmap(Path.Combine(System.Windows.Forms.Application.StartupPath, @"Logos\TachoPlusLogo.jpg")))
                     {
-                        graph.DrawImage(bmp, (int)r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
+                        graph.DrawImage(bmp, r.Width - 220 - 10, _illustrator.pos.Y, 220, 64);
                     }
                     if (logoH < 64)
                     {

@@ -462,7 +462,7 @@ namespace TachoPlus.Personal
 				List<TraficActivity>
 					daydata = _dRoules.DaysFourAndAHalfPeriods(_dRoules.scheduler.lastDataTime.Date);
 				TraficActivity
-					ta = daydata.Get(daydata.Count - 1, (TraficActivity)null);
+					ta = daydata.Get(daydata.Count - 1, null);
 				if (ta != null)
 				{
 					TimeSpan
@@ -703,7 +703,7 @@ namespace TachoPlus.Personal
 							{
 								for (int i = 0; i < _dRoules.Infringements.Count; i++)
 								{
-									_dRoules.Infringements.Get(i, (Infringement)null).ShowDetail = true;
+									_dRoules.Infringements.Get(i, null).ShowDetail = true;
 								}
 
 								_ScaleSpots.Clear();
@@ -714,7 +714,7 @@ namespace TachoPlus.Personal
 							{
 								for (int i = 0; i < _dRoules.Infringements.Count; i++)
 								{
-									_dRoules.Infringements.Get(i, (Infringement)null).ShowDetail = false;
+									_dRoules.Infringements.Get(i, null).ShowDetail = false;
 								}
 
 								_ScaleSpots.Clear();

@@ -127,13 +127,13 @@ public partial class FormPersonal2 : Form
 	/// </summary>
 	private void InitViewMode(GaltaFen.DataContract.DayGraphics.ViewModes viewMode)
 	{
-		toolStripButton_menu1.Text = TextResources.GetText((int)418, "Datei");
-		toolStripButton_menu2.Text = TextResources.GetText((int)2250, "Ansicht");
-		toolStripButton_menu3.Text = TextResources.GetText((int)4504, "Bearbeiten");
-		toolStripButton_menu4.Text = TextResources.GetText((int)6459, "Extras");
-		toolStripButton_menu5.Text = TextResources.GetText((int)2271, "Info");
-		label_starttime.Text = TextResources.GetText((int)77, "Anfang");
-		label_endtime.Text = TextResources.GetText((int)648, "Ende");
+		toolStripButton_menu1.Text = TextResources.GetText(418, "Datei");
+		toolStripButton_menu2.Text = TextResources.GetText(2250, "Ansicht");
+		toolStripButton_menu3.Text = TextResources.GetText(4504, "Bearbeiten");
+		toolStripButton_menu4.Text = TextResources.GetText(6459, "Extras");
+		toolStripButton_menu5.Text = TextResources.GetText(2271, "Info");
+		label_starttime.Text = TextResources.GetText(77, "Anfang");
+		label_endtime.Text = TextResources.GetText(648, "Ende");
 		_viewModeCurrent = viewMode;
 		pn_zf.SuspendLayout();
 		_zoomStufe = 0;
@@ -621,7 +621,7 @@ public partial class FormPersonal2 : Form
 	/// </summary>
 	private int MinuteToX(int minute)
 	{
-		return (int)(5.0 + (double)minute * _minuteSize);
+		return (int)(5.0 + minute * _minuteSize);
 	}
 
 	/// <summary>

@@ -29,7 +29,7 @@ public partial class Illu_Infractions
 		graph.DrawString(DradeVik.Resources.TextResources.GetText(1623, "Übersicht") + ":", _b2Font, Brushes.Black, _zf);
 		// Kept so the fine headings can go back up and start on the same row as the count heading.
 		float headerTop = _zf.Y;
-		float columnX = _zf.X + (float)tab7 - 10f;
+		float columnX = _zf.X + tab7 - 10f;
 		string countHeader = DradeVik.Resources.TextResources.GetText(5281, "Anzahl");
 		if (showSevertyClass)
 		{
@@ -55,29 +55,29 @@ public partial class Illu_Infractions
 			_zf.Y = headerTop;
 			if ((int)_countryId == 1)
 			{
-				graph.DrawString(DradeVik.Resources.TextResources.GetText(3726, "Bußgeld") + " " + ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.CurrentInfringementDefinition.GetCurrency(), _bFont, Brushes.Black, _zf.X + (float)tab10, _zf.Y);
+				graph.DrawString(DradeVik.Resources.TextResources.GetText(3726, "Bußgeld") + " " + ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.CurrentInfringementDefinition.GetCurrency(), _bFont, Brushes.Black, _zf.X + tab10, _zf.Y);
 				_zf.Y += _bFont.Height;
 				string driverText = DradeVik.Resources.TextResources.GetText(879, "Fahrer");
 				// The width of the driver label is measured so the company label starts right
 				// where it ends.
 				SizeF driverSize = graph.MeasureString(driverText, _bFont);
-				graph.DrawString(driverText, _bFont, Brushes.Black, _zf.X + (float)tab10, _zf.Y);
-				graph.DrawString(DradeVik.Resources.TextResources.GetText(2117, "Unternehmen"), _bFont, Brushes.Black, _zf.X + (float)tab10 + driverSize.Width, _zf.Y);
+				graph.DrawString(driverText, _bFont, Brushes.Black, _zf.X + tab10, _zf.Y);
+				graph.DrawString(DradeVik.Resources.TextResources.GetText(2117, "Unternehmen"), _bFont, Brushes.Black, _zf.X + tab10 + driverSize.Width, _zf.Y);
 			}
 			else if ((int)_countryId == 13 || (int)_countryId == 14)
 			{
-				graph.DrawString(DradeVik.Resources.TextResources.GetText(3726, "Bußgeld") + " " + ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.CurrentInfringementDefinition.GetCurrency(), _bFont, Brushes.Black, _zf.X + (float)tab10, _zf.Y);
+				graph.DrawString(DradeVik.Resources.TextResources.GetText(3726, "Bußgeld") + " " + ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.CurrentInfringementDefinition.GetCurrency(), _bFont, Brushes.Black, _zf.X + tab10, _zf.Y);
 				_zf.Y += _bFont.Height;
 				string fineHeader = DradeVik.Resources.TextResources.GetText(3492, "Minimum");
 				// These headings are right-aligned so their text ends at tab10 + 50 and tab10 +
 				// 130, the same right edges used for the amounts drawn in Illustrate_deselected.
-				graph.DrawString(fineHeader, _bFont, Brushes.Black, _zf.X + (float)tab10 + 50f - graph.MeasureString(fineHeader, _bFont).Width, _zf.Y);
+				graph.DrawString(fineHeader, _bFont, Brushes.Black, _zf.X + tab10 + 50f - graph.MeasureString(fineHeader, _bFont).Width, _zf.Y);
 				fineHeader = DradeVik.Resources.TextResources.GetText(3493, "Maximum");
-				graph.DrawString(fineHeader, _bFont, Brushes.Black, _zf.X + (float)tab10 + 130f - graph.MeasureString(fineHeader, _bFont).Width, _zf.Y);
+				graph.DrawString(fineHeader, _bFont, Brushes.Black, _zf.X + tab10 + 130f - graph.MeasureString(fineHeader, _bFont).Width, _zf.Y);
 			}
 			else
 			{
-				graph.DrawString(DradeVik.Resources.TextResources.GetText(3726, "Bußgeld") + " " + ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.CurrentInfringementDefinition.GetCurrency(), _bFont, Brushes.Black, _zf.X + (float)tab10, _zf.Y);
+				graph.DrawString(DradeVik.Resources.TextResources.GetText(3726, "Bußgeld") + " " + ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.CurrentInfringementDefinition.GetCurrency(), _bFont, Brushes.Black, _zf.X + tab10, _zf.Y);
 				_zf.Y += _bFont.Height;
 			}
 		}
@@ -124,13 +124,13 @@ public partial class Illu_Infractions
 				_zf.Y += _nFont.Height;
 			}
 			DrawHeaderKontrolbereichLine(graph, fromDate, toDate);
-			_zf.Y += (float)_nFont.Height;
+			_zf.Y += _nFont.Height;
 			DrawHeaderTimeZoneLine(graph);
 			// The cast drops the fraction: for example a height of 14.6 plus 5 gives 19.6, so the
 			// cursor moves 19.
-			_zf.Y += (float)(int)((float)_bFont.GetHeight() + 5f);
+			_zf.Y += (int)((float)_bFont.GetHeight() + 5f);
 			DrawHeaderOverview(graph, showSevertyClass: false);
-			_zf.Y += 1.2f * (float)_b2Font.Height;
+			_zf.Y += 1.2f * _b2Font.Height;
 		}
 		// Clears the detail column header state so the detail renderers start fresh on this page.
 		DetailHeaderClear();
@@ -139,7 +139,7 @@ public partial class Illu_Infractions
 		// call from the settings country index, the tariff and the date range. Note that
 		// country_idx decides whether amounts are shown, while _countryId decides whether the
 		// maximum column appears.
-		TachoPlus.Infringements.InfringementCollectionTotals infringementCollectionTotals = new TachoPlus.Infringements.FinesCalculation(country_idx).FineAmountDeselected((IList<TachoPlus.Infringements.Infringement>)((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).Infringements, ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.TariffName, fromDate, toDate);
+		TachoPlus.Infringements.InfringementCollectionTotals infringementCollectionTotals = new TachoPlus.Infringements.FinesCalculation(country_idx).FineAmountDeselected(((Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).Infringements, ((TachoPlus.Infringements.DriverRules.DriverInfringementRules)(object)_dRoules).LawSettings.TariffName, fromDate, toDate);
 		// The entries of this array serve as indexes into ArticleCount, ArticleCountWB and
 		// Amounts, and are also cast to infringement numbers.
 		int[] infringementCollectionOrder = TachoPlus.Infringements.InfringementSorting.InfringementCollectionOrder;
@@ -158,49 +158,49 @@ public partial class Illu_Infractions
 				// For number 16 a yes text is shown in place of the count.
 				if (infringementCollectionOrder[i] == 16)
 				{
-					graph.DrawString(DradeVik.Resources.TextResources.GetText(2196, "Yes"), _bFont, Brushes.Black, _zf.X + (float)tab7 + 20f, _zf.Y);
+					graph.DrawString(DradeVik.Resources.TextResources.GetText(2196, "Yes"), _bFont, Brushes.Black, _zf.X + tab7 + 20f, _zf.Y);
 				}
 				else
 				{
-					graph.DrawString(DradeVik.Resources.TextResources.GetText(1624, "Anzahl: {0}", articleCount), _bFont, Brushes.Black, _zf.X + (float)tab7 + 20f, _zf.Y);
+					graph.DrawString(DradeVik.Resources.TextResources.GetText(1624, "Anzahl: {0}", articleCount), _bFont, Brushes.Black, _zf.X + tab7 + 20f, _zf.Y);
 				}
 				if ((int)country_idx > 0)
 				{
 					string amountText = FormatAmount(infringementCollectionTotals.Amounts[infringementCollectionOrder[i]].Min);
 					// Right-aligned so the text ends at tab10 + 50; the Y position is truncated to
 					// a whole number.
-					graph.DrawString(amountText, _bFont, Brushes.Black, _zf.X + (float)tab10 + 50f - graph.MeasureString(amountText, _bFont).Width, (float)(int)_zf.Y);
+					graph.DrawString(amountText, _bFont, Brushes.Black, _zf.X + tab10 + 50f - graph.MeasureString(amountText, _bFont).Width, (int)_zf.Y);
 					// A maximum is added only for _countryId 1 and only when it differs from the
 					// minimum. For example, min 100 and max 250 shows both values, while min 100
 					// and max 100 shows only 100.
 					if ((int)_countryId == 1 && infringementCollectionTotals.Amounts[infringementCollectionOrder[i]].Min != infringementCollectionTotals.Amounts[infringementCollectionOrder[i]].Max)
 					{
 						amountText = FormatAmount(infringementCollectionTotals.Amounts[infringementCollectionOrder[i]].Max);
-						graph.DrawString(amountText, _bFont, Brushes.Black, _zf.X + (float)tab10 + 130f - graph.MeasureString(amountText, _bFont).Width, _zf.Y);
+						graph.DrawString(amountText, _bFont, Brushes.Black, _zf.X + tab10 + 130f - graph.MeasureString(amountText, _bFont).Width, _zf.Y);
 					}
 				}
 				_zf.Y += _bFont.Height;
 			}
 			if ((int)country_idx > 0)
 			{
-				_zf.Y += (float)_nFont.Height * 0.3f;
+				_zf.Y += _nFont.Height * 0.3f;
 				// The rule spans from tab10 - 40 to tab10 + 130 so it covers both the minimum and
 				// maximum columns above the total.
-				_graph.DrawLine(Pens.Black, _zf.X + (float)tab10 - 40f, _zf.Y, _zf.X + (float)tab10 + 130f, _zf.Y);
-				_zf.Y += (float)_nFont.Height * 0.2f;
+				_graph.DrawLine(Pens.Black, _zf.X + tab10 - 40f, _zf.Y, _zf.X + tab10 + 130f, _zf.Y);
+				_zf.Y += _nFont.Height * 0.2f;
 				string totalText = FormatAmount(infringementCollectionTotals.TotalAmount.Min);
-				graph.DrawString(totalText, _bFont, Brushes.Black, _zf.X + (float)tab10 + 50f - graph.MeasureString(totalText, _bFont).Width, _zf.Y);
+				graph.DrawString(totalText, _bFont, Brushes.Black, _zf.X + tab10 + 50f - graph.MeasureString(totalText, _bFont).Width, _zf.Y);
 				if ((int)_countryId == 1)
 				{
 					totalText = FormatAmount(infringementCollectionTotals.TotalAmount.Max);
-					graph.DrawString(totalText, _bFont, Brushes.Black, _zf.X + (float)tab10 + 130f - graph.MeasureString(totalText, _bFont).Width, _zf.Y);
-					graph.DrawString(DradeVik.Resources.TextResources.GetText(93, "Total"), _bFont, Brushes.Black, _zf.X + (float)tab7 + 20f, _zf.Y);
-					_zf.Y += (float)_nFont.Height * 1.1f;
+					graph.DrawString(totalText, _bFont, Brushes.Black, _zf.X + tab10 + 130f - graph.MeasureString(totalText, _bFont).Width, _zf.Y);
+					graph.DrawString(DradeVik.Resources.TextResources.GetText(93, "Total"), _bFont, Brushes.Black, _zf.X + tab7 + 20f, _zf.Y);
+					_zf.Y += _nFont.Height * 1.1f;
 				}
 			}
-			_zf.Y += (float)_nFont.Height * 0.5f;
+			_zf.Y += _nFont.Height * 0.5f;
 			graph.DrawString(DradeVik.Resources.TextResources.GetText(1625, "Details") + ":", _b2Font, Brushes.Black, _zf);
-			_zf.Y += 1.2f * (float)_b2Font.Height;
+			_zf.Y += 1.2f * _b2Font.Height;
 		}
 		// Date mode lists every matching infringement in collection order after sorting. Otherwise
 		// the entries are grouped by the collection order under one heading per group.
@@ -225,7 +225,7 @@ public partial class Illu_Infractions
 					{
 						requiredSpace = 380;
 					}
-					if (printing && _zf.Y > (float)(pageBottom - requiredSpace))
+					if (printing && _zf.Y > pageBottom - requiredSpace)
 					{
 						// line is not advanced, so the entry that did not fit is the first one
 						// drawn on the next page. Raising currentSection above 1 makes that call
@@ -365,7 +365,7 @@ public partial class Illu_Infractions
 				}
 				// A new group needs 140 units of space. If that is not left, the whole group moves
 				// to the next page, which resumes at index j.
-				if (printing && _zf.Y > (float)(pageBottom - 140))
+				if (printing && _zf.Y > pageBottom - 140)
 				{
 					currentSection = j;
 					DetailHeaderClear();
@@ -384,7 +384,7 @@ public partial class Illu_Infractions
 					// A break in the middle of a group keeps both j and line. The next call
 					// resumes the same group at the same entry, and the heading is repeated there
 					// because newPage is reset at the start of the group.
-					if (printing && _zf.Y > (float)(pageBottom - requiredSpace))
+					if (printing && _zf.Y > pageBottom - requiredSpace)
 					{
 						currentSection = j;
 						DetailHeaderClear();
@@ -573,18 +573,18 @@ public partial class Illu_Infractions
 			{
 				graph.DrawImage(DradeVik.Resources.ResourceTPlusV3.uebertretungen_16, 10f * _scaleFactor, (int)(_zf.Y + 2f * _scaleFactor), 16f * _scaleFactor, 16f * _scaleFactor);
 				graph.DrawImage(Resources.ImageLists.Marked, 30f * _scaleFactor, (int)(_zf.Y + 2f * _scaleFactor), 16f * _scaleFactor, 16f * _scaleFactor);
-				graph.DrawImage(Resources.ImageLists.Exclude, 30f * _scaleFactor + (float)Resources.ImageLists.Marked.Width + 5f * _scaleFactor, (int)(_zf.Y + 2f * _scaleFactor), 16f * _scaleFactor, 16f * _scaleFactor);
+				graph.DrawImage(Resources.ImageLists.Exclude, 30f * _scaleFactor + Resources.ImageLists.Marked.Width + 5f * _scaleFactor, (int)(_zf.Y + 2f * _scaleFactor), 16f * _scaleFactor, 16f * _scaleFactor);
 			}
 			// The spot uses the unmapped group number as its key. Its width, 10·scale +
 			// Marked.Width + 5·scale, covers the marker and exclude icons that start at 30·scale.
-			_mspots.Add(new TachoPlus.Infringements.PanelSpot((int)(30f * _scaleFactor), (int)(_zf.Y + 2f * _scaleFactor), (object)groupingInfriNumber, DateTime.MaxValue, (int)(10f * _scaleFactor + (float)Resources.ImageLists.Marked.Width + 5f * _scaleFactor)));
+			_mspots.Add(new TachoPlus.Infringements.PanelSpot((int)(30f * _scaleFactor), (int)(_zf.Y + 2f * _scaleFactor), groupingInfriNumber, DateTime.MaxValue, (int)(10f * _scaleFactor + Resources.ImageLists.Marked.Width + 5f * _scaleFactor)));
 			// The title starts after both icons: at scale 1 with 16-pixel icons that is 30 + 16 +
 			// 16 + 5 = 67.
-			graph.DrawString(title, _b2Font, new SolidBrush(Color.FromArgb(85, 85, 85)), 30f * _scaleFactor + (float)Resources.ImageLists.Marked.Width + (float)Resources.ImageLists.Exclude.Width + 5f * _scaleFactor, (int)(_zf.Y + 1f * _scaleFactor));
+			graph.DrawString(title, _b2Font, new SolidBrush(Color.FromArgb(85, 85, 85)), 30f * _scaleFactor + Resources.ImageLists.Marked.Width + Resources.ImageLists.Exclude.Width + 5f * _scaleFactor, (int)(_zf.Y + 1f * _scaleFactor));
 			if (_iSpots != null)
 			{
 				// _iSpots may be null, in which case only _mspots receives the spot.
-				_iSpots.AddMultiple(new TachoPlus.Infringements.PanelSpot((int)_zf.X, (int)_zf.Y, (object)groupingInfriNumber, DateTime.MinValue));
+				_iSpots.AddMultiple(new TachoPlus.Infringements.PanelSpot((int)_zf.X, (int)_zf.Y, groupingInfriNumber, DateTime.MinValue));
 			}
 			// Each heading line takes one _b2Font height plus 2.
 			_zf.Y += _b2Font.Height + 2;

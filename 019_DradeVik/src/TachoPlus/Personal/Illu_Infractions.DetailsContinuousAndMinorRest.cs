@@ -243,12 +243,12 @@ public partial class Illu_Infractions
 		}
 		else
 		{
-			graph_DrawStringL (tab6, TextResources.GetText (4000, "Reihenfolge"), _nFont, Brushes.Black, _zf.X + (float)tab5 - 10f, _zf.Y);
+			graph_DrawStringL (tab6, TextResources.GetText (4000, "Reihenfolge"), _nFont, Brushes.Black, _zf.X + tab5 - 10f, _zf.Y);
 		}
 		// BigPausTime is the continuous driving, and the next line shows its excess over 4.5
 		// hours. For example, 5:10 gives a difference of 40 minutes, drawn 25 px left of tab7.
 		_graph.DrawString (TplusConverter.FormatTimeSpan (infri.BigPausTime, false), _nFont, Brushes.Black, _zf.X + tab6, _zf.Y);
-		_graph.DrawString ("+" + TplusConverter.FormatTimeSpan (infri.BigPausTime - TimeSpan.FromHours (4.5), false), _nFont, Brushes.Black, _zf.X + (float)tab7 - 25f, _zf.Y);
+		_graph.DrawString ("+" + TplusConverter.FormatTimeSpan (infri.BigPausTime - TimeSpan.FromHours (4.5), false), _nFont, Brushes.Black, _zf.X + tab7 - 25f, _zf.Y);
 		DrawAdditionalData(infri);
 		paint_Amount (infri, tab10);
 		_zf.Y += 2 * _nFont.Height + 2;
@@ -281,12 +281,12 @@ public partial class Illu_Infractions
 		}
 		else if (infri.Number == (InfringementNumber)15 || infri.Number == (InfringementNumber)2 || infri.Number == (InfringementNumber)3 || infri.Number == (InfringementNumber)45 || infri.Number == (InfringementNumber)46)
 		{
-			firstDay = (infri as InfringementBaseWithFines).PeriStart.Date;
+			firstDay = infri.PeriStart.Date;
 		}
 		// Work time overruns end at PeriEnd rather than End.
 		if (infri.Number == InfringementNumber.WorkTimeExceeded)
 		{
-			lastDay = ((InfringementBaseWithFines)infri).PeriEnd.Date;
+			lastDay = infri.PeriEnd.Date;
 		}
 		int dayCount = 0;
 		// The report setting InfReportDaySummaryOff is passed to every day graphic.
@@ -352,8 +352,8 @@ public partial class Illu_Infractions
 		{
 			// Other kinds are cast to InfringementBaseWithFines for their period, and Overtime2
 			// becomes the required break.
-			_graph.DrawString (string.Format ("{0:d} {1:HH:mm}", ((InfringementBaseWithFines)infri).PeriStart, ((InfringementBaseWithFines)infri).PeriStart), _nFont, Brushes.Black, _zf.X + tab1, _zf.Y);
-			_graph.DrawString (string.Format ("{0:d} {1:HH:mm}", ((InfringementBaseWithFines)infri).PeriEnd, ((InfringementBaseWithFines)infri).PeriEnd), _nFont, Brushes.Black, _zf.X + tab1, _zf.Y + _nFont.Height);
+			_graph.DrawString (string.Format ("{0:d} {1:HH:mm}", infri.PeriStart, infri.PeriStart), _nFont, Brushes.Black, _zf.X + tab1, _zf.Y);
+			_graph.DrawString (string.Format ("{0:d} {1:HH:mm}", infri.PeriEnd, infri.PeriEnd), _nFont, Brushes.Black, _zf.X + tab1, _zf.Y + _nFont.Height);
 			_graph.DrawString (TplusConverter.FormatTimeSpan (infri.Overtime2, false), _nFont, Brushes.Black, _zf.X + tab3, _zf.Y);
 		}
 		// Kinds numbered at or above Userdefinded show Overtime as actual breaks and InjuryValue

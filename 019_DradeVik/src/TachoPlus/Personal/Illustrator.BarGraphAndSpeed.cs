@@ -539,7 +539,7 @@ public partial class Illustrator : IDisposable
 
         // Each minute column is one pixel wide plus one per full 1440 pixels of width, so a
         // 2880-pixel width gives 3.
-        int lineThicknessInMinutes = (int)(this.pos.Size.Width / 1440) + 1;
+        int lineThicknessInMinutes = this.pos.Size.Width / 1440 + 1;
 
         double driveHours = 0;
         _meterAtoE = 0;

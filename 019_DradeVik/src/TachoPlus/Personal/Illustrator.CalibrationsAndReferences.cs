@@ -187,7 +187,7 @@ public partial class Illustrator : IDisposable
             Zf.DrawString(time.ToShortDateString() + " " + time.ToShortTimeString(), nFont, Brushes.Black, posX, pos.Y);
         }
         pos.Y += nFont.Height;
-        Zf.DrawString((string)calibration.CalibrationRecord.VehicleIdentificationNumber, nFont, Brushes.Black, posX, pos.Y);
+        Zf.DrawString(calibration.CalibrationRecord.VehicleIdentificationNumber, nFont, Brushes.Black, posX, pos.Y);
         // The += inside the argument moves Y down one row before this string is drawn, and the
         // same applies to the calls below.
         Zf.DrawString(calibration.CalibrationRecord.VehicleRegistrationIdentification.ToString(), nFont, Brushes.Black, posX, pos.Y += nFont.Height);
@@ -203,9 +203,9 @@ public partial class Illustrator : IDisposable
         Zf.DrawString(calibration.CalibrationRecord.KConstantOfRecordingEquipment.ToString(), nFont, Brushes.Black, posX, pos.Y += nFont.Height);
         // The stored circumference is divided by 8; for example, a raw value of 25600 prints as
         // "3200.00 mm".
-        double num = (double)calibration.CalibrationRecord.LTyreCircumference / 8.0;
+        double num = calibration.CalibrationRecord.LTyreCircumference / 8.0;
         Zf.DrawString(num.ToString("0.00") + " mm", nFont, Brushes.Black, posX, pos.Y += nFont.Height);
-        Zf.DrawString((string)calibration.CalibrationRecord.TyreSize, nFont, Brushes.Black, posX, pos.Y += nFont.Height);
+        Zf.DrawString(calibration.CalibrationRecord.TyreSize, nFont, Brushes.Black, posX, pos.Y += nFont.Height);
         Zf.DrawString(calibration.CalibrationRecord.NextCalibrationDate.ToShortDateString(), nFont, Brushes.Black, posX, pos.Y += nFont.Height);
     }
 
@@ -221,7 +221,7 @@ public partial class Illustrator : IDisposable
         // and tech-info lines beneath an entry.
         float num = 120f * _scaleFactor;
         float num2 = 150f * _scaleFactor;
-        foreach (RefInfo value in ((DriverInfringementRules)Rules).RefInfos.Values)
+        foreach (RefInfo value in Rules.RefInfos.Values)
         {
             // A reference is kept unless it ends before startDate or starts after the day
             // following endDate. For example, a source starting on that following day is still

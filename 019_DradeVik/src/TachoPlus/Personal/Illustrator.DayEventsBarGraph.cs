@@ -713,7 +713,7 @@ namespace TachoPlus.Personal
                 var edgeSize = 4 * _scaleFactor;
                 var style = addSpotToGnssLocations ? FontStyle.Bold : FontStyle.Regular;
                 // Uses nFont's name and size; only the style changes.
-                Font font = new Font(nFont.Name, nFont.Size, (FontStyle)style);
+                Font font = new Font(nFont.Name, nFont.Size, style);
                 var width = (int)graphics.MeasureString(countryCode, font).Width;
                 var height = font.Height;
                 float x = (ende - width - 4);

@@ -617,7 +617,7 @@ namespace TachoPlus.Personal
 				// than the start. Speed is km / drive minutes * 60, so 240 km over 200 min of
 				// driving gives 72 km/h. Zero km or zero drive time forces the speed to 0.
 				if ((ev.KmAnfang > 0) && (ev.KmEnde > ev.KmAnfang))
-					km = (double)ev.KmEnde - (double)ev.KmAnfang;
+					km = ev.KmEnde - (double)ev.KmAnfang;
 				TimeSpan time = Rules.DurationUtc(DradeVik.Tplus.Entities.TraficActivity.enumActivity.Drive, ev.StartUtc, ev.EndUtc);
 				double tm = time.TotalMinutes;
 				double kmh;

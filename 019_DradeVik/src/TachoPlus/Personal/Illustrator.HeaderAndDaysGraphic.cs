@@ -194,7 +194,7 @@ namespace TachoPlus.Personal
     /// </summary>
     private void DrawHeaderNameAndCardId(PGraphics graphics, ViewModes report, bool validation, Brush textbrush, DateTime startDate, DateTime endDate, DateTime cardValidUntil){
       if (MainProperties.GSetting.PaneDriverOverview.GetShowNameAndCardId((int) report, true)){
-        float num = (float) (140.0 * (double) _scaleFactor);
+        float num = (float) (140.0 * _scaleFactor);
         DateTime dateTime1 = startDate;
         DateTime dateTime2 = endDate;
         string text = string.Empty;
@@ -248,9 +248,9 @@ namespace TachoPlus.Personal
         if (cardValidUntil.Date != DateTime.MinValue &&
             cardValidUntil.Date <= DateTime.Now.AddDays(35.0).Date &&
             !string.IsNullOrEmpty(CardIdentNb)){
-          graphics.DrawString(text, TFont, Brushes.Red, (float)(pos.X) + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, Brushes.Red, pos.X + num, pos.Y + 2f);
         } else{
-          graphics.DrawString(text, TFont, _brushForeGround, (float)(pos.X) + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2f);
         }
 
         pos.Y += (int) TFont.GetHeight() + 2;
@@ -261,7 +261,7 @@ namespace TachoPlus.Personal
           graphics.DrawString(text, TFont, textbrush, pos.X, pos.Y + 2f);
           text = string.Format(TextResources.GetText(2555, "von {0}"), dateTime1.ToShortDateString()) + " ";
           text += string.Format(TextResources.GetText(5397, "bis zum {0}"), dateTime2.ToShortDateString());
-          graphics.DrawString(text, TFont, _brushForeGround, (float)(pos.X) + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2f);
         }
 
         pos.Y = pos.Y + (int)TFont.GetHeight() + 2;
@@ -272,7 +272,7 @@ namespace TachoPlus.Personal
           graphics.DrawString(TextResources.GetText(3864, "Aktive Tage:"), TFont, textbrush, pos.X, pos.Y + 2f);
           text = string.Format("{0} ", DurationCalculation.CountDays(Rules.DriveActivities, dateTime1, dateTime2));
           text += TextResources.GetText(3865, "von insgesamt {0} Tagen.", (int)(dateTime2 - dateTime1).TotalDays + 1);
-          graphics.DrawString(text, TFont, _brushForeGround, (float)(pos.X) + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2f);
           pos.Y = pos.Y + (int)TFont.GetHeight() + 2;
         }
 
@@ -281,7 +281,7 @@ namespace TachoPlus.Personal
         // alone selects the not-checked wording. The two listed laws replace both with their own
         // text.
         if ((Rules != null) && (Rules.DriverSelfdriverDetected || Rules._driver_is_selfdriver)){
-          graphics.DrawString(TextResources.GetText(7056, "Arbeitsrecht Status") + ":", TFont, textbrush, (float) pos.X, (float) (pos.Y + 2));
+          graphics.DrawString(TextResources.GetText(7056, "Arbeitsrecht Status") + ":", TFont, textbrush, pos.X, pos.Y + 2);
           text = !Rules.DriverSelfdriverDetected
                    ? TextResources.GetText(7057, "Arbeitsrechtliche Vorschriften werden nicht geprüft") + " " + TextResources.GetText(7857, "(Art. 3 Abs.3 ARV 1)")
                    : TextResources.GetText(6933, "Lenkt ausschliesslich im Ausland immatrikulierte Fahrzeuge") + " " + TextResources.GetText(7857, "(Art. 3 Abs.3 ARV 1)");
@@ -291,7 +291,7 @@ namespace TachoPlus.Personal
             text = text = TextResources.GetText(8117, "Selbständigerwerbender Führer gemäß Art. 2 ARV 2");
           }
 
-          graphics.DrawString(text, TFont, _brushForeGround, (float) (pos.X) + num, (float) (pos.Y + 2));
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2);
           pos.Y = pos.Y + ((int) TFont.GetHeight() + 2);
         }
 
@@ -305,9 +305,9 @@ namespace TachoPlus.Personal
           if (Rules != null && (int)Rules.SiganturFailure < 16){
             var textSize = graphics.MeasureString(text2, TFont);
             graphics.FillRectangle(Brushes.Yellow, pos.X + num - 1f, pos.Y + 2f, (float)Math.Ceiling(textSize.Width), TFont.GetHeight() + 2f);
-            graphics.DrawString(text2, TFont, Brushes.Red, (float)pos.X + num, pos.Y + 2f);
+            graphics.DrawString(text2, TFont, Brushes.Red, pos.X + num, pos.Y + 2f);
           } else{
-            graphics.DrawString(text2, TFont, _brushForeGround, (float)(pos.X) + num, (float)(pos.Y + 2));
+            graphics.DrawString(text2, TFont, _brushForeGround, pos.X + num, pos.Y + 2);
           }
 
           // This row advances by the bare font height, without the 2 px spacing the other rows
@@ -411,7 +411,7 @@ namespace TachoPlus.Personal
       PanelSpot spot = DaysGraphicCreateScaleSpot(day, yPosition);
       // num6 is the bar baseline: the bar top plus DayHeight plus a scaled 2 px gap. Below it, a
       // scaled 24 px grey band holds the period markers and the scaler.
-      int num6 = yPosition + DayHeight + (int) (2.0 * (double) _scaleFactor);
+      int num6 = yPosition + DayHeight + (int) (2.0 * _scaleFactor);
       int num7 = (int) (24f * _scaleFactor);
       graph.FillRectangle(Brushes.LightGray, pos.Location.X, num6, pos.Size.Width, num7);
 
@@ -551,9 +551,9 @@ namespace TachoPlus.Personal
       }
       graph.DrawString(infoText, nFont, _brushForeGround, graphicXPos, (float) (arrowYPos + Resources.ImageLists.Rest.Height + 1));
 
-      graph.DrawImage(Resources.ImageLists.Rest, graphicXPos + 4, arrowYPos + 1, (float) Resources.ImageLists.Rest.Width, (float) Resources.ImageLists.Rest.Height);
+      graph.DrawImage(Resources.ImageLists.Rest, graphicXPos + 4, arrowYPos + 1, Resources.ImageLists.Rest.Width, Resources.ImageLists.Rest.Height);
       graph.DrawImage(Resources.ImageLists.ArrowRight, graphicXPos + boxWidth - Resources.ImageLists.ArrowRight.Width - 4,
-        arrowYPos + 1, (float) Resources.ImageLists.ArrowRight.Width, (float) Resources.ImageLists.ArrowRight.Height);
+        arrowYPos + 1, Resources.ImageLists.ArrowRight.Width, Resources.ImageLists.ArrowRight.Height);
     }
 
     /// <summary>
@@ -671,7 +671,7 @@ namespace TachoPlus.Personal
     private void DrawExtraDriver(PGraphics graph, DateTime day, ActuatorsIdentifications drv, EventsCollection evlist, ViewModes report, bool printing) {
       if (drv == null || drv.IsThisDummy()) return;
       pos.Y += (int) (10f * _scaleFactor);
-      int Y = this.pos.Y + DayHeight - 5 + (int) (2.0 * (double) _scaleFactor);
+      int Y = this.pos.Y + DayHeight - 5 + (int) (2.0 * _scaleFactor);
       int rectHeight = (int) (24f * _scaleFactor);
       using (Brush driversBrush = DriversBrush(drv, day))
         graph.FillRectangle(driversBrush, this.pos.X, Y, this.pos.Width, rectHeight);

@@ -42,7 +42,7 @@ public partial class Illustrator : IDisposable
 
         // Indent of the vehicle rows to the right of the count label, scaled with _scaleFactor; at
         // a scale of 1.5 this gives 180.
-        float leftShift = (float)120 * _scaleFactor;
+        float leftShift = 120 * _scaleFactor;
 
         Zf.DrawString(TextResources.GetText(1712, "Benutzte Fahrzeuge:"), TFont, Brushes.Black, pos);
         // The heading is drawn before the data is fetched, so it also appears when the list below
@@ -57,7 +57,7 @@ public partial class Illustrator : IDisposable
         {
             // The request runs to the day after endDate, so a list for 01.03 to 31.03 is fetched
             // as 01.03 to 01.04.
-            _vehiclesListvehicles = ((DriverInfringementRules)Rules).DisplayVehiclesSummary(startDate, endDate.AddDays(1));
+            _vehiclesListvehicles = Rules.DisplayVehiclesSummary(startDate, endDate.AddDays(1));
             // A null result is replaced by an empty collection so the cache is never null and the
             // Count checks below can run.
             if (_vehiclesListvehicles == null)
@@ -151,7 +151,7 @@ public partial class Illustrator : IDisposable
     /// </summary>
     void DrawReferenceRemarksRelativeToVisibleData(Dradevik.Tplus.Printing.PGraphics graph, PeriodActivity vr, Font tFont, ref bool rem1, ref bool rem2, ref bool rem3, ref DateTime vrStart, ref DateTime vrEnd, float length)
     {
-        float leftShift = (float)120 * _scaleFactor;
+        float leftShift = 120 * _scaleFactor;
         string str;
         // Example: a period from 01.03 to 31.03 with unit data from 10.03 to 20.03 lies open at
         // both ends, so both flags are set, vrStart becomes at most 10.03 and vrEnd at least
@@ -200,7 +200,7 @@ public partial class Illustrator : IDisposable
     void DrawVehiclesRemarksRelativeToVisibleData(Dradevik.Tplus.Printing.PGraphics graph, Font tFont, bool isRemark1, bool isRemark2, bool isRemark3, DateTime vr_start, DateTime vr_end)
     {
         string str;
-        float leftShift = (float)120 * _scaleFactor;
+        float leftShift = 120 * _scaleFactor;
 
         if (isRemark1 && turnOffKmWarnings == false)
         {                               // mindestens ein Fahrzeugausschnitt hat öffnenden Rand 
@@ -243,7 +243,7 @@ public partial class Illustrator : IDisposable
         {
             // As with the vehicles, the request runs to the day after endDate, and a null result
             // becomes an empty collection.
-            _driversListDrivers = ((DriverInfringementRules)Rules).DisplayDriversSummary(startDate, endDate.AddDays(1), noDatabase) ?? new PeriodActivityCollection();
+            _driversListDrivers = Rules.DisplayDriversSummary(startDate, endDate.AddDays(1), noDatabase) ?? new PeriodActivityCollection();
             _driversListStartDate = startDate;
             _driversListEndDate = endDate;
         }
@@ -294,7 +294,7 @@ public partial class Illustrator : IDisposable
                 if (toggleSpot?.IsOn != true && i == 3 && _driversListDrivers.Count > 4)
                 {
                     str = TextResources.GetText(6015, ".. {0} weitere Fahrer ..", _driversListDrivers.Count - 4) + " \n";
-                    graphics.DrawString(str, nFont, _brushForeGround, (float)(pos.X + 35), (float)pos.Y);
+                    graphics.DrawString(str, nFont, _brushForeGround, pos.X + 35, pos.Y);
                     pos.Y += (int)nFont.GetHeight();
                     continue;
                 }

@@ -154,7 +154,7 @@ namespace TachoPlus.Personal
 				x1 = pos.Location.X + (int)((a.Start - d).TotalMinutes / 1440.0 * pos.Size.Width);
 
 				Zf.DrawImage(Resources.ImageLists.TimeOverlap, x1 - 8, pos.Location.Y);
-				Zf.FillRectangle(Brushes.White, (float)x1, pos.Location.Y, 4.5f, sizey);
+				Zf.FillRectangle(Brushes.White, x1, pos.Location.Y, 4.5f, sizey);
 				Zf.DrawString("!", f, _brushForeGround, x1 - 2.5f, pos.Location.Y - 4);
 			}
 			f.Dispose();

@@ -55,7 +55,7 @@ namespace TachoPlus.Personal
                         TextResources.GetText(1425,
                             "Die Angaben sind nur Richtwerte, für zuverlässige Werte müssen die Daten der Fahrzeugeinheit geladen werden"),
                         wFont, Brushes.Red, pos.Location.X, pos.Y);
-                    pos.Y += (int) wFont.Height;
+                    pos.Y += wFont.Height;
                 }
                 else if (_weeksEndDate >= Rules.LastVuCollection.Date &&
                          Rules.LastDriverCardCollection > Rules.LastVuCollection)
@@ -65,7 +65,7 @@ namespace TachoPlus.Personal
                             "Die Angaben ab dem {0} sind nur Richtwerte, für zuverlässige Werte müssen die Daten der Fahrzeugeinheit nachgeladen werden",
                             Rules.LastVuCollection.ToString()), wFont, Brushes.Red,
                         pos.Location.X, pos.Y);
-                    pos.Y += (int) wFont.Height;
+                    pos.Y += wFont.Height;
                 }
                 else if (day < Rules.FirstVuData && Rules.FirstDriverCardData < Rules.FirstVuData)
                 {
@@ -74,7 +74,7 @@ namespace TachoPlus.Personal
                             "Die Angaben vor dem {0} sind nur Richtwerte, für zuverlässige Werte müssen die Daten der Fahrzeugeinheit nachgeladen werden",
                             Rules.FirstVuData.ToString()), wFont, Brushes.Red,
                         pos.Location.X, pos.Y);
-                    pos.Y += (int) wFont.Height;
+                    pos.Y += wFont.Height;
                 }
             }
             else
@@ -93,7 +93,7 @@ namespace TachoPlus.Personal
                             TextResources.GetText(4427,
                                 "Die Angaben sind nur Richtwerte, für zuverlässige Werte müssen die Daten der Fahrerkarte geladen werden"),
                             wFont, Brushes.Red, pos.Location.X, pos.Y);
-                        pos.Y += (int) wFont.Height;
+                        pos.Y += wFont.Height;
                     }
                 }
 
@@ -112,7 +112,7 @@ namespace TachoPlus.Personal
                             pos.Location.X, pos.Y);
                     }
 
-                    pos.Y += (int) wFont.Height;
+                    pos.Y += wFont.Height;
                 }
 
                 // Covers days before the first card data when vehicle-unit data starts earlier.
@@ -127,7 +127,7 @@ namespace TachoPlus.Personal
                             pos.Location.X, pos.Y);
                     }
 
-                    pos.Y += (int) wFont.Height;
+                    pos.Y += wFont.Height;
                 }
             }
         }
@@ -586,7 +586,7 @@ namespace TachoPlus.Personal
 
                 // Advances one line per shift, so a day with several shifts takes several report
                 // lines.
-                pos.Y += (int) wFont.Height;
+                pos.Y += wFont.Height;
             }
         } //private void PeriodsStartingOnDayTrafficActivityPeriodLines
 

@@ -243,7 +243,7 @@ namespace TachoPlus.Personal
       /// </summary>
       private void PeriodsStartingOnDayShowOutOfScope(PGraphics graphObj, ref DateTime day, Font wFont, Brush color, ViewModes report, ref int dayBottom) {
         // The cast throws InvalidCastException if Rules is not a DriverInfringementRules.
-        List<TraficActivity> periods = ((DriverInfringementRules)Rules).DaysOutOfScopePeriods(day);
+        List<TraficActivity> periods = Rules.DaysOutOfScopePeriods(day);
         string out_text = TextResources.GetText(1581, "Kontrollgerät nicht erforderlich (OUT)");
         
         int leftOffset = (int)(4.0 * _relScale);
@@ -289,7 +289,7 @@ namespace TachoPlus.Personal
           string value = TextResources.GetText(6811, "Gesetzlicher Wochendurchschnitt") + ":";
           // The label reads as the legal week average only when the law settings count as a
           // week-average law; otherwise the plain week-average text is used.
-          if (!TachoPlus.Infringements.LawSettings.IsWeekAverageLaw(((DriverInfringementRules)Rules).LawSettings.Law, MainProperties.GSetting)) value = TextResources.GetText(5290, "Wochendurchschnitt");
+          if (!TachoPlus.Infringements.LawSettings.IsWeekAverageLaw(Rules.LawSettings.Law, MainProperties.GSetting)) value = TextResources.GetText(5290, "Wochendurchschnitt");
           // The value column starts 5 pixels after the width of the average label. It is passed by
           // ref so the rest period lines and the average value share this x position.
           int textWochenEnd = pos.Location.X + 5 + (int)graphObj.MeasureString(value, tFont).Width;
@@ -370,7 +370,7 @@ namespace TachoPlus.Personal
 
         graphObj.DrawString(weekRestPeriod, tFont, color, pos.Location.X + 2, pos.Location.Y);
 
-        DriverInfringementRules driverRules = (DriverInfringementRules)Rules;
+        DriverInfringementRules driverRules = Rules;
         // Each line may be wrapped onto extra lines inside rectangleZf, and pos is passed by ref
         // so the helper moves the row position down for every line it draws.
         foreach (string line in WeekRestTimeCalculation.WeekRestTimeCalulationText(driverRules.LawInterpreter.WeekRestsInWeeks, driverRules.Rests, day, driverRules.LawSettings, driverRules._driver_is_selfdriver, TimeZoneInfo)) {
@@ -383,7 +383,7 @@ namespace TachoPlus.Personal
       /// drawn and pos does not move.
       /// </summary>
       private void DrawWeekDriveAverage(PGraphics graphObj, Font tFont, Brush color, Font wFont, ref int xpos, DateTime day, string weekDriveAverageText) {
-        if (((DriverInfringementRules)Rules).LawSettings.Law != Laws.EUdezentral && ((DriverInfringementRules)Rules).LawSettings.Law != Laws.UK) {
+        if (Rules.LawSettings.Law != Laws.EUdezentral && Rules.LawSettings.Law != Laws.UK) {
           string weekDriveAverage = WeekAverage(day);
           // A null average draws neither the label nor the value and adds no height.
           if (weekDriveAverage != null) {

@@ -280,7 +280,7 @@ namespace TachoPlus.Personal
                     // Rules must be non-null and a DriverInfringementRules for these two views.
                     // The direct cast throws InvalidCastException otherwise, and a null Rules
                     // throws before the law text is read.
-                    title = TextResources.GetText(1621, "Übertretungen nach") + " " + LawSelection.GetLawText(((DriverInfringementRules)Rules).LawSettings.Law, MainProperties.GSetting);
+                    title = TextResources.GetText(1621, "Übertretungen nach") + " " + LawSelection.GetLawText(Rules.LawSettings.Law, MainProperties.GSetting);
                     break;
             }
 

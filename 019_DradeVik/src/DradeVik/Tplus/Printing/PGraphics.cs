@@ -375,7 +375,7 @@ namespace Dradevik.Tplus.Printing
                 // matrix; in this order the rotation turns about the new origin at the rectangle's
                 // lower left corner.
                 _g.TranslateTransform(rectangle.X, rectangle.Y + rectangle.Width);
-                _g.RotateTransform((float)-90);
+                _g.RotateTransform(-90);
                 if (format != null)
                 {
                     // The layout rectangle sits at the rotated origin, with Width and Height kept

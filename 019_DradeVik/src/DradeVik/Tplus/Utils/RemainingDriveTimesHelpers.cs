@@ -105,7 +105,7 @@ namespace DradeVik.Tplus.Utils
             }
             if (value is DateTime dateTime)
             {
-                return dateTime == DateTime.MinValue ? "" : (object)dateTime;
+                return dateTime == DateTime.MinValue ? "" : dateTime;
             }
             return value ?? "";
         }

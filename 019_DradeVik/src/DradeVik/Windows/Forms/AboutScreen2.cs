@@ -149,7 +149,7 @@ namespace DradeVik.Windows.Forms
             // label_product
             // 
             this.label_product.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.label_product.Font = new System.Drawing.Font("Microsoft Sans Serif", 11F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_product.Font = new System.Drawing.Font("Microsoft Sans Serif", 11F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_product.Location = new System.Drawing.Point(118, 35);
             this.label_product.Name = "label_product";
             this.label_product.Size = new System.Drawing.Size(206, 59);
@@ -159,7 +159,7 @@ namespace DradeVik.Windows.Forms
             // label_copyRight
             // 
             this.label_copyRight.BackColor = System.Drawing.Color.Transparent;
-            this.label_copyRight.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_copyRight.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_copyRight.Location = new System.Drawing.Point(176, 9);
             this.label_copyRight.Name = "label_copyRight";
             this.label_copyRight.Size = new System.Drawing.Size(320, 13);
@@ -223,7 +223,7 @@ namespace DradeVik.Windows.Forms
             // 
             // button_ok
             // 
-            this.button_ok.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom)));
+            this.button_ok.Anchor = (System.Windows.Forms.AnchorStyles.Bottom);
             this.button_ok.BackColor = System.Drawing.SystemColors.Control;
             this.button_ok.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.button_ok.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
@@ -242,7 +242,7 @@ namespace DradeVik.Windows.Forms
             // label_dotnetv
             // 
             this.label_dotnetv.BackColor = System.Drawing.Color.Transparent;
-            this.label_dotnetv.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_dotnetv.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_dotnetv.Location = new System.Drawing.Point(8, 156);
             this.label_dotnetv.Name = "label_dotnetv";
             this.label_dotnetv.Size = new System.Drawing.Size(424, 17);
@@ -252,7 +252,7 @@ namespace DradeVik.Windows.Forms
             // label_os
             // 
             this.label_os.BackColor = System.Drawing.Color.Transparent;
-            this.label_os.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_os.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_os.Location = new System.Drawing.Point(8, 173);
             this.label_os.Name = "label_os";
             this.label_os.Size = new System.Drawing.Size(408, 17);
@@ -271,7 +271,7 @@ namespace DradeVik.Windows.Forms
             // label_release
             // 
             this.label_release.BackColor = System.Drawing.Color.Transparent;
-            this.label_release.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_release.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_release.Location = new System.Drawing.Point(8, 127);
             this.label_release.Name = "label_release";
             this.label_release.Size = new System.Drawing.Size(416, 17);
@@ -281,7 +281,7 @@ namespace DradeVik.Windows.Forms
             // label_build
             // 
             this.label_build.BackColor = System.Drawing.Color.Transparent;
-            this.label_build.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_build.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label_build.Location = new System.Drawing.Point(8, 143);
             this.label_build.Name = "label_build";
             this.label_build.Size = new System.Drawing.Size(424, 17);
@@ -290,8 +290,8 @@ namespace DradeVik.Windows.Forms
             // 
             // logo_reseller
             // 
-            this.logo_reseller.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.logo_reseller.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right);
             this.logo_reseller.BackColor = System.Drawing.Color.Transparent;
             this.logo_reseller.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.logo_reseller.Location = new System.Drawing.Point(158, 302);
@@ -303,7 +303,7 @@ namespace DradeVik.Windows.Forms
             // 
             // label1
             // 
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label1.Location = new System.Drawing.Point(330, 48);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(136, 13);
@@ -312,7 +312,7 @@ namespace DradeVik.Windows.Forms
             // 
             // label2
             // 
-            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label2.Location = new System.Drawing.Point(330, 64);
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(136, 13);
@@ -322,10 +322,10 @@ namespace DradeVik.Windows.Forms
             // 
             // label_resellerAddress
             // 
-            this.label_resellerAddress.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.label_resellerAddress.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right);
             this.label_resellerAddress.BackColor = System.Drawing.Color.Transparent;
-            this.label_resellerAddress.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_resellerAddress.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_resellerAddress.Location = new System.Drawing.Point(38, 368);
             this.label_resellerAddress.Name = "label_resellerAddress";
             this.label_resellerAddress.Size = new System.Drawing.Size(442, 14);
@@ -335,10 +335,10 @@ namespace DradeVik.Windows.Forms
             // 
             // label_resellerPhone
             // 
-            this.label_resellerPhone.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.label_resellerPhone.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right);
             this.label_resellerPhone.BackColor = System.Drawing.Color.Transparent;
-            this.label_resellerPhone.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_resellerPhone.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_resellerPhone.Location = new System.Drawing.Point(38, 384);
             this.label_resellerPhone.Name = "label_resellerPhone";
             this.label_resellerPhone.Size = new System.Drawing.Size(442, 14);
@@ -348,10 +348,10 @@ namespace DradeVik.Windows.Forms
             // 
             // label_resellerCopyright
             // 
-            this.label_resellerCopyright.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
-                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.label_resellerCopyright.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right);
             this.label_resellerCopyright.BackColor = System.Drawing.Color.Transparent;
-            this.label_resellerCopyright.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_resellerCopyright.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_resellerCopyright.Location = new System.Drawing.Point(38, 400);
             this.label_resellerCopyright.Name = "label_resellerCopyright";
             this.label_resellerCopyright.Size = new System.Drawing.Size(442, 14);
@@ -361,7 +361,7 @@ namespace DradeVik.Windows.Forms
             // 
             // label_sp
             // 
-            this.label_sp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label_sp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_sp.Location = new System.Drawing.Point(330, 35);
             this.label_sp.Name = "label_sp";
             this.label_sp.Size = new System.Drawing.Size(136, 13);
@@ -371,10 +371,10 @@ namespace DradeVik.Windows.Forms
             // 
             // labelcurrentVersion
             // 
-            this.labelcurrentVersion.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.labelcurrentVersion.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this.labelcurrentVersion.AutoSize = true;
             this.labelcurrentVersion.BackColor = System.Drawing.Color.Transparent;
-            this.labelcurrentVersion.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.labelcurrentVersion.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.labelcurrentVersion.Image = ((System.Drawing.Image)(resources.GetObject("labelcurrentVersion.Image")));
             this.labelcurrentVersion.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.labelcurrentVersion.LinkColor = System.Drawing.Color.Blue;

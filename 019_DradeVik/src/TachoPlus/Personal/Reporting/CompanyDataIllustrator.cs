@@ -34,29 +34,29 @@ namespace TachoPlus.Personal.Reporting
 			x += 10;
 			y += 10;
 			Font f = new Font(fam, 18f, FontStyle.Bold);
-			graph.DrawString("Unternehmenskarte", f, brush, (float)(x += 5), (float)(y += 10));
+			graph.DrawString("Unternehmenskarte", f, brush, x += 5, y += 10);
 			f.Dispose();
 			f = new Font(fam, 11f, FontStyle.Bold);
-			graph.DrawString("ID:", f, brush, (float)(x += 5), (float)(y += 40));
-			graph.DrawString("Firma:", f, brush, (float)x, (float)(y += 20));
-			graph.DrawString("Heruntergeladen:", f, brush, (float)x, (float)(y += 20));
+			graph.DrawString("ID:", f, brush, x += 5, y += 40);
+			graph.DrawString("Firma:", f, brush, x, y += 20);
+			graph.DrawString("Heruntergeladen:", f, brush, x, y += 20);
 			f.Dispose();
 			f = new Font(fam, 10f, FontStyle.Regular);
 			x += 140;
 			y -= 40;
 			if (ID != null && !ID.Equals("") && dwnldDate != null && !dwnldDate.Equals(""))
 			{
-				graph.DrawString(ID, f, brush, (float)x, (float)y);
+				graph.DrawString(ID, f, brush, x, y);
 			}
 			y += 20;
 			if (cmpName != null && !cmpName.Equals("") && dwnldDate != null && !dwnldDate.Equals(""))
 			{
-				graph.DrawString(cmpName, f, brush, (float)x, (float)y);
+				graph.DrawString(cmpName, f, brush, x, y);
 			}
 			y += 20;
 			if (dwnldDate != null && !dwnldDate.Equals(""))
 			{
-				graph.DrawString(dwnldDate, f, brush, (float)x, (float)y);
+				graph.DrawString(dwnldDate, f, brush, x, y);
 			}
 			f.Dispose();
 			drawingArea.X = x;

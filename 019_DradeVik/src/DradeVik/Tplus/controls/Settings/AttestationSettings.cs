@@ -34,7 +34,7 @@ namespace DradeVik.Tplus.controls.Settings
             InitializeComponent();
             // With ImageAlign MiddleLeft and TextAlign MiddleRight, the icon and the caption sit
             // at opposite ends of the button.
-            button_NewAttestationCompany.Image = (Image)ResourceTPlusV3.hinzufuegen_20;
+            button_NewAttestationCompany.Image = ResourceTPlusV3.hinzufuegen_20;
         }
 
         #region Implementierung von ISettings

@@ -137,7 +137,7 @@ namespace DradeVik.Tplus.controls.Settings
 			// The button stays disabled while the restore runs, so it cannot be clicked again
 			// until the awaited call returns.
 			button_restoreDefaultGroups.Enabled = false;
-			await new DocumentLoader(MainProperties.ConnectionString, null, null).RestoreDefaults((SqlConnection)null);
+			await new DocumentLoader(MainProperties.ConnectionString, null, null).RestoreDefaults(null);
 			button_restoreDefaultGroups.Enabled = true;
 			System.Windows.Forms.MessageBox.Show(TextResources.GetText(8989, "Standardgruppen wurden wiederhergestellt"));
 		}

@@ -526,23 +526,23 @@ namespace DradeVik.Tplus.controls.Settings
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33333F));
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33334F));
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 33.33334F));
-            this.tableLayoutPanel1.Controls.Add((Control)this.label_printer, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.comboBox_selectedPrinter, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.label_stickTo_orientation, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.label_stickTo_sideBorders, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.label_header, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.textBox_header_left, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.textBox_header_middle, 1, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.textBox_header_right, 2, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.label_footer, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.textBox_footer_left, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.textBox_footer_middle, 1, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.textBox_footer_right, 2, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.button_showKeyWords, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.button_resetDefaults, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.checkBox_exportAutostart, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.checkBox_PDFEmbedFonts, 0, -1);
-            this.tableLayoutPanel1.Controls.Add((Control)this.checkBox_printWeekDaysTogether, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(label_printer, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(comboBox_selectedPrinter, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(label_stickTo_orientation, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(label_stickTo_sideBorders, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(label_header, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(textBox_header_left, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(textBox_header_middle, 1, -1);
+            this.tableLayoutPanel1.Controls.Add(textBox_header_right, 2, -1);
+            this.tableLayoutPanel1.Controls.Add(label_footer, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(textBox_footer_left, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(textBox_footer_middle, 1, -1);
+            this.tableLayoutPanel1.Controls.Add(textBox_footer_right, 2, -1);
+            this.tableLayoutPanel1.Controls.Add(button_showKeyWords, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(button_resetDefaults, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(checkBox_exportAutostart, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(checkBox_PDFEmbedFonts, 0, -1);
+            this.tableLayoutPanel1.Controls.Add(checkBox_printWeekDaysTogether, 0, -1);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(3, 16);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
@@ -566,7 +566,7 @@ namespace DradeVik.Tplus.controls.Settings
             // label_printer
             // 
             this.label_printer.AutoSize = true;
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.label_printer, 3);
+            this.tableLayoutPanel1.SetColumnSpan(label_printer, 3);
             this.label_printer.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label_printer.Location = new System.Drawing.Point(4, 4);
             this.label_printer.Margin = new System.Windows.Forms.Padding(4);
@@ -577,7 +577,7 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             // comboBox_selectedPrinter
             // 
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.comboBox_selectedPrinter, 3);
+            this.tableLayoutPanel1.SetColumnSpan(comboBox_selectedPrinter, 3);
             this.comboBox_selectedPrinter.Dock = System.Windows.Forms.DockStyle.Fill;
             this.comboBox_selectedPrinter.FormattingEnabled = true;
             this.comboBox_selectedPrinter.Location = new System.Drawing.Point(3, 33);
@@ -587,7 +587,7 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             // label_stickTo_orientation
             // 
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.label_stickTo_orientation, 3);
+            this.tableLayoutPanel1.SetColumnSpan(label_stickTo_orientation, 3);
             this.label_stickTo_orientation.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label_stickTo_orientation.Location = new System.Drawing.Point(3, 63);
             this.label_stickTo_orientation.Margin = new System.Windows.Forms.Padding(3);
@@ -597,7 +597,7 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             // label_stickTo_sideBorders
             // 
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.label_stickTo_sideBorders, 3);
+            this.tableLayoutPanel1.SetColumnSpan(label_stickTo_sideBorders, 3);
             this.label_stickTo_sideBorders.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label_stickTo_sideBorders.Location = new System.Drawing.Point(3, 93);
             this.label_stickTo_sideBorders.Margin = new System.Windows.Forms.Padding(3);
@@ -608,7 +608,7 @@ namespace DradeVik.Tplus.controls.Settings
             // label_header
             // 
             this.label_header.AutoSize = true;
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.label_header, 3);
+            this.tableLayoutPanel1.SetColumnSpan(label_header, 3);
             this.label_header.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label_header.Location = new System.Drawing.Point(4, 124);
             this.label_header.Margin = new System.Windows.Forms.Padding(4);
@@ -650,7 +650,7 @@ namespace DradeVik.Tplus.controls.Settings
             // label_footer
             // 
             this.label_footer.AutoSize = true;
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.label_footer, 3);
+            this.tableLayoutPanel1.SetColumnSpan(label_footer, 3);
             this.label_footer.Dock = System.Windows.Forms.DockStyle.Fill;
             this.label_footer.Location = new System.Drawing.Point(4, 184);
             this.label_footer.Margin = new System.Windows.Forms.Padding(4);
@@ -691,7 +691,7 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             // button_showKeyWords
             // 
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.button_showKeyWords, 3);
+            this.tableLayoutPanel1.SetColumnSpan(button_showKeyWords, 3);
             this.button_showKeyWords.Dock = System.Windows.Forms.DockStyle.Fill;
             this.button_showKeyWords.Location = new System.Drawing.Point(4, 244);
             this.button_showKeyWords.Margin = new System.Windows.Forms.Padding(4);
@@ -703,7 +703,7 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             // button_resetDefaults
             // 
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.button_resetDefaults, 3);
+            this.tableLayoutPanel1.SetColumnSpan(button_resetDefaults, 3);
             this.button_resetDefaults.Dock = System.Windows.Forms.DockStyle.Fill;
             this.button_resetDefaults.Location = new System.Drawing.Point(4, 274);
             this.button_resetDefaults.Margin = new System.Windows.Forms.Padding(4);
@@ -718,7 +718,7 @@ namespace DradeVik.Tplus.controls.Settings
             this.checkBox_exportAutostart.AutoSize = true;
             this.checkBox_exportAutostart.Checked = true;
             this.checkBox_exportAutostart.CheckState = System.Windows.Forms.CheckState.Checked;
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.checkBox_exportAutostart, 3);
+            this.tableLayoutPanel1.SetColumnSpan(checkBox_exportAutostart, 3);
             this.checkBox_exportAutostart.Dock = System.Windows.Forms.DockStyle.Fill;
             this.checkBox_exportAutostart.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.checkBox_exportAutostart.Location = new System.Drawing.Point(4, 304);
@@ -732,7 +732,7 @@ namespace DradeVik.Tplus.controls.Settings
             // checkBox_PDFEmbedFonts
             // 
             this.checkBox_PDFEmbedFonts.AutoSize = true;
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.checkBox_PDFEmbedFonts, 3);
+            this.tableLayoutPanel1.SetColumnSpan(checkBox_PDFEmbedFonts, 3);
             this.checkBox_PDFEmbedFonts.Dock = System.Windows.Forms.DockStyle.Fill;
             this.checkBox_PDFEmbedFonts.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.checkBox_PDFEmbedFonts.Location = new System.Drawing.Point(4, 334);
@@ -746,7 +746,7 @@ namespace DradeVik.Tplus.controls.Settings
             // checkBox_printWeekDaysTogether
             // 
             this.checkBox_printWeekDaysTogether.AutoSize = true;
-            this.tableLayoutPanel1.SetColumnSpan((Control)this.checkBox_printWeekDaysTogether, 3);
+            this.tableLayoutPanel1.SetColumnSpan(checkBox_printWeekDaysTogether, 3);
             this.checkBox_printWeekDaysTogether.Dock = System.Windows.Forms.DockStyle.Fill;
             this.checkBox_printWeekDaysTogether.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.checkBox_printWeekDaysTogether.Location = new System.Drawing.Point(4, 364);
@@ -761,22 +761,22 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             this.dropDownPanel_sideBorders.AutoCollapseDelay = -1;
             this.dropDownPanel_sideBorders.AutoHeight = true;
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.label_border_top);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.label_border_right);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.label_border_left);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.textBox_border_bottom);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.textBox_border_top);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.textBox_border_right);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.textBox_border_left);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.pictureBox_sideBorders);
-            this.dropDownPanel_sideBorders.Controls.Add((Control)this.label_border_bottom);
+            this.dropDownPanel_sideBorders.Controls.Add(label_border_top);
+            this.dropDownPanel_sideBorders.Controls.Add(label_border_right);
+            this.dropDownPanel_sideBorders.Controls.Add(label_border_left);
+            this.dropDownPanel_sideBorders.Controls.Add(textBox_border_bottom);
+            this.dropDownPanel_sideBorders.Controls.Add(textBox_border_top);
+            this.dropDownPanel_sideBorders.Controls.Add(textBox_border_right);
+            this.dropDownPanel_sideBorders.Controls.Add(textBox_border_left);
+            this.dropDownPanel_sideBorders.Controls.Add(pictureBox_sideBorders);
+            this.dropDownPanel_sideBorders.Controls.Add(label_border_bottom);
             this.dropDownPanel_sideBorders.EnableHeaderMenu = false;
             this.dropDownPanel_sideBorders.ExpandAnimationSpeed = Windows.Forms.Controls.AnimationSpeed.VeryFast;
             this.dropDownPanel_sideBorders.Expanded = true;
-            this.dropDownPanel_sideBorders.HeaderFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+            this.dropDownPanel_sideBorders.HeaderFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.dropDownPanel_sideBorders.HeaderHeight = 24;
-            this.dropDownPanel_sideBorders.HeaderIconNormal = (Bitmap)null;
-            this.dropDownPanel_sideBorders.HeaderIconOver = (Bitmap)null;
+            this.dropDownPanel_sideBorders.HeaderIconNormal = null;
+            this.dropDownPanel_sideBorders.HeaderIconOver = null;
             this.dropDownPanel_sideBorders.HeaderText = TextResources.GetText(1508, "Seitenränder (0-50mm)");
             this.dropDownPanel_sideBorders.HomeLocation = new Point(8, 113);
             this.dropDownPanel_sideBorders.HotTrackStyle = Windows.Forms.Controls.HotTrackStyle.None;
@@ -788,7 +788,7 @@ namespace DradeVik.Tplus.controls.Settings
             this.dropDownPanel_sideBorders.RoundedCorners = true;
             this.dropDownPanel_sideBorders.ScaleFactor = 1F;
             this.dropDownPanel_sideBorders.Size = new Size(340, 190);
-            this.dropDownPanel_sideBorders.StickTo = (Control)this.label_stickTo_sideBorders;
+            this.dropDownPanel_sideBorders.StickTo = label_stickTo_sideBorders;
             this.dropDownPanel_sideBorders.TabIndex = 3;
             // 
             // label_border_top
@@ -879,15 +879,15 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             this.dropDownPanel_orientation.AutoCollapseDelay = -1;
             this.dropDownPanel_orientation.AutoHeight = true;
-            this.dropDownPanel_orientation.Controls.Add((Control)this.groupBox_orientation);
-            this.dropDownPanel_orientation.Controls.Add((Control)this.groupBox_color);
+            this.dropDownPanel_orientation.Controls.Add(groupBox_orientation);
+            this.dropDownPanel_orientation.Controls.Add(groupBox_color);
             this.dropDownPanel_orientation.EnableHeaderMenu = false;
             this.dropDownPanel_orientation.ExpandAnimationSpeed = Windows.Forms.Controls.AnimationSpeed.VeryFast;
             this.dropDownPanel_orientation.Expanded = true;
-            this.dropDownPanel_orientation.HeaderFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, (byte)0);
+            this.dropDownPanel_orientation.HeaderFont = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.dropDownPanel_orientation.HeaderHeight = 24;
-            this.dropDownPanel_orientation.HeaderIconNormal = (Bitmap)null;
-            this.dropDownPanel_orientation.HeaderIconOver = (Bitmap)null;
+            this.dropDownPanel_orientation.HeaderIconNormal = null;
+            this.dropDownPanel_orientation.HeaderIconOver = null;
             this.dropDownPanel_orientation.HeaderText = TextResources.GetText(727, "Ausrichtung / Farbe");
             this.dropDownPanel_orientation.HomeLocation = new Point(8, 83);
             this.dropDownPanel_orientation.HotTrackStyle = Windows.Forms.Controls.HotTrackStyle.None;
@@ -899,15 +899,15 @@ namespace DradeVik.Tplus.controls.Settings
             this.dropDownPanel_orientation.RoundedCorners = true;
             this.dropDownPanel_orientation.ScaleFactor = 1F;
             this.dropDownPanel_orientation.Size = new Size(340, 167);
-            this.dropDownPanel_orientation.StickTo = (Control)this.label_stickTo_orientation;
+            this.dropDownPanel_orientation.StickTo = label_stickTo_orientation;
             this.dropDownPanel_orientation.TabIndex = 2;
             // 
             // groupBox_orientation
             // 
-            this.groupBox_orientation.Controls.Add((Control)this.radioButton_landscape);
-            this.groupBox_orientation.Controls.Add((Control)this.radioButton_portrait);
-            this.groupBox_orientation.Controls.Add((Control)this.pictureBox_landscape);
-            this.groupBox_orientation.Controls.Add((Control)this.pictureBox_portrait);
+            this.groupBox_orientation.Controls.Add(radioButton_landscape);
+            this.groupBox_orientation.Controls.Add(radioButton_portrait);
+            this.groupBox_orientation.Controls.Add(pictureBox_landscape);
+            this.groupBox_orientation.Controls.Add(pictureBox_portrait);
             this.groupBox_orientation.Location = new Point(3, 3);
             this.groupBox_orientation.Margin = new System.Windows.Forms.Padding(4);
             this.groupBox_orientation.Name = "groupBox_orientation";
@@ -959,10 +959,10 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             // groupBox_color
             // 
-            this.groupBox_color.Controls.Add((Control)this.radioButton_printColor);
-            this.groupBox_color.Controls.Add((Control)this.radioButton_printSW);
-            this.groupBox_color.Controls.Add((Control)this.pictureBox_printColor);
-            this.groupBox_color.Controls.Add((Control)this.pictureBox_printSW);
+            this.groupBox_color.Controls.Add(radioButton_printColor);
+            this.groupBox_color.Controls.Add(radioButton_printSW);
+            this.groupBox_color.Controls.Add(pictureBox_printColor);
+            this.groupBox_color.Controls.Add(pictureBox_printSW);
             this.groupBox_color.Location = new Point(188, 3);
             this.groupBox_color.Margin = new System.Windows.Forms.Padding(4);
             this.groupBox_color.Name = "groupBox_color";
@@ -1016,9 +1016,9 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add((Control)this.dropDownPanel_sideBorders);
-            this.Controls.Add((Control)this.dropDownPanel_orientation);
-            this.Controls.Add((Control)this.groupBox_borderPrinter);
+            this.Controls.Add(dropDownPanel_sideBorders);
+            this.Controls.Add(dropDownPanel_orientation);
+            this.Controls.Add(groupBox_borderPrinter);
             this.MinimumSize = new Size(365, 0);
             this.Name = "PrinterSettings";
             this.Padding = new System.Windows.Forms.Padding(3, 3, 10, 3);

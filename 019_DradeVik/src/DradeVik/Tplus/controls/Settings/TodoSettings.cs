@@ -372,7 +372,7 @@ namespace DradeVik.Tplus.controls.Settings
 			this.label_downloads.AutoSize = true;
 			this.tableLayoutPanel_TodoSettings.SetColumnSpan(this.label_downloads, 4);
 			this.label_downloads.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.label_downloads.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.label_downloads.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			this.label_downloads.Location = new System.Drawing.Point(3, 3);
 			this.label_downloads.Margin = new System.Windows.Forms.Padding(3);
 			this.label_downloads.Name = "label_downloads";
@@ -607,7 +607,7 @@ namespace DradeVik.Tplus.controls.Settings
 			this.label_warmExpiry.AutoSize = true;
 			this.tableLayoutPanel_TodoSettings.SetColumnSpan(this.label_warmExpiry, 4);
 			this.label_warmExpiry.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.label_warmExpiry.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.label_warmExpiry.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			this.label_warmExpiry.Location = new System.Drawing.Point(3, 165);
 			this.label_warmExpiry.Margin = new System.Windows.Forms.Padding(3);
 			this.label_warmExpiry.Name = "label_warmExpiry";
@@ -646,7 +646,7 @@ namespace DradeVik.Tplus.controls.Settings
 			this.label_warnDueDate.AutoSize = true;
 			this.tableLayoutPanel_TodoSettings.SetColumnSpan(this.label_warnDueDate, 4);
 			this.label_warnDueDate.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.label_warnDueDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.label_warnDueDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			this.label_warnDueDate.Location = new System.Drawing.Point(3, 288);
 			this.label_warnDueDate.Margin = new System.Windows.Forms.Padding(3);
 			this.label_warnDueDate.Name = "label_warnDueDate";
@@ -672,7 +672,7 @@ namespace DradeVik.Tplus.controls.Settings
 			this.label_afterLeave.AutoSize = true;
 			this.tableLayoutPanel_TodoSettings.SetColumnSpan(this.label_afterLeave, 4);
 			this.label_afterLeave.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.label_afterLeave.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			this.label_afterLeave.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			this.label_afterLeave.Location = new System.Drawing.Point(3, 333);
 			this.label_afterLeave.Margin = new System.Windows.Forms.Padding(3);
 			this.label_afterLeave.Name = "label_afterLeave";

@@ -88,7 +88,7 @@ namespace DradeVik.Tplus.controls.Settings
             // Setting Checked to false raises CheckedChanged only when the box was checked. In
             // that case the handler also calls showCopyGlobal, so it can run twice on one
             // activation.
-            button_CopyToUsers.Image = (Image)ResourceTPlusV2.Setzen;
+            button_CopyToUsers.Image = ResourceTPlusV2.Setzen;
             this.checkBox_InactiveUser.Checked = false;
             showCopyGlobal();
         }
@@ -472,7 +472,7 @@ namespace DradeVik.Tplus.controls.Settings
             this.comboBox_User.DisplayMember = "Text";
             this.comboBox_User.Dock = DockStyle.Fill;
             this.comboBox_User.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.comboBox_User.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.comboBox_User.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.comboBox_User.FormattingEnabled = true;
             this.comboBox_User.Location = new Point(181, 253);
             this.comboBox_User.Margin = new Padding(5);
@@ -485,7 +485,7 @@ namespace DradeVik.Tplus.controls.Settings
             // 
             this.label_copyUserSettings.AutoSize = true;
             this.label_copyUserSettings.Dock = DockStyle.Fill;
-            this.label_copyUserSettings.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, ((byte)(0)));
+            this.label_copyUserSettings.Font = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Bold, GraphicsUnit.Point, 0);
             this.label_copyUserSettings.Location = new Point(3, 282);
             this.label_copyUserSettings.Margin = new Padding(3);
             this.label_copyUserSettings.Name = "label_copyUserSettings";

@@ -376,7 +376,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             this.groupBox_infriBlindout.AutoSize = true;
             this.groupBox_infriBlindout.Controls.Add(this.tableLayoutPanel_infriBlindout);
             this.groupBox_infriBlindout.Dock = System.Windows.Forms.DockStyle.Top;
-            this.groupBox_infriBlindout.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.groupBox_infriBlindout.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.groupBox_infriBlindout.Location = new System.Drawing.Point(3, 3);
             this.groupBox_infriBlindout.Name = "groupBox_infriBlindout";
             this.groupBox_infriBlindout.Size = new System.Drawing.Size(352, 182);
@@ -397,7 +397,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             this.tableLayoutPanel_infriBlindout.Controls.Add(this.checkBox_turnOffKmWarnings, 0, 6);
             this.tableLayoutPanel_infriBlindout.Controls.Add(this.tableLayoutPanel1, 0, 4);
             this.tableLayoutPanel_infriBlindout.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tableLayoutPanel_infriBlindout.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.tableLayoutPanel_infriBlindout.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.tableLayoutPanel_infriBlindout.Location = new System.Drawing.Point(3, 16);
             this.tableLayoutPanel_infriBlindout.Name = "tableLayoutPanel_infriBlindout";
             this.tableLayoutPanel_infriBlindout.RowCount = 8;
@@ -523,7 +523,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             this.groupBox_InfriShowInReports.AutoSize = true;
             this.groupBox_InfriShowInReports.Controls.Add(this.tableLayoutPanel_InfriShowInReports);
             this.groupBox_InfriShowInReports.Dock = System.Windows.Forms.DockStyle.Top;
-            this.groupBox_InfriShowInReports.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.groupBox_InfriShowInReports.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.groupBox_InfriShowInReports.Location = new System.Drawing.Point(3, 185);
             this.groupBox_InfriShowInReports.Name = "groupBox_InfriShowInReports";
             this.groupBox_InfriShowInReports.Size = new System.Drawing.Size(352, 65);
@@ -539,7 +539,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             this.tableLayoutPanel_InfriShowInReports.Controls.Add(this.checkBox_showInfringementClassificationSummary, 0, 0);
             this.tableLayoutPanel_InfriShowInReports.Controls.Add(this.checkBox_showDriverNotesInInfringementReport, 0, 1);
             this.tableLayoutPanel_InfriShowInReports.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tableLayoutPanel_InfriShowInReports.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.tableLayoutPanel_InfriShowInReports.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.tableLayoutPanel_InfriShowInReports.Location = new System.Drawing.Point(3, 16);
             this.tableLayoutPanel_InfriShowInReports.Name = "tableLayoutPanel_InfriShowInReports";
             this.tableLayoutPanel_InfriShowInReports.RowCount = 3;
@@ -576,7 +576,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             this.groupBox_OptionalCheck.AutoSize = true;
             this.groupBox_OptionalCheck.Controls.Add(this.tableLayoutPanel_OptionalCheck);
             this.groupBox_OptionalCheck.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.groupBox_OptionalCheck.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.groupBox_OptionalCheck.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.groupBox_OptionalCheck.Location = new System.Drawing.Point(3, 250);
             this.groupBox_OptionalCheck.Name = "groupBox_OptionalCheck";
             this.groupBox_OptionalCheck.Size = new System.Drawing.Size(352, 407);
@@ -615,7 +615,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
             this.tableLayoutPanel_OptionalCheck.Controls.Add(this.checkBox_checkRemovalDriverCardBeforeEndOfWorkingPeriod, 0, 14);
             this.tableLayoutPanel_OptionalCheck.Controls.Add(this.checkBox_MissingResetFerrySymbol, 0, 15);
             this.tableLayoutPanel_OptionalCheck.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tableLayoutPanel_OptionalCheck.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.tableLayoutPanel_OptionalCheck.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.tableLayoutPanel_OptionalCheck.Location = new System.Drawing.Point(3, 16);
             this.tableLayoutPanel_OptionalCheck.Name = "tableLayoutPanel_OptionalCheck";
             this.tableLayoutPanel_OptionalCheck.RowCount = 17;

@@ -165,7 +165,7 @@ namespace DradeVik.Tplus.controls.Settings.SubNodes
                 // InvalidCastException. Each column's CheckBoxId becomes the parameter name, and
                 // bool.ToString stores "True" or "False".
                 var reportSelectorInfo = (ISelectorInfo)listitem.Tag;
-                ((GlobalSettings)MainProperties.GSetting).SetParam(key, reportSelectorInfo.CheckBoxId, STypes.Bool, listitem.Checked.ToString());
+                MainProperties.GSetting.SetParam(key, reportSelectorInfo.CheckBoxId, STypes.Bool, listitem.Checked.ToString());
             }
         }
 
