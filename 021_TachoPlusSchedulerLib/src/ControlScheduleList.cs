@@ -520,7 +520,7 @@ namespace TachoPlus.SchedulerLib
             this.olvScheduleList.CellEditUseWholeCell = false;
             this.olvScheduleList.Cursor = Cursors.Default;
             this.olvScheduleList.Dock = DockStyle.Fill;
-            this.olvScheduleList.Font = new Font("Microsoft Sans Serif", 8F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.olvScheduleList.Font = new Font("Microsoft Sans Serif", 8F, FontStyle.Regular, GraphicsUnit.Point, 0);
             this.olvScheduleList.FullRowSelect = true;
             this.olvScheduleList.HeaderWordWrap = true;
             this.olvScheduleList.HideSelection = false;

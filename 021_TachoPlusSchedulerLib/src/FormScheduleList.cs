@@ -285,7 +285,7 @@ namespace TachoPlus.SchedulerLib {
 
 			// Null means no active filter, so inactive items are listed as well. True limits the
 			// result to active items.
-			bool? onlyActive = checkBoxShowInactive.Checked ? (bool?)null : true;
+			bool? onlyActive = checkBoxShowInactive.Checked ? null : true;
 			
 			List<long> userIds, driverIds, vehicleIds;
 			// Entity IDs passed in through SetScheduleItemObjects take precedence over the

@@ -72,7 +72,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 _isEnterpriseLicence = value;
                 // The button shows for every user without an enterprise licence. With an
                 // enterprise licence it shows only for users who hold the settings-edit role.
-                buttonEditQualifications.Visible = !value || ((DradeVik.Tplus.Credentials.UserBase)MainProperties.CurrentUser).CheckRole(Role.EditDriverProfessionalQualificationsSettings);
+                buttonEditQualifications.Visible = !value || MainProperties.CurrentUser.CheckRole(Role.EditDriverProfessionalQualificationsSettings);
             }
         }
 
@@ -153,7 +153,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 return;
             }
 
-            buttonEditQualifications.Visible = ((DradeVik.Tplus.Credentials.UserBase)MainProperties.CurrentUser).CheckRole(Role.EditDriverProfessionalQualificationsSettings);
+            buttonEditQualifications.Visible = MainProperties.CurrentUser.CheckRole(Role.EditDriverProfessionalQualificationsSettings);
             buttonEditSettings.Visible = buttonEditQualifications.Visible && OpenSettingsFunction != null;
             buttonEditSettings.Image = DataResources.einstellungen_48;
 
@@ -901,7 +901,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
             // shown once the function exists.
             if (OpenSettingsFunction != null)
             {
-                buttonEditSettings.Visible = ((DradeVik.Tplus.Credentials.UserBase)MainProperties.CurrentUser).CheckRole(Role.EditDriverProfessionalQualificationsSettings);
+                buttonEditSettings.Visible = MainProperties.CurrentUser.CheckRole(Role.EditDriverProfessionalQualificationsSettings);
             }
         }
 
@@ -925,7 +925,7 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 DriverProfessionalQualificationsHeader.LastQualificationDate = date;
                 // The next date is the last date plus the configured years. With 5 years,
                 // 15.03.2021 gives 15.03.2026, and 29.02.2024 gives 28.02.2029.
-                DriverProfessionalQualificationsHeader.NextQualificationDate = ((DateTime)DriverProfessionalQualificationsHeader.LastQualificationDate).AddYears((int)_numberOfYearsUntilNextQualification).Date;
+                DriverProfessionalQualificationsHeader.NextQualificationDate = ((DateTime)DriverProfessionalQualificationsHeader.LastQualificationDate).AddYears(_numberOfYearsUntilNextQualification).Date;
             }
             else
             {
