@@ -24,7 +24,7 @@ namespace TachoPlus.Security.Gen2
         }
         #endregion
 
-        public TachographCertificateProfileIdentifier() : this((byte)0x00)
+        public TachographCertificateProfileIdentifier() : this(0x00)
         {
         }
 

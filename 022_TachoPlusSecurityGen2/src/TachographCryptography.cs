@@ -125,7 +125,7 @@ namespace TachoPlus.Security.Gen2
         if (status < ValidationStates.Valid)
         {
           validationStates = ValidationStates.Invalid;
-          output.AppendLine(string.Format("Erca check failed with status {0}, error: {1}", (object) status, (object) errorDescription2));
+          output.AppendLine(string.Format("Erca check failed with status {0}, error: {1}", status, errorDescription2));
         }
       }
       errorDescription = output.ToString();
