@@ -604,13 +604,13 @@ namespace TachoPlus.SharedControls {
 					// The work type is matched by CodeId; if several items match, the last one
 					// stays selected.
 					foreach(SupplementTyp wtype in comboBox_WorkType.Items) {
-						supplLoc = (SupplementTyp)wtype;
+						supplLoc = wtype;
 						if(supplLoc.CodeId == suppl.WorkCode) {
 							comboBox_WorkType.SelectedItem = supplLoc;
 						}
 					}
 					foreach(SupplementTyp atype in comboBox_Absence.Items) {
-						supplLoc = (SupplementTyp)atype;
+						supplLoc = atype;
 						if(supplLoc.CodeId == suppl.AbsenceCode) {
 							comboBox_Absence.SelectedItem = supplLoc;
 						}
@@ -740,7 +740,7 @@ namespace TachoPlus.SharedControls {
 			// 
 			// label_arbart
 			// 
-			label_arbart.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			label_arbart.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			label_arbart.Location = new System.Drawing.Point(13, 52);
 			label_arbart.Name = "label_arbart";
 			label_arbart.Size = new System.Drawing.Size(128, 16);
@@ -771,7 +771,7 @@ namespace TachoPlus.SharedControls {
 			// 
 			// label_Abwesenheit
 			// 
-			label_Abwesenheit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			label_Abwesenheit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			label_Abwesenheit.Location = new System.Drawing.Point(13, 128);
 			label_Abwesenheit.Name = "label_Abwesenheit";
 			label_Abwesenheit.Size = new System.Drawing.Size(128, 16);
@@ -993,7 +993,7 @@ namespace TachoPlus.SharedControls {
 			// 
 			// button_cancel
 			// 
-			button_cancel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			button_cancel.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			button_cancel.AutoEllipsis = true;
 			button_cancel.Image = (System.Drawing.Image)resources.GetObject("button_cancel.Image");
 			button_cancel.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
@@ -1007,7 +1007,7 @@ namespace TachoPlus.SharedControls {
 			// 
 			// button_ok
 			// 
-			button_ok.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+			button_ok.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
 			button_ok.Image = (System.Drawing.Image)resources.GetObject("button_ok.Image");
 			button_ok.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
 			button_ok.Location = new System.Drawing.Point(128, 8);
@@ -1036,7 +1036,7 @@ namespace TachoPlus.SharedControls {
 			// label_fromDate
 			// 
 			label_fromDate.AutoSize = true;
-			label_fromDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			label_fromDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			label_fromDate.Location = new System.Drawing.Point(12, 16);
 			label_fromDate.Name = "label_fromDate";
 			label_fromDate.Size = new System.Drawing.Size(33, 13);
@@ -1046,7 +1046,7 @@ namespace TachoPlus.SharedControls {
 			// label_ToDate
 			// 
 			label_ToDate.AutoSize = true;
-			label_ToDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+			label_ToDate.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
 			label_ToDate.Location = new System.Drawing.Point(152, 16);
 			label_ToDate.Name = "label_ToDate";
 			label_ToDate.Size = new System.Drawing.Size(28, 13);

@@ -245,7 +245,7 @@ namespace TachoPlus.SharedControls
             // Settings are written back to the database only for a stored user who holds
             // SettingsAdmin, and never in the web service.
             if (MainProperties.User != null && MainProperties.User.IxUser > 0 &&
-               ((MainProperties.User.Role & (long)Convert.ToInt64(Role.SettingsAdmin)) != 0) && !MainProperties.IfWebservice)
+               ((MainProperties.User.Role & Convert.ToInt64(Role.SettingsAdmin)) != 0) && !MainProperties.IfWebservice)
             {
                 using (SqlConnection connection = new SqlConnectionWrapper(MainProperties.ConnectionString, IsolationLevel.Unspecified).Connection)
                 {
@@ -493,7 +493,7 @@ namespace TachoPlus.SharedControls
             // SettingsAdmin users load their personal settings from the database. Other users load
             // them from the XML file, but only when the login name differs from the last one, so
             // settings are not reloaded for the same user.
-            if ((MainProperties.User != null) && (MainProperties.User.Role & (long)Convert.ToInt64(Role.SettingsAdmin)) != 0)
+            if ((MainProperties.User != null) && (MainProperties.User.Role & Convert.ToInt64(Role.SettingsAdmin)) != 0)
             {
                 MainProperties.GSetting.DeleteSectionLocal("pane_attestationCompany_");
                 // Resetting the version forces the download defaults to be applied again.

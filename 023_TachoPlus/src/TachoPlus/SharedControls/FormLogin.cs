@@ -94,7 +94,7 @@ namespace TachoPlus.SharedControls
             {
                 // The built-in "auto" user cannot switch to administrator rights, so the toggle is
                 // hidden for it.
-                checkBoxRunAsAdmin.Visible = ((UserBase)MainProperties.User).Name != "auto";
+                checkBoxRunAsAdmin.Visible = MainProperties.User.Name != "auto";
                 Text = TextResources.GetText(1182, "Login, Aktueller Benutzer: {0}", MainProperties.UserName);
                 buttonLogout.Enabled = true;
                 buttonChange.Enabled = true;
@@ -268,8 +268,8 @@ namespace TachoPlus.SharedControls
             // 
             // comboBoxMandant
             // 
-            this.comboBoxMandant.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.comboBoxMandant.Anchor = ((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.comboBoxMandant.Enabled = false;
             this.comboBoxMandant.Location = new System.Drawing.Point(19, 35);
             this.comboBoxMandant.Name = "comboBoxMandant";
@@ -287,7 +287,7 @@ namespace TachoPlus.SharedControls
             // 
             // labelPassword
             // 
-            this.labelPassword.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.labelPassword.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.labelPassword.Location = new System.Drawing.Point(214, 70);
             this.labelPassword.Name = "labelPassword";
             this.labelPassword.Size = new System.Drawing.Size(100, 14);
@@ -296,7 +296,7 @@ namespace TachoPlus.SharedControls
             // 
             // textBoxPassword
             // 
-            this.textBoxPassword.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.textBoxPassword.Anchor = (System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
             this.textBoxPassword.Location = new System.Drawing.Point(216, 91);
             this.textBoxPassword.Name = "textBoxPassword";
             this.textBoxPassword.PasswordChar = '*';
@@ -307,9 +307,9 @@ namespace TachoPlus.SharedControls
             // 
             // labelHeader
             // 
-            this.labelHeader.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.labelHeader.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.labelHeader.Location = new System.Drawing.Point(6, 7);
             this.labelHeader.Name = "labelHeader";
             this.labelHeader.Size = new System.Drawing.Size(375, 50);
@@ -318,9 +318,9 @@ namespace TachoPlus.SharedControls
             // 
             // tabControl1
             // 
-            this.tabControl1.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
-            | System.Windows.Forms.AnchorStyles.Left) 
-            | System.Windows.Forms.AnchorStyles.Right)));
+            this.tabControl1.Anchor = (((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            | System.Windows.Forms.AnchorStyles.Left)
+            | System.Windows.Forms.AnchorStyles.Right);
             this.tabControl1.Controls.Add(this.tabPageLogin);
             this.tabControl1.Controls.Add(this.tabPageChangePassword);
             this.tabControl1.Location = new System.Drawing.Point(0, 54);
@@ -349,7 +349,7 @@ namespace TachoPlus.SharedControls
             // 
             // buttonLogout
             // 
-            this.buttonLogout.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.buttonLogout.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
             this.buttonLogout.Enabled = false;
             this.buttonLogout.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.buttonLogout.Image = ((System.Drawing.Image)(resources.GetObject("buttonLogout.Image")));
@@ -364,7 +364,7 @@ namespace TachoPlus.SharedControls
             // 
             // buttonAbort
             // 
-            this.buttonAbort.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.buttonAbort.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this.buttonAbort.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.buttonAbort.Image = ((System.Drawing.Image)(resources.GetObject("buttonAbort.Image")));
             this.buttonAbort.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
@@ -378,7 +378,7 @@ namespace TachoPlus.SharedControls
             // 
             // buttonOK
             // 
-            this.buttonOK.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.buttonOK.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
             this.buttonOK.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
             this.buttonOK.Image = ((System.Drawing.Image)(resources.GetObject("buttonOK.Image")));
             this.buttonOK.ImageAlign = System.Drawing.ContentAlignment.BottomLeft;
@@ -550,7 +550,7 @@ namespace TachoPlus.SharedControls
                     tabControl1.SelectedTab = tabPageChangePassword;
                     buttonChange.Enabled = true;
 
-                    checkBoxRunAsAdmin.Visible = ((UserBase)MainProperties.User).Name != "auto";
+                    checkBoxRunAsAdmin.Visible = MainProperties.User.Name != "auto";
                 }
             }
             else if (wasLoginSuccessul)
@@ -697,7 +697,7 @@ namespace TachoPlus.SharedControls
             {
                 //check that the new password is not the same as the previous one:
                 string newPasswordToCompare = UserBase.HashPassword(textBoxNewPw1.Text);
-                if (((UserBase)MainProperties.CurrentUser).Password.Equals(newPasswordToCompare))
+                if (MainProperties.CurrentUser.Password.Equals(newPasswordToCompare))
                 {
                     errorText = TextResources.GetText(8959, "Das neue Passwort darf nicht mit dem letzten übereinstimmen");
                     result = false;
@@ -775,7 +775,7 @@ namespace TachoPlus.SharedControls
             // state is then set from the dialog result rather than from the click.
             if ((MainProperties.IsLoggedIn) && (!MainProperties.CurrentUser.UserRoleIsElevated))
             {
-                if (InvokeRequired) Invoke((Action)(() => { _cancelTimer = true; }));
+                if (InvokeRequired) Invoke(() => { _cancelTimer = true; });
                 else _cancelTimer = true;
 
                 var infoDialog = new FormLoginAdmin();
@@ -790,9 +790,9 @@ namespace TachoPlus.SharedControls
             // and resets the header to the plain login text.
             if ((!checkBoxRunAsAdmin.Checked) && (MainProperties.CurrentUser != null) && (MainProperties.CurrentUser.UserRoleIsElevated))
             {
-                MainProperties.User = await _userLoader.GetByLoginName(((UserBase)MainProperties.CurrentUser).Login);
+                MainProperties.User = await _userLoader.GetByLoginName(MainProperties.CurrentUser.Login);
                 MainProperties.CurrentUser.UserRoleIsElevated = false;
-                Credential.Text = TextResources.GetText(1033, "Eingeloggt als: {0} ", ((UserBase)MainProperties.CurrentUser).Login);
+                Credential.Text = TextResources.GetText(1033, "Eingeloggt als: {0} ", MainProperties.CurrentUser.Login);
                 labelHeader.Text = Credential.Text;
             }
         }

@@ -278,7 +278,7 @@ namespace DradeVik.Tplus.controls
 					{
 						if (!IsMulti || _multi.GetVal(comboBox_Lang) != null)
 						{
-							LogChange logC = new LogChange(TextResources.GetText(8748, "Dokumentensprache"), dest.Lang == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LangSelection)comboBox_Lang.Items.Cast<LangSelection>().First(x => x.DbId == dest.Lang)).Name, checkBox_Lang.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Lang.SelectedItem as LangSelection).Name);
+							LogChange logC = new LogChange(TextResources.GetText(8748, "Dokumentensprache"), dest.Lang == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Lang.Items.Cast<LangSelection>().First(x => x.DbId == dest.Lang).Name, checkBox_Lang.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Lang.SelectedItem as LangSelection).Name);
 							_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 							dest.Lang = checkBox_Lang.Checked ? 0 : (long)comboBox_Lang.SelectedValue;
 						}
@@ -295,7 +295,7 @@ namespace DradeVik.Tplus.controls
 				{
 					if (!IsMulti || _multi.GetVal(comboBox_Law) != null)
 					{
-						LogChange logC = new LogChange(TextResources.GetText(8749, "Gesetzesgrundlage"), dest.Law == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LawSelection)comboBox_Law.Items.Cast<LawSelection>().First(x => x.Id == dest.Law)).Name, checkBox_Law.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Law.SelectedItem as LawSelection).Name);
+						LogChange logC = new LogChange(TextResources.GetText(8749, "Gesetzesgrundlage"), dest.Law == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Law.Items.Cast<LawSelection>().First(x => x.Id == dest.Law).Name, checkBox_Law.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Law.SelectedItem as LawSelection).Name);
 						_logger.AddGroupLog(MainProperties.UserId, MainProperties.UserName, dest.IxGroup, dest.Name ?? "", LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 
 						dest.Law = checkBox_Law.Checked ? 0 : (long) comboBox_Law.SelectedValue;
@@ -359,7 +359,7 @@ namespace DradeVik.Tplus.controls
 					{
 						if (!IsMulti || _multi.GetVal(comboBox_Lang) != null)
 						{
-							LogChange logC = new LogChange(TextResources.GetText(8748, "Dokumentensprache"), dest.Lang == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LangSelection)comboBox_Lang.Items.Cast<LangSelection>().First(x => x.DbId == dest.Lang)).Name, checkBox_Lang.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Lang.SelectedItem as LangSelection).Name);
+							LogChange logC = new LogChange(TextResources.GetText(8748, "Dokumentensprache"), dest.Lang == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Lang.Items.Cast<LangSelection>().First(x => x.DbId == dest.Lang).Name, checkBox_Lang.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Lang.SelectedItem as LangSelection).Name);
 							_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 							dest.Lang = checkBox_Lang.Checked ? 0 : (long)comboBox_Lang.SelectedValue;
 						}
@@ -376,7 +376,7 @@ namespace DradeVik.Tplus.controls
 				{
 					if (!IsMulti || _multi.GetVal(comboBox_Law) != null)
 					{
-						LogChange logC = new LogChange(TextResources.GetText(8749, "Gesetzesgrundlage"), dest.Law == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : ((LawSelection)comboBox_Law.Items.Cast<LawSelection>().First(x => x.Id == dest.Law)).Name, checkBox_Law.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Law.SelectedItem as LawSelection).Name);
+						LogChange logC = new LogChange(TextResources.GetText(8749, "Gesetzesgrundlage"), dest.Law == 0 ? TextResources.GetText(8655, "Von übergordneter Gruppe") : comboBox_Law.Items.Cast<LawSelection>().First(x => x.Id == dest.Law).Name, checkBox_Law.Checked ? TextResources.GetText(8655, "Von übergordneter Gruppe") : (comboBox_Law.SelectedItem as LawSelection).Name);
 						_logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, dest.IxDriver, dest.SurName + " " + dest.FirstName, LogTypes.Settings, LogLevel.Warn, LogAction.Update, logC);
 
 						dest.Law = checkBox_Law.Checked ? 0 : (long) comboBox_Law.SelectedValue;

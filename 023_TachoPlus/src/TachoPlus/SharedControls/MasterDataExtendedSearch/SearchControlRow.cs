@@ -831,10 +831,10 @@ namespace TachoPlus.SharedControls.MasterDataExtendedSearch
             this.tableLayoutPanel_subConditions.Size = new System.Drawing.Size(700, 0);
             this.tableLayoutPanel_subConditions.TabIndex = 10;
             this.button_addSubconditon.Image =
-                ((System.Drawing.Image)new Bitmap(
-                    (System.Drawing.Image)DradeVik.Resources.ResourceTPlusV3.hinzufuegen_16,
-                    (int)15,
-                    (int)15));
+                new Bitmap(
+                    ResourceTPlusV3.hinzufuegen_16,
+                    15,
+                    15);
             this.button_addSubconditon.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
             this.button_addSubconditon.Location = new System.Drawing.Point(3, 83);
             this.button_addSubconditon.Name = "button_addSubconditon";

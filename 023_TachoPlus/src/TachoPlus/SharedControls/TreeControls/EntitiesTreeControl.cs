@@ -270,7 +270,7 @@ namespace TachoPlus.SharedControls.TreeControls
             treeView.ShowItemToolTips = true;
             treeView.CellToolTipShowing += delegate (object sender, ToolTipShowingEventArgs args)
             {
-                var rowObject = ((CellEventArgs)args).Model as EntityFilter;
+                var rowObject = args.Model as EntityFilter;
                 if (rowObject != null)
                 {
                     // Group rows keep the default tooltip. Only entities get "Value [GroupName]".
