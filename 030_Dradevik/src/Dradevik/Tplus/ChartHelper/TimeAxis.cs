@@ -225,7 +225,7 @@ namespace Dradevik.Tplus.ChartHelper
 				// When the cursor is visible, it becomes the anchor and ratio becomes its fraction
 				// across the view, so it stays at the same place on screen.
 				target = (int) ((_cursor.X - _offset) / _scale);
-				ratio = (double)(target - _scrollBar.Value) / (double)_scrollBar.LargeChange;
+				ratio = (target - _scrollBar.Value) / (double)_scrollBar.LargeChange;
 			}
 
 			_scrollBar.LargeChange = 1 << _zoomBar.Value; // exponent
