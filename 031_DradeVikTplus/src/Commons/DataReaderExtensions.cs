@@ -103,7 +103,7 @@ namespace DradeVik.Tplus
         public static object GetNullableFieldValue<T>(this SqlDataReader reader, string columnName, Conversion<T> convert)
         {
             int ordinal = reader.GetOrdinal(columnName);
-            return reader.IsDBNull(ordinal) ? null : (object)convert(ordinal);
+            return reader.IsDBNull(ordinal) ? null : convert(ordinal);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace DradeVik.Tplus.TachographBaseTypes
         }
         public override string ToString()
         {
-            return (string)(BsBufferItem)this.VuSoftwareVersion + " " + this.VuSoftInstallationDate.ToDateTimeString();
+            return (string)VuSoftwareVersion + " " + this.VuSoftInstallationDate.ToDateTimeString();
         }
     }
 }

@@ -52,9 +52,9 @@ namespace DradeVik.Tplus.TachographBaseTypes
                 this.NoOfCardPlaceRecords = (byte)new INTEGER_U8(b);
                 this.NoOfCalibrationRecords = (byte)new INTEGER_U8(b);
 
-                this.NoOfGNSSADRecords = (ushort)new INTEGER_U16((ushort)0);
-                this.NoOfSpecificConditionRecords = (ushort)new INTEGER_U16((ushort)0);
-                this.NoOfCardVehicleUnitRecords = (ushort)new INTEGER_U16((ushort)0);
+                this.NoOfGNSSADRecords = (ushort)new INTEGER_U16(0);
+                this.NoOfSpecificConditionRecords = (ushort)new INTEGER_U16(0);
+                this.NoOfCardVehicleUnitRecords = (ushort)new INTEGER_U16(0);
             }
         }
 

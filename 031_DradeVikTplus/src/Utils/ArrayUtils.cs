@@ -63,7 +63,7 @@ namespace DradeVik.Tplus.Utils
 
         public static bool DecodeBcd(byte bcd, out byte result)
         {
-            result = (byte)(bcd & (byte)0x0F);
+            result = (byte)(bcd & 0x0F);
             if (result > 9)
                 return false;
             // A nibble above 9 fails: 0x4A fails the low-nibble check, and 0xA5 decodes to 105 and

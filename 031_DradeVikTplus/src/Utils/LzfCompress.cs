@@ -82,7 +82,7 @@ namespace DradeVik.Tplus.Utils
                     lit++;
                     if (lit == MaxLiteral)
                     {
-                        output[litCtrl] = (byte)(MaxLiteral - 1);
+                        output[litCtrl] = MaxLiteral - 1;
                         lit = 0;
                         if (oIdx + 1 > outputLength) return 0;
                         litCtrl = oIdx++;
