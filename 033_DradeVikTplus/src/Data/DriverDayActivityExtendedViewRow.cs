@@ -1263,7 +1263,7 @@ namespace DradeVik.Tplus.Data
 				// 0.
 				if (Source == "a")
 					return (TimaRouleTypes)Rule_ctr_type; else
-						return (TimaRouleTypes)0;
+						return 0;
 			}
 		}
 

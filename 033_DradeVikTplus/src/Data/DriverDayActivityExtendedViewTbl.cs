@@ -762,7 +762,7 @@ WHERE 0=1")
             if (Table.PrimaryKey.Length != pkVals.Count) {
                 throw new Exception("FindItem can't be used if the primary key was changed.", new Exception("Most likely you used LoadSelector.JoinSupplements"));
             }
-            return (DriverDayActivityExtendedViewRow)base.FindItem(pkVals.ToArray());
+            return base.FindItem(pkVals.ToArray());
         }
         /// <summary>
         /// Recomputes balances for the drivers, then reads only the day rows of one day. Returns

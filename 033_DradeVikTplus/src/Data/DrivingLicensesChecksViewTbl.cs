@@ -127,12 +127,12 @@ namespace DradeVik.Tplus.Data
 
         public DateTime Date_b
         {
-            get { return Def(Row["date_b"], (DateTime)default(DateTime)); }
+            get { return Def(Row["date_b"], default(DateTime)); }
         }
 
         public int Tariffmodel
         {
-            get { return Def(Row["tariffmodel"], (int)0); }
+            get { return Def(Row["tariffmodel"], 0); }
         }
 
         public long Id_timamodel
@@ -182,12 +182,12 @@ namespace DradeVik.Tplus.Data
 
         public DateTime Date_start
         {
-            get { return Def(Row["date_start"], (DateTime)default(DateTime)); }
+            get { return Def(Row["date_start"], default(DateTime)); }
         }
 
         public DateTime Date_end
         {
-            get { return Def(Row["date_end"], (DateTime)default(DateTime)); }
+            get { return Def(Row["date_end"], default(DateTime)); }
         }
 
         public long Groupid
@@ -237,17 +237,17 @@ namespace DradeVik.Tplus.Data
 
         public bool Is_activ
         {
-            get { return Def(Row["is_activ"], (bool)false); }
+            get { return Def(Row["is_activ"], false); }
         }
 
         public bool SelfDriver
         {
-            get { return Def(Row["selfDriver"], (bool)false); }
+            get { return Def(Row["selfDriver"], false); }
         }
 
         public DateTime Start_calculation
         {
-            get { return Def(Row["start_calculation"], (DateTime)default(DateTime)); }
+            get { return Def(Row["start_calculation"], default(DateTime)); }
         }
 
         public double Target_time
@@ -302,7 +302,7 @@ namespace DradeVik.Tplus.Data
 
         public int Link_access
         {
-            get { return Def(Row["link_access"], (int)0); }
+            get { return Def(Row["link_access"], 0); }
         }
 
         public byte[] Inh_stamp
@@ -312,7 +312,7 @@ namespace DradeVik.Tplus.Data
 
         public int Inh_tariffmodel
         {
-            get { return Def(Row["inh_tariffmodel"], (int)0); }
+            get { return Def(Row["inh_tariffmodel"], 0); }
         }
 
         public long Inh_id_timamodel
@@ -360,7 +360,7 @@ namespace DradeVik.Tplus.Data
         /// </summary>
         public int Check_interval
         {
-            get { return Def(Row["check_interval"], (int)0); }
+            get { return Def(Row["check_interval"], 0); }
         }
         public long Id
         {
@@ -368,7 +368,7 @@ namespace DradeVik.Tplus.Data
         }
         public DateTime Date_creation
         {
-            get { return Def(Row["date_creation"], (DateTime)default(DateTime)); }
+            get { return Def(Row["date_creation"], default(DateTime)); }
         }
         public byte[] RFID
         {
@@ -378,7 +378,7 @@ namespace DradeVik.Tplus.Data
         }
         public int Type
         {
-            get { return Def(Row["type"], (int)0); }
+            get { return Def(Row["type"], 0); }
         }
         public string Remarks
         {

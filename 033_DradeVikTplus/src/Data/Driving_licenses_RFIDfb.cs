@@ -127,7 +127,7 @@ namespace DradeVik.Tplus.Data
         {
             // 0 means no interval set; the filtered check view then substitutes the configured
             // default.
-            get { return Def(Row["check_interval"], (int)0); }
+            get { return Def(Row["check_interval"], 0); }
             set { Row["check_interval"] = value; }
         }
 
@@ -139,7 +139,7 @@ namespace DradeVik.Tplus.Data
 
         public DateTime Date_creation
         {
-            get { return Def(Row["date_creation"], (DateTime)default(DateTime)); }
+            get { return Def(Row["date_creation"], default(DateTime)); }
             set { Row["date_creation"] = ToSQLDate(value); }
         }
 

@@ -131,7 +131,7 @@ namespace DradeVik.Tplus.Data
 
         public DateTime Date_creation
         {
-            get { return Def(Row["date_creation"], (DateTime)default(DateTime)); }
+            get { return Def(Row["date_creation"], default(DateTime)); }
             // Stored through ToSQLDate so the value fits what the database column accepts.
             set { Row["date_creation"] = ToSQLDate(value); }
         }
@@ -144,7 +144,7 @@ namespace DradeVik.Tplus.Data
 
         public int Type
         {
-            get { return Def(Row["type"], (int)0); }
+            get { return Def(Row["type"], 0); }
             set { Row["type"] = value; }
         }
 

@@ -38,12 +38,12 @@ namespace DradeVik.Tplus.Data
 		}
 
 		public int 	Actuator_id 	{
-			get { return Def( Row["actuator_id"], (int)0 );}
+			get { return Def( Row["actuator_id"], 0);}
 			set { Row["actuator_id"] = value; } 
 		}
 
 		public int 	Eventsource_id 	{
-			get { return Def( Row["eventsource_id"], (int)0 );}
+			get { return Def( Row["eventsource_id"], 0);}
 			set { Row["eventsource_id"] = value; } 
 		}
 
@@ -193,10 +193,10 @@ namespace DradeVik.Tplus.Data
 		public GaltaFen.DataContract.TachoGroups.ActivityDetailFlags Activity {
 			// DBNull reads as 0x10000000, which GroupActivity passes through unchanged, so
 			// ActivityString shows "x" for it.
-			get { return (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)checked( (UInt32)Def( Row[ "flag_activity" ], (int)0x10000000 ) ); }
+			get { return (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)checked( (UInt32)Def( Row[ "flag_activity" ], 0x10000000) ); }
 		}
 		public GaltaFen.DataContract.TachoGroups.ActivityDetailFlags ActivityEnd {
-			get { return (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)checked( (UInt32)Def( Row[ "flag_activity_end" ], (int)0x10000000 ) ); }
+			get { return (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)checked( (UInt32)Def( Row[ "flag_activity_end" ], 0x10000000) ); }
 		}
 
 		public int Mt_duration {

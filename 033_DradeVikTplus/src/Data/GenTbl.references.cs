@@ -32,7 +32,7 @@ namespace DradeVik.Tplus.Data
 
 		public override ReferenceRow NewItem()
 		{
-			ReferenceRow result = (ReferenceRow)base.NewItem();
+			ReferenceRow result = base.NewItem();
 			
 // Assigns each property its own value. Each setter rewrites its column, and the date setters pass
 // the value through ToSQLDate.

@@ -104,19 +104,19 @@ namespace DradeVik.Tplus.Data
 
 		public int Vehicles
 		{
-			get{return Def(Row["vehicles"], (int)0);}
+			get{return Def(Row["vehicles"], 0);}
 		}
 
 
 		public int Drives
 		{
-			get{return Def(Row["drives"], (int)0);}
+			get{return Def(Row["drives"], 0);}
 		}
 
 
 		public int Matches
 		{
-			get{return Def(Row["matches"], (int)0);}
+			get{return Def(Row["matches"], 0);}
 		}
 
 

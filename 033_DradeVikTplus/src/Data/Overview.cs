@@ -104,7 +104,7 @@ namespace DradeVik.Tplus.Data
                     // The generation column picks the binary layout. When it is null, Def falls
                     // back to 1, and the row is parsed with the first-generation layout.
                     DataStructureVersion dataStructureVersion = (DataStructureVersion)Generation;
-                    BsBufferItem tdBuffer = new BsBufferItem((byte[])Techdata);
+                    BsBufferItem tdBuffer = new BsBufferItem(Techdata);
                     // A G1 blob holds exactly one identification and one sensor pairing record.
                     // Later generations hold record arrays, and only the last record of each is
                     // kept.
@@ -143,7 +143,7 @@ namespace DradeVik.Tplus.Data
         /// The conditional yields either the record's serial number or 0, and the result is cast to
         /// uint. A missing blob therefore reads as serial 0.
         /// </summary>
-        public uint VuSerialNumber { get { return (uint)(LoadTechdata() ? _vui.VuSerialNumber.SerialNumber : 0); } }
+        public uint VuSerialNumber { get { return LoadTechdata() ? _vui.VuSerialNumber.SerialNumber : 0; } }
         public string VuSoftware { get { return LoadTechdata() ? _vui.VuSoftwareIdentification.ToString() : ""; } }
         public string VuSoftwareVersion { get { return LoadTechdata() ? _vui.VuSoftwareIdentification.VuSoftwareVersion.ToString() : ""; } }
         public DateTime VuSoftwareInstallationDate { get { return LoadTechdata() ? (DateTime)_vui.VuSoftwareIdentification.VuSoftInstallationDate : DateTime.MinValue; } }
@@ -152,7 +152,7 @@ namespace DradeVik.Tplus.Data
         public string SensorSerial { get { return LoadTechdata() ? _sp.SensorSerialNumber.ToString() : ""; } }
         public BusEnums.ManufacturerCode SensorSerialManufacturerCode { get { return LoadTechdata() ? (BusEnums.ManufacturerCode)_sp.SensorSerialNumber.ManufacturerCode : default(BusEnums.ManufacturerCode); } }
         public string SensorSerialMonthYear { get { return LoadTechdata() ? _sp.SensorSerialNumber.MonthYear.ToString("0000") : ""; } }
-        public uint SensorSerialNumber { get { return (uint)(LoadTechdata() ? _sp.SensorSerialNumber.SerialNumber : 0); } }
+        public uint SensorSerialNumber { get { return LoadTechdata() ? _sp.SensorSerialNumber.SerialNumber : 0; } }
     }
 
     /// <summary>

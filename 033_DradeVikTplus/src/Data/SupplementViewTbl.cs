@@ -153,7 +153,7 @@ namespace DradeVik.Tplus.Data
         }
         public int Id
         {
-            get { return Def(Row["id"], (int)0); }
+            get { return Def(Row["id"], 0); }
         }
         public short Type
         {
@@ -161,7 +161,7 @@ namespace DradeVik.Tplus.Data
         }
         public int Basetypeid
         {
-            get { return Def(Row["basetypeid"], (int)0); }
+            get { return Def(Row["basetypeid"], 0); }
         }
         public string Value
         {
@@ -194,12 +194,12 @@ namespace DradeVik.Tplus.Data
 
         public Int32 Code
         {
-            get => Def(Row["code"], (Int32)0);
+            get => Def(Row["code"], 0);
         }
 
         public Boolean IsSystemEntry
         {
-            get => Def(Row["is_system_entry"], (Boolean)false);
+            get => Def(Row["is_system_entry"], false);
         }
 
         public Int16 Mode
@@ -253,7 +253,7 @@ namespace DradeVik.Tplus.Data
 
             foreach (string item in timeVars)
             {
-                result += StringToDouble(item, false) ?? (double)0;
+                result += StringToDouble(item, false) ?? 0;
             }
 
             return result;

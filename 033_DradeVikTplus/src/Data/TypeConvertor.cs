@@ -41,7 +41,7 @@ namespace DradeVik.Data
             type = Nullable.GetUnderlyingType(type) ?? type;
             if (type.IsEnum) type = Enum.GetUnderlyingType(type);
             DbType dbType;
-            return DbTypes.TryGetValue(type, out dbType) ? dbType : (DbType?)null;
+            return DbTypes.TryGetValue(type, out dbType) ? dbType : null;
         }
     }
 }

@@ -48,7 +48,7 @@ namespace DradeVik.Tplus
                 command.Parameters.AddWithValue("@validation", (short)referenceData.ValidationState);
                 command.Parameters.AddWithValue("@parse", (short)referenceData.ParseState);
                 command.Parameters.Add("@data", SqlDbType.VarBinary).Value = (object)referenceData.Data ?? System.DBNull.Value;
-                command.Parameters.Add("@source", SqlDbType.VarChar).Value = referenceData.Source != null ? (object)System.Text.Encoding.GetEncoding(DbCodepage).GetString(referenceData.Source) : System.DBNull.Value;
+                command.Parameters.Add("@source", SqlDbType.VarChar).Value = referenceData.Source != null ? System.Text.Encoding.GetEncoding(DbCodepage).GetString(referenceData.Source) : System.DBNull.Value;
                 command.ExecuteNonQuery();
             }
             return referenceData;

@@ -29,7 +29,7 @@ namespace DradeVik.Tplus
                         return null;
                     return new DriverGroup(reader.GetFieldValue<long>("ix_driver_group"))
                     {
-                        Access = reader.GetFieldValue<short>("access", (short)0),
+                        Access = reader.GetFieldValue<short>("access", 0),
                         Driverid = reader.GetFieldValue<long>("driverid", 0L),
                         Groupid = reader.GetFieldValue<long>("groupid", 0L),
                         IsNotNull = true,

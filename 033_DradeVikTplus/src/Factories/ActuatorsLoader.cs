@@ -173,7 +173,7 @@ namespace DradeVik.Tplus.Factories
                 asynchelper.Run(StoreActuatorAsync(actuator, name, connection, transaction)
                     , (res) =>
                     {
-                        resultActuator = res as Actuator;
+                        resultActuator = res;
                     }
                 );
             }

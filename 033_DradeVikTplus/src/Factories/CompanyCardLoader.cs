@@ -383,7 +383,7 @@ namespace DradeVik.Tplus.Factories
                 using var sqlc = new SqlCommand(sql, connection, transaction);
                 sqlc.CommandTimeout = 60;
                 sqlc.Parameters.Add("@etype", SqlDbType.SmallInt).Value = EventTypes.CompanyCardInsertion;
-                sqlc.Parameters.Add("@esubtype", SqlDbType.SmallInt).Value = ((EventBase)ev).EventSubType;
+                sqlc.Parameters.Add("@esubtype", SqlDbType.SmallInt).Value = ev.EventSubType;
                 sqlc.Parameters.Add("@edatetime", SqlDbType.DateTime).Value = ev.DateTime;
 
                 var eValue = (string)(await sqlc.ExecuteScalarAsync());

@@ -74,7 +74,7 @@ namespace DradeVik.Tplus.Factories
                             ActivityDetailFlag = (GaltaFen.DataContract.TachoGroups.ActivityDetailFlags)reader.GetFieldValue<int>("flag_activity"),
                             SourceEventSubType = (GaltaFen.DataContract.TachoGroups.EventSubtypes)reader.GetFieldValue<Int16>("esubtype"),
                             SourceEventType = (TachographBaseTypes.Enums.EventTypes)reader.GetFieldValue<Int16>("etype"),
-                            ShiftInfo = (Entities.DriverDayShiftItem.InfoFlags)reader.GetFieldValue<Int16>("flag_info", (Int16)0x1000),
+                            ShiftInfo = (Entities.DriverDayShiftItem.InfoFlags)reader.GetFieldValue<Int16>("flag_info", 0x1000),
                             EventUtcTime = DateTime.SpecifyKind(reader.GetFieldValue<DateTime>("edatetime"), DateTimeKind.Utc),
                             ShiftStart = reader.GetFieldValue<DateTime>("start_date"),
                             ShiftEnd = reader.GetFieldValue<DateTime>("end_date"),

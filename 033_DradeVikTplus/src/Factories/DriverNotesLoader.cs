@@ -105,7 +105,7 @@ namespace DradeVik.Tplus.Factories
         /// </summary>
         public static List<DriverNote> Get(string connectionString, long? driverId, long? vehicleId, DateTime? day, bool showUtc, TimeZoneInfo timeZoneInfo, long? userId = null, bool loadTemplates = false)
         {
-            return Get(connectionString, driverId, vehicleId, day != null ? (DateTime?)day.Value : (DateTime?)null, day != null ? (DateTime?)day.Value.AddDays(1) : (DateTime?)null, showUtc, timeZoneInfo, userId, loadTemplates);
+            return Get(connectionString, driverId, vehicleId, day != null ? day.Value : null, day != null ? day.Value.AddDays(1) : null, showUtc, timeZoneInfo, userId, loadTemplates);
         }
         
         public static List<DriverNoteItem> LoadNotes(string connectionString, long? driverId, long? vehicleId, DateTime fromUtc, DateTime toUtc, bool showUtc, TimeZoneInfo timeZoneInfo, short? ntype = null)
@@ -326,7 +326,7 @@ namespace DradeVik.Tplus.Factories
             CreateNote(reader, driverNote, showUtc, timeZoneInfo);
             // A note whose user id is 1 is shown with the user name "-" rather than the joined
             // user name.
-            driverNote.UserName = ((DriverNote)driverNote).UserId == 1 ? "-" : reader.GetFieldValue<string>("username");
+            driverNote.UserName = driverNote.UserId == 1 ? "-" : reader.GetFieldValue<string>("username");
 
             return driverNote;
         }

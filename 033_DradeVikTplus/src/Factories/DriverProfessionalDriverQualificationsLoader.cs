@@ -249,7 +249,7 @@ and Id = @Id";
             {
                 Id = reader.GetFieldValue("Id", (long)0),
                 DriverId = reader.GetFieldValue("driver_id", (long)0),
-                ProfessionalDriverQualificationId = reader.GetFieldValue("professional_driver_qualification_id", (int)0),
+                ProfessionalDriverQualificationId = reader.GetFieldValue("professional_driver_qualification_id", 0),
                 IssueDate = reader.GetFieldValue<DateTime?>("issue_date"),
                 Comment = reader.GetFieldValue<string>("comment")
             };

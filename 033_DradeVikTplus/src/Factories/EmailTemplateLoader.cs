@@ -130,9 +130,9 @@ FROM
             {
                 Id = reader.GetFieldValue<long>("Id"),
                 LanguageCode = reader.GetFieldValue<string>("LanguageCode"),
-                ReportType = reader.IsDBNull(reader.GetOrdinal("ReportType")) ? (ReportType?)null : (ReportType)reader.GetFieldValue<int>("ReportType"),
-                ReportNumber = reader.IsDBNull(reader.GetOrdinal("ReportNumber")) ? (int?)null : reader.GetFieldValue<int>("ReportNumber"),
-                UserId = reader.IsDBNull(reader.GetOrdinal("UserId")) ? (long?)null : reader.GetFieldValue<long>("UserId"),
+                ReportType = reader.IsDBNull(reader.GetOrdinal("ReportType")) ? null : (ReportType)reader.GetFieldValue<int>("ReportType"),
+                ReportNumber = reader.IsDBNull(reader.GetOrdinal("ReportNumber")) ? null : reader.GetFieldValue<int>("ReportNumber"),
+                UserId = reader.IsDBNull(reader.GetOrdinal("UserId")) ? null : reader.GetFieldValue<long>("UserId"),
                 Subject = reader.IsDBNull(reader.GetOrdinal("Subject")) ? null : reader.GetFieldValue<string>("Subject"),
                 Body = reader.IsDBNull(reader.GetOrdinal("Body")) ? null : reader.GetFieldValue<string>("Body"),
                 Cc = reader.IsDBNull(reader.GetOrdinal("Cc")) ? null : reader.GetFieldValue<string>("Cc"),

@@ -48,7 +48,7 @@ namespace DradeVik.Tplus.Factories
             sqlc.Parameters["@ib_blind_out_override"].Value = infri.BlindOutOverride;
             sqlc.Parameters["@ib_eventsource_id"].Value = (object)infri.EventSourceId ?? DBNull.Value;
             sqlc.Parameters["@ib_max_rest_duration"].Value = infri.MaxRestDuration.HasValue
-                ? (object)(long)infri.MaxRestDuration.Value.TotalMilliseconds : DBNull.Value;
+                ? (long)infri.MaxRestDuration.Value.TotalMilliseconds : DBNull.Value;
         }
     }
 }

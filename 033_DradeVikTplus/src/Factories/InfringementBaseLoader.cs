@@ -843,7 +843,7 @@ namespace DradeVik.Tplus.Factories
                         infringementSummary.ArticleNumber = (int)reader.GetValue(reader.GetOrdinal("number"));
                         // severity_class is a smallint. A null reads as 0, and the value is
                         // widened to int.
-                        infringementSummary.SeverityIndex = (int)reader.GetFieldValue("severity_class", (short)0);
+                        infringementSummary.SeverityIndex = reader.GetFieldValue("severity_class", (short)0);
 
                         infringementSummary.SeverityClass = ((InfringementSeverity)reader.GetFieldValue("severity_class", (short)0)).ToString();
                         infringementSummary.Count = (int)reader.GetValue(reader.GetOrdinal("n"));
@@ -1118,7 +1118,7 @@ namespace DradeVik.Tplus.Factories
             ? infri.FirstToStamp > lastDeliveredValue.Item1 && infri.Start > lastDeliveredValue.Item2.Value
                 : infri.FirstToStamp > lastDeliveredValue.Item1).ToList();
 
-            return list as IEnumerable<InfringementBase>;
+            return list;
         }
 
         /// <summary>
@@ -1147,7 +1147,7 @@ namespace DradeVik.Tplus.Factories
                     {
                         long toStamp = 0;
                         DateTime? start_limit = null;
-                        toStamp = (long)reader.GetFieldValue("long_to_stamp", 0L);
+                        toStamp = reader.GetFieldValue("long_to_stamp", 0L);
                         start_limit = reader.GetFieldValue<DateTime?>("start_limit", null);
                         lastDeliveredValue = new Tuple<long, DateTime?>(toStamp, start_limit);
                     }
@@ -1266,7 +1266,7 @@ namespace DradeVik.Tplus.Factories
 
             var maxRestDurationMs = reader.GetFieldValue<long?>("max_rest_duration", null);
 
-            infri.MaxRestDuration = maxRestDurationMs == null ? null : (TimeSpan?)TimeSpan.FromMilliseconds(maxRestDurationMs.Value);
+            infri.MaxRestDuration = maxRestDurationMs == null ? null : TimeSpan.FromMilliseconds(maxRestDurationMs.Value);
 
             return infri;
         }

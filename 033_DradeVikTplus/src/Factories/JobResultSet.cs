@@ -84,9 +84,9 @@ END;";
                     sComm.Parameters.Add("@comment", SqlDbType.VarChar, comment.Length).Value = comment;
                     sComm.Parameters.Add("@reportid", SqlDbType.Int).Value = reportId;
                     sComm.Parameters.Add("@adhocjob_object", SqlDbType.VarBinary, int.MaxValue).Value = (object)adHocJobObject ?? DBNull.Value;
-                    sComm.Parameters.Add("@ix_user", SqlDbType.Int).Value = userId != null ? userId.Value : (object)DBNull.Value;
-                    sComm.Parameters.Add("@CustomerDatabaseId", SqlDbType.UniqueIdentifier).Value = customerDatabaseId != null ? customerDatabaseId.Value : (object)DBNull.Value;
-                    sComm.Parameters.Add("@OriginSource", SqlDbType.SmallInt).Value = originSource != null ? originSource.Value : (object)DBNull.Value;
+                    sComm.Parameters.Add("@ix_user", SqlDbType.Int).Value = userId != null ? userId.Value : DBNull.Value;
+                    sComm.Parameters.Add("@CustomerDatabaseId", SqlDbType.UniqueIdentifier).Value = customerDatabaseId != null ? customerDatabaseId.Value : DBNull.Value;
+                    sComm.Parameters.Add("@OriginSource", SqlDbType.SmallInt).Value = originSource != null ? originSource.Value : DBNull.Value;
                     sComm.Parameters.Add("@OutputType", SqlDbType.Int).Value = (int)reportOutputType;
                     sComm.Parameters.Add("@groupId", SqlDbType.Int).Value = (object)groupId ?? DBNull.Value;
 

@@ -65,7 +65,7 @@ namespace DradeVik.Tplus.Factories
                             command.Parameters.AddWithValue("@affectedUserId", (object)entry.AffectedUserId ?? DBNull.Value);
                             command.Parameters.AddWithValue("@affectedGroupId", (object)entry.AffectedGroupId ?? DBNull.Value);
                             command.Parameters.AddWithValue("@affectedEntityName", (object)entry.AffectedEntityName ?? DBNull.Value);
-                            command.Parameters.AddWithValue("@affectedEntityType", entry.AffectedEntityType.HasValue ? (object)(int)entry.AffectedEntityType.Value : DBNull.Value);
+                            command.Parameters.AddWithValue("@affectedEntityType", entry.AffectedEntityType.HasValue ? (int)entry.AffectedEntityType.Value : DBNull.Value);
                             command.Parameters.AddWithValue("@type", (int)entry.Type);
                             command.Parameters.AddWithValue("@level", (int)entry.Level);
                             command.Parameters.AddWithValue("@action", (int)entry.Action);

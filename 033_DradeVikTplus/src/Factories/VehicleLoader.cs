@@ -265,7 +265,7 @@ namespace DradeVik.Tplus.Factories
         /// </summary>
         internal static DateTime? ToSqlDate(DateTime date)
         {
-            return date < System.Data.SqlTypes.SqlDateTime.MinValue.Value ? (DateTime?)null : date;
+            return date < System.Data.SqlTypes.SqlDateTime.MinValue.Value ? null : date;
         }
     
 

@@ -48,7 +48,7 @@ namespace DradeVik.Tplus.Queries
             isReadOnly = false;
             goupid = (long)row["groupid"];
             GroupName = (string)row["GroupName"];
-            GroupParentId = row["GroupParentId"] != DBNull.Value ? (Int64?)row["GroupParentId"] : (Int64?)null;
+            GroupParentId = row["GroupParentId"] != DBNull.Value ? (Int64?)row["GroupParentId"] : null;
             fullpath = (string)row["fullpath"];
             if(row["country_establishment"] != DBNull.Value)
                 CountryOfEstablishment = (NationNumeric)(byte)row["country_establishment"];

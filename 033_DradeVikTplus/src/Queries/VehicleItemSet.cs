@@ -211,7 +211,7 @@ namespace DradeVik.Tplus.Queries
 
         private static GaltaFen.DataContract.EntityFilter CreateEntityFilter(SqlDataReader reader, bool skipMirrored, bool includeDownloadDate, Boolean showUtc, TimeZoneInfo timeZoneInfo)
         {
-            int refCount = (int)reader.GetFieldValue<int>("refcount");
+            int refCount = reader.GetFieldValue<int>("refcount");
             if (skipMirrored && refCount < 1) return null;
 
             var vehicleId = reader.GetFieldValue<long>("ix_vehicle");

@@ -112,19 +112,19 @@ namespace DradeVik.Tplus.Queries
 			else
 				techinfoStringExtended = techinfoString = vuId.VuManufacturerName.Name;
 
-			if (((BsBufferItem)vuId.VuApprovalNumber).Length > 0)
+			if (vuId.VuApprovalNumber.Length > 0)
 			{
 				techinfoString += " " + (string)vuId.VuApprovalNumber;
 				techinfoStringExtended += " " + (string)vuId.VuApprovalNumber;
 			}
 
-			if (((BsBufferItem)vuId.VuPartNumber).Length > 0)
+			if (vuId.VuPartNumber.Length > 0)
 			{
 				techinfoStringExtended += " VUPart: " + (string)vuId.VuPartNumber;
 				techinfoString += " VUPart: " + (string)vuId.VuPartNumber;
 			}
 
-			if (((BsBufferItem)vuId.VuSoftwareIdentification.VuSoftwareVersion).Length > 0)
+			if (vuId.VuSoftwareIdentification.VuSoftwareVersion.Length > 0)
 			{
 				// Text 4760 holds the software version and its installation date in short date
 				// form.
@@ -137,7 +137,7 @@ namespace DradeVik.Tplus.Queries
 			// Serial numbers and sensor details go only into the extended text.
 			if (vuId.VuSerialNumber.ToString().Length > 0)
 				techinfoStringExtended += " " + TextResources.GetText(4761, "SN: {0}", new object[] { vuId.VuSerialNumber });
-			if (((BsBufferItem)sPaired.SensorApprovalNumber).Length > 0)
+			if (sPaired.SensorApprovalNumber.Length > 0)
 				techinfoStringExtended += " " + TextResources.GetText(4762, "Sensor: {0}", new object[] { sPaired.SensorApprovalNumber });
 			if (sPaired.SensorSerialNumber.ToString().Length > 0)
 				techinfoStringExtended += " " + TextResources.GetText(4761, "SN: {0}", new object[] { sPaired.SensorSerialNumber });
