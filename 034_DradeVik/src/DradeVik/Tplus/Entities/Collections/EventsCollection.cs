@@ -260,7 +260,7 @@ namespace DradeVik.Tplus.Entities.Collections
         public void SetFilter(EventTypes type, params EventSubtypes[] subtypes)
         {
             _filter = new EventsCollectionFilter(
-                    type == EventTypes.NoOperation ? (EventsCollectionFilter.EventTypeFilter)null : (EventTypes t) => type.Equals(t),
+                    type == EventTypes.NoOperation ? null : (EventTypes t) => type.Equals(t),
                     (EventSubtypes s) => Array.IndexOf(subtypes, s) >= 0);
         }
         #endregion

@@ -137,7 +137,7 @@ namespace DradeVik.Tplus.Entities.Org
         public short NewGroupModeValue
         {
             get { return _new_group_mode; }
-            set { _new_group_mode = (short)value; }  
+            set { _new_group_mode = value; }  
         }
 
 		public DateTime LastLogin
