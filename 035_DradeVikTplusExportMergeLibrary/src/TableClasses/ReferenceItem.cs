@@ -308,7 +308,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                 // known. Otherwise tran stays null and every statement runs on its own.
                 if (overwiteLocalDataOfDriver >= 0 && this.Firstdtime.HasValue && this.Lastdtime.HasValue)
                 {
-                    tran = (SqlTransaction)connection.BeginTransaction();
+                    tran = connection.BeginTransaction();
                 }
                 using (tran)
                 {
