@@ -81,7 +81,7 @@ namespace Tplus.JobHandlerLibrary
 
         public static bool SetLastExecutionTriggers(long planId, DateTime datetime = new DateTime())
         {
-            return Instance.internal_SetLastExecutionTriggers(planId, datetime == DateTime.MinValue ? (DateTime?)null : datetime);
+            return Instance.internal_SetLastExecutionTriggers(planId, datetime == DateTime.MinValue ? null : datetime);
         }
 
         private void internal_add(List<JobTrigger> triggers, long planId)

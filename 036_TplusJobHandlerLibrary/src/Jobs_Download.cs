@@ -271,7 +271,7 @@ namespace Tplus.JobHandlerLibrary
             {
             // Disposing the connection before Commit rolls back the transaction. A job therefore
             // leaves t_jobs only when the commit below succeeds.
-            using (SqlConnection sqlConnection = ((DssBase)_dataService).GetSqlConnection(retry_interval_seconds))
+            using (SqlConnection sqlConnection = _dataService.GetSqlConnection(retry_interval_seconds))
             {
                 //perform read
                 //explicit transaction so as to use SQL TABLOCK directive

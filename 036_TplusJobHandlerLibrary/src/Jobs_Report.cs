@@ -134,7 +134,7 @@ namespace Tplus.JobHandlerLibrary
             try
             {
                 // Each add opens its own connection and disposes it after the insert.
-                SQLconn1 = ((DssBase)_dataService).GetSqlConnection(15);               
+                SQLconn1 = _dataService.GetSqlConnection(15);               
 
                 SqlCommand comm1;
                 if (disable)
@@ -207,7 +207,7 @@ namespace Tplus.JobHandlerLibrary
             //put on database
             try
             {
-                SQLconn1 = ((DssBase)_dataService).GetSqlConnection(15);
+                SQLconn1 = _dataService.GetSqlConnection(15);
 
                 SqlCommand comm1;
                 if (disable)
@@ -338,7 +338,7 @@ namespace Tplus.JobHandlerLibrary
             {
             // Disposing the connection before Commit rolls back the transaction, so a job leaves
             // t_jobs only when the commit succeeds.
-            using (SqlConnection sqlConnection = ((DssBase)_dataService).GetSqlConnection(retry_interval_seconds))
+            using (SqlConnection sqlConnection = _dataService.GetSqlConnection(retry_interval_seconds))
             {
                 //perform read
                 //explicit transaction so as to use SQL TABLOCK directive
@@ -415,7 +415,7 @@ namespace Tplus.JobHandlerLibrary
             // obter bins no formato MemoryStream
             try
             {
-                using (SqlConnection sqlConnection = ((DssBase)_dataService).GetSqlConnection(retry_interval_seconds))
+                using (SqlConnection sqlConnection = _dataService.GetSqlConnection(retry_interval_seconds))
                 {
                     //perform read
                     SqlCommand comm = new SqlCommand(String.Format(@"SELECT * FROM t_jobs  order by dateadd(ss,(count_retries * {1}), creation_date) ASC",
@@ -458,7 +458,7 @@ namespace Tplus.JobHandlerLibrary
         {
             // Adds the type column only if t_jobs lacks it. Rows that already exist get 0, which
             // is this class's type.
-            using (SqlConnection SQLconn = ((DssBase)_dataService).GetSqlConnection(15))
+            using (SqlConnection SQLconn = _dataService.GetSqlConnection(15))
             {
             SqlCommand comm0 = new SqlCommand(@"IF NOT EXISTS (SELECT * FROM INFORMATION_SCHEMA.Columns where TABLE_NAME = N't_jobs' AND COLUMN_NAME= N'type')
                     ALTER TABLE t_jobs ADD [type] [int] NOT NULL default 0", SQLconn);
@@ -499,7 +499,7 @@ namespace Tplus.JobHandlerLibrary
             SqlConnection SQLconn = null;
             try
             {
-                SQLconn = ((DssBase)_dataService).GetSqlConnection(retry_interval_seconds);
+                SQLconn = _dataService.GetSqlConnection(retry_interval_seconds);
 
                 string sql_cmd;
 
