@@ -1052,7 +1052,7 @@ namespace Tplus.Reader
                     ev = Event.CreateDeep();
                     ev.EventType = DradeVik.Tplus.TachographBaseTypes.Enums.EventTypes.Extended;
                     // The subtype is EXTINPUT offset by the input state value.
-                    ev.EventSubType = (EventSubtypes)(EventSubtypes.EXTINPUT + (byte)record.InputState);
+                    ev.EventSubType = EventSubtypes.EXTINPUT + (byte)record.InputState;
                     ev.DateTime = record.InputStateRecordTime;
                     ev.Value = record.InputState.ToString();
                     ev.ValidationState = ValidationStates.NotVerified;
@@ -1274,7 +1274,7 @@ namespace Tplus.Reader
             currentVehicle.LastUse = new DateTime(2106, 1, 1);
             // A new odometer value at or above 0xFFFFFF is not used, and the old value is taken
             // instead.
-            currentVehicle.Odometer = (float)(calibrationRecord.CalibrationRecord.NewOdometerValue < 0xFFFFFF ? calibrationRecord.CalibrationRecord.NewOdometerValue : calibrationRecord.CalibrationRecord.OldOdometerValue);
+            currentVehicle.Odometer = calibrationRecord.CalibrationRecord.NewOdometerValue < 0xFFFFFF ? calibrationRecord.CalibrationRecord.NewOdometerValue : calibrationRecord.CalibrationRecord.OldOdometerValue;
 
             return currentVehicle;
         }
@@ -2553,7 +2553,7 @@ namespace Tplus.Reader
         {
             var gnssPlaces = new EventGnssPlaces()
             {
-                GnssAccuracy = (byte)entryGNSSPlaceRecord.GNSSAccuracy,
+                GnssAccuracy = entryGNSSPlaceRecord.GNSSAccuracy,
                 GnssTime = (DateTime)entryGNSSPlaceRecord.TimeStamp,
                 Latitude = entryGNSSPlaceRecord.GeoCoordinates.LatitudeDecimal,
                 Longitude = entryGNSSPlaceRecord.GeoCoordinates.LongitudeDecimal,
@@ -2576,7 +2576,7 @@ namespace Tplus.Reader
                 var entryTimeAuth = placesAuthenticationList.Where(x => x.EntryTime == entryTime).FirstOrDefault();
                 if (entryTimeAuth != null)
                 {
-                    gnssPlaces.AuthenticationStatus = (byte)entryTimeAuth.AuthenticationStatus;
+                    gnssPlaces.AuthenticationStatus = entryTimeAuth.AuthenticationStatus;
                 }
             }
 
@@ -2589,7 +2589,7 @@ namespace Tplus.Reader
             {
                 VehicleOdometerValueAtInsertion = record.VehicleOdometerValueAtInsertion,
                 PreviousVehicleCardWithdrawalTime = (DateTime)record.PreviousVehicleInfo.CardWithdrawalTime,
-                PreviousVehicleGeneration = (byte)record.PreviousVehicleInfo.Generation,
+                PreviousVehicleGeneration = record.PreviousVehicleInfo.Generation,
                 PreviousVehicleRegistrationIdentification = record.PreviousVehicleInfo.VehicleRegistrationIdentification.ToString(),
             };
         }
