@@ -136,8 +136,8 @@ namespace DradeVik.Tplus.Data {
                  (((UInt64)(b[3]))<< 32) | 
                  (((UInt64)(b[4]))<< 24) | 
                  (((UInt64)(b[5]))<< 16) | 
-                 (((UInt64)(b[6]))<<  8) | 
-                  ((UInt64)(b[7]));
+                 (((UInt64)(b[6]))<<  8) |
+                  b[7];
             
             return l;
         }

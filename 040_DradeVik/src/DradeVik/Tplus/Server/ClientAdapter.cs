@@ -302,7 +302,7 @@ namespace DradeVik.Tplus.Server
         public static int UpdateDBAllDriverSaldo(SqlConnection sqlc, bool allTimezones = false)
         {
             // Without a handler no progress is reported, and a user abort cannot occur.
-            return UpdateDBAllDriverSaldo(sqlc, (UpdateInfo)null, false, allTimezones);
+            return UpdateDBAllDriverSaldo(sqlc, null, false, allTimezones);
         }
 
         public static int UpdateDBAllDriverSaldo(SqlConnection sqlc,UpdateInfo infoHandler, bool localCompute = false, bool allTimezones = false)
@@ -339,7 +339,7 @@ namespace DradeVik.Tplus.Server
             if (string.IsNullOrEmpty(timeZoneInfoId))
                 timeZoneInfoId = isUtcTimeZone ? DBTimeZone.UtcTimezoneId : DBTimeZone.LocalTimezoneId;
 
-            if ((int)_tplusServerDllVersion == 0)
+            if (_tplusServerDllVersion == 0)
                 // CLR object not registered. Init timezones in database.
                 DBTimeZone.LegacyInitTimezone(_sqlc, isUtcTimeZone);
 
@@ -445,7 +445,7 @@ namespace DradeVik.Tplus.Server
             if (string.IsNullOrEmpty(timeZoneInfoId))
                 timeZoneInfoId = isUtcTimeZone ? DBTimeZone.UtcTimezoneId : DBTimeZone.LocalTimezoneId;
 
-            if ((int)_tplusServerDllVersion == 0)
+            if (_tplusServerDllVersion == 0)
                 // CLR object not registered. Init timezones in database.
                 DBTimeZone.LegacyInitTimezone(_sqlc, isUtcTimeZone);
 
