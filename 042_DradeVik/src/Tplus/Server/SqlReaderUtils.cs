@@ -43,7 +43,7 @@ namespace Tplus.Server
     public static object GetNullableFieldValue<T>(SqlDataReader reader, int columnNr, Conversion<T> convert)
     {
       // Boxed, so the caller gets either null or the boxed T and must cast the result back.
-      return reader.IsDBNull(columnNr) ? null : (object) convert(columnNr);
+      return reader.IsDBNull(columnNr) ? null : convert(columnNr);
     }
 
     /// <summary>

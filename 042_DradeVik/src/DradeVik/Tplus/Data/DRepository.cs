@@ -549,7 +549,7 @@ namespace DradeVik.Tplus.Data
         /// Clears every disabled bit from Action. For example, Action 0110 with Actiondisable 0010
         /// gives 0100.
         /// </summary>
-        internal Common.Tima.ActionMap Actionmasked { get { return (Common.Tima.ActionMap)(Action & ~Actiondisable); } }
+        internal Common.Tima.ActionMap Actionmasked { get { return Action & ~Actiondisable; } }
         // ------------------- type from timaroule ---------------
         public Common.Tima.TimaRouleTypes Type { get { return (Common.Tima.TimaRouleTypes)Def(Row["enum_type"], (short)0); } set { Row["enum_type"] = (int)value; } }
         public string SFrom { get { return ToHHMM(Mt_from); } }

@@ -143,7 +143,7 @@ namespace DradeVik.Tplus.Data
 		/// </summary>
 		public int Tariffmodel {
 			get {
-				return Def(Row["tariffmodel"],(int)0);
+				return Def(Row["tariffmodel"], 0);
 			}
 			set {
 				Row["tariffmodel"] = value;

@@ -77,7 +77,7 @@ namespace DradeVik.Tplus.Data
 		
 		public int Tariffmodel {
 			get {
-				return Def(Row["tariffmodel"],(int)0);
+				return Def(Row["tariffmodel"], 0);
 			}
 		}
 		
@@ -281,7 +281,7 @@ namespace DradeVik.Tplus.Data
 		
 		public int Link_access {
 			get {
-				return Def(Row["link_access"],(int)0);
+				return Def(Row["link_access"], 0);
 			}
 		}
 		
@@ -296,7 +296,7 @@ namespace DradeVik.Tplus.Data
 		
 		public int Inh_tariffmodel {
 			get {
-				return Def(Row["inh_tariffmodel"],(int)0);
+				return Def(Row["inh_tariffmodel"], 0);
 			}
 		}
 		

@@ -83,7 +83,7 @@ namespace DradeVik.Tplus.Server
                 actuator, 
                 start.AddDays(-1), 
                 end.AddDays(1), 
-                mirrorFromVehicle ? (DateTime?)null : _lastCardDownload, 
+                mirrorFromVehicle ? null : _lastCardDownload, 
                 _vuStampToSkip,
                 false, true);
 
@@ -113,7 +113,7 @@ namespace DradeVik.Tplus.Server
                 _lastActivity = ActivitiesType.Pause;
             }
             _beforeLastActivity = _lastActivity;
-            _timaWorking = timaworkPending ? (DateTime?)start : null;
+            _timaWorking = timaworkPending ? start : null;
 
             _lastAction = ActivityDetailFlags.None;
             // Carries the last detail flag of the current day rows forward so pause-transition
@@ -435,7 +435,7 @@ namespace DradeVik.Tplus.Server
                         {
                             if (_lastActivity == ActivitiesType.Drive || _lastActivity == ActivitiesType.Work || _lastActivity == ActivitiesType.Standby)
                             {
-                                _timaWorking = _timaWorking.HasValue ? (DateTime?)null : current.DateTime;
+                                _timaWorking = _timaWorking.HasValue ? null : current.DateTime;
                                 TimaStampErrorChecker.LogOverlap(current.DateTime);
                                 continue;
                             }
@@ -463,7 +463,7 @@ namespace DradeVik.Tplus.Server
                         if (current.DateTime >= _lastFillTime)
                         {
                             if (current.EventSubType == EventSubtypes.TimaStamp)
-                                _timaWorking = _timaWorking.HasValue ? (DateTime?)null : current.DateTime;
+                                _timaWorking = _timaWorking.HasValue ? null : current.DateTime;
                         }
                         _lastEvent = current;
                         _beforeLastActivity = _lastActivity;

@@ -185,7 +185,7 @@ namespace DradeVik.Tplus.Server
 			SqlCommand cmd = new SqlCommand(q, _sqlc);
 			cmd.CommandTimeout = 300; // sec
 
-			return Tplus.Data.EntityRow.Def(cmd.ExecuteScalar(), (string)string.Empty);
+			return Tplus.Data.EntityRow.Def(cmd.ExecuteScalar(), string.Empty);
 		}
 
 		/// <summary>

@@ -302,24 +302,24 @@ namespace DradeVik.Tplus.Server
 				if ((Activity & ActivityMap.IsOnlyInternalActivity) > 0)
 				{
 					if ((Activity & ActivityMap.Drive) > 0)
-						val += (act.Drive - act.DriveExternal) * (double)Rate;
+						val += (act.Drive - act.DriveExternal) * Rate;
 					if ((Activity & ActivityMap.Work) > 0)
-						val += (act.Work - act.WorkExternal) * (double)Rate;
+						val += (act.Work - act.WorkExternal) * Rate;
 					if ((Activity & ActivityMap.Standby) > 0)
-						val += (act.Standby - act.StandbyExternal) * (double)Rate;
+						val += (act.Standby - act.StandbyExternal) * Rate;
 					if ((Activity & ActivityMap.ShortPause) > 0)
-						val += (act.ShortPause - act.ShortPauseExternal) * (double)Rate;
+						val += (act.ShortPause - act.ShortPauseExternal) * Rate;
 				}
 				else
 				{
 					if ((Activity & ActivityMap.Drive) > 0)
-						val += (act.Drive * (double)Rate);
+						val += (act.Drive * Rate);
 					if ((Activity & ActivityMap.Work) > 0)
-						val += (act.Work * (double)Rate);
+						val += (act.Work * Rate);
 					if ((Activity & ActivityMap.Standby) > 0)
-						val += (act.Standby * (double)Rate);
+						val += (act.Standby * Rate);
 					if ((Activity & ActivityMap.ShortPause) > 0)
-						val += (act.ShortPause * (double)Rate);
+						val += (act.ShortPause * Rate);
 				}
 				return val;
 			}

@@ -1251,7 +1251,7 @@ namespace DradeVik.Tplus.Server
 				cmd.Parameters.AddWithValue("@ix_driver",ix_driver);
                 cmd.Parameters.Add("@stamp", SqlDbType.Binary, 8).Value = to_stamp;
 
-				DateTime min_driver_to_update = ((DateTime) Def(cmd.ExecuteScalar(), DateTime.MaxValue.Date));
+				DateTime min_driver_to_update = Def(cmd.ExecuteScalar(), DateTime.MaxValue.Date);
 				// basedataChanged is set only when a pending update row exists. Changes are never
 				// taken earlier than law_start.
 				basedataChanged = min_driver_to_update < DateTime.MaxValue.Date;
@@ -1281,7 +1281,7 @@ namespace DradeVik.Tplus.Server
 				cmd.Parameters.AddWithValue("@tariffmodelid", tariffmodelid);
 				cmd.Parameters.Add("@stamp", SqlDbType.Binary, 8).Value = to_stamp;
 
-				DateTime min_tariff_change = ((DateTime)Def(cmd.ExecuteScalar(), DateTime.MaxValue.Date));
+				DateTime min_tariff_change = Def(cmd.ExecuteScalar(), DateTime.MaxValue.Date);
 				// A tariff change counts from the first event on or after it, converted to a local
 				// date, unless that event is at or past maxDay.
 				if (min_tariff_change < start)
@@ -1487,7 +1487,7 @@ namespace DradeVik.Tplus.Server
 			DateTime loadEnd = calcEnd.AddDays(3);
 
 			var events = EventLoaderServer.LoadDriverEvents(_sqlc, driver, loadStart, loadEnd,
-				_mirrorFromVehicle ? (DateTime?)null : lastCardDownload, _vuStampToSkip, true, true);
+				_mirrorFromVehicle ? null : lastCardDownload, _vuStampToSkip, true, true);
 			activities = new DradeVik.Tplus.Data.Driver_day_activity_detailsTbl(_sqlc, driver, loadStart.Date, loadEnd, dbtz.TzIndex);
 			NationNumeric nation = GetDriverCountry(_sqlc, driver);
 			shiftPeriodes = new ShiftPeriodes(events, driver, saldoStart, nation, null);
@@ -1565,7 +1565,7 @@ namespace DradeVik.Tplus.Server
                    (long)t[4] << 24 |
                    (long)t[5] << 16 |
                    (long)t[6] << 8 |
-                   (long)t[7];
+                   t[7];
         }
 
         /// <summary>

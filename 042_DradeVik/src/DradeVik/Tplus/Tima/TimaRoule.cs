@@ -1353,7 +1353,7 @@ namespace DradeVik.Tplus.Tima
                 int result = 0;
                 // Rounded to whole minutes with banker's rounding, for example 45 × 1.5 = 67.5
                 // becomes 68.
-                int sal = (int)decimal.Round(((decimal)value) * (decimal)_rouleData.Actionmultiplier);
+                int sal = (int)decimal.Round(value * (decimal)_rouleData.Actionmultiplier);
                 int val = sal;
                 // onlySaldoValues sets the day value to 0 and changes only the running S_ and
                 // saldo totals.

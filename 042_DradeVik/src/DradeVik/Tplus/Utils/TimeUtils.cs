@@ -486,11 +486,11 @@ namespace DradeVik.Tplus.Utils
                 {
                     // For example, when the 1st of the month is a Friday (5), the 2nd Sunday (0)
                     // falls on 8 + (7-5) + 0 = day 10.
-                    i = startOfWeek + (int)(changeDayOfWeek - firstDayOfWeek);
+                    i = startOfWeek + (changeDayOfWeek - firstDayOfWeek);
                 }
                 else
                 {
-                    i = startOfWeek + (int)((7 - firstDayOfWeek) + changeDayOfWeek);
+                    i = startOfWeek + (7 - firstDayOfWeek) + changeDayOfWeek;
                 }
                 
             // Week 5 means the last occurrence, so overshooting the month steps back one week.
