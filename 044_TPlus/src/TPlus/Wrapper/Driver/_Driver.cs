@@ -292,7 +292,7 @@ namespace TPlus.Wrapper.Driver
                            EventsCollection events,
                            DateTime referenceDate,
                            long driverId)
-            : this(properties, (UpdateInfo)null)
+            : this(properties, null)
         {
             var lawSettings = new LawSettings(properties.GSettings, GetLawOfDriver(properties, driverId));
 
@@ -419,14 +419,14 @@ namespace TPlus.Wrapper.Driver
             // Sunday.
             if (LawSettings.Law == Laws.Amialei || LawSettings.Law == Laws.RegulamentoCE561_2006_Semanal || LawSettings.Law == Laws.Dorravel || LawSettings.Law == Laws.Amialei_OSLO)
             {
-                if ((int)from.DayOfWeek != (int)(DayOfWeek.Sunday))
+                if (from.DayOfWeek != (int)(DayOfWeek.Sunday))
                 {
                     _weekLaw = _maxSaldoLaw + new TimeSpan(0, -rdr.Allow_standby_week_law + rdr.Saldo_standby_law, 0) - _saldoLawToWeek;
                 }
             }
             else
             {
-                if ((int)from.DayOfWeek != (int)(DayOfWeek.Sunday))
+                if (from.DayOfWeek != (int)(DayOfWeek.Sunday))
                 {
                     _weekLaw = _maxSaldoLaw + new TimeSpan(0, -rdr.Allow_week_law + rdr.Saldo_law, 0) - _saldoLawToWeek;
                 }

@@ -52,7 +52,7 @@ namespace TPlus.Wrapper.EntityNotes
                 // The in-memory setting is changed before the save and stays changed even when the
                 // save fails.
                 _properties.GSettings.Notes.LastNoteType = lastSelectedType;
-                success = ((DradeVik.GlobalSetting.GlobalSettings)_properties.GSettings).SaveToDatabase(connW.Connection, userId, DradeVik.GlobalSetting.STypes.Notes);
+                success = _properties.GSettings.SaveToDatabase(connW.Connection, userId, DradeVik.GlobalSetting.STypes.Notes);
                
             }
 
@@ -74,8 +74,8 @@ namespace TPlus.Wrapper.EntityNotes
         {
             // Exactly one of the two ids is set, which tells the loader whether entityId is a
             // driver or a vehicle.
-            long? driverId = isDriver ? entityId : (long?)null;
-            long? vehicleId = isDriver ? (long?)null : entityId;
+            long? driverId = isDriver ? entityId : null;
+            long? vehicleId = isDriver ? null : entityId;
 
             return DriverNotesLoader.Get(
                                          _properties.ConnectionString,

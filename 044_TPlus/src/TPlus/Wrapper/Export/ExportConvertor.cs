@@ -15,7 +15,7 @@ namespace TPlus.Wrapper.Export
                 result.Add(new ReferenceType()
                 {
                     Text = Enum.GetName(typeof(ReferenceTypes), type),
-                    Value = (ushort)((byte)type)
+                    Value = (byte)type
                 });
             }
 

@@ -256,7 +256,7 @@ namespace TPlus.Wrapper.Schedule
             // in non-leap years. A zero interval never ends this loop.
             while (result < date)
             {
-                years += (int)ScheduleItem.FrequencyRepeatEveryXYears;
+                years += ScheduleItem.FrequencyRepeatEveryXYears;
                 result = ScheduleItem.StartDateTime.AddYears(years);
             }
 

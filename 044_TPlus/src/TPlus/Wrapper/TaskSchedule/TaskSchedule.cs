@@ -752,7 +752,7 @@ namespace TPlus.Wrapper.TaskSchedule
                 TimeSpan timeSpan = TimeSpan.FromDays(num1);
                 int num2 = 30;
                 short? driverBkfqModulesTodoWarnMonths2 = task.DriverBkfqModulesTodoWarnMonths;
-                int num3 = (int)driverBkfqModulesTodoWarnMonths2.Value;
+                int num3 = driverBkfqModulesTodoWarnMonths2.Value;
                 if (timeSpan < new TimeSpan(num2 * num3, 0, 0, 0, 0))
                 {
                     dom = TasksParams.TaskScheduleStatus.Warn;

@@ -579,7 +579,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
                         {
                             driverGroups.Add(new DradeVik.Tplus.Entities.Org.DriverGroup
                             {
-                                Driverid = (long)saved.IxDriver,
+                                Driverid = saved.IxDriver,
                                 Groupid = long.Parse(item)
                             });
                         }
@@ -589,7 +589,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
 
             using (SqlConnection con = store.GetSqlConnection())
             {
-                var dset = new DradeVik.Tplus.Data.DriverGroupSet((long)saved.IxDriver, con);
+                var dset = new DradeVik.Tplus.Data.DriverGroupSet(saved.IxDriver, con);
                 dset.IntersectDriverGroup(driverGroups.OrderBy(x => x.Groupid).ToList(), store.GetSqlConnectionString());
             }
 
@@ -830,7 +830,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
                 new SqlCommandCustomParameter
                 {
                     Column = "barredsince",
-                    ParamValue = driverCard.BarredSince == null ? DBNull.Value : (object)driverCard.BarredSince.Value,
+                    ParamValue = driverCard.BarredSince == null ? DBNull.Value : driverCard.BarredSince.Value,
                     ParamType = DbType.Date
                 }
             };
@@ -1039,7 +1039,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
                         {
                             vehicleGroups.Add(new DradeVik.Tplus.Entities.Org.VehicleGroup
                             {
-                                Vehicleid = (long)saved.IxVehicle,
+                                Vehicleid = saved.IxVehicle,
                                 Groupid = long.Parse(item)
                             });
                         }
@@ -1049,7 +1049,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
 
             using (SqlConnection con = store.GetSqlConnection())
             {
-                var dset = new DradeVik.Tplus.Sets.VehicleGroupSet(con, (long)saved.IxVehicle, null);
+                var dset = new DradeVik.Tplus.Sets.VehicleGroupSet(con, saved.IxVehicle, null);
                 dset.IntersectVehicleGroup(vehicleGroups.OrderBy(x => x.Groupid).ToList(), store.GetSqlConnectionString());
             }
 
@@ -1306,7 +1306,7 @@ namespace DradeVik.TPlus.Wrapper.Dss
             {
                 new SqlCommandCustomParameter { Column = "label", ParamValue = companyCard.Label, ParamType = DbType.String },
                 new SqlCommandCustomParameter { Column = "groupid", ParamValue = companyCard.GroupId, ParamType = DbType.Int64 },
-                new SqlCommandCustomParameter { Column = "expiration_date", ParamValue = companyCard.ExpirationDate == null ? DBNull.Value : (object)companyCard.ExpirationDate.Value, ParamType = DbType.DateTime },
+                new SqlCommandCustomParameter { Column = "expiration_date", ParamValue = companyCard.ExpirationDate == null ? DBNull.Value : companyCard.ExpirationDate.Value, ParamType = DbType.DateTime },
             };
 
             return await CompanyCardUpdateColumns(companyCard.CompanyCardId, userId, updateParameters);

@@ -26,7 +26,7 @@ namespace DradeVik.TPlus.Wrapper.Infringements
             {
                 laws.Add(new Law {
                     Text = Enum.GetName(typeof(Laws), l),
-                    Value = (long)(int)l
+                    Value = (int)l
                 }); 
             }
             return laws;
