@@ -147,7 +147,7 @@ namespace TachoPlus.Tests
                     Assert.Equal(read.ScanData.CurrentActuator.IdentityNumberStr, back.CurrentActuator.IdentityNumberStr);
                     Assert.Equal(read.ScanData.Drivers[0].SurName, back.Drivers[0].SurName);
                     Assert.Equal(Events(read.ScanData), Events(back));
-                    Assert.Equal((byte[])read.ScanData.ReferenceData.Data, (byte[])back.ReferenceData.Data);
+                    Assert.Equal(read.ScanData.ReferenceData.Data, back.ReferenceData.Data);
                 }
                 Assert.NotEqual(File.ReadAllBytes(card), File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(card), "saved.FTF")));
             }

@@ -137,7 +137,7 @@ namespace TachoPlus.Tests
                     tree.SelectedNode = ParserTests.All(tree.Nodes).First(n => n.Text.StartsWith(expected));
                     Application.DoEvents();
                     Assert.True(watch.ElapsedMilliseconds < 5000, watch.ElapsedMilliseconds + " ms");
-                    var view = (RichTextBox)form.Controls.Find("htmlEditor", true).Single().Controls.OfType<RichTextBox>().Single();
+                    var view = form.Controls.Find("htmlEditor", true).Single().Controls.OfType<RichTextBox>().Single();
                     Assert.Contains("Fields info:", view.Text);
                 }
             }
