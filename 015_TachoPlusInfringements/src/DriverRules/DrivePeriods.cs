@@ -948,7 +948,7 @@ namespace TachoPlus.Infringements.DriverRules
 
             switch (calcValues.LawSettings.Law)
             {
-                case Laws.EU_561_2006: // issue 2242 : EU drivebreak calc also with default setting
+                case Laws.EU_561_2006: // EU drivebreak calc also with default setting
                 case Laws.AETR:
                 case Laws.EU_GB:
                 case Laws.EcEu:
