@@ -1439,32 +1439,32 @@ namespace TachoPlus.DbUpgrader
 		private void DBUpdate_4_0_81(SqlCommand sqlCmd)
 		{
 			// These strings are pasted into the SQL, so none of them may contain a single quote.
-			string text = "Korrektur: Saldokorrektur";
-			string text2 = "AK";
-			string text3 = "Arbeitszeit-Korr.";
-			string text4 = "Saldokorrektur durch Änderung der Arbeitszeit";
-			string text5 = "WC";
-			string text6 = "Work balance corr.";
-			string text7 = "Balance correction by change of the working hours";
-			string text8 = "CT";
-			string text9 = "Corr. solde travail";
-			string text10 = "Correction du solde par modification des heures de travail";
-			string text11 = "CL";
-			string text12 = "Corr. bilan. lavoro";
-			string text13 = "Correzione del bilancio tramite modifica delle ore di lavoro";
+			string row45Explanation = "Korrektur: Saldokorrektur";
+			string deuShort = "AK";
+			string deuLongText = "Arbeitszeit-Korr.";
+			string deuExplanation = "Saldokorrektur durch Änderung der Arbeitszeit";
+			string engShort = "WC";
+			string engLongText = "Work balance corr.";
+			string engExplanation = "Balance correction by change of the working hours";
+			string fraShort = "CT";
+			string fraLongText = "Corr. solde travail";
+			string fraExplanation = "Correction du solde par modification des heures de travail";
+			string itaShort = "CL";
+			string itaLongText = "Corr. bilan. lavoro";
+			string itaExplanation = "Correzione del bilancio tramite modifica delle ore di lavoro";
 			// Row 45 is a copy of row 15 with a new explanation, inserted with an explicit id
 			// under identity_insert. The existing texts move to 45, and row 15 gets new texts in
 			// four languages. The outer not-exists guard keeps a second run from inserting again.
-			string cmdText = "\r\nif not exists (select * from t_supplement_base_types where id = 45)\r\nbegin\r\n\tset identity_insert t_supplement_base_types on;\r\n\t\tinsert into t_supplement_base_types\r\n\t\t\t\t(id,\tstpTyp,\tstpPosition,\tstpShort,\tstpLText,\t\t\tstpExplanation,\t   stpColor,\tstpAcountFlag,\tstpLawFlag,\tstpAttest, stpValue)\r\n\t\tselect\t 45,\t5,\t\t1,\t\t\t\tstpShort,\tstpLText,\t\t\t'" + text
-				+ "',\t1,\t\t\t0,\t\t\t\t0,\t\t\t0,\t\t\t0\r\n\t\t\tfrom t_supplement_base_types where id = 15\r\n\tset identity_insert t_supplement_base_types off;\r\n\r\n    update t_supplement_texts set baseid = 45 where baseid = 15 --reuse text of old previous correction\r\n\tupdate t_supplement_base_types set stpPosition = 4\twhere id = 15 -- move to top\r\n\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'DEU','" + text2 + "',\t'" + text3 + "',\t'" + text4
-				+ "');\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'ENG','" + text5 + "',\t'" + text6 + "',\t'" + text7
-				+ "');\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'FRA','" + text8 + "',\t'" + text9 + "',\t'" + text10
-				+ "');\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'ITA','" + text11 + "',\t'" + text12 + "',\t'" + text13
-				+ "');\r\n\r\n\tinsert into t_tariff_supplements (tariffid, supplid) values (0, 45);\r\nend;\r\n\r\n-- update intermediate stored text and order\r\nif exists (select * from t_supplement_base_types where id = 45 and stpPosition = 4)\r\nbegin\r\n\tupdate t_supplement_base_types set stpShort = '" + text2 + "', stpLText = '" + text3 + "',\tstpExplanation = '" + text4
-				+ "', stpPosition = 4\r\n\t\twhere id = 15\r\n\tupdate t_supplement_texts set stpShort = '" + text2 + "', stpLText = '" + text3 + "',\tstpExplanation = '" + text4
-				+ "'\r\n\t\twhere baseid = 15 and lang = 'DEU'\r\n\tupdate t_supplement_texts set stpShort = '" + text5 + "', stpLText = '" + text6 + "',\tstpExplanation = '" + text7
-				+ "'\r\n\t\twhere baseid = 15 and lang = 'ENG'\r\n\tupdate t_supplement_texts set stpShort = '" + text8 + "', stpLText = '" + text9 + "',\tstpExplanation = '" + text10
-				+ "'\r\n\t\twhere baseid = 15 and lang = 'FRA'\r\n\tupdate t_supplement_texts set stpShort = '" + text11 + "', stpLText = '" + text12 + "',\tstpExplanation = '" + text13
+			string cmdText = "\r\nif not exists (select * from t_supplement_base_types where id = 45)\r\nbegin\r\n\tset identity_insert t_supplement_base_types on;\r\n\t\tinsert into t_supplement_base_types\r\n\t\t\t\t(id,\tstpTyp,\tstpPosition,\tstpShort,\tstpLText,\t\t\tstpExplanation,\t   stpColor,\tstpAcountFlag,\tstpLawFlag,\tstpAttest, stpValue)\r\n\t\tselect\t 45,\t5,\t\t1,\t\t\t\tstpShort,\tstpLText,\t\t\t'" + row45Explanation
+				+ "',\t1,\t\t\t0,\t\t\t\t0,\t\t\t0,\t\t\t0\r\n\t\t\tfrom t_supplement_base_types where id = 15\r\n\tset identity_insert t_supplement_base_types off;\r\n\r\n    update t_supplement_texts set baseid = 45 where baseid = 15 --reuse text of old previous correction\r\n\tupdate t_supplement_base_types set stpPosition = 4\twhere id = 15 -- move to top\r\n\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'DEU','" + deuShort + "',\t'" + deuLongText + "',\t'" + deuExplanation
+				+ "');\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'ENG','" + engShort + "',\t'" + engLongText + "',\t'" + engExplanation
+				+ "');\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'FRA','" + fraShort + "',\t'" + fraLongText + "',\t'" + fraExplanation
+				+ "');\r\n\tinsert into t_supplement_texts\t(baseid, lang, stpShort, stpLText, stpExplanation)\r\n\t\tvalues\t\t\t\t\t\t(15,\t 'ITA','" + itaShort + "',\t'" + itaLongText + "',\t'" + itaExplanation
+				+ "');\r\n\r\n\tinsert into t_tariff_supplements (tariffid, supplid) values (0, 45);\r\nend;\r\n\r\n-- update intermediate stored text and order\r\nif exists (select * from t_supplement_base_types where id = 45 and stpPosition = 4)\r\nbegin\r\n\tupdate t_supplement_base_types set stpShort = '" + deuShort + "', stpLText = '" + deuLongText + "',\tstpExplanation = '" + deuExplanation
+				+ "', stpPosition = 4\r\n\t\twhere id = 15\r\n\tupdate t_supplement_texts set stpShort = '" + deuShort + "', stpLText = '" + deuLongText + "',\tstpExplanation = '" + deuExplanation
+				+ "'\r\n\t\twhere baseid = 15 and lang = 'DEU'\r\n\tupdate t_supplement_texts set stpShort = '" + engShort + "', stpLText = '" + engLongText + "',\tstpExplanation = '" + engExplanation
+				+ "'\r\n\t\twhere baseid = 15 and lang = 'ENG'\r\n\tupdate t_supplement_texts set stpShort = '" + fraShort + "', stpLText = '" + fraLongText + "',\tstpExplanation = '" + fraExplanation
+				+ "'\r\n\t\twhere baseid = 15 and lang = 'FRA'\r\n\tupdate t_supplement_texts set stpShort = '" + itaShort + "', stpLText = '" + itaLongText + "',\tstpExplanation = '" + itaExplanation
 				+ "'\r\n\t\twhere baseid = 15 and lang = 'ITA'\r\n\tupdate t_supplement_base_types set stpPosition = 1\r\n\t\twhere id = 45\r\nend\r\n";
 			sqlCmd.CommandText = cmdText;
 			sqlCmd.ExecuteNonQuery();
