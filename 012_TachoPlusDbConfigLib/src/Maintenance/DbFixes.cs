@@ -50,25 +50,25 @@ namespace TachoPlus.DbConfigLib.Maintenance
                 int j;
                 for (j = i + 1; j < qryResult.Count; j++)
                 {
-                    var item2 = qryResult[j];
+                    var nextItem = qryResult[j];
                     // A run stops at the first row that differs in key, or that shares the same
                     // event source, so each group has one row per vehicle only while rows keep
                     // alternating sources.
-                    if(item2.ActuatorId != item.ActuatorId
-                        || item2.Etype != item.Etype
-                        || item2.Esubtype != item.Esubtype
-                        || item2.EventDate != item.EventDate
-                        || item2.EventsourceId == item.EventsourceId
+                    if(nextItem.ActuatorId != item.ActuatorId
+                        || nextItem.Etype != item.Etype
+                        || nextItem.Esubtype != item.Esubtype
+                        || nextItem.EventDate != item.EventDate
+                        || nextItem.EventsourceId == item.EventsourceId
                         )
                     {
                         break;
                     };
-                    listDuplicates.Add(item2);
-                    if(item2.ReferenceId < minRefId)
+                    listDuplicates.Add(nextItem);
+                    if(nextItem.ReferenceId < minRefId)
                     {
                         // The earliest reference in the group is the one whose parsed vehicle list
                         // decides which plate is genuine.
-                        minRefId = item2.ReferenceId;
+                        minRefId = nextItem.ReferenceId;
                     }
                 }
                 
