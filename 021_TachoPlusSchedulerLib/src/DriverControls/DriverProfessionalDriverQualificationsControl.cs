@@ -312,8 +312,8 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (oldBaseQualificationDate != newBaseQualificationDate)
             {
-                string text = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7668, "Grund Qualifikation", Array.Empty<object>());
-                LogChange change = new LogChange(text, oldBaseQualificationDate, newBaseQualificationDate);
+                string valueName = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7668, "Grund Qualifikation", Array.Empty<object>());
+                LogChange change = new LogChange(valueName, oldBaseQualificationDate, newBaseQualificationDate);
 
                 _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
@@ -325,10 +325,10 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (oldLastQualificationDate != newLastQualificationDate)
             {
-                string text2 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7671, "Letzte Qualifikation", Array.Empty<object>());
-                LogChange change2 = new LogChange(text2, oldLastQualificationDate, newLastQualificationDate);
+                string valueName = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7671, "Letzte Qualifikation", Array.Empty<object>());
+                LogChange change = new LogChange(valueName, oldLastQualificationDate, newLastQualificationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change2);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.LastQualificationDate = newLastQualificationDate;
             }
@@ -338,10 +338,10 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (oldNextQualificationDate != newNextQualificationDate)
             {
-                string text3 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7672, "Nächste Qualifikation", Array.Empty<object>());
-                LogChange change3 = new LogChange(text3, oldNextQualificationDate, newNextQualificationDate);
+                string valueName = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7672, "Nächste Qualifikation", Array.Empty<object>());
+                LogChange change = new LogChange(valueName, oldNextQualificationDate, newNextQualificationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change3);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.NextQualificationDate = newNextQualificationDate;
             }
@@ -351,10 +351,10 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (oldCardExpirationDate != newCardExpirationDate)
             {
-                string text4 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8498, "Ablauf Fahrerqualifizierungsnachweis", Array.Empty<object>());
-                LogChange change4 = new LogChange(text4, oldCardExpirationDate, newCardExpirationDate);
+                string valueName = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8498, "Ablauf Fahrerqualifizierungsnachweis", Array.Empty<object>());
+                LogChange change = new LogChange(valueName, oldCardExpirationDate, newCardExpirationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change4);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.BKFQCardExpirationDate = newCardExpirationDate;
             }
@@ -365,9 +365,9 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (_storedHeader.RequiredModulesNumber != newRequiredModulesNumber)
             {
-                LogChange change6 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7673, "Ausbildungsmodule Anzahl", Array.Empty<object>()), string.Format("{0}", _storedHeader.RequiredModulesNumber), string.Format("{0}", newRequiredModulesNumber));
+                LogChange change = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7673, "Ausbildungsmodule Anzahl", Array.Empty<object>()), string.Format("{0}", _storedHeader.RequiredModulesNumber), string.Format("{0}", newRequiredModulesNumber));
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change6);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.RequiredModulesNumber = newRequiredModulesNumber;
             }
@@ -376,9 +376,9 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (_storedHeader.WarningMonthsUntilNextRegistration != newWarningMonthsUntilNextRegistration)
             {
-                LogChange change7 = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8742, "Vorlaufzeit pro Modul", Array.Empty<object>()), string.Format("{0} {1}", _storedHeader.WarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())), string.Format("{0} {1}", newWarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())));
+                LogChange change = new LogChange(GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(8742, "Vorlaufzeit pro Modul", Array.Empty<object>()), string.Format("{0} {1}", _storedHeader.WarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())), string.Format("{0} {1}", newWarningMonthsUntilNextRegistration, DradeVik.Resources.TextResources.GetText(8743, "Monate", Array.Empty<object>())));
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change7);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.WarningMonthsUntilNextRegistration = newWarningMonthsUntilNextRegistration;
             }
@@ -390,10 +390,10 @@ namespace TachoPlus.SchedulerLib.DriverControls
 
             if (oldNextQualificationRegistrationDate != newNextQualificationRegistrationDate)
             {
-                string text5 = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7516, "Anmeldetermin", Array.Empty<object>());
-                LogChange change5 = new LogChange(text5, oldNextQualificationRegistrationDate, newNextQualificationRegistrationDate);
+                string valueName = GetProfessionalQualificationTitle() + ", " + DradeVik.Resources.TextResources.GetText(7516, "Anmeldetermin", Array.Empty<object>());
+                LogChange change = new LogChange(valueName, oldNextQualificationRegistrationDate, newNextQualificationRegistrationDate);
 
-                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change5);
+                _logger.AddDriverLog(MainProperties.UserId, MainProperties.UserName, _driver.IxDriver, _driver.SurName + " " + _driver.FirstName, LogTypes.MasterData, LogLevel.Info, LogAction.Update, change);
 
                 DriverProfessionalQualificationsHeader.NextQualificationRegistrationDate = newNextQualificationRegistrationDate;
             }
