@@ -187,11 +187,11 @@ public partial class FilterByVehiclesDrivenControl : UserControl
     /// Key and Type must both match, so a group and a vehicle that share a Key are never equal.
     /// Anything that is not an EntityFilter is never equal.
     /// </summary>
-    private bool ObjectEqualsFunc(object o, object o1)
+    private bool ObjectEqualsFunc(object first, object second)
     {
-        var obj1 = o as EntityFilter;
-        var obj2 = o1 as EntityFilter;
-        return obj2 != null && obj1 != null && obj1.Key == obj2.Key && obj1.Type == obj2.Type;
+        var firstFilter = first as EntityFilter;
+        var secondFilter = second as EntityFilter;
+        return secondFilter != null && firstFilter != null && firstFilter.Key == secondFilter.Key && firstFilter.Type == secondFilter.Type;
     }
 
     private object ImageGetter(object rowObject)
