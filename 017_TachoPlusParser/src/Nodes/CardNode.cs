@@ -44,7 +44,7 @@ public class CardNode : BsNode
         // a tag byte, and stops on the first parse error.
         while (Pos + 3 < Buffer.Length && !ParseError)
         {
-            var num = Pos;
+            var fileStartPos = Pos;
             var fid = (FID)(ushort)new INTEGER_U16(this);
             // Header bytes are only peeked here; Pos is rewound below so the child node reads its
             // own header.
@@ -57,12 +57,12 @@ public class CardNode : BsNode
                 Gen = tagGen;
             }
 
-            Pos = num;
+            Pos = fileStartPos;
 
             // Records the offset of the first Gen2 file, set once.
             if (Gen >= DataStructureVersion.V2_0 && !Gen2.FileStartPosition.HasValue)
             {
-                Gen2.FileStartPosition = num;
+                Gen2.FileStartPosition = fileStartPos;
             }
 
             switch (fid)
@@ -205,11 +205,11 @@ public class CardNode : BsNode
                     // consumes nothing the loop would never advance, so parsing stops.
                     if (Debug)
                     {
-                        var num2 = Pos;
+                        var posBeforeChild = Pos;
 
                         AddOptionalChild(new EFGenericNode());
 
-                        if (num2 == Pos)
+                        if (posBeforeChild == Pos)
                         {
                             return false;
                         }
