@@ -141,19 +141,19 @@ namespace TachoPlus.Parser.Nodes
 		/// <returns>MissNodeResult</returns>
 		public MissNodeResult GetMissingRequiredNodes(ref string miss)
 		{
-			var result1 = MissNodeResult.Ok;
-			var result2 = MissNodeResult.Ok;
+			var vuResult = MissNodeResult.Ok;
+			var cardResult = MissNodeResult.Ok;
 
 			miss = "";
 			if (this.VuNode != null)
 			{
-				result1 = this.VuNode.GetMissingRequiredNodes(ref miss);
+				vuResult = this.VuNode.GetMissingRequiredNodes(ref miss);
 			}
 			if (this.CardNode != null)
 			{
-				result2 = this.CardNode.GetMissingRequiredNodes(ref miss, this.CardNode.Gen);
+				cardResult = this.CardNode.GetMissingRequiredNodes(ref miss, this.CardNode.Gen);
 			}
-			return result1 > result2 ? result1 : result2;
+			return vuResult > cardResult ? vuResult : cardResult;
 		}
 	}
 }
