@@ -232,8 +232,8 @@ namespace TachoPlus.Telematics
                     Pagination pagination;
                     if (isDriver)
                     {
-                        var result2 = _driverFilesApi.FleetDriversTachographFilesHistoryGet(startDateTime, endDateTime, dataEndCursor);
-                        foreach (var data in result2.Data)
+                        var response = _driverFilesApi.FleetDriversTachographFilesHistoryGet(startDateTime, endDateTime, dataEndCursor);
+                        foreach (var data in response.Data)
                         {
                             foreach (var file in data.Files)
                             {
@@ -243,12 +243,12 @@ namespace TachoPlus.Telematics
                                 _driverFileListToProcess.Enqueue(file);
                             }
                         }
-                        pagination = result2.Pagination;
+                        pagination = response.Pagination;
                     }
                     else
                     {
-                        var result2 = _vehicleFilesApi.FleetVehiclesTachographFilesHistoryGet(startDateTime, endDateTime, dataEndCursor);
-                        foreach (var data in result2.Data)
+                        var response = _vehicleFilesApi.FleetVehiclesTachographFilesHistoryGet(startDateTime, endDateTime, dataEndCursor);
+                        foreach (var data in response.Data)
                         {
                             foreach (var file in data.Files)
                             {
@@ -258,7 +258,7 @@ namespace TachoPlus.Telematics
                                 _vehicleFileListToProcess.Enqueue(file);
                             }
                         }
-                        pagination = result2.Pagination;
+                        pagination = response.Pagination;
                     }
 
                     if (pagination.HasNextPage.Value)
