@@ -101,15 +101,15 @@ namespace TPlus.Wrapper.TaskSchedule
         /// </summary>
         public static int Compare(TaskSchedule a, TaskSchedule b)
         {
-            int num = a.GlobalStatusSort.CompareTo(b.GlobalStatusSort);
-            if (num == 0)
-                num = a.GlobalMaxSort.CompareTo(b.GlobalMaxSort);
-            if (num == 0)
-                num = a.GlobalSumSort.CompareTo(b.GlobalSumSort);
-            if (num == 0)
-                num = CompareLabel(a, b);
+            int result = a.GlobalStatusSort.CompareTo(b.GlobalStatusSort);
+            if (result == 0)
+                result = a.GlobalMaxSort.CompareTo(b.GlobalMaxSort);
+            if (result == 0)
+                result = a.GlobalSumSort.CompareTo(b.GlobalSumSort);
+            if (result == 0)
+                result = CompareLabel(a, b);
 
-            return num;
+            return result;
         }
 
         public int CompareStatusAndLabelTo(TaskSchedule other)
@@ -119,12 +119,12 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             // Negated so that entries that have the flag sort before entries that don't. Missed
             // outranks Warn; the count of items is ignored here.
-            int num = -((a._globalStatus & TasksParams.TaskScheduleStatus.Missed)).CompareTo(b._globalStatus & TasksParams.TaskScheduleStatus.Missed);
-            if (num == 0)
-                num = -((a._globalStatus & TasksParams.TaskScheduleStatus.Warn)).CompareTo(b._globalStatus & TasksParams.TaskScheduleStatus.Warn);
-            if (num == 0)
-                num = CompareLabel(a, b);
-            return num;
+            int result = -((a._globalStatus & TasksParams.TaskScheduleStatus.Missed)).CompareTo(b._globalStatus & TasksParams.TaskScheduleStatus.Missed);
+            if (result == 0)
+                result = -((a._globalStatus & TasksParams.TaskScheduleStatus.Warn)).CompareTo(b._globalStatus & TasksParams.TaskScheduleStatus.Warn);
+            if (result == 0)
+                result = CompareLabel(a, b);
+            return result;
         }
 
         public int CompareLabelTo(TaskSchedule other) => CompareLabel(this, other);
@@ -135,12 +135,12 @@ namespace TPlus.Wrapper.TaskSchedule
         /// </summary>
         public static int CompareLabel(TaskSchedule a, TaskSchedule b)
         {
-            int num = a.type.CompareTo(b.type);
-            if (num == 0)
-                num = string.Compare(a.Label, b.Label, StringComparison.InvariantCulture);
-            if (num == 0)
-                num = a.Key.CompareTo(b.Key);
-            return num;
+            int result = a.type.CompareTo(b.type);
+            if (result == 0)
+                result = string.Compare(a.Label, b.Label, StringComparison.InvariantCulture);
+            if (result == 0)
+                result = a.Key.CompareTo(b.Key);
+            return result;
         }
 
         public TasksParams.TaskType Source => _source;
@@ -219,7 +219,7 @@ namespace TPlus.Wrapper.TaskSchedule
             _avgRows = new List<DriverWeekAverageLawRow>();
             // A missing last collection becomes MinValue, which always falls into the "too old"
             // branch below when rows exist.
-            DateTime dateTime = CurrentTask.LastCollection ?? DateTime.MinValue;
+            DateTime lastCollection = CurrentTask.LastCollection ?? DateTime.MinValue;
 
             while (avgPointer < _driversWeekAverage.Count)
             {
@@ -236,9 +236,9 @@ namespace TPlus.Wrapper.TaskSchedule
             }
 
             TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Skip;
-            TaskScheduleLine taskScheduleLine1 = new TaskScheduleLine();
+            TaskScheduleLine awgLine = new TaskScheduleLine();
             string txt = "_";
-            string txt2 = "";
+            string toolTipText = "";
             // _avgRows was just created, so this tests for an empty result and never for null. No
             // rows yields a Skip status that adds nothing to the global tallies.
             if (_avgRows?.Count < 1)
@@ -246,15 +246,15 @@ namespace TPlus.Wrapper.TaskSchedule
                 st = TasksParams.TaskScheduleStatus.Skip;
                 SetGlobalStatus(st);
                 txt = TextResources.GetText(5919, "Wochendurchschnitt: ungenügend Archivierte Daten vorhanden.",  ToStr(_parent.AwgStart));
-                taskScheduleLine1.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
+                awgLine.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
                 _avgRows = null;
             }
-            else if (dateTime < DateTime.Now.AddDays(-14.0))
+            else if (lastCollection < DateTime.Now.AddDays(-14.0))
             {
                 st = TasksParams.TaskScheduleStatus.Warn;
                 SetGlobalStatus(st);
-                txt = TextResources.GetText(9103, "Wochendurchschnitt: Keine Berechnung möglich, der Letzte Download erfolgte vor {0} Wochen",  ((DateTime.Now - dateTime).Days / 7));
-                taskScheduleLine1.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
+                txt = TextResources.GetText(9103, "Wochendurchschnitt: Keine Berechnung möglich, der Letzte Download erfolgte vor {0} Wochen",  ((DateTime.Now - lastCollection).Days / 7));
+                awgLine.Add(new TaskScheduleItem(st, txt, 0, _parent.AwgStart));
                 // Clearing the rows makes every avgN property return null, so stale figures are
                 // not shown.
                 _avgRows = null;
@@ -273,31 +273,31 @@ namespace TPlus.Wrapper.TaskSchedule
                     if (avgRow.LawReserveMinutes < 0)
                     {
                         st = TasksParams.TaskScheduleStatus.Missed;
-                        txt2 = TextResources.GetText(9094, "Der Wochendurchschnitt von {0} überschreitet in KW{1} den zulässige Wochendurchschnitt von {2} bereits um {3} Arbeitsstunden.",  EntityRow.ToHHMM(avgRow.LawWeekAverageMinutes), avgRow.UptoWk, EntityRow.ToHHMM(2880), EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes));
+                        toolTipText = TextResources.GetText(9094, "Der Wochendurchschnitt von {0} überschreitet in KW{1} den zulässige Wochendurchschnitt von {2} bereits um {3} Arbeitsstunden.",  EntityRow.ToHHMM(avgRow.LawWeekAverageMinutes), avgRow.UptoWk, EntityRow.ToHHMM(2880), EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes));
                     }
                     else if (avgRow.WeekLawMinutes < 2880)
                     {
                         st = TasksParams.TaskScheduleStatus.Warn;
-                        txt2 = TextResources.GetText(9095, "Vom {0:d}, bis Ende KW{1} sind nur noch {2} zusätzliche Arbeitsstunden zulässig um den gesetzlichen Wochendurchschnitt von {3} einzuhalten!",  dateTime, avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes), EntityRow.ToHHMM(2880));
+                        toolTipText = TextResources.GetText(9095, "Vom {0:d}, bis Ende KW{1} sind nur noch {2} zusätzliche Arbeitsstunden zulässig um den gesetzlichen Wochendurchschnitt von {3} einzuhalten!",  lastCollection, avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes), EntityRow.ToHHMM(2880));
                     }
                     else
                     {
-                        txt2 = TextResources.GetText(9096, "Vom {0:d}, bis Ende KW{1} sind noch {2} zusätzliche Arbeitsstunden zulässig um den gesetzlichen Wochendurchschnitt von {3} einzuhalten!",  dateTime, avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes), EntityRow.ToHHMM(2880));
+                        toolTipText = TextResources.GetText(9096, "Vom {0:d}, bis Ende KW{1} sind noch {2} zusätzliche Arbeitsstunden zulässig um den gesetzlichen Wochendurchschnitt von {3} einzuhalten!",  lastCollection, avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes), EntityRow.ToHHMM(2880));
                     }
                     // The caption item is added once, before the first week item, and carries no
                     // status.
                     if (index == 0)
                     {
-                        txt = TextResources.GetText(9097, "Wochendurchschnitt, Verbleibende Arbeitszeit ab dem letztem Download vom {0:d}:",  dateTime);
-                        taskScheduleLine1.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, txt, 0, _parent.Today));
+                        txt = TextResources.GetText(9097, "Wochendurchschnitt, Verbleibende Arbeitszeit ab dem letztem Download vom {0:d}:",  lastCollection);
+                        awgLine.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, txt, 0, _parent.Today));
                     }
                     txt = TextResources.GetText(9104, "| - bis Ende Kw{0}: {1} ",  avgRow.UptoWk, EntityRow.ToHHMM(avgRow.LawTargetReserveMinutes));
                     // For a week not yet fully archived, the time already archived is put in front
                     // of the tooltip text.
                     if (!avgRow.WeekIsFullyArchived && avgRow.LocalPaidMinutes > 0)
-                        txt2 = TextResources.GetText(9098, "In dieser Woche bereits archivierte Arbeitszeit: {0}.",  EntityRow.ToHHMM(avgRow.LocalPaidMinutes)) + "\n" + txt2;
-                    TaskScheduleItem taskScheduleItem = new TaskScheduleItem(st, txt, num, avgRow.Upto_date, txt2);
-                    taskScheduleLine1.Add(taskScheduleItem);
+                        toolTipText = TextResources.GetText(9098, "In dieser Woche bereits archivierte Arbeitszeit: {0}.",  EntityRow.ToHHMM(avgRow.LocalPaidMinutes)) + "\n" + toolTipText;
+                    TaskScheduleItem taskScheduleItem = new TaskScheduleItem(st, txt, num, avgRow.Upto_date, toolTipText);
+                    awgLine.Add(taskScheduleItem);
                     // The reserve in minutes is used directly as the sort value, so a smaller or
                     // negative reserve sorts as more urgent.
                     SetGlobalStatus(st, avgRow.LawReserveMinutes);
@@ -305,8 +305,8 @@ namespace TPlus.Wrapper.TaskSchedule
             }
             // The line status is read after all week items are added, so it reflects the worst
             // week.
-            _avgStatus = taskScheduleLine1.Status;
-            Lines.Add(taskScheduleLine1);
+            _avgStatus = awgLine.Status;
+            Lines.Add(awgLine);
             return avgPointer;
         }
 
@@ -356,8 +356,8 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Skip;
 
-            DateTime? nextCollection = TasksRules.CalcNextCollection(task, missedDays, warnDays, out TasksParams.TaskScheduleStatus nr1, out DateTime? lastCollection, out DateTime? lastDownload, out int? remainDays, out string nextText);
-            st = nr1;
+            DateTime? nextCollection = TasksRules.CalcNextCollection(task, missedDays, warnDays, out TasksParams.TaskScheduleStatus ruleStatus, out DateTime? lastCollection, out DateTime? lastDownload, out int? remainDays, out string nextText);
+            st = ruleStatus;
 
             if (!show)
                 st = TasksParams.TaskScheduleStatus.Skip;
@@ -365,21 +365,18 @@ namespace TPlus.Wrapper.TaskSchedule
             if (nextCollection.HasValue)
             {
                 line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(nextCollection), _parent.DateWidth, nextCollection.Value));
-                DateTime dateTime = nextCollection.Value;
-                DateTime? nullable3 = lastDownload;
                 // When the computed next collection lies before the last download, the last
                 // collection and the remaining days are shown with the rule's status, and the days
                 // feed the global sort. Otherwise the item is marked OK and nextText spans the
                 // last-collection and days columns.
-                if ((nullable3.HasValue ? (dateTime < nullable3.GetValueOrDefault() ? 1 : 0) : 0) != 0)
+                if (nextCollection.Value < lastDownload)
                 {
                     line.Add(new TaskScheduleItem(st, ToStr(lastCollection), _parent.DateWidth + _parent.IconWidth, nextCollection.Value));
                     line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, ToStr(remainDays), _parent.NumberWidth, nextCollection.Value));
                     if (show)
                     {
-                        int? nullable4 = remainDays;
-                        if (nullable4.HasValue)
-                            SetGlobalDayStatus(st, nullable4.Value);
+                        if (remainDays.HasValue)
+                            SetGlobalDayStatus(st, remainDays.Value);
                     }
                 }
                 else
@@ -397,12 +394,7 @@ namespace TPlus.Wrapper.TaskSchedule
                 line.Add(new TaskScheduleItem(st, "-", _parent.DateWidth + _parent.IconWidth, _parent.Today));
                 line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, "-", _parent.NumberWidth, _parent.Today));
             }
-            TaskScheduleLine taskScheduleLine = line;
-            string stg = ToStr(task.LastEvent);
-            int dw = _parent.DateWidth;
-            DateTime? nullable = nextCollection;
-            TaskScheduleItem taskScheduleItem = new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, stg, dw, nullable ?? _parent.Today);
-            taskScheduleLine.Add(taskScheduleItem);
+            line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(task.LastEvent), _parent.DateWidth, nextCollection ?? _parent.Today));
         }
 
         /// <summary>
@@ -512,11 +504,11 @@ namespace TPlus.Wrapper.TaskSchedule
                 return;
 
             TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Missed;
-            string txt1 = TextResources.GetText(9099, "Letzte fehlende Fahrzeugdaten durch einen Signaturfehler: {0}", ToStr(task.LastMissingDay.Value));
-            TaskScheduleLine taskScheduleLine1 = new TaskScheduleLine();
-            taskScheduleLine1.Add(new TaskScheduleItem(st, txt1, 0, task.LastCollection ?? task.LastGapEnd ?? _parent.Today));
-            _gapStatus = taskScheduleLine1.Status;
-            Lines.Add(taskScheduleLine1);
+            string missingDataText = TextResources.GetText(9099, "Letzte fehlende Fahrzeugdaten durch einen Signaturfehler: {0}", ToStr(task.LastMissingDay.Value));
+            TaskScheduleLine missingDataLine = new TaskScheduleLine();
+            missingDataLine.Add(new TaskScheduleItem(st, missingDataText, 0, task.LastCollection ?? task.LastGapEnd ?? _parent.Today));
+            _gapStatus = missingDataLine.Status;
+            Lines.Add(missingDataLine);
         }
 
         /// <summary>
@@ -529,39 +521,39 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             if (!show || !task.LockDate.HasValue)
                 return;
-            string str1 = null;
+            string lockDetails = null;
             if (task.LockBy != null)
             {
                 // The stored lock record carries no generation: read in the first-generation layout.
                 VuCompanyLocksRecord vuCompanyLocksRecord = new VuCompanyLocksRecord(new BsBufferItem(task.LockBy), DradeVik.Tplus.TachographBaseTypes.Enums.DataStructureVersion.Gen1);
                 // A lockout year of 2106 or later is shown as an open lock with only a start time.
                 if (vuCompanyLocksRecord.LockOutTime.Year < 2106)
-                    str1 = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} {ToStr(vuCompanyLocksRecord.LockInTime)}-{ToStr(vuCompanyLocksRecord.LockOutTime)} {vuCompanyLocksRecord.CompanyAddress}";
+                    lockDetails = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} {ToStr(vuCompanyLocksRecord.LockInTime)}-{ToStr(vuCompanyLocksRecord.LockOutTime)} {vuCompanyLocksRecord.CompanyAddress}";
                 else
-                    str1 = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} > {ToStr(vuCompanyLocksRecord.LockInTime)} {vuCompanyLocksRecord.CompanyAddress}";
+                    lockDetails = $"{vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardNumber} {vuCompanyLocksRecord.CompanyCardNumber.FullCardNumber.CardIssuingMemberState} {vuCompanyLocksRecord.CompanyName} > {ToStr(vuCompanyLocksRecord.LockInTime)} {vuCompanyLocksRecord.CompanyAddress}";
             }
-            string str2;
+            string lockText;
             TasksParams.TaskScheduleStatus st;
-            if (task.LockEver.GetValueOrDefault() > 0 && task.LockEver.HasValue)
+            if (task.LockEver > 0)
             {
                 st = TasksParams.TaskScheduleStatus.Missed;
-                str2 = str1 == null ? TextResources.GetText(5129, "Unternehmenssperre? Keine Fahrdaten obwohl gefahrene km gespeichert wurden") : TextResources.GetText(5934, "Durchgehende Unternehmenssperre von: {0}", str1);
+                lockText = lockDetails == null ? TextResources.GetText(5129, "Unternehmenssperre? Keine Fahrdaten obwohl gefahrene km gespeichert wurden") : TextResources.GetText(5934, "Durchgehende Unternehmenssperre von: {0}", lockDetails);
             }
             else if (!task.LastEvent.HasValue || (task.LockDate.HasValue && task.LockDate.Value >= task.LastEvent.Value.Date.AddDays(-1.0)))
             {
                 st = TasksParams.TaskScheduleStatus.Warn;
-                str2 = str1 == null ? TextResources.GetText(5951, "Unternehmenssperre? Seit dem {0} keine Fahrdaten obwohl gefahrene km gespeichert wurden", ToStr(task.LockDate)) : TextResources.GetText(5935, "Aktive Unternehmenssperre seit dem {0} von: {1}", ToStr(task.LockDate), str1);
+                lockText = lockDetails == null ? TextResources.GetText(5951, "Unternehmenssperre? Seit dem {0} keine Fahrdaten obwohl gefahrene km gespeichert wurden", ToStr(task.LockDate)) : TextResources.GetText(5935, "Aktive Unternehmenssperre seit dem {0} von: {1}", ToStr(task.LockDate), lockDetails);
             }
             else
             {
                 st = TasksParams.TaskScheduleStatus.Ok;
-                str2 = str1 == null ? TextResources.GetText(5125, "Unternehmenssperre? Am {0} keine Fahrdaten obwohl gefahrene km gespeichert wurden", ToStr(task.LockDate)) : TextResources.GetText(5952, "Keine Daten am {0} wegen Unternehmenssperre von: {1}", ToStr(task.LockDate), str1);
+                lockText = lockDetails == null ? TextResources.GetText(5125, "Unternehmenssperre? Am {0} keine Fahrdaten obwohl gefahrene km gespeichert wurden", ToStr(task.LockDate)) : TextResources.GetText(5952, "Keine Daten am {0} wegen Unternehmenssperre von: {1}", ToStr(task.LockDate), lockDetails);
             }
             // Negative for locks in the past, so older locks sort as more urgent.
             int lockDays = (task.LockDate.Value.Date - DateTime.Today).Days;
             TasksParams.TaskScheduleStatus taskScheduleStatus = SetGlobalDayStatus(st, lockDays);
             TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
-            taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, str2, 0, task.LastCollection ?? task.LastGapEnd));
+            taskScheduleLine.Add(new TaskScheduleItem(taskScheduleStatus, lockText, 0, task.LastCollection ?? task.LastGapEnd));
             _vehicleLockStatus = taskScheduleLine.Status;
             Lines.Add(taskScheduleLine);
         }
@@ -584,10 +576,10 @@ namespace TPlus.Wrapper.TaskSchedule
 
             TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Ok;
             string txt = TextResources.GetText(5248, "Fahrerdaten verifiziert");
-            int num = 0;
+            int sort = 0;
             if (task.VerifyGapStart.HasValue && task.VerifyGapEnd.HasValue)
             {
-                num += (task.VerifyGapStart.Value - task.VerifyGapEnd.Value).Days;
+                sort += (task.VerifyGapStart.Value - task.VerifyGapEnd.Value).Days;
                 st = TasksParams.TaskScheduleStatus.Warn;
                 verifyLast = task.VerifyGapEnd.Value;
                 txt = TextResources.GetText(5861, "Fahrerdaten noch nicht verifiziert zwischen dem {0} und {1}", ToStr(task.VerifyGapStart.Value), ToStr(task.VerifyGapEnd));
@@ -595,17 +587,16 @@ namespace TPlus.Wrapper.TaskSchedule
 
             if (!task.VerifyLogEnd.HasValue)
             {
-                num += (firstVerifyDay - lastVerifyDay).Days;
+                sort += (firstVerifyDay - lastVerifyDay).Days;
                 st = TasksParams.TaskScheduleStatus.Warn;
                 verifyLast = lastVerifyDay;
                 txt = TextResources.GetText(5247, "Fahrerdaten verifizieren");
             }
             else
             {
-                DateTime? verifyLogEnd = task.VerifyLogEnd;
-                if (verifyLogEnd.Value < lastVerifyDay)
+                if (task.VerifyLogEnd.Value < lastVerifyDay)
                 {
-                    num += (task.VerifyLogEnd.Value - lastVerifyDay).Days;
+                    sort += (task.VerifyLogEnd.Value - lastVerifyDay).Days;
                     st = TasksParams.TaskScheduleStatus.Warn;
                     verifyLast = lastVerifyDay;
                 }
@@ -615,10 +606,9 @@ namespace TPlus.Wrapper.TaskSchedule
                     // the text below does not mention it. The same happens with VerifyLogStart.
                     task.VerifyLogEnd = new DateTime?();
                 }
-                DateTime? verifyLogStart = task.VerifyLogStart;
-                if (verifyLogStart.HasValue && verifyLogStart.Value > firstVerifyDay)
+                if (task.VerifyLogStart > firstVerifyDay)
                 {
-                    num += (firstVerifyDay - task.VerifyLogStart.Value).Days;
+                    sort += (firstVerifyDay - task.VerifyLogStart.Value).Days;
                     st = TasksParams.TaskScheduleStatus.Warn;
                     if (!verifyLast.HasValue)
                         verifyLast = task.VerifyLogStart;
@@ -638,21 +628,18 @@ namespace TPlus.Wrapper.TaskSchedule
             // status to Missed. verifyLast moves to the latest change end.
             if (task.VerifyChangeStart.HasValue && task.VerifyChangeEnd.HasValue)
             {
-                num = (task.VerifyChangeStart.Value - task.VerifyChangeEnd.Value).Days;
+                sort = (task.VerifyChangeStart.Value - task.VerifyChangeEnd.Value).Days;
                 st = TasksParams.TaskScheduleStatus.Missed;
                 if (!verifyLast.HasValue || verifyLast.Value < task.VerifyChangeEnd.Value)
                     verifyLast = task.VerifyChangeEnd.Value;
-                string text = txt + TextResources.GetText(5252, ", geänderte oder neue Daten vom {0} bis {1}", ToStr(task.VerifyChangeStart.Value), ToStr(task.VerifyChangeEnd.Value));
-
-                txt = text;
+                txt += TextResources.GetText(5252, ", geänderte oder neue Daten vom {0} bis {1}", ToStr(task.VerifyChangeStart.Value), ToStr(task.VerifyChangeEnd.Value));
             }
             // The item always needs a date, so it falls back to the end of the window.
             if (!verifyLast.HasValue)
                 verifyLast = lastVerifyDay;
-            TasksParams.TaskScheduleStatus globalStatus = SetGlobalStatus(st, num);
+            TasksParams.TaskScheduleStatus globalStatus = SetGlobalStatus(st, sort);
             TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
-            TaskScheduleItem taskScheduleItem = new TaskScheduleItem(globalStatus, txt, 0, verifyLast.Value);
-            taskScheduleLine.Add(taskScheduleItem);
+            taskScheduleLine.Add(new TaskScheduleItem(globalStatus, txt, 0, verifyLast.Value));
             _driverVerifyStatus = taskScheduleLine.Status;
             Lines.Add(taskScheduleLine);
         }
@@ -702,8 +689,7 @@ namespace TPlus.Wrapper.TaskSchedule
             if (!task.DriverBkfqCardExpiry.HasValue)
                 return;
             drvBkfqCardExpiry = task.DriverBkfqCardExpiry;
-            TimeSpan timeSpan = drvBkfqCardExpiry.Value.Subtract(DateTime.Now);
-            drvBkfqCardExpiryNextIn = timeSpan.Days;
+            drvBkfqCardExpiryNextIn = drvBkfqCardExpiry.Value.Subtract(DateTime.Now).Days;
             TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(drvBkfqCardExpiryNextIn ?? -1000, _parent.Options.BKFQCardExpirationDateWarnDays);
             switch (taskScheduleStatus)
             {
@@ -727,33 +713,21 @@ namespace TPlus.Wrapper.TaskSchedule
         /// </summary>
         private void AddDriverBkfqModulesTodo(Tasks task)
         {
-            int? driverBkfqModulesTodo1 = task.DriverBkfqModulesTodo;
-            DateTime? driverBkfqModulesTodoNext1 = task.DriverBkfqModulesTodoNext;
-            short? driverBkfqModulesTodoWarnMonths1 = task.DriverBkfqModulesTodoWarnMonths;
-            if (!driverBkfqModulesTodo1.HasValue || !driverBkfqModulesTodoNext1.HasValue || !driverBkfqModulesTodoWarnMonths1.HasValue)
+            if (!task.DriverBkfqModulesTodo.HasValue || !task.DriverBkfqModulesTodoNext.HasValue || !task.DriverBkfqModulesTodoWarnMonths.HasValue)
                 return;
-            int? driverBkfqModulesTodo2 = task.DriverBkfqModulesTodo;
-            int num = 0;
-            if (driverBkfqModulesTodo2.GetValueOrDefault() == num & driverBkfqModulesTodo2.HasValue)
+            if (task.DriverBkfqModulesTodo == 0)
                 return;
             drvBkfqModulesNext = task.DriverBkfqModulesTodoNext;
-            DateTime dateTime = drvBkfqModulesNext.Value;
-            drvBkfqModulesNextIn = dateTime.Subtract(DateTime.Now).Days;
-            int? nullable1 = drvBkfqModulesNextIn;
-            int? driverBkfqModulesTodo3 = task.DriverBkfqModulesTodo;
+            drvBkfqModulesNextIn = drvBkfqModulesNext.Value.Subtract(DateTime.Now).Days;
             // Days available per remaining module. For example, 120 days and 4 modules give 30
             // days each. This is a warning when it is below WarnMonths * 30 days, so 2 warn months
             // gives a 60-day limit.
-            int num1 = nullable1.Value / driverBkfqModulesTodo3.Value;
+            int daysPerModule = drvBkfqModulesNextIn.Value / task.DriverBkfqModulesTodo.Value;
             TasksParams.TaskScheduleStatus dom = TasksParams.TaskScheduleStatus.Ok;
             bool isWarn = false;
-            if (num1 > 0)
+            if (daysPerModule > 0)
             {
-                TimeSpan timeSpan = TimeSpan.FromDays(num1);
-                int num2 = 30;
-                short? driverBkfqModulesTodoWarnMonths2 = task.DriverBkfqModulesTodoWarnMonths;
-                int num3 = driverBkfqModulesTodoWarnMonths2.Value;
-                if (timeSpan < new TimeSpan(num2 * num3, 0, 0, 0, 0))
+                if (TimeSpan.FromDays(daysPerModule) < new TimeSpan(30 * task.DriverBkfqModulesTodoWarnMonths.Value, 0, 0, 0, 0))
                 {
                     dom = TasksParams.TaskScheduleStatus.Warn;
                     isWarn = true;
@@ -763,17 +737,15 @@ namespace TPlus.Wrapper.TaskSchedule
             // per-module value non-positive, so that case reaches this branch.
             if (!isWarn)
             {
-                DateTime? nullable2 = task.DriverBkfqModulesTodoNext;
-                dateTime = DateTime.Now;
-                if (nullable2.HasValue && nullable2.GetValueOrDefault() < dateTime)
+                if (task.DriverBkfqModulesTodoNext < DateTime.Now)
                     dom = TasksParams.TaskScheduleStatus.Missed;
             }
             switch (dom)
             {
                 case TasksParams.TaskScheduleStatus.Missed:
                 case TasksParams.TaskScheduleStatus.Warn:
-                    string str2 = CompilationFlags.IsObrebex ? TextResources.GetText(7793, "CZV") : TextResources.GetText(7522, "BKrFQ");
-                    string fmt = TextResources.GetText(9174, "Es fehlen noch {0} {1}-Module bis zum Termin am {2}", task.DriverBkfqModulesTodo, str2, (drvBkfqModulesNext.Value.Date).ToShortDateString());
+                    string moduleName = CompilationFlags.IsObrebex ? TextResources.GetText(7793, "CZV") : TextResources.GetText(7522, "BKrFQ");
+                    string fmt = TextResources.GetText(9174, "Es fehlen noch {0} {1}-Module bis zum Termin am {2}", task.DriverBkfqModulesTodo, moduleName, (drvBkfqModulesNext.Value.Date).ToShortDateString());
                     TaskScheduleLine taskScheduleLine = new TaskScheduleLine();
                     taskScheduleLine.Add(new TaskScheduleItem(dom, fmt, 0, task.DriverBkfqModulesTodoNext ?? _parent.Today));
                     DriverBkfqModulesNextStatus = dom;
@@ -794,10 +766,10 @@ namespace TPlus.Wrapper.TaskSchedule
             var dictionary = new Dictionary<string, Tuple<int, DateTime, TasksParams.TaskScheduleStatus>>();
             foreach (KeyValuePair<string, DateTime> keyValuePair in task.DocumentsWithExpirationDate)
             {
-                int num = keyValuePair.Value.Subtract(DateTime.Now).Days;
-                TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(num, _parent.Options.DocumentExpirationWarnDays);
+                int daysLeft = keyValuePair.Value.Subtract(DateTime.Now).Days;
+                TasksParams.TaskScheduleStatus taskScheduleStatus = SetStatusFromDays(daysLeft, _parent.Options.DocumentExpirationWarnDays);
                 if (taskScheduleStatus == TasksParams.TaskScheduleStatus.Missed || taskScheduleStatus == TasksParams.TaskScheduleStatus.Warn)
-                    dictionary.Add(keyValuePair.Key, Tuple.Create(num, keyValuePair.Value, taskScheduleStatus));
+                    dictionary.Add(keyValuePair.Key, Tuple.Create(daysLeft, keyValuePair.Value, taskScheduleStatus));
             }
             foreach (KeyValuePair<string, Tuple<int, DateTime, TasksParams.TaskScheduleStatus>> keyValuePair in dictionary)
             {
@@ -814,9 +786,9 @@ namespace TPlus.Wrapper.TaskSchedule
         /// </summary>
         private TasksParams.TaskScheduleStatus SetStatusFromDays(int sort, int warnLimit, int missLimit = 0)
         {
-            TasksParams.TaskScheduleStatus stat1 = TasksRules.SetStatusFromDays(sort, warnLimit, missLimit);
+            TasksParams.TaskScheduleStatus status = TasksRules.SetStatusFromDays(sort, warnLimit, missLimit);
 
-            return SetGlobalDayStatus(stat1, sort);
+            return SetGlobalDayStatus(status, sort);
         }
 
         private void InitFromTask(Tasks task, TasksParams.TaskType source)
@@ -855,9 +827,9 @@ namespace TPlus.Wrapper.TaskSchedule
                 // Weights of 1,000,000 for missed and 1000 for warn, negated so that more problems
                 // sort first. For example, 1 missed and 2 warn give -1002000. Statuses hidden in
                 // the parent do not count.
-                int num1 = _parent.GetShow(TasksParams.TaskScheduleStatus.Missed) ? _globalMissedStatusCount * 1000000 : 0;
-                int num2 = !_parent.GetShow(TasksParams.TaskScheduleStatus.Warn) ? 0 : _globalWarnStatusCount * 1000;
-                return -(num1 + num2);
+                int missedWeight = _parent.GetShow(TasksParams.TaskScheduleStatus.Missed) ? _globalMissedStatusCount * 1000000 : 0;
+                int warnWeight = !_parent.GetShow(TasksParams.TaskScheduleStatus.Warn) ? 0 : _globalWarnStatusCount * 1000;
+                return -(missedWeight + warnWeight);
             }
         }
 
@@ -865,14 +837,14 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             get
             {
-                int val1 = int.MaxValue;
+                int maxSort = int.MaxValue;
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Missed))
-                    val1 = _globalMissedMaxSort;
+                    maxSort = _globalMissedMaxSort;
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Warn))
-                    val1 = Math.Min(val1, _globalWarnMaxSort);
+                    maxSort = Math.Min(maxSort, _globalWarnMaxSort);
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Ok))
-                    val1 = Math.Min(val1, _globalOkMaxSort);
-                return val1;
+                    maxSort = Math.Min(maxSort, _globalOkMaxSort);
+                return maxSort;
             }
         }
 
@@ -880,14 +852,14 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             get
             {
-                int num = 0;
+                int sum = 0;
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Missed))
-                    num = _globalMissedSumSort;
+                    sum = _globalMissedSumSort;
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Warn))
-                    num += _globalWarnSumSort;
+                    sum += _globalWarnSumSort;
                 if (_parent.GetShow(TasksParams.TaskScheduleStatus.Ok))
-                    num += _globalOkSumSort;
-                return num;
+                    sum += _globalOkSumSort;
+                return sum;
             }
         }
 
