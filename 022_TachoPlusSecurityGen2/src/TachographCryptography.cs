@@ -32,18 +32,18 @@ namespace TachoPlus.Security.Gen2
       out string errorDescription)
     {
       StringBuilder output = new StringBuilder();
-      ValidationStates validationStates1 = CheckCertificate(certificate, out string errorDescription1);
-      if (validationStates1 < ValidationStates.Valid)
-        output.AppendLine(errorDescription1);
-      ValidationStates validationStates2 = CheckCertificate(caCertificate, out errorDescription1);
-      if (validationStates2 < ValidationStates.Valid)
-        output.AppendLine(errorDescription1);
+      ValidationStates certificateState = CheckCertificate(certificate, out string checkError);
+      if (certificateState < ValidationStates.Valid)
+        output.AppendLine(checkError);
+      ValidationStates caState = CheckCertificate(caCertificate, out checkError);
+      if (caState < ValidationStates.Valid)
+        output.AppendLine(checkError);
       // A CA failure takes precedence over the subject's state. For example, an Expired subject
       // with an Ok CA yields Expired, but a Nok CA yields Nok whatever the subject state.
-      ValidationStates validationStates3 = validationStates2 >= ValidationStates.Valid ? validationStates1 : validationStates2;
+      ValidationStates result = caState >= ValidationStates.Valid ? certificateState : caState;
       if (!caCertificate.Body.CertificateHolderReference.Matches(certificate.Body.CertificateAuthorityReference))
       {
-        validationStates3 = ValidationStates.Invalid;
+        result = ValidationStates.Invalid;
         output.AppendLine("certificate authority reference does not equal CA certificate holder reference");
       }
       // For ERCA subjects the CA acts as signer in CheckErca. A link certificate must start at
@@ -51,23 +51,23 @@ namespace TachoPlus.Security.Gen2
       // codes.
       if (certificate.Body.CertificateHolderAuthorisation.EquipmentType == DradeVik.Tplus.EquipmentType.ERCA)
       {
-        ValidationStates validationStates4 = CheckErca(certificate, caCertificate, out errorDescription1);
-        if (validationStates4 < ValidationStates.Valid)
+        ValidationStates ercaState = CheckErca(certificate, caCertificate, out checkError);
+        if (ercaState < ValidationStates.Valid)
         {
-          output.AppendLine(errorDescription1);
-          validationStates3 = ValidationStates.Invalid;
+          output.AppendLine(checkError);
+          result = ValidationStates.Invalid;
         }
       }
       // The subject's validity must lie within the CA's: starting earlier or ending later gives
       // InvalidSequence.
       if (certificate.GetEffectiveDate() < caCertificate.GetEffectiveDate())
       {
-        validationStates3 = ValidationStates.InvalidSequence;
+        result = ValidationStates.InvalidSequence;
         output.AppendLine("certificate validity period preceeds the CA certificate validity period");
       }
       if (certificate.GetExpirationDate() > caCertificate.GetExpirationDate())
       {
-        validationStates3 = ValidationStates.InvalidSequence;
+        result = ValidationStates.InvalidSequence;
         output.AppendLine("certificate validity period exceeds the CA certificate validity period");
       }
       // IsWeaker is true when the CA curve order has fewer bits than the subject's, unless the CA
@@ -75,23 +75,23 @@ namespace TachoPlus.Security.Gen2
       // passes. Link certificates are exempt from this check.
       if (IsWeaker(caCertificate.GetBitLength(), certificate.GetBitLength()) && !certificate.IsLinkCertificate())
       {
-        validationStates3 = ValidationStates.InvalidSequence;
+        result = ValidationStates.InvalidSequence;
         output.AppendLine("certificate is signed with a weaker key");
       }
       if (!AuthorisationMatch(certificate, caCertificate))
       {
-        validationStates3 = ValidationStates.Invalid;
+        result = ValidationStates.Invalid;
         output.AppendLine("signer authorisation does not match the certificate authorisation");
       }
       // A key, signature or IO error during verification is not reported here; it is thrown as
       // CertificateValidationFailure.
       if (!IsSignatureValid(certificate, caCertificate))
       {
-        validationStates3 = ValidationStates.Invalid;
+        result = ValidationStates.Invalid;
         output.AppendLine("Certificate signature is invalid, or not signed by CertificateAuthority");
       }
       errorDescription = output.ToString();
-      return validationStates3;
+      return result;
     }
 
     /// <summary>
@@ -104,9 +104,9 @@ namespace TachoPlus.Security.Gen2
       out string errorDescription)
     {
       StringBuilder output = new StringBuilder();
-      ValidationStates validationStates = CheckCertificate(certificate, out string errorDescription1);
+      ValidationStates validationStates = CheckCertificate(certificate, out string checkError);
       if (validationStates < ValidationStates.Valid)
-        output.AppendLine(errorDescription1);
+        output.AppendLine(checkError);
       if (!IsSignatureValid(certificate, certificate))
       {
         validationStates = ValidationStates.Invalid;
@@ -121,11 +121,11 @@ namespace TachoPlus.Security.Gen2
       // tests the nation codes of its holder reference.
       if (certificate.IsAuthorisationType(DradeVik.Tplus.EquipmentType.ERCA))
       {
-        ValidationStates status = CheckErca(certificate, certificate, out string errorDescription2);
+        ValidationStates status = CheckErca(certificate, certificate, out string ercaError);
         if (status < ValidationStates.Valid)
         {
           validationStates = ValidationStates.Invalid;
-          output.AppendLine(string.Format("Erca check failed with status {0}, error: {1}", status, errorDescription2));
+          output.AppendLine(string.Format("Erca check failed with status {0}, error: {1}", status, ercaError));
         }
       }
       errorDescription = output.ToString();
@@ -144,10 +144,10 @@ namespace TachoPlus.Security.Gen2
       errorDescription = "";
       if (certificate.Body.CertificateProfileIdentifier.Value != 0)
         errorDescription = "certificate profile identifier should be zero";
-      ValidationStates validationStates = CheckValidityPeriod(certificate.Body, out string errorDescription1);
+      ValidationStates validationStates = CheckValidityPeriod(certificate.Body, out string validityError);
       // The two messages are always joined with a newline, so the text is never empty even when
       // both checks pass.
-      errorDescription = errorDescription + Environment.NewLine + errorDescription1;
+      errorDescription = errorDescription + Environment.NewLine + validityError;
       return validationStates;
     }
 
@@ -272,11 +272,11 @@ namespace TachoPlus.Security.Gen2
       TachographCertificate certificate,
       TachographCertificate caCertificate)
     {
-      DradeVik.Tplus.EquipmentType authorisationType1 = certificate.Body.CertificateHolderAuthorisation.EquipmentType;
-      DradeVik.Tplus.EquipmentType authorisationType2 = caCertificate.Body.CertificateHolderAuthorisation.EquipmentType;
+      DradeVik.Tplus.EquipmentType subjectAuthorisationType = certificate.Body.CertificateHolderAuthorisation.EquipmentType;
+      DradeVik.Tplus.EquipmentType caAuthorisationType = caCertificate.Body.CertificateHolderAuthorisation.EquipmentType;
       foreach (TachographCertificateType enumValue in DradeVik.Tplus.Utils.EnumUtils.GetValues<TachographCertificateType>())
       {
-        if (DradeVik.Tplus.Utils.EnumUtils.GetAttributeOfType<TachographCertificateTypeAttr>(enumValue).AuthorisationType == authorisationType1 && DradeVik.Tplus.Utils.EnumUtils.GetAttributeOfType<TachographCertificateTypeAttr>(DradeVik.Tplus.Utils.EnumUtils.GetAttributeOfType<TachographCertificateTypeAttr>(enumValue).SignerType).AuthorisationType == authorisationType2)
+        if (DradeVik.Tplus.Utils.EnumUtils.GetAttributeOfType<TachographCertificateTypeAttr>(enumValue).AuthorisationType == subjectAuthorisationType && DradeVik.Tplus.Utils.EnumUtils.GetAttributeOfType<TachographCertificateTypeAttr>(DradeVik.Tplus.Utils.EnumUtils.GetAttributeOfType<TachographCertificateTypeAttr>(enumValue).SignerType).AuthorisationType == caAuthorisationType)
           return true;
       }
       return false;
