@@ -91,11 +91,11 @@ namespace TachoPlus.Parser.Nodes.EF
 
         private void ParseRawData(IBsBuffer buffer)
         {
-            var p1 = Pos;
+            var startPos = Pos;
             CardIdentification = new CardIdentification(buffer);
             // The bytes left in the file after the card identification decide the holder layout.
             // Any other count leaves all three holder properties null.
-            switch ((ushort)Header.Size - (Pos - p1))
+            switch ((ushort)Header.Size - (Pos - startPos))
             {
                 // The 146-byte layout is parsed into CardHolderIdentification only, with no lock
                 // handling.
