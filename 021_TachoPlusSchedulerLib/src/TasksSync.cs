@@ -381,17 +381,17 @@ namespace TachoPlus.SchedulerLib
         void SyncVehicleNextCollection(Tasks task, List<ScheduleItem> currentScheduleItems,EntityFilter entityEntity)
         {
             TaskScheduleStatus tss;
-            DateTime? dateTime;
-            DateTime? dateTimeEstimated;
+            DateTime? collectionExpirationDate;
+            DateTime? limitDate;
             int? days;
             string daysMissedText;
 
             // Works out the status and date from the missed-days and warn-days thresholds; only
-            // tss and dateTime are used here.
+            // tss and collectionExpirationDate are used here.
             TasksRules.CalcNextCollection(task, Settings.TasksParamsObj.VehicleMissedDays, Settings.TasksParamsObj.VehicleWarnDays, out tss,
-                out dateTime, out dateTimeEstimated, out days, out daysMissedText);
+                out collectionExpirationDate, out limitDate, out days, out daysMissedText);
 
-            var scheduleItem = SyncBase(TaskCategoryType.VehicleNextCollection, tss, currentScheduleItems, dateTime);
+            var scheduleItem = SyncBase(TaskCategoryType.VehicleNextCollection, tss, currentScheduleItems, collectionExpirationDate);
 
             if (scheduleItem != null)
             {
