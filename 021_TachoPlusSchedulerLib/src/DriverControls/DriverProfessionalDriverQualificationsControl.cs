@@ -561,15 +561,15 @@ namespace TachoPlus.SchedulerLib.DriverControls
                 int nrCompletedModules;
                 int nrModulesToBeCompleted = DriverProfessionalQualificationsCalculation.GetNumberOfModulesToBeCompleted(_listQualifications, DriverProfessionalQualificationsHeader, DriverProfessionalQualifications, out nrCompletedModules);
 
-                string text = DriverProfessionalQualificationsHeader.NextQualificationDate?.ToShortDateString()?.ToString() ?? "";
-                item.Description = TextResources.GetText(7517, "Es fehlen noch {0} Module bis zum Termin {1}, ", new object[] { nrModulesToBeCompleted, text });
+                string nextQualificationDateText = DriverProfessionalQualificationsHeader.NextQualificationDate?.ToShortDateString()?.ToString() ?? "";
+                item.Description = TextResources.GetText(7517, "Es fehlen noch {0} Module bis zum Termin {1}, ", new object[] { nrModulesToBeCompleted, nextQualificationDateText });
                 item.OccurrenceType = ScheduleItemOccurrenceType.Once;
 
                 // Start and stop are both the date part only, giving a one-day task.
-                DateTime dateTime = ((DateTime)DriverProfessionalQualificationsHeader.NextQualificationRegistrationDate).Date;
+                DateTime registrationDate = ((DateTime)DriverProfessionalQualificationsHeader.NextQualificationRegistrationDate).Date;
 
-                item.StartDateTime = dateTime;
-                item.StopDateTime = dateTime;
+                item.StartDateTime = registrationDate;
+                item.StopDateTime = registrationDate;
                 item.IsComplete = false;
                 item.ModifiedUserId = MainProperties.UserId;
                 item.ModifiedDate = DateTime.Now;
