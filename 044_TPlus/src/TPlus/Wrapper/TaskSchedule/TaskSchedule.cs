@@ -320,13 +320,12 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             foreach (TaskScheduleLine line in Lines)
             {
-                var pp = line.Pos;
-                if (pp != null && !(pp.Value.Bottom < pos.Y))
+                var linePos = line.Pos;
+                if (linePos != null && !(linePos.Value.Bottom < pos.Y))
                 {
                     foreach (TaskScheduleItem taskScheduleItem in line)
                     {
-                        var z = taskScheduleItem.Pos;
-                        if (!(z.Value.Right < pos.X))
+                        if (!(taskScheduleItem.Pos.Value.Right < pos.X))
                             return taskScheduleItem;
                     }
                 }
