@@ -37,7 +37,7 @@ namespace TachoPlus.Personal
 		/// </summary>
 		public static DateTime FindNearest(DateTime anfang, EventsCollection events, bool showUtc, TimeZoneInfo timeZoneInfo)
 		{
-			DateTime dateTime = DateTime.MinValue.AddDays(1.0);
+			DateTime nearestTime = DateTime.MinValue.AddDays(1.0);
 			EventsCollectionFilter filter = events.Filter;
 			// The caller's filter is saved and restored at the end, because the collection and its
 			// filter belong to the caller.
@@ -45,43 +45,38 @@ namespace TachoPlus.Personal
 			anfang = anfang.ToUtctime(showUtc, timeZoneInfo);
 			events.MoveFirst(new DateTime?(anfang));
 			Event nearest = events.GetActual();
-			bool flag = nearest == null;
-			if (flag)
+			if (nearest == null)
 			{
 				// No event from anfang onward, so the result falls back to the event reached by
 				// stepping back from the end.
 				events.MoveLast(null);
 				nearest = events.GetPrevious();
-				bool flag2 = nearest != null;
-				if (flag2)
+				if (nearest != null)
 				{
-					dateTime = nearest.DateTime;
+					nearestTime = nearest.DateTime;
 				}
 			}
 			else
 			{
-				TimeSpan timeSpan = nearest.DateTime - anfang;
+				TimeSpan gapForward = nearest.DateTime - anfang;
 				nearest = events.GetPrevious();
-				bool flag3 = nearest == null;
-				if (flag3)
+				if (nearest == null)
 				{
 					// No earlier event exists, so the result is taken from the start of the
 					// collection.
 					events.MoveFirst(null);
 					nearest = events.GetNext();
-					bool flag4 = nearest != null;
-					if (flag4)
+					if (nearest != null)
 					{
-						dateTime = nearest.DateTime;
+						nearestTime = nearest.DateTime;
 					}
 				}
 				else
 				{
-					TimeSpan timeSpan2 = anfang - nearest.DateTime;
+					TimeSpan gapBackward = anfang - nearest.DateTime;
 					// Only a strictly smaller forward gap steps forward again; otherwise the
 					// cursor stays on the earlier event.
-					bool flag5 = timeSpan < timeSpan2;
-					if (flag5)
+					if (gapForward < gapBackward)
 					{
 						nearest = events.GetNext();
 					}
@@ -89,15 +84,14 @@ namespace TachoPlus.Personal
 					{
 						nearest = events.GetActual();
 					}
-					bool flag6 = nearest != null;
-					if (flag6)
+					if (nearest != null)
 					{
-						dateTime = nearest.DateTime;
+						nearestTime = nearest.DateTime;
 					}
 				}
 			}
 			events.Filter = filter;
-			return dateTime.ToDisplaytime(showUtc, timeZoneInfo);
+			return nearestTime.ToDisplaytime(showUtc, timeZoneInfo);
 		}
 
 		/// <summary>
@@ -110,25 +104,23 @@ namespace TachoPlus.Personal
 		{
 			EventsCollectionFilter filter = events.Filter;
 			events.Filter = HelpersAnalyse.EventsFilterDriverAll;
-			int num = 0;
+			int minutes = 0;
 			anfang = anfang.ToUtctime(showUtc, timeZoneInfo);
 			events.MoveFirst(new DateTime?(anfang.AddMinutes(-1.0)));
 			Event actual = events.GetActual();
-			bool flag = actual != null;
-			if (flag)
+			if (actual != null)
 			{
-				num = (int)(actual.DateTime - anfang).TotalMinutes;
+				minutes = (int)(actual.DateTime - anfang).TotalMinutes;
 			}
 			events.MoveFirst(new DateTime?(anfang));
 			actual = events.GetNext();
-			bool flag2 = actual != null;
-			if (flag2)
+			if (actual != null)
 			{
-				int val = (int)(anfang - actual.DateTime).TotalMinutes;
-				num = Math.Min(num, val);
+				int minutesFromNext = (int)(anfang - actual.DateTime).TotalMinutes;
+				minutes = Math.Min(minutes, minutesFromNext);
 			}
 			events.Filter = filter;
-			return num;
+			return minutes;
 		}
 
 		/// <summary>
@@ -140,9 +132,8 @@ namespace TachoPlus.Personal
 		/// </summary>
 		public static bool setActivity(EventSubtypes subType, DateTime CAnfang, DateTime CEnde, EventsCollection events, string remarks, ViewModes viewMode, bool showUtc, EventsCollection toRemove = null, TimeZoneInfo timeZoneInfo = null)
 		{
-			bool flag = CAnfang == DateTime.MinValue;
 			bool result;
-			if (flag)
+			if (CAnfang == DateTime.MinValue)
 			{
 				result = false;
 			}
@@ -150,19 +141,19 @@ namespace TachoPlus.Personal
 			{
 				DateTime anfang = CAnfang.ToUtctime(showUtc, timeZoneInfo);
 				DateTime toDate = CEnde.ToUtctime(showUtc, timeZoneInfo);
-				// eventsCollection gathers the changes to add, and list gathers the indexes to
+				// toAdd gathers the changes to add, and indexesToRemove gathers the indexes to
 				// remove. Both are applied only after the confirmation, so declining adds or
 				// removes no event.
-				EventsCollection eventsCollection = new EventsCollection(new int?(0));
-				List<int> list = new List<int>();
-				// flag2 becomes true once the start of the span is settled. flag3 records that
-				// driving events fall under the change and triggers the confirmation.
-				bool flag2 = false;
-				bool flag3 = false;
-				// eventSubtypes tracks the activity in force at the current position, which
+				EventsCollection toAdd = new EventsCollection(new int?(0));
+				List<int> indexesToRemove = new List<int>();
+				// startSettled becomes true once the start of the span is settled. drivingAffected
+				// records that driving events fall under the change and triggers the confirmation.
+				bool startSettled = false;
+				bool drivingAffected = false;
+				// activityInForce tracks the activity in force at the current position, which
 				// becomes the activity to resume at the span's end. previous holds the last
 				// activity subtype seen.
-				EventSubtypes eventSubtypes = EventSubtypes.DriverPause;
+				EventSubtypes activityInForce = EventSubtypes.DriverPause;
 				EventSubtypes previous = EventSubtypes.DriverPause;
 				// This placeholder is typed as a manual change, so the drive check after the loop
 				// stays false when no activity lies at or before anfang.
@@ -180,116 +171,98 @@ namespace TachoPlus.Personal
 				events._toDate = toDate;
 				for (Event @event = events.GetActual(); @event != null; @event = events.GetNext())
 				{
-					bool isActivity = @event.IsActivity;
-					if (isActivity)
+					if (@event.IsActivity)
 					{
-						bool flag4 = @event.DateTime <= anfang;
-						if (flag4)
+						if (@event.DateTime <= anfang)
 						{
 							// Events before the start only establish the activity in force at
 							// anfang. Co-driver activity in the co-driver views and no-card
 							// activity both leave DriverPause (no own activity) in force.
-							bool flag5 = @event.DateTime < anfang;
-							if (flag5)
+							if (@event.DateTime < anfang)
 							{
-								eventSubtypes = EventSubtypes.DriverPause;
-								bool flag6 = !@event.IsActivity;
-								if (!flag6)
+								activityInForce = EventSubtypes.DriverPause;
+								if (@event.IsActivity)
 								{
-									bool flag7 = !@event.IsCoDriverActivity || (viewMode != ViewModes.CoDriverGraphic && viewMode != ViewModes.CoDriverList);
-									if (flag7)
+									if (!@event.IsCoDriverActivity || (viewMode != ViewModes.CoDriverGraphic && viewMode != ViewModes.CoDriverList))
 									{
-										eventSubtypes = @event.EventSubType;
+										activityInForce = @event.EventSubType;
 										standardDrive = @event;
 									}
-									bool flag8 = EventBase.IsNoCardActivitySubType(eventSubtypes);
-									if (flag8)
+									if (EventBase.IsNoCardActivitySubType(activityInForce))
 									{
-										eventSubtypes = EventSubtypes.DriverPause;
+										activityInForce = EventSubtypes.DriverPause;
 										standardDrive = @event;
 									}
 									previous = @event.EventSubType;
 								}
 								continue;
 							}
-							bool flag9 = @event.DateTime == anfang && @event.IsActivity;
-							if (flag9)
+							if (@event.DateTime == anfang && @event.IsActivity)
 							{
-								bool flag10 = !@event.IsCoDriverActivity || (viewMode != ViewModes.CoDriverGraphic && viewMode != ViewModes.CoDriverList);
-								if (flag10)
+								if (!@event.IsCoDriverActivity || (viewMode != ViewModes.CoDriverGraphic && viewMode != ViewModes.CoDriverList))
 								{
-									eventSubtypes = @event.EventSubType;
+									activityInForce = @event.EventSubType;
 									standardDrive = @event;
 									int index = events.Index;
 								}
 							}
 						}
-						bool flag11 = @event.EventType != EventTypes.EventActivityChange && @event.IsDrive && @event.DateTime < toDate;
-						if (flag11)
+						if (@event.EventType != EventTypes.EventActivityChange && @event.IsDrive && @event.DateTime < toDate)
 						{
-							flag3 = true;
+							drivingAffected = true;
 						}
 						// At the first event from anfang on, a change to subType is inserted at
 						// anfang when neither the activity in force nor the last one seen is
 						// subType. If the last one seen is already subType, the start is settled
 						// without inserting anything.
-						bool flag12 = !flag2 && eventSubtypes != subType && previous != subType;
-						if (flag12)
+						if (!startSettled && activityInForce != subType && previous != subType)
 						{
-							bool flag13 = @event.DateTime < anfang && !HelpersAnalyse.IsEditableEventType(@event.EventType);
-							if (!flag13)
+							if (!(@event.DateTime < anfang && !HelpersAnalyse.IsEditableEventType(@event.EventType)))
 							{
-								Event event2 = Event.CreateDeep(-1L, -1L, -1L);
-								event2.DateTime = anfang;
-								event2.EventType = EventTypes.EventActivityChange;
-								event2.EventSubType = subType;
-								event2.Comment = remarks;
-								eventsCollection.Add(event2);
-								flag2 = true;
+								Event startChange = Event.CreateDeep(-1L, -1L, -1L);
+								startChange.DateTime = anfang;
+								startChange.EventType = EventTypes.EventActivityChange;
+								startChange.EventSubType = subType;
+								startChange.Comment = remarks;
+								toAdd.Add(startChange);
+								startSettled = true;
 							}
 						}
 						else
 						{
-							bool flag14 = previous == subType;
-							if (flag14)
+							if (previous == subType)
 							{
-								flag2 = true;
+								startSettled = true;
 							}
 						}
-						bool flag15 = toDate > anfang;
-						if (flag15)
+						if (toDate > anfang)
 						{
 							// For a span of positive length, the activity to resume at toDate
 							// follows each event, and availability is resumed as DriverPause.
-							eventSubtypes = (@event.IsActivity ? @event.EventSubType : EventSubtypes.DRIVING_1);
+							activityInForce = (@event.IsActivity ? @event.EventSubType : EventSubtypes.DRIVING_1);
 						}
-						bool flag16 = eventSubtypes == EventSubtypes.AVAILABILITY_1;
-						if (flag16)
+						if (activityInForce == EventSubtypes.AVAILABILITY_1)
 						{
-							eventSubtypes = EventSubtypes.DriverPause;
+							activityInForce = EventSubtypes.DriverPause;
 						}
 						// Manual changes up to toDate are dropped when they switch to a different
 						// non-pause activity or repeat the previous one. The continue keeps
 						// previous on the last activity that stays.
-						bool flag17 = HelpersAnalyse.IsEditableEventType(@event.EventType) && @event.DateTime <= toDate;
-						if (flag17)
+						if (HelpersAnalyse.IsEditableEventType(@event.EventType) && @event.DateTime <= toDate)
 						{
-							bool flag18 = (!@event.IsPause && @event.EventSubType != subType) || previous == @event.EventSubType;
-							if (flag18)
+							if ((!@event.IsPause && @event.EventSubType != subType) || previous == @event.EventSubType)
 							{
-								list.Add(events.Index);
+								indexesToRemove.Add(events.Index);
 								continue;
 							}
 						}
-						bool isActivity2 = @event.IsActivity;
-						if (isActivity2)
+						if (@event.IsActivity)
 						{
 							previous = @event.EventSubType;
 						}
-						bool flag19 = @event.EventSubType == subType;
-						if (flag19)
+						if (@event.EventSubType == subType)
 						{
-							flag2 = true;
+							startSettled = true;
 						}
 						else
 						{
@@ -298,68 +271,60 @@ namespace TachoPlus.Personal
 							// falls in the same minute. For example, with a change added at
 							// 10:00:20 and a recorded one at 10:00:50, both truncate to 10:00 and
 							// nothing is added.
-							bool flag20 = @event.DateTime < toDate;
-							if (flag20)
+							if (@event.DateTime < toDate)
 							{
-								DateTime t = DateTime.MinValue;
-								bool flag21 = eventsCollection.Count != 0;
-								if (flag21)
+								DateTime lastAddedMinute = DateTime.MinValue;
+								if (toAdd.Count != 0)
 								{
-									t = eventsCollection[eventsCollection.Count - 1].DateTime;
-									t = t.AddSeconds((double)(-(double)t.Second));
+									lastAddedMinute = toAdd[toAdd.Count - 1].DateTime;
+									lastAddedMinute = lastAddedMinute.AddSeconds((double)(-(double)lastAddedMinute.Second));
 								}
-								bool flag22 = previous != subType && !HelpersAnalyse.IsEditableEventType(@event.EventType);
-								if (flag22)
+								if (previous != subType && !HelpersAnalyse.IsEditableEventType(@event.EventType))
 								{
-									bool flag23 = eventsCollection.Count != 0 && t == @event.DateTime.AddSeconds((double)(-(double)@event.DateTime.Second));
-									if (!flag23)
+									if (!(toAdd.Count != 0 && lastAddedMinute == @event.DateTime.AddSeconds((double)(-(double)@event.DateTime.Second))))
 									{
-										Event event3 = Event.CreateDeep(-1L, -1L, -1L);
-										event3.DateTime = @event.DateTime;
-										event3.EventType = EventTypes.EventActivityChange;
-										event3.EventSubType = subType;
-										event3.Comment = remarks;
-										eventsCollection.Add(event3);
+										Event overrideChange = Event.CreateDeep(-1L, -1L, -1L);
+										overrideChange.DateTime = @event.DateTime;
+										overrideChange.EventType = EventTypes.EventActivityChange;
+										overrideChange.EventSubType = subType;
+										overrideChange.Comment = remarks;
+										toAdd.Add(overrideChange);
 									}
 								}
 								else
 								{
-									bool flag24 = HelpersAnalyse.IsEditableEventType(@event.EventType);
-									if (flag24)
+									if (HelpersAnalyse.IsEditableEventType(@event.EventType))
 									{
-										list.Add(events.Index);
+										indexesToRemove.Add(events.Index);
 									}
 								}
-								flag2 = true;
+								startSettled = true;
 							}
 						}
 					}
 				}
 				// If the start is still unsettled and the activity in force at anfang was a
 				// recorded drive, driving is affected and confirmation is needed.
-				bool flag25 = !flag2 && standardDrive.EventType != EventTypes.EventActivityChange && standardDrive.IsDrive;
-				if (flag25)
+				if (!startSettled && standardDrive.EventType != EventTypes.EventActivityChange && standardDrive.IsDrive)
 				{
-					flag3 = true;
+					drivingAffected = true;
 				}
 				// Covers spans where the start was never settled, and zero-length spans, which
 				// always get a change at anfang.
-				bool flag26 = (!flag2 && eventSubtypes != subType) || anfang == toDate;
-				if (flag26)
+				if ((!startSettled && activityInForce != subType) || anfang == toDate)
 				{
-					Event event4 = Event.CreateDeep(-1L, -1L, -1L);
-					event4.DateTime = anfang;
-					event4.EventType = EventTypes.EventActivityChange;
-					event4.EventSubType = subType;
-					event4.Comment = remarks;
-					eventsCollection.Add(event4);
+					Event startChange = Event.CreateDeep(-1L, -1L, -1L);
+					startChange.DateTime = anfang;
+					startChange.EventType = EventTypes.EventActivityChange;
+					startChange.EventSubType = subType;
+					startChange.Comment = remarks;
+					toAdd.Add(startChange);
 				}
 				events.Index = 0;
-				HelpersAnalyse.AddLastEventIfNecessary(subType, events, remarks, anfang, toDate, eventsCollection, eventSubtypes, list);
+				HelpersAnalyse.AddLastEventIfNecessary(subType, events, remarks, anfang, toDate, toAdd, activityInForce, indexesToRemove);
 				// Asks only when driving events are affected and the target is not MANUAL_PAUSE_1.
 				// Answering No returns false before anything is removed or added.
-				bool flag27 = flag3 && subType != EventSubtypes.MANUAL_PAUSE_1 && MessageBoxEx.Show(TextResources.GetText(2194, "Fahrtereignisse ändern ?", new object[0]), TextResources.GetText(312, "Achtung !", new object[0]), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No;
-				if (flag27)
+				if (drivingAffected && subType != EventSubtypes.MANUAL_PAUSE_1 && MessageBoxEx.Show(TextResources.GetText(2194, "Fahrtereignisse ändern ?", new object[0]), TextResources.GetText(312, "Achtung !", new object[0]), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 				{
 					result = false;
 				}
@@ -368,17 +333,16 @@ namespace TachoPlus.Personal
 					// Indexes are collected in ascending order and removed from the highest down,
 					// so earlier ones stay valid. Removing 7 before 3 leaves index 3 on the same
 					// event, whereas removing 3 first would shift the event at 7 to 6.
-					for (int i = list.Count - 1; i >= 0; i--)
+					for (int i = indexesToRemove.Count - 1; i >= 0; i--)
 					{
-						int index2 = list[i];
-						bool flag28 = toRemove != null;
-						if (flag28)
+						int removeIndex = indexesToRemove[i];
+						if (toRemove != null)
 						{
-							toRemove.Add(events[index2]);
+							toRemove.Add(events[removeIndex]);
 						}
-						events.RemoveAt(index2);
+						events.RemoveAt(removeIndex);
 					}
-					foreach (Event current in eventsCollection)
+					foreach (Event current in toAdd)
 					{
 						events.Add(current);
 					}
@@ -402,27 +366,23 @@ namespace TachoPlus.Personal
 		/// </summary>
 		private static void AddLastEventIfNecessary(EventSubtypes subType, EventsCollection events, string remarks, DateTime fromDate, DateTime toDate, EventsCollection toAdd, EventSubtypes previous, List<int> removed)
 		{
-			bool flag = toDate > fromDate;
-			if (flag)
+			if (toDate > fromDate)
 			{
-				bool flag2 = previous != subType || EventBase.IsPauseSubType(previous);
-				if (flag2)
+				if (previous != subType || EventBase.IsPauseSubType(previous))
 				{
-					bool flag3 = !HelpersAnalyse.ExistsEventWithSameStartAsTheToDate(events, toDate, removed);
-					if (flag3)
+					if (!HelpersAnalyse.ExistsEventWithSameStartAsTheToDate(events, toDate, removed))
 					{
-						EventSubtypes eventSubtypes = previous;
-						bool flag4 = !EventBase.IsTimaStampSubType(subType) && EventBase.IsTimaSubType(previous);
-						if (flag4)
+						EventSubtypes resumed = previous;
+						if (!EventBase.IsTimaStampSubType(subType) && EventBase.IsTimaSubType(previous))
 						{
-							eventSubtypes = EventSubtypes.DRIVING_1;
+							resumed = EventSubtypes.DRIVING_1;
 						}
-						Event event2 = Event.CreateDeep(-1L, -1L, -1L);
-						event2.DateTime = toDate;
-						event2.EventType = EventTypes.EventActivityChange;
-						event2.EventSubType = eventSubtypes;
-						event2.Comment = remarks;
-						toAdd.Add(event2);
+						Event endChange = Event.CreateDeep(-1L, -1L, -1L);
+						endChange.DateTime = toDate;
+						endChange.EventType = EventTypes.EventActivityChange;
+						endChange.EventSubType = resumed;
+						endChange.Comment = remarks;
+						toAdd.Add(endChange);
 					}
 				}
 			}
@@ -440,16 +400,13 @@ namespace TachoPlus.Personal
 			bool result = false;
 			for (Event next = events.GetActual(); next != null; next = events.GetNext())
 			{
-				bool flag = next.DateTime.TruncateToMinute() > toDate;
-				if (flag)
+				if (next.DateTime.TruncateToMinute() > toDate)
 				{
 					break;
 				}
-				bool flag2 = (next.IsActivity || next.IsManualActivity) && !removed.Contains(events.Index);
-				if (flag2)
+				if ((next.IsActivity || next.IsManualActivity) && !removed.Contains(events.Index))
 				{
-					bool flag3 = next.DateTime == toDate;
-					if (flag3)
+					if (next.DateTime == toDate)
 					{
 						result = true;
 						break;
