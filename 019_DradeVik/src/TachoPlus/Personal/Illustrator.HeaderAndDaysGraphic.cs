@@ -194,11 +194,9 @@ namespace TachoPlus.Personal
     /// </summary>
     private void DrawHeaderNameAndCardId(PGraphics graphics, ViewModes report, bool validation, Brush textbrush, DateTime startDate, DateTime endDate, DateTime cardValidUntil){
       if (MainProperties.GSetting.PaneDriverOverview.GetShowNameAndCardId((int) report, true)){
-        float num = (float) (140.0 * _scaleFactor);
-        DateTime dateTime1 = startDate;
-        DateTime dateTime2 = endDate;
+        float valueColumnX = (float) (140.0 * _scaleFactor);
         string text = string.Empty;
-        string text2;
+        string label;
         // Vehicle unit data takes priority over card data. A label made only of blanks passes this
         // outer test but fails the inner one, so the name with the ID in brackets is shown
         // instead.
@@ -210,17 +208,17 @@ namespace TachoPlus.Personal
             text = string.Format("{0} ({1})", VUName, VUIdentNb);
           }
         } else if (!string.IsNullOrWhiteSpace(CardIdentNb)){
-          text2 = TextResources.GetText(65, "Fahrerkarte:");
+          label = TextResources.GetText(65, "Fahrerkarte:");
           // Card IDs beginning with TIME or TACHODISC replace the driver-card label with a badge
           // or disc label.
           if (CardIdentNb.StartsWith("TIME")){
-            text2 = TextResources.GetText(6612, "Badge:");
+            label = TextResources.GetText(6612, "Badge:");
           }
           if (CardIdentNb.StartsWith("TACHODISC")){
-            text2 = TextResources.GetText(6613, "Tachoscheibe:");
+            label = TextResources.GetText(6613, "Tachoscheibe:");
           }
 
-          graphics.DrawString(text2, TFont, textbrush, pos.X, pos.Y + 2f);
+          graphics.DrawString(label, TFont, textbrush, pos.X, pos.Y + 2f);
           text = "";
           // The name is left out for TIME IDs, so those rows show the ID alone.
           if (!string.IsNullOrWhiteSpace(CardName) && !CardIdentNb.StartsWith("TIME")){
@@ -248,9 +246,9 @@ namespace TachoPlus.Personal
         if (cardValidUntil.Date != DateTime.MinValue &&
             cardValidUntil.Date <= DateTime.Now.AddDays(35.0).Date &&
             !string.IsNullOrEmpty(CardIdentNb)){
-          graphics.DrawString(text, TFont, Brushes.Red, pos.X + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, Brushes.Red, pos.X + valueColumnX, pos.Y + 2f);
         } else{
-          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2f);
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + valueColumnX, pos.Y + 2f);
         }
 
         pos.Y += (int) TFont.GetHeight() + 2;
@@ -259,9 +257,9 @@ namespace TachoPlus.Personal
         if (startDate != DateTime.MinValue){
           text = TextResources.GetText(4566, "Aktivitäten") + ":";
           graphics.DrawString(text, TFont, textbrush, pos.X, pos.Y + 2f);
-          text = string.Format(TextResources.GetText(2555, "von {0}"), dateTime1.ToShortDateString()) + " ";
-          text += string.Format(TextResources.GetText(5397, "bis zum {0}"), dateTime2.ToShortDateString());
-          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2f);
+          text = string.Format(TextResources.GetText(2555, "von {0}"), startDate.ToShortDateString()) + " ";
+          text += string.Format(TextResources.GetText(5397, "bis zum {0}"), endDate.ToShortDateString());
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + valueColumnX, pos.Y + 2f);
         }
 
         pos.Y = pos.Y + (int)TFont.GetHeight() + 2;
@@ -270,9 +268,9 @@ namespace TachoPlus.Personal
         // 1 = 3.
         if (Rules != null && _isLicenceExpertOrPoliceControl){
           graphics.DrawString(TextResources.GetText(3864, "Aktive Tage:"), TFont, textbrush, pos.X, pos.Y + 2f);
-          text = string.Format("{0} ", DurationCalculation.CountDays(Rules.DriveActivities, dateTime1, dateTime2));
-          text += TextResources.GetText(3865, "von insgesamt {0} Tagen.", (int)(dateTime2 - dateTime1).TotalDays + 1);
-          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2f);
+          text = string.Format("{0} ", DurationCalculation.CountDays(Rules.DriveActivities, startDate, endDate));
+          text += TextResources.GetText(3865, "von insgesamt {0} Tagen.", (int)(endDate - startDate).TotalDays + 1);
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + valueColumnX, pos.Y + 2f);
           pos.Y = pos.Y + (int)TFont.GetHeight() + 2;
         }
 
@@ -288,10 +286,10 @@ namespace TachoPlus.Personal
 
           if ((Rules.LawSettings.Law == Laws.Schweiz_Kontrolle_ARV1_Neu) ||
               (Rules.LawSettings.Law == Laws.I2_ARV1_Lockerung)){
-            text = text = TextResources.GetText(8117, "Selbständigerwerbender Führer gemäß Art. 2 ARV 2");
+            text = TextResources.GetText(8117, "Selbständigerwerbender Führer gemäß Art. 2 ARV 2");
           }
 
-          graphics.DrawString(text, TFont, _brushForeGround, pos.X + num, pos.Y + 2);
+          graphics.DrawString(text, TFont, _brushForeGround, pos.X + valueColumnX, pos.Y + 2);
           pos.Y = pos.Y + ((int) TFont.GetHeight() + 2);
         }
 
@@ -301,13 +299,13 @@ namespace TachoPlus.Personal
           // The text comes from Rules and ValidationState. When Rules exists and
           // Rules.SiganturFailure is below 16, the text is drawn in red on a yellow box as wide as
           // the measured text; otherwise it is drawn in the normal colour.
-          text2 = ConversionRules.fromValidationToText(Rules, ValidationState);
+          label = ConversionRules.fromValidationToText(Rules, ValidationState);
           if (Rules != null && (int)Rules.SiganturFailure < 16){
-            var textSize = graphics.MeasureString(text2, TFont);
-            graphics.FillRectangle(Brushes.Yellow, pos.X + num - 1f, pos.Y + 2f, (float)Math.Ceiling(textSize.Width), TFont.GetHeight() + 2f);
-            graphics.DrawString(text2, TFont, Brushes.Red, pos.X + num, pos.Y + 2f);
+            var textSize = graphics.MeasureString(label, TFont);
+            graphics.FillRectangle(Brushes.Yellow, pos.X + valueColumnX - 1f, pos.Y + 2f, (float)Math.Ceiling(textSize.Width), TFont.GetHeight() + 2f);
+            graphics.DrawString(label, TFont, Brushes.Red, pos.X + valueColumnX, pos.Y + 2f);
           } else{
-            graphics.DrawString(text2, TFont, _brushForeGround, pos.X + num, pos.Y + 2);
+            graphics.DrawString(label, TFont, _brushForeGround, pos.X + valueColumnX, pos.Y + 2);
           }
 
           // This row advances by the bare font height, without the 2 px spacing the other rows
@@ -345,44 +343,44 @@ namespace TachoPlus.Personal
     /// </summary>
     internal void DaysGraphic(PGraphics graph, DateTime day, DateTime cursorBegin, DateTime cursorEnd, ViewModes report, bool printing, EventsCollection events, bool smallHeader = false) {
       InitColors(printing);
-      int y1 = pos.Y;
+      int rowTop = pos.Y;
       int yPosition = 0;
       // Breaks are filled only when the option is set and the view either comes before SecondCard
       // in the ViewModes order or is the practice graphics view.
       _fillBreaksWithColor = _showBreaksFilled && (report < ViewModes.SecondCard || report == ViewModes.ZipDrivePracticeGraphics);
       yPosition = (int) (20f * _scaleFactor);
-      graph.DrawLine(Pens.LightGray, pos.Location.X, y1, pos.Right, y1);
-      y1 += 1;
-      int y3 = y1;
-      // The small header draws only the date; the full header returns its bottom in y3. One font
-      // height is added in either case.
+      graph.DrawLine(Pens.LightGray, pos.Location.X, rowTop, pos.Right, rowTop);
+      rowTop += 1;
+      int headerBottom = rowTop;
+      // The small header draws only the date; the full header returns its bottom in
+      // headerBottom. One font height is added in either case.
       if (smallHeader) {
-        DrawDateInfo(graph, day, y1);
-        pos.Y = y3 + (int) nFont.GetHeight();
+        DrawDateInfo(graph, day, rowTop);
+        pos.Y = headerBottom + (int) nFont.GetHeight();
       } else {
-        DrawDayGraphicHeader(graph, day, y1, yPosition, out y3);
-        pos.Y = y3 +(int) nFont.GetHeight();
+        DrawDayGraphicHeader(graph, day, rowTop, yPosition, out headerBottom);
+        pos.Y = headerBottom +(int) nFont.GetHeight();
       }
       pos.Y += (int) nFont.GetHeight() / 4;
-      int y2 = pos.Y;
+      int infoY = pos.Y;
       if (MainProperties.GSetting.PaneDriverOverview.GetShowVUSpeed((int) report, true)) {
         Speed(graph, day, events, cursorBegin, cursorEnd);
-        y2 = pos.Y + (int) ((double) nFont.GetHeight() / 4.0);
+        infoY = pos.Y + (int) ((double) nFont.GetHeight() / 4.0);
       }
       // Returns this day's daylight-saving change in minutes; any non-zero value later paints a
       // marker column.
-      DrawGraphicHeaderUtcAndDaylightInfo(graph, day, ref y2, out int daylightDeltaInMinuten);
+      DrawGraphicHeaderUtcAndDaylightInfo(graph, day, ref infoY, out int daylightDeltaInMinuten);
       // Drive-hours info is drawn only for the vehicle unit view in expert or police mode, and
       // only when the cursor range covers this day, is non-empty, and a first speed time exists
       // (_firstSpeed below MaxValue).
       if (report == ViewModes.VU && _isLicenceExpertOrPoliceControl && cursorBegin.Date <= day && cursorEnd.Date >= day && cursorEnd > cursorBegin && this._firstSpeed < DateTime.MaxValue) {
-        DrawGraphicHeaderDriveHoursInfo(graph, y2, cursorBegin, cursorEnd);
-        y2 = y2 + (int) nFont.GetHeight();
+        DrawGraphicHeaderDriveHoursInfo(graph, infoY, cursorBegin, cursorEnd);
+        infoY = infoY + (int) nFont.GetHeight();
       }
-      pos.Y = y2;
+      pos.Y = infoY;
       // Keeps pos.Y from ending above the row's top separator.
-      if (y1 > pos.Y){
-        pos.Y = y1;
+      if (rowTop > pos.Y){
+        pos.Y = rowTop;
       }
 
       pos.Y += (int)nFont.GetHeight() / 3;
@@ -409,11 +407,11 @@ namespace TachoPlus.Personal
       // Each day keeps a single scale spot, and its Y follows the latest layout so CursorSpot maps
       // the cursor onto this row.
       PanelSpot spot = DaysGraphicCreateScaleSpot(day, yPosition);
-      // num6 is the bar baseline: the bar top plus DayHeight plus a scaled 2 px gap. Below it, a
+      // baseline lies at the bar top plus DayHeight plus a scaled 2 px gap. Below it, a
       // scaled 24 px grey band holds the period markers and the scaler.
-      int num6 = yPosition + DayHeight + (int) (2.0 * _scaleFactor);
-      int num7 = (int) (24f * _scaleFactor);
-      graph.FillRectangle(Brushes.LightGray, pos.Location.X, num6, pos.Size.Width, num7);
+      int baseline = yPosition + DayHeight + (int) (2.0 * _scaleFactor);
+      int bandHeight = (int) (24f * _scaleFactor);
+      graph.FillRectangle(Brushes.LightGray, pos.Location.X, baseline, pos.Size.Width, bandHeight);
 
 
       if (daylightDeltaInMinuten != 0) {
@@ -434,7 +432,7 @@ namespace TachoPlus.Personal
       // Period markers are drawn for views up to SecondCard in enum order and for the three zip
       // drive views. xBegin and xEnd receive the last period's pixel bounds.
       if (report <= ViewModes.SecondCard || report == ViewModes.ZipDriveGraphics || report == ViewModes.ZipDrivePracticeGraphics || report == ViewModes.ZipDriveUtilization) {
-        DaysGraphicDaysPeriodMarker(graph, day, ref lastDayPeriEnd, num6, ref xBegin, ref xEnd);
+        DaysGraphicDaysPeriodMarker(graph, day, ref lastDayPeriEnd, baseline, ref xBegin, ref xEnd);
       }
 
       Rectangle empty = Rectangle.Empty;
@@ -447,15 +445,15 @@ namespace TachoPlus.Personal
         graph.FillRectangle(Brushes.Magenta, empty);
       }
 
-      DrawScaler(graph, num6);
+      DrawScaler(graph, baseline);
 
       // Events go in a scaled 46 px band that ends on the baseline. The out-of-scope and
       // team-drive overlays go in an equal band just below it.
       pos.Y = yPosition - (int)(10f * _scaleFactor);
       int rectHeight = (int)(46f * _scaleFactor);
-      int num16 = num6 - rectHeight;
-      Rectangle rect1 = new Rectangle(pos.X, num16, pos.Width, rectHeight);
-      Rectangle rect2 = new Rectangle(pos.X, num16 + rectHeight, pos.Width, rectHeight);
+      int eventsTop = baseline - rectHeight;
+      Rectangle rect1 = new Rectangle(pos.X, eventsTop, pos.Width, rectHeight);
+      Rectangle rect2 = new Rectangle(pos.X, eventsTop + rectHeight, pos.Width, rectHeight);
       DisplayEvents(graph, events, rect1, day, report, printing, false);
       DisplayOutOfScope(graph, rect2, day, report, false);
       DisplayTimeOverlaps(graph, this.pos, day);
@@ -465,17 +463,18 @@ namespace TachoPlus.Personal
       // Uses the same enum-order rule as the period markers: only views up to SecondCard show the
       // rest arrow.
       if (report <= ViewModes.SecondCard && _showRestTimeArrowInfo) {
-        DrawRestTimeBeforeStartOfPeriod(graph, day, num6);
+        DrawRestTimeBeforeStartOfPeriod(graph, day, baseline);
       }
       
-      graph.DrawLine(Pens.Black, this.pos.Location.X, num6, this.pos.Right, num6);
+      graph.DrawLine(Pens.Black, this.pos.Location.X, baseline, this.pos.Right, baseline);
       // An explicit True forces the infringement graph, and Default falls back to the per-view
       // layout setting, which defaults to false. Any other state hides it.
       if (showInfringementGraphs == TreeState.True || (showInfringementGraphs == TreeState.Default && TachoPlus.Properties.MainProperties.GSetting.PaneLayoutView.GetShowInfringementGraphs((int) report, false))) {
         InfringementsGraph(graph, this.pos, day, _iSpots);
       }
-      // The scheduler draws its bars against the bottom of the grey band, num6 plus num7.
-      DaysGraphicRulesScheduler(graph, day, lastDayPeriEnd, ref xBegin, ref xEnd, num6 + num7 , 1);
+      // The scheduler draws its bars against the bottom of the grey band, baseline plus
+      // bandHeight.
+      DaysGraphicRulesScheduler(graph, day, lastDayPeriEnd, ref xBegin, ref xEnd, baseline + bandHeight , 1);
       // Moves past the bar by DayHeight, one font height and an unscaled 11 px gap.
       yPosition += DayHeight;
       yPosition += (int) nFont.GetHeight() + 1 + 10;
@@ -619,8 +618,8 @@ namespace TachoPlus.Personal
         List<TraficActivity> periStraDays = Rules.DaysFourAndAHalfPeriods(day);
         // Bars are 3 px (scaled) high and end on yPosition. Each tick runs from the bar bottom to
         // one bar height above the bar top.
-        int num6 = (int) (3f * _scaleFactor);
-        int num7 = yPosition - num6;
+        int barHeight = (int) (3f * _scaleFactor);
+        int barTop = yPosition - barHeight;
         foreach (TraficActivity traficActivity in periStraDays) {
 
           int PeriodStart = pos.Location.X + (int)((traficActivity.Start - day).TotalMinutes / 1440.0 * pos.Size.Width); 
@@ -640,10 +639,10 @@ namespace TachoPlus.Personal
           }
 
           // The added pixel keeps a zero-length period visible as a 1 px bar.
-          graph.FillRectangle(brush, PeriodStart, num7, PeriodEnd - PeriodStart + 1, num6);
+          graph.FillRectangle(brush, PeriodStart, barTop, PeriodEnd - PeriodStart + 1, barHeight);
           using (Pen tickPen = new Pen(pen, 2f)) {
-            graph.DrawLine(tickPen, PeriodStart, num7 + num6, PeriodStart, num7 - num6);
-            graph.DrawLine(tickPen, PeriodEnd, num7 + num6, PeriodEnd, num7 - num6);
+            graph.DrawLine(tickPen, PeriodStart, barTop + barHeight, PeriodStart, barTop - barHeight);
+            graph.DrawLine(tickPen, PeriodEnd, barTop + barHeight, PeriodEnd, barTop - barHeight);
           }
         }
       }
@@ -677,9 +676,9 @@ namespace TachoPlus.Personal
         graph.FillRectangle(driversBrush, this.pos.X, Y, this.pos.Width, rectHeight);
       DrawScaler(graph, Y);
       graph.DrawLine(Pens.Gray, pos.Location.X, Y + rectHeight, pos.Right, Y + rectHeight);
-      int num4 = (int) (36f * _scaleFactor);
-      int yPosition = Y - num4;
-      Rectangle rect = new Rectangle(pos.X, yPosition, pos.Width, num4);
+      int eventsHeight = (int) (36f * _scaleFactor);
+      int yPosition = Y - eventsHeight;
+      Rectangle rect = new Rectangle(pos.X, yPosition, pos.Width, eventsHeight);
       DisplayEvents(graph, evlist, rect, day, report, printing, false);
 
 
