@@ -46,7 +46,7 @@ namespace TachoPlus.Personal
                 graph.DrawLine(Pens.LightGray, positionPortrait, aPos - 1, positionPortrait, aPos + (14 * scaleFactor));
                 graph.DrawLine(Pens.LightGray, positionPortrait, aPos + (14 * scaleFactor), pos.Right, aPos + (14 * scaleFactor));
                 var text = WeekRestTimeCalculation.WeekRestTimeText(r, Rules.LawSettings, Rules.WeeklyRests, Rules._driver_is_selfdriver, TimeZoneInfo);
-                var text2 = "";
+                var compensationText = "";
                 DateTime? recreation = null;
                 DateTime? compensationEnd = null;
                 // Compensation is computed here only for the four international reduced types.
@@ -104,7 +104,7 @@ namespace TachoPlus.Personal
                             case RestTime.RestType.InternationalReducedTaken:
                                 break;
                             default:
-                                text2 += ", " + string.Format(TextResources.GetText(5113, "kompensiert vom {0} bis {1}"), recreation.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"), compensationEnd.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"));
+                                compensationText += ", " + string.Format(TextResources.GetText(5113, "kompensiert vom {0} bis {1}"), recreation.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"), compensationEnd.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"));
                                 break;
                         }
                     }
@@ -140,11 +140,11 @@ namespace TachoPlus.Personal
                     {
                         case RestTime.RestType.ReducedBreak:
                         case RestTime.RestType.ReducedBreakTaken:
-                            text2 += ", " + string.Format(TextResources.GetText(5113, "kompensiert vom {0} bis {1}"), recreation.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"), compensationEnd.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"));
+                            compensationText += ", " + string.Format(TextResources.GetText(5113, "kompensiert vom {0} bis {1}"), recreation.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"), compensationEnd.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"));
                             break;
                         case RestTime.RestType.SundayReducedBreak:
                         case RestTime.RestType.SundayReducedBreakTaken:
-                            text2 += ", " + string.Format(TextResources.GetText(5114, "nicht vollständig kompensiert vom {0} bis {1}"), recreation.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"), compensationEnd.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"));
+                            compensationText += ", " + string.Format(TextResources.GetText(5114, "nicht vollständig kompensiert vom {0} bis {1}"), recreation.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"), compensationEnd.Value.ToDisplaytime(false, TimeZoneInfo).ToString("dd.MM. HH:mm"));
                             break;
                     }
                 }
@@ -153,7 +153,7 @@ namespace TachoPlus.Personal
                 // whatever was computed above.
                 if ((r.itype == RestTime.RestType.InternationalReduced || r.itype == RestTime.RestType.InternationalReducedTaken))
                 {
-                    text2 += ", " + TextResources.GetText(5137, "nicht kompensiert");
+                    compensationText += ", " + TextResources.GetText(5137, "nicht kompensiert");
                 }
                 // A start of SqlDateTime.MinValue (041's rest calculation) marks a rest with no known
                 // start, so only "until end" is printed, without a duration or compensation text.
@@ -167,7 +167,7 @@ namespace TachoPlus.Personal
                 {
                     graph.DrawString(text +
                                      string.Format(": {0:ddd HH:mm} {1} {2:ddd HH:mm}", r.Start.ToDisplaytime(false, TimeZoneInfo), TextResources.GetText(4747, "bis"), r.End.ToDisplaytime(false, TimeZoneInfo)) +
-                                     "  " + r.TotalDuration.FormatTimeSpan() + " " + TextResources.GetText(1640, "Std.") + text2, nFont, _brushForeGround, positionPortrait + 2, aPos);
+                                     "  " + r.TotalDuration.FormatTimeSpan() + " " + TextResources.GetText(1640, "Std.") + compensationText, nFont, _brushForeGround, positionPortrait + 2, aPos);
                 }
                 aPos += (int)(14 * scaleFactor);
             }
