@@ -203,8 +203,8 @@ public partial class Illustrator : IDisposable
         Zf.DrawString(calibration.CalibrationRecord.KConstantOfRecordingEquipment.ToString(), nFont, Brushes.Black, posX, pos.Y += nFont.Height);
         // The stored circumference is divided by 8; for example, a raw value of 25600 prints as
         // "3200.00 mm".
-        double num = calibration.CalibrationRecord.LTyreCircumference / 8.0;
-        Zf.DrawString(num.ToString("0.00") + " mm", nFont, Brushes.Black, posX, pos.Y += nFont.Height);
+        double tyreCircumference = calibration.CalibrationRecord.LTyreCircumference / 8.0;
+        Zf.DrawString(tyreCircumference.ToString("0.00") + " mm", nFont, Brushes.Black, posX, pos.Y += nFont.Height);
         Zf.DrawString(calibration.CalibrationRecord.TyreSize, nFont, Brushes.Black, posX, pos.Y += nFont.Height);
         Zf.DrawString(calibration.CalibrationRecord.NextCalibrationDate.ToShortDateString(), nFont, Brushes.Black, posX, pos.Y += nFont.Height);
     }
@@ -216,11 +216,11 @@ public partial class Illustrator : IDisposable
     /// </summary>
     internal void ReferencesList(PGraphics Zf, Rectangle rectangleZf, DateTime startDate, DateTime endDate, ToggleSpot toggleSpot, bool printing)
     {
-        List<RefInfo> list = new List<RefInfo>();
-        // num is the indent of each entry line and num2 is the deeper indent of the ignored-data
-        // and tech-info lines beneath an entry.
-        float num = 120f * _scaleFactor;
-        float num2 = 150f * _scaleFactor;
+        List<RefInfo> references = new List<RefInfo>();
+        // entryIndent is the indent of each entry line and detailIndent is the deeper indent of the
+        // ignored-data and tech-info lines beneath an entry.
+        float entryIndent = 120f * _scaleFactor;
+        float detailIndent = 150f * _scaleFactor;
         foreach (RefInfo value in Rules.RefInfos.Values)
         {
             // A reference is kept unless it ends before startDate or starts after the day
@@ -239,7 +239,7 @@ public partial class Illustrator : IDisposable
                     case ReferenceTypes.DriverActivity2:
                     case ReferenceTypes.VuActivity:
                         {
-                            list.Add(value);
+                            references.Add(value);
                             break;
                         }
                     case ReferenceTypes.VuDownload:
@@ -250,41 +250,41 @@ public partial class Illustrator : IDisposable
             }
         }
         string text;
-        if (list.Count == 1)
+        if (references.Count == 1)
         {
-            text = TextResources.GetText(6016, "{0} Referenz: ", list.Count);
+            text = TextResources.GetText(6016, "{0} Referenz: ", references.Count);
         }
         else
         {
-            text = TextResources.GetText(6017, "{0} Referenzen: ", list.Count);
+            text = TextResources.GetText(6017, "{0} Referenzen: ", references.Count);
         }
         // The header does not advance Y, so the first entry is drawn on the same row, shifted
-        // right by num.
+        // right by entryIndent.
         Zf.DrawString(text, nFont, _brushForeGround, pos.X, pos.Y);
         // " -" works as a marker: it is overwritten as soon as any entry is processed, so it
         // survives only for an empty list and is then printed after the loop.
         text = " -";
         // The toggle is placed only on screen, never when printing, and only for more than four
         // entries.
-        if (toggleSpot != null && !printing && list.Count > 4)
+        if (toggleSpot != null && !printing && references.Count > 4)
         {
             toggleSpot.DisplayAt((Graphics)Zf, new Point(pos.X + 2, pos.Y + (int)nFont.GetHeight() + 4));
         }
-        for (int i = 0; i < list.Count; i++)
+        for (int i = 0; i < references.Count; i++)
         {
             // When collapsed, entries 0 and 1 are drawn, then a summary line replaces the middle
             // ones, and i jumps so that the loop's increment lands on the last entry. For example,
             // with 7 entries it draws indices 0 and 1, then "4 more", then index 6.
-            if (toggleSpot != null && !toggleSpot.IsOn && i == 2 && list.Count > 4)
+            if (toggleSpot != null && !toggleSpot.IsOn && i == 2 && references.Count > 4)
             {
-                text = TextResources.GetText(5623, ".. {0} weitere Referenzdaten ..", list.Count - 3) + " \n";
-                Zf.DrawString(text, nFont, _brushForeGround, pos.X + num, pos.Y);
-                i = list.Count - 2;
+                text = TextResources.GetText(5623, ".. {0} weitere Referenzdaten ..", references.Count - 3) + " \n";
+                Zf.DrawString(text, nFont, _brushForeGround, pos.X + entryIndent, pos.Y);
+                i = references.Count - 2;
                 pos.Y += (int)nFont.GetHeight();
                 continue;
             }
             text = "";
-            RefInfo refInfo = list[i];
+            RefInfo refInfo = references[i];
             switch (refInfo.Reference.Type)
             {
                 case ReferenceTypes.DCC:
@@ -303,37 +303,37 @@ public partial class Illustrator : IDisposable
             // The format arguments are, in order: the source with its country code, the
             // display-time download moment, the start date and the end date of the data.
             text = text + " " + TextResources.GetText(4830, "{0}, Daten von {2} bis {3}, Download vom {1: dd.MM.yyyy HH:mm}", refInfo.Reference.SourceStr_CountryCodeBehind.Trim(), TimeUtils.ToDisplaytime(refInfo.Reference.CollectionDateTime, IsDisplayUtc, TimeZoneInfo), refInfo.From.ToShortDateString(), refInfo.To.ToShortDateString());
-            Zf.DrawString(text, nFont, _brushForeGround, pos.X + num, pos.Y);
+            Zf.DrawString(text, nFont, _brushForeGround, pos.X + entryIndent, pos.Y);
             pos.Y += (int)nFont.GetHeight();
             // Ignored data is listed in _brushDrive at the deeper indent. Reasons other than a
             // parsing issue or a failed signature check get an empty reason text.
             if (refInfo.Reference.HasIgnoredData)
             {
                 text = TextResources.GetText(8068, "Fehlende Fahrzeugdaten:");
-                Zf.DrawString(text, nFont, _brushDrive, pos.X + num2, pos.Y);
+                Zf.DrawString(text, nFont, _brushDrive, pos.X + detailIndent, pos.Y);
                 pos.Y += (int)nFont.GetHeight();
                 foreach (ReferenceIgnoredData ignoredData in refInfo.Reference.IgnoredDataList)
                 {
-                    string empty = "";
+                    string reason = "";
                     if (ignoredData.ErrorType == IgnoredDataReason.DataCorrupt)
                     {
-                        empty = TextResources.GetText(8069, "Datenfehler");
+                        reason = TextResources.GetText(8069, "Datenfehler");
                     }
                     else if (ignoredData.ErrorType == IgnoredDataReason.InvalidSignature)
                     {
-                        empty = TextResources.GetText(5425, "Signaturfehler");
+                        reason = TextResources.GetText(5425, "Signaturfehler");
                     }
                     // A day-based entry shows the day as a short date; otherwise the node id is
                     // shown in hexadecimal.
                     if (ignoredData.Day.HasValue)
                     {
-                        text = $"{TextResources.GetText(7341, "Tag")}: {ignoredData.Day.Value:d} - {empty}";
+                        text = $"{TextResources.GetText(7341, "Tag")}: {ignoredData.Day.Value:d} - {reason}";
                     }
                     else
                     {
-                        text = $"NodeId: {ignoredData.NodeId:X} - {empty}";
+                        text = $"NodeId: {ignoredData.NodeId:X} - {reason}";
                     }
-                    Zf.DrawString(text, nFont, _brushDrive, pos.X + num2, pos.Y);
+                    Zf.DrawString(text, nFont, _brushDrive, pos.X + detailIndent, pos.Y);
                     pos.Y += (int)nFont.GetHeight();
                 }
             }
@@ -350,13 +350,13 @@ public partial class Illustrator : IDisposable
                 text = TechinfoString(refInfo.Reference, extended: true);
                 if (text.Length > 0)
                 {
-                    DrawTextInMoreLinesIfTooBig(Zf, rectangleZf, ref pos, nFont, _brushForeGround, (int)num2, text);
+                    DrawTextInMoreLinesIfTooBig(Zf, rectangleZf, ref pos, nFont, _brushForeGround, (int)detailIndent, text);
                 }
             }
         }
         if (text == " -")
         {
-            Zf.DrawString(text, nFont, _brushForeGround, pos.X + num, pos.Y);
+            Zf.DrawString(text, nFont, _brushForeGround, pos.X + entryIndent, pos.Y);
             pos.Y += (int)nFont.GetHeight();
         }
     }
