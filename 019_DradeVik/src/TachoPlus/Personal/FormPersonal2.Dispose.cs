@@ -48,8 +48,7 @@ namespace TachoPlus.Personal
 			// The container is disposed only on explicit disposal and only if it was created. When
 			// disposing is false, managed objects are left to their own finalization, as the
 			// standard .NET dispose pattern expects.
-			bool flag = disposing && this.components != null;
-			if (flag)
+			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
 			}
