@@ -82,12 +82,12 @@ namespace DradeVik.Tplus.controls.Settings
 		public void SaveSettings()
 		{
 			MainProperties.GSetting.PaneDocumentManagement.IsEnabled = this.checkBox_documentsSupportEnabled.Checked;
-			int value2;
+			int maxFileSize;
 			// For example, "250" stores 250, while "12.5" or an empty box fails to parse and
 			// leaves the previous MaxFileSize in place.
-			if (int.TryParse(this.textBox_documentsMaxFileSize.Text, out value2))
+			if (int.TryParse(this.textBox_documentsMaxFileSize.Text, out maxFileSize))
 			{
-				MainProperties.GSetting.PaneDocumentManagement.MaxFileSize = value2;
+				MainProperties.GSetting.PaneDocumentManagement.MaxFileSize = maxFileSize;
 			}
 			if (this.comboBox_documentsMaxFileSizeType.SelectedItem != null)
 			{
