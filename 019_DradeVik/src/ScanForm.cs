@@ -517,7 +517,7 @@ public class ScanForm : Form
 		// updated the status.
 		if (base.InvokeRequired)
 		{
-			object obj = base.Invoke(new SCardProgressEventHandler(SCard_Progress), sender, e);
+			base.Invoke(new SCardProgressEventHandler(SCard_Progress), sender, e);
 			return;
 		}
 		// Saving is blocked while data is still arriving, because the raw parser buffer would be
@@ -532,7 +532,7 @@ public class ScanForm : Form
 	{
 		if (base.InvokeRequired)
 		{
-			object obj = base.Invoke(new SmartcardEventHandler(Scard_CardEvent), sender, e);
+			base.Invoke(new SmartcardEventHandler(Scard_CardEvent), sender, e);
 			return;
 		}
 		// Removal after a finished read closes the dialog or keeps it open according to
@@ -616,14 +616,14 @@ public class ScanForm : Form
 	{
 		if (base.InvokeRequired)
 		{
-			object obj = base.Invoke(new MethodInvoker(UpdateStatus));
+			base.Invoke(new MethodInvoker(UpdateStatus));
 			return;
 		}
 		// Only animates while the bar is below 100 and the row isn't red. So SetComplete (bar at
 		// 100) and SetAborted or removal (red) freeze the shown text.
 		if (progressBar1.Value >= 0 && progressBar1.Value < 100 && statusRow.BackColor != Color.Red)
 		{
-			int num = 0;
+			int percent = 0;
 			progressCount++;
 			statusRow.Text = cardDriverStatustext;
 			if (cardReaderStatustext != "")
@@ -635,23 +635,23 @@ public class ScanForm : Form
 			// 99. Only SetComplete and OnDataScanned reach 100.
 			if (progressCount <= 20)
 			{
-				num = progressCount * 2;
+				percent = progressCount * 2;
 			}
 			else
 			{
-				num = progressCount + 40;
+				percent = progressCount + 40;
 			}
-			if (num > 99)
+			if (percent > 99)
 			{
-				num = 99;
+				percent = 99;
 			}
 			// The percentage is appended only after a progress event has put text into
 			// progressStatustext.
 			if (progressStatustext != "")
 			{
-				statusRow.Text = statusRow.Text + "  ( " + num.ToString() + " % )";
+				statusRow.Text = statusRow.Text + "  ( " + percent.ToString() + " % )";
 			}
-			progressBar1.Value = num;
+			progressBar1.Value = percent;
 		}
 	}
 
@@ -659,7 +659,7 @@ public class ScanForm : Form
 	{
 		if (base.InvokeRequired)
 		{
-			object obj = base.Invoke(new MethodInvoker(delegate
+			base.Invoke(new MethodInvoker(delegate
 			{
 				SetComplete();
 			}));
@@ -676,7 +676,7 @@ public class ScanForm : Form
 	{
 		if (base.InvokeRequired)
 		{
-			object obj = base.Invoke(new MethodInvoker(delegate
+			base.Invoke(new MethodInvoker(delegate
 			{
 				SetAborted();
 			}));
@@ -721,12 +721,12 @@ public class ScanForm : Form
 	/// </summary>
 	private static byte[] ByteArrReverse(byte[] b)
 	{
-		byte[] array = new byte[b.Length];
-		for (int num = b.Length - 1; num >= 0; num--)
+		byte[] reversed = new byte[b.Length];
+		for (int i = b.Length - 1; i >= 0; i--)
 		{
-			array[b.Length - num - 1] = b[num];
+			reversed[b.Length - i - 1] = b[i];
 		}
-		return array;
+		return reversed;
 	}
 
 	private void UpdateCardReadProgress(int step, string text)
@@ -773,7 +773,7 @@ public class ScanForm : Form
 		{
 			try
 			{
-				object obj = base.Invoke(new SmartcardNewCardEventHandler(Scard_NewCard), sender, e);
+				base.Invoke(new SmartcardNewCardEventHandler(Scard_NewCard), sender, e);
 			}
 			catch
 			{
@@ -786,9 +786,9 @@ public class ScanForm : Form
 		// The setting holds keywords separated by semicolons. A reader counts as contactless only
 		// when its terminal name contains every keyword. Example: with "A;B" a name containing A
 		// but not B gives 1 of 2 matches, so the card is read as a contact card.
-		string[] array = MainProperties.GSetting.PaneCardReader.CardReaderRFIDCondition.Split(';');
-		int num = array.Count((string keyword) => e.CurrentCardTerminalName != null && e.CurrentCardTerminalName.Contains(keyword));
-		_isContactless = array.Count() == num;
+		string[] keywords = MainProperties.GSetting.PaneCardReader.CardReaderRFIDCondition.Split(';');
+		int matches = keywords.Count((string keyword) => e.CurrentCardTerminalName != null && e.CurrentCardTerminalName.Contains(keyword));
+		_isContactless = keywords.Count() == matches;
 		if (_isContactless)
 		{
 			// Stops the periodic status refresh, which would otherwise repaint progress text over
@@ -982,7 +982,7 @@ public class ScanForm : Form
 	{
 		if (base.InvokeRequired)
 		{
-			object obj = base.Invoke(new MethodInvoker(delegate
+			base.Invoke(new MethodInvoker(delegate
 			{
 				OnDataScanned(scanData);
 			}));
@@ -1040,15 +1040,15 @@ public class ScanForm : Form
 			{
 				_ccFlag = false;
 			}
-			GetCardValidationStateInfo(scanData, out var statusText, out var textBox, out var background);
+			GetCardValidationStateInfo(scanData, out var statusText, out var rowColor, out var background);
 			statusRow.Text = statusText;
-			statusRow.BackColor = textBox;
+			statusRow.BackColor = rowColor;
 			if (background.HasValue)
 			{
 				BackColor = background.Value;
 			}
 			UpdateCardReadProgressStatus(Environment.NewLine + statusText, append: true, done: true);
-			bool flag = true;
+			bool noNodesMissing = true;
 			// Depends on the order of the MissNodeResult values: any state at or above the
 			// recommended-nodes flag counts as missing. This overrides the validation colour,
 			// lists the missing blocks and turns off SaveOnOK and the save branch below.
@@ -1057,14 +1057,14 @@ public class ScanForm : Form
 				statusRow.BackColor = Color.Red;
 				statusRow.Text = TextResources.GetText(6488, "Fehlen folgende empfohlene Datenblöcke:") + "\n" + ScanData.TranslateMissedNodes(scanData.MissNodeList);
 				SaveOnOK = false;
-				flag = false;
+				noNodesMissing = false;
 			}
 			else if (scanData.ReferenceData.Type != ReferenceTypes.CompanyCard && scanData.Events.Count == 0)
 			{
 				statusRow.Text = statusRow.Text + "\n" + TextResources.GetText(1942, "Diese Karte hat keine auswertbaren Daten, es könnte eine noch nie benutzte Karte sein.");
 				statusRow.BackColor = (BackColor = Color.LightGreen);
 			}
-			if (flag)
+			if (noNodesMissing)
 			{
 				// With AutoSaveDDDFiles set, bt_ok_Click is called straight away with null
 				// arguments, so the data is handed over without the user pressing OK.
@@ -1106,7 +1106,7 @@ public class ScanForm : Form
 	/// for the good states, so invalid cards colour only the status row. Example: a good company
 	/// card gives "Karte gelesen", then the company-card line, with both colours LightGreen.
 	/// </summary>
-	private void GetCardValidationStateInfo(ScanData scanData, out string statusText, out Color textBox, out Color? background)
+	private void GetCardValidationStateInfo(ScanData scanData, out string statusText, out Color rowColor, out Color? background)
 	{
 		StringBuilder stringBuilder = new StringBuilder();
 		stringBuilder.AppendLine(TextResources.GetText(2988, "Karte gelesen"));
@@ -1117,16 +1117,16 @@ public class ScanForm : Form
 		case ValidationStates.OpeningFailed:
 		case ValidationStates.NOT_LOGGED_IN:
 			stringBuilder.AppendLine(TextResources.GetText(1504, "Ungültige Karte!"));
-			textBox = Color.Red;
+			rowColor = Color.Red;
 			break;
 		case ValidationStates.DataVerifyFailed:
 			stringBuilder.AppendLine(TextResources.GetText(9081, "Teile der Daten haben die Datenprüfung nicht bestanden"));
-			textBox = Color.Red;
+			rowColor = Color.Red;
 			break;
 		case ValidationStates.Valid:
 		case ValidationStates.ValidWithSkippedData:
-			textBox = Color.LightGreen;
-			background = textBox;
+			rowColor = Color.LightGreen;
+			background = rowColor;
 			if (scanData.ReferenceData.Type == ReferenceTypes.CompanyCard)
 			{
 				stringBuilder.AppendLine(TextResources.GetText(1721, "Unternehmenskarte gelesen, zum Speichern bereit..."));
@@ -1139,7 +1139,7 @@ public class ScanForm : Form
 		// Any state not listed, including ones added later, is reported as unverifiable in red.
 		default:
 			stringBuilder.AppendLine(TextResources.GetText(1505, "Die Gültigkeit der Karte konnte nicht geprüft werden!"));
-			textBox = Color.Red;
+			rowColor = Color.Red;
 			break;
 		}
 		statusText = stringBuilder.ToString();
@@ -1185,25 +1185,25 @@ public class ScanForm : Form
 		// The file name comes from the last scan result, or from the parser when no result came
 		// in. The written bytes are always the parser's raw buffer.
 		ScanData scanData = ((_scanData != null) ? _scanData : _parser.GetScanData());
-		string text;
+		string suggestedName;
 		if (CompilationFlags.IsDataStandard)
 		{
 			// Spaces, slashes, colons and dots are replaced so the name is a single file name.
 			// Example: buffer name "X Y" with range "a.b" becomes "C_X_Y_a_b.DDD".
-			text = scanData.BufferName + "_" + scanData.GetDateRange();
-			text = text.Trim();
-			text = text.Replace(" ", "_");
-			text = text.Replace("\\", "_");
-			text = text.Replace("/", "_");
-			text = text.Replace(":", "_");
-			text = text.Replace(".", "_");
-			text = "C_" + text + ".DDD";
+			suggestedName = scanData.BufferName + "_" + scanData.GetDateRange();
+			suggestedName = suggestedName.Trim();
+			suggestedName = suggestedName.Replace(" ", "_");
+			suggestedName = suggestedName.Replace("\\", "_");
+			suggestedName = suggestedName.Replace("/", "_");
+			suggestedName = suggestedName.Replace(":", "_");
+			suggestedName = suggestedName.Replace(".", "_");
+			suggestedName = "C_" + suggestedName + ".DDD";
 		}
 		else
 		{
-			text = scanData.GetExportName(ScanData.CountrySpec.Sweden);
+			suggestedName = scanData.GetExportName(ScanData.CountrySpec.Sweden);
 		}
-		saveFileDialog.FileName = text;
+		saveFileDialog.FileName = suggestedName;
 		saveFileDialog.InitialDirectory = MainProperties.GSetting.PaneBackup.GetCardArchivePath(MainApp.CardArchiveDir.FullName, STypes.Default);
 		if (saveFileDialog.ShowDialog(this) == DialogResult.OK)
 		{
