@@ -348,8 +348,8 @@ namespace TachoPlus.Personal
                     {
                         #region overlaps
 
-                        const EventSubtypes overlapBeginType = (EventSubtypes)9152;
-                        const EventSubtypes overlapEndType = (EventSubtypes)9153;
+                        const EventSubtypes overlapBeginType = EventSubtypes.TachoTimeOverlapBegin;
+                        const EventSubtypes overlapEndType = EventSubtypes.TachoTimeOverlapEnd;
                         if ((int)eve.EventSubType == (int)overlapEndType)
                         {
                             _isOverlapping = false;
@@ -442,7 +442,7 @@ namespace TachoPlus.Personal
                 lastNecessary = false;
                 DrawImageWithScaleFactor(graphics, Resources.ImageLists.ManualTachoEvent, ende - 6, loc.Y + 18 * _scaleFactor);
             }
-            else if (eve.IsTima && eve.EventSubType != (EventSubtypes)32273 && ShowTimeBookings)
+            else if (eve.IsTima && eve.EventSubType != EventSubtypes.TimaWorkContinued && ShowTimeBookings)
             {
                 // With GNSS places, a spot is recorded using a blank bitmap of the icon's size,
                 // which draws nothing visible. The real icon is drawn by the common code below at
@@ -455,7 +455,7 @@ namespace TachoPlus.Personal
                         GnssLocations.Add(GetPanelSpotAndDrawImage(blank, ende - 6, loc.Y, eve, graphics));
                     }
                 }
-                else if (LastBarGraphEvent != null && LastBarGraphEvent.DateTime == eve.DateTime && LastBarGraphEvent.IsTima || eve.EventSubType == (EventSubtypes)32514)
+                else if (LastBarGraphEvent != null && LastBarGraphEvent.DateTime == eve.DateTime && LastBarGraphEvent.IsTima || eve.EventSubType == EventSubtypes.TimaDeletedStamp)
                 {
                     picture = Resources.ImageLists.TimaDeletedStamp;
                 }
@@ -477,16 +477,16 @@ namespace TachoPlus.Personal
             {
                 switch (eve.EventSubType)
                 {
-                    case (EventSubtypes)12544:
-                    case (EventSubtypes)12801:
-                    case (EventSubtypes)12802:
-                    case (EventSubtypes)12805:
-                    case (EventSubtypes)12806:
-                    case (EventSubtypes)13312:
-                    case (EventSubtypes)13313:
-                    case (EventSubtypes)13328:
-                    case (EventSubtypes)13329:
-                    case (EventSubtypes)13824:
+                    case EventSubtypes.SvaSpeedProfile:
+                    case EventSubtypes.SvaHiResSpeedAccGt3mps2:
+                    case EventSubtypes.SvaHiResSpeed0Speed:
+                    case EventSubtypes.SvaHiResSpeedAccGt3mps2Pre:
+                    case EventSubtypes.SvaHiResSpeed0SpeedPre:
+                    case EventSubtypes.SvaInputPin1Low:
+                    case EventSubtypes.SvaInputPin1High:
+                    case EventSubtypes.SvaInputPin2Low:
+                    case EventSubtypes.SvaInputPin2High:
+                    case EventSubtypes.SvaUnknown0x16:
                         // Without an expert or police-control licence, or with speed display off,
                         // these subtypes are consumed with nothing drawn.
                         if (!_isLicenceExpertOrPoliceControl || !ShowSpeed)
@@ -570,7 +570,7 @@ namespace TachoPlus.Personal
                         break;
                     // Departure checks are drawn here with a hover spot. Clearing picture skips
                     // the common code and leaves the event unconsumed.
-                    case (EventSubtypes)32752:
+                    case EventSubtypes.EhDepartureControl:
                         if (ShowDepartureChecks)
                         {
                             picture = Resources.ImageLists.FuhrParkDepartureControl;
