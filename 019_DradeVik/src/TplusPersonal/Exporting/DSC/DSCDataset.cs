@@ -314,10 +314,9 @@ namespace TplusPersonal.Exporting.DSC
         //Returns true if starting with 2005   
         public static Boolean isValidForDsc(Event eve) {
 
-            // Rejects null events, events before the start of 2005 and events whose EventType has
-            // the underlying value 5; any other event must have a subtype in the static EventTypes
-            // array.
-            if (eve == null || eve.DateTime < new DateTime(2005, 1, 1) || eve.EventType == (Enums.EventTypes)5)
+            // Rejects null events, events before the start of 2005 and automatic corrections; any
+            // other event must have a subtype in the static EventTypes array.
+            if (eve == null || eve.DateTime < new DateTime(2005, 1, 1) || eve.EventType == Enums.EventTypes.AutomaticCorrection)
                 return false;
 
             return EventTypes.Contains(eve.EventSubType);
