@@ -279,7 +279,7 @@ public partial class Illu_Infractions
 		{
 			firstDay = infri.DrivingPeriStart.Date;
 		}
-		else if (infri.Number == (InfringementNumber)15 || infri.Number == (InfringementNumber)2 || infri.Number == (InfringementNumber)3 || infri.Number == (InfringementNumber)45 || infri.Number == (InfringementNumber)46)
+		else if (infri.Number == InfringementNumber.I15_TEAM_Day_rest_insufficient || infri.Number == InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests || infri.Number == InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests || infri.Number == InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests || infri.Number == InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law)
 		{
 			firstDay = infri.PeriStart.Date;
 		}
