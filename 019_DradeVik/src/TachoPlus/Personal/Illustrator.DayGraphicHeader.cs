@@ -75,38 +75,38 @@ public partial class Illustrator : IDisposable
         string vehicleName = "";
         float sW;
         bool firstVehicle = true;
-        foreach (Event ev7 in (evList))
+        foreach (Event eve in (evList))
         {
             // Only a change of EventSourceName starts a new label, so consecutive events from the
             // same vehicle produce a single label.
-            if (ev7.EventSourceName != prevVehicleName)
+            if (eve.EventSourceName != prevVehicleName)
             {
-                vehicleName = ev7.EventSourceName;
+                vehicleName = eve.EventSourceName;
                 // Dummy source identities are skipped without updating prevVehicleName, so the
                 // next real event is compared against the last real vehicle.
-                if (!ev7.EventsourceIdentity.IsThisDummy())
+                if (!eve.EventsourceIdentity.IsThisDummy())
                 {
 
-                    int x4 = pos.Location.X + (int)(((TimeUtils.ToDisplaytime(ev7.DateTime, false, TimeZoneInfo)) - day).TotalMinutes / 1440 * pos.Size.Width);
+                    int labelX = pos.Location.X + (int)(((TimeUtils.ToDisplaytime(eve.DateTime, false, TimeZoneInfo)) - day).TotalMinutes / 1440 * pos.Size.Width);
                     // The first placed label that lies within the day also draws a box for
                     // prevVehicleName at the same x; at that point the name is still the initial
                     // empty string.
-                    if (x4 >= 0 & firstVehicle)
+                    if (labelX >= 0 & firstVehicle)
                     {
                         firstVehicle = false;
                         sW = graph.MeasureString(prevVehicleName, nFont).Width;
-                        graph.FillRectangle(Brushes.LightGray, x4, pos.Y, sW + 25, nFont.Height + 6);
-                        graph.DrawString(prevVehicleName, nFont, _brushForeGround, x4 + 22, pos.Y + 2);
-                        graph.DrawImage(Resources.ImageLists.Vehicle, x4 + 2, pos.Y, Resources.ImageLists.Vehicle.Width, Resources.ImageLists.Vehicle.Height);
+                        graph.FillRectangle(Brushes.LightGray, labelX, pos.Y, sW + 25, nFont.Height + 6);
+                        graph.DrawString(prevVehicleName, nFont, _brushForeGround, labelX + 22, pos.Y + 2);
+                        graph.DrawImage(Resources.ImageLists.Vehicle, labelX + 2, pos.Y, Resources.ImageLists.Vehicle.Width, Resources.ImageLists.Vehicle.Height);
                     }
                     // Events that fall before the start of the day give an x left of the chart and are
                     // pinned to the left edge of the chart.
-                    if (x4 < pos.Location.X) x4 = pos.Location.X;
+                    if (labelX < pos.Location.X) labelX = pos.Location.X;
 
                     sW = graph.MeasureString(vehicleName, nFont).Width;
-                    graph.FillRectangle(Brushes.LightGray, x4, pos.Y, sW + 25, nFont.Height + 6);
-                    graph.DrawString(vehicleName, nFont, _brushForeGround, x4 + 22, pos.Y + 2);
-                    graph.DrawImage(Resources.ImageLists.Vehicle, x4 + 2, pos.Y, Resources.ImageLists.Vehicle.Width, Resources.ImageLists.Vehicle.Height);
+                    graph.FillRectangle(Brushes.LightGray, labelX, pos.Y, sW + 25, nFont.Height + 6);
+                    graph.DrawString(vehicleName, nFont, _brushForeGround, labelX + 22, pos.Y + 2);
+                    graph.DrawImage(Resources.ImageLists.Vehicle, labelX + 2, pos.Y, Resources.ImageLists.Vehicle.Width, Resources.ImageLists.Vehicle.Height);
                     prevVehicleName = vehicleName;
                 }
             }
@@ -177,17 +177,17 @@ public partial class Illustrator : IDisposable
         for (int i = 0; i <= graphWidth; i++)
         {
             var eingefuegt = (int)((i % devide == 0 ? 6 : 2) * _scaleFactor);
-            // Despite its name, x1 is the top y of each tick. It is the baseline when the time
-            // scale is hidden, otherwise 23 scaled units above it.
-            float x1 = _hideTimeScale ? yPos : yPos - (23 * _scaleFactor);
-            float y1 = yPos + (5 * _scaleFactor);
-            graph.DrawLine(Pens.Black, (int)(pos.Location.X + (i * withPerHourLine)), x1, (int)(pos.Location.X + (i * withPerHourLine)), y1 + eingefuegt);
+            // tickTop is the top y of each tick. It is the baseline when the time scale is hidden,
+            // otherwise 23 scaled units above it.
+            float tickTop = _hideTimeScale ? yPos : yPos - (23 * _scaleFactor);
+            float tickBottom = yPos + (5 * _scaleFactor);
+            graph.DrawLine(Pens.Black, (int)(pos.Location.X + (i * withPerHourLine)), tickTop, (int)(pos.Location.X + (i * withPerHourLine)), tickBottom + eingefuegt);
             // With 1440 ticks (one per minute), minute numbers appear every ten minutes but never
             // on the hour. For example, i = 130 gives 130 % 10 = 0 and 130 % 60 = 10, so "10" is
             // drawn.
             if (graphWidth == 1440)
                 if (i % 10 == 0 & i % 60 != 0)
-                    graph.DrawString("" + i % 60, tFont, _brushForeGround, (int)(pos.Location.X + (i * withPerHourLine)) - (7 * _scaleFactor), y1);
+                    graph.DrawString("" + i % 60, tFont, _brushForeGround, (int)(pos.Location.X + (i * withPerHourLine)) - (7 * _scaleFactor), tickBottom);
         }
         graph.DrawLine(Pens.Black, pos.Location.X, yPos, pos.Right, yPos);
         tFont.Dispose();
@@ -415,26 +415,26 @@ public partial class Illustrator : IDisposable
                 // as formatted.
                 if (utcHours > 0)
                     utcString = " UTC +{0} (";
-                string header02;
+                string tzHeader;
                 if (TimeZone.CurrentTimeZone.IsDaylightSavingTime(day.AddHours(12)))
                 {
-                    header02 = string.Format(utcString, utcHours) + TimeZone.CurrentTimeZone.DaylightName + ")";
+                    tzHeader = string.Format(utcString, utcHours) + TimeZone.CurrentTimeZone.DaylightName + ")";
                 }
                 else
                 {
-                    header02 = string.Format(utcString, utcHours) + TimeZone.CurrentTimeZone.StandardName + ")";
+                    tzHeader = string.Format(utcString, utcHours) + TimeZone.CurrentTimeZone.StandardName + ")";
                 }
                 if (tzChange > 0)
                 {
-                    header02 += TextResources.GetText(4075, " Sommerzeitumstellung, die Zeit von 2:00 - 3:00 Uhr wird übersprungen");
+                    tzHeader += TextResources.GetText(4075, " Sommerzeitumstellung, die Zeit von 2:00 - 3:00 Uhr wird übersprungen");
                 }
 
 
                 if (tzChange < 0)
                 {
-                    header02 += TextResources.GetText(4076, " Winterzeitumstellung, die Sommerzeit von 2:00 - 3:00 Uhr wird durch die Normalzeit überdeckt");
+                    tzHeader += TextResources.GetText(4076, " Winterzeitumstellung, die Sommerzeit von 2:00 - 3:00 Uhr wird durch die Normalzeit überdeckt");
                 }
-                yPosition2 = yPosition2 + ((int)nFont.GetHeight() + 2); graph.DrawString(TextResources.GetText(3649, "Alle Zeitangaben in") + header02, nFont, _brushForeGround, pos.Location.X, yPosition2);
+                yPosition2 = yPosition2 + ((int)nFont.GetHeight() + 2); graph.DrawString(TextResources.GetText(3649, "Alle Zeitangaben in") + tzHeader, nFont, _brushForeGround, pos.Location.X, yPosition2);
 
                 yPosition2 = yPosition2 + ((int)nFont.GetHeight() + 2);
             }
