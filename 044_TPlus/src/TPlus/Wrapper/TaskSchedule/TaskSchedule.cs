@@ -355,45 +355,45 @@ namespace TPlus.Wrapper.TaskSchedule
         {
             TasksParams.TaskScheduleStatus st = TasksParams.TaskScheduleStatus.Skip;
 
-            DateTime? nextCollection = TasksRules.CalcNextCollection(task, missedDays, warnDays, out TasksParams.TaskScheduleStatus ruleStatus, out DateTime? lastCollection, out DateTime? lastDownload, out int? remainDays, out string nextText);
+            DateTime? lastCollectionDate = TasksRules.CalcNextCollection(task, missedDays, warnDays, out TasksParams.TaskScheduleStatus ruleStatus, out DateTime? dueDate, out DateTime? limitDate, out int? daysUntilDue, out string infoText);
             st = ruleStatus;
 
             if (!show)
                 st = TasksParams.TaskScheduleStatus.Skip;
 
-            if (nextCollection.HasValue)
+            if (lastCollectionDate.HasValue)
             {
-                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(nextCollection), _parent.DateWidth, nextCollection.Value));
-                // When the computed next collection lies before the last download, the last
-                // collection and the remaining days are shown with the rule's status, and the days
-                // feed the global sort. Otherwise the item is marked OK and nextText spans the
-                // last-collection and days columns.
-                if (nextCollection.Value < lastDownload)
+                line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(lastCollectionDate), _parent.DateWidth, lastCollectionDate.Value));
+                // When the last collection lies before the limit date (the end date), the due date
+                // and the days left are shown with the rule's status, and the days feed the global
+                // sort. Otherwise the item is marked OK and infoText spans the due-date and days
+                // columns.
+                if (lastCollectionDate.Value < limitDate)
                 {
-                    line.Add(new TaskScheduleItem(st, ToStr(lastCollection), _parent.DateWidth + _parent.IconWidth, nextCollection.Value));
-                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, ToStr(remainDays), _parent.NumberWidth, nextCollection.Value));
+                    line.Add(new TaskScheduleItem(st, ToStr(dueDate), _parent.DateWidth + _parent.IconWidth, lastCollectionDate.Value));
+                    line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, ToStr(daysUntilDue), _parent.NumberWidth, lastCollectionDate.Value));
                     if (show)
                     {
-                        if (remainDays.HasValue)
-                            SetGlobalDayStatus(st, remainDays.Value);
+                        if (daysUntilDue.HasValue)
+                            SetGlobalDayStatus(st, daysUntilDue.Value);
                     }
                 }
                 else
                 {
                     if (show)
                         st = SetGlobalStatus(TasksParams.TaskScheduleStatus.Ok);
-                    line.Add(new TaskScheduleItem(st, nextText, _parent.DateWidth + _parent.IconWidth + _parent.NumberWidth, nextCollection.Value));
+                    line.Add(new TaskScheduleItem(st, infoText, _parent.DateWidth + _parent.IconWidth + _parent.NumberWidth, lastCollectionDate.Value));
                 }
             }
             else
             {
-                // With no next collection, three "-" placeholders keep the column layout
+                // With no last collection, three "-" placeholders keep the column layout
                 // identical.
                 line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, "-", _parent.DateWidth, _parent.Today));
                 line.Add(new TaskScheduleItem(st, "-", _parent.DateWidth + _parent.IconWidth, _parent.Today));
                 line.Add(TaskScheduleItem.NewItemRightAlign(TasksParams.TaskScheduleStatus.Skip, "-", _parent.NumberWidth, _parent.Today));
             }
-            line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(task.LastEvent), _parent.DateWidth, nextCollection ?? _parent.Today));
+            line.Add(new TaskScheduleItem(TasksParams.TaskScheduleStatus.Skip, ToStr(task.LastEvent), _parent.DateWidth, lastCollectionDate ?? _parent.Today));
         }
 
         /// <summary>
