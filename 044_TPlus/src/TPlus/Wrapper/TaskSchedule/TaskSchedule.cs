@@ -868,7 +868,7 @@ namespace TPlus.Wrapper.TaskSchedule
         /// 1000000 = -995680. The bound 1491308 keeps sort * 1440 below int.MaxValue, and the
         /// default int.MaxValue passes through unchanged as "no value".
         /// </summary>
-        private TasksParams.TaskScheduleStatus SetGlobalDayStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = 2147483647)
+        private TasksParams.TaskScheduleStatus SetGlobalDayStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = int.MaxValue)
         {
             if (sort < 1491308)
                 sort = sort * 1440 - 1000000;
@@ -880,7 +880,7 @@ namespace TPlus.Wrapper.TaskSchedule
         /// sort of int.MaxValue still counts toward the missed or warn count but leaves the max and
         /// sum values untouched. OK items are never counted, only their sort values are kept.
         /// </summary>
-        private TasksParams.TaskScheduleStatus SetGlobalStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = 2147483647)
+        private TasksParams.TaskScheduleStatus SetGlobalStatus(TasksParams.TaskScheduleStatus itemStatus, int sort = int.MaxValue)
         {
             if (itemStatus == TasksParams.TaskScheduleStatus.Skip)
                 return itemStatus;
