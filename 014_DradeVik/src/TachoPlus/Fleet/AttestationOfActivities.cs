@@ -1290,7 +1290,7 @@ namespace TachoPlus.Fleet
             // 
             // label_company
             // 
-            this.label_company.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_company.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_company.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_company.Location = new System.Drawing.Point(8, 24);
             this.label_company.Name = "label_company";
@@ -1335,7 +1335,7 @@ namespace TachoPlus.Fleet
             // 
             // label_signer
             // 
-            this.label_signer.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_signer.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_signer.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_signer.Location = new System.Drawing.Point(8, 160);
             this.label_signer.Name = "label_signer";
@@ -1353,7 +1353,7 @@ namespace TachoPlus.Fleet
             // 
             // label_driver
             // 
-            this.label_driver.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_driver.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_driver.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_driver.Location = new System.Drawing.Point(16, 248);
             this.label_driver.Name = "label_driver";
@@ -1372,7 +1372,7 @@ namespace TachoPlus.Fleet
             // 
             // label_iddesc
             // 
-            this.label_iddesc.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_iddesc.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_iddesc.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_iddesc.Location = new System.Drawing.Point(16, 280);
             this.label_iddesc.Name = "label_iddesc";
@@ -1383,7 +1383,7 @@ namespace TachoPlus.Fleet
             // 
             // label_driverBG
             // 
-            this.label_driverBG.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_driverBG.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_driverBG.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_driverBG.Location = new System.Drawing.Point(8, 240);
             this.label_driverBG.Name = "label_driverBG";
@@ -1410,7 +1410,7 @@ namespace TachoPlus.Fleet
             // 
             // label_timespan
             // 
-            this.label_timespan.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_timespan.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_timespan.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_timespan.Location = new System.Drawing.Point(8, 376);
             this.label_timespan.Name = "label_timespan";
@@ -1459,7 +1459,7 @@ namespace TachoPlus.Fleet
             // 
             // label_from
             // 
-            this.label_from.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_from.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_from.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_from.Location = new System.Drawing.Point(17, 384);
             this.label_from.Name = "label_from";
@@ -1469,7 +1469,7 @@ namespace TachoPlus.Fleet
             // 
             // label_to
             // 
-            this.label_to.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_to.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_to.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label_to.Location = new System.Drawing.Point(17, 408);
             this.label_to.Name = "label_to";
@@ -1488,7 +1488,7 @@ namespace TachoPlus.Fleet
             // 
             // label_AttType
             // 
-            this.label_AttType.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.label_AttType.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.label_AttType.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.label_AttType.Location = new System.Drawing.Point(8, 456);
             this.label_AttType.Name = "label_AttType";
@@ -1497,7 +1497,7 @@ namespace TachoPlus.Fleet
             // 
             // radioButton_sick
             // 
-            this.radioButton_sick.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.radioButton_sick.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.radioButton_sick.Location = new System.Drawing.Point(16, 464);
             this.radioButton_sick.Name = "radioButton_sick";
             this.radioButton_sick.Size = new System.Drawing.Size(192, 16);
@@ -1509,7 +1509,7 @@ namespace TachoPlus.Fleet
             // 
             // radioButton_holidays
             // 
-            this.radioButton_holidays.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.radioButton_holidays.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.radioButton_holidays.Location = new System.Drawing.Point(16, 480);
             this.radioButton_holidays.Name = "radioButton_holidays";
             this.radioButton_holidays.Size = new System.Drawing.Size(192, 16);
@@ -1521,7 +1521,7 @@ namespace TachoPlus.Fleet
             // 
             // radioButton_notAETR
             // 
-            this.radioButton_notAETR.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
+            this.radioButton_notAETR.BackColor = System.Drawing.Color.FromArgb(224, 224, 224);
             this.radioButton_notAETR.Checked = true;
             this.radioButton_notAETR.Location = new System.Drawing.Point(16, 496);
             this.radioButton_notAETR.Name = "radioButton_notAETR";
@@ -1670,7 +1670,7 @@ namespace TachoPlus.Fleet
             this.Name = "AttestationOfActivities";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Formulareditor";
-            this.TransparencyKey = System.Drawing.Color.FromArgb(((byte)(255)), ((byte)(64)), ((byte)(128)));
+            this.TransparencyKey = System.Drawing.Color.FromArgb(255, 64, 128);
             this.Activated += new System.EventHandler(this.AttestationOfActivities_Activated);
             this.panel_Rahmen.ResumeLayout(false);
             this.ResumeLayout(false);
