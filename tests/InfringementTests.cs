@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using DradeVik.Tplus.Common.Infringement;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
@@ -257,6 +258,25 @@ namespace TachoPlus.Tests
             Assert.Equal(15, names.Count);
             Assert.Equal("Sweden", names.Last());
             Assert.DoesNotContain("Italy_DDL_27_06_2007", names);
+        }
+
+        [Fact]
+        public void ThePlaceEntryVehicleIsTheFirstEventAfterTheStartThatNamesOne()
+        {
+            // 06:00 and 07:00 have no vehicle; 08:00 and 09:00 name one each; the search starts at 07:30.
+            var events = new EventsCollection();
+            foreach (var h in new[] { 6, 7, 8, 9 })
+            {
+                var e = Ev(Monday.AddHours(h), EventSubtypes.DriverDrive);
+                if (h >= 8) e.EventsourceIdentity = EventSourcesIdentifications.CreateDeep(new byte[] { 1, (byte)h });
+                events.Add(e);
+            }
+            events.Index = 3;
+            var values = Activator.CreateInstance(typeof(DrivePeriods).GetNestedType("DrivePeriodValues", BindingFlags.NonPublic), new LawSettings(new CommonSettings(), Laws.EU_561_2006));
+            values.GetType().GetProperty("events").SetValue(values, events);
+            var found = typeof(DrivePeriods).Assembly.GetType("TachoPlus.Infringements.DriverRules.DriverRulesUtils")
+                .GetMethod("GetEventWithVehicle", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { values, Monday.AddHours(7.5), Monday.AddHours(10) });
+            Assert.Same(events[2], found);
         }
     }
 }

@@ -28,14 +28,14 @@ namespace TachoPlus.Infringements.DriverRules
             Event eventWithVehicle = calcValues.events[startIndex];
             if (eventWithVehicle != null && eventWithVehicle.DateTime > infriStartTimeUTC)
             {
-                // Stops at index 1, so event 0 is never examined. startIndex holds the earliest
-                // event still after the infringement start.
+                // Stops at index 1, so event 0 is never examined. startIndex holds the index of
+                // the event kept, so the forward scan below starts right after it.
                 for (int i = startIndex; i > 0; i--)
                 {
                     eventWithVehicle = calcValues.events[i];
+                    startIndex = i;
                     if (eventWithVehicle.DateTime <= infriStartTimeUTC)
                         break;
-                    startIndex = i;
                 }
 
             }
