@@ -278,5 +278,16 @@ namespace TachoPlus.Tests
                 .GetMethod("GetEventWithVehicle", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new[] { values, Monday.AddHours(7.5), Monday.AddHours(10) });
             Assert.Same(events[2], found);
         }
+
+        [Fact]
+        public void APeriodWithoutActivitiesIsOneWorkStretchWithoutWork()
+        {
+            var peri = new TraficActivity(TraficActivity.enumActivity.Work, Monday.AddHours(6), Monday.AddHours(14), false, TimeZoneInfo.Utc);
+            WorkPauses.Calc(new List<TraficActivity>(), peri, new LawSettings(new CommonSettings(), Laws.EU_561_2006), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(15), false, false,
+                            out var stretches, out var workMax, out _, out _, out var badWork, TimeZoneInfo.Utc);
+            Assert.Equal(peri.End, stretches.Single().End);
+            Assert.Equal(TimeSpan.Zero, workMax);
+            Assert.Null(badWork);
+        }
     }
 }

@@ -108,8 +108,8 @@ namespace TachoPlus.Infringements.DriverRules
                     previousActivity = currentActivity;
                 }
             }
-            // Closes the last open stretch or break. activity is the last one read, so if the loop
-            // read nothing its fields are used while it is still null.
+            // Closes the last open stretch or break. activity is the last one read; if the loop
+            // read nothing, the stretch runs to the period end.
             if (start.StartUtc < peri.EndUtc)
             {
                 if (previousActivity == TraficActivity.enumActivity.Paus)
@@ -119,10 +119,10 @@ namespace TachoPlus.Infringements.DriverRules
                 
                 if (previousActivity == TraficActivity.enumActivity.Rest || previousActivity == TraficActivity.enumActivity.Work)
                 {
-                    WorkPeriode work = new WorkPeriode(start.Start, activity.Start, sumWork);
+                    WorkPeriode work = new WorkPeriode(start.Start, activity?.Start ?? peri.End, sumWork);
                     // If the last activity read starts after the period end, the stretch is
                     // clipped to the period end.
-                    if (activity.StartUtc > peri.EndUtc)
+                    if (activity?.StartUtc > peri.EndUtc)
                     {
                         //la dernière activité sort de la période, on force la fin
                         work.End = peri.End;
