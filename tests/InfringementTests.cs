@@ -289,5 +289,14 @@ namespace TachoPlus.Tests
             Assert.Equal(TimeSpan.Zero, workMax);
             Assert.Null(badWork);
         }
+
+        [Fact]
+        public void UnderTowtTheDailyDrivingTimeHasItsOwnTitle()
+        {
+            var law = new LawSettings(new CommonSettings(), Laws.towt);
+            Assert.Equal("Überschreitung der Tageslenkzeit. Art. 5.1", InfractionTexts.TitleText(law, InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests));
+            Assert.Equal("Überschreitung der Tageslenkzeit vor Wochenruhezeit am Heimstandort. Art. 12.1",
+                         InfractionTexts.TitleText(law, InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests));
+        }
     }
 }
