@@ -298,5 +298,16 @@ namespace TachoPlus.Tests
             Assert.Equal("Überschreitung der Tageslenkzeit vor Wochenruhezeit am Heimstandort. Art. 12.1",
                          InfractionTexts.TitleText(law, InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests));
         }
+
+        [Fact]
+        public void TheNegligentFlagOfAnAdditionalInfringementIsReadFromItsOwnField()
+        {
+            // The manual infraction event's comment (two fields) and value (TB number; fine; points; ; negligent; end), as joined for it.
+            var infri = new Infringement(InfringementType.General, InfringementNumber.I67_Additional_infringement, Monday, Monday)
+            { AdditionalText = "Art. 8;Ruhezeit;TB 12;150;2;;True;2024-03-04 10:00" };
+            var additional = InfringementAdditional.GetAdditionalInfringementFromInfringement(infri, TimeZoneInfo.Utc);
+            Assert.True(additional.IsNegligent);
+            Assert.Equal(2, additional.Points);
+        }
     }
 }

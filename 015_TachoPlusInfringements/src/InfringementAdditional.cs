@@ -74,8 +74,8 @@ namespace TachoPlus.Infringements
         }
 
         /// <summary>
-        /// AdditionalText order: article, text, TB number, fine, points, negligent flag, and end
-        /// time at index 7. Fields that do not parse keep their defaults.
+        /// AdditionalText order: article, text, TB number, fine, points, an unused field, negligent
+        /// flag at index 6 and end time at index 7. Fields that do not parse keep their defaults.
         /// </summary>
         public static InfringementAdditional GetAdditionalInfringementFromInfringement(InfringementBase infri, TimeZoneInfo timeZoneInfo)
         {
@@ -97,7 +97,7 @@ namespace TachoPlus.Infringements
                     infringementAdditional.TbNb = split[2];
                     if (double.TryParse(split[3], out var FineBase)) infringementAdditional.FineBase = FineBase;
                     if (int.TryParse(split[4], out var Points)) infringementAdditional.Points = Points;
-                    if (bool.TryParse(split[5], out var IsNegligent)) infringementAdditional.IsNegligent = IsNegligent;
+                    if (split.Length >= 7 && bool.TryParse(split[6], out var IsNegligent)) infringementAdditional.IsNegligent = IsNegligent;
                 }
 
                 var endTime = GetDateTime(split, 7);
