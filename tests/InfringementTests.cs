@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using DradeVik.Tplus.Common.Infringement;
+using DradeVik.GlobalSetting;
 using DradeVik.Tplus.CommonProperties;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
@@ -308,6 +309,17 @@ namespace TachoPlus.Tests
             var additional = InfringementAdditional.GetAdditionalInfringementFromInfringement(infri, TimeZoneInfo.Utc);
             Assert.True(additional.IsNegligent);
             Assert.Equal(2, additional.Points);
+        }
+
+        [Fact]
+        public void TheReducedWeeklyRestOfTheItalianWorkLawFollowsItsOwnCheck()
+        {
+            var settings = new CommonSettings();
+            settings.SetParam("Global_ProgOptions", "programOptions", STypes.Global, "4002");
+            typeof(GlobalSettings).GetMethod("InitProgOptions", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(settings, null);
+            settings.SpecificWorkLaw.SetCheckWeekReduced(1, true);
+            settings.SpecificWorkLaw.SetMinWeekReduced(1, "30:00");
+            Assert.Equal(TimeSpan.FromHours(30), new LawSettings(settings, Laws.ARVInItaly).WeekBreakShort);
         }
     }
 }

@@ -717,7 +717,7 @@ namespace TachoPlus.Infringements {
                     this.MinPausTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(1, "1:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(1, false))
                         this.WeekBreakOrdinary = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(1, "45:00"));
-                    if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(1, false))
+                    if (this._settings.SpecificWorkLaw.GetCheckWeekReduced(1, false))
                         this.WeekBreakShort = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(1, "24:00"));
                     // A limit whose check box is off is set to TimeSpan.Zero. Zero therefore
                     // stands for "do not check" for these members, and a pause threshold is
@@ -742,7 +742,7 @@ namespace TachoPlus.Infringements {
                     this.MinPausTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(2, "1:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(2, false))
                         this.WeekBreakOrdinary = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(2, "45:00"));
-                    if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(2, false))
+                    if (this._settings.SpecificWorkLaw.GetCheckWeekReduced(2, false))
                         this.WeekBreakShort = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(2, "24:00"));
                     // Same rule for section 2: when a check is off, its limit becomes zero.
                     if (!this._settings.SpecificWorkLaw.GetCheckWorktimeDay(2, false)) { this.WorkTimeDay = TimeSpan.Zero; }
@@ -765,7 +765,7 @@ namespace TachoPlus.Infringements {
                     this.MinPausTime3 = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinPausTime3(3, "1:00"));
                     if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(3, false))
                         this.WeekBreakOrdinary = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekOrdinary(3, "45:00"));
-                    if (this._settings.SpecificWorkLaw.GetCheckWeekOrdinary(3, false))
+                    if (this._settings.SpecificWorkLaw.GetCheckWeekReduced(3, false))
                         this.WeekBreakShort = TplusConverter.ParseTimeSpan(this._settings.SpecificWorkLaw.GetMinWeekReduced(3, "24:00"));
                     // Same rule for section 3: when a check is off, its limit becomes zero.
                     if (!this._settings.SpecificWorkLaw.GetCheckWorktimeDay(3, false)) { this.WorkTimeDay = TimeSpan.Zero; }
