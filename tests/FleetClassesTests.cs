@@ -135,6 +135,15 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ArchiveDayCollectionIndexRunsFromZeroToCountLessOne()
+        {
+            var days = new DradeVik.Tplus.Archive.DayDataCollection(new DateTime(2024, 3, 1), new DateTime(2024, 3, 3));
+            var dates = Enumerable.Range(0, days.Count).Select(i => days[i].DateTime).OrderBy(d => d).ToArray();
+            Assert.Equal(new[] { new DateTime(2024, 3, 1), new DateTime(2024, 3, 2), new DateTime(2024, 3, 3) }, dates);
+            Assert.Null(days[days.Count]);
+        }
+
+        [Fact]
         public void ExternalProgramsKeepTheValidMainMenuEntryAfterAnInvalidOne()
         {
             IApplication product = FleetProperties.Product;

@@ -709,9 +709,9 @@ namespace DradeVik.Tplus.Archive
 			{
 				// The enumeration order is the hashtable's order, not by date, so an index does
 				// not map to a particular day.
-				if(idx > this.Count +1 ) return null;
+				if(idx >= this.Count ) return null;
 				System.Collections.IDictionaryEnumerator enu = InnerHashtable.GetEnumerator();
-				for(int i = 0 ; i < idx && enu.MoveNext() ; i++);
+				for(int i = 0 ; i <= idx && enu.MoveNext() ; i++);
 				return (DayData)enu.Value;
 			}
 		}
