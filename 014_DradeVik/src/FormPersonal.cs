@@ -3246,6 +3246,11 @@ public class FormPersonal : Form
 			{
 				document.PrinterSettings.PrinterName = pDialog.PrinterSettings.PrinterName;
 			}
+			else
+			{
+				this._printing = false;
+				return;
+			}
 		}
 
 		if( !document.PrinterSettings.IsValid)

@@ -1178,6 +1178,11 @@ namespace TachoPlus.Fleet
                     {
                         printDoc.PrinterSettings.PrinterName = dlg.PrinterSettings.PrinterName;
                     }
+                    else
+                    {
+                        _printing = false;
+                        return;
+                    }
                 }
 
 				if(!printDoc.PrinterSettings.IsValid)
