@@ -317,6 +317,9 @@ SET @sourceDataPath = REPLACE(@sourceDataPath, ':', '$')
 DECLARE @sourceLogPath NVARCHAR(MAX) = REVERSE(RIGHT(REVERSE(@dbLogFilePath),LEN(REVERSE(@dbLogFilePath)) - CHARINDEX('\',REVERSE(@dbLogFilePath))))
 SET @sourceLogPath = REPLACE(@sourceLogPath, ':', '$')
 
+DECLARE @netUseT NVARCHAR(4000) = N'net use T: ""' + @sourceUnc + @sourceDataPath + '"" ' + @sourceUncCredentials
+DECLARE @netUseU NVARCHAR(4000) = N'net use U: ""' + @sourceUnc + @sourceLogPath + '"" ' + @sourceUncCredentials
+
 DECLARE @instancedefaultdatapath NVARCHAR(MAX) = CAST(SERVERPROPERTY('instancedefaultdatapath') as nvarchar(max))
 DECLARE @instancedefaultlogpath NVARCHAR(MAX) = CAST(SERVERPROPERTY('instancedefaultlogpath') as nvarchar(max))
 SET @instancedefaultdatapath = REVERSE(RIGHT(REVERSE(@instancedefaultdatapath),LEN(REVERSE(@instancedefaultdatapath)) - CHARINDEX('\',REVERSE(@instancedefaultdatapath))))
@@ -331,8 +334,8 @@ EXEC sp_configure ''xp_cmdshell'', 1;
 RECONFIGURE;
 WAITFOR DELAY ''00:00:00.400''
 
-EXEC XP_CMDSHELL N''net use T: ""' + @sourceUnc + @sourceDataPath + '"" ' + @sourceUncCredentials + ''';
-EXEC XP_CMDSHELL N''net use U: ""' + @sourceUnc + @sourceLogPath + '"" ' + @sourceUncCredentials + ''';
+EXEC XP_CMDSHELL @netUseT;
+EXEC XP_CMDSHELL @netUseU;
 EXEC XP_CMDSHELL N''robocopy T:\ ""' +  @instancedefaultdatapath + '"" ""' + @dbDataFile + '"" /MOV'';
 EXEC XP_CMDSHELL N''robocopy U:\ ""' +  @instancedefaultlogpath + '"" ""' + @dbLogFile + '"" /MOV'';
 EXEC XP_CMDSHELL N''robocopy T:\ ""' +  @instancedefaultdatapath + '"" ""' + @dbDocumentsDataFile + '"" /MOV'';
@@ -346,7 +349,7 @@ RECONFIGURE;
 WAITFOR DELAY ''00:00:00.400''
 ';
 
-EXECUTE sp_executesql @sqlQuery;
+EXECUTE sp_executesql @sqlQuery, N'@netUseT NVARCHAR(4000), @netUseU NVARCHAR(4000)', @netUseT, @netUseU;
 ";
 
 
