@@ -27,6 +27,9 @@ namespace Tplus.JobHandlerLibrary
         public List<JobPlan> LoadJobPlans(Guid customerDatabaseId = default(Guid), string excludeApiTasksList = null)
         {
             string preliminarySql = "DECLARE @sqlString nvarchar(500);";
+            // The names to leave out (comma-separated) reach the query as parameters @exclude0, @exclude1, ...
+            string[] excludeApiTasks = excludeApiTasksList == null ? new string[0] : excludeApiTasksList.Split(',');
+            string excludeParameters = string.Join(", ", excludeApiTasks.Select((name, i) => "@exclude" + i));
 
             if (customerDatabaseId == default(Guid))
             {
@@ -39,13 +42,16 @@ EXECUTE sp_executesql @sqlString;";
 N'SELECT [id], [description], [start_date], [end_date], [creation_date], [CustomerDatabaseId] 
 FROM [t_job_plans] 
 WHERE [CustomerDatabaseId] = ''{0}''{1};'
-EXECUTE sp_executesql @sqlString", customerDatabaseId, string.IsNullOrWhiteSpace(excludeApiTasksList) ? "" : " AND [description] NOT IN (" + excludeApiTasksList + ")");
+EXECUTE sp_executesql @sqlString{2}", customerDatabaseId, excludeApiTasks.Length == 0 ? "" : " AND [description] NOT IN (" + excludeParameters + ")",
+                    excludeApiTasks.Length == 0 ? "" : ", N'" + excludeParameters.Replace(",", " nvarchar(max),") + " nvarchar(max)', " + excludeParameters);
             }
 
             List<JobPlan> list = new List<JobPlan>();
 
             using (SqlCommandWrapper wrapper = new SqlCommandWrapper(preliminarySql, this.ConnectionString, IsolationLevel.Unspecified))
             {
+                for (int i = 0; i < excludeApiTasks.Length; i++)
+                    wrapper.Command.Parameters.AddWithValue("@exclude" + i, excludeApiTasks[i]);
                 using (SqlDataReader reader = wrapper.Command.ExecuteReader())
                 {
                     while (reader.Read())

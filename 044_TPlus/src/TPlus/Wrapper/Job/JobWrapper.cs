@@ -36,10 +36,10 @@ namespace TPlus.Wrapper.Job
         private readonly string _connectionString;
 
         /// <summary>
-        /// Same doubled-quote format as the list built in GetJobPlans, but with no task names in
-        /// it, so no ApiTask plans are filtered out.
+        /// Same comma-separated format as the list built in GetJobPlans, holding one empty name
+        /// instead of task names, so no ApiTask plans are filtered out.
         /// </summary>
-        private const string EmptyExcludeApiTasksList="''''";
+        private const string EmptyExcludeApiTasksList="";
 
         public JobWrapper(string connectionString)
         {
@@ -431,9 +431,9 @@ ORDER BY
             // everything.
             var allApiTask = (from object enumValue in Enum.GetValues(typeof(ApiTask)) select Enum.GetName(typeof(ApiTask), enumValue)).ToList();
 
-            // Quotes are doubled so the list can sit inside a quoted SQL string. For example,
-            // tasks A and B become ''A'',''B''.
-            var notAllowedApiTaskName = "''" + string.Join("'',''", allApiTask) + "''";
+            // The names are joined by commas; the loader hands each to its query as a parameter.
+            // For example, tasks A and B become A,B.
+            var notAllowedApiTaskName = string.Join(",", allApiTask);
 
             if (!isCustomerUser)
             {
