@@ -84,5 +84,27 @@ namespace TachoPlus.Tests
                 LogHandler.getInstance().LogEvent -= listen;
             }
         }
+
+        [Fact]
+        public void SendReportThroughAServerWithLoginDecryptsThePasswordAsTheSmtpSettingsStoredIt()
+        {
+            using (var sink = new MailAndPrintTests.SmtpSink())
+            {
+                Installation install = NewInstallation();
+                install.ErrorReportSettings.Host = "127.0.0.1";
+                install.ErrorReportSettings.Port = sink.Port;
+                install.ErrorReportSettings.NeedsAuthentication = true;
+                install.ErrorReportSettings.LoginName = "disponent";
+                install.ErrorReportSettings.Password = new DradeVik.CryptIO("CRYPT_KEY_PLACEHOLDER").encryptString("geheim 123");
+                var handler = new ExceptionHandler(false, install);
+
+                List<string> texts = MailAndPrintTests.Run(() => handler.OnThreadException(null,
+                    new ThreadExceptionEventArgs(new InvalidOperationException("Kartenleser getrennt"))),
+                    open => ((Button)open.Controls.Find("button_SendReport", true)[0]).PerformClick());
+
+                Assert.Empty(texts);
+                Assert.StartsWith("TPlus Fehlerbericht", Assert.Single(sink.Received()).Subject);
+            }
+        }
     }
 }

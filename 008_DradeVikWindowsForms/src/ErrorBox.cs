@@ -484,13 +484,14 @@ namespace DradeVik.Windows.Forms
             client.Port = _install.ErrorReportSettings.Port;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
 
-            // The stored password is decrypted only when it is needed for the credentials.
+            // The stored password is decrypted only when it is needed for the credentials, under
+            // the key the SMTP settings store it with.
             if (_install.ErrorReportSettings.NeedsAuthentication)
             {
                 client.UseDefaultCredentials = false;
                 client.Credentials = new NetworkCredential(
                     _install.ErrorReportSettings.LoginName,
-                    new CryptIO("TachoScan+").decryptString(
+                    new CryptIO("CRYPT_KEY_PLACEHOLDER").decryptString(
                     _install.ErrorReportSettings.Password));
             }
                 client.Send(message);
