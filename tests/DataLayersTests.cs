@@ -456,5 +456,32 @@ namespace TachoPlus.Tests
 
             Assert.Equal("Firma_Nord_Ost_Muster_Hans_Peter_17", name);
         }
+
+        [Fact]
+        public void MergeImportReadsADriverTheExportWroteAndNoOtherType()
+        {
+            var library = typeof(DradeVik.Tplus.ExportMergeLibrary.Export);
+            var write = library.GetMethod("Serialize", BindingFlags.Static | BindingFlags.NonPublic);
+            var read = typeof(DradeVik.Tplus.ExportMergeLibrary.Import).GetMethod("Deserialize", BindingFlags.Static | BindingFlags.NonPublic);
+            string path = Path.Combine(Path.GetTempPath(), "merge-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var driver = new DradeVik.Tplus.ExportMergeLibrary.TableClasses.DriverItem { Surname = "Muster", Date_b = new DateTime(1980, 5, 17),
+                    BlindOutOverrideInfriItems = new List<DradeVik.Tplus.ExportMergeLibrary.TableClasses.BlindOutOverrideInfriItem> { new DradeVik.Tplus.ExportMergeLibrary.TableClasses.BlindOutOverrideInfriItem { Number = 3 } } };
+                write.MakeGenericMethod(driver.GetType()).Invoke(null, new object[] { driver, path });
+                var back = (DradeVik.Tplus.ExportMergeLibrary.TableClasses.DriverItem)read.Invoke(null, new object[] { path + ".BIN" });
+                Assert.Equal("Muster", back.Surname);
+                Assert.Equal(new DateTime(1980, 5, 17), back.Date_b);
+                Assert.Equal(3, back.BlindOutOverrideInfriItems.Single().Number);
+
+                write.MakeGenericMethod(typeof(System.Text.StringBuilder)).Invoke(null, new object[] { new System.Text.StringBuilder("Muster"), path });
+                var refused = Assert.Throws<TargetInvocationException>(() => read.Invoke(null, new object[] { path + ".BIN" }));
+                Assert.IsType<SerializationException>(refused.InnerException);
+            }
+            finally
+            {
+                File.Delete(path + ".BIN");
+            }
+        }
     }
 }

@@ -338,11 +338,40 @@ namespace DradeVik.Tplus.ExportMergeLibrary
 
         internal static object Deserialize(string path)
         {
-            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+            var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new ExportTypesBinder() };
             object res;
             using (var sourceStream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 res = formatter.Deserialize(sourceStream);
             return res;
+        }
+
+        /// <summary>
+        /// Reads only the types Export writes: this library's classes, and the lists, nullables, enums, dates,
+        /// strings and numbers in them, whatever program version wrote them. Any other type in a file ends the
+        /// import with a SerializationException.
+        /// </summary>
+        private class ExportTypesBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName,
+                    name => new[] { typeof(Import).Assembly, typeof(object).Assembly }.FirstOrDefault(a => a.GetName().Name == name.Name),
+                    (assembly, name, ignoreCase) => assembly?.GetType(name, false, ignoreCase), false);
+                if (type == null || !IsExportType(type))
+                    throw new System.Runtime.Serialization.SerializationException("Type not written by the export: " + typeName + ", " + assemblyName);
+                return type;
+            }
+
+            private static bool IsExportType(Type type)
+            {
+                if (type.IsArray)
+                    return IsExportType(type.GetElementType());
+                if (type.IsGenericType)
+                    return (type.GetGenericTypeDefinition() == typeof(List<>) || type.GetGenericTypeDefinition() == typeof(Nullable<>))
+                        && type.GetGenericArguments().All(IsExportType);
+                return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime)
+                    || type.Assembly == typeof(Import).Assembly && type.FullName.StartsWith(typeof(Import).Namespace + ".");
+            }
         }
 
     }
