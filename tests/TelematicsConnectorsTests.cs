@@ -254,11 +254,24 @@ namespace TachoPlus.Tests
             await Assert.ThrowsAsync<System.Net.Http.HttpRequestException>(() => new CommunicationHiepler(settings, null).GetDddFilesAsync());
         }
 
+        [Fact]
+        public async Task HieplerSendsAPasswordWithAmpersandAndPlusAsItIs()
+        {
+            Serve("drivers/CARD1/C_20240304_0506_Miller_CARD1.DDD", DateTime.UtcNow);
+            service = Hiepler;
+            hieplerPassword = "p&w+1";
+            var settings = new SettingHiepler { Username = "user", Password = "p&w+1", DddFilesServiceAddress = baseUrl + "DddFiles" };
+
+            Assert.Single(await new CommunicationHiepler(settings, null).GetDddFilesAsync());
+        }
+
+        private string hieplerPassword = "pw";
+
         private void Hiepler(HttpListenerRequest req, HttpListenerResponse res)
         {
             if (req.Url.AbsolutePath != "/DddFiles")
                 res.StatusCode = 404;
-            else if (req.QueryString["userName"] != "user" || req.QueryString["password"] != "pw")
+            else if (req.QueryString["userName"] != "user" || req.QueryString["password"] != hieplerPassword)
                 res.StatusCode = 401;
             else
                 Json(res, 200, AllFiles().Select((f, i) => new

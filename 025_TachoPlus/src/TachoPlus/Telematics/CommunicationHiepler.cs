@@ -32,7 +32,7 @@ namespace TachoPlus.Telematics
                 string filterDays = downloadLastNumberOfDays != null ? string.Format("&upToDays%3EDATEADD(day,-{0},Getdate())", downloadLastNumberOfDays.Value) : "";
 
                 var serviceUrl = Settings.DddFilesServiceAddress
-                                 + "?userName=" + Settings.Username + "&password=" + Settings.Password + filterDays
+                                 + "?userName=" + Uri.EscapeDataString(Settings.Username ?? "") + "&password=" + Uri.EscapeDataString(Settings.Password ?? "") + filterDays
                                  + "&qualiId=";
                 try
                 {
@@ -81,7 +81,7 @@ namespace TachoPlus.Telematics
                 string filterDays = downloadLastNumberOfDays != null ? string.Format("&TSUpDoc%3EDATEADD(day,-{0},Getdate())", downloadLastNumberOfDays.Value) : "";
 
                 var serviceUrl = Settings.DriverCardsServiceAddress
-                                 + "?userName=" + Settings.Username + "&password=" + Settings.Password + filterDays;
+                                 + "?userName=" + Uri.EscapeDataString(Settings.Username ?? "") + "&password=" + Uri.EscapeDataString(Settings.Password ?? "") + filterDays;
                 try
                 {
                     var response = await client.GetAsync(serviceUrl);
