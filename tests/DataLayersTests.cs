@@ -126,6 +126,20 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void DriverEventsExportTakesTheDurationInTheUsersTimeZone()
+        {
+            var zone = TimeZoneInfo.CreateCustomTimeZone("UTC+05", TimeSpan.FromHours(5), "UTC+05", "UTC+05");
+            var drive = new DradeVik.Tplus.Entities.Event { DateTime = new DateTime(2026, 3, 9, 3, 0, 0, DateTimeKind.Utc), EventSubType = EventSubtypes.DriverDrive };
+            var rest = new DradeVik.Tplus.Entities.Event { DateTime = new DateTime(2026, 3, 9, 7, 30, 0, DateTimeKind.Utc), EventSubType = EventSubtypes.DriverPause };
+            // As Export hands the current event to the columns: in the user's time, marked as local.
+            drive.DateTime = DateTime.SpecifyKind(TimeZoneInfo.ConvertTimeFromUtc(drive.DateTime, zone), DateTimeKind.Local);
+
+            string duration = DriverEventsExport.GetColumns(zone)["Dauer"].action(null, drive, new List<DradeVik.Tplus.Entities.Event> { drive, rest });
+
+            Assert.Equal("4:30:0", duration);
+        }
+
+        [Fact]
         public void AttestationTooltipNamesEachCertificateTypeAfterItsPeriod()
         {
             var from = new DateTime(2026, 3, 2, 0, 0, 0, DateTimeKind.Utc);

@@ -100,9 +100,10 @@ namespace ExportCommons
 
         /// <summary>
         /// Keys are the column headers. Each column gets the driver, the current event and the
-        /// filtered list of relevant events.
+        /// filtered list of relevant events. timeZoneInfo is the zone given to Export, which the
+        /// "Dauer" column needs to turn the current event's time back to UTC.
         /// </summary>
-        public static Dictionary<string, DriverEventsExportColumn> GetColumns()
+        public static Dictionary<string, DriverEventsExportColumn> GetColumns(TimeZoneInfo timeZoneInfo = null)
         {
 
             return new Dictionary<string, DriverEventsExportColumn>
@@ -128,9 +129,9 @@ namespace ExportCommons
                         }
                         // Later events in the list have not been converted yet and still hold
                         // their loaded times. The current event may already be shifted to the
-                        // user's time zone, so it is turned back to universal time before the
-                        // subtraction.
-                        var difference = nextEvent.DateTime - driverEvent.DateTime.ToUniversalTime();
+                        // user's time zone, so it is turned back to universal time from that zone
+                        // before the subtraction.
+                        var difference = nextEvent.DateTime - (timeZoneInfo == null ? driverEvent.DateTime.ToUniversalTime() : TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(driverEvent.DateTime, DateTimeKind.Unspecified), timeZoneInfo));
                         if (difference.Seconds < 0)
                             difference = difference.Subtract(new TimeSpan(0, 0, difference.Seconds));
                         // The parts are not zero-padded and whole days are counted in the hours. For
