@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using Dradevik.Tplus.Printing;
 using DradeVik.Tplus;
+using DradeVik.Tplus.controls;
 using DradeVik.Tplus.Entities;
 using DradeVik.Tplus.Entities.Collections;
 using GaltaFen.DataContract.DayGraphics;
@@ -134,6 +135,38 @@ namespace TachoPlus.Tests
             finally
             {
                 layout.SetShowDailySums((int)ViewModes.Week, sums);
+            }
+        }
+
+        [Fact]
+        public void ThePrintedVehicleListShowsEveryVehicleThoughTheScreensToggleIsOff()
+        {
+            var events = LoadCard(out var scan);
+            var illustrator = NewIllustrator(events, scan, ViewModes.OneDriver, out _);
+            // five vehicles of the period, as DisplayVehiclesSummary gives them (cached for the period drawn)
+            var vehicles = new PeriodActivityCollection();
+            for (int i = 0; i < 5; i++)
+                vehicles.Add(new PeriodActivity { Name = "M-AB " + i, VuData = true });
+            var toggle = new ToggleSpot(new Bitmap(8, 8), new Bitmap(8, 8));
+            using (var bitmap = new Bitmap(1450, 400))
+            using (var g = Graphics.FromImage(bitmap))
+            {
+                PGraphics graph = g;
+                illustrator.InitFontsAndFontSizeFactor(graph, false);
+                int Height(bool toggleOn, bool printing)
+                {
+                    MainWindow.Set(illustrator, "_vehiclesListvehicles", vehicles);
+                    MainWindow.Set(illustrator, "_vehiclesListStartDate", Day);
+                    MainWindow.Set(illustrator, "_vehiclesListEndDate", Day);
+                    toggle.IsOn = toggleOn;
+                    illustrator.pos.Y = 0;
+                    Call(illustrator, "VehiclesList", graph, events, Day, Day, toggle, printing);
+                    return illustrator.pos.Y;
+                }
+
+                // The toggle is not on paper: the printout lists all five rows, as the screen does with the toggle on.
+                Assert.Equal(Height(true, false), Height(false, true));
+                Assert.True(Height(false, false) < Height(false, true));
             }
         }
 

@@ -8,7 +8,7 @@
  * DrawVehiclesRemarksRelativeToVisibleData then turns into footnotes below the list. The driver
  * table takes its column widths from GetDriverListIllustrateTabs, and DrawDriverListHeader and
  * DrawDriverLine then use those same widths. On screen a ToggleSpot decides whether long lists
- * collapse, and printing always lists every driver row.
+ * collapse, and printing always lists every vehicle and driver row.
  */
 using System;
 using System.Data.SqlTypes;
@@ -96,9 +96,9 @@ public partial class Illustrator : IDisposable
             var vr = _vehiclesListvehicles.Get(i);
             try
             {
-                // Collapsing needs a toggleSpot that is off; without a toggleSpot every row is
-                // listed.
-                if ((toggleSpot != null) && (toggleSpot.IsOn == false) && (i == 2) && (_vehiclesListvehicles.Count > 4))
+                // Collapsing needs a toggleSpot that is off and happens only on screen; without a
+                // toggleSpot, or when printing, every row is listed.
+                if ((toggleSpot != null) && (printing == false) && (toggleSpot.IsOn == false) && (i == 2) && (_vehiclesListvehicles.Count > 4))
                 {
                     // Rows 2 to Count-2 are hidden, which is Count-3 vehicles; with 7 vehicles,
                     // rows 0 and 1 are shown, then ".. 4 more ..", then row 6.
