@@ -705,14 +705,14 @@ namespace TachoPlus.Personal
 
 		private void DrawSupplementCorrectionValues(PGraphics graphObj, Font wFont, Font sFont, Brush color, List<DaySupplement> supplements)
 		{
-			// Draws one line per correction: the time with a running total, the text clipped by
-			// character in column 51, and the comment in column 26. Work and absence lines use the
-			// same columns 51 and 26.
+			// Draws one line per correction: the time in column 50 with a running total, the text
+			// clipped by character in column 51, and the comment in column 26. Work and absence
+			// lines use the same columns 51 and 26.
 			IEnumerable<DaySupplement> correctionSupplements = supplements.Where(x => x.Type == SupplementsCategory.SupplementCorrection);
 
 			foreach (DaySupplement supplement in correctionSupplements)
 			{
-				WeekColumn c = this._weekColumns[DAY_HEIGHT_96DPI];
+				WeekColumn c = this._weekColumns[50];
 				if (c != null)
 				{
 					c.TotAdd(supplement.CorrectionTime);
