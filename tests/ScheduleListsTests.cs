@@ -223,6 +223,25 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AnUpdatedWorkingStatusStaysInTheSchedulerWithItsStartAsLoadingKeepsIt()
+        {
+            // loaded over May: a working status from 30.04 to 02.05 (working statuses are read whatever their dates)
+            var status = new ScheduleItemRules(new ScheduleItem
+                { Type = ScheduleItemType.WorkingStatus, StartDateTime = new DateTime(2026, 4, 30, 6, 0, 0), StopDateTime = new DateTime(2026, 5, 2, 18, 0, 0) });
+            var scheduler = (Scheduler)FormatterServices.GetUninitializedObject(typeof(Scheduler));
+            MainWindow.Set(scheduler, "FromDateTime", new DateTime(2026, 5, 1));
+            MainWindow.Set(scheduler, "OccurrenceEndDateTime", new DateTime(2026, 5, 31));
+            scheduler.DictonaryScheduleItemsTime = new Dictionary<ScheduleItemRules, List<DateTime>>
+            {
+                { status, new List<DateTime> { status.ScheduleItem.StartDateTime } },
+            };
+
+            scheduler.UpdateItem(status);
+            Assert.Equal(new[] { status.ScheduleItem.StartDateTime }, scheduler.DictonaryScheduleItemsTime[status]);
+            Assert.Equal(new[] { status }, scheduler.ScheduleItemsContainedOnDay(new DateTime(2026, 5, 2)));
+        }
+
+        [Fact]
         public void TheEntitiesUnderACategoryStopAtTheMaximumAndEndWithDots()
         {
             List<EntityFilter> Names(params string[] names) => names.Select((n, i) => new EntityFilter(i, n, EntityType.Driver)).ToList();

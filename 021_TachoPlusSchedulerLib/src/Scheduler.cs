@@ -72,8 +72,11 @@ namespace TachoPlus.SchedulerLib
                 if (IsItemInSchedulerCriteria(item.ScheduleItem))
                 {
                     // Run times are recomputed from the current range, so a changed rule replaces
-                    // its old times rather than adding to them.
-                    var timeList = item.GetExecutionDateTimesInPeriod(FromDateTime, OccurrenceEndDateTime);
+                    // its old times rather than adding to them; a working-status entry keeps only
+                    // its start time, as loading gives it.
+                    var timeList = item.ScheduleItem.Type == ScheduleItemType.WorkingStatus
+                        ? new List<DateTime> { item.ScheduleItem.StartDateTime }
+                        : item.GetExecutionDateTimesInPeriod(FromDateTime, OccurrenceEndDateTime);
                     DictonaryScheduleItemsTime[item] = timeList;
                 }
                 else
@@ -86,8 +89,10 @@ namespace TachoPlus.SchedulerLib
         public bool IsItemInSchedulerCriteria(ScheduleItem item)
         {
             // The start must lie within the range. An item with no stop date always passes the
-            // stop check; one with a stop date must stop on or after FromDateTime.
-            if (item.StartDateTime >= FromDateTime && item.StartDateTime <= OccurrenceEndDateTime &&
+            // stop check; one with a stop date must stop on or after FromDateTime. Working-status
+            // entries are loaded without a date range, so they pass these date checks.
+            if (item.Type == ScheduleItemType.WorkingStatus ||
+                item.StartDateTime >= FromDateTime && item.StartDateTime <= OccurrenceEndDateTime &&
                 (item.OcurrenceStopDateTime == null || (item.OcurrenceStopDateTime.Value >= FromDateTime && FromDateTime <= OccurrenceEndDateTime)))
             {
 
