@@ -302,6 +302,11 @@ namespace TachoPlus.SchedulerLib {
 			}
 			
 			ListScheduleItems = GetList(type, fromDate, toDate, userIds, driverIds, vehicleIds, onlyActive, category, isDone);
+			// Unless all are asked for, driver qualification (BKFQ/CZV) items dated before today
+			// are left out.
+			if (!checkBoxShowAllBKFQ.Checked) {
+				ListScheduleItems.RemoveAll(x => x.Category?.Type == TaskCategoryType.DriverQualificationWarning && x.StartDateTime < DateTime.Today);
+			}
 
 			BindObjectsToList();
 		}
