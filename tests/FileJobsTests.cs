@@ -249,6 +249,42 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ThePrintBatchWritesTheRemainingTimesXmlBesideTheCard()
+        {
+            CompilationFlags.IsFreeDriver = true;
+            var f = MainWindow.Create();
+            string card = Card("DF00000123456001", "Mustermann");
+            var printView = MainProperties.GSetting.PanePrintView;
+            int printer = printView.GetSelectedPrinter_idx("1", 0);
+            try
+            {
+                // "-print <card> -reporttype 1 -xml 1" (polled, so the run does not end the test's process), behind the
+                // use counter check as in the PDF batch: -print names no output path.
+                MainWindow.Call(typeof(MainApp), "ProcessArgs", (object)new[] { "-reporttype", "1", "-xml", "1", "-intervall", "5" });
+                MainApp.UsingCounter = new UsingCounter();
+                typeof(MainApp).GetProperty("InputPath", MainWindow.Any).SetValue(null, card);
+                SetStatic("_outputType", Enum.Parse(typeof(MainApp).GetNestedType("enumOutputTyp", MainWindow.Any), "Printer"));
+                var printers = System.Drawing.Printing.PrinterSettings.InstalledPrinters.Cast<string>().ToList();
+                printView.SetSelectedPrinter_idx("1", printers.IndexOf("PDF") + 1);
+
+                MainWindow.Call(f, "StartScanFileBatch");
+
+                XDocument xml = XDocument.Load(Path.ChangeExtension(card, ".xml"));
+                Assert.Contains("DF00000123456001", xml.ToString());
+            }
+            finally
+            {
+                printView.SetSelectedPrinter_idx("1", printer);
+                foreach (string name in new[] { "_outputXML", "_outputType" })
+                    SetStatic(name, Enum.ToObject(typeof(MainApp).GetField(name, MainWindow.Any).FieldType, 0));
+                SetStatic("_intervall", 0);
+                typeof(MainApp).GetProperty("InputPath", MainWindow.Any).SetValue(null, null);
+                MainApp.UsingCounter = null;
+                FleetProperties.ReportType = default(ViewModes);
+            }
+        }
+
+        [Fact]
         public void ThePdfBatchWithoutAValidUseCounterFileEndsWithNoLicence()
         {
             // The program itself, as a script runs it (its own process: the run ends the process).

@@ -375,7 +375,8 @@ public partial class FormPersonal2 : Form
 
         if (!MainApp.KeepFileName)
         {
-            path = MainApp.OutputPath;
+            // -print sets no OutputPath; its XML then goes beside the input file.
+            path = MainApp.OutputPath ?? path;
         }
         else
         {
