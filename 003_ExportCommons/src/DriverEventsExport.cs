@@ -131,7 +131,7 @@ namespace ExportCommons
                         // their loaded times. The current event may already be shifted to the
                         // user's time zone, so it is turned back to universal time from that zone
                         // before the subtraction.
-                        var difference = nextEvent.DateTime - (timeZoneInfo == null ? driverEvent.DateTime.ToUniversalTime() : TimeZoneInfo.ConvertTimeToUtc(DateTime.SpecifyKind(driverEvent.DateTime, DateTimeKind.Unspecified), timeZoneInfo));
+                        var difference = nextEvent.DateTime - (timeZoneInfo == null ? driverEvent.DateTime : DateTime.SpecifyKind(driverEvent.DateTime, DateTimeKind.Unspecified)).ConvertUserToUtcTime(timeZoneInfo);
                         if (difference.Seconds < 0)
                             difference = difference.Subtract(new TimeSpan(0, 0, difference.Seconds));
                         // The parts are not zero-padded and whole days are counted in the hours. For

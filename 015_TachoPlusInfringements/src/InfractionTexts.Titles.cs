@@ -54,9 +54,7 @@ namespace TachoPlus.Infringements
                         return TextResources.GetText(1626, "Pausenschaltung nicht vorgenommen.");
                     case InfringementNumber.I2_Drive_time_exceeded_between_two_daily_rests:
                     case InfringementNumber.I3_Drive_time_extended_more_than_twice_a_week_between_two_daily_rests:
-                        if (isCompact)
-                            return TextResources.GetText(3096, "Überschreitung der Tageslenkzeit.");
-                        return TextResources.GetText(3096, "Überschreitung der Tageslenkzeit.") + " Art. 5.1";
+                        return TextResources.GetText(3096, "Überschreitung der Tageslenkzeit.") + (isCompact ? "" : " Art. 5.1");
                     case InfringementNumber.I46_Drive_time_extended_allowed_by_mobility_law:
                     // The two home-base weekly-rest numbers share one title under towt.
                     case InfringementNumber.I45_Drive_time_extended_beyond_allowed_by_mobility_law_between_two_daily_rests:

@@ -30,6 +30,7 @@ namespace Tplus.JobHandlerLibrary
             // The names to leave out (comma-separated) reach the query as parameters @exclude0, @exclude1, ...
             string[] excludeApiTasks = excludeApiTasksList == null ? new string[0] : excludeApiTasksList.Split(',');
             string excludeParameters = string.Join(", ", excludeApiTasks.Select((name, i) => "@exclude" + i));
+            string excludeDeclarations = string.Join(", ", excludeApiTasks.Select((name, i) => "@exclude" + i + " nvarchar(max)"));
 
             if (customerDatabaseId == default(Guid))
             {
@@ -43,7 +44,7 @@ N'SELECT [id], [description], [start_date], [end_date], [creation_date], [Custom
 FROM [t_job_plans] 
 WHERE [CustomerDatabaseId] = ''{0}''{1};'
 EXECUTE sp_executesql @sqlString{2}", customerDatabaseId, excludeApiTasks.Length == 0 ? "" : " AND [description] NOT IN (" + excludeParameters + ")",
-                    excludeApiTasks.Length == 0 ? "" : ", N'" + excludeParameters.Replace(",", " nvarchar(max),") + " nvarchar(max)', " + excludeParameters);
+                    excludeApiTasks.Length == 0 ? "" : ", N'" + excludeDeclarations + "', " + excludeParameters);
             }
 
             List<JobPlan> list = new List<JobPlan>();
