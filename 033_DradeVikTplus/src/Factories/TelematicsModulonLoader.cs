@@ -330,9 +330,10 @@ namespace DradeVik.Tplus.Factories
                     sqlWrapper.Transaction.Commit();
                 }
                 catch {
-                    // The exception is swallowed after rollback, so the delete is undone and the
-                    // method returns 0. Callers cannot tell a failure from saving an empty list.
+                    // Rolls back, so the delete is undone, and rethrows, so callers cannot take a
+                    // failure for saving an empty list.
                     sqlWrapper.Transaction.Rollback();
+                    throw;
                 }
             }
             return res;
