@@ -238,5 +238,16 @@ namespace TachoPlus.Tests
             Assert.Equal(40, bars[2].RelativeHeight);
             Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), bars[2].ArgbColor);
         }
+
+        [Fact]
+        public void TwoHoursBetweenTwoDayItemsGiveOneGapFromTheFirstEndToTheNextStart()
+        {
+            var gaps = ConversionRules.GetDayDataGap(new List<DayData> {
+                new DayData { Start = Monday.AddHours(6), End = Monday.AddHours(8) },
+                new DayData { Start = Monday.AddHours(10), End = Monday.AddHours(11) } });
+
+            var gap = Assert.Single(gaps);
+            Assert.Equal((Monday.AddHours(8).AddMinutes(1), Monday.AddHours(10).AddMinutes(1)), (gap.Start, gap.End));
+        }
     }
 }

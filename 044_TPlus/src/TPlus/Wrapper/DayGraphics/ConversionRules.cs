@@ -829,11 +829,10 @@ namespace TPlus.Wrapper.DayGraphics
                 DayData firstData = daydatas[0];
                 foreach (var data in daydatas)
                 {
-                    // The span is the previous end minus the next start, so it is positive only
-                    // when items overlap, and .Minutes reads just the minutes part of that span,
-                    // not its total.
-                    TimeSpan span = firstData.End.Subtract(data.Start);
-                    if (span.Minutes > 1 && count > 0)
+                    // A gap item is added where the next item starts more than a minute after
+                    // the previous one ends; both edges are moved one minute later.
+                    TimeSpan span = data.Start.Subtract(firstData.End);
+                    if (span.TotalMinutes > 1 && count > 0)
                     {
                         var e = new DayData
                         {
