@@ -165,8 +165,8 @@ namespace TPlus.Wrapper.Notification
         #region Andere
 
         /// <summary>
-        /// Loads every notification group in full and performs a plain substring replace of the old
-        /// login in each item value. Every group is re-saved even if nothing changed. Returns false
+        /// Loads every notification group in full and replaces each item value that is the old
+        /// login with the new one. Every group is re-saved even if nothing changed. Returns false
         /// if any group fails to save.
         /// </summary>
         public bool ChangeUserEmail(ChangeUser changeUser)
@@ -178,10 +178,10 @@ namespace TPlus.Wrapper.Notification
                 var detailedNotificationGroup = GetNotificationGroup(notificationGroup.Id);
                 foreach (var item in detailedNotificationGroup.Items)
                 {
-                    // Because this is a substring match, a login that is contained in a longer
-                    // value is replaced there as well. A null Value or a null or empty
-                    // CurrentLogin throws here.
-                    item.Value = item.Value.Replace(changeUser.CurrentLogin, changeUser.NewLogin);
+                    // Only a value that is the whole old login is replaced, not a longer value
+                    // that contains it.
+                    if (item.Value == changeUser.CurrentLogin)
+                        item.Value = changeUser.NewLogin;
                 }
                 if (SaveNotificationGroup(detailedNotificationGroup) == 0)
                     allSaved = false;
