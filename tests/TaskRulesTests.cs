@@ -1,6 +1,7 @@
 using System;
 using DradeVik.TPlus.Wrapper;
 using GaltaFen.DataContract;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace TachoPlus.Tests
@@ -34,6 +35,14 @@ namespace TachoPlus.Tests
             var missed = CompanyCardCollectedDaysAgo(40);
             Assert.Equal(TasksParams.TaskScheduleStatus.Missed, missed.NextCollectionStatus);
             Assert.Equal("Invalid", missed.CollectionExpirationStatus);
+        }
+
+        [Fact]
+        public void AStatusLineOfAVehicleTaskCarriesTheVehicleTaskType()
+        {
+            var task = JsonConvert.DeserializeObject<Tasks>("{\"TaskType\":1,\"TaskStatusLines\":[{\"TaskType\":1,\"Info\":\"Kalibrierung\"}]}");
+
+            Assert.Equal("Vehicle", task.TaskStatusLines[0].TaskType.ToString());
         }
     }
 }

@@ -13,7 +13,7 @@ namespace GaltaFen.DataContract
         public TaskScheduleStatus TaskLineStatus { get; set; }
 
         [DataMember]
-        public TaskType TaskType { get; set; } // When GroupResult we need this field yet (Driver,Vehicle,Company)
+        public TasksParams.TaskType TaskType { get; set; } // When GroupResult we need this field yet (Driver,Vehicle,Company)
 
         [DataMember]
         public string Info { get; set; }
