@@ -249,5 +249,16 @@ namespace TachoPlus.Tests
             var gap = Assert.Single(gaps);
             Assert.Equal((Monday.AddHours(8).AddMinutes(1), Monday.AddHours(10).AddMinutes(1)), (gap.Start, gap.End));
         }
+
+        [Fact]
+        public void ADriverIdSeenAgainKeepsItsColorNumberAndIsNotAddedTwice()
+        {
+            var map = new List<int>();
+            Assert.Equal(1, ConversionRules.GetPersistentColorId(7, map));
+            Assert.Equal(2, ConversionRules.GetPersistentColorId(3, map));
+
+            Assert.Equal(1, ConversionRules.GetPersistentColorId(7, map));
+            Assert.Equal(new[] { 7, 3 }, map);
+        }
     }
 }

@@ -518,7 +518,7 @@ namespace TPlus.Wrapper.DayGraphics
             // twice.
             lock (colorLock)
             {
-                result = colorMap.Get(value, -1) + 1;
+                result = colorMap.IndexOf(value) + 1;
                 if (result == 0)
                 {
                     colorMap.Add(value);
