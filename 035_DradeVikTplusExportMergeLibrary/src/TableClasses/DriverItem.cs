@@ -722,11 +722,12 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                             supl.Ix_driver = Ix_driver;
                             var sql = "";
                             // In overwrite mode, any local supplement for the same driver and day
-                            // is deleted first, which leaves one imported entry per day.
+                            // is deleted first; those this source has imported are kept.
                             if (Import.HasModeFlag(mode, Import.Mode.OverwriteLocalData))
                             {
                                 sql += @"
                                     delete from t_driver_supplement where ix_driver = @ix_driver and date_d = @date_d
+                                        and id not in (select id_local from t_log_import_drivers_supplements where id_source_db = @id_source_db)
                                 ";
                             }
                             // The insert runs only when the base type exists locally. Otherwise
@@ -768,6 +769,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses
                             using (SqlCommand command = new SqlCommand(sql, connection, tran))
                             {
                                 supl.AddParm(command);
+                                command.Parameters.AddWithValue("@id_source_db", sourceId);
                                 object result = command.ExecuteScalar();
                                 if (result is DBNull)
                                 {
