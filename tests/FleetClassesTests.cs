@@ -144,6 +144,17 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ArchiveDayPositionsSortByDate()
+        {
+            var positions = new ArchiveIllustrator.DayPositionList();
+            positions.Add(new ArchiveIllustrator.DayPosition { date = new DateTime(2024, 3, 2), key = 1 });
+            positions.Add(new ArchiveIllustrator.DayPosition { date = new DateTime(2024, 3, 1), key = 1 });
+            positions.Sort();
+            Assert.Equal(new[] { new DateTime(2024, 3, 1), new DateTime(2024, 3, 2) },
+                positions.Cast<ArchiveIllustrator.DayPosition>().Select(d => d.date).ToArray());
+        }
+
+        [Fact]
         public void ExternalProgramsKeepTheValidMainMenuEntryAfterAnInvalidOne()
         {
             IApplication product = FleetProperties.Product;

@@ -587,12 +587,17 @@ namespace DradeVik.Tplus
 
 		}
 
-		public class DayPosition
+		public class DayPosition : IComparable
 		{
 			public DateTime date;
 			public long key;
 			public int xPos;
 			public int yPos;
+
+			public int CompareTo(object obj)
+			{
+				return date.CompareTo(((DayPosition)obj).date);
+			}
 		}
 
 		public class DayPositionList : System.Collections.CollectionBase
