@@ -967,6 +967,8 @@ namespace DradeVik.Tplus
             {
                 case 1536:
                 case 1537:
+                case 1538:
+                case 1539:
                     string[] values;
 
                     char[] charSeparators = new char[] { ';' };
