@@ -693,7 +693,7 @@ namespace DradeVik.Tplus.Wrc.Core
                         {
                             eleTrafficActivity p2 = new eleTrafficActivity(TraficActivity.enumActivity.Paus,
                                 wrAuxiliar.trafficActivity.Start.AddHours(9), p.trafficActivity.End,
-                                this.indexOf(wrAuxiliar));
+                                wrAuxiliar.assignedWeekIx);
                             totalEles.Add(p2);
                             elesReport = elesReport + "L (" + wrAuxiliar.assignedWeekIx + "-" + indexOf(p) + ")\t"
                                 + ((int)p2.Duration.TotalHours).ToString() + ":" + p2.Duration.Minutes.ToString() + "\tNormal\tInicio: " + p2.Start.ToString()
