@@ -112,7 +112,7 @@ namespace Tplus.Server.DBEntities.SqlLoaders
                     from t_actuators_ids
                     inner join t_actuators actuator on actuator.ix_actuator = t_actuators_ids.actuator
                     left join t_drivers drv on drv.ix_driver = t_actuators_ids.actuator
-                    left join t_groups grp on grp.ix_group = drv.ix_driver
+                    left join t_groups grp on grp.ix_group = drv.groupid
                     " + cond + @" 
                     
                     order by 
