@@ -162,6 +162,13 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void EstoniaIsFoundByItsEnumMember()
+        {
+            Assert.Equal("EST", NationCodes.GetIso3Letter(NationNumeric.EST));
+            Assert.Equal("EE", NationCodes.GetNation(NationNumeric.EST).AlphaCode);
+        }
+
+        [Fact]
         public void ADriverGetsANewCardIdentificationOnlyWhenTheCardNumberChanges()
         {
             var driver = new Driver(7);

@@ -126,7 +126,7 @@ namespace DradeVik.Tplus.Entities
 				{"DK", new Nation(GetTranslatedText(8415, "Dänemark"), "DK", "DNK", NationNumeric.DK)},
 				{"E", new Nation(GetTranslatedText(2236, "Spanien"), "ES", "ESP", NationNumeric.E)},
 				{"EC", new Nation(GetTranslatedText(0, "Europäische Gemeinschaft"), "EC", "CEE", NationNumeric.EC)},
-				{"EE", new Nation(GetTranslatedText(8416, "Estland"), "EE", "EST", NationNumeric.EST)},
+				{"EST", new Nation(GetTranslatedText(8416, "Estland"), "EE", "EST", NationNumeric.EST)},
 				{"F", new Nation(GetTranslatedText(2234, "Frankreich"), "FR", "FRA", NationNumeric.F)},
 				{"FIN", new Nation(GetTranslatedText(8417, "Finnland"), "FI", "FIN", NationNumeric.FIN)},
 				{"FL", new Nation(GetTranslatedText(8418, "Liechtenstein"), "FL", "LIE", NationNumeric.FL)},
