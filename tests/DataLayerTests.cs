@@ -156,6 +156,16 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void HtoMIncrAddsTheHoursToTheCallersMinutes()
+        {
+            object minutes = 30;
+
+            EntityRow.HtoMIncr(ref minutes, 1.5);
+
+            Assert.Equal(120, minutes);
+        }
+
+        [Fact]
         public void CutLabel_LongLabel_KeepsItsStartAndItsEnd()
         {
             Assert.Equal("Kopie von Nac..che A Sommer 24", EntityRow.CutLabel("Kopie von Nachtschicht Woche A Sommer 24"));

@@ -80,9 +80,10 @@ namespace DradeVik.Tplus.Data {
 
         
         /// <summary>
-        /// a is a by-value parameter, so the sum is computed but never reaches the caller.
+        /// Adds b, hours as a double, to a as whole minutes (an a that is no int counts as 0); a b
+        /// that is no double leaves a as it is.
         /// </summary>
-        public static void HtoMIncr(object a, object b) {
+        public static void HtoMIncr(ref object a, object b) {
             if ((b as double?) == null) return;
             a = ((a as int?) ?? 0) + (int) (((b as double?) ?? 0d) * 60d);
         }

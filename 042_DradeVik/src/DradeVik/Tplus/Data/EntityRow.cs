@@ -74,7 +74,7 @@ namespace DradeVik.Tplus.Data {
 			return sb.ToString();
 		}
 
-		public static void HtoMIncr(object a, object b) {
+		public static void HtoMIncr(ref object a, object b) {
 			if(!(b as double?).HasValue) {
 				return;
 			}
