@@ -166,6 +166,16 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void IntIncrAddsToTheCallersValue()
+        {
+            object count = 2;
+
+            EntityRow.IntIncr(ref count, 3);
+
+            Assert.Equal(5, count);
+        }
+
+        [Fact]
         public void CutLabel_LongLabel_KeepsItsStartAndItsEnd()
         {
             Assert.Equal("Kopie von Nac..che A Sommer 24", EntityRow.CutLabel("Kopie von Nachtschicht Woche A Sommer 24"));

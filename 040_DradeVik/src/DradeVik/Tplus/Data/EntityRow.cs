@@ -88,7 +88,7 @@ namespace DradeVik.Tplus.Data {
             a = ((a as int?) ?? 0) + (int) (((b as double?) ?? 0d) * 60d);
         }
 
-        public static void IntIncr(object a, object b) {
+        public static void IntIncr(ref object a, object b) {
             if ((b as int?) == null) return;
             a = ((a as int?) ?? 0) + ((b as int?) ?? 0);
         }

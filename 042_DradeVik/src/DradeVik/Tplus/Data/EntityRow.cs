@@ -81,7 +81,7 @@ namespace DradeVik.Tplus.Data {
 			a = (a as int?).GetValueOrDefault(0) + (int)((b as double?).GetValueOrDefault(0) * 60 );
 		}
 		
-		public static void IntIncr(object a, object b) {
+		public static void IntIncr(ref object a, object b) {
 			if(!(b as int?).HasValue) {
 				return;
 			}
