@@ -139,10 +139,9 @@ namespace DradeVik.Tplus.Data
 		#region Methods
 
         /// <summary>
-        /// The column is read as short and written as int. ActionMap values must fit in a short, or
-        /// the read will fail.
+        /// The int column holds the ActionMap bits, as Flag_actiondisable reads them.
         /// </summary>
-        internal ActionMap Actiondisable { get { return (ActionMap)Def<short>( Row["flag_actiondisable"], 0 ); } set { Row["flag_actiondisable"] = (int)value; } }
+        internal ActionMap Actiondisable { get { return (ActionMap)Def<int>( Row["flag_actiondisable"], 0 ); } set { Row["flag_actiondisable"] = (int)value; } }
 
         #endregion Methods
     }
