@@ -175,5 +175,23 @@ namespace TachoPlus.Tests
             // Nor is there a Gen2 root beside the tests (keys\ErcaAnnex1CProdCertificate1.bin): no root, no exception.
             Assert.Null(ErcaPublicKeys.ErcaAnnex1CProdCertificate1);
         }
+
+        [Fact]
+        public void EveryCertificateQueuedForACaKeyIsResolvedWhenThatCaCertificateArrives()
+        {
+            RSAParameters rootKey = new RSACryptoServiceProvider(1024).ExportParameters(true);
+            RSAParameters caKey = new RSACryptoServiceProvider(1024).ExportParameters(true);
+            byte[] root = { 0x0D, 0x44, 0x20, 0x20, 0x0A, 0xFF, 0xFF, 0x01 };
+            byte[] ca = { 0x0D, 0x44, 0x20, 0x20, 0x0B, 0xFF, 0xFF, 0x01 };
+            PublicKeyContainer.GetInstance().AddKey(new PKDistribution(new BsBufferItem(Cat(root, rootKey.Modulus, new byte[8 - rootKey.Exponent.Length], rootKey.Exponent)), "test"));
+
+            // Three card certificates of the CA come before the CA's own certificate, so all three wait for its key.
+            var queued = Enumerable.Range(1, 3).Select(n => new TachoCertificateGen1(new CertificateGen1(new BsBufferItem(
+                Gen1Certificate(caKey, ca, new RSACryptoServiceProvider(1024).ExportParameters(false), new byte[] { 0, 0, 0x56, 0x78, 0x01, 0x25, (byte)n, 0x0F }))))).ToList();
+            var caCertificate = new TachoCertificateGen1(new CertificateGen1(new BsBufferItem(Gen1Certificate(rootKey, root, caKey, ca))));
+
+            Assert.Equal(ValidationStates.OkKeyAdded, caCertificate.Status);
+            Assert.All(queued, c => Assert.Equal(ValidationStates.OkKeyAdded, c.Status));
+        }
     }
 }

@@ -232,8 +232,9 @@ namespace TachoPlus.Security.Gen1
 			//now validate whatever we can
 			unresolvedCAs.Remove(this);
 			// j is looked up again on every pass because nested ResolveCA calls add keys and
-			// remove entries from the shared list.
-			for (int i=0;i<unresolvedCAs.Count;i++)
+			// remove entries from the shared list; the passes are counted against the entries
+			// queued at the start, as the list shrinks with each one resolved.
+			for (int i=0, queued=unresolvedCAs.Count;i<queued;i++)
 			{
 				int j = unresolvedCAs.IndexOfValue(certContent.CertificateHolderReference.KIDVal);
 				if (j < 0) break;
