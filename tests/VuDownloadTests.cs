@@ -151,5 +151,24 @@ namespace TachoPlus.Tests
             Assert.Null(main.CurrentScanData);
             main.Dispose();
         }
+
+        [Fact]
+        public void AUnitWithoutAnyOverviewIsAskedForTheGen1OverviewOnceAndTheDownloadEnds()
+        {
+            // The file without its overview block (TREP 01, 623 bytes): every overview is answered as not supported.
+            byte[] served = ParserTests.Vu().Skip(623).ToArray();
+            var progress = new List<SerialAdapter.ProgressEventArgs>();
+            var completed = new System.Threading.ManualResetEvent(false);
+            using (var vu = new VehicleUnit(served))
+            {
+                var adapter = new SerialAdapter(vu.Port);
+                adapter.OnProgress += (s, args) => { lock (progress) progress.Add(args); };
+                adapter.OnCompleted += (s, args) => completed.Set();
+                adapter.BeginDownload(new List<Trtp> { Trtp.Activities }, false);
+
+                Assert.True(completed.WaitOne(30000));
+            }
+            Assert.Single(progress, p => p.type == SerialAdapter.ProgressEventType.Start && p.trtp == Trtp.Overview);
+        }
     }
 }

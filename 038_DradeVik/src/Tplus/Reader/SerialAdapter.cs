@@ -339,7 +339,7 @@ namespace Tplus.Reader
             {
                 overViewSuccessfulDownloaded = GetOverview(out le, overviewTrtp);
                 if (overViewSuccessfulDownloaded) break;
-                if (le == LinkError.NrSubfunctionNotSupported || le == LinkError.NrConditionsOrSequenceError)
+                if (overviewTrtp != Trtp.Overview && (le == LinkError.NrSubfunctionNotSupported || le == LinkError.NrConditionsOrSequenceError))
                 {
                     Server.Gen = DataStructureVersion.Gen1;
                     overviewTrtp = Trtp.Overview;
