@@ -180,5 +180,15 @@ namespace TachoPlus.Tests
         {
             Assert.Equal("Kopie von Nac..che A Sommer 24", EntityRow.CutLabel("Kopie von Nachtschicht Woche A Sommer 24"));
         }
+
+        [Fact]
+        public void ATableBuiltFromADataTableGivesItsRows()
+        {
+            var table = new DriverWeekAverageLawTbl();
+            table.Table.Columns.Add("driverid", typeof(long));
+            table.Table.Rows.Add(17L);
+
+            Assert.Equal(17L, table.Single().Driverid);
+        }
     }
 }

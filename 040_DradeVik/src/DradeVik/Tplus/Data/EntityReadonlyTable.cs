@@ -29,10 +29,11 @@ namespace DradeVik.Tplus.Data {
         }
 
         /// <summary>
-        /// Only the select command's connection is read or set here.
+        /// Only the select command's connection is read or set here; a table built from a
+        /// DataTable has none until an adapter is set.
         /// </summary>
         public SqlConnection Connection {
-            get { return _dbAdapter.SelectCommand.Connection; }
+            get { return _dbAdapter?.SelectCommand.Connection; }
             set { _dbAdapter.SelectCommand.Connection = value; }
         }
 
