@@ -157,8 +157,8 @@ namespace Tplus.Server
 
         /// <summary>
         /// Deletes the driver's system entries in the date range, then inserts the new ones, as one
-        /// unit. Any exception rolls back and is swallowed, so the caller never sees a failure and
-        /// the old entries remain.
+        /// unit. Any exception rolls back and is thrown on to the caller, and the old entries
+        /// remain.
         /// </summary>
         private void ReplaceDriverSupplements(long driverId, DateTime dateStartCalculation, DateTime dateEndCalculation, List<DriverSupplement> expenses024, List<DriverSupplement> expensesShifts, SqlConnection conn)
         {
