@@ -202,6 +202,33 @@ namespace TachoPlus.Tests
             }
         }
 
+        [Fact]
+        public void AnInvalidJobTimeStopsTheTerminalCommunicationSaveWhenNoTerminalExists()
+        {
+            string connection = TachoPlus.Properties.MainProperties.ConnectionString;
+            TachoPlus.Properties.MainProperties.ConnectionString = "Data Source=127.0.0.1,1;Initial Catalog=db_tplus;User ID=tplus;Password=x;Connect Timeout=3";
+            try
+            {
+                using (var control = new TachoPlus.ConfigCommParamsTerminals())
+                {
+                    // As the load leaves it without a terminal: the communication group is off, the job time stays open.
+                    MainWindow.Get<GroupBox>(control, "groupCommParams").Enabled = false;
+                    var job = MainWindow.Get<MaskedTextBox>(control, "txtJob1");
+                    job.Text = "25:00";
+                    MainWindow.Call(control, "txtJob1_Validating", job, new System.ComponentModel.CancelEventArgs());
+
+                    // Refused before the database is asked (there is none here).
+                    control.Apply();
+
+                    Assert.True(control.ErrorsinErrorProviderPending());
+                }
+            }
+            finally
+            {
+                TachoPlus.Properties.MainProperties.ConnectionString = connection;
+            }
+        }
+
         private static void Choose(SearchControlRow row, string column, string op)
         {
             var property = Find<ComboBoxEx>(row, c => c.DataSource != null);

@@ -23,18 +23,18 @@ namespace TachoPlus
             if (!DesignMode)
             {
                 // When no terminal exists the group is disabled and its fields can't be edited, so
-                // validation is skipped.
+                // its start field is not checked again.
                 if (groupCommParams.Enabled)
                 {
                     ValidateTimeField(txtOnline_from);
+                }
 
-                    // Only the start field is checked again here. Errors left by the other fields'
-                    // Validating handlers also stop the save, because those handlers never cancel
-                    // the focus change.
-                    if (ErrorsinErrorProviderPending())
-                    {
-                        return;
-                    }
+                // Only the start field is checked again here. Errors left by the other fields'
+                // Validating handlers, the job time's too, also stop the save, because those
+                // handlers never cancel the focus change.
+                if (ErrorsinErrorProviderPending())
+                {
+                    return;
                 }
 
                 using (var connection = new DssBase(MainProperties.ConnectionString).GetSqlConnection(60))
