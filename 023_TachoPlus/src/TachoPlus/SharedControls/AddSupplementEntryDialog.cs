@@ -144,6 +144,8 @@ namespace TachoPlus.SharedControls {
 		public AddSupplementEntryDialog(long driverId, DateTime dateFrom, DateTime dateTo, DaySupplement supplement, TPlus.Wrapper.Logging.Logger logger) {
 			this._dateEditable = false;
 			this._supplement = supplement;
+			// Edit mode is given no other supplements of the days, so none is taken as an earlier remainder fill.
+			this._currentSupplements = new List<DaySupplement>();
 			this._driverId = driverId;
 			this._dateFrom = dateFrom;
 			this._dateTo = dateTo;
