@@ -550,7 +550,7 @@ namespace TachoPlus.SharedControls {
 				if (radioButton_FillRemainerAbw.Checked) {
 					var existAuffAbs = _currentSupplements.Any(x => x.AbsenceAccountFlag &&
 													new List<SupplementModes>{SupplementModes.FillRemaining, SupplementModes.FillRemainingStandby,
-										SupplementModes.FillRemainingShortPauseStandby,SupplementModes.FillRemainingShortPause}.Contains(x.WorkMode));
+										SupplementModes.FillRemainingShortPauseStandby,SupplementModes.FillRemainingShortPause}.Contains(x.AbsenceMode));
 					if (existAuffAbs && MessageBox.Show(TextResources.GetText(8392, "Es existiert bereits eine auffüllende Absenz.\nEine weitere hinzufügen?"), TextResources.GetText(222, "Warnung"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
 						return;
 					}
