@@ -62,6 +62,7 @@ namespace Dradevik.Tplus.ChartHelper
 		/// <returns>Laiko asies objektas, naudojamas isorineje valdymo logikoje</returns>
 		public TimeAxis TimeAxisX(DateTime start, DateTime end, TimeSpan maxZoomed, ScrollBar scrollbar, TrackBar zoomBar)
 		{
+			_timeAxisX?.Detach();
 			_timeAxisX = new TimeAxis(_chart, _area.AxisX, start, end, maxZoomed, scrollbar, zoomBar);
 			return _timeAxisX;
 		}

@@ -90,6 +90,17 @@ namespace Dradevik.Tplus.ChartHelper
 			initScale(start, end, maxZoomed);
 		}
 
+		/// <summary>
+		/// Unhooks the axis from its scroll and zoom bars and takes its cursor line off the chart, so
+		/// that an axis built after it on the same bars is the only one to move them.
+		/// </summary>
+		public void Detach()
+		{
+			_zoomBar.ValueChanged -= new EventHandler(_zoomBar_ValueChanged);
+			_scrollBar.Scroll -= new ScrollEventHandler(bar_Scroll);
+			_chart.Annotations.Remove(_cursor);
+		}
+
 		public void SetCursor(DateTime pos)
 		{
 			ScrollToVisible(pos);
