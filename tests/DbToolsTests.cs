@@ -1,5 +1,8 @@
+using System;
 using System.Data.SqlClient;
+using System.IO;
 using TachoPlus.DbConfigLib;
+using TachoPlus.DbConfigLib._7zip;
 using Xunit;
 
 namespace TachoPlus.Tests
@@ -51,6 +54,29 @@ namespace TachoPlus.Tests
             var repair = new DbRepair(new SqlConnectionStringBuilder(@"Data Source=dbhost.invalid\INST2;Initial Catalog=db_tplus;User ID=tplus;Password=x;Connect Timeout=3"));
 
             Assert.False(repair.DoUnsafeAssemblyPermissionCheck());
+        }
+
+        [Fact]
+        public void AnArchiverThatCannotStartFailsTheExtractionInsteadOfGivingTheFolder()
+        {
+            // The archiver's files as an earlier run left them, but empty: the archiver cannot start.
+            string folder = Path.Combine(Path.GetTempPath(), "TachoplusAddon");
+            Directory.CreateDirectory(folder);
+            string[] tools = { "7za.dll", "7za.exe", "7zxa.dll" };
+            foreach (string tool in tools)
+                if (!File.Exists(Path.Combine(folder, tool))) File.WriteAllBytes(Path.Combine(folder, tool), new byte[0]);
+            string archive = Path.Combine(Path.GetTempPath(), "tp-addon-" + Guid.NewGuid().ToString("N") + ".7z");
+            File.WriteAllBytes(archive, new byte[] { 0x37, 0x7A, 0xBC, 0xAF, 0x27, 0x1C });
+            try
+            {
+                Assert.Throws<IOException>(() => SevenZipHelper.UncompressToTempPath(archive));
+            }
+            finally
+            {
+                File.Delete(archive);
+                foreach (string tool in tools)
+                    if (new FileInfo(Path.Combine(folder, tool)).Length == 0) File.Delete(Path.Combine(folder, tool));
+            }
         }
     }
 }

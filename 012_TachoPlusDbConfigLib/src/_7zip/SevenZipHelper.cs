@@ -15,7 +15,10 @@ namespace TachoPlus.DbConfigLib._7zip
         public static string UncompressToTempPath(string sevenZipFilePath)
         {
             string output = FileUtils.GetLocalTemporaryPath("TachoplusAddon");
-            ExtractFile(output, sevenZipFilePath, output);
+            if (!ExtractFile(output, sevenZipFilePath, output))
+            {
+                throw new IOException("The archiver could not be started to extract " + sevenZipFilePath);
+            }
             return output;
         }
 
