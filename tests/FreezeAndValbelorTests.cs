@@ -52,7 +52,7 @@ namespace TachoPlus.Tests
             // As a caller opens it: the form first puts the maintenance procedures on the server.
             Assert.ThrowsAny<SqlException>(() => new DbDriverFreezeForm(NoServer, drivers, new DateTime(2026, 2, 28)));
 
-            // The form past that step, its saldo update (ClientAdapter, on the program's connection) ticked.
+            // The form past that step, its saldo update (ClientAdapter, on the form's connection) ticked.
             MainProperties.ConnectionString = NoServer;
             using (var form = new DbDriverFreezeForm())
             {
@@ -67,6 +67,30 @@ namespace TachoPlus.Tests
                 Assert.StartsWith("Fehler: ", Assert.Single(texts));
                 Assert.Equal(ProgressBarStyle.Continuous, MainWindow.Get<ProgressBar>(form, "progressBar1").Style);
                 Assert.Equal("Bereit", MainWindow.Get<Label>(form, "label_Progress").Text);
+            }
+        }
+
+        [Fact]
+        public void TheSaldoUpdateOfAFreezeRunsOnTheFormsConnectionNotTheProgramsOne()
+        {
+            string expected;
+            try { new SqlConnection(NoServer).Open(); expected = null; }
+            catch (SqlException e) { expected = e.Message; }
+
+            // The program has no connection of its own; the form is given one.
+            MainProperties.ConnectionString = "";
+            using (var form = new DbDriverFreezeForm())
+            {
+                MainWindow.Set(form, "_connectionString", NoServer);
+                MainWindow.Set(form, "_driverIds", new List<long> { 17 });
+                form.Show();
+                Application.DoEvents();
+                Assert.True(MainWindow.Get<CheckBox>(form, "checkBox_Update").Checked);
+                var apply = MainWindow.Get<Button>(form, "button_apply");
+
+                var texts = Run(apply.PerformClick, () => apply.Enabled);
+
+                Assert.Equal("Fehler: " + expected, Assert.Single(texts));
             }
         }
 

@@ -132,7 +132,7 @@ namespace TachoPlus.DbConfigLib.Forms
         {
             var progress = new PrinterStatusDialog2();
             int ret;
-            using (var conWrapper = new SqlConnectionWrapper(MainProperties.ConnectionString))
+            using (var conWrapper = new SqlConnectionWrapper(_connectionString))
             {
                 ret = ClientAdapter.UpdateDBDriverListSaldo(conWrapper.Connection, driverlist, progress.OnServerInfo, MainProperties.ShowUtc, MainProperties.GSetting.PaneUser.TimeZone, false);
             }
