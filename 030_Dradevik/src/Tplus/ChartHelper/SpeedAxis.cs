@@ -67,6 +67,16 @@ namespace Tplus.ChartHelper
 			InitScale();
 		}
 
+		/// <summary>
+		/// Unhooks the axis from its scroll and zoom bars, so that an axis built after it on the
+		/// same bars is the only one to move them.
+		/// </summary>
+		public void Detach()
+		{
+			_zoomBar.ValueChanged -= new EventHandler(_zoomBar_ValueChanged);
+			_scrollBar.Scroll -= new ScrollEventHandler(bar_Scroll);
+		}
+
 		public bool ZoomIn()
 		{
 			if (_zoomBar.Value >= _zoomBar.Maximum)

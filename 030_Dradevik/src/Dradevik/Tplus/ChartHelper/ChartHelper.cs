@@ -69,6 +69,7 @@ namespace Dradevik.Tplus.ChartHelper
 
 		public SpeedAxis SpeedAxisY(int start, int end, ScrollBar scrollbar, TrackBar zoomBar)
 		{
+			_speedAxisY?.Detach();
 			_speedAxisY = new SpeedAxis(_chart, _area.AxisY, start, end, scrollbar, zoomBar);
 			return _speedAxisY;
 		}
