@@ -195,11 +195,12 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses {
                 if (driverNoteItems.Count > 0) {
                     string sql = "";
                     // Prepended to each insert: removes local notes overlapping that item's own
-                    // dates before inserting it. Requires Startdate and Enddate to be set, else
-                    // .Value throws.
+                    // dates before inserting it, but not those this source has imported. Requires
+                    // Startdate and Enddate to be set, else .Value throws.
                     if (overwiteLocalMetadata) {
                         sql = @"
-                        delete from t_driver_notes where driverid = @driverid and startdate < @delete_to and enddate >= @delete_from;
+                        delete from t_driver_notes where driverid = @driverid and startdate < @delete_to and enddate >= @delete_from
+                            and id not in (select id_local from t_log_import_drivers_notes where id_source_db = @id_source_db);
                     ";
                     }
 
@@ -216,6 +217,7 @@ namespace DradeVik.Tplus.ExportMergeLibrary.TableClasses {
                             if (overwiteLocalMetadata) {
                                 Addnullable(command, "@delete_from", item.Startdate.Value.Date);
                                 Addnullable(command, "@delete_to", item.Enddate.Value.AddDays(1).Date);
+                                Addnullable(command, "@id_source_db", sourceId);
                             }
 
                             // @@IDENTITY comes back as decimal, so it is unboxed to decimal before
