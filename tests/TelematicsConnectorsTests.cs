@@ -180,6 +180,19 @@ namespace TachoPlus.Tests
             Assert.Empty(target.GetFiles());
         }
 
+        [Fact]
+        public async Task FleetGoKeepsThePeriodOpenWhenAFileFailed()
+        {
+            Serve("drivers/CARD1/C_20240305_1000_Miller_CARD1.DDD", new DateTime(2024, 3, 5, 10, 0, 0, DateTimeKind.Utc));
+            Serve("vehicles/VIN1/M_20240306_1100_B-XY12_VIN1.DDD", new DateTime(2024, 3, 6, 11, 0, 0, DateTimeKind.Utc));
+            // The second file's download fails on the server's side.
+            service = (req, res) => { if (req.Url.AbsolutePath == "/api/TachoFile/GetFile/2") res.StatusCode = 500; else FleetGo(req, res); };
+            var settings = new SettingFleetGo { ClientId = "cid", ClientSecret = "sec", Username = "user", Password = "pw", BaseUrl = baseUrl + "api/" };
+
+            Assert.Null(await new CommunicationFleetGo(settings, null).GetData(target,
+                new DateTime(2024, 3, 1, 0, 0, 0, DateTimeKind.Utc), new DateTime(2024, 3, 10, 0, 0, 0, DateTimeKind.Utc)));
+        }
+
         private void FleetGo(HttpListenerRequest req, HttpListenerResponse res)
         {
             var path = req.Url.AbsolutePath;

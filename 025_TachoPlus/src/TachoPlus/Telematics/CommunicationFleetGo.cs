@@ -83,10 +83,10 @@ namespace TachoPlus.Telematics
                 if (fileList == null) return null;
                 var totalFiles = await GetFilesContent(fileList, fileSourceDirInfo);
                 _log?.Info($"FleetGo Files downloaded: {totalFiles}");
+                // A file that failed leaves the period open, so the same range is asked for again.
+                if (totalFiles < fileList.Count) return null;
             }
 
-            // Returns the requested end time even if some downloads failed. A failed file is only
-            // logged, so it is not retried for a range that has already passed.
             return endDateTime;
         }
 
