@@ -86,11 +86,11 @@ namespace TachoPlus.Telematics
                 throw new ApplicationException(r.StatusCode.ToString() + ": Error retrieving response.  Check inner details for more info.", r.ErrorException);
             }
 
-            // Only these four statuses throw here. Any other status, success or not, falls through
+            // Only these five statuses throw here. Any other status, success or not, falls through
             // to deserializing the body. The message always starts with the enum name and a colon,
             // e.g. "NotFound: ", and callers match on that prefix, so changing this format breaks
             // RegisterTerminalByCode, UpdateDrivers and UpdateVehicles.
-            if (r.StatusCode == HttpStatusCode.BadRequest | r.StatusCode == HttpStatusCode.NotFound |
+            if (r.StatusCode == HttpStatusCode.BadRequest | r.StatusCode == HttpStatusCode.NotFound | r.StatusCode == HttpStatusCode.Conflict |
                     r.StatusCode == HttpStatusCode.InternalServerError | r.StatusCode == HttpStatusCode.Unauthorized)
             {
                 string message = "";
@@ -165,7 +165,7 @@ namespace TachoPlus.Telematics
                 throw new ApplicationException("Error retrieving response.  Check inner details for more info.", r.ErrorException);
             }
 
-            if (r.StatusCode == HttpStatusCode.BadRequest | r.StatusCode == HttpStatusCode.NotFound |
+            if (r.StatusCode == HttpStatusCode.BadRequest | r.StatusCode == HttpStatusCode.NotFound | r.StatusCode == HttpStatusCode.Conflict |
                     r.StatusCode == HttpStatusCode.InternalServerError | r.StatusCode == HttpStatusCode.Unauthorized)
             {
                 string message = "";
