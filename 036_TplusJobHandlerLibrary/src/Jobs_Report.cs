@@ -308,8 +308,8 @@ namespace Tplus.JobHandlerLibrary
         /// </summary>
         public static List<struct_Job_Download> View_all_failed_jobs()
         {
-            // Reads rows from t_jobs without removing them and returns them as struct_Job_Download
-            // values.
+            // Reads the download jobs (type 1) from t_jobs without removing them and returns them
+            // as struct_Job_Download values.
             return Jobs_Report.Instance.internal_view_all_failed_jobs();
         }
 
@@ -418,7 +418,7 @@ namespace Tplus.JobHandlerLibrary
                 using (SqlConnection sqlConnection = _dataService.GetSqlConnection(retry_interval_seconds))
                 {
                     //perform read
-                    SqlCommand comm = new SqlCommand(String.Format(@"SELECT * FROM t_jobs  order by dateadd(ss,(count_retries * {1}), creation_date) ASC",
+                    SqlCommand comm = new SqlCommand(String.Format(@"SELECT * FROM t_jobs where type={2} order by dateadd(ss,(count_retries * {1}), creation_date) ASC",
                         max_retries, retry_interval_seconds, 1), sqlConnection);
                     comm.CommandTimeout = 300;//espera for 5 minutes for operation to complete
 
