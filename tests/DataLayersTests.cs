@@ -295,6 +295,16 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void UnsavedItemsWithCopiesOfTheSameCategoryAreOneKey()
+        {
+            var first = new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0)) { Title = "Reifenwechsel", Category = new ScheduleCategory { Id = 3, Name = "Werkstatt" } };
+            var second = new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0)) { Title = "Reifenwechsel", Category = new ScheduleCategory { Id = 3, Name = "Werkstatt" } };
+
+            Assert.Equal(first, second);
+            Assert.Single(new HashSet<ScheduleItem> { first, second });
+        }
+
+        [Fact]
         public void AnItemWithoutOccurrenceEndDiffersFromOneWithAnEndEitherWay()
         {
             var open = new ScheduleItem(new DateTime(2026, 5, 4, 8, 0, 0)) { OcurrenceStopDateTime = null };

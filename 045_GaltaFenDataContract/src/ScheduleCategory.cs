@@ -61,5 +61,10 @@ namespace GaltaFen.DataContract
       if (obj.GetType() != this.GetType()) return false;
       return Equals((ScheduleCategory) obj);
     }
+
+    public override int GetHashCode()
+    {
+      return Id.GetHashCode();
+    }
   }
 }
