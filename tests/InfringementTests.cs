@@ -292,6 +292,21 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AWorkStretchThatRunsToThePeriodEndCountsItsLastActivity()
+        {
+            var peri = new TraficActivity(TraficActivity.enumActivity.Work, Monday.AddHours(6), Monday.AddHours(14), false, TimeZoneInfo.Utc);
+            var activities = new List<TraficActivity> {
+                new TraficActivity(TraficActivity.enumActivity.Work, Monday.AddHours(6), Monday.AddHours(8), false, TimeZoneInfo.Utc),
+                new TraficActivity(TraficActivity.enumActivity.Paus, Monday.AddHours(8), Monday.AddHours(8.75), false, TimeZoneInfo.Utc),
+                new TraficActivity(TraficActivity.enumActivity.Work, Monday.AddHours(8.75), Monday.AddHours(14), false, TimeZoneInfo.Utc) };
+            WorkPauses.Calc(activities, peri, new LawSettings(new CommonSettings(), Laws.EU_561_2006), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(15), false, false,
+                            out var stretches, out var workMax, out _, out _, out var badWork, TimeZoneInfo.Utc);
+            Assert.Equal(peri.End, stretches.Last().End);
+            Assert.Equal(TimeSpan.FromHours(5.25), workMax);
+            Assert.Same(stretches.Last(), badWork);
+        }
+
+        [Fact]
         public void UnderTowtTheDailyDrivingTimeHasItsOwnTitle()
         {
             var law = new LawSettings(new CommonSettings(), Laws.towt);

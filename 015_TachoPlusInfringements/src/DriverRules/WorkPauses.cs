@@ -108,18 +108,18 @@ namespace TachoPlus.Infringements.DriverRules
                     previousActivity = currentActivity;
                 }
             }
-            // Closes the last open stretch or break. activity is the last one read; if the loop
-            // read nothing, the stretch runs to the period end.
+            // Closes the last open stretch or break. activity is the last one read; it ends the
+            // stretch only if it stopped the loop, else (read none or ran out) it runs to the period end.
             if (start.StartUtc < peri.EndUtc)
             {
                 if (previousActivity == TraficActivity.enumActivity.Paus)
                 {
-                    sumPause = AddPauseActivity(minWorkPause, timeZoneInfo, activity, start, sumPauses, sumPause, displayUTC);
+                    sumPause = AddPauseActivity(minWorkPause, timeZoneInfo, activity.StartUtc >= peri.EndUtc ? activity : new TraficActivity(TraficActivity.enumActivity.Rest, peri.EndUtc, peri.EndUtc, displayUTC, timeZoneInfo), start, sumPauses, sumPause, displayUTC);
                 }
                 
                 if (previousActivity == TraficActivity.enumActivity.Rest || previousActivity == TraficActivity.enumActivity.Work)
                 {
-                    WorkPeriode work = new WorkPeriode(start.Start, activity?.Start ?? peri.End, sumWork);
+                    WorkPeriode work = new WorkPeriode(start.Start, activity?.StartUtc >= peri.EndUtc ? activity.Start : peri.End, sumWork);
                     // If the last activity read starts after the period end, the stretch is
                     // clipped to the period end.
                     if (activity?.StartUtc > peri.EndUtc)
