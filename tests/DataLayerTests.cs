@@ -190,5 +190,15 @@ namespace TachoPlus.Tests
 
             Assert.Equal(17L, table.Single().Driverid);
         }
+
+        [Fact]
+        public void ADriveDetailIsGroupedAsDrivingAndAWorkDetailAsFullWork()
+        {
+            var table = new DataTable();
+            table.Columns.Add("d_flag_activity", typeof(int));
+
+            Assert.Equal(2, new DriverDayActivityExtendedViewRow(null, null, table.Rows.Add(1)).ActivityGroup);
+            Assert.Equal(4, new DriverDayActivityExtendedViewRow(null, null, table.Rows.Add(2)).ActivityGroup);
+        }
     }
 }

@@ -328,7 +328,7 @@ namespace DradeVik.Tplus.Data
 		{
 			get
 			{
-				if ((Activity & ActivityDetailFlags.FlagTactSleepTime) == ActivityDetailFlags.FlagTactSleepTime)
+				if ((Activity & ActivityDetailFlags.Work) == ActivityDetailFlags.Work)
 				{
 					return 4;
 				}
@@ -336,11 +336,11 @@ namespace DradeVik.Tplus.Data
 				{
 					return 3;
 				}
-				if ((Activity & ActivityDetailFlags.FlagTactLoad) == ActivityDetailFlags.FlagTactLoad)
+				if ((Activity & ActivityDetailFlags.Drive) == ActivityDetailFlags.Drive)
 				{
 					return 2;
 				}
-				if ((Activity & ActivityDetailFlags.Drive) == ActivityDetailFlags.Drive)
+				if ((Activity & ActivityDetailFlags.FlagTactSleepTime) == ActivityDetailFlags.FlagTactSleepTime)
 				{
 					return 1;
 				}
