@@ -260,5 +260,21 @@ namespace TachoPlus.Tests
             Assert.Equal(1, ConversionRules.GetPersistentColorId(7, map));
             Assert.Equal(new[] { 7, 3 }, map);
         }
+
+        [Fact]
+        public void ThePlacesOfADayTakeEventsWithoutGnssDataAndLeaveOtherDaysEventsAsTheyAre()
+        {
+            var plusTwo = TimeZoneInfo.CreateCustomTimeZone("UTC+2", TimeSpan.FromHours(2), "UTC+2", "UTC+2");
+            var monday = Ev(Monday.AddHours(6), (EventSubtypes)1536);
+            monday.Value = "120;D";
+            var tuesday = Ev(Monday.AddDays(1).AddHours(6), (EventSubtypes)1536);
+            tuesday.Value = "250;F";
+            tuesday.GnssPlaces = new EventGnssPlaces { GnssTime = tuesday.DateTime };
+
+            var places = ConversionRules.ConvertPlaceEvents(new List<Event> { monday, tuesday }, new GraphicsParams { OfDay = Monday }, plusTwo);
+
+            Assert.Equal("D", Assert.Single(places).Code);
+            Assert.Equal(tuesday.DateTime, tuesday.GnssPlaces.GnssTime);
+        }
     }
 }

@@ -1310,8 +1310,6 @@ namespace TPlus.Wrapper.DayGraphics
                     Name = ConversionfromClassic.SubtypeName(evnt),
                     GnssPlaces = evnt.GnssPlaces
                 };
-                // This also shifts the GNSS time on the source event.
-                e.GnssPlaces.GnssTime = TimeUtils.ToDisplaytime(e.GnssPlaces.GnssTime, false, timeZoneInfo);
                 if (durationparams.OfDay.Year == evnt.DateTime.Year)
                 {
                     if (durationparams.OfDay.Month == evnt.DateTime.Month)
@@ -1331,6 +1329,11 @@ namespace TPlus.Wrapper.DayGraphics
                             }
                             if (e.Code != null)
                             {
+                                if (e.GnssPlaces != null)
+                                {
+                                    // This also shifts the GNSS time on the source event.
+                                    e.GnssPlaces.GnssTime = TimeUtils.ToDisplaytime(e.GnssPlaces.GnssTime, false, timeZoneInfo);
+                                }
                                 result.Add(e);
                             }
                         }
