@@ -307,6 +307,21 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void DrivingCountsAsWorkBetweenTheBreaksOfAPeriod()
+        {
+            var peri = new TraficActivity(TraficActivity.enumActivity.Work, Monday.AddHours(6), Monday.AddHours(14), false, TimeZoneInfo.Utc);
+            var activities = new List<TraficActivity> {
+                new TraficActivity(TraficActivity.enumActivity.Drive, Monday.AddHours(6), Monday.AddHours(10.5), false, TimeZoneInfo.Utc),
+                new TraficActivity(TraficActivity.enumActivity.Paus, Monday.AddHours(10.5), Monday.AddHours(11.25), false, TimeZoneInfo.Utc),
+                new TraficActivity(TraficActivity.enumActivity.Drive, Monday.AddHours(11.25), Monday.AddHours(14), false, TimeZoneInfo.Utc) };
+            WorkPauses.Calc(activities, peri, new LawSettings(new CommonSettings(), Laws.EU_561_2006), TimeSpan.FromMinutes(30), TimeSpan.FromMinutes(15), false, false,
+                            out var stretches, out var workMax, out var pauseSum, out _, out _, TimeZoneInfo.Utc);
+            Assert.Equal(TimeSpan.FromHours(4.5), workMax);
+            Assert.Equal(TimeSpan.FromMinutes(45), pauseSum);
+            Assert.Equal(2, stretches.Count);
+        }
+
+        [Fact]
         public void UnderTowtTheDailyDrivingTimeHasItsOwnTitle()
         {
             var law = new LawSettings(new CommonSettings(), Laws.towt);

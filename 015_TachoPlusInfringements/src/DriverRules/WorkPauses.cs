@@ -71,7 +71,7 @@ namespace TachoPlus.Infringements.DriverRules
                             currentActivity = TraficActivity.enumActivity.Paus;
                         break;
 
-                    case TraficActivity.enumActivity.Rest:
+                    case TraficActivity.enumActivity.Drive:
                     case TraficActivity.enumActivity.Work:
                         sumWork += activity.Duration;
                         // Rest is used here as the "working" state; Work is never assigned to
@@ -164,7 +164,7 @@ namespace TachoPlus.Infringements.DriverRules
                
                 // Each stretch's length is recomputed from the raw activities between its bounds,
                 // so short pauses counted as work above are not included here.
-                TimeSpan work = DurationCalculation.Duration(activities, TraficActivity.enumActivity.Work, workData.Start, workData.End, displayUTC, timeZoneInfo)+ DurationCalculation.Duration(activities, TraficActivity.enumActivity.Rest, workData.Start, workData.End, displayUTC, timeZoneInfo);
+                TimeSpan work = DurationCalculation.Duration(activities, TraficActivity.enumActivity.Work, workData.Start, workData.End, displayUTC, timeZoneInfo)+ DurationCalculation.Duration(activities, TraficActivity.enumActivity.Drive, workData.Start, workData.End, displayUTC, timeZoneInfo);
                 if (lawSettings.Law == Laws.France_CE_561_2006 || lawSettings.Law == Laws.France_CE_3821_85 || lawSettings.Law == Laws.France_EU_165_2014)
                 {
                     //En France, on prend en compte la disponibilité
