@@ -171,6 +171,30 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AWindowRegisteredAndReleasedWithACardInTheReaderSendsTheCardNothing()
+        {
+            var form = OpenReader(out var window);
+            var server = MainWindow.Get<SmartcardServer>(form, "_server");
+            var slot = (CardTerminalSlot)Activator.CreateInstance(typeof(CardTerminalSlot), MainWindow.Any, null, new object[] { new ContactlessReader(), 1 }, null);
+            try
+            {
+                server.InsertedEvent(CardTerminalManager.Singleton, new CardTerminalEventArgs(slot));
+
+                // the window's registration and release are command texts without APDU bytes
+                MainWindow.Call(server, "RegisterWnd", form.Handle, 0x401);
+                MainWindow.Call(server, "ReleaseWnd", form.Handle);
+                Assert.True(server.HasValidCard());
+            }
+            finally
+            {
+                server.RemovedEvent(CardTerminalManager.Singleton, new CardTerminalEventArgs(slot));
+                Pump(() => false, 1);
+                form.Dispose();
+                window.Dispose();
+            }
+        }
+
+        [Fact]
         public void CardPulledMidReadEndsInTheReinsertMessageWithNothingRead()
         {
             var form = OpenReader(out var window);

@@ -339,8 +339,8 @@ namespace TachoPlus.SmartCardApi {
         private ScCmdRet UnthrowCmd(IntPtr handle, String cmd, byte[] datain, bool isResponseDataObject)
         {
             // Retval starts at -1 and becomes 0 only after the card has answered, so every early
-            // return reports failure. The cmd string and handle are only logged; the APDU comes
-            // from datain alone.
+            // return reports failure, except for a command without APDU bytes. The cmd string and
+            // handle are only logged; the APDU comes from datain alone.
             ScCmdRet ret = new ScCmdRet { Retval = -1, IsResponseDataObject = isResponseDataObject };
             _log.Debug2("SCardComand: {0} {1}", handle.ToString(), cmd);
             if (datain != null && datain.Length > 0)
@@ -349,6 +349,13 @@ namespace TachoPlus.SmartCardApi {
                 _log.Debug3(" SCardComand HexData: {0}", BitConverter.ToString(datain));
             }
             int startCmdTime = Environment.TickCount;
+            // A command text without APDU bytes (RegisterWnd, ReleaseWnd, the LED command) has
+            // nothing for the card and reaches no reader function.
+            if (datain == null || datain.Length == 0)
+            {
+                ret.Retval = 0;
+                return ret;
+            }
             if (_aCard == null)
                 return ret;
             CardResponseAPDU responseApdu;
