@@ -170,5 +170,27 @@ namespace TachoPlus.Tests
             }
             Assert.Single(progress, p => p.type == SerialAdapter.ProgressEventType.Start && p.trtp == Trtp.Overview);
         }
+
+        [Fact]
+        public void ASecondDownloadOnTheSameAdapterYieldsOnlyWhatTheUnitServedThen()
+        {
+            byte[] served = ParserTests.Vu();
+            var results = new List<SerialAdapter.CompletedEventArgs>();
+            var completed = new System.Threading.AutoResetEvent(false);
+            using (var vu = new VehicleUnit(served))
+            {
+                var adapter = new SerialAdapter(vu.Port);
+                adapter.OnCompleted += (s, args) => { results.Add(args); completed.Set(); };
+                for (int run = 0; run < 2; run++)
+                {
+                    adapter.BeginDownload(new List<Trtp> { Trtp.Overview }, false);
+                    Assert.True(completed.WaitOne(30000));
+                    // the run ends once its completion has been handed on
+                    for (int i = 0; i < 100 && MainWindow.Get<int>(adapter, "_downloadRunning") != 0; i++) System.Threading.Thread.Sleep(50);
+                }
+            }
+            // Each run holds the overview block (TREP 01, 623 bytes) once.
+            Assert.All(results, r => Assert.Equal(served.Take(623), r.MainBuffer.ToArray()));
+        }
     }
 }

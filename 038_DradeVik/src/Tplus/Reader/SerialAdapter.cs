@@ -293,8 +293,11 @@ namespace Tplus.Reader
 
         private bool GetData(DateTime fromDate, DateTime toDate, List<Trtp> trtps, bool completeDownload, bool hasSTreps, out Boolean driverCardDownloaded)
         {
-            // Reset per run so that file names and overview state never carry over from an earlier
-            // download.
+            // Reset per run so that file names, overview state and data never carry over from an
+            // earlier download; the earlier run's buffers stay with its CompletedEventArgs.
+            _mainBuffer = new MemoryStream();
+            _driverCardBuffer = new MemoryStream();
+            _sfileBuffer = new MemoryStream();
             _firstActivity = DateTime.MinValue;
             _lastActivity = DateTime.MinValue;
             OverviewData = null;
