@@ -200,5 +200,15 @@ namespace TachoPlus.Tests
             Assert.Equal(2, new DriverDayActivityExtendedViewRow(null, null, table.Rows.Add(1)).ActivityGroup);
             Assert.Equal(4, new DriverDayActivityExtendedViewRow(null, null, table.Rows.Add(2)).ActivityGroup);
         }
+
+        [Fact]
+        public void ATableContainsAnItemOfItsOwnRows()
+        {
+            var table = new DriverWeekAverageLawTbl();
+            table.Table.Columns.Add("driverid", typeof(long));
+            table.Table.Rows.Add(17L);
+
+            Assert.True(table.Contains(table.Single()));
+        }
     }
 }

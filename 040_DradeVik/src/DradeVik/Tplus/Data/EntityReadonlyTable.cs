@@ -167,7 +167,7 @@ namespace DradeVik.Tplus.Data {
 
         public int IndexOf(T item) {
             return this._useDefaultView
-                ?((IList)this._table.DefaultView).IndexOf(item.Row)
+                ?this._table.DefaultView.Cast<DataRowView>().ToList().FindIndex(v => v.Row == item.Row)
                 :this._table.Rows.IndexOf(item.Row);
         }
 
@@ -251,7 +251,7 @@ namespace DradeVik.Tplus.Data {
         public bool Contains(T item) {
             // Searches the table's list source, which is the default view, whatever UseDefaultView
             // says.
-            return ((IListSource)this._table).GetList().Contains(item.Row);
+            return ((IListSource)this._table).GetList().Cast<DataRowView>().Any(v => v.Row == item.Row);
         }
 
         /// <summary>
