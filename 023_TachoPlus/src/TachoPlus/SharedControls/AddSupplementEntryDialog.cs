@@ -490,6 +490,15 @@ namespace TachoPlus.SharedControls {
 				SupplementsToDelete.Add(_supplement);
 			}
 
+			// Asked before the work entries are written, so answering No leaves nothing saved.
+			if (this.comboBox_Absence.SelectedIndex != 0 && radioButton_FillRemainerAbw.Checked) {
+				var existAuffAbs = _currentSupplements.Any(x => x.AbsenceAccountFlag &&
+												new List<SupplementModes>{SupplementModes.FillRemaining, SupplementModes.FillRemainingStandby,
+									SupplementModes.FillRemainingShortPauseStandby,SupplementModes.FillRemainingShortPause}.Contains(x.AbsenceMode));
+				if (existAuffAbs && MessageBox.Show(TextResources.GetText(8392, "Es existiert bereits eine auffüllende Absenz.\nEine weitere hinzufügen?"), TextResources.GetText(222, "Warnung"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
+					return;
+				}
+			}
 			if (this.comboBox_WorkType.SelectedIndex == 0) {
 				this.textBox_StdArbeit.Text = "";
 			} else {
@@ -548,12 +557,6 @@ namespace TachoPlus.SharedControls {
 					mode = SupplementModes.FillFull;
 				}
 				if (radioButton_FillRemainerAbw.Checked) {
-					var existAuffAbs = _currentSupplements.Any(x => x.AbsenceAccountFlag &&
-													new List<SupplementModes>{SupplementModes.FillRemaining, SupplementModes.FillRemainingStandby,
-										SupplementModes.FillRemainingShortPauseStandby,SupplementModes.FillRemainingShortPause}.Contains(x.AbsenceMode));
-					if (existAuffAbs && MessageBox.Show(TextResources.GetText(8392, "Es existiert bereits eine auffüllende Absenz.\nEine weitere hinzufügen?"), TextResources.GetText(222, "Warnung"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
-						return;
-					}
 					if (ruleSettings.ShortPauseIsSoldWork)
 						mode = ruleSettings.StandbyIsWork ? SupplementModes.FillRemainingShortPauseStandby : SupplementModes.FillRemainingShortPause;
 					else mode = ruleSettings.StandbyIsWork ? SupplementModes.FillRemainingStandby : SupplementModes.FillRemaining;
