@@ -1262,17 +1262,14 @@ namespace DradeVik.Tplus.Data
             DateTime validfrom
             )
         {
-            // Called with null, this produces a fresh row. In that case validfrom is not applied
-            // and the row keeps whatever default it starts with.
+            // Called with null, this produces a fresh row named "Default"; either way the row
+            // takes over validfrom.
             TimascheduleRow newSchedule = CloneOrNew(refSchedule);
             if (refSchedule == null)
             {
                 newSchedule.Label = "Default";
             }
-            else
-            {
-                newSchedule.Validfrom = validfrom;
-            }
+            newSchedule.Validfrom = validfrom;
             // dont forget to assign  idtimamodel 
             // clone uses newIdTimamodel parameter. not this._refTimamodel.Id beacause this TimaschedulesTbl object represend new Timamodel
             newSchedule.Id_timamodel = newIdTimamodel;

@@ -120,13 +120,12 @@ namespace DradeVik.Tplus.Data
         /// <param name="validfrom">completely overwrite old one</param>
         public TimascheduleRow CloneOrNew(TimascheduleRow refSchedule, long newIdTimamodel, string newLabel, bool combine, DateTime validfrom )
         {
-            // When there is no source schedule, the new row is named "Default" and validfrom is
-            // not set here. Only a real source takes over the given validfrom.
+            // When there is no source schedule, the new row is named "Default". Either way it
+            // takes over the given validfrom.
             TimascheduleRow result = CloneOrNew(refSchedule );
             if ( refSchedule == null )
                 result.Label = "Default";
-            else
-                result.Validfrom = validfrom;
+            result.Validfrom = validfrom;
             result.Id_timamodel = newIdTimamodel;
             // This comes after "Default" is set, so combine can give a label such as "Copy
             // Default".
