@@ -69,6 +69,28 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AttestationEditButtonOpensTheSettingsAgainAfterTheyWereClosed()
+        {
+            OpenSettings().Dispose();
+            // The attestation's constructor reads the driver from the database (none here); its
+            // edit buttons use only the settings form field.
+            var attestation = (AttestationOfActivities)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(AttestationOfActivities));
+            System.GC.SuppressFinalize(attestation);
+            MainWindow.Call(attestation, "button_editComp_Click", attestation, System.EventArgs.Empty);
+            var closed = MainWindow.Get<SettingsForm>(attestation, "_SETTINGS_FRM");
+            // A form shown without ShowDialog is disposed when it is closed.
+            closed.Dispose();
+
+            MainWindow.Call(attestation, "button_editSigner_Click", attestation, System.EventArgs.Empty);
+
+            using (var settings = MainWindow.Get<SettingsForm>(attestation, "_SETTINGS_FRM"))
+            {
+                Assert.NotSame(closed, settings);
+                Assert.True(settings.Visible);
+            }
+        }
+
+        [Fact]
         public void UserManagerClickOnARightsColumnsFirstPixelTogglesThatRight()
         {
             using (var form = new DradeVik.Windows.Forms.UserManager())

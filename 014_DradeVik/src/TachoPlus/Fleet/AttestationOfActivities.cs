@@ -1708,12 +1708,12 @@ namespace TachoPlus.Fleet
 		}
 
 		/// <summary>
-		/// Reuses the settings form unless it is null or disposing, and marks the settings as
+		/// Reuses the settings form unless it is null or disposed (closed), and marks the settings as
 		/// changed so the next activation reloads them.
 		/// </summary>
 		private void button_editComp_Click(object sender, System.EventArgs e)
 		{
-			if(_SETTINGS_FRM == null || _SETTINGS_FRM.Disposing)
+			if(_SETTINGS_FRM == null || _SETTINGS_FRM.IsDisposed)
 			{
 				_SETTINGS_FRM = new SettingsForm();
 				_SETTINGS_FRM.LoadConfig(Settings.GetXmlSource());
@@ -1726,7 +1726,7 @@ namespace TachoPlus.Fleet
 
 		private void button_editSigner_Click(object sender, System.EventArgs e)
 		{
-			if(_SETTINGS_FRM == null || _SETTINGS_FRM.Disposing)
+			if(_SETTINGS_FRM == null || _SETTINGS_FRM.IsDisposed)
 			{
 				_SETTINGS_FRM = new SettingsForm();
 				_SETTINGS_FRM.LoadConfig(Settings.GetXmlSource());
