@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 using System.Xml;
 using DradeVik.Tplus;
@@ -87,6 +88,42 @@ namespace TachoPlus.Tests
             {
                 Assert.NotSame(closed, settings);
                 Assert.True(settings.Visible);
+            }
+        }
+
+        [Fact]
+        public void AttestationTextWrappedAtAWordThatAppearsEarlierGoesOnWithThatWord()
+        {
+            var attestation = (AttestationOfActivities)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(AttestationOfActivities));
+            System.GC.SuppressFinalize(attestation);
+            using (var font = new Font("Times New Roman", 12))
+            {
+                // "ich" is the end of the first word too; the filler is made just long enough that the last "ich"
+                // goes onto the second line.
+                System.Func<string, Point, Bitmap, Point> draw = (text, pos, bmp) =>
+                {
+                    using (var g = Graphics.FromImage(bmp))
+                        return (Point)MainWindow.Call(attestation, "DrawStringLeftAligned", g, text, font, Brushes.Black, pos);
+                };
+                string line = "WWWWWWWWich x";
+                using (var probe = new Bitmap(700, 60))
+                    while (draw(line + " ich", new Point(10, 0), probe).Y == 18)
+                        line += "x";
+
+                using (var wrapped = new Bitmap(700, 60))
+                using (var expected = new Bitmap(700, 60))
+                {
+                    Assert.Equal(36, draw(line + " ich", new Point(10, 0), wrapped).Y);
+                    draw(line, new Point(10, 0), expected);
+                    draw("ich", new Point(10, 18), expected);
+
+                    int differing = 0;
+                    for (int x = 0; x < 700; x++)
+                        for (int y = 0; y < 60; y++)
+                            if (wrapped.GetPixel(x, y) != expected.GetPixel(x, y))
+                                differing++;
+                    Assert.Equal(0, differing);
+                }
             }
         }
 

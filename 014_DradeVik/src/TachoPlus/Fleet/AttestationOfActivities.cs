@@ -824,6 +824,7 @@ namespace TachoPlus.Fleet
 			else
 			{
 				string[] words = str.Split(' ');
+				int start = 0;
 				foreach(string word in words)
 				{
 					if(_printing == true)
@@ -832,7 +833,7 @@ namespace TachoPlus.Fleet
 						{
 							existingPos.Y			+= 18;
 							existingPos.X			= _actCursorPosX;
-							string substr			= str.Substring(str.IndexOf(word));
+							string substr			= str.Substring(start);
 							Point erg = DrawStringLeftAligned(graph, substr, fon, brush, existingPos);
 							return erg;
 						}
@@ -840,7 +841,7 @@ namespace TachoPlus.Fleet
 						{
 							if(fon.Equals(fonUnderline) == true)
 							{
-								string substr2		= str.Substring(str.IndexOf(word));
+								string substr2		= str.Substring(start);
 								_actCursorPosX		= existingPos.X;
 								existingPos = DrawWord(graph, substr2, fon, brush, existingPos);
 								existingPos.X		= _actCursorPosX;
@@ -858,7 +859,7 @@ namespace TachoPlus.Fleet
 						{
 							existingPos.Y			+= 18;
 							existingPos.X			= _actCursorPosX;
-							string substr			= str.Substring(str.IndexOf(word));
+							string substr			= str.Substring(start);
 							Point erg = DrawStringLeftAligned(graph, substr, fon, brush, existingPos);
 							return erg;
 						}
@@ -866,7 +867,7 @@ namespace TachoPlus.Fleet
 						{
 							if(fon == fonUnderline)
 							{
-								string substr2		= str.Substring(str.LastIndexOf(word));
+								string substr2		= str.Substring(start);
 								_actCursorPosX		= existingPos.X;
 								existingPos 		= DrawWord(graph, substr2, fon, brush, existingPos);
 								existingPos.X		= _actCursorPosX;
@@ -883,6 +884,7 @@ namespace TachoPlus.Fleet
 					{
 						fon = fonUnderline;
 					}
+					start += word.Length + 1;
 				}
 				_actCursorPosX = existingPos.X;
 				return new Point(0, existingPos.Y + 18);
