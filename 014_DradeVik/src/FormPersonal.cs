@@ -3662,6 +3662,7 @@ public class FormPersonal : Form
 			catch(UnknownDataFormat)
 			{
 				MessageBox.Show( MainApp.MainForm,TextResources.GetText(1590, "Ungültiges Datei-Format"), MainApp.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+				return;
 			}
 			catch(System.IO.IOException ex)
 			{
@@ -3777,6 +3778,7 @@ public class FormPersonal : Form
 		catch(UnknownDataFormat)
 		{
 			System.Windows.Forms.MessageBox.Show(MainApp.MainForm,TextResources.GetText(1590, "Ungültiges Datei-Format"), MainApp.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+			return;
 		}
 		catch(System.IO.IOException ex)
 		{
