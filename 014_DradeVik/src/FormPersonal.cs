@@ -3709,8 +3709,8 @@ public class FormPersonal : Form
 
 				_events.Sort(new EventComparer());
 
-				// Searches back from the newest event for the last activity event, and a card
-				// withdrawal event is added at its time.
+				// Searches back from the newest event for the last activity event, and unless it is
+				// a break a card withdrawal event is added at its time.
 				int nNr = _events.Count-1;
 				Event _event1 = _events.GetEvent( nNr );
 				while( _event1 != null && !( _event1.EventSubType == EventSubtypes.DriverDrive || _event1.EventSubType == EventSubtypes.DriverWork || _event1.EventSubType == EventSubtypes.DriverStandby ||
@@ -3724,7 +3724,7 @@ public class FormPersonal : Form
 
 				if( _event1 != null )
 				{
-					if(_event1.EventSubType != EventSubtypes.DriverPause || _event1.EventSubType != EventSubtypes.TeamPause || _event1.EventSubType != EventSubtypes.CoDriverPause)
+					if(_event1.EventSubType != EventSubtypes.DriverPause && _event1.EventSubType != EventSubtypes.TeamPause && _event1.EventSubType != EventSubtypes.CoDriverPause)
 					{
 						DateTime datum = _event1.DateTime;
 						Event _newEvent = new Event();
