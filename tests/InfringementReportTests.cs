@@ -89,6 +89,33 @@ namespace TachoPlus.Tests
             }
         }
         [Fact]
+        public void TheDeselectedReportGroupedByNumberDrawsADrivePausesRowAsTheDateOrderDoes()
+        {
+            using (var bmp = new Bitmap(1000, 1500))
+            using (var g = Graphics.FromImage(bmp))
+            {
+                PGraphics graph = g;
+                var (rules, illustrator, _) = WithTariff(InfringementCountry.Portugal, () => Load(g, ViewModes.Report2));
+                // The card's one infringement, taken as a drive pauses (28) one and left out of the evaluation.
+                var infringement = rules.Infringements.Single(i => i.Number == InfringementNumber.I7_Too_much_drive_without_pause);
+                infringement.Number = InfringementNumber.I28_Drive_pauses_insufficient;
+                infringement.OverrideBlindOut(true);
+                illustrator.InitFontsAndFontSizeFactor(graph, false);
+                illustrator.SetPos(2, bmp.Width - 10);
+                illustrator.SetLeftBorder(5, bmp.Width - 10);
+                DateTime cEnde = illustrator.CardLast.Date, cAnfang = cEnde.AddDays(-29);
+                var report = WithTariff(InfringementCountry.Portugal, () => new Illu_Infractions(rules, illustrator, new PanelSpots(), new PanelSpots()));
+                Illustrate.Invoke(report, new object[] { graph, 96u, cAnfang, cEnde, cAnfang, cEnde, false, int.MaxValue, null, false, false });
+
+                Assert.False((bool)MainWindow.Call(report, "Illustrate_deselected", graph, cAnfang, cEnde.AddDays(1), cAnfang, cEnde, false, int.MaxValue));
+                // The row was drawn under the drive pauses columns (driving time, pause), not the drive pause ones
+                // (pause sequence).
+                Assert.True(MainWindow.Get<bool>(report, "_headerDriveBreakFPersV131"));
+                Assert.False(MainWindow.Get<bool>(report, "_headerDriveBreakFPersV132"));
+            }
+        }
+
+        [Fact]
         public void PrintedOnShortPagesTheReportResumesOnTheNextPageUntilDone()
         {
             using (var bmp = new Bitmap(1000, 1500))

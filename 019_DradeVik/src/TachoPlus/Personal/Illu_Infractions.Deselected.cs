@@ -486,12 +486,12 @@ public partial class Illu_Infractions
 						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I29_Drive_pause_insufficient && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I29_Drive_pause_insufficient)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
-							DetailDriveBreakFPersV131(infringement2);
+							DetailDriveBreakFPersV132(infringement2);
 						}
 						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I28_Drive_pauses_insufficient && infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I28_Drive_pauses_insufficient)
 						{
 							printTitleText(graph, infringementNumber, ref newPage);
-							DetailDriveBreakFPersV132(infringement2);
+							DetailDriveBreakFPersV131(infringement2);
 						}
 						if (infringementNumber == GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general && ((infringement2.Number >= GaltaFen.DataContract.Infringements.InfringementNumber.I50_Tachodisk_error_general && infringement2.Number <= GaltaFen.DataContract.Infringements.InfringementNumber.I66_Custom_tachodisk_fault) || infringement2.Number == GaltaFen.DataContract.Infringements.InfringementNumber.I68_Tachograph_disk_incorrect))
 						{
