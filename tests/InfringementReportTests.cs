@@ -116,6 +116,23 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void TheItalianTextOfAReducedWeeklyRestUnderArt6P5bGivesTheRestItsShortfallAndTheDays()
+        {
+            var start = new DateTime(2023, 3, 11, 18, 0, 0);
+            // 30 h 30 min of weekly rest where 45 h are due, in a fortnight of 6 days.
+            var infri = new Infringement(InfringementType.exceeded, InfringementNumber.I561_06_Art6_p5b, start, start.AddHours(30.5), TimeSpan.FromHours(30.5), 0);
+            infri.Overtime2 = TimeSpan.FromHours(45);
+            infri.InjuryValue = TimeSpan.FromHours(14.5);
+            infri.WrfortnightStart = start.AddDays(-6);
+            infri.WrfortnightEnd = start;
+
+            var text = (string)MainWindow.Call(typeof(Illu_Infractions).Assembly.GetType("TachoPlus.fleet.Police.Infractions_Italy"), "GetCDS_Text", infri);
+
+            Assert.Contains("guidava per giorni 6  effettuando un riposo settimanale ridotto di ore 30 e min 30 e quindi inferiore di ore 14 e min 30 rispetto alla durata minima di ore 45", text);
+            Assert.Contains("la riduzione sopra indicata è de 32%", text);
+        }
+
+        [Fact]
         public void PrintedOnShortPagesTheReportResumesOnTheNextPageUntilDone()
         {
             using (var bmp = new Bitmap(1000, 1500))

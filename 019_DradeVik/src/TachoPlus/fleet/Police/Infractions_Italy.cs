@@ -181,8 +181,6 @@ namespace TachoPlus.fleet.Police
                 // example 9 h gives 10.
                 case InfringementNumber.I11_Exceeded_double_week_drive_time: return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriEnd, infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / 0.9), 0, 0, 0, 0);
                 case InfringementNumber.I561_06_Art6_p5a:
-                case InfringementNumber.I561_06_Art6_p5b:
-                case InfringementNumber.I561_06_Art6_p5c:
                     // The excess is the time beyond 144 hours, and dividing by 1.44 expresses it
                     // as a percentage of 144 h. For example, an Overtime of 150 h gives 6 h and 6
                     // / 1.44 = 4.17, printed as "4.2".
@@ -282,6 +280,8 @@ namespace TachoPlus.fleet.Police
                     // The checked window is the 30 hours after PeriStart, and dividing by 0.09
                     // gives the shortfall as a percentage of 9 h, for example 1.8 h gives 20.
                     return GetCDS_Text(infri.Number, infri.Start, infri.End, infri.PeriStart, infri.PeriStart.AddHours(30), infri.Overtime, infri.InjuryValue, (float)(infri.InjuryValue.TotalHours / 0.09), 0, 0, 0, 0);
+                case InfringementNumber.I561_06_Art6_p5b:
+                case InfringementNumber.I561_06_Art6_p5c:
                 case InfringementNumber.I561_06_Art8_p6_852013:
                 case InfringementNumber.I561_06_Art8_p6_3102014:
                 case InfringementNumber.I561_06_Art8a_p6_p6b:
@@ -538,7 +538,7 @@ namespace TachoPlus.fleet.Police
                 case InfringementNumber.I561_06_Art6_p5b:
                 case InfringementNumber.I561_06_Art6_p5c:
                     reduce = 45 - overPercent;
-                    text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d},il Conducente del veicolo sopra indicato, guidava per giorni {12:0}  effettuando un riposo settimanale ridotto di ore {15:hh} e min {15:mm} e quindi inferiore di ore {6:h} e min {6:mm} rispetto alla durata minima di ore 45 prescritta dal Reg. (CE) 561/06 Art. 6. Rispetto alla durata minima di riposo settimanale prescritta, la riduzione sopra indicata è de {6:0}%.";
+                    text = "Nel corso dei viaggi della settimana dal {2:d} al {3:d},il Conducente del veicolo sopra indicato, guidava per giorni {12:0}  effettuando un riposo settimanale ridotto di ore {13:0} e min {4:mm} e quindi inferiore di ore {5:%h} e min {5:mm} rispetto alla durata minima di ore 45 prescritta dal Reg. (CE) 561/06 Art. 6. Rispetto alla durata minima di riposo settimanale prescritta, la riduzione sopra indicata è de {6:0}%.";
                     break;
                 case InfringementNumber.I561_06_Art7:
                 case InfringementNumber.I561_06_Art7b:
