@@ -210,5 +210,17 @@ namespace TachoPlus.Tests
 
             Assert.True(table.Contains(table.Single()));
         }
+
+        [Fact]
+        public void AKeyMissingFromTheSortedViewFindsNoItem()
+        {
+            var table = new DriverWeekAverageLawTbl { UseDefaultView = true };
+            table.Table.Columns.Add("driverid", typeof(long));
+            table.Table.Rows.Add(17L);
+            table.Table.DefaultView.Sort = "driverid";
+
+            Assert.Equal(17L, table.FindItem(17L).Driverid);
+            Assert.Null(table.FindItem(18L));
+        }
     }
 }

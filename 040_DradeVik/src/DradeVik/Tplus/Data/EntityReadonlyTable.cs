@@ -125,12 +125,13 @@ namespace DradeVik.Tplus.Data {
         }
 
         /// <summary>
-        /// The view lookup needs the view to be sorted on the key columns; Find returns -1 when
-        /// nothing matches, which the indexer does not accept.
+        /// The view lookup needs the view to be sorted on the key columns; a key that is not
+        /// there gives null, as the table lookup does.
         /// </summary>
         public T FindItem(params object[] key) {
+            int i;
             return Wrap(this._useDefaultView
-                ? this._table.DefaultView[this._table.DefaultView.Find(key)].Row
+                ? ((i = this._table.DefaultView.Find(key)) < 0 ? null : this._table.DefaultView[i].Row)
                 : this._table.Rows.Find(key));
         }
 
