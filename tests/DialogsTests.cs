@@ -416,6 +416,21 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void AChartDiscWithAnUnreadableLineComesBackAsNoneAndStays()
+        {
+            string disc = Path.GetTempFileName();
+            File.WriteAllLines(disc, new[]
+            {
+                "Richtung:0", "Fahrzeug:M-AB 123", "Anzahl:  2", "KmStart: 100000", "KmEnde:  100250", "Datei:  disc3.tif",
+                "2023-03-16 06:00:00 DRIVE", "broken",
+            });
+            Assert.Null(new DradeVik.Tplus.Migration.TachoDiscImporter(new DirectoryInfo(Path.GetTempPath()))
+                .ImportFile(new FileInfo(disc), Actuator.CreateDeep()));
+            Assert.True(File.Exists(disc)); // kept, not imported
+            File.Delete(disc);
+        }
+
+        [Fact]
         public void TheStructureViewShowsTheLoadedCardAndTheLanguageButtonSwitchesBetweenGermanAndEnglish()
         {
             FormPersonal2 f = WindowWithCard();

@@ -60,7 +60,8 @@ namespace DradeVik.Tplus.Migration
         /// </summary>
         /// <param name="file2Import">File to import.</param>
         /// <param name="actuator">The actuator the imported events should be assigned to.</param>
-        /// <returns>Returns the imported Chart disc data that were imported.</returns>
+        /// <returns>Returns the imported Chart disc data that were imported; null when the vehicle
+        /// is rejected or a line could not be read.</returns>
         public ChartDiscData ImportFile(FileInfo file2Import, Actuator actuator)
         {
             ChartDiscData result = null;
@@ -140,8 +141,8 @@ namespace DradeVik.Tplus.Migration
                         file = line.Substring(8).Trim();
                     }
 
-                    // result exists before any event is read, so a later exception returns this
-                    // partly filled object without raising ChartDiscScanned.
+                    // result exists before any event is read; a later exception sets it back to
+                    // null (in the catch below), and ChartDiscScanned is not raised.
                     result = new ChartDiscData(new Uri(Path.Combine(_tachoChartArchiveDir.FullName, file)));
 
                     EventSource es = EventSource.CreateDeep(-1, Tplus.TachographBaseTypes.Enums.EventSourceTypes.Unknown, "");
@@ -284,6 +285,7 @@ namespace DradeVik.Tplus.Migration
             }
             catch (Exception)
             {
+                result = null;
                 deleteOnSuccess = true;
             }
             finally
