@@ -355,7 +355,9 @@ namespace Plus
             progressBar.Maximum = 100;
             _abbruch = false;
 
-            // Without a stored backup path, nothing runs and the form stays open.
+            // The path in the box, typed or browsed, is stored as the backup path; without one,
+            // nothing runs and the form stays open.
+            Settings.SetParam("BackupPath", textBox_path.Text);
             if (Settings.GetParam("BackupPath", "") == "")
                 return;
 
@@ -438,7 +440,7 @@ namespace Plus
 
         private void backupThread()
         {
-			var realPath = MainApp.BackupDir.FullName;
+			var realPath = Settings.GetParam("BackupPath", "");
             var logPath = Path.Combine(MainApp.StartupDir.FullName, @"Data\Backs");
             // Escapes for use as a bracketed identifier, e.g. a]b becomes [a]]b].
             string dbIdentifier = "[" + _dbName.Replace("]", "]]") + "]";
