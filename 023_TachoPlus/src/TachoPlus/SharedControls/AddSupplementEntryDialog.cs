@@ -167,6 +167,9 @@ namespace TachoPlus.SharedControls {
 			dateTimePicker_FromDate.MaxDate = dateTimePicker_ToDate.MaxDate = this._dateTo;
 			dateTimePicker_FromDate.Value = this._dateFrom;
 			dateTimePicker_ToDate.Value = this._dateTo;
+			// Attached only now: the limits above move the pickers' values, which must not change the range.
+			dateTimePicker_FromDate.ValueChanged += new System.EventHandler(DateTimePicker_FromDate_ValueChanged);
+			dateTimePicker_ToDate.ValueChanged += new System.EventHandler(DateTimePicker_ToDate_ValueChanged);
 
 			DriverDayActivityExtendedViewTbl activities;
 			using (SqlConnection sqlCn = new SqlConnectionWrapper(MainProperties.ConnectionString).Connection) {
