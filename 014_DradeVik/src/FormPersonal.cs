@@ -2607,7 +2607,7 @@ public class FormPersonal : Form
 		{
 			return;
 		}
-		if(sender.Equals(anzBis) && anzBis.Text.Length < 5)
+		if(anzBis.Text.Length < 5)
 		{
 			return;
 		}
@@ -2620,13 +2620,21 @@ public class FormPersonal : Form
 		month = datum.Month;
 		year = datum.Year;
 
-		hour = int.Parse(anzVon.Text.Substring(0, 2));
-		minute = int.Parse(anzVon.Text.Substring(3, 2));
-		this._cAnfang = new DateTime(year, month, day, hour, minute, 0);
+		// A text that is no time of day, such as "ab:cd" or "25:00", is left until it is mended.
+		try
+		{
+			hour = int.Parse(anzVon.Text.Substring(0, 2));
+			minute = int.Parse(anzVon.Text.Substring(3, 2));
+			this._cAnfang = new DateTime(year, month, day, hour, minute, 0);
 
-		hour = int.Parse(anzBis.Text.Substring(0, 2));
-		minute = int.Parse(anzBis.Text.Substring(3, 2));
-		this._cEnde = new DateTime(year, month, day, hour, minute, 0);
+			hour = int.Parse(anzBis.Text.Substring(0, 2));
+			minute = int.Parse(anzBis.Text.Substring(3, 2));
+			this._cEnde = new DateTime(year, month, day, hour, minute, 0);
+		}
+		catch
+		{
+			return;
+		}
 
 		dauer = this._cEnde - this._cAnfang;
 		this.tx_Duration.Text = String.Format( "{0:0}:{1:00}", (int)dauer.TotalHours, dauer.Minutes );
