@@ -1742,176 +1742,182 @@ public class FormPersonal : Form
 
 		_painting = true;
 
-		Graphics graph = e.Graphics;
-		if( graph == null )
-			graph = pn_zf.CreateGraphics();
-
-		if( _viewModeCurrent != Illustrator.ViewModes.Nothing )
+		try
 		{
-			// The rules, spots and illustrator are rebuilt only when the view mode changes.
-			// Anything that changes the data sets _viewModePrevious to New to force this rebuild.
-			if (_viewModeCurrent != _viewModePrevious)
+			Graphics graph = e.Graphics;
+			if( graph == null )
+				graph = pn_zf.CreateGraphics();
+
+			if( _viewModeCurrent != Illustrator.ViewModes.Nothing )
 			{
-				// The panel is first made very tall so that every day fits. Illustrate later
-				// shrinks it to the height it actually drew.
-				pn_zf.Height = 20000;
-
-				graph.Clear( Color.White );
-
-				pn_cursorLine.Visible = false;
-				_viewModePrevious = _viewModeCurrent;
-
-				_events._toDate = DateTime.MaxValue;
-				_events._fromDate = DateTime.MinValue;
-				_events.MoveLast();
-
-				// Ist das letzte EVENT aussen vor, den je letzten Tag
-				Event lastEvent = _events.GetPrevious();
-				// Events more than 5 days in the future are skipped when choosing the last
-				// displayed day.
-				while(lastEvent != null && lastEvent.DateTime > DateTime.Now.AddDays(5))
+				// The rules, spots and illustrator are rebuilt only when the view mode changes.
+				// Anything that changes the data sets _viewModePrevious to New to force this rebuild.
+				if (_viewModeCurrent != _viewModePrevious)
 				{
-					lastEvent = _events.GetPrevious();
-				}
-				// If no usable last event exists, or it is more than 7 days ahead, the display
-				// date falls back to today. A date the user chose is kept otherwise.
-				if(lastEvent == null || lastEvent.DateTime > DateTime.UtcNow.AddDays(7))
-				{
-					anzDatum.Text = string.Format( "{0:d}", DateTime.Now );
-				}
-				else if( ! _userChanged_anzDatum )
-				{
-					anzDatum.Text = string.Format( "{0:d}", lastEvent.DateTime );
-				}
-				DateTime rulesCutOff;
-				if (anzDatum.Text == "")
-				{
-					rulesCutOff = DateTime.Now;
-				}
-				else
-				{
-					rulesCutOff = DateTime.Parse(anzDatum.Text);
-				}
-				// The rule evaluation covers only the 30 days before the display date.
-				// Vehicle-unit views use MaxValue instead.
-				rulesCutOff = rulesCutOff.AddDays(-30);
+					// The panel is first made very tall so that every day fits. Illustrate later
+					// shrinks it to the height it actually drew.
+					pn_zf.Height = 20000;
 
-				DateTime cardLast;
+					graph.Clear( Color.White );
 
-				// The fallback stays 10 days below MaxValue, so adding days to the date later does
-				// not overflow.
-				if(lastEvent == null)
-					cardLast = DateTime.MaxValue.AddDays(-10);
-				else
-					cardLast = lastEvent.DateTime;
+					pn_cursorLine.Visible = false;
+					_viewModePrevious = _viewModeCurrent;
 
-				if(_viewModeCurrent == Illustrator.ViewModes.VuCorrectionList ||
-					_viewModeCurrent == Illustrator.ViewModes.VuWeekReport)
-				{
-					rulesCutOff = DateTime.MaxValue;
-				}
-
-
-				_dRoules = new DriverRoules(_events, true, rulesCutOff, cardLast);
-
-				_iSpots = new PanelSpots();			// Inside spots: Um den Fahrer oder ein Fahrzeug
-				_ScaleSpots = new PanelSpots();		// Skalenzeile unter dem Fahrer
-				_infSpots = new PanelSpots();		// Spots der Übertretung an der Skalenzeile
-				_illustrator = new Illustrator(_dRoules, _ScaleSpots, _iSpots, _infSpots);
-
-				if(lastEvent == null)
-					_illustrator._cardLast = DateTime.MinValue;
-				else
-					_illustrator._cardLast = lastEvent.DateTime;
-
-				string dcount = Settings.GetParam( string.Format( "dayCount_view{0}", Convert.ToInt32(_viewModeCurrent) ), "" );
-				if( dcount.EndsWith(TextResources.GetText(1134, "Wochen")) )
-				{
-					try
-					{
-						// The first character of the setting is taken as a number of weeks.
-						// Example: "2 Wochen" gives 14 days. A non-digit falls back to the stored
-						// index.
-						_illustrator.NumberOfDays =
-							7 * Convert.ToInt32( dcount.Substring( 0,1 ).Trim() );
-					}
-					catch
-					{
-						_illustrator.NumberOfDays =
-							Settings.GetParam( string.Format( "dayCount_view{0}_idx", Convert.ToInt32(_viewModeCurrent) ), 8 );
-					}
-				}
-				if( dcount.EndsWith(TextResources.GetText(1135, "Monat")) )
-				{
-					DateTime d = DateTime.Parse( anzDatum.Text );
-					DateTime m = new DateTime( d.Year, DateTime.Parse( anzDatum.Text ).Month, 1 );
-
-					try
-					{
-						// Month mode shows from the 1st of the month up to the display date.
-						// Example: a display date of the 17th gives 17 days.
-						_illustrator.NumberOfDays =
-							(int)(DateTime.Parse( anzDatum.Text ) - m).TotalDays + 1;
-					}
-					catch
-					{
-						_illustrator.NumberOfDays =
-							Settings.GetParam( string.Format( "dayCount_view{0}_idx", Convert.ToInt32(_viewModeCurrent) ), 8 );
-					}
-				}
-				else
-				{
-					// This else also overrides the week count set above, because it belongs to the
-					// month test, not the week test.
-					_illustrator.NumberOfDays =
-						Settings.GetParam( string.Format( "dayCount_view{0}_idx", Convert.ToInt32(_viewModeCurrent) ), 8 );
-				}
-
-				if(_currentScanData != null)
-				{
-					_illustrator._VUName = string.Empty;
-					_illustrator._VUIdentNb = string.Empty;
-					if(_currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
-					{
-						_illustrator._VUName = _currentScanData.Vehicles[0].Labelling;
-						_illustrator._VUIdentNb = Encoding.ASCII.GetString(_currentScanData.Vehicles[0].IdentificationNumber);
-					}
-
-					_illustrator._cardName = string.Empty;
-					_illustrator._cardIdentNb = string.Empty;
-					if(_currentScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
-					{
-						_illustrator._cardName = _currentScanData.Drivers[0].CardName;
-						_illustrator._cardIdentNb = _currentScanData.Drivers[0].Actuator.CurrentIdentification.IdentificationStr;
-					}
-
-					_illustrator._validationDate = _currentScanData.ReferenceData.ValidationDateTime.ToLocalTime().ToString();
-					_illustrator._validationState = _currentScanData.ReferenceData.ValidationState;
-					_illustrator._cardAuthorityKID = _currentScanData.AuthorityKid;
-					_illustrator._nationAuthorityKID = _currentScanData.AuthorityKidNation;
-
-					_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive,
-						EventSubtypes.DriverWork, EventSubtypes.DriverStandby, EventSubtypes.DriverPause );
-					_events._fromDate = DateTime.MinValue;
 					_events._toDate = DateTime.MaxValue;
-					_events.MoveFirst();
-					Event f = _events.GetNext();
-					if( f != null )
-						_illustrator._cardFirst = f.DateTime;
+					_events._fromDate = DateTime.MinValue;
+					_events.MoveLast();
+
+					// Ist das letzte EVENT aussen vor, den je letzten Tag
+					Event lastEvent = _events.GetPrevious();
+					// Events more than 5 days in the future are skipped when choosing the last
+					// displayed day.
+					while(lastEvent != null && lastEvent.DateTime > DateTime.Now.AddDays(5))
+					{
+						lastEvent = _events.GetPrevious();
+					}
+					// If no usable last event exists, or it is more than 7 days ahead, the display
+					// date falls back to today. A date the user chose is kept otherwise.
+					if(lastEvent == null || lastEvent.DateTime > DateTime.UtcNow.AddDays(7))
+					{
+						anzDatum.Text = string.Format( "{0:d}", DateTime.Now );
+					}
+					else if( ! _userChanged_anzDatum )
+					{
+						anzDatum.Text = string.Format( "{0:d}", lastEvent.DateTime );
+					}
+					DateTime rulesCutOff;
+					if (anzDatum.Text == "")
+					{
+						rulesCutOff = DateTime.Now;
+					}
 					else
-						_illustrator._cardFirst = DateTime.MinValue;
+					{
+						rulesCutOff = DateTime.Parse(anzDatum.Text);
+					}
+					// The rule evaluation covers only the 30 days before the display date.
+					// Vehicle-unit views use MaxValue instead.
+					rulesCutOff = rulesCutOff.AddDays(-30);
 
-					lb_InfringementMax.Visible = false;
-					tbUebertretung.Visible = false;
+					DateTime cardLast;
+
+					// The fallback stays 10 days below MaxValue, so adding days to the date later does
+					// not overflow.
+					if(lastEvent == null)
+						cardLast = DateTime.MaxValue.AddDays(-10);
+					else
+						cardLast = lastEvent.DateTime;
+
+					if(_viewModeCurrent == Illustrator.ViewModes.VuCorrectionList ||
+						_viewModeCurrent == Illustrator.ViewModes.VuWeekReport)
+					{
+						rulesCutOff = DateTime.MaxValue;
+					}
+
+
+					_dRoules = new DriverRoules(_events, true, rulesCutOff, cardLast);
+
+					_iSpots = new PanelSpots();			// Inside spots: Um den Fahrer oder ein Fahrzeug
+					_ScaleSpots = new PanelSpots();		// Skalenzeile unter dem Fahrer
+					_infSpots = new PanelSpots();		// Spots der Übertretung an der Skalenzeile
+					_illustrator = new Illustrator(_dRoules, _ScaleSpots, _iSpots, _infSpots);
+
+					if(lastEvent == null)
+						_illustrator._cardLast = DateTime.MinValue;
+					else
+						_illustrator._cardLast = lastEvent.DateTime;
+
+					string dcount = Settings.GetParam( string.Format( "dayCount_view{0}", Convert.ToInt32(_viewModeCurrent) ), "" );
+					if( dcount.EndsWith(TextResources.GetText(1134, "Wochen")) )
+					{
+						try
+						{
+							// The first character of the setting is taken as a number of weeks.
+							// Example: "2 Wochen" gives 14 days. A non-digit falls back to the stored
+							// index.
+							_illustrator.NumberOfDays =
+								7 * Convert.ToInt32( dcount.Substring( 0,1 ).Trim() );
+						}
+						catch
+						{
+							_illustrator.NumberOfDays =
+								Settings.GetParam( string.Format( "dayCount_view{0}_idx", Convert.ToInt32(_viewModeCurrent) ), 8 );
+						}
+					}
+					if( dcount.EndsWith(TextResources.GetText(1135, "Monat")) )
+					{
+						DateTime d = DateTime.Parse( anzDatum.Text );
+						DateTime m = new DateTime( d.Year, DateTime.Parse( anzDatum.Text ).Month, 1 );
+
+						try
+						{
+							// Month mode shows from the 1st of the month up to the display date.
+							// Example: a display date of the 17th gives 17 days.
+							_illustrator.NumberOfDays =
+								(int)(DateTime.Parse( anzDatum.Text ) - m).TotalDays + 1;
+						}
+						catch
+						{
+							_illustrator.NumberOfDays =
+								Settings.GetParam( string.Format( "dayCount_view{0}_idx", Convert.ToInt32(_viewModeCurrent) ), 8 );
+						}
+					}
+					else
+					{
+						// This else also overrides the week count set above, because it belongs to the
+						// month test, not the week test.
+						_illustrator.NumberOfDays =
+							Settings.GetParam( string.Format( "dayCount_view{0}_idx", Convert.ToInt32(_viewModeCurrent) ), 8 );
+					}
+
+					if(_currentScanData != null)
+					{
+						_illustrator._VUName = string.Empty;
+						_illustrator._VUIdentNb = string.Empty;
+						if(_currentScanData.ReferenceData.Type == ReferenceTypes.VehicleUnit)
+						{
+							_illustrator._VUName = _currentScanData.Vehicles[0].Labelling;
+							_illustrator._VUIdentNb = Encoding.ASCII.GetString(_currentScanData.Vehicles[0].IdentificationNumber);
+						}
+
+						_illustrator._cardName = string.Empty;
+						_illustrator._cardIdentNb = string.Empty;
+						if(_currentScanData.ReferenceData.Type == ReferenceTypes.DriverCard)
+						{
+							_illustrator._cardName = _currentScanData.Drivers[0].CardName;
+							_illustrator._cardIdentNb = _currentScanData.Drivers[0].Actuator.CurrentIdentification.IdentificationStr;
+						}
+
+						_illustrator._validationDate = _currentScanData.ReferenceData.ValidationDateTime.ToLocalTime().ToString();
+						_illustrator._validationState = _currentScanData.ReferenceData.ValidationState;
+						_illustrator._cardAuthorityKID = _currentScanData.AuthorityKid;
+						_illustrator._nationAuthorityKID = _currentScanData.AuthorityKidNation;
+
+						_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive,
+							EventSubtypes.DriverWork, EventSubtypes.DriverStandby, EventSubtypes.DriverPause );
+						_events._fromDate = DateTime.MinValue;
+						_events._toDate = DateTime.MaxValue;
+						_events.MoveFirst();
+						Event f = _events.GetNext();
+						if( f != null )
+							_illustrator._cardFirst = f.DateTime;
+						else
+							_illustrator._cardFirst = DateTime.MinValue;
+
+						lb_InfringementMax.Visible = false;
+						tbUebertretung.Visible = false;
+					}
 				}
+
+				Illustrate( graph, this );
+
+				_cAnfangA = _cAnfang;
+				_cEndeA = _cEnde;
 			}
-
-			Illustrate( graph, this );
-
-			_cAnfangA = _cAnfang;
-			_cEndeA = _cEnde;
 		}
-		_painting = false;
+		finally
+		{
+			_painting = false;
+		}
 
 		Cursor.Current = Cursors.Default;
 	}
