@@ -139,6 +139,17 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void DeleteOverASelectionStartingBeforeItsFirstEntryRemovesTheEntriesInIt()
+        {
+            FormPersonal2 f = WindowWithCard();
+            Press(f, "bt_work_Click", 2, 3);
+            Press(f, "bt_drive_Click", 3, 4);
+
+            Press(f, "bt_deleteEv_Click", 1.5, 5);
+            Assert.Empty(Corrections(f));
+        }
+
+        [Fact]
         public void WithAMonthAsDayCountAViewChangeOverATypedDateThatIsNoDateStillBuildsTheView()
         {
             FormPersonal2 f = WindowWithCard();

@@ -3107,7 +3107,7 @@ public class FormPersonal : Form
 		_events.SetFilter( EventTypes.New, EventSubtypes.DriverDrive, EventSubtypes.DriverWork, EventSubtypes.DriverStandby,
 			EventSubtypes.DriverPause, EventSubtypes.TeamDrive, EventSubtypes.TeamStandby, EventSubtypes.TeamWork);
 		_events._fromDate = _cAnfang.ToUniversalTime();
-		_events._toDate = _cAnfang.ToUniversalTime();
+		_events._toDate = _cEnde.ToUniversalTime();
 
 		_events.Sort(new EventComparer());
 

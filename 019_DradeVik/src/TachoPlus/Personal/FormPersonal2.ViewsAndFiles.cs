@@ -136,13 +136,13 @@ public partial class FormPersonal2 : Form
             System.Windows.Forms.MessageBox.Show(TextResources.GetText(1412, "Kann nichts löschen (Ereignisse vom digitalen Tachografen können nicht gelöscht werden)"));
             return;
         }
-        // Range path. The window's from and to are both set to CAnfang, and the loop tests each
-        // event against [CAnfang, CEnde] itself, inclusive at both ends. After Sort,
+        // Range path. The window runs from CAnfang to CEnde, and the loop tests each event against
+        // [CAnfang, CEnde] itself as well, inclusive at both ends. After Sort,
         // MoveFirst(null) leaves the cursor just before the first event from CAnfang on, which
         // GetNext then reads.
         _events.SetFilter(null, new EventsCollectionFilter.EventSubtypeFilter(EventBase.IsActivitySubType));
         _events._fromDate = CAnfang.ToUtctime(ShowUtc, TimeZoneInfo);
-        _events._toDate = CAnfang.ToUtctime(ShowUtc, TimeZoneInfo);
+        _events._toDate = CEnde.ToUtctime(ShowUtc, TimeZoneInfo);
         _events.Sort();
         _events.MoveFirst(null);
         Event ev = _events.GetNext();
