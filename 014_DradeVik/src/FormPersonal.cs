@@ -2781,7 +2781,7 @@ public class FormPersonal : Form
 	}
 
 	/// <summary>
-	/// For every activity event from startDTime to _cEnde whose subtype appears in
+	/// For every activity event from startDTime to endDTime whose subtype appears in
 	/// originalSubtypes, the subtype at the same index in newSuptypes is applied. Both lists must
 	/// have the same order and length.
 	/// </summary>
@@ -2808,8 +2808,8 @@ public class FormPersonal : Form
 
 		_events.MoveFirst( startDTime.ToUniversalTime() );
 		Event firstEvent = _events.GetActual();
-		// The upper limit is the current selection end _cEnde, not endDTime.
-		while( firstEvent != null && firstEvent.DateTime <= _cEnde.ToUniversalTime() )
+		// The upper limit is endDTime, the end the replace dialog gives.
+		while( firstEvent != null && firstEvent.DateTime <= endDTime.ToUniversalTime() )
 		{
 			DateTime prevDateTime = firstEvent.DateTime;
 
