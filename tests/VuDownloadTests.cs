@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using DradeVik.Tplus.TachographBaseTypes.Enums;
 using TachoPlus.Parser;
 using TachoPlus.Personal;
 using Tplus.Reader;
@@ -191,6 +192,15 @@ namespace TachoPlus.Tests
             }
             // Each run holds the overview block (TREP 01, 623 bytes) once.
             Assert.All(results, r => Assert.Equal(served.Take(623), r.MainBuffer.ToArray()));
+        }
+
+        [Fact]
+        public void TheGen2DetailedSpeedRequestStaysGen2ForAGen2Unit()
+        {
+            // the list as a first download on a Gen2 unit left it (rewritten in place), taken for the next one
+            var trtps = new List<Trtp> { Trtp.ActivitiesGen2, Trtp.DetailedSpeedGen2 };
+            MainWindow.Call(new SerialAdapter("/dev/ttyVuDownloadTestsNone"), "RebuildTrtpList", trtps, DataStructureVersion.Gen2);
+            Assert.Equal(new[] { Trtp.ActivitiesGen2, Trtp.DetailedSpeedGen2 }, trtps.ToArray());
         }
     }
 }

@@ -710,9 +710,11 @@ namespace Tplus.Reader
                             source = Trtp.DetailedSpeedGen2;
                         }
                         break;
-                    // This case always maps back to the Gen1 code, whatever the generation.
                     case Trtp.DetailedSpeedGen2:
-                        source = Trtp.DetailedSpeed;
+                        if (gen == DataStructureVersion.Gen1)
+                        {
+                            source = Trtp.DetailedSpeed;
+                        }
                         break;
                     case Trtp.EventFaults:
                         if (gen == DataStructureVersion.Gen2)
