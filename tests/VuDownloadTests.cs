@@ -195,6 +195,21 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void ASecondDownloadWhileOneRunsIsRefusedToItsCaller()
+        {
+            var adapter = new SerialAdapter("/dev/ttyVuDownloadTestsNone");
+            var release = new System.Threading.ManualResetEvent(false);
+            var completed = new System.Threading.ManualResetEvent(false);
+            // the first download runs until its completion handler returns
+            adapter.OnCompleted += (s, args) => { release.WaitOne(30000); completed.Set(); };
+            adapter.BeginDownload(new List<Trtp> { Trtp.Overview }, false);
+
+            Assert.Throws<ApplicationException>(() => adapter.BeginDownload(new List<Trtp> { Trtp.Overview }, false));
+            release.Set();
+            Assert.True(completed.WaitOne(30000));
+        }
+
+        [Fact]
         public void TheGen2DetailedSpeedRequestStaysGen2ForAGen2Unit()
         {
             // the list as a first download on a Gen2 unit left it (rewritten in place), taken for the next one

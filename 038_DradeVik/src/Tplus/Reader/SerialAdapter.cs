@@ -194,6 +194,11 @@ namespace Tplus.Reader
 
         public void BeginDownload(DateTime fromDate, DateTime toDate, List<Trtp> trtps, bool completeDownload, Boolean hasSTreps)
         {
+            // Only one download may run at a time; the flag is cleared again at the end of
+            // DownloadThread, so a second BeginDownload while one is running throws here, to its
+            // caller, instead of sharing the buffers.
+            if (Interlocked.Exchange(ref _downloadRunning, 1) == 1)
+                throw new ApplicationException("A Download is already running");
             ThreadPool.QueueUserWorkItem(new WaitCallback(DownloadThread), new StartupArgs(fromDate, toDate, trtps, completeDownload, hasSTreps));
         }
 
@@ -240,11 +245,6 @@ namespace Tplus.Reader
 
         private void DownloadThread(object args)
         {
-            // Only one download may run at a time; the flag is cleared again at the end of this
-            // method, so a second BeginDownload while one is running throws on its pool thread
-            // instead of sharing the buffers.
-            if (Interlocked.Exchange(ref _downloadRunning, 1) == 1)
-                throw new ApplicationException("A Download is already running");
             Boolean success, driverSuccess;
             Exception dataException = null;
             StartupArgs data = (StartupArgs)args;
