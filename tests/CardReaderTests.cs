@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Galvira.SmartCard;
@@ -253,6 +254,38 @@ namespace TachoPlus.Tests
             }
             finally
             {
+                PlugReader();
+            }
+        }
+
+        [Fact]
+        public void AServerWhoseStartFailsLeavesNoHandlerOnTheCardEvents()
+        {
+            // a PC/SC service that takes each connection and drops it: the manager's start throws
+            if (CardTerminalManager.Singleton.StartedUp)
+                CardTerminalManager.Singleton.Shutdown();
+            File.Delete(PcscSocket);
+            var service = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-c \"import socket,sys; s=socket.socket(socket.AF_UNIX); s.bind(sys.argv[1]); s.listen(5); "
+                + "print('ready', flush=True); [c.close() for c, a in iter(s.accept, None)]\" \"" + PcscSocket + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            FieldInfo theOne = typeof(SmartcardServer).GetField("_theOneSmartcardServer", MainWindow.Any);
+            object started = theOne.GetValue(null);
+            Func<int> handlers = () => MainWindow.Get<Delegate>(CardTerminalManager.Singleton, "CardInsertedEvent")?.GetInvocationList().Length ?? 0;
+            int before = handlers();
+            try
+            {
+                Assert.Equal("ready", service.StandardOutput.ReadLine());
+                theOne.SetValue(null, null);
+                // the reader window opened twice
+                Assert.Null(SmartcardServer.getInstance());
+                Assert.Null(SmartcardServer.getInstance());
+                Assert.Equal(before, handlers());
+            }
+            finally
+            {
+                theOne.SetValue(null, started);
+                service.Kill();
+                service.WaitForExit();
+                File.Delete(PcscSocket);
                 PlugReader();
             }
         }

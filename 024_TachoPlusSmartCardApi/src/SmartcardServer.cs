@@ -47,7 +47,17 @@ namespace TachoPlus.SmartCardApi {
             CardTerminalManager.Singleton.CardInsertedEvent += new CardTerminalEventHandler(InsertedEvent);
             CardTerminalManager.Singleton.CardRemovedEvent += new CardTerminalEventHandler(RemovedEvent);
 
-            StartupCardTerminalManager();
+            try
+            {
+                StartupCardTerminalManager();
+            }
+            catch
+            {
+                // getInstance drops this instance: it must not stay on the manager's card events.
+                CardTerminalManager.Singleton.CardInsertedEvent -= new CardTerminalEventHandler(InsertedEvent);
+                CardTerminalManager.Singleton.CardRemovedEvent -= new CardTerminalEventHandler(RemovedEvent);
+                throw;
+            }
             var slotCount = CardTerminalManager.Singleton.SlotCount;
             try
             {
