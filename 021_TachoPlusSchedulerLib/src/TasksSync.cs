@@ -114,8 +114,9 @@ namespace TachoPlus.SchedulerLib
             else if (groupId.HasValue)
             {
                 Settings.TasksParamsObj.GroupId = groupId.Value;
-                // Clears any stored group condition so that only the given group decides the
-                // selection.
+                // Clears any stored id list and group condition so that only the given group
+                // decides the selection.
+                Settings.TasksParamsObj.DriverIdList = null;
                 Settings.TasksParamsObj.GroupFilterCondition = null;
             }
 
@@ -184,6 +185,7 @@ namespace TachoPlus.SchedulerLib
             else if (groupId.HasValue)
             {
                 Settings.TasksParamsObj.GroupId = groupId.Value;
+                Settings.TasksParamsObj.VehicleIdList = null;
                 Settings.TasksParamsObj.GroupFilterCondition = null;
             }
 
