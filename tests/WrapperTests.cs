@@ -276,5 +276,19 @@ namespace TachoPlus.Tests
             Assert.Equal("D", Assert.Single(places).Code);
             Assert.Equal(tuesday.DateTime, tuesday.GnssPlaces.GnssTime);
         }
+
+        [Fact]
+        public void AManualPauseAfterTheStartOfAUsagePeriodInTheUserZoneLastsToTheEndOfTheDay()
+        {
+            var settings = new CommonSettings();
+            settings.PaneUser.TimeZone = "Etc/GMT-2";                        // UTC+2
+            var pause = Ev(Monday.AddHours(7), EventSubtypes.ManualFunctionEntryExitPause);   // 09:00 user time
+            var day = new DayDataCollection { DayUsagePeriods = new List<DayUsagePeriods> { new DayUsagePeriods { Start = Monday.AddHours(8), StartUtc = Monday.AddHours(6) } } };
+
+            ConversionRules.ConvertAndFillEvents(day, new EventsCollection { pause }, Monday, settings, GaltaFen.DataContract.CommonProperties.DriverVehicle.Driver);
+
+            var item = Assert.Single(day.DayManualPause);
+            Assert.Equal((Monday.AddHours(9), Monday.AddDays(1).AddSeconds(-1)), (item.Start, item.End));
+        }
     }
 }

@@ -1045,7 +1045,7 @@ namespace TPlus.Wrapper.DayGraphics
                                         ArgbColor = colorp,
                                         IsManual = true
                                     };
-                                    if (start <= period.Start)
+                                    if (data.Start <= period.Start)
                                     {
                                         data.End = period.Start;
                                         daycollection.DayManualPause.Add(data);
@@ -1474,7 +1474,7 @@ namespace TPlus.Wrapper.DayGraphics
                                         ArgbColor = colorp,
                                         IsManual = true
                                     };
-                                    if (evnt.DateTime <= period.Start)
+                                    if (start <= period.Start)
                                     {
                                         data.End = period.Start;
                                         result.Add(data);
