@@ -290,5 +290,15 @@ namespace TachoPlus.Tests
             var item = Assert.Single(day.DayManualPause);
             Assert.Equal((Monday.AddHours(9), Monday.AddDays(1).AddSeconds(-1)), (item.Start, item.End));
         }
+
+        [Fact]
+        public void DayEventsInUserTimeBecomeEventsInUtc()
+        {
+            var plusTwo = TimeZoneInfo.CreateCustomTimeZone("UTC+2", TimeSpan.FromHours(2), "UTC+2", "UTC+2");
+
+            var events = ConversionRules.ConvertToEvents(new List<DayEvents> { new DayEvents { Start = new DateTime(2024, 3, 4, 8, 0, 0) } }, plusTwo);
+
+            Assert.Equal(Monday.AddHours(6), Assert.Single(events).DateTime);
+        }
     }
 }

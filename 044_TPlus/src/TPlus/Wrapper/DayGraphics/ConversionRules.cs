@@ -1543,7 +1543,7 @@ namespace TPlus.Wrapper.DayGraphics
             var result = new List<Event>();
             foreach (var evnt in dayevents)
             {
-                var start = TimeUtils.ToDisplaytime(evnt.Start, false, timeZoneInfo);
+                var start = TimeUtils.ToUtctime(evnt.Start, false, timeZoneInfo);
                 var e = new Event(-1, -1)
                 {
                     DateTime = start,
@@ -1552,7 +1552,7 @@ namespace TPlus.Wrapper.DayGraphics
                     EventType = EventTypes.ManualActuator
                 };
                 // Events with a positive id are rebuilt by CreateDeep from that id, keeping only
-                // id, subtype and type, so the display start set above is not carried over.
+                // id, subtype and type, so the UTC start set above is not carried over.
                 if (evnt.Id > 0)
                 {
                     e = Event.CreateDeep(e.IxEvent, -1, -1);
