@@ -322,6 +322,16 @@ namespace TachoPlus.Tests
         }
 
         [Fact]
+        public void UnderArdTheMissingPauseAfterNineHoursOfWorkIsPriced()
+        {
+            // 10 h of driving with one 15 min break (a pause counts from 20 min): none of the 60 min Ard asks after 9 h of work.
+            var (rules, _) = Compute(Days((0, 6, new[] { 5, 0.25, 5 })), lawId: Laws.Ard);
+            var pause = Of(rules, InfringementNumber.I8_Too_much_work_without_pause).Single();
+            Assert.Equal(612, pause.Amount.Min);
+            Assert.Equal(1531, pause.Amount.Max);
+        }
+
+        [Fact]
         public void UnderTowtTheDailyDrivingTimeHasItsOwnTitle()
         {
             var law = new LawSettings(new CommonSettings(), Laws.towt);

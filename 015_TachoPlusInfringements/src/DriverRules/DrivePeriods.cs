@@ -1702,6 +1702,7 @@ namespace TachoPlus.Infringements.DriverRules
                             retInfriDT.CombinedTrafficFlag = calcValues.hasFerryTrainPassage;
                             retInfriDT.Careless = false;
                             retInfriDT.setInuryValue(calcValues.LawSettings);
+                            calcValues.CalcDefinition.SetInfringementAmount(retInfriDT);
                             retInfriDT.PeriStart = peri.Start;
                             retInfriDT.PeriEnd = peri.End;
                             calcValues.InfringementList.Add(retInfriDT);
