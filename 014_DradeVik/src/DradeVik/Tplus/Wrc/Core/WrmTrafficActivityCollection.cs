@@ -726,7 +726,7 @@ namespace DradeVik.Tplus.Wrc.Core
                 // previous group already ended there. Each group takes the Ls and Ds whose _index
                 // lies after the previous cut and up to this L. Indexes are rest positions in this
                 // collection, so a D only meets Ls of later rests.
-                if ((p.Duration >= TimeSpan.FromHours(63)) || (conta == totalEles.Count - 1 && prevDIx != totalEles.Count - 1))
+                if ((p.Duration >= TimeSpan.FromHours(63)) || (conta == totalEles.Count - 1 && prevDIx != p._index))
                 {
                     CompGroup elem = new CompGroup();
                     foreach (eleTrafficActivity p2 in totalEles) //p2 recorre los pausL
