@@ -50,7 +50,7 @@ namespace DradeVik.Tplus.Wrc.Core
         public GroupCollection compensationGroups;
         /// <summary>
         /// Snapshots of every trial in which at least one D stayed uncompensated. When no trial
-        /// clears a group, the cheapest snapshot is reported.
+        /// clears a group, the cheapest of that group's snapshots is reported.
         /// </summary>
         public InfriStateCollection infriStateCollection;
         //MaxPair vars
@@ -1231,10 +1231,18 @@ namespace DradeVik.Tplus.Wrc.Core
                     {
                         this.compensationInfriReport = this.compensationInfriReport + "\r\n:::::::::: No solution found for des compensation\r\n\r\n";
                         // Without a full solution, the snapshot with the lowest summed minimum
-                        // fine is reported. infriStateCollection is shared by all groups, so it
-                        // also holds snapshots taken for earlier groups.
-                        infriStateCollection.shortByMin();
-                        InfriState minimun = infriStateCollection.Item(0);
+                        // fine is reported. infriStateCollection is shared by all groups, so only
+                        // the snapshots of this group's Ds are taken.
+                        InfriStateCollection groupStates = new InfriStateCollection();
+                        foreach (InfriState state in this.infriStateCollection)
+                        {
+                            foreach (dTrafficActivity d in g.des)
+                            {
+                                if (d._index == ((dTrafficActivity)state.desEstate.Get(0))._index) { groupStates.Add(state); }
+                            }
+                        }
+                        groupStates.shortByMin();
+                        InfriState minimun = groupStates.Item(0);
                         this.compensationInfriReport = compensationInfriReport + ":::::::::: Minimun min infringement: \t Total Min:" + minimun.sumOfMin.ToString() + "\t Total Max:" + minimun.sumOfMax.ToString() + "\r\n";
                         foreach (dTrafficActivity d in minimun.desEstate)
                         {
@@ -1255,7 +1263,7 @@ namespace DradeVik.Tplus.Wrc.Core
                         this.compensationInfriReport = compensationInfriReport + "\r\n:::::::::: More possible minimuns:\r\n";
 
                         InfriStateCollection alternatives = new InfriStateCollection();
-                        foreach (InfriState state in this.infriStateCollection)
+                        foreach (InfriState state in groupStates)
                         {
                             // Other snapshots listed are those with the same minimum, or with a
                             // minimum below the winner's maximum. These are cases where the fine
